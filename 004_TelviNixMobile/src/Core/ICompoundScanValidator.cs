@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.Core;
+
+/// <summary>
+/// Checks one scanned string and returns its parsed parts with a validity flag.
+/// </summary>
+public interface ICompoundScanValidator
+{
+    (bool isValid, CompoundScanResult) ValidateCompoundScan(string scan);
+}

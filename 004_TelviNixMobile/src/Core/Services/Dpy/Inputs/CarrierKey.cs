@@ -1,0 +1,7 @@
+namespace TelviNix.Mobile.Core.Services.Dpy.Inputs;
+
+public enum CarrierKey
+{
+    Nsa,
+    Draravo
+}

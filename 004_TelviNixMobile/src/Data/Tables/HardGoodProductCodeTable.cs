@@ -1,0 +1,16 @@
+using SQLite;
+
+namespace TelviNix.Mobile.Data.Tables
+{
+    /// <summary>
+    /// Product codes for hard goods ordered as separate lines.
+    /// </summary>
+    [Table("HardGoodProductCodes")]
+    public class HardGoodProductCodeTable
+    {
+        [PrimaryKey]
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+    }
+}

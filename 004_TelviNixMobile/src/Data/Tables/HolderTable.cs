@@ -1,0 +1,18 @@
+using SQLite;
+
+namespace TelviNix.Mobile.Data.Tables
+{
+    /// <summary>
+    /// Holder with its parent holder id and receipt email.
+    /// </summary>
+    [Table("Holders")]
+    public class HolderTable
+    {
+        [PrimaryKey]
+        public int Id { get; set; }
+        public string HolderStr { get; set; }
+        public string HolderName { get; set; }
+        public int ParentId { get; set; }
+        public string ReceiptEmailAddress { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using SQLite;
+
+namespace TelviNix.Mobile.Data.Tables.Reference;
+
+/// <summary>
+/// JSON configuration stored under a string key.
+/// </summary>
+[Table(nameof(Config))]
+public class ConfigTable
+{
+    [PrimaryKey] public string Key { get; set; }
+
+    public string Json { get; set; }
+}

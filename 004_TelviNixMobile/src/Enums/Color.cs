@@ -1,0 +1,11 @@
+namespace TelviNix.Mobile.Enums
+{
+    /// <summary>
+    /// Members are Ship and Return, not colour values.
+    /// </summary>
+    public enum Color
+    {
+        Ship,
+        Return
+    }
+}

@@ -1,0 +1,15 @@
+namespace TelviNix.Mobile.Infrastructure.Interfaces;
+
+/// <summary>
+/// Values double as notification ids, so each must stay unique and fixed.
+/// </summary>
+public enum TransientNotificationChannels
+{
+    Announcements = 100,
+    UrgentOrders = 101,
+    Orders = 102,
+    RecordsPushed = 1001,
+    RecordsSentToSupport = 1002,
+
+    Unknown = 9999
+}

@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.Infrastructure.Messages
+{
+    /// <summary>
+    /// Message with no data; publishing it is the whole signal.
+    /// </summary>
+    public class CancelScanShouldCloseParentMessage : IMessage
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TelviNix.Mobile.Infrastructure.Printing;
+
+public enum PrinterLanguage
+{
+    Toshiba,
+    Zebra
+}

@@ -1,0 +1,126 @@
+using System.Linq;
+using TelviNix.Mobile.Data.Repositories.Live;
+using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Extensions.Units;
+using TelviNix.Mobile.UI.Actions;
+
+namespace TelviNix.Mobile.Models.Resolvers;
+
+public class WorkingPressureResolver : IWorkingPressureResolver
+{
+    /// <summary>
+    /// Overfill raises the working pressure by ten percent, e.g. 200 becomes 220.0; the factor is
+    /// decimal so the result stays exact.
+    /// </summary>
+    private const decimal OverfillFactor = 1.1m;
+
+    private readonly CustomAssetInfoResolver customAssetInfoResolver;
+    private readonly UnitOfMeasureRepository unitOfMeasureRepository;
+    private readonly CustomInfoRepository customInfoRepository;
+    private readonly AssetFamilyRepository assetFamilyRepository;
+
+    private UnitOfMeasure defaultPressureUnitOfMeasure;
+
+    public WorkingPressureResolver()
+    {
+        customAssetInfoResolver = IoC.Resolve<CustomAssetInfoResolver>();
+        customInfoRepository = IoC.Resolve<CustomInfoRepository>();
+        assetFamilyRepository = IoC.Resolve<AssetFamilyRepository>();
+        unitOfMeasureRepository = IoC.Resolve<UnitOfMeasureRepository>();
+    }
+
+    /// <summary>
+    /// Returns null when no working pressure is recorded; otherwise the value is overfill-adjusted
+    /// and falls back to the default pressure unit.
+    /// </summary>
+    public Measurement GetWorkingPressure(
+        IAction action,
+        AssetEntry assetEntry,
+        AssetFamily assetFamily,
+        bool ignoreDynamicFormValues = false)
+    {
+        return customAssetInfoResolver
+            .GetMeasurement(
+                action,
+                assetEntry,
+                (int)CustomInfoType.WorkingPressure,
+                ignoreDynamicFormValues)
+            .NullOr(wp => new Measurement
+            {
+                Value = GetOverfillAdjustedPressure(action, assetEntry, assetFamily, wp!.Value, ignoreDynamicFormValues),
+                UnitOfMeasure = wp!.UnitOfMeasure ?? DefaultPressureUnitOfMeasure
+            });
+    }
+
+    /// <summary>
+    /// Looked up once on first use and cached; only used when the measurement carries no unit of
+    /// its own.
+    /// </summary>
+    private UnitOfMeasure DefaultPressureUnitOfMeasure => defaultPressureUnitOfMeasure ??=
+        unitOfMeasureRepository.GetDefaultUnitOfMeasure((int)UnitOfMeasureTypeEnum.Pressure);
+
+    private decimal GetOverfillAdjustedPressure(
+        IAction action,
+        AssetEntry assetEntry,
+        AssetFamily assetFamily,
+        decimal workingPressure,
+        bool ignoreDynamicFormValues)
+    {
+        return QualifiesForOverfill(action, assetEntry, assetFamily, ignoreDynamicFormValues)
+            ? workingPressure * OverfillFactor
+            : workingPressure;
+    }
+
+    private bool QualifiesForOverfill(
+        IAction action,
+        AssetEntry assetEntry,
+        AssetFamily assetFamily,
+        bool ignoreDynamicFormValues)
+    {
+        // Overfill applies only when the asset is marked overfilled and no exception is set; a
+        // missing flag counts as not overfilled.
+        return customAssetInfoResolver
+                   .GetBooleanValue(action, assetEntry, (int)CustomInfoType.IsOverfilled, ignoreDynamicFormValues)
+                   .GetValueOrDefault()
+               && !ShouldIgnoreOverfillQualification(assetEntry, assetFamily);
+    }
+
+    private bool ShouldIgnoreOverfillQualification(AssetEntry assetEntry, AssetFamily assetFamily)
+    {
+        bool IsProductCodeAnOverfillException()
+        {
+            // Only the first matching custom info row is considered, and a row with no boolean
+            // value counts as false.
+            var assetTypeCustom = customInfoRepository.GetByItemIdAndTypeId(
+                    assetEntry!.ProductCode!.AssetTypeId,
+                    (int)CustomInfoType.ProductCodeIsOverfillException)
+                .FirstOrDefault();
+
+            return assetTypeCustom?.BooleanValue.GetValueOrDefault() == true;
+        }
+
+        bool IsAssetFamilyAnOverfillException(AssetFamily family)
+        {
+            if (family == null)
+            {
+                return false;
+            }
+
+            var assetFamilyCustom = customInfoRepository.GetByItemIdAndTypeId(
+                    family.Id,
+                    (int)CustomInfoType.AssetFamilyIsOverfillException)
+                .FirstOrDefault();
+
+            return assetFamilyCustom?.BooleanValue.GetValueOrDefault() == true;
+        }
+
+        // An asset without a product code is always treated as an exception, so it never gets the
+        // overfill increase. The family is looked up from the product code only when none was
+        // passed in.
+        return assetEntry?.ProductCode == null
+               || IsProductCodeAnOverfillException()
+               || IsAssetFamilyAnOverfillException(
+                   assetFamily ?? assetFamilyRepository.GetByProductCode(assetEntry.ProductCode).FirstOrDefault());
+    }
+}

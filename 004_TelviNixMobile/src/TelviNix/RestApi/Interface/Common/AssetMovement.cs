@@ -1,0 +1,8 @@
+namespace TelviNix.RestApi.Interface.Common
+{
+    public enum AssetMovement
+    {
+        Delivered,
+        Returned
+    }
+}

@@ -1,0 +1,8 @@
+using TelviNix.RestApi.Interface.Common;
+
+namespace TelviNix.RestApi.Interface.Models
+{
+    public class CustomerQueryResult : QueryResult<CustomerResult>
+    {
+    }
+}

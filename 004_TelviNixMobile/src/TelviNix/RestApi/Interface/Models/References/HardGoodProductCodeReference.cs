@@ -1,0 +1,13 @@
+using TelviNix.RestApi.Interface.Common;
+
+namespace TelviNix.RestApi.Interface.Models.References;
+
+/// <summary>
+/// Addresses a hard-good product code by TId or MId.
+/// </summary>
+public class HardGoodProductCodeReference : IResourceIdAlternatives
+{
+    public int TId { get; set; }
+
+    public string MId { get; set; }
+}

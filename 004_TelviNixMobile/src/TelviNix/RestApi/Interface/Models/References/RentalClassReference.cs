@@ -1,0 +1,15 @@
+using TelviNix.RestApi.Interface.Common;
+
+namespace TelviNix.RestApi.Interface.Models.References;
+
+/// <summary>
+/// TId or MId, plus the rental class's Name.
+/// </summary>
+public class RentalClassReference : IResourceIdAlternatives
+{
+    public int TId { get; set; }
+
+    public string MId { get; set; }
+
+    public string Name { get; set; }
+}

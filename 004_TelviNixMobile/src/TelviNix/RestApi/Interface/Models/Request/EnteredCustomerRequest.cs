@@ -1,0 +1,10 @@
+namespace TelviNix.RestApi.Interface.Models.Request
+{
+    /// <summary>
+    /// MIdKeyedIn records whether the MId was typed in by hand.
+    /// </summary>
+    public class EnteredCustomerRequest : CustomerRequest
+    {
+        public bool MIdKeyedIn { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using TelviNix.RestApi.Interface.Common;
+
+namespace TelviNix.RestApi.Interface.Models.Request
+{
+    /// <summary>
+    /// Identifiers plus the Description for a new service product code.
+    /// </summary>
+    public class ServiceProductCodeCreateRequest : IResourceIdAlternatives
+    {
+        public int TId { get; set; }
+
+        public string MId { get; set; }
+
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using TelviNix.RestApi.Interface.Common;
+
+namespace TelviNix.RestApi.Interface.Models.Request
+{
+    /// <summary>
+    /// Addresses a service product code by TId or MId.
+    /// </summary>
+    public class ServiceProductCodeExistsRequest : IResourceIdAlternatives
+    {
+        public int TId { get; set; }
+
+        public string MId { get; set; }
+    }
+}

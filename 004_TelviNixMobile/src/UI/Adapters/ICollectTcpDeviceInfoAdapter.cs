@@ -1,0 +1,13 @@
+using TelviNix.Mobile.Input.InputManager;
+
+namespace TelviNix.Mobile.UI.Adapters;
+
+/// <summary>
+/// Modal collecting the IP address and port of a network device.
+/// </summary>
+public interface ICollectTcpDeviceInfoAdapter : IModalAdapter
+{
+    Input<string> IpAddress { set; }
+    Input<string> PortNumber { set; }
+    string WarningMessage { set; }
+}

@@ -1,0 +1,13 @@
+using TelviNix.Mobile.Input.InputManager;
+using TelviNix.Mobile.Models;
+
+namespace TelviNix.Mobile.UI.Adapters;
+
+/// <summary>
+/// Screen for entering the name of a customer audit.
+/// </summary>
+public interface ICustomerAuditEnterNameAdapter : IActionAdapter
+{
+    Input<string> AuditName { set; }
+    string WarningMessage { set; }
+}

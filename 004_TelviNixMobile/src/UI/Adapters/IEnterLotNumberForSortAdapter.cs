@@ -1,0 +1,22 @@
+using System;
+using System.Threading.Tasks;
+using TelviNix.Mobile.Common.Utilities;
+
+namespace TelviNix.Mobile.UI.Adapters
+{
+    /// <summary>
+    /// Lot number and optional product code entry for sorting.
+    /// </summary>
+    public interface IEnterLotNumberForSortAdapter : IActionAdapter
+    {
+        Func<Task> Scan { set; }
+
+        string WarningMessage { set; }
+
+        Input<string> LotNumber { set; }
+
+        Input<string> ProductCode { set; }
+
+        bool ShowProductCode { set; }
+    }
+}

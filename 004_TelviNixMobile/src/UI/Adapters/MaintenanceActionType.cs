@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.UI.Adapters
+{
+    public enum MaintenanceActionType
+    {
+        NotSet,
+        InHouse,
+        AtCustomer
+    }
+}

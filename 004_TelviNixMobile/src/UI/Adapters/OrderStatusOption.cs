@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.UI.Adapters
+{
+    public enum OrderStatusOption
+    {
+        Undelivered,
+        Delivered,
+        Cancelled,
+    }
+}

@@ -1,0 +1,8 @@
+namespace TelviNix.Mobile.UI.Adapters
+{
+    public enum PasswordMode
+    {
+        Obscured,
+        Visible
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelviNix.Mobile.UI.Adapters
+{
+    public enum PhysicalInventoryAuditType
+    {
+        Unknown,
+        Complete,
+        CycleByAssetFamilyCollection,
+        CycleByAssetFamily
+    }
+}

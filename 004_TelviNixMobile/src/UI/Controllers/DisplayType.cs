@@ -1,0 +1,8 @@
+namespace TelviNix.Mobile.UI.Controllers
+{
+    public enum DisplayType
+    {
+        ByProductCode,
+        ByLocation
+    }
+}

@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.UI.Controllers.Options
+{
+    public enum AssetQuantityDisplayStrategy
+    {
+        AllAssets,
+        AllAssetsMatchingLastProductCode,
+        EnteredAssetsOnly
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelviNix.Mobile.UI.Controllers.Options
+{
+    public enum KeyInMode
+    {
+        None,
+        BarcodeOnly,
+        BarcodeAndSerial,
+        KeyFields
+    }
+}

@@ -1,0 +1,12 @@
+namespace TelviNix.Mobile.UI.Controllers.Options
+{
+    /// <summary>
+    /// Explicit values keep the numbers fixed if the order of members changes.
+    /// </summary>
+    public enum PhotoGalleryModalType
+    {
+        Delivery = 0,
+        CancelOrder = 1,
+        MaintenanceWorkOrder = 2
+    }
+}

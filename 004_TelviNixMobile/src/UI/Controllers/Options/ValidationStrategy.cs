@@ -1,0 +1,8 @@
+namespace TelviNix.Mobile.UI.Controllers.Options
+{
+    public enum ValidationStrategy
+    {
+        Default,
+        DeliveryComplaint
+    }
+}

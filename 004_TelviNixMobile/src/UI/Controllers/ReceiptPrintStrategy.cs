@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.UI.Controllers
+{
+    public enum ReceiptPrintStrategy
+    {
+        None,
+        Html,
+        Bluetooth,
+    }
+}

@@ -1,0 +1,9 @@
+namespace TelviNix.Mobile.UI.Controllers.Services
+{
+    public enum DeliveryDirection
+    {
+        Ship,
+        Return,
+        Transfer
+    }
+}

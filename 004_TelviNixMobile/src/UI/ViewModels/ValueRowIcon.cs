@@ -1,0 +1,8 @@
+namespace TelviNix.Mobile.UI.ViewModels
+{
+    public enum ValueRowIcon
+    {
+        Truck,
+        Container
+    }
+}

@@ -1,0 +1,18 @@
+using Android.Widget;
+using TelviNix.Mobile.UI.Droid.Activities;
+using TelviNix.Mobile.UI.ViewModels;
+
+namespace TelviNix.Mobile.UI.Droid.DynamicForms;
+
+public class PageCopyRenderer : IDynamicFormRenderer
+{
+    public void Render(DynamicFormField formField, RenderParameters renderParameters)
+    {
+        // The context is cast to BaseActivity, so any other context throws here; the view is
+        // inflated without a parent and attached to the root below.
+        var view = ((BaseActivity)renderParameters.Context).LayoutInflater?.Inflate(TelviNix.Mobile.UI.Droid.Resource.Layout.PageCopy, null);
+        view.FindViewById<TextView>(TelviNix.Mobile.UI.Droid.Resource.Id.PageCopyLabel).Text = formField.Label;
+
+        ((LinearLayout)renderParameters.Root).AddView(view);
+    }
+}

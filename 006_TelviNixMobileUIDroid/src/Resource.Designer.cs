@@ -1,0 +1,6 @@
+namespace TelviNix.Mobile.UI.Droid
+{
+    public class Resource : global::_Microsoft.Android.Resource.Designer.ResourceConstant
+    {
+    }
+}
