@@ -33,7 +33,7 @@ static class ColorAnimationExtensions_TimePicker
 			animation.Add(0, 1, CreateTextColorGreenAnimation(element, color.Green));
 			animation.Add(0, 1, CreateTextColorBlueAnimation(element, color.Blue));
 			animation.Add(0, 1, CreateTextColorAlphaAnimation(element, color.Alpha));
-			_ = animation.Commit(
+			animation.Commit(
 				element,
 				"TextColorTo",
 				rate,
