@@ -73,7 +73,7 @@ namespace TelviNix.Mobile
             get
             {
                 // An undefined user type is always invalid, whatever the token says.
-                if (UserType == UserType.Undefined)
+                if (UserType == UserType.NotSet)
                 {
                     return false;
                 }

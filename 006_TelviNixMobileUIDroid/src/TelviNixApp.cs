@@ -91,7 +91,7 @@ namespace TelviNix.Mobile.UI.Droid
 
             // Only a Bluetooth reader holds a connection to drop. Other scanner types are left
             // alone.
-            if (this.preferencesManager.RfidHardwareScannerType == RfidHardwareScannerType.Bluetooth)
+            if (this.preferencesManager.RfidHardwareScannerType == RfidHardwareScannerType.TrovanLID710)
             {
                 IoC.Resolve<IBluetoothLeProvider>().DisconnectFromCurrentDevice();
             }

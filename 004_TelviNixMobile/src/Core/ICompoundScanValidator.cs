@@ -5,5 +5,5 @@ namespace TelviNix.Mobile.Core;
 /// </summary>
 public interface ICompoundScanValidator
 {
-    (bool isValid, CompoundScanResult) ValidateCompoundScan(string scan);
+    (bool isCompound, CompoundScanResult result) ValidateCompoundScan(string scan);
 }

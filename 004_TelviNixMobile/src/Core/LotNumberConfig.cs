@@ -95,7 +95,7 @@ public class LotNumberConfig
         return lotNumberConfig;
     }
 
-    private static bool IsRequiredByConfig(ProductCode currentProductCode, DeviceConfig deviceConfig)
+    internal static bool IsRequiredByConfig(ProductCode currentProductCode, DeviceConfig deviceConfig)
     {
         return deviceConfig.LotNumberFeature == FeatureTristateOptions.Required ||
                IsRequiredByConfigByProductCode(currentProductCode, deviceConfig);

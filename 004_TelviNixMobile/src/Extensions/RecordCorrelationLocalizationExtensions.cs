@@ -2,7 +2,6 @@ using System;
 using System.Text.Json.Nodes;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.UI.Controllers.IssueTracking;
 
 namespace TelviNix.Mobile.Extensions
 {

@@ -101,7 +101,7 @@ namespace TelviNix.Mobile.Infrastructure
             lock (_lock)
             {
                 // Save to disk.
-                stateCache.Store(state);
+                stateCache.Add(state);
             }
         }
 

@@ -7,13 +7,8 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Storage;
 using ServiceStack;
 using ServiceStack.Text;
-using TelviNix.Mobile.Core.Extensions;
-using TelviNix.Mobile.Core.Extensions.Domain;
-using TelviNix.Mobile.Core.Jobs;
-using TelviNix.Mobile.Core.Models;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Data.Repositories.Reference;
-using TelviNix.Mobile.Dependencies;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Infrastructure.Interfaces;
@@ -260,8 +255,8 @@ public abstract class BasePreferencesManager : IPreferencesManager
     /// The stored int is cast without range checks, so an unknown number yields an undefined enum
     /// value.
     /// </summary>
-    public SortTripGroupingMode SortTripGroupingMode => (SortTripGroupingMode)GetInt("sort_trip_grouping_mode", (int)SortTripGroupingMode.Location);
-    public SortTripSplitHardGoodsMode SortTripSplitHardGoodsMode => (SortTripSplitHardGoodsMode)GetInt("sort_trip_split_hard_goods_mode", (int)SortTripSplitHardGoodsMode.Together);
+    public SortTripGroupingMode SortTripGroupingMode => (SortTripGroupingMode)GetInt("sort_trip_grouping_mode", (int)SortTripGroupingMode.ByOrder);
+    public SortTripSplitHardGoodsMode SortTripSplitHardGoodsMode => (SortTripSplitHardGoodsMode)GetInt("sort_trip_split_hard_goods_mode", (int)SortTripSplitHardGoodsMode.HardGoodsCombined);
     public bool VibrationEnabled => GetBool("vibration_enabled", true);
     public bool SecretModeEnabled => GetBool("secret_mode_enabled", false);
 
@@ -441,8 +436,8 @@ public abstract class BasePreferencesManager : IPreferencesManager
 
         return config.DistanceUnitOfMeasure switch
         {
-            DistanceUnitOfMeasures.Miles => "miles",
-            DistanceUnitOfMeasures.Kilometers => "kilometers",
+            Models.DistanceUnitOfMeasures.Miles => "miles",
+            Models.DistanceUnitOfMeasures.Kilometers => "kilometers",
             _ => "miles"
         };
     }
@@ -455,7 +450,7 @@ public abstract class BasePreferencesManager : IPreferencesManager
         set => SetBool("enable_torch_new_scan", value);
     }
     
-    public bool HasRfidHardwareScanner => RfidHardwareScannerType != RfidHardwareScannerType.NotPresent;
+    public bool HasRfidHardwareScanner => RfidHardwareScannerType != RfidHardwareScannerType.None;
 
     public string Hostname
     {
@@ -569,7 +564,7 @@ public abstract class BasePreferencesManager : IPreferencesManager
 
     public RfidHardwareScannerType RfidHardwareScannerType
     {
-        get => (RfidHardwareScannerType)GetInt("rfid_hardware_scanner_type", (int)RfidHardwareScannerType.NotPresent);
+        get => (RfidHardwareScannerType)GetInt("rfid_hardware_scanner_type", (int)RfidHardwareScannerType.None);
         set => SetInt("rfid_hardware_scanner_type", (int)value);
     }
 
@@ -711,6 +706,26 @@ public abstract class BasePreferencesManager : IPreferencesManager
     {
         get => GetBool("use_vol_button_voice_navigation", false);
         set => SetBool("use_vol_button_voice_navigation", value);
+    }
+
+    /// <summary>
+    /// A fresh empty dictionary is returned when nothing is stored; changes persist once the setter
+    /// is assigned.
+    /// </summary>
+    public Dictionary<string, RfidScreenSettings> RfidScreenSettings
+    {
+        get => GetObject("rfid_screen_settings", new Dictionary<string, RfidScreenSettings>());
+        set => SetObject("rfid_screen_settings", value);
+    }
+
+    public int RfidPowerPercentage => GetInt("rfid_power_percentage", 100);
+
+    public int GetRfidPowerPercentage(string screenSettingsKey)
+    {
+        var screenSettings = RfidScreenSettings;
+        return screenSettingsKey != null && screenSettings.TryGetValue(screenSettingsKey, out var settings)
+            ? settings.PowerPercentage
+            : RfidPowerPercentage;
     }
 
     public abstract string InstallFlag { get; set; }

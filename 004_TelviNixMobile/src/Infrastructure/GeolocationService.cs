@@ -1,9 +1,10 @@
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Devices;
 using Microsoft.Maui.Devices.Sensors;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Infrastructure.Selectors.Interfaces;
 
 namespace TelviNix.Mobile.Infrastructure
 {

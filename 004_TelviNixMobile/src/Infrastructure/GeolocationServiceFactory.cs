@@ -1,6 +1,5 @@
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Data.Repositories.Reference;
-using TelviNix.Mobile.Infrastructure.Selectors.Interfaces;
 
 namespace TelviNix.Mobile.Infrastructure
 {

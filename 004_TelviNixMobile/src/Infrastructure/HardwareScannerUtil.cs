@@ -43,7 +43,7 @@ namespace TelviNix.Mobile.Infrastructure
             var preferencesManager = IoC.Resolve<IPreferencesManager>();
             var vibrationService = IoC.Resolve<IVibrationProvider>();
             // Sound always plays; vibration is additionally gated by the user preference.
-            adapter.PlaySound(success ? Sound.Success : Sound.Error);
+            adapter.PlaySound(success ? Sound.ScanSuccess : Sound.ScanFailed);
             if (!preferencesManager.VibrationEnabled) return;
             if (success)
             {

@@ -13,18 +13,18 @@ namespace TelviNix.Mobile.Infrastructure
         //There are classes in System.Globalization that need to be linked into the dll otherwise we get exception via reflection while the app is running
         //We cant use the LinkerPleaseInclude attribute while running in Release mode due to a Xamarin bug
         //Keep this method around as it allows the Linker to see code that uses these classes
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(ChineseLunisolarCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(HebrewCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(HijriCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(JapaneseCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(JapaneseLunisolarCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(KoreanCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(KoreanLunisolarCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(PersianCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(TaiwanCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(TaiwanLunisolarCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(ThaiBuddhistCalendar))]
-        [DynamicDependency(DynamicallyAccessedMemberTypes.Constructors, typeof(UmAlQuraCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(ChineseLunisolarCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(HebrewCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(HijriCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(JapaneseCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(JapaneseLunisolarCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(KoreanCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(KoreanLunisolarCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(PersianCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(TaiwanCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(TaiwanLunisolarCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(ThaiBuddhistCalendar))]
+        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicConstructors, typeof(UmAlQuraCalendar))]
         public static void KeepCalendars()
         {
             // The direct constructor calls are a second reference the linker can see; the method

@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Messages;
 
 namespace TelviNix.Mobile.Infrastructure

@@ -1,6 +1,6 @@
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Mobile.Infrastructure.Interfaces.ApplicationConfig;
+using static TelviNix.Mobile.Infrastructure.Interfaces.ApplicationConfig;
 
 namespace TelviNix.Mobile.Infrastructure
 {

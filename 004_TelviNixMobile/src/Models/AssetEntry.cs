@@ -1,3 +1,9 @@
+using System.Diagnostics;
+using Newtonsoft.Json;
+using TelviNix.Mobile.Core.Services;
+using TelviNix.Mobile.Data.Repositories.Live;
+using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.UI.Controllers;
 using Geolocation = TelviNix.Mobile.Models.Geolocation;
 
 namespace TelviNix.Mobile.Models;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Newtonsoft.Json;
-using TelviNix.Mobile.Common.Models;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
 

@@ -23,6 +23,14 @@ namespace TelviNix.Mobile.Models
         [JsonIgnore] public bool IsOnAction => false;
 
         /// <summary>
+        /// A placeholder stands for no asset, so every quantity is zero.
+        /// </summary>
+        [JsonIgnore] public int ExpectedQuantity => 0;
+        [JsonIgnore] public int MissingQuantity => 0;
+        [JsonIgnore] public int FoundQuantity => 0;
+        [JsonIgnore] public int SurpriseFindQuantityFromServer => 0;
+
+        /// <summary>
         /// Shown in every list mode so an empty list always has a message row.
         /// </summary>
         public bool ShouldDisplayFor(AuditAssetListMode mode) => true;

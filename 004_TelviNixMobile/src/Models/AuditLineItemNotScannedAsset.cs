@@ -28,5 +28,11 @@ namespace TelviNix.Mobile.Models
 
         [JsonIgnore]
         public bool IncludesUnexpectedNotScannedAssetsOnAction => FoundQuantity > ExpectedQuantity && QuantityFoundOnAction > 0;
+
+        /// <summary>
+        /// A count of not-scanned assets has no single asset to pick.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSelectable => false;
     }
 }

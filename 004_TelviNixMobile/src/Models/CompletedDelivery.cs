@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System.IO.Compression;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Printing;
-using TelviNix.Mobile.Infrastructure.Serialization;
 using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.Models

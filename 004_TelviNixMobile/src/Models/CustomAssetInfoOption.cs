@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using TelviNix.Mobile.Services;
 using TelviNix.Mobile.Extensions;
 using System.Linq;
 

@@ -1,5 +1,3 @@
-using TelviNix.Mobile.Data.Actions;
-
 namespace TelviNix.Mobile.Models
 {
     /// <summary>

@@ -4,7 +4,6 @@ using System.Globalization;
 using Newtonsoft.Json;
 using ServiceStack;
 using TelviNix.Mobile.Extensions;
-using TelviNix.Mobile.Services.ApiToDatabaseServices;
 
 namespace TelviNix.Mobile.Models
 {

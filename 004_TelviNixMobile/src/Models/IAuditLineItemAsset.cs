@@ -24,5 +24,10 @@ namespace TelviNix.Mobile.Models
         /// How many of this are surprise finds, because they were sent to the customer via the server.
         /// </summary>
         int SurpriseFindQuantityFromServer { get; }
+
+        /// <summary>
+        /// Whether the row can be picked in the list.
+        /// </summary>
+        bool IsSelectable { get; }
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Extensions;
-using TelviNix.Mobile.Logging;
 
 namespace TelviNix.Mobile.Models
 {

@@ -10,6 +10,11 @@ namespace TelviNix.Mobile.Models
         /// values.
         /// </summary>
         Composite, // Represents a two-dimensional barcode, typically 2D (e.g. STUFF ### STUFF ###)
-        Standard // Represents a one-dimensional barcode, typically 1D (e.g. ####)
+        Standard, // Represents a one-dimensional barcode, typically 1D (e.g. ####)
+
+        /// <summary>
+        /// The composite format, whose first six characters are a country code and an issuer code.
+        /// </summary>
+        CompositeReferenceCodes = Composite
     }
 }

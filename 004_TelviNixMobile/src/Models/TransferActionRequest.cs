@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Mobile.Migrations;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 

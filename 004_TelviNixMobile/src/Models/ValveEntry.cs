@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using TelviNix.Mobile.Localization;
-using TelviNix.Mobile.UI.Regions;
-using TelviNix.Mobile.UI.Sections;
 
 namespace TelviNix.Mobile.Models
 {

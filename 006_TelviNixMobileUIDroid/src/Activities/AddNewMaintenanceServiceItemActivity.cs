@@ -19,7 +19,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.activity_add_new_maintenance_service_item);
-            AcceptBarcodeHardwareScans = BarcodeHardwareScanAcceptance.Allowed;
+            AcceptBarcodeHardwareScans = BarcodeHardwareScanAcceptance.WhenPreferred;
             // The controller is created after SetContentView because it reaches the editing
             // component through FindViewById, which returns null before the layout is inflated.
             AddNewMaintenanceServiceItemController.Create(this);

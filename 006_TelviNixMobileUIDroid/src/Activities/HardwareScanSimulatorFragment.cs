@@ -32,7 +32,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
                             {
                                 tagList.Add(new RfidTag
                                 {
-                                    EntryMethod = EntryMethod.ScanHardware,
+                                    EntryMethod = EntryMethod.Scanned,
                                     RSSI = 1,
                                     Value = $"{simulatedTag}{i + 1}"
                                 });

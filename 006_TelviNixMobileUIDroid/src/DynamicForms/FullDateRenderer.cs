@@ -93,15 +93,15 @@ namespace TelviNix.Mobile.UI.Droid.DynamicForms
                     entryValue,
                     formField.MinimumDate,
                     formField.MaximumDate,
-                    onEnabled: () =>
+                    openPickerAction: () =>
                     {
                         openPicker();
                     },
-                    onApplyVoiceValue: () =>
+                    closePickerAction: () =>
                     {
                         closePicker();
                     },
-                    onChange: (result) =>
+                    resultAction: (result) =>
                     {
                         formField.Value = result;
                         entryValue.Text = formField.ValueFormatted;

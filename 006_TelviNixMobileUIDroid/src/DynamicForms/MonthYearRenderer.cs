@@ -96,15 +96,15 @@ namespace TelviNix.Mobile.UI.Droid.DynamicForms
                     monthYearValue,
                     formField.MinimumDate,
                     formField.MaximumDate,
-                    onEnabled: () =>
+                    openPickerAction: () =>
                     {
                         openPicker();
                     },
-                    onApplyVoiceValue: () =>
+                    closePickerAction: () =>
                     {
                         closePicker();
                     },
-                    onChange: (result) =>
+                    resultAction: (result) =>
                     {
                         formField.Value = result;
                         monthYearValue.Text = formField.ValueFormatted;
@@ -115,7 +115,7 @@ namespace TelviNix.Mobile.UI.Droid.DynamicForms
                 renderParameters.VoiceEnabledControlMap.Add(formField.Label, new LabelValueControlPair(
                     new VoiceEntryEnabledTextFieldLabel(labelControl),
                     voiceEnabledMonthYearPicker,
-                    Mobile.Models.VoiceEntryFieldValidationTypes.Month));
+                    Mobile.Models.VoiceEntryFieldValidationTypes.DateMonthYear));
             }
         }
     }

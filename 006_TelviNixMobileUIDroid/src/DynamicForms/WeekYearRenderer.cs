@@ -103,7 +103,7 @@ public class WeekYearRenderer : IDynamicFormRenderer
                 });
             // Keyed by label, so a duplicate label makes Add throw; the value is validated as a
             // week and year.
-            renderParameters.VoiceEnabledControlMap.Add(formField.Label, new LabelValueControlPair(new VoiceEntryEnabledTextFieldLabel(labelControl), pickerController, VoiceEntryFieldValidationTypes.WeekYear));
+            renderParameters.VoiceEnabledControlMap.Add(formField.Label, new LabelValueControlPair(new VoiceEntryEnabledTextFieldLabel(labelControl), pickerController, VoiceEntryFieldValidationTypes.DateWeekYear));
         }
     }
 }

@@ -116,7 +116,7 @@ public class AndroidPermissionService : IPermissionService
 /// </summary>
 public class BluetoothScanPermission : Permissions.BasePlatformPermission
 {
-    public override (string androidPermission, bool isRuntime)[] RequiredPermissions
+    public virtual (string androidPermission, bool isRuntime)[] RequiredPermissions
     {
         get
         {
@@ -135,7 +135,7 @@ public class BluetoothScanPermission : Permissions.BasePlatformPermission
 /// </summary>
 public class PostNotificationPermission : Permissions.BasePlatformPermission
 {
-    public override (string androidPermission, bool isRuntime)[] RequiredPermissions
+    public virtual (string androidPermission, bool isRuntime)[] RequiredPermissions
     {
         get
         {

@@ -25,7 +25,7 @@ public class AndroidScheduler : IScheduler
     {
         switch (task)
         {
-            case ScheduleTasks.BackgroundSave:
+            case ScheduleTasks.BackgroundRecordPush:
                 var workManager = WorkManager.GetInstance(global::Android.App.Application.Context);
 
                 var repeatingRequest = PeriodicWorkRequest.Builder
@@ -48,7 +48,7 @@ public class AndroidScheduler : IScheduler
     {
         switch (task)
         {
-            case ScheduleTasks.BackgroundSave:
+            case ScheduleTasks.BackgroundRecordPush:
                 var workManager = WorkManager.GetInstance(global::Android.App.Application.Context);
                 workManager.CancelUniqueWork($"com.telvinix.mono.{task}");
 
@@ -56,7 +56,7 @@ public class AndroidScheduler : IScheduler
                 // leaves it showing.
                 if (isPermanentCancellation)
                 {
-                    localNotificationProvider.DismissPersistent(PersistNotificationChannels.SAVE_UPLOAD);
+                    localNotificationProvider.DismissPersistent(PersistNotificationChannels.UnpushedRecords);
                 }
                 break;
         }
@@ -64,6 +64,6 @@ public class AndroidScheduler : IScheduler
 
     public void CancelAll()
     {
-        Cancel(ScheduleTasks.BackgroundSave, true);
+        Cancel(ScheduleTasks.BackgroundRecordPush, true);
     }
 }

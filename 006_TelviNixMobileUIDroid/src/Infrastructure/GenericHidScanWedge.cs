@@ -114,17 +114,17 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         {
             get
             {
-                if (preferencesManager.RfidHardwareScannerType == RfidHardwareScannerType.HandHeldScanner)
+                if (preferencesManager.RfidHardwareScannerType == RfidHardwareScannerType.GenericHid)
                 {
                     return Enums.ScannerType.Rfid;
                 }
 
-                if (preferencesManager.BarcodeHardwareScannerType == BarcodeHardwareScannerType.LaserScanner)
+                if (preferencesManager.BarcodeHardwareScannerType == BarcodeHardwareScannerType.GenericHid)
                 {
                     return Enums.ScannerType.Barcode;
                 }
 
-                return Enums.ScannerType.Unknown;
+                return Enums.ScannerType.None;
             }
         }
 
@@ -297,7 +297,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
                 var tagsForMatch = parsedTags.Select(t => new Tag
                     {
-                        EntryMethod = EntryMethod.DeviceHidScanner,
+                        EntryMethod = EntryMethod.Scanned,
                         TagType = HidScannerType.ToTagType(),
                         // hid scan wedge readers on android do not send \n or \r for some reason but on iOS they do...
                         Value = t.Trim('\n', '\r')
@@ -332,11 +332,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 // defaulting to Barcode in case HidScannerType not determined by config
                 if (HidScannerType == Enums.ScannerType.Rfid)
                 {
-                    preferencesManager.RfidHardwareScannerType = RfidHardwareScannerType.HandHeldScanner;
+                    preferencesManager.RfidHardwareScannerType = RfidHardwareScannerType.GenericHid;
                 }
                 else
                 {
-                    preferencesManager.BarcodeHardwareScannerType = BarcodeHardwareScannerType.LaserScanner;
+                    preferencesManager.BarcodeHardwareScannerType = BarcodeHardwareScannerType.GenericHid;
                 }
 
                 logger.Verbose($"GenericHidScanWedge: Found {tags.Count} tags: {string.Join(", ", tags.Select(t => t.Value))}");

@@ -68,9 +68,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                     {
                         new Tag()
                         {
-                            TagType = TagType.Serial,
+                            TagType = TagType.Barcode,
                             Value = data.Barcode,
-                            EntryMethod = EntryMethod.Scanner
+                            EntryMethod = EntryMethod.Scanned
                         }
                     });
                 }

@@ -69,7 +69,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             currentOptions = new RfidScannerOptions
             {
                 AllowMultiScan = false,
-                PreferredScannerMode = ScannerType.RFID
+                PreferredScannerMode = ScannerType.Rfid
             };
         }
 
@@ -179,7 +179,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                         barcodeScanner?.ActiveScanner?.EnableScanner();
 
                         break;
-                    case ScannerType.RFID:
+                    case ScannerType.Rfid:
                         rfidReader.Config?.SetTriggerMode(ENUM_TRIGGER_MODE.RfidMode, ConnectsOverSerial);
 
                         barcodeScanner?.ActiveScanner?.DisableScanner();
@@ -567,7 +567,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
             // In barcode mode on a serial reader the trigger belongs to the barcode engine, so no
             // RFID inventory is started or stopped.
-            if (currentOptions.ScannerMode != ScannerType.RFID && ConnectsOverSerial)
+            if (currentOptions.ScannerMode != ScannerType.Rfid && ConnectsOverSerial)
             {
                 return false;
             }
@@ -602,7 +602,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
         public async Task StopScan()
         {
-            if (currentOptions.ScannerMode != ScannerType.RFID && ConnectsOverSerial)
+            if (currentOptions.ScannerMode != ScannerType.Rfid && ConnectsOverSerial)
             {
                 return;
             }
@@ -658,7 +658,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                             tag.TagID,
                             key =>
                             {
-                                var rfidTag = new RfidTag { Value = tag.TagID, RSSI = tag.PeakRSSI, EntryMethod = EntryMethod.RFID };
+                                var rfidTag = new RfidTag { Value = tag.TagID, RSSI = tag.PeakRSSI, EntryMethod = EntryMethod.Scanned };
                                 convertedTags.Add(rfidTag);
                                 return rfidTag;
                             },
@@ -741,13 +741,13 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             logger.Verbose("RFID reader appeared");
             // An appeared reader replaces the shared device used by the next Connect.
             rfidReaderDevice = readerDevice;
-            OnScannerAppearanceChanged?.Invoke(ScannerAppearance.Connected);
+            OnScannerAppearanceChanged?.Invoke(ScannerAppearance.Appeared);
         }
 
         public void RFIDReaderDisappeared(ReaderDevice readerDevice)
         {
             logger.Verbose("RFID reader disappeared");
-            OnScannerAppearanceChanged?.Invoke(ScannerAppearance.Disconnected);
+            OnScannerAppearanceChanged?.Invoke(ScannerAppearance.Disappeared);
             // A vanished reader is disconnected, which also drops the scan handler and the
             // gathered tags.
             Disconnect();

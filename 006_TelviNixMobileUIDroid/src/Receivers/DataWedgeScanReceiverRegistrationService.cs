@@ -26,7 +26,7 @@ public class DataWedgeScanReceiverRegistrationService
             intentCategory: "scan",
             intentDataKey: "com.motorolasolutions.emdk.datawedge.data_string");
 
-        return this.RegisterDataWedgeReceiver(activity, acceptBarcodeHardwareScans, BarcodeHardwareScannerType.Zebra, intentProperties, onHardwareScan);
+        return this.RegisterDataWedgeReceiver(activity, acceptBarcodeHardwareScans, BarcodeHardwareScannerType.ZebraDataWedge, intentProperties, onHardwareScan);
     }
 
     public DataWedgeScanReceiver? RegisterGenericDataWedgeScanReceiver(
@@ -41,7 +41,7 @@ public class DataWedgeScanReceiverRegistrationService
                 intentCategory: this.preferencesManager.DataWedgeIntentCategory,
                 intentDataKey: this.preferencesManager.DateWedgeIntentDataKey);
 
-            return this.RegisterDataWedgeReceiver(activity, acceptBarcodeHardwareScans, BarcodeHardwareScannerType.DataWedge, intentProperties, onHardwareScan);
+            return this.RegisterDataWedgeReceiver(activity, acceptBarcodeHardwareScans, BarcodeHardwareScannerType.GenericIntent, intentProperties, onHardwareScan);
         }
 
         return null;
@@ -56,10 +56,10 @@ public class DataWedgeScanReceiverRegistrationService
     {
         switch (acceptBarcodeHardwareScans)
         {
-            case BarcodeHardwareScanAcceptance.None:
+            case BarcodeHardwareScanAcceptance.Never:
                 return null;
 
-            case BarcodeHardwareScanAcceptance.OnlyDataWedge:
+            case BarcodeHardwareScanAcceptance.WhenPreferred:
                 if (this.preferencesManager.BarcodeHardwareScannerType != scannerType)
                 {
                     return null;
@@ -74,12 +74,12 @@ public class DataWedgeScanReceiverRegistrationService
 
         var receiver = new DataWedgeScanReceiver(intentProperties.IntentDataKey, value =>
         {
-            if (acceptBarcodeHardwareScans == BarcodeHardwareScanAcceptance.DetectAndRemember)
+            if (acceptBarcodeHardwareScans == BarcodeHardwareScanAcceptance.Always)
             {
                 this.preferencesManager.BarcodeHardwareScannerType = scannerType;
             }
 
-            onHardwareScan.Invoke(value, ScannerType.Hardware);
+            onHardwareScan.Invoke(value, ScannerType.Barcode);
         });
 
         ContextCompat.RegisterReceiver(activity, receiver, filter, ContextCompat.ReceiverExported);

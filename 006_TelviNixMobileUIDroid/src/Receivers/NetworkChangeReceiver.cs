@@ -15,7 +15,7 @@ public class NetworkChangeReceiver : BroadcastReceiver
 
         if (networkStatusProvider.IsOffline)
         {
-            scheduler.Cancel(ScheduleTasks.SyncAdhoc);
+            scheduler.Cancel(ScheduleTasks.BackgroundRecordPush, false);
             return;
         }
 
@@ -26,6 +26,6 @@ public class NetworkChangeReceiver : BroadcastReceiver
             return;
         }
 
-        scheduler.Schedule(ScheduleTasks.SyncAdhoc, initialStartDelayInMinutes: 15, scheduleIntervalInMinutes: 15);
+        scheduler.Schedule(ScheduleTasks.BackgroundRecordPush, startSeconds: 15 * 60, repeatMinutes: 15);
     }
 }

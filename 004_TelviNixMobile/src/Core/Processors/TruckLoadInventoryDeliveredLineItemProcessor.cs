@@ -6,7 +6,7 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using IoC = TelviNix.Mobile.Core.IoC;
+using IoC = TelviNix.Mobile.IoC;
 
 namespace TelviNix.Mobile.Core.Processors
 {

@@ -57,11 +57,11 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
         }
 
         /// <summary>
-        /// Returns isSuccess, shouldEnterManually (set only when no full code is mapped to the
+        /// Returns success, sendToSupport (set only when no full code is mapped to the
         /// empty code) and a message; assetEntry.ProductCode and ExpDate may already be changed
         /// when it fails.
         /// </summary>
-        public async Task<(bool isSuccess, bool shouldEnterManually, string validationMessage)> AssignFullProductCode(IAdapter adapter, AssetEntry assetEntry, IBarcodeScanner barcodeScanner)
+        public async Task<(bool success, bool sendToSupport, string message)> AssignFullProductCode(IAdapter adapter, AssetEntry assetEntry, IBarcodeScanner barcodeScanner)
         {
             var options = action.FullProductCodeAssignmentOptions;
 

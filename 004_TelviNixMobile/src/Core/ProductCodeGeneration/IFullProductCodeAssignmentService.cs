@@ -10,7 +10,7 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration;
 public interface IFullProductCodeAssignmentService
 {
     /// <summary>
-    /// Keeps a user cancellation apart from a failure; error carries the failure message.
+    /// sendToSupport marks a failure to report to support; message carries the failure message.
     /// </summary>
-    Task<(bool assigned, bool cancelled, string error)> AssignFullProductCode(IAdapter adapter, AssetEntry assetEntry, IBarcodeScanner barcodeScanner);
+    Task<(bool success, bool sendToSupport, string message)> AssignFullProductCode(IAdapter adapter, AssetEntry assetEntry, IBarcodeScanner barcodeScanner);
 }

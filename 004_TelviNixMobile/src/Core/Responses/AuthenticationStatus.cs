@@ -6,9 +6,10 @@ public enum AuthenticationStatus
     /// Zero is Success, so a default-initialized status reads as success.
     /// </summary>
     Success = 0,
-    InvalidUserPassword = 1,
+    InvalidPassword = 1,
     LockedOut = 2,
     InvalidApiKey = 3,
-    UserNotFound = 4,
-    OtherError = 5
+    InvalidUsername = 4,
+    GeneralError = 5,
+    Offline = 6
 }

@@ -6,7 +6,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Services.Entities.Base;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.RestApi.Interface.Common;
 using TelviNix.RestApi.Interface.Models;

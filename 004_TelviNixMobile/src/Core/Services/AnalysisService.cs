@@ -1,6 +1,5 @@
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Services.Entities.Base;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Mobile.Extensions;

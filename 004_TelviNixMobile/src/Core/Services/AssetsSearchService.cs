@@ -217,8 +217,7 @@ namespace TelviNix.Mobile.Core.Services
                     // fetchExpirationDate is passed to the mapper and is never part of the
                     // request.
                     return assetQueryResultMapper.MapAssetQueryResult(assetsSearchResults, fetchExpirationDate);
-                },
-                shouldShowWaitCursor: true);
+                });
         }
 
         /// <summary>
@@ -253,8 +252,7 @@ namespace TelviNix.Mobile.Core.Services
                     var assetsSearchResults = await GetAndThrowIfError(assetsByTagForAction);
 
                     return assetQueryResultMapper.MapAssetQueryResult(assetsSearchResults, fetchExpirationDate);
-                },
-                shouldShowWaitCursor: true);
+                });
             }
 
         /// <summary>
@@ -290,8 +288,7 @@ namespace TelviNix.Mobile.Core.Services
                     var assetsSearchResults = await GetAndThrowIfError(assetsByTagForAction);
 
                     return assetQueryResultMapper.MapAssetQueryResult(assetsSearchResults);
-                },
-                shouldShowWaitCursor: true);
+                });
         }
 
         /// <summary>
@@ -387,8 +384,7 @@ namespace TelviNix.Mobile.Core.Services
                     var assetsSearchResults = await GetAndThrowIfError(assetsByTagForUnmakePack);
 
                     return assetQueryResultMapper.MapAssetQueryResult(assetsSearchResults);
-                },
-                shouldShowWaitCursor: true);
+                });
         }
 
         /// <summary>
@@ -408,8 +404,7 @@ namespace TelviNix.Mobile.Core.Services
                     var assetsSearchResults = await GetAndThrowIfError(assetsByTagForAddToPack);
 
                     return assetQueryResultMapper.MapAssetQueryResult(assetsSearchResults);
-                },
-                shouldShowWaitCursor: true);
+                });
         }
 
         /// <summary>
@@ -430,8 +425,7 @@ namespace TelviNix.Mobile.Core.Services
                     {
                         Data = result
                     };
-                },
-                shouldShowWaitCursor: true);
+                });
         }
     }
 }

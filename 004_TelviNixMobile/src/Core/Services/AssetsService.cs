@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using ServiceStack;
 using TelviNix.Mobile.Common.RestApi.Request;
-using TelviNix.Mobile.Core.Exceptions;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
@@ -558,7 +557,7 @@ namespace TelviNix.Mobile.Core.Services
 
         public async Task CreateReclassifyAssetsRecord(DateTime startedDate, DateTime effectiveDate,
             List<AssetEntry> assets, int? productCodeId, DynamicFormEntry[] dynamicFormEntries,
-            IEnumerable<Geolocation> geolocations)
+            IEnumerable<Models.Geolocation> geolocations)
         {
             // With no shared product code, every asset must carry its own, because the request
             // below reads ae.ProductCode.Id and would otherwise fail while building the request.

@@ -12,7 +12,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Exceptions;
 using TelviNix.RestApi.Interface.Common;
 using TelviNix.RestApi.Interface.Models;
 using HttpMethod = System.Net.Http.HttpMethod;

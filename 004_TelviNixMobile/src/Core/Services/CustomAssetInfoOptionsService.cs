@@ -162,7 +162,7 @@ public class CustomAssetInfoOptionsService : BaseService
                     };
                 }
 
-                var result = await PostAndThrowIfError(request, suppressBusy: true, retryNetworkProblems: true);
+                var result = await PostAndThrowIfError(request);
 
                 List<CustomAssetInfoOption>? results = null;
                 if (result?.Options != null)
@@ -186,7 +186,7 @@ public class CustomAssetInfoOptionsService : BaseService
             }
             catch
             {
-                // Any exception, including one from the post after its retries, starts the
+                // Any exception, including one from the post, starts the
                 // 90-second pause before rethrowing; a later success does not clear it, it simply
                 // expires.
                 lastFault = DateTime.UtcNow;

@@ -44,7 +44,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = response
 				};
-			}, executeOffline: false);
+			});
 		}
 
 		private static GuideNumberRequestResponse MapResponse(ElectronicGuideNumberForReturnsResponse response)

@@ -183,7 +183,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = response.Rows.Select(MapTripResult)
 				};
-			}, showLoadingIndicator: false);
+			});
 		}
 
 		public async Task<ApiResponse<IEnumerable<Trip>>> GetTripsForBranchTransferSend(int locationId)
@@ -201,7 +201,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = response.Rows.Select(MapTripResult)
 				};
-			}, showLoadingIndicator: false);
+			});
 		}
 
 		public async Task<ApiResponse<IEnumerable<Trip>>> GetTripsForBranchTransferReceive(int locationId)
@@ -219,7 +219,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = response.Rows.Select(MapTripResult)
 				};
-			}, showLoadingIndicator: false);
+			});
 		}
 
 		private Trip MapTripResult(TripResponse tripResponse)
@@ -256,7 +256,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = response
 				};
-			}, showLoadingIndicator: false);
+			});
 		}
 
 		public async Task<ApiResponse<List<AssetSearchResult>>> ValidateAssetForTrip(SortTripAction action, string tag)
@@ -287,7 +287,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = new List<AssetSearchResult>() { assetSearchResult }
 				};
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		public async Task<ApiResponse<List<AssetSearchResult>>> PickAssetForTrip(SortTripAction action, string tag)
@@ -322,7 +322,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = new List<AssetSearchResult>() { assetSearchResult }
 				};
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		private static AssetAlert MapAlertFrom(TripAssetAlert assetAlert)
@@ -353,7 +353,7 @@ namespace TelviNix.Mobile.Core.Services
 
 				await DeleteAndThrowIfError(request);
 				return new ApiResponse();
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		/// <summary>
@@ -375,7 +375,7 @@ namespace TelviNix.Mobile.Core.Services
 
 				await PostAndThrowIfError(request);
 				return new ApiResponse();
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		/// <summary>
@@ -397,7 +397,7 @@ namespace TelviNix.Mobile.Core.Services
 
 				await PostAndThrowIfError(request);
 				return new ApiResponse();
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		public async Task<ApiResponse> SetNextDeliveryCounter(int locationId)
@@ -419,7 +419,7 @@ namespace TelviNix.Mobile.Core.Services
 				repo.SetValue(locationId, 317, nextDeliveryCounter.ToString());
 
 				return new ApiResponse();
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		public async Task<ApiResponse<SortedTripDetails>> GetSortedTripDetails(int locationId, string tripNumber)
@@ -439,7 +439,7 @@ namespace TelviNix.Mobile.Core.Services
 				{
 					Data = response
 				};
-			}, showLoadingIndicator: true);
+			});
 		}
 
 		/// <summary>
@@ -480,8 +480,7 @@ namespace TelviNix.Mobile.Core.Services
 			{
 				await PostAndThrowIfError(request);
 				return new ApiResponse();
-			}
-			, showLoadingIndicator: false );
+			});
 		}
 		#endregion
 	}

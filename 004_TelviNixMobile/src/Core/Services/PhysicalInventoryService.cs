@@ -11,7 +11,7 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Services;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.RestApi.Interface.Models.Request;
-using RequestType = TelviNix.Mobile.Core.Http.RequestType;
+using RequestType = TelviNix.Mobile.Core.Services.RequestType;
 
 namespace TelviNix.Mobile.Core.Services
 {
@@ -44,7 +44,7 @@ namespace TelviNix.Mobile.Core.Services
 
                 // Status is fetched with RequestType.Files, unlike the validate calls below, which
                 // use the default request type.
-                var queryResult = await GetAndThrowIfError(request, pushSyncIfServerIsBusy: true, requestType: RequestType.Files);
+                var queryResult = await GetAndThrowIfError(request, requestType: RequestType.Files);
 
                 // A null Rows is treated as an empty result, which gives an audit status with no
                 // valid and no invalid assets.
@@ -88,7 +88,7 @@ namespace TelviNix.Mobile.Core.Services
                 };
 
                 return response;
-            }, sendErrorToSentry: true);
+            });
         }
 
         private static AuditAssetInfo MapOne(PhysicalInventoryAuditAsset auditAsset, ProductCode productCode, bool hasInvalidProductCode = false)
@@ -119,11 +119,11 @@ namespace TelviNix.Mobile.Core.Services
                     IncludeContainerChildren = fetchContainerChildren,
                 };
 
-                var queryResult = await GetAndThrowIfError<AssetQueryResult>(validateAssetRequest, pushSyncIfServerIsBusy: true);
+                var queryResult = await GetAndThrowIfError<AssetQueryResult>(validateAssetRequest);
 
                 // The second argument is always false for both tag and serial validation.
                 return assetQueryResultMapper.MapAssetQueryResult(queryResult, false);
-            }, sendErrorToSentry: false);
+            });
         }
 
         public async Task<ApiResponse<List<AssetSearchResult>>> ValidateAssetBySerial(PhysicalInventoryAuditSelections selections, string serialNumber, bool fetchContainerChildren)
@@ -140,10 +140,10 @@ namespace TelviNix.Mobile.Core.Services
                     IncludeContainerChildren = fetchContainerChildren,
                 };
 
-                var queryResult = await GetAndThrowIfError<AssetQueryResult>(validateAssetRequest, pushSyncIfServerIsBusy: true);
+                var queryResult = await GetAndThrowIfError<AssetQueryResult>(validateAssetRequest);
 
                 return assetQueryResultMapper.MapAssetQueryResult(queryResult, false);
-            }, sendErrorToSentry: false);
+            });
         }
 
         public async Task CreatePhysicalInventoryAudit(PhysicalInventoryAction action, int locationId)

@@ -40,10 +40,10 @@ namespace TelviNix.Mobile.Core.Services
                     NewAssetFamilyId = newAssetFamilyId
                 };
 
-                var response = await GetAndThrowIfError(request, pushSyncIfServerIsBusy: true);
+                var response = await GetAndThrowIfError(request);
                 // The raw response is wrapped; errors go to Sentry through the wrapper.
                 return new ApiResponse<ValidateResponse> { Data = new ValidateResponse(response) };
-            }, sendErrorToSentry: true);
+            });
         }
 
         /// <summary>

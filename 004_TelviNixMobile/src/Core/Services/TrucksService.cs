@@ -181,8 +181,7 @@ public class TrucksService : BaseService
     }
 
     /// <summary>
-    /// Errors are wrapped into the ApiResponse instead of thrown, and crashSilently is false for
-    /// every query in this class.
+    /// Errors are wrapped into the ApiResponse instead of thrown.
     /// </summary>
     public async Task<ApiResponse<IEnumerable<TripForUnloadTruck>>> GetTripsForTruck(int truckLocationId) 
     {
@@ -200,7 +199,7 @@ public class TrucksService : BaseService
             {
                 Data = response.Rows.Select(t => MapTrip(t, response.LastTripNumberUsed))
             };
-        }, crashSilently: false);
+        });
         
     }
 
@@ -255,7 +254,7 @@ public class TrucksService : BaseService
             {
                 Data = response
             };
-        }, crashSilently: false);
+        });
     }
 
     /// <summary>
@@ -275,6 +274,6 @@ public class TrucksService : BaseService
             {
                 Data = response.Rows
             };
-        }, crashSilently: false);
+        });
     }
 }

@@ -21,7 +21,7 @@ namespace TelviNix.Mobile.Core.Services
             return await ExecuteApiAndWrapErrors(async () =>
             {
                 var request = new CurrentUserDetailsRequest();
-                var response = await GetAndThrowIfError(request, requiresAuthentication: true);
+                var response = await GetAndThrowIfError(request, useAuthToken: true);
 
                 return new ApiResponse<User>
                 {
@@ -35,7 +35,7 @@ namespace TelviNix.Mobile.Core.Services
                         UserType = MapUserType(response.Type)
                     }
                 };
-            }, refreshLocationsAndUserDetailsOnAuthExpired: false);
+            });
         }
 
         #endregion

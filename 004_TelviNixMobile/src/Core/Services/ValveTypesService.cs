@@ -1,7 +1,6 @@
 using System.Linq;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Mobile.Core.Interfaces.Services;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;

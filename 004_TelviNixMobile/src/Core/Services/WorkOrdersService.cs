@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Core.Interfaces.Services;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Extensions;
@@ -47,7 +46,7 @@ namespace TelviNix.Mobile.Core.Services
                     LocationTId = locationId
                 };
 
-                var response = await GetAndThrowIfError(request, requiresAuthentication: true);
+                var response = await GetAndThrowIfError(request, useAuthToken: true);
                 // The server may not have the fulfilments recorded on this device yet, so they are
                 // removed from the list here.
                 var workOrdersFulfilledOnThisDevice = recordWorkOrderRepository.GetIdsOfWorkOrdersFulfilledOnThisDevice();
@@ -63,7 +62,7 @@ namespace TelviNix.Mobile.Core.Services
                 {
                     Data = mappedResponse
                 };
-            }, refreshLocationsAndUserDetailsOnAuthExpired: false);
+            });
         }
 
         #endregion

@@ -31,5 +31,10 @@ namespace TelviNix.Mobile.Core.Specifications
         {
             return actionUseStateSpecification.IsSatisfiedBy(asset, action);
         }
+
+        public bool IsSatisfiedBy(int? useStateId, IAction action)
+        {
+            return actionUseStateSpecification.IsSatisfiedBy(useStateId, action);
+        }
     }
 }

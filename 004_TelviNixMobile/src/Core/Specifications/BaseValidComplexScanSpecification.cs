@@ -69,7 +69,7 @@ namespace TelviNix.Mobile.Core.Specifications
 		private void DropPrefixConstant(ScannedItem scannedItem)
 		{
 			// Typed values keep their prefix only in subclasses that return true here.
-			if (SkipStripPrefixOnManualEntry && scannedItem.Tag.EntryMethod == ValueEntryMethod.Typed)
+			if (SkipStripPrefixOnManualEntry && scannedItem.Tag.EntryMethod == EntryMethod.Manual)
 				return;
 
 			if (MatchesPrefix(scannedItem))

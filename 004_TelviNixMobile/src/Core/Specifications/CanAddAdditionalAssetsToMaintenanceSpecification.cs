@@ -1,9 +1,8 @@
+using TelviNix.Mobile.Core.GlobalProperty;
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Api.Audit;
-using TelviNix.Mobile.Models.Api.WorkOrder;
 using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.Core.Specifications

@@ -60,5 +60,23 @@ namespace TelviNix.Mobile.Core.Specifications
 
             return this.actionUseStateSpecification.IsSatisfiedBy(asset, action);
         }
+
+        /// <summary>
+        /// Like a search result, a bare use state skips the check only for branch transfers.
+        /// </summary>
+        public bool IsSatisfiedBy(int? useStateId, IAction action)
+        {
+            if(useStateId == null || action == null)
+            {
+                return true;
+            }
+
+            if(action is BaseDeliveryAction { IsBranchTransfer: true })
+            {
+                return true;
+            }
+
+            return this.actionUseStateSpecification.IsSatisfiedBy(useStateId, action);
+        }
     }
 }

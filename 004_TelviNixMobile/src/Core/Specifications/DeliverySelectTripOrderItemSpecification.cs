@@ -8,7 +8,7 @@ public class DeliverySelectTripOrderItemSpecification : BaseSelectTripOrderItemS
     {
         // The trip spec is resolved from the container, not injected, so trips are checked against
         // local order trips.
-        TripSpecification = IoC.Resolve<ValidLocalOrderTripSpecification>();
+        TripSpecification = IoC.Resolve<ValidOrderTripSpecification>();
     }
 
     protected override ValidTripSpecification TripSpecification { get; }

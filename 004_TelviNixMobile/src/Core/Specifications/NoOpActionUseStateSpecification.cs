@@ -17,5 +17,10 @@ namespace TelviNix.Mobile.Core.Specifications
         {
             return true;
         }
+
+        public bool IsSatisfiedBy(int? useStateId, IAction action)
+        {
+            return true;
+        }
     }
 }

@@ -53,4 +53,7 @@ public enum ScanItemType
     BranchOrTruckLocationStr,
     CommonCarrier,
     BranchLocationOrHolder,
+    DeliveryNumber,
+    Description,
+    Item,
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TelviNix.Mobile.Data.Resources;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.UI.Actions;
@@ -148,6 +147,11 @@ namespace TelviNix.Mobile.Core.Specifications
                 return IoC.Resolve<BranchTransferSelectTripOrderItemSpecification>();
             }
 
+            if (types.ContainsExact(ScanItemType.OrderTrip, ScanItemType.DeliveryNumber))
+            {
+                return IoC.Resolve<SelectOrderItemSpecification>();
+            }
+
             // The rack id is read from the current action, which must be a FillAction. If no rack
             // is chosen, the id is null and the asset family check later fails every scan.
             if (types.ContainsExact(ScanItemType.Rack, ScanItemType.AssetFamiliesForRack))
@@ -216,6 +220,8 @@ namespace TelviNix.Mobile.Core.Specifications
             switch(type)
             {
                 case ScanItemType.Any:
+                case ScanItemType.Description:
+                case ScanItemType.Item:
                     return IoC.Resolve<AnyScanStringSpecification>();
                 case ScanItemType.LocationStr:
                     return IoC.Resolve<ValidLocationStringSpecification>();
@@ -276,7 +282,7 @@ namespace TelviNix.Mobile.Core.Specifications
                 case ScanItemType.Trip:
                     return IoC.Resolve<ValidTripSpecification>();
                 case ScanItemType.OrderTrip:
-                    return IoC.Resolve<ValidLocalOrderTripSpecification>();
+                    return IoC.Resolve<ValidOrderTripSpecification>();
                 case ScanItemType.MaintenanceWorkOrderTrip:
                     return IoC.Resolve<ValidLocalMaintenanceWorkOrderTripSpecification>();
                 case ScanItemType.OrderOrAdHocTrip:

@@ -2,7 +2,6 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Specifications;
 
 namespace TelviNix.Mobile.Core.Specifications;
 
@@ -37,7 +36,7 @@ public class ValidDeliveryNumberSpecification : BaseValidComplexScanSpecificatio
     {
         get
         {
-            var prefix = PatternMatching.GetDeliveryNumberPrefix(deviceConfig.AccountingSystemAbbrev);
+            var prefix = PatternMatching.GetOrderNumberPrefix(deviceConfig.AccountingSystemAbbrev);
             // A null result tells the base class there is no prefix to check for this accounting
             // system.
             return prefix.HasValue() 

@@ -9,5 +9,5 @@ public interface IBarcodeUnusedValidator
     /// <summary>
     /// Only a tag is passed, even though the method name mentions a serial number.
     /// </summary>
-    Task<(bool isValid, string error)> ValidateTagAndSerialNumber(string tag);
+    Task<(bool isValid, string message)> ValidateTagAndSerialNumber(string tag);
 }

@@ -4,9 +4,9 @@ namespace TelviNix.Mobile.Core.Validators;
 
 /// <summary>
 /// Checks a tag and serial number together for an asset that is about to be created. On failure,
-/// error carries the message.
+/// errorMessage carries the message.
 /// </summary>
 public interface INewAssetValidator
 {
-    (bool isValid, string error) ValidateTagAndSerialNumber(Tag tag, string serialNumber);
+    (bool isValid, string errorMessage) ValidateTagAndSerialNumber(Tag tag, string serialNumber);
 }

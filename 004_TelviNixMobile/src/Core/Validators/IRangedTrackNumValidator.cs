@@ -8,5 +8,5 @@ namespace TelviNix.Mobile.Core.Validators;
 /// </summary>
 public interface IRangedTrackNumValidator
 {
-    (bool isValid, string error) Validate(string tag, RangedTrackNumConstraints constraints);
+    (bool Valid, string ErrorMessage) Validate(string tag, RangedTrackNumConstraints constraints);
 }

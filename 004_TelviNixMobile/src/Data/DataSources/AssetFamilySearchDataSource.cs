@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Data.Repositories.Interfaces.Live;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;

@@ -6,7 +6,7 @@ namespace TelviNix.Mobile.Data.Tables;
 /// <summary>
 /// Local cache of assets linked to orders.
 /// </summary>
-[Table(nameof(OrderAssets))]
+[Table("OrderAssets")]
 public class OrderAssetsTable
 {
     [PrimaryKey] public int Id { get; set; }

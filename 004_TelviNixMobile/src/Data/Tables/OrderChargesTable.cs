@@ -11,7 +11,7 @@ namespace TelviNix.Mobile.Data.Tables
         [PrimaryKey]
         public int Id { get; set; }
         public int OrderId { get; set; }
-        public float LineNumber { get; set; }
+        public decimal? LineNumber { get; set; }
         public string Code { get; set; }
         public string Description { get; set; }
         public decimal Amount { get; set; }

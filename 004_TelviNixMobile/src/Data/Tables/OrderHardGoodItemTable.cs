@@ -13,9 +13,12 @@ namespace TelviNix.Mobile.Data.Tables
         public int OrderId { get; set; }
         public int HardGoodProductCodeId { get; set; }
         public int OrderItemOwnerFlagId { get; set; }
-        public float AccountingLineNumber { get; set; }
+        public decimal? AccountingLineNumber { get; set; }
         public int OrderQuantity { get; set; }
         public string LineLevelComments { get; set; }
         public string LineLevelUnitOfMeasure { get; set; }
+        public decimal? UnitPrice { get; set; }
+        public decimal? TaxRate { get; set; }
+        public string Currency { get; set; }
     }
 }

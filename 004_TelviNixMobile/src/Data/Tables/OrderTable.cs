@@ -59,5 +59,17 @@ namespace TelviNix.Mobile.Data.Tables
         public int? BillFromAddressId { get; set; }
         public int? ShipToAddressId { get; set; }
         public int? ShipFromAddressId { get; set; }
+        public int? HolderId { get; set; }
+        public short Status { get; set; }
+        public int Priority { get; set; }
+        public string SalesInvoiceNumber { get; set; }
+        public bool IsPricingRequired { get; set; }
+        public bool IsPriceAdjustmentAllowed { get; set; }
+        public bool IsCashOrder { get; set; }
+        public bool IsOrderForAssetsNotReadyForSale { get; set; }
+        public string PaymentCollectionComments { get; set; }
+        public string CarrierName { get; set; }
+        public string CarrierTaxId { get; set; }
+        public string CompanyTaxId { get; set; }
     }
 }

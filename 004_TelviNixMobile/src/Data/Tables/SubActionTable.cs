@@ -15,5 +15,6 @@ namespace TelviNix.Mobile.Data.Tables
         public bool LimitToSingleAsset { get; set; }
         public int SortOrder { get; set; }
         public string UseStateIdFilter { get; set; }
+        public int? SubActionGroupId { get; set; }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using static TelviNix.Mobile.Extensions.DateTimeOffsetExtensions;
 
 namespace TelviNix.Mobile.Infrastructure.Interfaces
 {

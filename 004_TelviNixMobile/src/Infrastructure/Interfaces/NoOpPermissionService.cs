@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Xamarin.Essentials;
+using Microsoft.Maui.ApplicationModel;
 
 namespace TelviNix.Mobile.Infrastructure.Interfaces
 {
@@ -29,6 +29,16 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         }
 
         public Task<PermissionStatus> RequestPushNotificationPermission()
+        {
+            return Task.FromResult(PermissionStatus.Unknown);
+        }
+
+        public Task<PermissionStatus> CheckMicrophonePermissionStatus()
+        {
+            return Task.FromResult(PermissionStatus.Unknown);
+        }
+
+        public Task<PermissionStatus> RequestMicrophonePermission()
         {
             return Task.FromResult(PermissionStatus.Unknown);
         }

@@ -1,4 +1,4 @@
-namespace TelviNix.Mobile.Infrastructure.Printing
+namespace TelviNix.Mobile.Infrastructure.Printing.Printers.Zebra
 {
     using System;
     using System.Threading.Tasks;

@@ -5,8 +5,6 @@ using TelviNix.Mobile.UI;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Controllers.Results;
-using IViews = TelviNix.Mobile.Infrastructure.Interfaces.IViews;
 using MobileViews = TelviNix.Mobile.Infrastructure.Interfaces.MobileViews;
 
 using L = TelviNix.Mobile.Localization.LocalizableStrings;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TelviNix.Mobile.Logging;
-using TelviNix.Mobile.Sheets.Models;
 
 namespace TelviNix.Mobile.Models.Mapping
 {

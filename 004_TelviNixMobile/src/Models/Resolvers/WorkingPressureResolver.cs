@@ -2,7 +2,6 @@ using System.Linq;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
-using TelviNix.Mobile.Extensions.Units;
 using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.Models.Resolvers;

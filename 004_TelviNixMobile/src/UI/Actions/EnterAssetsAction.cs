@@ -15,7 +15,7 @@ public abstract class EnterAssetsAction : PersistedAction, IEnterAssetsAction
 
     protected EnterAssetsAction(MobileAction action, ActionConfig config, ActionState state, IGeolocationService geolocationService) : base(action, config, state, geolocationService) { }
 
-    public virtual IEnumerable<(string title, Func<IActionAdapter, EnterAssetsComponentController, Task>)> AdditionalMenuItems => null;
+    public virtual IEnumerable<(string, Func<IActionAdapter, EnterAssetsComponentController, Task>)> AdditionalMenuItems => null;
 
     public virtual bool CanContinueFromEnterAssets
     {

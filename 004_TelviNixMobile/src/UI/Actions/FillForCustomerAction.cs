@@ -4,7 +4,7 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing;
-using TelviNix.Mobile.Infrastructure.Printing.Documents.DeliveryDocuments;
+using TelviNix.Mobile.Infrastructure.Printing.Documents.Delivery;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Search;

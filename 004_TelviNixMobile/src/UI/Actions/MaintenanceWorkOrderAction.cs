@@ -143,7 +143,7 @@ namespace TelviNix.Mobile.UI.Actions
 
         public override int ComputedActionId
         {
-            get { return (int)ActionId.MaintenanceWorkOrder; }
+            get { return (int)ActionType.MaintenanceWorkOrder; }
         }
 
         /// <summary>

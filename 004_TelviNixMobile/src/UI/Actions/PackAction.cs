@@ -183,7 +183,7 @@ namespace TelviNix.Mobile.UI.Actions
 		};
 
 		public bool DoesNotRequireAssets => false;
-		public IEnumerable<(string Text, Func<IActionAdapter, EnterAssetsComponentController, Task> Action)> AdditionalMenuItems => null;
+		public IEnumerable<(string, Func<IActionAdapter, EnterAssetsComponentController, Task>)> AdditionalMenuItems => null;
 
 		/// <summary>
 		/// The 'pack quantity' custom asset info

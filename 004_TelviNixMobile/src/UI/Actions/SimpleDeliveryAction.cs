@@ -120,7 +120,7 @@ namespace TelviNix.Mobile.UI.Actions
                 transferredAssets = assets;
         }
 
-        public IEnumerable<(string Text, Func<IActionAdapter, EnterAssetsComponentController, Task> OnSelected)> AdditionalMenuItems => 
+        public IEnumerable<(string, Func<IActionAdapter, EnterAssetsComponentController, Task>)> AdditionalMenuItems => 
             new List<(string Text, Func<IActionAdapter, EnterAssetsComponentController, Task> OnSelected)>
             {
                 (LocalizableStrings.MenuRestart, RestartContainer)

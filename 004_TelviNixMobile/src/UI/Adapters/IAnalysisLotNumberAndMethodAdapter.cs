@@ -1,5 +1,4 @@
 using TelviNix.Mobile.Enums;
-using TelviNix.Mobile.Input.InputManager;
 using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.Adapters;

@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Input.InputManager;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Enums;
 

@@ -1,5 +1,4 @@
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.Input.InputManager;
 
 namespace TelviNix.Mobile.UI.Adapters;
 

@@ -1,5 +1,4 @@
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.Input.InputManager;
 using TelviNix.Mobile.UI.Constants;
 
 namespace TelviNix.Mobile.UI.Adapters;

@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Input.InputManager;
 using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.Adapters;

@@ -1,5 +1,3 @@
-using TelviNix.Mobile.Input.InputManager;
-
 namespace TelviNix.Mobile.UI.Adapters;
 
 /// <summary>

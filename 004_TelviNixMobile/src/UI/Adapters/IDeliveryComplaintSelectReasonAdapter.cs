@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TelviNix.Mobile.Common.Utilities;
 using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.Adapters

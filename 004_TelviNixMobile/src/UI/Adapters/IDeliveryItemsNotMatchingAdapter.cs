@@ -1,5 +1,3 @@
-using TelviNix.Mobile.Common.Utilities;
-
 namespace TelviNix.Mobile.UI.Adapters
 {
     /// <summary>

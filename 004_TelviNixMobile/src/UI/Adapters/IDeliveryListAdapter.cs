@@ -1,5 +1,4 @@
 using System;
-using TelviNix.Mobile.Common.Utilities;
 using TelviNix.Mobile.Enums;
 using System.Threading.Tasks;
 

@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Common.Utilities;
 using TelviNix.Mobile.UI.ViewModels;
 
 namespace TelviNix.Mobile.UI.Adapters

@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Common.Utilities;
 using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;

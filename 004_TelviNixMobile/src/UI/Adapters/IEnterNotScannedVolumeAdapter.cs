@@ -1,5 +1,4 @@
 using System;
-using TelviNix.Mobile.Common.Utilities;
 using System.Collections.Generic;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Constants;

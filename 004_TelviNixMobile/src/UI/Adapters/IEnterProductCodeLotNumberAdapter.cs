@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Common.Utilities;
 using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.Adapters

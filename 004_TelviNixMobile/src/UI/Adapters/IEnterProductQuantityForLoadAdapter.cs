@@ -1,5 +1,4 @@
 using System;
-using TelviNix.Mobile.Common.Utilities;
 
 namespace TelviNix.Mobile.UI.Adapters
 {

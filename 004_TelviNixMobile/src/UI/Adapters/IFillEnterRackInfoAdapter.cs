@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Common.Utilities;
 
 namespace TelviNix.Mobile.UI.Adapters
 {

@@ -7,7 +7,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Controllers.Abstract;
 using TelviNix.Mobile.UI.ViewModels;
 
 namespace TelviNix.Mobile.UI.Controllers

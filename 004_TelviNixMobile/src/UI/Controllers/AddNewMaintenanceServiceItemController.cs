@@ -6,7 +6,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Controllers.Abstract;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

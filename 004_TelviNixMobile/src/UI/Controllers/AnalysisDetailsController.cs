@@ -16,12 +16,12 @@ public class AnalysisDetailsController(
 {
     private readonly Options.AnalysisDetailsOptions options = options;
     private readonly DeviceConfig deviceConfig = IoC.Resolve<IDeviceConfigManager>().Current;
-    private SearchableRowComponentController<Models.AnalyteSelectableValue> dropDownValueComponent;
-    private SearchableRowComponentController<Models.PostFillAnalyteTypeRuleAnalytes> analyteTypeComponent;
-    private SearchableRowComponentController<Models.AnalyteSelectableUom> unitOfMeasureComponent;
-    private SearchableRowComponentController<Models.AnalyticInstrument> instrumentComponent;
-    private SearchableRowComponentController<Models.AnalyticPrinciple> principleComponent;
-    private Models.AnalysisEntry analysisEntry;
+    private SearchableRowComponentController<Mobile.Models.AnalyteSelectableValue> dropDownValueComponent;
+    private SearchableRowComponentController<Mobile.Models.PostFillAnalyteTypeRuleAnalytes> analyteTypeComponent;
+    private SearchableRowComponentController<Mobile.Models.AnalyteSelectableUom> unitOfMeasureComponent;
+    private SearchableRowComponentController<Mobile.Models.AnalyticInstrument> instrumentComponent;
+    private SearchableRowComponentController<Mobile.Models.AnalyticPrinciple> principleComponent;
+    private Mobile.Models.AnalysisEntry analysisEntry;
 
     public static void Create(IAnalysisDetailsAdapter adapter, Options.AnalysisDetailsOptions options) => new AnalysisDetailsController(adapter, options);
 
@@ -33,17 +33,17 @@ public class AnalysisDetailsController(
         // Every entry opens as Untested, whatever result it carried in, so an edit must be
         // validated again before CanContinue allows Next when validation is on.
         ResetPassFail();
-        Adapter.AnalyteTypeSearchVisible = analysisEntry.AnalyteEntryType == Models.AnalyteEntryType.NewEntry;
-        Adapter.AnalyteTypeLabelAndTextVisible = analysisEntry.AnalyteEntryType == Models.AnalyteEntryType.EditEntry;
+        Adapter.AnalyteTypeSearchVisible = analysisEntry.AnalyteEntryType == Mobile.Models.AnalyteEntryType.NewEntry;
+        Adapter.AnalyteTypeLabelAndTextVisible = analysisEntry.AnalyteEntryType == Mobile.Models.AnalyteEntryType.EditEntry;
         Adapter.ValidateButtonVisible = deviceConfig.EnableAnalyteValidation;
         Adapter.PassFailCheckboxVisible = !deviceConfig.EnableAnalyteValidation;
         InitializeAnalyteEntryFields();
         // Runs after ResetPassFail, so the checkbox always starts unchecked even when the incoming
         // entry was a Pass.
-        Adapter.SetPassFailChecked = analysisEntry.AnalyteResult == Models.AnalyteResult.Pass;
+        Adapter.SetPassFailChecked = analysisEntry.AnalyteResult == Mobile.Models.AnalyteResult.Pass;
         Adapter.OnPassFailCheckChanged = isChecked =>
         {
-            analysisEntry.AnalyteResult = isChecked ? Models.AnalyteResult.Pass : Models.AnalyteResult.Fail;
+            analysisEntry.AnalyteResult = isChecked ? Mobile.Models.AnalyteResult.Pass : Mobile.Models.AnalyteResult.Fail;
             ResetPassFail();
         };
         Adapter.OnValidateAnalytePressed = deviceConfig.EnableAnalyteValidation ? ValidateAnalyte : () => { };
@@ -58,7 +58,7 @@ public class AnalysisDetailsController(
             analysisEntry.Uncertainty = uncertainty;
         });
 
-        analyteTypeComponent = new SearchableRowComponentController<Models.PostFillAnalyteTypeRuleAnalytes>(
+        analyteTypeComponent = new SearchableRowComponentController<Mobile.Models.PostFillAnalyteTypeRuleAnalytes>(
             Adapter.AnalyteTypeAdapter,
             Adapter,
             new Options.SearchOptions
@@ -66,11 +66,11 @@ public class AnalysisDetailsController(
                 Label = Localization.LocalizableStrings.AnalyteLabel,
                 SearchPlaceholder = Localization.LocalizableStrings.AnalyteLabel,
                 SearchType = Options.SearchType.CustomList,
-                Items = options.AnalyteTypeRuleAnalytes?.Cast<Models.ISelectableItem>().ToList(),
+                Items = options.AnalyteTypeRuleAnalytes?.Cast<Mobile.Models.ISelectableItem>().ToList(),
                 Required = true,
                 NoDataMessage = Localization.LocalizableStrings.NoSearchDataMessage
             },
-            new SearchableRowConfig<Models.PostFillAnalyteTypeRuleAnalytes>
+            new SearchableRowConfig<Mobile.Models.PostFillAnalyteTypeRuleAnalytes>
             {
                 SelectedAction = (analyteRule, _) =>
                 {
@@ -83,7 +83,7 @@ public class AnalysisDetailsController(
                     // Must run after the new rule is stored, since field visibility and the
                     // displayed analyte name are read from analysisEntry.AnalyteRule.
                     InitializeAnalyteEntryFields();
-                    if (analyteRule.AnalyteType.AnalyteEntryMethodType == Models.AnalyteEntryMethodTypes.DropDown)
+                    if (analyteRule.AnalyteType.AnalyteEntryMethodType == Mobile.Models.AnalyteEntryMethodTypes.DropDown)
                     {
                         dropDownValueComponent.SetOptions(new Options.SearchOptions
                         {
@@ -110,7 +110,7 @@ public class AnalysisDetailsController(
             .Split('|')
             .ToList();
         
-        unitOfMeasureComponent = new SearchableRowComponentController<Models.AnalyteSelectableUom>(
+        unitOfMeasureComponent = new SearchableRowComponentController<Mobile.Models.AnalyteSelectableUom>(
             Adapter.ValueUomAdapter,
             Adapter,
             new Options.SearchOptions
@@ -119,18 +119,18 @@ public class AnalysisDetailsController(
                 SearchPlaceholder = Localization.LocalizableStrings.UnitOfMeasure,
                 SearchType = Options.SearchType.CustomList,
                 Items = options.CanModifyAssetAnalytes || analysisEntry.AnalyteRule.UnitOfMeasureSelectableItem.All(u => u.ItemDisplayName.DoesNotHaveValue())
-                    ? deviceUom.Select(uom => new Models.AnalyteSelectableUom
+                    ? deviceUom.Select(uom => new Mobile.Models.AnalyteSelectableUom
                         {
                             ItemDisplayName = uom,
                             ItemId = deviceUom.IndexOf(uom)
                         })
-                        .Cast<Models.ISelectableItem>()
+                        .Cast<Mobile.Models.ISelectableItem>()
                         .ToList()
                     : analysisEntry.AnalyteRule.UnitOfMeasureSelectableItem,
                 Required = true,
                 NoDataMessage = Localization.LocalizableStrings.NoSearchDataMessage
             },
-            new SearchableRowConfig<Models.AnalyteSelectableUom>
+            new SearchableRowConfig<Mobile.Models.AnalyteSelectableUom>
             {
                 SelectedAction = (unitOfMeasure, keyedIn) =>
                 {
@@ -143,7 +143,7 @@ public class AnalysisDetailsController(
         // leaves there.
         unitOfMeasureComponent.DisplayText = analysisEntry.SelectedUnitOfMeasure;
 
-        dropDownValueComponent = new SearchableRowComponentController<Models.AnalyteSelectableValue>(
+        dropDownValueComponent = new SearchableRowComponentController<Mobile.Models.AnalyteSelectableValue>(
             Adapter.ValueAdapter,
             Adapter,
             new Options.SearchOptions
@@ -155,7 +155,7 @@ public class AnalysisDetailsController(
                 Required = true,
                 NoDataMessage = Localization.LocalizableStrings.NoSearchDataMessage
             },
-            new SearchableRowConfig<Models.AnalyteSelectableValue>
+            new SearchableRowConfig<Mobile.Models.AnalyteSelectableValue>
             {
                 SelectedAction = (value, keyedIn) =>
                 {
@@ -176,11 +176,11 @@ public class AnalysisDetailsController(
     {
         var instrumentSearchOptions = GetInstrumentSearchOptions();
 
-        instrumentComponent = new SearchableRowComponentController<Models.AnalyticInstrument>(
+        instrumentComponent = new SearchableRowComponentController<Mobile.Models.AnalyticInstrument>(
             Adapter.InstrumentAdapter,
             Adapter,
             instrumentSearchOptions,
-            new SearchableRowConfig<Models.AnalyticInstrument>
+            new SearchableRowConfig<Mobile.Models.AnalyticInstrument>
             {
                 SelectedAction = (instrument, _) =>
                 {
@@ -202,11 +202,11 @@ public class AnalysisDetailsController(
     /// With no list the row starts with null Items; the real choices come from UpdateInstrumentRow
     /// once a rule is known.
     /// </summary>
-    private Options.SearchOptions GetInstrumentSearchOptions(List<Models.AnalyticInstrument> instrumentsAllowed = null)
+    private Options.SearchOptions GetInstrumentSearchOptions(List<Mobile.Models.AnalyticInstrument> instrumentsAllowed = null)
     {
         return new Options.SearchOptions
         {
-            Items = instrumentsAllowed?.OfType<Models.ISelectableItem>().ToList(),
+            Items = instrumentsAllowed?.OfType<Mobile.Models.ISelectableItem>().ToList(),
             Label = Localization.LocalizableStrings.Instrument,
             SearchPlaceholder = Localization.LocalizableStrings.PlaceholderInstrument,
             SearchType = Options.SearchType.CustomList,
@@ -252,11 +252,11 @@ public class AnalysisDetailsController(
     {
         var principleSearchOptions = GetPrincipleSearchOptions();
 
-        principleComponent = new SearchableRowComponentController<Models.AnalyticPrinciple>(
+        principleComponent = new SearchableRowComponentController<Mobile.Models.AnalyticPrinciple>(
             Adapter.PrincipleAdapter,
             Adapter,
             principleSearchOptions,
-            new SearchableRowConfig<Models.AnalyticPrinciple>
+            new SearchableRowConfig<Mobile.Models.AnalyticPrinciple>
             {
                 SelectedAction = (principle, _) =>
                 {
@@ -269,11 +269,11 @@ public class AnalysisDetailsController(
         UpdatePrincipleRow(false);
     }
 
-    private Options.SearchOptions GetPrincipleSearchOptions(List<Models.AnalyticPrinciple> principlesAllowed = null)
+    private Options.SearchOptions GetPrincipleSearchOptions(List<Mobile.Models.AnalyticPrinciple> principlesAllowed = null)
     {
         return new Options.SearchOptions
         {
-            Items = principlesAllowed?.OfType<Models.ISelectableItem>().ToList(),
+            Items = principlesAllowed?.OfType<Mobile.Models.ISelectableItem>().ToList(),
             Label = Localization.LocalizableStrings.Principle,
             SearchPlaceholder = Localization.LocalizableStrings.PlaceholderPrinciple,
             SearchType = Options.SearchType.CustomList,
@@ -322,7 +322,7 @@ public class AnalysisDetailsController(
         }
 
         // Reads AnalyteRule without a null check, so a rule must be chosen before Next is reached.
-        return analysisEntry.AnalyteRule.AnalyteType.AnalyteEntryMethodType == Models.AnalyteEntryMethodTypes.DropDown
+        return analysisEntry.AnalyteRule.AnalyteType.AnalyteEntryMethodType == Mobile.Models.AnalyteEntryMethodTypes.DropDown
             ? ValidateNextDropDown()
             : ValidateNextText();
     }
@@ -369,7 +369,7 @@ public class AnalysisDetailsController(
     {
         // Any edit that can change the outcome sends the result back to Untested and hides the
         // result text, so an earlier pass cannot stay attached to a changed value.
-        analysisEntry.AnalyteResult = Models.AnalyteResult.Untested;
+        analysisEntry.AnalyteResult = Mobile.Models.AnalyteResult.Untested;
         Adapter.ResultTextVisible = false;
     }
 
@@ -391,7 +391,7 @@ public class AnalysisDetailsController(
     /// Fail still lets the worker continue.
     /// </summary>
     private bool ValidationRequirementsAreSatisfied => deviceConfig.EnableAnalyteValidation.IsFalse()
-                                                       || analysisEntry.AnalyteResult != Models.AnalyteResult.Untested;
+                                                       || analysisEntry.AnalyteResult != Mobile.Models.AnalyteResult.Untested;
 
     private bool InstrumentSelectionRequirementsAreSatisfied => deviceConfig.IsAnalyticInstrumentRequired.IsFalse()
                                                                 || analysisEntry.Instrument != null
@@ -412,9 +412,9 @@ public class AnalysisDetailsController(
         // Users who may modify asset analytes always pass without any range or list check.
         if (options.CanModifyAssetAnalytes)
         {
-            analysisEntry.AnalyteResult = Models.AnalyteResult.Pass;
+            analysisEntry.AnalyteResult = Mobile.Models.AnalyteResult.Pass;
         }
-        else if (analysisEntry.AnalyteRule.AnalyteType.AnalyteEntryMethodType == Models.AnalyteEntryMethodTypes.DropDown)
+        else if (analysisEntry.AnalyteRule.AnalyteType.AnalyteEntryMethodType == Mobile.Models.AnalyteEntryMethodTypes.DropDown)
         {
             ValidateDropDownAnalyteRule();
         }
@@ -424,7 +424,7 @@ public class AnalysisDetailsController(
         }
 
         Adapter.ResultTextVisible = true;
-        Adapter.ResultPassed = analysisEntry.AnalyteResult == Models.AnalyteResult.Pass;
+        Adapter.ResultPassed = analysisEntry.AnalyteResult == Mobile.Models.AnalyteResult.Pass;
         Adapter.CanContinue = CanContinue;
     }
     
@@ -433,14 +433,14 @@ public class AnalysisDetailsController(
         // Empty segments are dropped, so "a||b" gives two values and an empty list passes every
         // value.
         var validValues = analysisEntry.AnalyteRule.ValidValueList.Split(['|'], StringSplitOptions.RemoveEmptyEntries);
-        analysisEntry.AnalyteResult = Models.AnalyteResult.Pass;
+        analysisEntry.AnalyteResult = Mobile.Models.AnalyteResult.Pass;
 
         if (validValues.HasItems())
         {
             // The comparison ignores case and surrounding spaces, so " OK " matches "ok".
             analysisEntry.AnalyteResult = validValues.Select(v => v.ToLowerInvariant().Trim()).Contains(analysisEntry.MeasurementValue.ToLowerInvariant().Trim())
-                ? Models.AnalyteResult.Pass
-                : Models.AnalyteResult.Fail;
+                ? Mobile.Models.AnalyteResult.Pass
+                : Mobile.Models.AnalyteResult.Fail;
         }
     }
 
@@ -459,11 +459,11 @@ public class AnalysisDetailsController(
         // Both bounds are inclusive: with a range 5 to 10, both 5 and 10 pass and 10.01 fails.
         if (val < lower || val > upper)
         {
-            analysisEntry.AnalyteResult = Models.AnalyteResult.Fail;
+            analysisEntry.AnalyteResult = Mobile.Models.AnalyteResult.Fail;
         }
         else
         {
-            analysisEntry.AnalyteResult = Models.AnalyteResult.Pass;
+            analysisEntry.AnalyteResult = Mobile.Models.AnalyteResult.Pass;
         }
     }
 
@@ -471,8 +471,8 @@ public class AnalysisDetailsController(
     {
         // With no rule both flags are false, so neither field set is shown until an analyte is
         // picked.
-        var isDropDownType = analysisEntry.AnalyteRule?.AnalyteType.AnalyteEntryMethodType == Models.AnalyteEntryMethodTypes.DropDown;
-        var isTextType = analysisEntry.AnalyteRule?.AnalyteType.AnalyteEntryMethodType == Models.AnalyteEntryMethodTypes.Text;
+        var isDropDownType = analysisEntry.AnalyteRule?.AnalyteType.AnalyteEntryMethodType == Mobile.Models.AnalyteEntryMethodTypes.DropDown;
+        var isTextType = analysisEntry.AnalyteRule?.AnalyteType.AnalyteEntryMethodType == Mobile.Models.AnalyteEntryMethodTypes.Text;
 
         Adapter.AnalyteTypeText = analysisEntry.AnalyteRule?.ItemDisplayName;
         Adapter.DropDownAnalyteTypeFieldsVisible = isDropDownType;
@@ -484,11 +484,11 @@ public class AnalysisDetailsController(
         {
             switch (analysisEntry.AnalyteResult)
             {
-                case Models.AnalyteResult.Pass:
+                case Mobile.Models.AnalyteResult.Pass:
                     Adapter.ResultTextVisible = true;
                     Adapter.ResultPassed = true;
                     break;
-                case Models.AnalyteResult.Fail:
+                case Mobile.Models.AnalyteResult.Fail:
                     Adapter.ResultTextVisible = true;
                     Adapter.ResultPassed = false;
                     break;
@@ -504,8 +504,8 @@ public class AnalysisDetailsController(
         // When validation is off and the worker never ticked the checkbox, an untested result is
         // saved as Fail, so the workflow never receives Untested from this screen in that mode.
         analysisEntry.AnalyteResult = deviceConfig.EnableAnalyteValidation.IsFalse()
-                                      && analysisEntry.AnalyteResult == Models.AnalyteResult.Untested
-            ? Models.AnalyteResult.Fail
+                                      && analysisEntry.AnalyteResult == Mobile.Models.AnalyteResult.Untested
+            ? Mobile.Models.AnalyteResult.Fail
             : analysisEntry.AnalyteResult;
         // The entry is stored under this key so GetResult can hand it back to the calling
         // workflow.
@@ -516,6 +516,6 @@ public class AnalysisDetailsController(
 
     protected override object GetResult()
     {
-        return Workflow.GetData<Models.AnalysisEntry>("AnalysisEntry");
+        return Workflow.GetData<Mobile.Models.AnalysisEntry>("AnalysisEntry");
     }
 }

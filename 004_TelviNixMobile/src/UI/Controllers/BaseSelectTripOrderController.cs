@@ -23,11 +23,12 @@ namespace TelviNix.Mobile.UI.Controllers;
 /// A base screen step for choosing a trip and then an order. Subclasses supply the trip and order
 /// lookups, the scan rules and the messages.
 /// </summary>
-public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSelectTripOrderAction, T>
+public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSelectTripOrderAction, T, TOrder>
     : BaseActionController<TSelectTripOrderAdapter, TSelectTripOrderAction, T>
-    where TSelectTripOrderAdapter : class, IBaseSelectTripOrderAdapter
-    where TSelectTripOrderAction : class, ISelectTripOrderAction
-    where T : BaseSelectTripOrderController<TSelectTripOrderAdapter, TSelectTripOrderAction, T>
+    where TSelectTripOrderAdapter : class, IBaseSelectTripOrderAdapter<TOrder>
+    where TSelectTripOrderAction : class, ISelectTripOrderAction<TOrder>
+    where T : BaseSelectTripOrderController<TSelectTripOrderAdapter, TSelectTripOrderAction, T, TOrder>
+    where TOrder : BaseOrder
 {
     #region Fields
 
@@ -47,13 +48,13 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
     
     #region Abstract Methods
 
-    protected abstract Task<List<Order>> GetOrdersForTripNumber(string tripNumber);
+    protected abstract Task<List<TOrder>> GetOrdersForTripNumber(string tripNumber);
 
     protected abstract Task<List<OrderTrip>> GetAllTrips();
     
     protected abstract OrderTrip GetTripByTripNumber(string tripNumber);
     
-    protected abstract Task<Order> GetOrder(string orderNumber);
+    protected abstract Task<TOrder> GetOrder(string orderNumber);
 
     protected abstract string NoOrdersAvailableMessage { get; }
     protected abstract SearchOptions TripSearchOptions { get; }
@@ -199,12 +200,12 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
         return Task.FromResult(false);
     }
 
-    protected virtual Task<bool> CancelChange(Order order)
+    protected virtual Task<bool> CancelChange(TOrder order)
     {
         return Task.FromResult(false);
     }
 
-    protected virtual void RefreshOrder(Order order)
+    protected virtual void RefreshOrder(TOrder order)
     {
         Action.Order = order;
         // Showing an order narrows the list to that one order. A null order clears the list.
@@ -296,7 +297,7 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
         SaveCrashRecovery();
     }
 
-    protected virtual void SetOrder(Order order, EntryMethod? entryMethod)
+    protected virtual void SetOrder(TOrder order, EntryMethod? entryMethod)
     {
         // A missing entry method is recorded as Manual. A null order stores a null delivery
         // number, which clears the previous choice.

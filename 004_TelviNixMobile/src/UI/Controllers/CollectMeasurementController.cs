@@ -52,7 +52,7 @@ public class CollectMeasurementController : BaseModalController<ICollectMeasurem
         MeasurementEntered(componentController.Measurement); // refresh
     }
 
-    private void MeasurementEntered(Models.Measurement measurement)
+    private void MeasurementEntered(Mobile.Models.Measurement measurement)
     {
         var hasSomeMeasurementValueWhenApplicable = measurement?.Value != null;
         // With no unit types offered the unit check always passes, so a bare value is enough.

@@ -8,7 +8,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Adapters.ComponentAdapters;
 using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;

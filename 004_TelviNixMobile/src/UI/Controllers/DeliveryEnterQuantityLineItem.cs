@@ -10,12 +10,12 @@ namespace TelviNix.Mobile.UI.Controllers
     public class DeliveryEnterQuantityLineItem
     {
         private readonly DeliveryEnterQuantityOptions options;
-        private readonly Models.OrderLineItem lineItem;
-        private readonly Models.ProductCode selectedFullProductCode;
+        private readonly Mobile.Models.OrderLineItem lineItem;
+        private readonly Mobile.Models.ProductCode selectedFullProductCode;
         private readonly int maxNsQuantity;
         private readonly bool allowDeliveryOfEmptyAssets;
 
-        public DeliveryEnterQuantityLineItem(DeliveryEnterQuantityOptions options, int maxNsQuantity, bool allowDeliveryOfEmptyAssets, Models.ProductCode selectedFullProductCode = null)
+        public DeliveryEnterQuantityLineItem(DeliveryEnterQuantityOptions options, int maxNsQuantity, bool allowDeliveryOfEmptyAssets, Mobile.Models.ProductCode selectedFullProductCode = null)
         {
             this.options = options;
 			this.maxNsQuantity = maxNsQuantity;
@@ -24,11 +24,11 @@ namespace TelviNix.Mobile.UI.Controllers
             lineItem = options.LineItem;
         }
 
-        public Models.HardGoodProductCode HardGoodProductCode { get { return lineItem.HardGoodProductCode; } }
+        public Mobile.Models.HardGoodProductCode HardGoodProductCode { get { return lineItem.HardGoodProductCode; } }
 
-        public Models.ProductCode LineItemProductCode { get { return lineItem.ProductCode; } }
+        public Mobile.Models.ProductCode LineItemProductCode { get { return lineItem.ProductCode; } }
 
-        public Models.ProductCode ProductCodeToEdit
+        public Mobile.Models.ProductCode ProductCodeToEdit
         {
             get
             {
@@ -67,7 +67,7 @@ namespace TelviNix.Mobile.UI.Controllers
         /// </summary>
         public int MaxShipQuantity { get { return maxNsQuantity + options.ScannedShipQuantity; } }
 
-        public System.Collections.Generic.List<Models.LotNumberWithDecimalQuantity> LotNumberWithQuantity { get { return options.LotNumbersWithQuantity; } }
+        public System.Collections.Generic.List<Mobile.Models.LotNumberWithDecimalQuantity> LotNumberWithQuantity { get { return options.LotNumbersWithQuantity; } }
 
         public int MinReturnQuantity
         {

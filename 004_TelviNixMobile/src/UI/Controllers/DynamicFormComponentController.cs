@@ -22,7 +22,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		public Action<DynamicFormField> OnFormFieldUpdated { get; set; } = dff => { };
 		private readonly DynamicFormComponentOptions options;
 		private bool initialized;
-		private readonly Models.DeviceConfig deviceConfig;
+		private readonly Mobile.Models.DeviceConfig deviceConfig;
 		private readonly ICapabilities capabilities;
 		private readonly IPreferencesManager preferencesManager;
 

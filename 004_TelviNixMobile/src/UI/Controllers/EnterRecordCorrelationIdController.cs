@@ -18,7 +18,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		private RecordCorrelationType recordCorrelationType;
 
-		private Models.RecordCorrelation selectedRecordCorrelation;
+		private Mobile.Models.RecordCorrelation selectedRecordCorrelation;
 
 		public EnterRecordCorrelationIdController(IOnlineSearchableListAdapter adapter) : base(adapter)
 		{
@@ -48,7 +48,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		private void ItemSelected(SearchItem item)
 		{
-			selectedRecordCorrelation = item?.RawObject?.CastAs<Models.RecordCorrelation>();
+			selectedRecordCorrelation = item?.RawObject?.CastAs<Mobile.Models.RecordCorrelation>();
 
             Validate();
 
@@ -100,7 +100,7 @@ namespace TelviNix.Mobile.UI.Controllers
 			    {
 				    // Custom info is fetched before AddOrUpdateRecordCorrelation so the saved
 				    // correlation already carries it.
-				    await this.Adapter.ShowProgressIndicatorFor(GetCustomInfoForSelectedRecordCorrelation, progressMessage: recordCorrelationType.RetrievingDataProgressMessage());
+				    await this.Adapter.ShowProgressIndicatorFor(GetCustomInfoForSelectedRecordCorrelation, message: recordCorrelationType.RetrievingDataProgressMessage());
 			    }
 
 			    Action.AddOrUpdateRecordCorrelation(selectedRecordCorrelation);

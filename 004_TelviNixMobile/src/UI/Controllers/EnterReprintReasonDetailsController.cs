@@ -22,7 +22,7 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             await base.InitializeAsync();
 
-            this.workflowOptions = this.Workflow.GetData<SelectLotLabelReprintReasonOptions>(TelviNix.Mobile.UI.Controllers.Workflow.WorkflowOptionsKey);
+            this.workflowOptions = this.Workflow.GetData<SelectLotLabelReprintReasonOptions>(this.Workflow.WorkflowOptionsKey);
 
             this.Adapter.TextInput = new Input<string>(
                 this.workflowOptions.ReprintReason?.Details,

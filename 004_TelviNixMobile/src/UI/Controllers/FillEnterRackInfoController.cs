@@ -15,7 +15,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Controllers.ComponentControllers;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.RestApi.Interface.Models;
 

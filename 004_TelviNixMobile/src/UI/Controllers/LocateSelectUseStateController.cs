@@ -6,6 +6,7 @@ using TelviNix.Mobile.Data.Repositories;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.Data.Repositories.Reference;
 
 
 namespace TelviNix.Mobile.UI.Controllers

@@ -16,6 +16,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
+using IFileSystem = TelviNix.Mobile.Infrastructure.Interfaces.IFileSystem;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

@@ -10,7 +10,7 @@ namespace TelviNix.Mobile.UI.Controllers
     /// </summary>
     public class QuantityComponentController : BaseComponentController<IQuantityComponentAdapter, IAdapter>
     {
-        private readonly Models.DeviceConfig deviceConfig;
+        private readonly Mobile.Models.DeviceConfig deviceConfig;
         private readonly QuantityOptions options;
         private Input<string> quantityInput;
 

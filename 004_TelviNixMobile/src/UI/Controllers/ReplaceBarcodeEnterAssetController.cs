@@ -1,6 +1,5 @@
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Mobile.UI.Controllers.Stopwatches;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;

@@ -15,8 +15,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Controllers.Selectables;
-using TelviNix.Mobile.UI.Controllers.Selectables.Options;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

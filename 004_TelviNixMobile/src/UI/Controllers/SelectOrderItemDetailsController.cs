@@ -2,6 +2,10 @@ using TelviNix.Mobile.Core;
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -1,4 +1,8 @@
 using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -1,4 +1,7 @@
 using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

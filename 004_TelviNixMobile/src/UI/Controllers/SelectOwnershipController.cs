@@ -1,5 +1,9 @@
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -1,3 +1,5 @@
+using TelviNix.Mobile.Models;
+
 namespace TelviNix.Mobile.UI.Controllers
 {
     using System;
@@ -61,7 +63,7 @@ namespace TelviNix.Mobile.UI.Controllers
             formatString = "N" + deviceConfig.MaxHardGoodQuantityPrecision;
         }
 
-        private Models.Location InventoryLocation
+        private Mobile.Models.Location InventoryLocation
         {
             get
             {

@@ -489,7 +489,7 @@ public class UnloadTruckEnterAssetsController : BaseActionController<IUnloadTruc
         UpdateLineItems();
     }
 
-    protected override async Task HardwareScanReceived(string value, TagType tagType = TagType.Unknown)
+    protected override async Task HardwareScanReceived(string value, TagType tagType)
     {
         await HandleAssetEntry(AssetEntryMethod.HardwareScanner, value, tagType);
     }

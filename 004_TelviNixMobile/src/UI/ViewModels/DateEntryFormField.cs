@@ -14,7 +14,7 @@ namespace TelviNix.Mobile.UI.ViewModels;
 /// Base class for date fields; validates presence and an optional ordering against another form
 /// field's date.
 /// </summary>
-public abstract class DateEntryFormField : DynamicFormField
+public abstract partial class DateEntryFormField : DynamicFormField
 {
     private readonly IDateValidationModeSelector dateValidationModeSelector;
     private readonly ICustomAssetInfoMinimumDate customAssetInfoMinimumDate;

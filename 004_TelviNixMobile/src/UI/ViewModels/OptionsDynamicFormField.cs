@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Data.Repositories.Reference;

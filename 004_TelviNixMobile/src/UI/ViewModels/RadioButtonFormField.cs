@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Localization;

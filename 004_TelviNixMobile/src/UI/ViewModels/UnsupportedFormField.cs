@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Extensions;
 using System;
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Infrastructure;

@@ -43,7 +43,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets.VoiceEntry
             // Numeric fields join dictated pieces with no separator so spoken digits form one
             // number: "12" then "5" gives "125". Other types insert a space, so "red" then "car"
             // gives "red car".
-            var valueSeparator = validationType == VoiceEntryFieldValidationTypes.PositiveNumeric || validationType == VoiceEntryFieldValidationTypes.NumericWithDecimal
+            var valueSeparator = validationType == VoiceEntryFieldValidationTypes.Integer || validationType == VoiceEntryFieldValidationTypes.Decimal
                 ? string.Empty
                 : " ";
 

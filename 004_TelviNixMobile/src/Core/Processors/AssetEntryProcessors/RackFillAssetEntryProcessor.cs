@@ -1,3 +1,17 @@
+using TelviNix.Mobile.Core.ProductCodeGeneration;
+using TelviNix.Mobile.Core.Specifications;
+using TelviNix.Mobile.Core.UI.Services;
+using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Enums;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+
 namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
 {
     /// <summary>

@@ -1,3 +1,18 @@
+using TelviNix.Mobile.Core.ProductCodeGeneration;
+using TelviNix.Mobile.Core.Services;
+using TelviNix.Mobile.Data.Repositories.Live;
+using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Enums;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Controllers.Options;
+
 namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 
 /// <summary>

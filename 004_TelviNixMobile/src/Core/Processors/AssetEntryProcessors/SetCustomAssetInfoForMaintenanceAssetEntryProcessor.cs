@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;

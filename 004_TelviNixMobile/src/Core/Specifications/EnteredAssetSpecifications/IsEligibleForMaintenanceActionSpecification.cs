@@ -1,4 +1,3 @@
-using EnsureThat;
 using TelviNix.Mobile.Core.GlobalProperty;
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Extensions;

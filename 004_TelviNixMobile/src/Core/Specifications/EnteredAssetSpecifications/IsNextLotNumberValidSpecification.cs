@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Core.Specifications.AssetEntrySpecifications;
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;

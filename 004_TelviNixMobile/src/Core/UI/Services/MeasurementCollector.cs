@@ -9,7 +9,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Messages;
 using TelviNix.Mobile.Enums;
 
 

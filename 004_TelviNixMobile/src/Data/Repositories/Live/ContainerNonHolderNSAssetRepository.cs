@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;

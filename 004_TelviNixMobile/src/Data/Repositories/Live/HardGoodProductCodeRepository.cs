@@ -1,4 +1,5 @@
 using ServiceStack;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;

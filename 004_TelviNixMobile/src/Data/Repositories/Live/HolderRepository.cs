@@ -1,5 +1,6 @@
 using ServiceStack;
 using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;

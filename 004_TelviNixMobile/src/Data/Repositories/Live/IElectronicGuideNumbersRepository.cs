@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Models.ElectronicGuideNumbers;
 
 namespace TelviNix.Mobile.Data.Repositories.Live;

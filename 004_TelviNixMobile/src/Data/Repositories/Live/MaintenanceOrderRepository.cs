@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
@@ -46,7 +47,7 @@ namespace TelviNix.Mobile.Data.Repositories.Live
     /// </summary>
     public List<MaintenanceOrder> GetMaintenanceOrdersByTripNumber(string tripNumber)
     {
-      return GetListAsModels(o => o.TripNumber == tripNumber && !o.IsOrderCompleted && o.Status == (byte)OrderStatus.Open)
+      return GetListAsModels(o => o.TripNumber == tripNumber && !o.IsOrderCompleted && o.Status == (byte)OrderStatus.Active)
         .OrderByDescending(o => o.Priority == OrderPriority.Urgent)
         .ThenByDescending(o => o.Priority == OrderPriority.High)
         .ThenByDescending(o => o.Priority == OrderPriority.Standard)
@@ -59,7 +60,7 @@ namespace TelviNix.Mobile.Data.Repositories.Live
     public MaintenanceOrder GetOrderByOrderNumber(string orderNumber)
     {
       // Completed or non-open orders are treated as not found and give null.
-      return GetFirstItemAsModel(o => o.OrderNumber == orderNumber && !o.IsOrderCompleted && o.Status == (byte)OrderStatus.Open);
+      return GetFirstItemAsModel(o => o.OrderNumber == orderNumber && !o.IsOrderCompleted && o.Status == (byte)OrderStatus.Active);
     }
 
     /// <summary>

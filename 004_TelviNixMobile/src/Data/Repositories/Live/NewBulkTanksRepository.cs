@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using ServiceStack;
 using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
@@ -50,7 +51,7 @@ public class OrderRepository : BaseRepository<OrderTable, Order>, IOrderReposito
     {
         // Sorting descending on a bool puts urgent orders (true) first. Ties are then broken by
         // delivery sequence, then by order number, so the list order is stable for drivers.
-        return GetListAsModels(o => o.TripNumber == tripNumber && o.IsOrderDelivered == false && o.Status == (int)TelviNixOrderStatus.Active)
+        return GetListAsModels(o => o.TripNumber == tripNumber && o.IsOrderDelivered == false && o.Status == (int)OrderStatus.Active)
             .OrderByDescending(o => o.Priority == OrderPriority.Urgent)
             .ThenBy(o => o.DeliverySequence)
             .ThenBy(o => o.OrderNumber)
@@ -68,7 +69,7 @@ public class OrderRepository : BaseRepository<OrderTable, Order>, IOrderReposito
 
     public List<Order> GetCancelledOrdersByTripNumber(string tripNumber)
     {
-        return GetListAsModels(o => o.TripNumber == tripNumber && o.Status == (int)TelviNixOrderStatus.Cancelled)
+        return GetListAsModels(o => o.TripNumber == tripNumber && o.Status == (int)OrderStatus.Cancelled)
             .OrderByDescending(o => o.Priority == OrderPriority.Urgent)
             .ThenBy(o => o.DeliverySequence)
             .ThenBy(o => o.OrderNumber)
@@ -347,7 +348,7 @@ public class OrderRepository : BaseRepository<OrderTable, Order>, IOrderReposito
                                     " where exists (select 1 " +
                                     "       from Orders o2 " +
                                     $"      where o.TripNumber = o2.TripNumber " +
-                                    $"      and (o2.Status = {(int)TelviNixOrderStatus.Active} AND o2.IsOrderDelivered = 0))" +
+                                    $"      and (o2.Status = {(int)OrderStatus.Active} AND o2.IsOrderDelivered = 0))" +
                                     " group by o.TripNumber", CreateOrderTripFor);
     }
 
@@ -427,7 +428,7 @@ public class OrderRepository : BaseRepository<OrderTable, Order>, IOrderReposito
         // The status value is formatted into the SQL text; the order id is bound as a parameter.
         var sql = ("update Orders" +
                   " set Status = {0}" +
-                  " where Id = ?").FormatUsing((int)TelviNixOrderStatus.Cancelled);
+                  " where Id = ?").FormatUsing((int)OrderStatus.Cancelled);
 
         Execute(sql, orderId);
     }

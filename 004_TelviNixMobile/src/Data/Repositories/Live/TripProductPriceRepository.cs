@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TelviNix.Mobile.Data.Repositories.Interfaces.Live;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;

@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Data.Tables.Observation;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;

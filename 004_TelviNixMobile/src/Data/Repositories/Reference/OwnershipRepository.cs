@@ -1,5 +1,4 @@
 using TelviNix.Mobile.Data.Tables.Reference;
-using TelviNix.Mobile.Data.Tables.Observation;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;

@@ -1,4 +1,5 @@
 using System;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;

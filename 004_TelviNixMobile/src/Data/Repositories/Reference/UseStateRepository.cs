@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;

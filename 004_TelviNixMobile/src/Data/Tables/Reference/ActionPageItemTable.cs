@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Places an action at a position on an action page.
 /// </summary>
-[Table(nameof(ActionPageItems))]
+[Table("ActionPageItems")]
 public class ActionPageItemTable
 {
     [PrimaryKey] public int Id { get; set; }

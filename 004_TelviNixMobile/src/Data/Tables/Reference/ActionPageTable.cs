@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Action page with its display name and page number.
 /// </summary>
-[Table(nameof(ActionPages))]
+[Table("ActionPages")]
 public class ActionPageTable
 {
     [PrimaryKey] public int Id { get; set; }

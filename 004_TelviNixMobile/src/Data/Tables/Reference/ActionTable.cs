@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Cached action definitions. Additional settings are held as raw strings and JSON.
 /// </summary>
-[Table(nameof(Actions))]
+[Table("Actions")]
 public class ActionTable
 {
     [PrimaryKey] public int Id { get; set; }

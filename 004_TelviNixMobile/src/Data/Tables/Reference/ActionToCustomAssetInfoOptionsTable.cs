@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Links an action to the custom asset info options allowed for it.
 /// </summary>
-[Table(nameof(ActionToCustomAssetInfoOptions))]
+[Table("ActionToCustomAssetInfoOptions")]
 public class ActionToCustomAssetInfoOptionsTable
 {
     [PrimaryKey]

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Maps actions to the use states they apply to.
 /// </summary>
-[Table(nameof(ActionToUseStateMap))]
+[Table("ActionToUseStateMap")]
 public class ActionToUseStateMapTable
 {
     [PrimaryKey] 

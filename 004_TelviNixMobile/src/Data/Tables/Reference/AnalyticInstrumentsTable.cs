@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Reference list of analytic instruments.
 /// </summary>
-[Table(nameof(AnalyticInstruments))]
+[Table("AnalyticInstruments")]
 public class AnalyticInstrumentsTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Reference list of analytic principles.
 /// </summary>
-[Table(nameof(AnalyticPrinciples))]
+[Table("AnalyticPrinciples")]
 public class AnalyticPrinciplesTable
 {
     [PrimaryKey] public int Id { get; set; }

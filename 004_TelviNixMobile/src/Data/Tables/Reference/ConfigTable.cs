@@ -5,7 +5,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// JSON configuration stored under a string key.
 /// </summary>
-[Table(nameof(Config))]
+[Table("Config")]
 public class ConfigTable
 {
     [PrimaryKey] public string Key { get; set; }

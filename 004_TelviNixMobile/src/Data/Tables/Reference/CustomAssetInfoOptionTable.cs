@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Selectable options for a custom asset info type, ordered by SortOrder.
 /// </summary>
-[Table(nameof(CustomAssetInfoOptions))]
+[Table("CustomAssetInfoOptions")]
 public class CustomAssetInfoOptionTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -8,7 +8,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// Maps up to two type and value pairs, plus optional asset filters, to a ValueToUse. Null fields
 /// are left unset.
 /// </summary>
-[Table(nameof(CustomAssetInfoTypeProductCodeMap))]
+[Table("CustomAssetInfoTypeProductCodeMap")]
 public class CustomAssetInfoTypeProductCodeMapTable
 {
     [PrimaryKey] public int Id { get; set; }

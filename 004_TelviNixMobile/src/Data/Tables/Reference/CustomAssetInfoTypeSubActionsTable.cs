@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Links custom asset info types to sub-actions.
 /// </summary>
-[Table(nameof(CustomAssetInfoTypeSubActions))]
+[Table("CustomAssetInfoTypeSubActions")]
 public class CustomAssetInfoTypeSubActionsTable
 {
     [PrimaryKey] public int Id { get; set; }

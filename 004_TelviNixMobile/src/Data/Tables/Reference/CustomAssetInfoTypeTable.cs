@@ -8,7 +8,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// Defines custom asset info fields: data type, format, sort order and whether the value carries to
 /// the next asset.
 /// </summary>
-[Table(nameof(CustomAssetInfoTypes))]
+[Table("CustomAssetInfoTypes")]
 public class CustomAssetInfoTypeTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Selectable options for a custom info type.
 /// </summary>
-[Table(nameof(CustomInfoOptions))]
+[Table("CustomInfoOptions")]
 public class CustomInfoOptionTable
 {
     [PrimaryKey] public int Id { get; set; }

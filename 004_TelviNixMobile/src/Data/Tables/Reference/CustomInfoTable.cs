@@ -5,7 +5,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Stored custom info values per item and type.
 /// </summary>
-[Table(nameof(CustomInfo))]
+[Table("CustomInfo")]
 public class CustomInfoTable
 {
     [PrimaryKey] public int Id { get; set; }

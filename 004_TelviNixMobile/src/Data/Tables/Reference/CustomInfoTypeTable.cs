@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Defines custom info fields, grouped by CategoryId.
 /// </summary>
-[Table(nameof(CustomInfoTypes))]
+[Table("CustomInfoTypes")]
 public class CustomInfoTypeTable
 {
     [PrimaryKey] public int Id { get; set; }

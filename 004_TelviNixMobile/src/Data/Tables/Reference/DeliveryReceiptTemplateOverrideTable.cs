@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Delivery receipt template content that overrides the default.
 /// </summary>
-[Table(nameof(DeliveryReceiptTemplateOverrides))]
+[Table("DeliveryReceiptTemplateOverrides")]
 public class DeliveryReceiptTemplateOverrideTable
 {
     [PrimaryKey] public int Id { get; set; }

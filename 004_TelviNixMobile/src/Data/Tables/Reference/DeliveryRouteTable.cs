@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Delivery routes, each tied to a branch location.
 /// </summary>
-[Table(nameof(DeliveryRoutes))]
+[Table("DeliveryRoutes")]
 public class DeliveryRouteTable
 {
     [PrimaryKey] public int Id { get; set; }

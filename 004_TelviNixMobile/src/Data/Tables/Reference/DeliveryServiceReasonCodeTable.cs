@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Reason codes for delivery service, with descriptions.
 /// </summary>
-[Table(nameof(DeliveryServiceReasonCodes))]
+[Table("DeliveryServiceReasonCodes")]
 public class DeliveryServiceReasonCodeTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Difference reason codes, grouped by TypeId.
 /// </summary>
-[Table(nameof(DifferenceReasonCodes))]
+[Table("DifferenceReasonCodes")]
 public class DifferenceReasonCodeTable
 {
     [PrimaryKey] public int Id { get; set; }

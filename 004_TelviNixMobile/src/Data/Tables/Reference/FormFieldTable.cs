@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Fields of a form. Configuration is held as a raw string.
 /// </summary>
-[Table(nameof(FormFields))]
+[Table("FormFields")]
 public class FormFieldTable
 {
     [PrimaryKey] public int Id { get; set; }

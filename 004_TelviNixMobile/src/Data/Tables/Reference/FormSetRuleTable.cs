@@ -8,7 +8,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// Rules choosing a form set. Filters are stored as strings, and SpecificityScore ranks matches,
 /// with the highest score winning.
 /// </summary>
-[Table(nameof(FormSetRules))]
+[Table("FormSetRules")]
 public class FormSetRuleTable
 {
     [PrimaryKey] public int Id { get; set; }

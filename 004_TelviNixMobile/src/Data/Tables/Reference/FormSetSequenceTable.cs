@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Orders the forms within a form set by Sequence, each with its display condition.
 /// </summary>
-[Table(nameof(FormSetSequence))]
+[Table("FormSetSequence")]
 public class FormSetSequenceTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Named group of forms.
 /// </summary>
-[Table(nameof(FormSets))]
+[Table("FormSets")]
 public class FormSetTable
 {
     [PrimaryKey] public int Id { get; set; }

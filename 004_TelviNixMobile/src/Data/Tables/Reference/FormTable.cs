@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Form definition with title and version.
 /// </summary>
-[Table(nameof(Forms))]
+[Table("Forms")]
 public class FormTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Available locales.
 /// </summary>
-[Table(nameof(Locales))]
+[Table("Locales")]
 public class LocaleTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Cached locations with sort order, permission type and an optional address.
 /// </summary>
-[Table(nameof(Locations))]
+[Table("Locations")]
 public class LocationTable
 {
     [PrimaryKey] public int Id { get; set; }

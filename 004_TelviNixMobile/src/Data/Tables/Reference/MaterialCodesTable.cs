@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Material code reference list.
 /// </summary>
-[Table(nameof(MaterialCodes))]
+[Table("MaterialCodes")]
 public class MaterialCodesTable
 {
     [PrimaryKey] public int Id { get; set; }

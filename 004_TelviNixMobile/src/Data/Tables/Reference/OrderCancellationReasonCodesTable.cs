@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Reason codes for cancelling an order.
 /// </summary>
-[Table(nameof(OrderCancellationReasonCodes))]
+[Table("OrderCancellationReasonCodes")]
 public class OrderCancellationReasonCodesTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Owner flags for order items. IsDefault marks the default flag.
 /// </summary>
-[Table(nameof(OrderItemOwnerFlags))]
+[Table("OrderItemOwnerFlags")]
 public class OrderItemOwnerFlagTable
 {
     [PrimaryKey] public int Id { get; set; }

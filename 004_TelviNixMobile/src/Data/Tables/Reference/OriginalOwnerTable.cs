@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Reference list of original owners.
 /// </summary>
-[Table(nameof(OriginalOwners))]
+[Table("OriginalOwners")]
 public class OriginalOwnerTable
 {
     [PrimaryKey] public int Id { get; set; }

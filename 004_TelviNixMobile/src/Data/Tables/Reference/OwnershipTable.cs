@@ -7,7 +7,7 @@ namespace TelviNix.Mobile.Data.Tables.Reference;
 /// <summary>
 /// Ownerships, each with its type. IsDefault marks the default.
 /// </summary>
-[Table(nameof(Ownerships))]
+[Table("Ownerships")]
 public class OwnershipTable
 {
     [PrimaryKey] public int Id { get; set; }

@@ -177,7 +177,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates
             {
                 eventTracker.TrackException(exception, new Dictionary<string, string>
                 {
-                    { nameof(DynamicFormFieldInstruction.DynamicFormFieldId), dynamicFormFieldTag.FormFieldId.ToString() }
+                    { "DynamicFormFieldId", dynamicFormFieldTag.FormFieldId.ToString() }
                 });
                 return string.Empty;
             }

@@ -1,6 +1,7 @@
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.AssetSearchResultFormatters;
+using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.Controllers.Options;
 

@@ -1,3 +1,5 @@
+using TelviNix.Mobile.Models;
+
 namespace TelviNix.Mobile.UI.Controllers.Options;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.Controllers.Options;
 

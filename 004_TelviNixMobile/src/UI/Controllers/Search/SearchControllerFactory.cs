@@ -176,7 +176,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
         {
             var specification = IoC.Resolve<ValidCustomerIdSpecification>();
             specification.IsForDelivery = isForDelivery;
-            var scanItemType = isForDelivery ? ScanItemType.CustomerIdForTransportOrder : ScanItemType.CustomerId;
+            var scanItemType = isForDelivery ? ScanItemType.CustomerIdForDelivery : ScanItemType.CustomerIdForNonDelivery;
 
             var controller = new HolderSearchController(specification, scanItemType, showShipToAddress, dataSource);
 

@@ -21,7 +21,6 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services.AssetClassificationStrategies;
-using TelviNix.Mobile.UI.Controllers.Services.AssetCurrencyStrategies;
 using TelviNix.Mobile.UI.Controllers.Services.Validators;
 using TelviNix.RestApi.Interface;
 

@@ -9,7 +9,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Actions.Assets;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Controllers.ControllerResults;
 
 namespace TelviNix.Mobile.UI.Controllers.Services
 {

@@ -1,6 +1,5 @@
 using TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Services;
 using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.Infrastructure.Printing.Documents.RecentPayments

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
-using TelviNix.Mobile.DependencyServices;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing.Templates;
-using TelviNix.Mobile.Infrastructure.Printing.Templates.Configuration;
 using TelviNix.Mobile.Infrastructure.Printing.Templates.Html;
 using TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal;
-using TelviNix.Mobile.Infrastructure.Services;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 

@@ -1,8 +1,6 @@
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal;
-using TelviNix.Mobile.Infrastructure.Security;
-using TelviNix.Mobile.Services;
 
 namespace TelviNix.Mobile.Infrastructure.Printing.Documents.TruckLoadInventory
 {

@@ -153,7 +153,7 @@ public abstract class BaseHtmlTemplatePopulator<TAction> where TAction : IAction
                 string containedItemTemplateWithTags = workingTemplate.Between(t, closingTag);
                 // The untrimmed text is needed so that Replace finds the exact substring in the
                 // working template.
-                string containedItemTemplateNoTags = workingTemplate.Between(t, closingTag, trimValues: false);
+                string containedItemTemplateNoTags = workingTemplate.Between(t, closingTag, inclusive: false);
                 if (containedItemTemplateNoTags.DoesNotHaveValue())
                 {
                     // Stops at the first empty block, so later occurrences of the same tag are

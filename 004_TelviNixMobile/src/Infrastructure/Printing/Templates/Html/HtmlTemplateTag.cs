@@ -206,7 +206,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates.Html
           }
           else
           {
-            tag = new AssetsByProductCodeTag()
+            tag = new AssetsByProductCodeTag(null)
             {
               TagType = tagTypeDef.StartsWith(TemplateTagTypes.DeliveredAssetsByProductCode.ToString()) ? TemplateTagTypes.DeliveredAssetsByProductCode : TemplateTagTypes.ReturnedAssetsByProductCode
             };

@@ -63,7 +63,8 @@ public abstract class BaseThermalDocumentService<TAction> where TAction : class,
 
         templatePopulator.Populate(document, action);
         
-        var layoutEngine = new PrintLayoutEngine(document, PrinterLanguage.TextOnly);
+        // Text-only output has no printer language, so the engine gets a line height of 1.
+        var layoutEngine = new PrintLayoutEngine(document, 1);
         var lines = layoutEngine.GetPrintableLines();
         var text = lines.ToTextOnlyReceipt();
 

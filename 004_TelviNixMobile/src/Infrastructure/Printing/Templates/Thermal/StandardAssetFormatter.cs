@@ -4,7 +4,7 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 
-using static TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal.AssetIdentifierType;
+using static TelviNix.Mobile.Infrastructure.Printing.Templates.AssetIdentifierType;
 
 namespace TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal
 {
@@ -29,7 +29,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal
             // The column count is the tag width over the widest identifier plus a four-character
             // tab, rounded down. For example, a width of 40 with 6-character identifiers gives 4
             // columns. A tag without a delimiter type gives 0.
-            var columnCount = (int)Math.Floor((decimal)(templateTag as TemplateTagWithDelimiter)?.Size / (maxIdentifierLength + TabString.Length) ?? 0);
+            var columnCount = (int)Math.Floor((decimal?)(templateTag as TemplateTagWithDelimiter)?.Size / (maxIdentifierLength + TabString.Length) ?? 0);
             var delimiter = templateTagWithDelimiter?.Delimiter ?? TabString;
             if (hasSerializedAssets)
             {

@@ -7,10 +7,13 @@ namespace TelviNix.Mobile.UI.Controllers.Services.OnlineAssetLookupStrategies
     /// <summary>
     /// One strategy per kind of job decides how a scanned tag or serial number is looked up.
     /// </summary>
-    public interface IOnlineAssetLookupStrategy
+    public partial interface IOnlineAssetLookupStrategy
     {
         bool OnlineLookupRequired { get; }
 
+        /// <summary>
+        /// Returns an API response wrapper, so failures come back as data rather than exceptions.
+        /// </summary>
         Task<ApiResponse<List<AssetSearchResult>>> Execute(Tag tag, string serialNumber, IAction action, bool fetchContainerChildren, bool isShip);
     }
 

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Android.Runtime;
 using Java.Lang;
-using Com.Evsanix.Datacapture.Core.Capture;
 using Evsanix.DataCapture.Core.Additions;
 using Evsanix.DataCapture.Core.Capture;
 using Evsanix.DataCapture.Barcode.Data;
-using Com.Evsanix.Datacapture.Barcode.Capture;
-using Evsanix.DataCapture.Barcode.Capture;
 
 namespace Evsanix.DataCapture.Barcode.Spark.Capture
 {

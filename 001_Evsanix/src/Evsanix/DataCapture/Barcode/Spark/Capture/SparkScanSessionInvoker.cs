@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Android.Runtime;
 using JNIEnv = Android.Runtime.JNIEnv;
 using Java.Lang;
-using Com.Evsanix.Datacapture.Core.Capture;
 using Evsanix.DataCapture.Barcode.Data;
-using Com.Evsanix.Datacapture.Barcode.Capture;
 using Evsanix.DataCapture.Core.Additions;
 
 namespace Evsanix.DataCapture.Barcode.Spark.Capture

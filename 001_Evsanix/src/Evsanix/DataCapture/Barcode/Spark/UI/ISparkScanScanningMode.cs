@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using Com.Evsanix.Datacapture.Core.Internal;
-using Com.Evsanix.Datacapture.Barcode.Spark.Internal.Module.Ui;
+using Com.Evsanix.Datacapture.Barcode.Spark.Internal.Module.UI;
 using Evsanix.DataCapture.Core.Additions;
 
 namespace Evsanix.DataCapture.Barcode.Spark.UI

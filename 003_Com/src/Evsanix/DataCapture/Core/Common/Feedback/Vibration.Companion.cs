@@ -1,5 +1,4 @@
 using System;
-using Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Feedback;
 using System.ComponentModel;
 using System.Diagnostics;
 using Android.Runtime;

@@ -205,7 +205,7 @@ namespace Evsanix.DataCapture.Core.UI.Control
         }
 
         [Register("get_childControls", "()Ljava/util/List;", "")]
-        public IList<IControl> Get_childControls()
+        public unsafe IList<IControl> Get_childControls()
         {
             // The IControl members use abstract (interface) dispatch, unlike the nonvirtual calls
             // used for the image accessors.
@@ -217,13 +217,13 @@ namespace Evsanix.DataCapture.Core.UI.Control
         /// Returns the Java implementation's answer to whether this control groups child controls.
         /// </summary>
         [Register("get_isControlGroup", "()Z", "")]
-        public bool Get_isControlGroup()
+        public unsafe bool Get_isControlGroup()
         {
             return _members.InstanceMethods.InvokeAbstractBooleanMethod("get_isControlGroup.()Z", this, null);
         }
 
         [Register("get_view", "()Landroid/view/View;", "")]
-        public View Get_view()
+        public unsafe View Get_view()
         {
             JniObjectReference result = _members.InstanceMethods.InvokeAbstractObjectMethod("get_view.()Landroid/view/View;", this, null);
             return GetObject<View>(result.Handle, JniHandleOwnership.TransferLocalRef);
@@ -261,7 +261,7 @@ namespace Evsanix.DataCapture.Core.UI.Control
         /// Member strings are "name.signature", as JniPeerMembers expects. Nonvirtual dispatch
         /// calls ZoomSwitchControl's own Java implementation directly.
         /// </summary>
-        private Bitmap GetBitmap(string member)
+        private unsafe Bitmap GetBitmap(string member)
         {
             JniObjectReference result = _members.InstanceMethods.InvokeNonvirtualObjectMethod(member, this, null);
             return GetObject<Bitmap>(result.Handle, JniHandleOwnership.TransferLocalRef);

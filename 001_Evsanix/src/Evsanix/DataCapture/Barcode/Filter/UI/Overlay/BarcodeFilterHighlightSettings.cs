@@ -34,7 +34,7 @@ namespace Evsanix.DataCapture.Barcode.Filter.UI.Overlay
 		}
 
 		// Java getter for property 'brush' of type 'com.evsanix.datacapture.core.ui.style.Brush'
-		public global::Evsanix.DataCapture.Core.UI.Style.Brush Brush
+		public unsafe global::Evsanix.DataCapture.Core.UI.Style.Brush Brush
 		{
 			// Each read asks Java for the current brush and wraps the returned local reference,
 			// taking ownership so the local ref is released after wrapping.
@@ -43,7 +43,7 @@ namespace Evsanix.DataCapture.Barcode.Filter.UI.Overlay
 		}
 
 		// Java getter for property 'highlightType' of type 'com.evsanix.datacapture.barcode.filter.ui.overlay.BarcodeFilterHighlightType'
-		public global::Evsanix.DataCapture.Barcode.Filter.UI.Overlay.BarcodeFilterHighlightType HighlightType
+		public unsafe global::Evsanix.DataCapture.Barcode.Filter.UI.Overlay.BarcodeFilterHighlightType HighlightType
 		{
 			// The enum constant comes back as a fresh local reference on every read; callers
 			// should compare values with Equals rather than reference identity.

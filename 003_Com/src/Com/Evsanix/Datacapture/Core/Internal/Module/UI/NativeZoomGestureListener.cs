@@ -49,7 +49,7 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Module.UI {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.evsanix.datacapture.core.internal.module.ui']/interface[@name='NativeZoomGestureListener']/constructor[@name='NativeZoomGestureListener' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public NativeZoomGestureListener () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe NativeZoomGestureListener () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A non-zero handle means the Java side already created this object and is activating
 			// its managed peer. Creating a second Java instance here would leave two unrelated

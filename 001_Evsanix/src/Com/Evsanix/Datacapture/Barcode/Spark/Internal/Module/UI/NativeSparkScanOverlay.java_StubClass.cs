@@ -111,7 +111,7 @@ namespace Com.Evsanix.Datacapture.Barcode.Spark.Internal.Module.UI
 		protected NativeSparkScanOverlay (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[Register (".ctor", "()V", "")]
-		public NativeSparkScanOverlay () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe NativeSparkScanOverlay () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A non-zero handle here means the object is being built from an existing Java
 			// instance, so no second Java object must be created.

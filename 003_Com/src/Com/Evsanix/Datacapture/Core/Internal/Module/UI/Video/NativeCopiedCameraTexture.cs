@@ -52,7 +52,7 @@ namespace Com.Evsanix.Datacapture.Core.Internal.Module.UI.Video {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.evsanix.datacapture.core.internal.module.ui.video']/interface[@name='NativeCopiedCameraTexture']/constructor[@name='NativeCopiedCameraTexture' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public NativeCopiedCameraTexture () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe NativeCopiedCameraTexture () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A non-zero handle means the Java object already exists, so no second one is created.
 			if (Handle != IntPtr.Zero)

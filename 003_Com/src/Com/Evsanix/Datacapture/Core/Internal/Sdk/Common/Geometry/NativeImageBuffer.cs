@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 using Java.Interop;
-using Com.Evsanix.Datacapture.Core.Common.Function;
 
 namespace Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Geometry {
     [global::Android.Runtime.RegisterAttribute("com/evsanix/datacapture/core/internal/sdk/common/geometry/NativeImageBuffer", DoNotGenerateAcw=true)]

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Android.Runtime;
 using Java.Interop;
-using Com.Evsanix.Datacapture.Core.Common.Function;
 
 namespace Com.Evsanix.Datacapture.Core.Internal.Sdk.Common.Geometry {
     /// <summary>

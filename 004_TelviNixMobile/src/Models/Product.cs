@@ -1,0 +1,38 @@
+namespace TelviNix.Mobile.Models
+{
+    /// <summary>
+    /// One orderable product: exactly one of ProductCode, HardGoodProductCode and
+    /// ServiceProductCode is set, by the constructor used.
+    /// </summary>
+    public class Product
+    {
+        public Product()
+        {
+        }
+
+        public Product(ProductCode productCode)
+        {
+            ProductCode = productCode;
+        }
+
+        public Product(HardGoodProductCode hardGoodProductCode)
+        {
+            HardGoodProductCode = hardGoodProductCode;
+        }
+
+        public Product(ServiceProductCode serviceProductCode)
+        {
+            ServiceProductCode = serviceProductCode;
+        }
+
+        public ProductCode ProductCode { get; set; }
+        public HardGoodProductCode HardGoodProductCode { get; set; }
+        public ServiceProductCode ServiceProductCode { get; set; }
+
+        public int? ItemId => ProductCode?.Id ?? HardGoodProductCode?.Id ?? ServiceProductCode?.Id;
+
+        public string DisplayName => ProductCode?.Name ?? HardGoodProductCode?.Name ?? ServiceProductCode?.Name;
+
+        public string Description => ProductCode?.Description ?? HardGoodProductCode?.Description ?? ServiceProductCode?.Description;
+    }
+}

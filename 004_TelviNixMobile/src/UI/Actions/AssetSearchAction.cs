@@ -1,0 +1,15 @@
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+
+namespace TelviNix.Mobile.UI.Actions;
+
+// SKELETON
+public class AssetSearchAction : BaseAction
+{
+    public AssetSearchAction(MobileAction action, ActionConfig config, ActionState state, IGeolocationService geolocationService)
+        : base(action, config, state, geolocationService)
+    {
+    }
+
+}

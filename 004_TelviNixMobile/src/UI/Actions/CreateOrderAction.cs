@@ -1,0 +1,16 @@
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+
+namespace TelviNix.Mobile.UI.Actions;
+
+// SKELETON
+public class CreateOrderAction : PersistedAction
+{
+    public CreateOrderAction(MobileAction action, ActionConfig config, ActionState state, IGeolocationService geolocationService)
+        : base(action, config, state, geolocationService)
+    {
+    }
+
+    public override Task SaveAsync(ServerConfiguration serverConfig) => Task.CompletedTask; // SKELETON
+}

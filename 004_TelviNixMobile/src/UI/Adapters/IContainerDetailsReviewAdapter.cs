@@ -1,0 +1,8 @@
+namespace TelviNix.Mobile.UI.Adapters;
+
+/// <summary>
+/// Review step of a new container entered with key fields.
+/// </summary>
+public interface IContainerDetailsReviewAdapter : IBaseAssetDetailsReviewAdapter
+{
+}

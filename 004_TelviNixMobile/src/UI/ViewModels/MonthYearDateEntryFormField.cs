@@ -1,0 +1,45 @@
+#nullable disable
+using TelviNix.Mobile.Core.Specifications;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
+
+namespace TelviNix.Mobile.UI.ViewModels;
+
+/// <summary>
+/// Month and year field; the value is stored as the first day of the month in invariant
+/// "MM/dd/yyyy" text.
+/// </summary>
+public class MonthYearDateEntryFormField : DateEntryFormField
+{
+    public MonthYearDateEntryFormField(FormField model, string value, bool hasBeenSet, Action<DynamicFormField> updatedAction, Action triggerValidationAction)
+        : base(model, value, hasBeenSet, updatedAction, triggerValidationAction)
+    {
+    }
+
+    public MonthYearResult Value
+    {
+        get => FieldValue.ParseAsInvariantDateTime().ToMonthYear();
+        set => FieldValue = value?.ToDate().ToDynamicFormStringValue();
+    }
+
+    public string ValueFormatted => Value?.ToShortDateString();
+
+    public override string DisplayValue => ValueFormatted;
+
+    /// <summary>
+    /// Accepts "MM-yyyy" or a full date; returns true when the scan gave a month.
+    /// </summary>
+    public async Task<bool> SetMonthYearFromScan(IAdapter adapter)
+    {
+        var scanned = await ScanDateAsync(adapter, ScanItemType.MonthYear);
+        var monthYear = scanned.ParseAsMonthYear() ?? scanned.ParseAsInvariantDateTime().ToMonthYear();
+        if (monthYear == null)
+        {
+            return false;
+        }
+
+        Value = monthYear;
+        return true;
+    }
+}

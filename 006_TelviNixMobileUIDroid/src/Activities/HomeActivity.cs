@@ -1,0 +1,77 @@
+using Android.App;
+using Android.OS;
+using Android.Widget;
+using AndroidX.ViewPager2.Widget;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Droid.Adapters;
+using TelviNix.Mobile.UI.Droid.Extensions;
+using TelviNix.Mobile.UI.ViewModels;
+
+namespace TelviNix.Mobile.UI.Droid.Activities
+{
+    /// <summary>
+    /// The home screen: pages of actions to start, a sync button and a warning line.
+    /// </summary>
+    [Activity]
+    public class HomeActivity : BaseActivity, IHomeAdapter
+    {
+        private Func<MobileAction, Task> startWorkflow;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.home);
+            FindViewById<Button>(Resource.Id.home_sync_button).Click += (_, _) => SyncFromHome?.Invoke();
+            HomeController.Create(this);
+        }
+
+        private ViewPager2 ActionPager => FindViewById<ViewPager2>(Resource.Id.home_action_pager);
+
+        public IList<HomeActionPage> ActionPages
+        {
+            set => ActionPager.Adapter = new HomeActionPagerAdapter(this, value, action => startWorkflow?.Invoke(action) ?? Task.CompletedTask);
+        }
+
+        public string WarningMessage
+        {
+            set => RunOnUiThread(() => FindViewById<TextView>(Resource.Id.home_warning).SetTextAndVisibility(value));
+        }
+
+        public bool SyncEnabledHome
+        {
+            set => FindViewById<Button>(Resource.Id.home_sync_button).Enabled = value;
+        }
+
+        public int ActionPageIndex
+        {
+            get => ActionPager.CurrentItem;
+            set => ActionPager.CurrentItem = value;
+        }
+
+        public Func<MobileAction, Task> StartWorkflow
+        {
+            set => startWorkflow = value;
+        }
+
+        public Action SyncFromHome { protected get; set; }
+
+        public Action OnSync { get; set; }
+
+        public Action RequestSync { get; set; }
+
+        /// <summary>
+        /// Checks for orders pushed to this device; the push message service calls it.
+        /// </summary>
+        public Action CheckForPushedOrders { get; set; }
+
+        /// <summary>
+        /// Opens this app's page in the app store so the user can update.
+        /// </summary>
+        public void RedirectToAppStore()
+        {
+            NavigationProvider.OpenHyperlink(this, "market://details?id=" + PackageName);
+        }
+    }
+}

@@ -1,0 +1,221 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using AndroidX.Fragment.App;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.UI.Droid.Activities;
+using Uri = Android.Net.Uri;
+
+namespace TelviNix.Mobile.UI.Droid.Infrastructure
+{
+    /// <summary>
+    /// Moves between the app's screens: each view is an activity started by Intent or a dialog
+    /// fragment shown over the current screen. Options and data go with the screen (NavigationData);
+    /// a modal's or secondary workflow's result comes back through the returned task.
+    /// </summary>
+    public class AndroidNavigationProvider : INavigationProvider
+    {
+        /// <summary>
+        /// The screens the app has, by view: dialog views show a fragment over the given activity,
+        /// the others start the activity type.
+        /// </summary>
+        private static readonly Dictionary<MobileViews, MobileViewConfig> Views = new Dictionary<MobileViews, MobileViewConfig>
+        {
+            { MobileViews.Home, new MobileViewConfig(null, typeof(HomeActivity)) },
+            { MobileViews.DeliverySelectNotScannedLineItem, new MobileViewConfig(null, typeof(SelectNotScannedLineItemActivity)) },
+            { MobileViews.EnterReprintReasonDetails, new MobileViewConfig(null, typeof(EnterReprintReasonDetailsActivity)) },
+            { MobileViews.SecondaryMaintenanceEnterCustomAssetInfo, new MobileViewConfig(null, typeof(SecondaryMaintenanceEnterCustomAssetInfoActivity)) },
+            { MobileViews.SecondarySelectOwnedByHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
+            { MobileViews.SelectProductCodeForAsset, new MobileViewConfig(null, typeof(SelectProductCodeForAssetActivity)) },
+            { MobileViews.EnterText, new MobileViewConfig(ShowFragment<EnterTextFragment>, null) },
+            { MobileViews.HardwareScanSimulator, new MobileViewConfig(ShowFragment<HardwareScanSimulatorFragment>, null) },
+            { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
+        };
+
+        private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
+            new List<(SecondaryWorkflow, NavigationData, List<Activity>)>();
+
+        private static Activity ActivityOf(IAdapter adapter) => adapter switch
+        {
+            Activity activity => activity,
+            AndroidX.Fragment.App.Fragment fragment => fragment.Activity,
+            _ => ActivityThread.CurrentActivity
+        };
+
+        private static void ShowFragment<TFragment>(BaseActivity parent, MobileViews view, IControllerOptions options, object data)
+            where TFragment : DialogFragment, new()
+        {
+            var fragment = new TFragment { Arguments = new Bundle() };
+            fragment.Arguments.PutString(NavigationData.Key, (string)data);
+            fragment.Show(parent.SupportFragmentManager, view.ToString());
+        }
+
+        /// <summary>
+        /// Opens the view and returns what it will hand back when it closes.
+        /// </summary>
+        private static NavigationData Open(IAdapter from, MobileViews to, IControllerOptions options, object data, SecondaryWorkflow workflow, Type resultType = null)
+        {
+            var activity = ActivityOf(from);
+            var key = NavigationData.Store(options, data, workflow, out var entry);
+
+            if (Views.TryGetValue(to, out var config) && config.ViewAction != null)
+            {
+                var parent = (BaseActivity)activity;
+                parent.DialogResultCallback = entry.SetResult;
+                config.ViewAction(parent, to, options, key);
+                return entry;
+            }
+
+            var activityType = config?.ActivityType ?? SelectItemActivityFor(to, resultType)
+                ?? throw new InvalidOperationException($"The app has no screen for {to}.");
+            var intent = new Intent(activity, activityType);
+            intent.PutExtra(NavigationData.Key, key);
+            activity.StartActivity(intent);
+            return entry;
+        }
+
+        /// <summary>
+        /// SelectItem shows the item type that the caller expects back: the app's screen for that
+        /// type when it has one, else the general one.
+        /// </summary>
+        private static Type SelectItemActivityFor(MobileViews view, Type resultType)
+        {
+            if (view != MobileViews.SelectItem || resultType == null || !resultType.IsGenericType || resultType.GetGenericTypeDefinition() != typeof(SelectItemResult<>))
+            {
+                return null;
+            }
+
+            var general = typeof(SelectItemActivity<>).MakeGenericType(resultType.GetGenericArguments());
+            return typeof(AndroidNavigationProvider).Assembly.GetTypes().FirstOrDefault(t => t.BaseType == general) ?? general;
+        }
+
+        public void GoTo(IAdapter from, MobileViews to, IControllerOptions options = null, object data = null)
+        {
+            Open(from, to, options, data, null);
+        }
+
+        public void GoToSecondaryView(ISecondaryWorkflowAdapter from, MobileViews to, IControllerOptions options = null, object data = null)
+        {
+            var workflow = from.Workflow;
+            Open(from, to, options, data, workflow);
+            Workflows.FirstOrDefault(w => w.workflow == workflow).screens?.Add(ActivityOf(from));
+        }
+
+        /// <summary>
+        /// Makes the action current and opens its first step.
+        /// </summary>
+        public void StartAction(IHomeAdapter home, WorkflowStep startingStep, BaseAction action)
+        {
+            AppData.CurrentAction = action;
+            Open(home, startingStep.View, null, null, null);
+        }
+
+        /// <summary>
+        /// Ends the action: its screens close back to home.
+        /// </summary>
+        public void FinishAction(IActionAdapter actionAdapter)
+        {
+            AppData.CurrentAction = null;
+            var activity = ActivityOf(actionAdapter);
+            var intent = new Intent(activity, typeof(HomeActivity));
+            intent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+            activity.StartActivity(intent);
+        }
+
+        public void FinishCurrentActionView(IActionAdapter actionAdapter)
+        {
+            ActivityOf(actionAdapter).Finish();
+        }
+
+        public Task ShowModalAsync(IAdapter from, MobileViews to, IControllerOptions options = null, object data = null, bool skipParentRefresh = false)
+        {
+            return Open(from, to, options, data, null).Result;
+        }
+
+        public async Task<TResult> ShowModalAsync<TResult>(IAdapter from, MobileViews to, IControllerOptions options = null, object data = null, bool skipParentRefresh = false)
+        {
+            var result = await Open(from, to, options, data, null, typeof(TResult)).Result;
+            return result is TResult typed ? typed : default;
+        }
+
+        public void ShowModal(IAdapter from, MobileViews to, IControllerOptions options = null, object data = null)
+        {
+            Open(from, to, options, data, null);
+        }
+
+        public void OpenHyperlink(IAdapter adapter, string url)
+        {
+            ActivityOf(adapter).StartActivity(new Intent(Intent.ActionView, Uri.Parse(url)));
+        }
+
+        public void OpenEmail(IAdapter adapter, string url)
+        {
+            ActivityOf(adapter).StartActivity(new Intent(Intent.ActionSendto, Uri.Parse(url)));
+        }
+
+        public void OpenImage(IAdapter adapter, string path)
+        {
+            var activity = ActivityOf(adapter);
+            var intent = new Intent(Intent.ActionView);
+            intent.SetData(ApplicationFileProvider.GetContentUriFor(activity, path));
+            intent.SetType("image/*");
+            activity.StartActivity(intent);
+        }
+
+        /// <summary>
+        /// Signs out: every screen closes and the login screen opens.
+        /// </summary>
+        public Task Logout(IControllerOptions options = null)
+        {
+            var activity = ActivityThread.CurrentActivity;
+            Open((IAdapter)activity, MobileViews.Login, options, null, null);
+            foreach (var screen in ActivityThread.Activities.Where(a => a != activity))
+            {
+                screen.Finish();
+            }
+
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Opens the workflow's first view; the task completes with the workflow's result.
+        /// </summary>
+        public async Task<TResult> StartSecondaryWorkflow<TResult>(IAdapter parent, SecondaryWorkflowType workflowType, IControllerOptions options = null, object data = null)
+        {
+            var workflow = IoC.Resolve<IWorkflowRepository>().GetSecondaryWorkflow(workflowType, options, data);
+            workflow.CurrentView = workflow.Views.First(workflow.IsViewValid);
+
+            var entry = Open(parent, workflow.CurrentView, options, data, workflow);
+            Workflows.Add((workflow, entry, new List<Activity>()));
+
+            var result = await entry.Result;
+            return result is TResult typed ? typed : default;
+        }
+
+        /// <summary>
+        /// Closes all the workflow's screens and hands its result to the screen that started it.
+        /// </summary>
+        public void FinishSecondaryWorkflow(ISecondaryWorkflowAdapter adapter, object result)
+        {
+            var current = ActivityOf(adapter);
+            var workflow = Workflows.FirstOrDefault(w => w.workflow == adapter.Workflow);
+            if (workflow.entry != null)
+            {
+                Workflows.Remove(workflow);
+                workflow.entry.SetResult(result);
+                foreach (var screen in workflow.screens)
+                {
+                    screen.Finish();
+                }
+            }
+
+            current.Finish();
+        }
+    }
+}

@@ -1,0 +1,305 @@
+// Stand-in for Android.Bluetooth. The host has a Bluetooth adapter that is switched off and finds no
+// devices: discovery does not start, a remote device can be named by address but a socket to it fails
+// to connect, and a GATT connection never reports a state change.
+using System.Collections.Generic;
+using System.IO;
+using Android.Content;
+
+namespace Android.Bluetooth
+{
+    public partial class BluetoothManager : Java.Lang.Object
+    {
+        public BluetoothAdapter Adapter { get; } = new BluetoothAdapter();
+    }
+
+    public partial class BluetoothAdapter : Java.Lang.Object
+    {
+        public const string ActionDiscoveryStarted = "android.bluetooth.adapter.action.DISCOVERY_STARTED";
+        public const string ActionDiscoveryFinished = "android.bluetooth.adapter.action.DISCOVERY_FINISHED";
+        public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
+        public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
+
+        public bool IsEnabled => false;
+
+        public bool IsDiscovering => false;
+
+        public State State => State.Off;
+
+        /// <summary>
+        /// Discovery needs the adapter switched on, so it does not start.
+        /// </summary>
+        public bool StartDiscovery() => false;
+
+        public bool CancelDiscovery() => false;
+
+        public ICollection<BluetoothDevice> BondedDevices => new List<BluetoothDevice>();
+
+        public Android.Bluetooth.LE.BluetoothLeScanner BluetoothLeScanner => null;
+
+        public BluetoothDevice GetRemoteDevice(string address)
+        {
+            if (!System.Text.RegularExpressions.Regex.IsMatch(address ?? string.Empty, "^([0-9A-F]{2}:){5}[0-9A-F]{2}$"))
+            {
+                throw new Java.Lang.IllegalArgumentException(address + " is not a valid Bluetooth address");
+            }
+
+            return new BluetoothDevice(address);
+        }
+    }
+
+    public enum State
+    {
+        Off = 10,
+        TurningOn = 11,
+        On = 12,
+        TurningOff = 13,
+    }
+
+    public partial class BluetoothDevice : Java.Lang.Object, Android.OS.IParcelable
+    {
+        public const string ActionFound = "android.bluetooth.device.action.FOUND";
+        public const string ExtraDevice = "android.bluetooth.device.extra.DEVICE";
+
+        internal BluetoothDevice(string address)
+        {
+            Address = address;
+        }
+
+        public string Address { get; }
+
+        /// <summary>
+        /// Null: the device was never seen, so it has reported no name.
+        /// </summary>
+        public string Name => null;
+
+        public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this, uuid);
+
+        /// <summary>
+        /// Returns the connection object; the device is out of reach, so it never connects.
+        /// </summary>
+        public BluetoothGatt ConnectGatt(Context context, bool autoConnect, BluetoothGattCallback callback) => new BluetoothGatt(this, callback);
+    }
+
+    public partial class BluetoothSocket : Java.Lang.Object
+    {
+        internal BluetoothSocket(BluetoothDevice device, Java.Util.UUID uuid)
+        {
+            RemoteDevice = device;
+            Uuid = uuid;
+        }
+
+        public BluetoothDevice RemoteDevice { get; }
+
+        public Java.Util.UUID Uuid { get; }
+
+        public bool IsConnected { get; private set; }
+
+        public Stream InputStream => throw new Java.IO.IOException("socket not connected");
+
+        public Stream OutputStream => throw new Java.IO.IOException("socket not connected");
+
+        /// <summary>
+        /// The adapter is off and the device out of reach, so the connection fails as on a device.
+        /// </summary>
+        public void Connect() => throw new Java.IO.IOException("read failed, socket might closed or timeout, read ret: -1");
+
+        public void Close() => IsConnected = false;
+    }
+
+    public partial class BluetoothGatt : Java.Lang.Object
+    {
+        internal BluetoothGatt(BluetoothDevice device, BluetoothGattCallback callback)
+        {
+            Device = device;
+            Callback = callback;
+        }
+
+        public BluetoothDevice Device { get; }
+
+        internal BluetoothGattCallback Callback { get; }
+
+        /// <summary>
+        /// Services are only known after a connection, which this device never makes.
+        /// </summary>
+        public bool DiscoverServices() => false;
+
+        public BluetoothGattService GetService(Java.Util.UUID uuid) => null;
+
+        public bool SetCharacteristicNotification(BluetoothGattCharacteristic characteristic, bool enable) => false;
+
+        public bool WriteDescriptor(BluetoothGattDescriptor descriptor) => false;
+
+        /// <summary>
+        /// The API 33 form; returns a status code, not connected here.
+        /// </summary>
+        public int WriteDescriptor(BluetoothGattDescriptor descriptor, byte[] value) => (int)GattStatus.Failure;
+
+        public void Disconnect()
+        {
+        }
+
+        public void Close()
+        {
+        }
+    }
+
+    public abstract partial class BluetoothGattCallback : Java.Lang.Object
+    {
+        public virtual void OnConnectionStateChange(BluetoothGatt gatt, GattStatus status, ProfileState newState)
+        {
+        }
+
+        public virtual void OnServicesDiscovered(BluetoothGatt gatt, GattStatus status)
+        {
+        }
+
+        public virtual void OnCharacteristicChanged(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic)
+        {
+        }
+
+        public virtual void OnCharacteristicChanged(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, byte[] value)
+        {
+        }
+    }
+
+    public partial class BluetoothGattService : Java.Lang.Object
+    {
+        private readonly List<BluetoothGattCharacteristic> characteristics = new List<BluetoothGattCharacteristic>();
+
+        public BluetoothGattCharacteristic GetCharacteristic(Java.Util.UUID uuid) =>
+            characteristics.FirstOrDefault(c => c.Uuid.Equals(uuid));
+    }
+
+    public partial class BluetoothGattCharacteristic : Java.Lang.Object
+    {
+        private readonly List<BluetoothGattDescriptor> descriptors = new List<BluetoothGattDescriptor>();
+        private byte[] value;
+
+        public BluetoothGattCharacteristic(Java.Util.UUID uuid)
+        {
+            Uuid = uuid;
+        }
+
+        public Java.Util.UUID Uuid { get; }
+
+        public BluetoothGattDescriptor GetDescriptor(Java.Util.UUID uuid) => descriptors.FirstOrDefault(d => d.Uuid.Equals(uuid));
+
+        public byte[] GetValue() => value;
+    }
+
+    public partial class BluetoothGattDescriptor : Java.Lang.Object
+    {
+        public BluetoothGattDescriptor(Java.Util.UUID uuid)
+        {
+            Uuid = uuid;
+        }
+
+        public static IList<byte> EnableNotificationValue { get; } = new byte[] { 0x01, 0x00 };
+
+        public Java.Util.UUID Uuid { get; }
+
+        public byte[] Value { get; private set; }
+
+        public bool SetValue(byte[] value)
+        {
+            Value = value;
+            return true;
+        }
+    }
+
+    public enum GattStatus
+    {
+        Success = 0,
+        Failure = 257,
+    }
+
+    public enum ProfileState
+    {
+        Disconnected = 0,
+        Connecting = 1,
+        Connected = 2,
+        Disconnecting = 3,
+    }
+}
+
+namespace Android.Bluetooth.LE
+{
+    public partial class BluetoothLeScanner : Java.Lang.Object
+    {
+        public void StartScan(IList<ScanFilter> filters, ScanSettings settings, ScanCallback callback)
+        {
+        }
+
+        public void StopScan(ScanCallback callback)
+        {
+        }
+    }
+
+    public abstract partial class ScanCallback : Java.Lang.Object
+    {
+        public virtual void OnScanResult(ScanCallbackType callbackType, ScanResult result)
+        {
+        }
+    }
+
+    public enum ScanCallbackType
+    {
+        AllMatches = 1,
+    }
+
+    public partial class ScanResult : Java.Lang.Object
+    {
+        public ScanResult(BluetoothDevice device)
+        {
+            Device = device;
+        }
+
+        public BluetoothDevice Device { get; }
+    }
+
+    public partial class ScanFilter : Java.Lang.Object
+    {
+        private ScanFilter(Android.OS.ParcelUuid serviceUuid)
+        {
+            ServiceUuid = serviceUuid;
+        }
+
+        public Android.OS.ParcelUuid ServiceUuid { get; }
+
+        public partial class Builder : Java.Lang.Object
+        {
+            private Android.OS.ParcelUuid serviceUuid;
+
+            public Builder SetServiceUuid(Android.OS.ParcelUuid value)
+            {
+                serviceUuid = value;
+                return this;
+            }
+
+            public ScanFilter Build() => new ScanFilter(serviceUuid);
+        }
+    }
+
+    public partial class ScanSettings : Java.Lang.Object
+    {
+        private ScanSettings(ScanCallbackType callbackType)
+        {
+            CallbackType = callbackType;
+        }
+
+        public ScanCallbackType CallbackType { get; }
+
+        public partial class Builder : Java.Lang.Object
+        {
+            private ScanCallbackType callbackType = ScanCallbackType.AllMatches;
+
+            public Builder SetCallbackType(ScanCallbackType value)
+            {
+                callbackType = value;
+                return this;
+            }
+
+            public ScanSettings Build() => new ScanSettings(callbackType);
+        }
+    }
+}

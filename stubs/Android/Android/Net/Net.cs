@@ -1,0 +1,146 @@
+// Stand-in for Android.Net: Uri, and a ConnectivityManager that reports the host machine's own network
+// (an interface that is up and not loopback means an active network with Internet). Network callbacks
+// are kept when registered; the host raises no network changes by itself.
+using System.Collections.Generic;
+using System.Net.NetworkInformation;
+
+namespace Android.Net
+{
+    public partial class Uri : Java.Lang.Object
+    {
+        private readonly string text;
+
+        private Uri(string text)
+        {
+            this.text = text;
+        }
+
+        public static Uri Parse(string uriString) => new Uri(uriString ?? throw new Java.Lang.NullPointerException());
+
+        public string Scheme => text.Contains(':') ? text.Substring(0, text.IndexOf(':')) : null;
+
+        public override string ToString() => text;
+    }
+
+    public partial class ConnectivityManager : Java.Lang.Object
+    {
+        public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
+
+        private readonly List<NetworkCallback> callbacks = new List<NetworkCallback>();
+
+        private static NetworkInterface ActiveInterface =>
+            NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(i =>
+                i.OperationalStatus == OperationalStatus.Up && i.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+
+        /// <summary>
+        /// The host's first working network interface, or null when it has none.
+        /// </summary>
+        public Network ActiveNetwork => ActiveInterface is { } active ? new Network(active.Name) : null;
+
+        public NetworkInfo ActiveNetworkInfo => ActiveInterface != null ? new NetworkInfo(NetworkInfo.State.Connected) : null;
+
+        public NetworkCapabilities GetNetworkCapabilities(Network network) =>
+            network != null && NetworkInterface.GetAllNetworkInterfaces().Any(i => i.Name == network.Name && i.OperationalStatus == OperationalStatus.Up)
+                ? new NetworkCapabilities(NetCapability.Internet)
+                : null;
+
+        public void RegisterNetworkCallback(NetworkRequest request, NetworkCallback networkCallback) => callbacks.Add(networkCallback);
+
+        public void UnregisterNetworkCallback(NetworkCallback networkCallback)
+        {
+            if (!callbacks.Remove(networkCallback))
+            {
+                throw new Java.Lang.IllegalArgumentException("NetworkCallback was not registered");
+            }
+        }
+
+        public partial class NetworkCallback : Java.Lang.Object
+        {
+            public virtual void OnAvailable(Network network)
+            {
+            }
+
+            public virtual void OnLost(Network network)
+            {
+            }
+        }
+    }
+
+    public partial class Network : Java.Lang.Object
+    {
+        internal Network(string name)
+        {
+            Name = name;
+        }
+
+        internal string Name { get; }
+    }
+
+    public partial class NetworkCapabilities : Java.Lang.Object
+    {
+        private readonly NetCapability[] capabilities;
+
+        internal NetworkCapabilities(params NetCapability[] capabilities)
+        {
+            this.capabilities = capabilities;
+        }
+
+        public bool HasCapability(NetCapability capability) => capabilities.Contains(capability);
+    }
+
+    public enum NetCapability
+    {
+        Internet = 12,
+    }
+
+    public partial class NetworkInfo : Java.Lang.Object
+    {
+        private readonly State state;
+
+        internal NetworkInfo(State state)
+        {
+            this.state = state;
+        }
+
+        public State GetState() => state;
+
+        public sealed partial class State : Java.Lang.Object
+        {
+            private readonly string name;
+
+            private State(string name)
+            {
+                this.name = name;
+            }
+
+            public static State Connected { get; } = new State("CONNECTED");
+
+            public static State Disconnected { get; } = new State("DISCONNECTED");
+
+            public override string ToString() => name;
+        }
+    }
+
+    public partial class NetworkRequest : Java.Lang.Object
+    {
+        private NetworkRequest(IReadOnlyList<NetCapability> capabilities)
+        {
+            Capabilities = capabilities;
+        }
+
+        public IReadOnlyList<NetCapability> Capabilities { get; }
+
+        public partial class Builder : Java.Lang.Object
+        {
+            private readonly List<NetCapability> capabilities = new List<NetCapability>();
+
+            public Builder AddCapability(NetCapability capability)
+            {
+                capabilities.Add(capability);
+                return this;
+            }
+
+            public NetworkRequest Build() => new NetworkRequest(capabilities.ToList());
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the Android part of MAUI Essentials' Platform class (Init, CurrentActivity, AppContext),
+// which the net10.0 Microsoft.Maui.Essentials package lacks; it reads them from the Android host.
+using Android.App;
+using Android.Content;
+
+namespace Microsoft.Maui.ApplicationModel
+{
+    public static partial class PlatformAndroidExtensions
+    {
+        extension(Platform)
+        {
+            /// <summary>
+            /// The activity on top of the app's back stack, or null when none is shown.
+            /// </summary>
+            public static Activity CurrentActivity => ActivityThread.CurrentActivity;
+
+            public static Context AppContext => Application.Context;
+
+            /// <summary>
+            /// Ties Essentials to the app; the host already knows the bound application.
+            /// </summary>
+            public static void Init(Application application)
+            {
+                if (application != ActivityThread.Application)
+                {
+                    throw new ArgumentException("Platform.Init expects the running application", nameof(application));
+                }
+            }
+        }
+    }
+}
