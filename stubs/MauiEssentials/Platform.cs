@@ -1,10 +1,11 @@
 // Stand-in for the Android part of MAUI Essentials' Platform class (Init, CurrentActivity, AppContext),
 // which the net10.0 Microsoft.Maui.Essentials package lacks; it reads them from the Android host.
+// The extension sits in the global namespace, so that calls written with the full name
+// (Microsoft.Maui.ApplicationModel.Platform.Init) find it without a using.
 using Android.App;
 using Android.Content;
+using Microsoft.Maui.ApplicationModel;
 
-namespace Microsoft.Maui.ApplicationModel
-{
     public static partial class PlatformAndroidExtensions
     {
         extension(Platform)
@@ -28,4 +29,3 @@ namespace Microsoft.Maui.ApplicationModel
             }
         }
     }
-}

@@ -53,7 +53,7 @@ public class LotNumberConfig
         {
             // For vendor receive, IsRequired changes only when the device collects lot numbers,
             // and otherwise stays false.
-            if (deviceConfig.ReceiveFromVendorCollectLotNumber != LotNumberRequiredTypes.No)
+            if (deviceConfig.ReceiveFromVendorCollectLotNumber != CollectionRulesEnum.DoNotCollect)
             {
                 var found = false;
                 if (deviceConfig.VendorReceiveType == VendorReceiveTypes.Normal || deviceConfig.VendorReceiveType == VendorReceiveTypes.NormalWithOnlineLookup)

@@ -130,7 +130,7 @@ public class SecondaryWorkflowKeyFieldFacade
             {
                 searchResponse = await assetsSearchService.SearchByTagForAction(actionId,
                     tag,
-                    validateInCurrentTask: false,
+                    includeContainerChildren: false,
                     KeyFields);
             }
             else

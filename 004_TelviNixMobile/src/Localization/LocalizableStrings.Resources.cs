@@ -246,6 +246,7 @@ namespace TelviNix.Mobile.Localization {
         public static string KeepItems => ResourceManager.GetString("KeepItems", resourceCulture);
         public static string KeyFieldReentryMessage => ResourceManager.GetString("KeyFieldReentryMessage", resourceCulture);
         public static string KeyFieldValidationMismatch => ResourceManager.GetString("KeyFieldValidationMismatch", resourceCulture);
+        public static string KilometerAbbreviation => ResourceManager.GetString("KilometerAbbreviation", resourceCulture);
         public static string Kilometers => ResourceManager.GetString("Kilometers", resourceCulture);
         public static string LabelAdHocOrder => ResourceManager.GetString("LabelAdHocOrder", resourceCulture);
         public static string LabelAsset => ResourceManager.GetString("LabelAsset", resourceCulture);
@@ -401,6 +402,7 @@ namespace TelviNix.Mobile.Localization {
         public static string MessageSelectFullProductCodeForEmptyX0 => ResourceManager.GetString("MessageSelectFullProductCodeForEmptyX0", resourceCulture);
         public static string MessageUnableToCloseLot => ResourceManager.GetString("MessageUnableToCloseLot", resourceCulture);
         public static string Miles => ResourceManager.GetString("Miles", resourceCulture);
+        public static string MilesAbbreviation => ResourceManager.GetString("MilesAbbreviation", resourceCulture);
         public static string MissingAssetsDescriptionX0 => ResourceManager.GetString("MissingAssetsDescriptionX0", resourceCulture);
         public static string MissingReprintReason => ResourceManager.GetString("MissingReprintReason", resourceCulture);
         public static string MissingReprintReasonCodeErrorMessage => ResourceManager.GetString("MissingReprintReasonCodeErrorMessage", resourceCulture);
@@ -462,6 +464,9 @@ namespace TelviNix.Mobile.Localization {
         public static string NoRecordsToSendToSupportMessage => ResourceManager.GetString("NoRecordsToSendToSupportMessage", resourceCulture);
         public static string NoRecordsToSendToSupportTitle => ResourceManager.GetString("NoRecordsToSendToSupportTitle", resourceCulture);
         public static string NoRoute => ResourceManager.GetString("NoRoute", resourceCulture);
+        public static string NorthEastShort => ResourceManager.GetString("NorthEastShort", resourceCulture);
+        public static string NorthShort => ResourceManager.GetString("NorthShort", resourceCulture);
+        public static string NorthWestShort => ResourceManager.GetString("NorthWestShort", resourceCulture);
         public static string NoSearchDataMessage => ResourceManager.GetString("NoSearchDataMessage", resourceCulture);
         public static string NoSearchResultsMessage => ResourceManager.GetString("NoSearchResultsMessage", resourceCulture);
         public static string NoSerialNum => ResourceManager.GetString("NoSerialNum", resourceCulture);
@@ -816,6 +821,9 @@ namespace TelviNix.Mobile.Localization {
         public static string SkipKeyedInTrackNumValidationTitle => ResourceManager.GetString("SkipKeyedInTrackNumValidationTitle", resourceCulture);
         public static string SortTripCannotReclassifyExistingContainer => ResourceManager.GetString("SortTripCannotReclassifyExistingContainer", resourceCulture);
         public static string SortTripNotAllHardGoodsPicked => ResourceManager.GetString("SortTripNotAllHardGoodsPicked", resourceCulture);
+        public static string SouthEastShort => ResourceManager.GetString("SouthEastShort", resourceCulture);
+        public static string SouthShort => ResourceManager.GetString("SouthShort", resourceCulture);
+        public static string SouthWestShort => ResourceManager.GetString("SouthWestShort", resourceCulture);
         public static string SpecifyLotNumberOrBarcode => ResourceManager.GetString("SpecifyLotNumberOrBarcode", resourceCulture);
         public static string StartNewLot => ResourceManager.GetString("StartNewLot", resourceCulture);
         public static string StartNewLotTitle => ResourceManager.GetString("StartNewLotTitle", resourceCulture);
@@ -1043,6 +1051,8 @@ namespace TelviNix.Mobile.Localization {
         public static string Warning => ResourceManager.GetString("Warning", resourceCulture);
         public static string WarningOneOrMoreValvesAreInvalid => ResourceManager.GetString("WarningOneOrMoreValvesAreInvalid", resourceCulture);
         public static string WarningValidValveTypeRequired => ResourceManager.GetString("WarningValidValveTypeRequired", resourceCulture);
+        public static string WeekYearDisplay => ResourceManager.GetString("WeekYearDisplay", resourceCulture);
+        public static string WestShort => ResourceManager.GetString("WestShort", resourceCulture);
         public static string WifiConnectionIsRequiredToUploadPhotos => ResourceManager.GetString("WifiConnectionIsRequiredToUploadPhotos", resourceCulture);
         public static string WorkOrderAlreadySelectedMessageX0 => ResourceManager.GetString("WorkOrderAlreadySelectedMessageX0", resourceCulture);
         public static string WorkOrderAlreadySelectedTitle => ResourceManager.GetString("WorkOrderAlreadySelectedTitle", resourceCulture);

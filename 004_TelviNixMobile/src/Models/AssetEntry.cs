@@ -1,5 +1,8 @@
 using System.Diagnostics;
 using Newtonsoft.Json;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Extensions.Domain;
+using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
@@ -278,7 +281,7 @@ public class AssetEntry : AssetEntryBase, ISelectableItem, IActionAsset
         if (AssetId.HasValue && other.AssetId.HasValue)
             return AssetId == other.AssetId;
 
-        var hasTag = TagValueOrDefault().HasValue() && other.TagValueOrDefault().HasValue();
+        var hasTag = this.TagValueOrDefault().HasValue() && other.TagValueOrDefault().HasValue();
         var hasTagMatch = Equals(Tag, other.Tag);
 
         var hasSerial = SerialNumber.HasValue() && other.SerialNumber.HasValue();
@@ -508,7 +511,7 @@ public class AssetEntry : AssetEntryBase, ISelectableItem, IActionAsset
         if (AssetId == null)
             AssetId = otherAsset.AssetId;
 
-        if (TagValueOrDefault().DoesNotHaveValue() && otherAsset.TagValueOrDefault().HasValue())
+        if (this.TagValueOrDefault().DoesNotHaveValue() && otherAsset.TagValueOrDefault().HasValue())
             Tag = otherAsset.Tag;
 
         if (SerialNumber.DoesNotHaveValue() && otherAsset.SerialNumber.HasValue())

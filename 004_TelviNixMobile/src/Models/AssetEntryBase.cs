@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Newtonsoft.Json;
+using ServiceStack;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
 

@@ -4,8 +4,8 @@ namespace TelviNix.Mobile.Models
     {
         public static bool CanEdit(this AssetStatus status)
         {
-            // Only Available and Lost assets can be edited; every other status blocks editing.
-            return status == AssetStatus.Available || status == AssetStatus.Lost;
+            // Only Active and Lost assets can be edited; every other status blocks editing.
+            return status == AssetStatus.Active || status == AssetStatus.Lost;
         }
 
         public static bool CannotEdit(this AssetStatus status)

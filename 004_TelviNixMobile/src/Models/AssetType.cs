@@ -21,5 +21,10 @@ namespace TelviNix.Mobile.Models
         public bool IsBulkTank { get; set; }
 
         public string? ItemNumberForBulkFills { get; set; }
+
+        /// <summary>
+        /// The name after the group name when the group is known, e.g. "Industrial - 50L".
+        /// </summary>
+        public string FullName => AssetGroup == null ? Name : $"{AssetGroup.Name} - {Name}";
     }
 }

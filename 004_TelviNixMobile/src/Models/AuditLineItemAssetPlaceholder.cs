@@ -38,7 +38,7 @@ namespace TelviNix.Mobile.Models
         public static AuditLineItemAssetPlaceholder For(AuditAssetListMode mode)
         {
             // Every mode except Found gets the "no missing assets" message.
-            var message = mode == AuditAssetListMode.Found
+            var message = mode == AuditAssetListMode.Entered
                 ? LocalizableStrings.PlaceholderNoFoundAssets
                 : LocalizableStrings.PlaceholderNoMissingAssets;
             return new AuditLineItemAssetPlaceholder { Text = message };

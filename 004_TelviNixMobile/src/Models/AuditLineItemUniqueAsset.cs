@@ -59,7 +59,7 @@ namespace TelviNix.Mobile.Models
         {
             // The found list shows only assets found in this action; every other mode lists
             // missing assets.
-            if (mode == AuditAssetListMode.AssetsFound)
+            if (mode == AuditAssetListMode.Entered)
             {
                 return IsFound && IsOnAction && IsUniqueAsset;
             }

@@ -35,7 +35,7 @@ namespace TelviNix.Mobile.Models
         public static CustomerAuditLineItemAssetPlaceholder For(AuditAssetListMode mode)
         {
             // Every mode other than Found gets the missing-assets text.
-            var text = mode == AuditAssetListMode.Found
+            var text = mode == AuditAssetListMode.Entered
                 ? LocalizableStrings.PlaceholderNoFoundAssets
                 : LocalizableStrings.PlaceholderNoMissingAssets;
 

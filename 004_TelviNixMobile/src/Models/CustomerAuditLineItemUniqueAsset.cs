@@ -37,7 +37,7 @@ namespace TelviNix.Mobile.Models
         {
             // The found list shows only assets scanned on the current action, not assets the
             // server already marked found.
-            return mode == AuditAssetListMode.Found ? IsFound && IsOnAction && IsUniqueAsset : IsMissing && IsUniqueAsset;
+            return mode == AuditAssetListMode.Entered ? IsFound && IsOnAction && IsUniqueAsset : IsMissing && IsUniqueAsset;
         }
     }
 }

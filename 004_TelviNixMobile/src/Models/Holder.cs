@@ -43,6 +43,11 @@ namespace TelviNix.Mobile.Models
         public string FullName => Name.DoesNotHaveValue() ? null : MId.HasValue() ? $"{MId} - {Name}" : Name;
 
         /// <summary>
+        /// The display value of the holder's first custom info of the type; null when it has none.
+        /// </summary>
+        public string GetCustomInfoDisplayValue(int typeId) => CustomInfo?.FirstOrDefault(ci => ci.TypeId == typeId)?.DisplayValue;
+
+        /// <summary>
         /// Related holders share a parent, or one is the parent of the other.
         /// </summary>
         public bool IsRelatedTo(Holder other)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Models.Constants;
 
 namespace TelviNix.Mobile.Models
 {
@@ -333,17 +334,17 @@ namespace TelviNix.Mobile.Models
                 if (ProductCode != null)
                 {
                     itemId = ProductCode.Id;
-                    itemTypeId = (int)CustomInfoItemType.AssetCode;
+                    itemTypeId = CustomInfo.KnownTypes.DifferenceReasonNotRequiredProductCode;
                 }
                 else if (HardGoodProductCode != null)
                 {
                     itemId = HardGoodProductCode.Id;
-                    itemTypeId = (int)CustomInfoItemType.HardGoodProductCode;
+                    itemTypeId = CustomInfo.KnownTypes.DifferenceReasonNotRequiredHardGood;
                 }
                 else if (ServiceProductCode != null)
                 {
                     itemId = ServiceProductCode.Id;
-                    itemTypeId = (int)CustomInfoItemType.ServiceProductCode;
+                    itemTypeId = CustomInfo.KnownTypes.DifferenceReasonNotRequiredServiceProductCode;
                 }
 
                 if (itemId.HasValue)

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using TelviNix.Mobile.Extensions;
+
 namespace TelviNix.Mobile.Models
 {
     /// <summary>
@@ -34,5 +38,10 @@ namespace TelviNix.Mobile.Models
         public string DisplayName => ProductCode?.Name ?? HardGoodProductCode?.Name ?? ServiceProductCode?.Name;
 
         public string Description => ProductCode?.Description ?? HardGoodProductCode?.Description ?? ServiceProductCode?.Description;
+
+        /// <summary>
+        /// Text besides the name that a search matches on: the description.
+        /// </summary>
+        public IEnumerable<string> SecondarySearchTerms => new[] { Description }.Where(t => t.HasValue());
     }
 }

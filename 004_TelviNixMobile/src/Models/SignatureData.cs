@@ -16,14 +16,15 @@ namespace TelviNix.Mobile.Models
         public bool HasContent => Bytes != null && Bytes.Length != 0;
 
         /// <summary>
-        /// Replaces Bytes with the resized PNG; does nothing when there is no content.
+        /// Replaces Bytes with the PNG at half size, as photos are by default; does nothing when there
+        /// is no content.
         /// </summary>
         public async Task ResizeAndCompress()
         {
             if (!HasContent)
                 return;
             
-            Bytes = await IoC.Resolve<IBitmapService>().ResizeAndCompressPng(Bytes);
+            Bytes = await IoC.Resolve<IBitmapService>().ResizeAndCompressPng(Bytes, 0.5f, 100);
         }
     }
 }

@@ -83,10 +83,10 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
             if (showVolume)
             {
-                Add(detail, LocalizableStrings.RowLabelVolume, result.VolumeFormatted);
+                Add(detail, LocalizableStrings.RowLabelVolume, result.Volume?.Formatted);
             }
 
-            foreach (var property in result.CustomAssetInfoProperties ?? Enumerable.Empty<CustomAssetInfoProperty>())
+            foreach (var property in result.CustomAssetInfoProperties ?? Enumerable.Empty<CustomAssetInfo>())
             {
                 Add(detail, property.TypeName, property.DisplayValue);
             }

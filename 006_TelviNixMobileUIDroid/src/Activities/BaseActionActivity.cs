@@ -55,6 +55,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public bool CanContinue
         {
+            get => canContinue;
             set
             {
                 canContinue = value;

@@ -8,14 +8,17 @@ using AndroidX.AppCompat.App;
 using Com.Cognex.Mobile.Barcode.Sdk;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
+using TelviNix.Mobile.UI.Droid.Extensions;
 using TelviNix.Mobile.UI.Droid.Infrastructure;
 using TelviNix.Mobile.UI.Droid.Receivers;
 using TelviNix.Mobile.UI.Droid.Services.VoiceEntry;
+using TelviNix.Mobile.UI.Droid.Widgets;
 using AlertDialog = Android.App.AlertDialog;
 
 namespace TelviNix.Mobile.UI.Droid.Activities
@@ -326,7 +329,11 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public async Task SimulateHardwareScan(string data)
         {
-            PreferencesManager.LastSimulatedHardwareScan = data;
+            if (PreferencesManager is BasePreferencesManager preferences)
+            {
+                await preferences.SetLastSimulatedHardwareScanAsync(data);
+            }
+
             if (HardwareScanReceived != null)
             {
                 await HardwareScanReceived(data, TagType.Barcode);

@@ -5,6 +5,7 @@ using Com.Cognex.Mobile.Barcode.Sdk;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;

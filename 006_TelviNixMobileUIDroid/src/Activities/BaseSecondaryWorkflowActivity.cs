@@ -41,6 +41,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public bool CanContinue
         {
+            get => canContinue;
             set
             {
                 canContinue = value;

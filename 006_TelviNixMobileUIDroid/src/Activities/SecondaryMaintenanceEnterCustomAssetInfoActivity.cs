@@ -10,7 +10,6 @@ using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Droid.Extensions;
 using TelviNix.Mobile.UI.Droid.Infrastructure;
 using TelviNix.Mobile.UI.ViewModels;
-using TelviNix.Mobile.Util;
 
 namespace TelviNix.Mobile.UI.Droid.Activities
 {

@@ -188,7 +188,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         /// </summary>
         private Task ToggleSelection(SelectableData<TModel> item, TViewModel viewModel)
         {
-            if (SelectionMode == Models.SelectionMode.NoSelection)
+            if (SelectionMode == Models.SelectionMode.None)
             {
                 return Task.CompletedTask;
             }
@@ -199,7 +199,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             }
             else
             {
-                if (SelectionMode == Models.SelectionMode.SingleSelection)
+                if (SelectionMode == Models.SelectionMode.AllowSingleSelection)
                 {
                     DeselectAll();
                 }

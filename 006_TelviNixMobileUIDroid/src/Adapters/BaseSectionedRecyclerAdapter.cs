@@ -151,12 +151,16 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
 
             // Header taps always go through SelectAllSectionItems, which ignores them unless the
             // conditions there hold.
-            viewModel.OnClick = () => SelectAllSectionItems(sectionTitle);
+            viewModel.OnClick = () =>
+            {
+                SelectAllSectionItems(sectionTitle);
+                return Task.CompletedTask;
+            };
         }
 
         protected void SelectAllSectionItems(string sectionTitle)
         {
-            if (SelectionMode is not Models.SelectionMode.MultiSelection || !SelectAllSectionItemsOnClick || sectionTitle.DoesNotHaveValue())
+            if (SelectionMode is not Models.SelectionMode.AllowMultipleSelection || !SelectAllSectionItemsOnClick || sectionTitle.DoesNotHaveValue())
             {
                 return;
             }

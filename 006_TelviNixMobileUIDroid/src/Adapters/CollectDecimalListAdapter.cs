@@ -65,7 +65,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             var options = new SearchOptions
             {
                 Label = LocalizableStrings.ViewTitleSelectUnitOfMeasure,
-                SearchType = SearchType.Virtualized,
+                SearchType = SearchType.CustomList,
                 SearchPlaceholder = LocalizableStrings.PlaceholderSearchUnitsOfMeasure,
                 NoDataMessage = LocalizableStrings.SearchUnitsOfMeasureNoDataMessage,
                 Items = allowedUnitsOfMeasure.Cast<ISelectableItem>().ToList(),

@@ -257,7 +257,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         {
             // The address is hidden unless the device config lists it, and unless at least one
             // address line has a value.
-            if (deviceConfig.OrderDetailsToShowOnSelectOrder == null || !deviceConfig.OrderDetailsToShowOnSelectOrder.Contains(OrderDetailDisplayItems.Address) ||
+            if (deviceConfig.OrderDetailsToShowOnSelectOrder == null || !deviceConfig.OrderDetailsToShowOnSelectOrder.Contains(OrderDetailDisplayItems.ShipToAddress) ||
                 address == null || address.PodDisplayAddress.None() || address.PodDisplayAddress.All(a => a.DoesNotHaveValue()))
             {
                 viewModel.AddressClick = null;
@@ -282,7 +282,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         private void PopulatePhone(ViewModel viewModel, string phoneNumber)
         {
             if (deviceConfig.OrderDetailsToShowOnSelectOrder == null ||
-                !deviceConfig.OrderDetailsToShowOnSelectOrder.Contains(OrderDetailDisplayItems.Phone) || phoneNumber.DoesNotHaveValue())
+                !deviceConfig.OrderDetailsToShowOnSelectOrder.Contains(OrderDetailDisplayItems.ShipToPhone) || phoneNumber.DoesNotHaveValue())
             {
                 viewModel.PhoneClick = null;
                 viewModel.PhoneLayout.SetVisibility(false);

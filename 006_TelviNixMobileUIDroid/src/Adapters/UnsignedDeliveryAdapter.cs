@@ -41,9 +41,9 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
                 // The left and right labels are set on every bind, so recycled rows always carry
                 // the ship and return captions.
                 viewModel.LeftLabel.Text = Localization.LocalizableStrings.RowLabelShip;
-                viewModel.LeftCount.Text = delivery.ShipCount;
+                viewModel.LeftCount.Text = delivery.ShipCountString;
                 viewModel.RightLabel.Text = Localization.LocalizableStrings.RowLabelReturn;
-                viewModel.RightCount.Text = delivery.ReturnCount;
+                viewModel.RightCount.Text = delivery.ReturnCountString;
             }
         }
 

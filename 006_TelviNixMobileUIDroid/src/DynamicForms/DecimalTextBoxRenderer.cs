@@ -89,7 +89,7 @@ namespace TelviNix.Mobile.UI.Droid.DynamicForms
             var options = new SearchOptions
             {
                 Label = LocalizableStrings.ViewTitleSelectUnitOfMeasure,
-                SearchType = SearchType.UnitOfMeasure,
+                SearchType = SearchType.CustomList,
                 SearchPlaceholder = LocalizableStrings.PlaceholderSearchUnitsOfMeasure,
                 NoDataMessage = LocalizableStrings.SearchUnitsOfMeasureNoDataMessage,
                 Items = ((IEnumerable<ISelectableItem>)unitsOfMeasure).ToList(),

@@ -7,7 +7,6 @@ using TelviNix.Mobile.UI.Droid.Callbacks;
 using TelviNix.Mobile.UI.Droid.Extensions;
 using TelviNix.Mobile.UI.Droid.Services.VoiceEntry;
 using TelviNix.Mobile.UI.Droid.Widgets.VoiceEntry;
-using TelviNix.Mobile.UI.Extensions;
 using TelviNix.Mobile.UI.ViewModels;
 using static TelviNix.Mobile.Extensions.GenericExtensions;
 

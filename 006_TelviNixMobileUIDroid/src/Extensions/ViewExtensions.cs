@@ -12,14 +12,6 @@ namespace TelviNix.Mobile.UI.Droid.Extensions
     public static class ViewExtensions
     {
         /// <summary>
-        /// Shows the view, or hides it; a hidden view takes no space unless keepSpace is set.
-        /// </summary>
-        public static void SetVisibility(this View view, bool visible, bool keepSpace = false)
-        {
-            view.Visibility = visible ? ViewStates.Visible : keepSpace ? ViewStates.Invisible : ViewStates.Gone;
-        }
-
-        /// <summary>
         /// Sets the text and shows the view only when the text has a value.
         /// </summary>
         public static void SetTextAndVisibility(this TextView textView, string text)

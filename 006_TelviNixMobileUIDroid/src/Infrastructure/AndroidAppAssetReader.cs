@@ -9,7 +9,7 @@ public class AndroidAppAssetReader : IAppAssetReader
     {
         switch (sharedAsset)
         {
-            case SharedAsset.PagedPolyfill:
+            case SharedAsset.PagedJs:
                 if (Android.App.Application.Context.Assets != null)
                 {
                     using (var sr = new StreamReader(Android.App.Application.Context.Assets.Open("paged.polyfill.min.js")))

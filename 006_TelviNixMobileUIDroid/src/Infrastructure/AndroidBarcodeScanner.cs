@@ -16,7 +16,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         private IBarcodeScannerAdapter adapter;
         private bool scanning;
         private float zoom = 1f;
-        private RgbColor viewfinderColor;
+        private RgbColor? viewfinderColor;
 
         public Func<string, Task> OnBarcodeScan { private get; set; }
 

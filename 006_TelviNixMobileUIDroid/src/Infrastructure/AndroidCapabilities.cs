@@ -39,7 +39,7 @@ public class AndroidCapabilities : ICapabilities
     public bool CanUseSingleSignOut => true;
 
     public bool SupportsVoiceEntry => true;
-    public MobilePlatform Platform => MobilePlatform.Droid;
+    public MobilePlatform Platform => MobilePlatform.Android;
 
     private bool PlayServicesAvailableAvailable()
     {

@@ -38,11 +38,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // no entry here are skipped when the reader connects.
             symbologyMappings = new Dictionary<ScannerSymbologies, ReaderDevice.Symbology>()
             {
-                { ScannerSymbologies.B128, ReaderDevice.Symbology.C128 },
-                { ScannerSymbologies.B39, ReaderDevice.Symbology.C39 },
+                { ScannerSymbologies.Code128, ReaderDevice.Symbology.C128 },
+                { ScannerSymbologies.Code39, ReaderDevice.Symbology.C39 },
                 { ScannerSymbologies.DataMatrix, ReaderDevice.Symbology.Datamatrix },
-                { ScannerSymbologies.QR, ReaderDevice.Symbology.Qr },
-                { ScannerSymbologies.Tf, ReaderDevice.Symbology.I2o5 }
+                { ScannerSymbologies.QRCode, ReaderDevice.Symbology.Qr },
+                { ScannerSymbologies.Interleaved2Of5, ReaderDevice.Symbology.I2o5 }
             };
         }
 

@@ -1,8 +1,6 @@
 using Firebase.Messaging;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Mobile.Models.Api;
-using TelviNix.Mobile.Services.Api;
 using TelviNix.Mobile.UI.Droid.Extensions;
 
 namespace TelviNix.Mobile.UI.Droid.Infrastructure;

@@ -34,19 +34,19 @@ public class AndroidSoundManager
         soundPool = builder.Build();
         map = new Dictionary<Sound, int>();
 
-        Add(Sound.AdjustPin, Resource.Raw.xylo1);
-        Add(Sound.Success, Resource.Raw.xylo4);
-        Add(Sound.Failure, Resource.Raw.corner);
-        Add(Sound.BarcodeDetected, Resource.Raw.beep);
-        Add(Sound.BatteryCritical, Resource.Raw.buzz);
-        Add(Sound.BatteryNormal, Resource.Raw.ding);
-        Add(Sound.NetworkOffline, Resource.Raw.offline);
-        Add(Sound.NetworkOnline, Resource.Raw.online);
-        Add(Sound.PanelOpen, Resource.Raw.zen1);
-        Add(Sound.PanelClose, Resource.Raw.zen2);
+        Add(Sound.ScanSuccess, Resource.Raw.beep);
+        Add(Sound.ScanSuccessReturn, Resource.Raw.ding);
+        Add(Sound.ScanFailed, Resource.Raw.buzz);
+        Add(Sound.LookupStarted, Resource.Raw.xylo1);
+        Add(Sound.RecordSaveSucceeded, Resource.Raw.xylo4);
+        Add(Sound.OperationCompleted, Resource.Raw.zen2);
+        Add(Sound.OperationFailed, Resource.Raw.corner);
+        Add(Sound.SyncSuccess, Resource.Raw.taUploadSucceeded);
+        Add(Sound.SyncFailed, Resource.Raw.offline);
+        Add(Sound.DeviceDiscoveryCompleted, Resource.Raw.online);
+        Add(Sound.ClassificationNeeded, Resource.Raw.zen1);
         Add(Sound.SelectionNeeded, Resource.Raw.taSelectionNeeded);
         Add(Sound.ActionNeeded, Resource.Raw.taActionRequired);
-        Add(Sound.UploadSuccess, Resource.Raw.taUploadSucceeded);
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Settings.Device;
 using TelviNix.Mobile.UI.Droid.Activities;
 using TelviNix.Mobile.UI.Droid.Infrastructure;
 

@@ -40,7 +40,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             {
                 { DataType.Boolean, RenderBoolean },
                 { DataType.Date, RenderDate },
-                { DataType.UtcDate, RenderDate },
+                { DataType.DateOnly, RenderDate },
                 { DataType.Decimal, RenderDecimal },
                 { DataType.Integer, RenderInteger },
                 { DataType.OptionList, RenderOptionList },
@@ -92,7 +92,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // edit.
             switch (keyField.FormatString.GetDateKindFromFormatString())
             {
-                case DateKind.Full:
+                case DateKind.DateTime:
                     this.RenderFullDate(keyField);
                     return;
                 case DateKind.MonthYear:
@@ -101,7 +101,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 case DateKind.WeekYear:
                     this.RenderWeekYear(keyField);
                     return;
-                case DateKind.Custom:
+                case DateKind.Year:
                     throw new NotSupportedException($"FormatString {keyField.FormatString} not supported at this time.");
                 default:
                     throw new ArgumentException($"Unknown FormatString {keyField.FormatString}");

@@ -7,7 +7,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Droid.Activities;
-using TelviNix.Mobile.UI.Notifications;
 using ListenableWorker = AndroidX.Work.ListenableWorker;
 
 namespace TelviNix.Mobile.UI.Droid.Workers

@@ -61,7 +61,7 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
         /// empty code) and a message; assetEntry.ProductCode and ExpDate may already be changed
         /// when it fails.
         /// </summary>
-        public async Task<(bool success, bool sendToSupport, string message)> AssignFullProductCode(IAdapter adapter, AssetEntry assetEntry, IBarcodeScanner barcodeScanner)
+        public async Task<(bool success, bool sendToSupport, string message)> AssignFullProductCode(IAdapter adapter, AssetEntry assetEntry, IBarcodeScanner barcodeScanner = null)
         {
             var options = action.FullProductCodeAssignmentOptions;
 
@@ -120,10 +120,10 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
             // Counts the full codes available for this empty code, asset family and fill, to
             // decide between auto-pick, prompt, or manual entry.
             var fullProductCodeCount = productCodeRepository.CountProductCodes(
-                ProductSearchTypes.FullProductCodeList,
+                ProductSearchTypes.FullProductCodes,
                 assetEntry.ProductCode.Id,
                 action.AssetFamily?.Id,
-                fillId: action.ActionId);
+                currentActionId: action.ActionId);
 
 
             if (fullProductCodeCount == 0)

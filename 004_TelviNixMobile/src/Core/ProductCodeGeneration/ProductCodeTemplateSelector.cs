@@ -1,6 +1,5 @@
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
-using TelviNix.Mobile.Helpers;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;

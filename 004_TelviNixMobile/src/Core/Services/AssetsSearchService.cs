@@ -30,8 +30,8 @@ namespace TelviNix.Mobile.Core.Services
         /// </summary>
         public AssetsSearchService()
         {
-            appData = Mobile.Infrastructure.IoC.Resolve<AppData>();
-            assetQueryResultMapper = Mobile.Infrastructure.IoC.Resolve<AssetQueryResultMapper>();
+            appData = Mobile.IoC.Resolve<AppData>();
+            assetQueryResultMapper = Mobile.IoC.Resolve<AssetQueryResultMapper>();
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using ServiceStack;
-using TelviNix.Mobile.Common.RestApi.Request;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
@@ -540,12 +539,13 @@ namespace TelviNix.Mobile.Core.Services
         {
             var deviceConfig = IoC.Resolve<IDeviceConfigManager>().Current;
             int? productCodeId = null;
-            // Only in SameProductCode mode is one product code applied to all assets; in any other
-            // mode productCodeId stays null and each asset's own product code is used.
-            if (deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionMode.SameProductCode)
+            // Only in the modes where one product code is chosen for the action is it applied to
+            // all assets; in any other mode productCodeId stays null and each asset's own product
+            // code is used.
+            if (deviceConfig.ReclassifyAssetActionMode is ReclassifyAssetActionModes.Offline or ReclassifyAssetActionModes.ConnectedEnterInitializableProductCodes)
             {
-                // In SameProductCode mode the action is expected to hold ProductCode data; a
-                // missing entry throws here before any request is built.
+                // In these modes the action is expected to hold ProductCode data; a missing entry
+                // throws here before any request is built.
                 productCodeId = action.GetActionData<ProductCode>(ActionDataType.ProductCode).Id;
             }
 

@@ -4,27 +4,13 @@ using DynamicExpresso;
 using Newtonsoft.Json;
 using ServiceStack;
 using TelviNix.Mobile.Core.Responses;
-using TelviNix.Mobile.Database;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
-using TelviNix.Mobile.Extensions.RestApi;
 using TelviNix.Mobile.Enums;
-using TelviNix.Mobile.Helpers;
-using TelviNix.Mobile.Helpers.TelviNix;
-using TelviNix.Mobile.UI.CustomAlerts;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Cache;
-using TelviNix.Mobile.UI.ConstraintEngine;
-using TelviNix.Mobile.UI.Enums;
-using TelviNix.Mobile.UI.States;
-using TelviNix.Mobile.UI.States.Constraints;
-using TelviNix.Mobile.UI.States.Queries;
 using TelviNix.RestApi.Interface;
 using TelviNix.RestApi.Interface.Models;
-using TelviNix.Mobile.LogProvider;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Mobile.UI.Managers;
-using TelviNix.RestApi.Interface.Models.Enums;
 using TelviNix.RestApi.Interface.Models.References;
 
 namespace TelviNix.Mobile.Core.Services

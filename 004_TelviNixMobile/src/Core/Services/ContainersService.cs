@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Mobile.Core.Responses;
-using TelviNix.Mobile.Contracts.Services;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.UI.Actions;

@@ -7,7 +7,6 @@ using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.RestApi.Interface.Models;
-using TelviNix.Mobile.Extensions.Results;
 using TelviNix.RestApi.Interface.Common;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Common.Helpers;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ServiceStack;
 using TelviNix.Mobile.Core.Responses;
-using TelviNix.Mobile.Data.Repositories.Helpers;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
@@ -13,7 +12,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.RestApi.Interface.Common;
-using TelviNix.RestApi.Interface.Enums;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.RestApi.Interface.Models.References;
 using AssetFamilyReference = TelviNix.RestApi.Interface.Models.References.AssetFamilyReference;
@@ -142,7 +140,7 @@ namespace TelviNix.Mobile.Core.Services
             var fillWorkOrder = new FillWorkOrder
             {
                 WorkOrderNumber = workOrderInfo.WorkOrderNumber,
-                ProductCodeTId = workOrderInfo.ProductCodeId ?? null
+                ProductCodeTId = workOrderInfo.ProductCodeId
             };
             return fillWorkOrder;
         }

@@ -232,7 +232,7 @@ public class MaintenanceWorkOrderService : BaseService
             OrderNumberScannable = new TelviNix.RestApi.Interface.Common.ScannableValue
             {
                 Value = action.Order?.OrderNumber,
-                EntryMethod = action.Order?.IsPlanned == true ? TelviNix.RestApi.Interface.Common.ValueEntryMethod.CodeScan : TelviNix.RestApi.Interface.Common.ValueEntryMethod.Entered
+                EntryMethod = action.Order?.IsPlanned == true ? TelviNix.RestApi.Interface.Common.ValueEntryMethod.Scanned : TelviNix.RestApi.Interface.Common.ValueEntryMethod.Manual
             },
             Customer = customer,
             Location = new ExistingLocationIdentity { TId = defaultLocationTId },
@@ -287,7 +287,7 @@ public class MaintenanceWorkOrderService : BaseService
         var defaultLocationTId = preferencesManager.AuthenticationSession.DefaultLocationTId.GetValueOrDefault();
 
         // A customer is attached only for at-customer orders with a positive holder id.
-        ScannableCustomerEntry? customer = action.Order is { DocumentType: DocumentTypes.MaintenanceAtCustomer, HolderId: > 0 }
+        ScannableCustomerEntry? customer = action.Order is { DocumentType: Models.DocumentTypes.MaintenanceAtCustomer, HolderId: > 0 }
             ? new ScannableCustomerEntry { TId = action.Order.HolderId.Value }
             : null;
         
@@ -331,7 +331,7 @@ public class MaintenanceWorkOrderService : BaseService
         return new TelviNix.RestApi.Interface.Common.ScannableValue
             {
                 Value = action.Order?.OrderNumber,
-                EntryMethod = action.Order?.IsPlanned == true ? TelviNix.RestApi.Interface.Common.ValueEntryMethod.CodeScan : TelviNix.RestApi.Interface.Common.ValueEntryMethod.Entered
+                EntryMethod = action.Order?.IsPlanned == true ? TelviNix.RestApi.Interface.Common.ValueEntryMethod.Scanned : TelviNix.RestApi.Interface.Common.ValueEntryMethod.Manual
             };
     }
 

@@ -11,6 +11,9 @@ using TelviNix.RestApi.Interface.Common;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.RestApi.Interface.Models.References;
 using TelviNix.RestApi.Interface.Models.Request;
+using OrderLineItem = TelviNix.RestApi.Interface.Models.PendingOrderLineItem;
+using OrderPriority = TelviNix.RestApi.Interface.Common.OrderPriority;
+using OrderType = TelviNix.RestApi.Interface.Models.PendingOrderType;
 
 // ReSharper disable TooManyArguments
 

@@ -29,7 +29,7 @@ namespace TelviNix.Mobile.Core.Services
             deviceConfig = IoC.Resolve<IDeviceConfigManager>().Current;
         }
 
-        public async Task<ApiResponse<ValidateResponse>> Validate(int assetId, int? newProductCodeId, int? newAssetFamilyId)
+        public async Task<ApiResponse<ValidateResponse>> Validate(int assetId, int? newProductCodeId, int? newAssetFamilyId = null)
         {
             return await ExecuteApiAndWrapErrors(async () =>
             {
@@ -56,7 +56,7 @@ namespace TelviNix.Mobile.Core.Services
             // The result is written to the action that is current when this is called.
             var action = AppData.CurrentAction;
 
-            if (deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.None ||
+            if (deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.Offline ||
                 deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.ConnectedEnterInitializableProductCodes)
             {
                 var productCode = await navigationProvider.StartSecondaryWorkflow<AssetEntry>(adapter, SecondaryWorkflowType.ReclassifyAsset,
@@ -64,8 +64,8 @@ namespace TelviNix.Mobile.Core.Services
                     {
                         CurrentAsset = assetEntry,
                         ProductCodeSearchType = deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.ConnectedEnterInitializableProductCodes
-                             ? ProductSearchTypes.IsInitializable | ProductSearchTypes.IsReclassificationSearch
-                             : ProductSearchTypes.IsReclassificationSearch
+                             ? ProductSearchTypes.InitializableProductCodes | ProductSearchTypes.ActiveProductCodes
+                             : ProductSearchTypes.ActiveProductCodes
                     });
 
                 if (productCode != null)

@@ -11,7 +11,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.RestApi.Interface.Common;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.RestApi.Interface.Models.References;
-using TelviNix.RestApi.Interface.Models.v2;
 using RecordCorrelation = TelviNix.Mobile.Models.RecordCorrelation;
 
 namespace TelviNix.Mobile.Core.Services

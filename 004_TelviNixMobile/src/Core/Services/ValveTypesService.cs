@@ -4,7 +4,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Mobile.Shared.ExtensionMethods;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;

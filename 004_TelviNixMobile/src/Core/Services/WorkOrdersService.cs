@@ -77,7 +77,7 @@ namespace TelviNix.Mobile.Core.Services
                 return new Dictionary<int, ProductCode>();
             }
 
-            return productCodeRepository.GetMany(UI.Controllers.Search.ProductSearchTypes.ById, ids: productCodeIds).ToDictionary(pc => pc.Id, pc => pc);
+            return productCodeRepository.GetMany(Mobile.UI.Controllers.Search.ProductSearchTypes.AllProductCodes, limitToIds: productCodeIds).ToDictionary(pc => pc.Id, pc => pc);
         }
 
         /// <summary>

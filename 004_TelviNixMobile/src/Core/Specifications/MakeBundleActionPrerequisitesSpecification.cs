@@ -1,7 +1,6 @@
 using System.Linq;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Mobile.Infrastructure.Navigation;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;

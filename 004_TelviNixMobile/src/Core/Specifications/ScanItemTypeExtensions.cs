@@ -37,5 +37,13 @@ namespace TelviNix.Mobile.Core.Specifications
         {
             return itemTypes.Contains(ScanItemType.Trip);
         }
+
+        /// <summary>
+        /// True when the combo holds exactly the given types, in any order; repeats are ignored.
+        /// </summary>
+        public static bool ContainsExact(this IEnumerable<ScanItemType> itemTypes, params ScanItemType[] types)
+        {
+            return new HashSet<ScanItemType>(itemTypes).SetEquals(types);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.Core.Specifications
 {

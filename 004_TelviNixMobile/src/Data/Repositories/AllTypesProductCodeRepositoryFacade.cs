@@ -36,11 +36,11 @@ public class AllTypesProductCodeRepositoryFacade : IAllTypesProductCodeRepositor
         if(productCodeIds != null && productCodeIds.Any())
         {
             // The includeEmpty flag selects the search type passed to the product code repository.
-            var searchType = includeEmpty ? ProductSearchTypes.Empties : ProductSearchTypes.FullAndEmpties;
+            var searchType = includeEmpty ? ProductSearchTypes.AllProductCodes : ProductSearchTypes.FullProductCodes;
             // A null result from the repository is tolerated through ?. and AddRangeSafe.
             products.AddRangeSafe(productCodeRepository.GetMany(
-                productSearchType: searchType,
-                productCodeIds: productCodeIds)?.Select(p => new Product(p)));
+                searchType: searchType,
+                limitToIds: productCodeIds)?.Select(p => new Product(p)));
         }
 
         if (hardGoodProductCodeIds != null && hardGoodProductCodeIds.Any())

@@ -292,7 +292,7 @@ namespace TelviNix.Mobile.Data.Repositories
         /// Removes spaces and puts a wildcard between every character, so the letters must appear
         /// in order with gaps allowed. Example: "ab c" with upper case gives "%A%B%C%".
         /// </summary>
-        public string ToFuzzyMatchExpression(bool forceUpperCase)
+        public string ToFuzzyMatchExpression(bool forceUpperCase = true)
         {
             return "%{0}%".FormatUsing(string.Join("%", (forceUpperCase ? searchString.ToUpperInvariant() : searchString).Replace(" ", string.Empty).EscapeAsArray()));
         }

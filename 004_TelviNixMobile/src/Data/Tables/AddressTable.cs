@@ -18,5 +18,7 @@ namespace TelviNix.Mobile.Data.Tables
         public string Zip { get; set; }
         public string Country { get; set; }
         public string Footer { get; set; }
+        public decimal? Latitude { get; set; }
+        public decimal? Longitude { get; set; }
     }
 }

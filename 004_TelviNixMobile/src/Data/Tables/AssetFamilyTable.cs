@@ -17,5 +17,6 @@ namespace TelviNix.Mobile.Data.Tables
         public string Description { get; set; }
         public string EmptyBundleProductCodeTemplateOverride { get; set; }
         public bool IsFullyTracked { get; set; }
+        public int AssetFamilyCollectionId { get; set; }
     }
 }

@@ -11,6 +11,8 @@ namespace TelviNix.Mobile.Data.Tables
         [PrimaryKey]
         public int Id { get; set; }
         public string HolderStr { get; set; }
+        public int HolderId { get; set; }
+        public int? OwnerHolderId { get; set; }
         public string TrackNum { get; set; }
         public string CrossRef { get; set; }
         public int ProductCodeId { get; set; }
@@ -27,5 +29,11 @@ namespace TelviNix.Mobile.Data.Tables
         public string ExpDate { get; set; }
         public string LotNumber { get; set; }
         public byte Status { get; set; }
+        public bool? PickedAsEmpty { get; set; }
+        public decimal? Volume { get; set; }
+        public int? VolumeUnitOfMeasureId { get; set; }
+        public string PackQuantity { get; set; }
+        public string BundleQuantity { get; set; }
+        public bool? HasTruckLoadRecord { get; set; }
     }
 }

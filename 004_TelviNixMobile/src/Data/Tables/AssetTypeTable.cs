@@ -13,5 +13,6 @@ namespace TelviNix.Mobile.Data.Tables
         public string Name { get; set; }
         public int AssetGroupId { get; set; }
         public bool IsBulkTank { get; set; }
+        public string ItemNumberForBulkFills { get; set; }
     }
 }

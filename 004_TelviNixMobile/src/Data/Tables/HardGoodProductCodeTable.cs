@@ -12,5 +12,10 @@ namespace TelviNix.Mobile.Data.Tables
         public int Id { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
+        public bool IsLotNumberRequired { get; set; }
+        public bool IsLotNumberRequiredDuringPick { get; set; }
+        public bool IsLotNumberRequiredDuringLoad { get; set; }
+        public bool IsLotNumberRequiredDuringUnload { get; set; }
+        public bool IsLotNumberRequiredDuringMaintenanceWorkOrder { get; set; }
     }
 }

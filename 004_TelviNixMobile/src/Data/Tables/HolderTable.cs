@@ -14,5 +14,10 @@ namespace TelviNix.Mobile.Data.Tables
         public string HolderName { get; set; }
         public int ParentId { get; set; }
         public string ReceiptEmailAddress { get; set; }
+        public string CustomerAuditReceiptEmailAddress { get; set; }
+        public string MandatoryReceiptEmailAddress { get; set; }
+        public bool IsLeaf { get; set; }
+        public int? ShipToAddressId { get; set; }
+        public int? PrimaryServicingLocationId { get; set; }
     }
 }

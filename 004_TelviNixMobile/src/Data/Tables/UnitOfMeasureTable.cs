@@ -13,5 +13,6 @@ namespace TelviNix.Mobile.Data.Tables
         public string Code { get; set; }
         public int TypeId { get; set; }
         public string Name { get; set; }
+        public bool IsDefault { get; set; }
     }
 }

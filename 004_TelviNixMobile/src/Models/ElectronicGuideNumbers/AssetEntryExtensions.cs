@@ -8,5 +8,5 @@ public static class AssetEntryExtensions
     /// True only when the guide number custom info carries a value.
     /// </summary>
     public static bool HasGuideNumberValue(this AssetEntry assetEntry) =>
-        assetEntry.HasCustomAssetInfoWithValue(CustomInfoType.GuideNumber);
+        assetEntry.HasCustomAssetInfoWithValue(CustomAssetInfoTypeIds.ElectronicGuideNumber);
 }

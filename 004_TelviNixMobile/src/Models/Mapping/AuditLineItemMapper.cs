@@ -143,12 +143,12 @@ public class AuditLineItemMapper
     )
     {
         var assetsOnAction = uniqueAssetsOnAction.Cast<IAssetEntry>();
-        var notScannedAssetsOnAction = notScannedAssetsOnAction.Cast<IAssetEntry>();
+        var notScannedEntriesOnAction = notScannedAssetsOnAction.Cast<IAssetEntry>();
 
         // Entries without a product code are dropped since they cannot form a line, and only codes
         // absent from the server lines are kept.
         var productCodesOnAuditOnly = assetsOnAction
-            .Concat(notScannedAssetsOnAction)
+            .Concat(notScannedEntriesOnAction)
             .Where(ae => ae.ProductCode != null)
             .GroupBy(ae => ae.ProductCode)
             .Where(g => serverLineItems.DoesNotIncludeProduct(g.Key.Id))

@@ -43,7 +43,7 @@ public class WorkingPressureResolver : IWorkingPressureResolver
             .GetMeasurement(
                 action,
                 assetEntry,
-                (int)CustomInfoType.WorkingPressure,
+                CustomAssetInfoTypeIds.WorkingPressure,
                 ignoreDynamicFormValues)
             .NullOr(wp => new Measurement
             {
@@ -57,7 +57,7 @@ public class WorkingPressureResolver : IWorkingPressureResolver
     /// its own.
     /// </summary>
     private UnitOfMeasure DefaultPressureUnitOfMeasure => defaultPressureUnitOfMeasure ??=
-        unitOfMeasureRepository.GetDefaultUnitOfMeasure((int)UnitOfMeasureTypeEnum.Pressure);
+        unitOfMeasureRepository.GetDefaultUnitOfMeasure(UnitOfMeasureTypeIds.Pressure);
 
     private decimal GetOverfillAdjustedPressure(
         IAction action,
@@ -80,7 +80,7 @@ public class WorkingPressureResolver : IWorkingPressureResolver
         // Overfill applies only when the asset is marked overfilled and no exception is set; a
         // missing flag counts as not overfilled.
         return customAssetInfoResolver
-                   .GetBooleanValue(action, assetEntry, (int)CustomInfoType.IsOverfilled, ignoreDynamicFormValues)
+                   .GetBooleanValue(action, assetEntry, CustomAssetInfoTypeIds.HasPlusStamp, ignoreDynamicFormValues)
                    .GetValueOrDefault()
                && !ShouldIgnoreOverfillQualification(assetEntry, assetFamily);
     }
@@ -93,7 +93,7 @@ public class WorkingPressureResolver : IWorkingPressureResolver
             // value counts as false.
             var assetTypeCustom = customInfoRepository.GetByItemIdAndTypeId(
                     assetEntry!.ProductCode!.AssetTypeId,
-                    (int)CustomInfoType.ProductCodeIsOverfillException)
+                    CustomInfo.KnownTypes.IgnorePlusForOverfillAssetType)
                 .FirstOrDefault();
 
             return assetTypeCustom?.BooleanValue.GetValueOrDefault() == true;
@@ -108,7 +108,7 @@ public class WorkingPressureResolver : IWorkingPressureResolver
 
             var assetFamilyCustom = customInfoRepository.GetByItemIdAndTypeId(
                     family.Id,
-                    (int)CustomInfoType.AssetFamilyIsOverfillException)
+                    CustomInfo.KnownTypes.IgnorePlusForOverfillAssetFamily)
                 .FirstOrDefault();
 
             return assetFamilyCustom?.BooleanValue.GetValueOrDefault() == true;

@@ -1094,7 +1094,7 @@ public abstract class BaseAction : IAction, IRecoverableAction
         return keyFieldValue.HasValue() ? new DynamicFormFieldValue { Value = keyFieldValue, HasBeenSet = true } : null;
     }
 
-    public string GetDynamicFormFieldValue(int formFieldId, int? customAssetInfoTypeId)
+    public string GetDynamicFormFieldValue(int formFieldId, int? customAssetInfoTypeId = null)
     {
         var dynamicFormField = GetDynamicFormField(formFieldId);
         if (dynamicFormField is not null && dynamicFormField.Value.HasValue())
@@ -1457,6 +1457,6 @@ public abstract class BaseAction : IAction, IRecoverableAction
         Assets = Assets.ToList()
     };
 
-    private VoiceEntry.VoiceEntryMetrics actionVoiceEntryMetrics;
-    public VoiceEntry.VoiceEntryMetrics ActionVoiceEntryMetrics => actionVoiceEntryMetrics ??= new();
+    private Core.Services.VoiceEntry.VoiceEntryMetrics actionVoiceEntryMetrics;
+    public Core.Services.VoiceEntry.VoiceEntryMetrics ActionVoiceEntryMetrics => actionVoiceEntryMetrics ??= new();
 }

@@ -3,7 +3,6 @@ using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.DependencyInjection;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
@@ -265,7 +264,7 @@ public abstract class BaseAddNewAction : KeyFieldAction, IAddNewAction
     {
         if (deviceConfig.RestrictKeyFieldEditsToMobileRoleIds.DoesNotHaveValue())
             return true;
-        var roleIds = deviceConfig.RestrictKeyFieldEditsToMobileRoleIds.ToSafeIntegerList();
+        var roleIds = deviceConfig.RestrictKeyFieldEditsToMobileRoleIds.ToSafeIntegerList(',');
         // A setting that holds text but parses to no ids restricts nobody, the same as an empty
         // setting.
         if (!roleIds.Any()) // if not csv of ints, then either some spaces or some nondigits in csv, default to not restricting

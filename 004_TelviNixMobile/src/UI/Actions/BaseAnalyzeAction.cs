@@ -5,12 +5,10 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.Extensions;
-using TelviNix.Shared.Models;
 using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
-using TelviNix.Shared;
 
 namespace TelviNix.Mobile.UI.Actions;
 

@@ -3,7 +3,6 @@ using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.DependencyInjection;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
@@ -67,7 +66,7 @@ public abstract class BaseBranchTransferAction
 
         var assets = Assets.ToList();
         var notScannedAssets = NotScannedAssets.ToList();
-        lineItemMatchingService.RelateAssetsToLineItems(orderItem, assets, notScannedAssets, skipPossibleMatches: false, deviceConfig.SkipAssetEmptyProductCodeSwitching);
+        lineItemMatchingService.RelateAssetsToLineItems(orderItem, assets, notScannedAssets, useDisplayProductCodeForMatching: false, deviceConfig.SkipAssetEmptyProductCodeSwitching);
 
         var hardGoods = HardGoods.ToList();
         lineItemMatchingService.RelateHardGoodsToLineItems(orderItem, hardGoods);

@@ -5,8 +5,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers;
-using TelviNix.Mobile.UI.Fragments;
-using TelviNix.Mobile.UI.Views;
 
 namespace TelviNix.Mobile.UI.Actions
 {

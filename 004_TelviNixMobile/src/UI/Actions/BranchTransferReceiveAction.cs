@@ -5,7 +5,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Services;
 using TelviNix.Mobile.UI.Adapters;
 
 namespace TelviNix.Mobile.UI.Actions
@@ -74,7 +73,7 @@ namespace TelviNix.Mobile.UI.Actions
                 }
 
                 return response.Data.Rows.Select(ConvertToOrder).ToList();
-            }, progressMessage: LocalizableStrings.RetreiveBranchTransferOrdersProgressIndicatorMessage);
+            }, message: LocalizableStrings.RetreiveBranchTransferOrdersProgressIndicatorMessage);
         }
 
         Order ConvertToOrder(RestApi.Interface.Models.BranchTransferOrderToReceiveResult result)
@@ -141,7 +140,7 @@ namespace TelviNix.Mobile.UI.Actions
                 }
 
                 return ConvertToOrder(response.Data);
-            }, progressMessage: LocalizableStrings.RetreiveOrderProgressIndicatorMessage);
+            }, message: LocalizableStrings.RetreiveOrderProgressIndicatorMessage);
         }
 
         List<LoadLineItem> GetLineItemsFromEnteredAssets(RestApi.Interface.Models.BranchTransferOrderDetails orderDetails)

@@ -3,7 +3,6 @@ using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Extensions;
 using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Actions

@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
@@ -487,6 +488,34 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     /// waiting time ran out.
     /// </summary>
     public override bool ShouldDeferSync => SignLater && !ExceededDeferredActionTimeout;
+
+    /// <summary>
+    /// A completed delivery and its payments are kept on the device for reprinting receipts,
+    /// truck inventory and handing in payments.
+    /// </summary>
+    public override void CacheCompletedAction()
+    {
+        var inventoryLocationTId = IoC.Resolve<IPreferencesManager>().AuthenticationSession?.InventoryLocation?.TId;
+        IoC.Resolve<CompletedDeliveriesCache>().Add(CompletedDelivery.CreateFrom(DeviceConfig, this, inventoryLocationTId));
+
+        var completedPaymentsCache = IoC.Resolve<CompletedPaymentsCache>();
+        foreach (var payment in CompletedPayment.CreateFrom(this).ToList())
+        {
+            completedPaymentsCache.Add(payment);
+        }
+    }
+
+    public override async Task OnCompleted(AuthenticationSession authenticationSession, ServerConfiguration serverConfiguration)
+    {
+        await base.OnCompleted(authenticationSession, serverConfiguration);
+
+        if (!IsCompletedActionCacheSaved)
+        {
+            BeforeCacheCompletedAction();
+            CacheCompletedAction();
+            IsCompletedActionCacheSaved = true;
+        }
+    }
 
     public override void BeforeSave()
     {

@@ -428,11 +428,11 @@ namespace TelviNix.Mobile.UI.Actions
         public bool RequiresDeliveryCounter => false;
 
         /// <summary>
-        /// Thermal printing only applies to TextOnly templates; HTML templates go through
+        /// Thermal printing only applies to thermal (text-only) templates; HTML templates go through
         /// HtmlTemplateHasValue.
         /// </summary>
         public bool IsThermalReceiptPrintingEnabled => GenericConfig.PrintingEnabled 
-                                                       && PrintTemplateType == PrintTemplateTypes.TextOnly
+                                                       && PrintTemplateType == PrintTemplateTypes.Thermal
                                                        && PrintTemplate.HasValue();
 
         public bool HtmlTemplateHasValue => GenericConfig.PrintingEnabled
@@ -466,8 +466,8 @@ namespace TelviNix.Mobile.UI.Actions
                     return null;
                 }
 
-                // Any template type other than TextOnly is rendered as HTML for sync.
-                return PrintTemplateType == PrintTemplateTypes.TextOnly ? 
+                // Any template type other than thermal (text-only) is rendered as HTML for sync.
+                return PrintTemplateType == PrintTemplateTypes.Thermal ? 
                     thermalDocumentService.CreateTextOnlyDocumentFor(this)
                     : htmlDocumentService.CreateHtmlDocumentForSync(this);
             }

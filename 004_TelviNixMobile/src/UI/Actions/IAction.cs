@@ -78,7 +78,7 @@ namespace TelviNix.Mobile.UI.Actions
         /// RemoveAdHocDynamicFormData clears.
         /// </summary>
         void SetDynamicFormFieldValue(DynamicFormField field, bool shouldSetKeyFieldValue, bool isAdhHocField = false);
-        string GetDynamicFormFieldValue(int formFieldId, int? customAssetInfoTypeId);
+        string GetDynamicFormFieldValue(int formFieldId, int? customAssetInfoTypeId = null);
         DynamicFormFieldValue GetDynamicFormField(int formFieldId, int? customAssetInfoTypeId = null);
         DynamicFormFieldValue GetFirstDynamicFormField(int customAssetInfoTypeId);
         DynamicFormFieldValue GetFirstDynamicFormFieldThatHasBeenSetFor(int customAssetInfoTypeId);
@@ -207,6 +207,10 @@ namespace TelviNix.Mobile.UI.Actions
     public enum SortTripSplitHardGoodsMode
     {
         HardGoodsCombined = 0,
+        /// <summary>
+        /// Same value as HardGoodsCombined; both names are in use.
+        /// </summary>
+        CombineHardGoods = HardGoodsCombined,
         HardGoodsSplit = 1
     }
 

@@ -3,7 +3,6 @@ namespace TelviNix.Mobile.UI.Actions
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using TelviNix.Mobile.Constants;
     using TelviNix.Mobile.Core.Services;
     using TelviNix.Mobile.Data.Repositories.Reference;
     using TelviNix.Mobile.Infrastructure;

@@ -1,6 +1,5 @@
 namespace TelviNix.Mobile.UI.Actions
 {
-    using TelviNix.Mobile.Constants;
     using TelviNix.Mobile.Core.Services;
     using TelviNix.Mobile.Data.Repositories.Reference;
     using TelviNix.Mobile.Extensions;

@@ -4,7 +4,6 @@ namespace TelviNix.Mobile.UI.Actions
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading.Tasks;
-    using TelviNix.Mobile.Constants;
     using TelviNix.Mobile.Core.ProductCodeGeneration;
     using TelviNix.Mobile.Data.Repositories.Reference;
     using TelviNix.Mobile.Enums;

@@ -389,7 +389,7 @@ namespace TelviNix.Mobile.UI.Actions
                 var orderStatus = orderStatusResult.Data;
                 ServerLineItems = maintenanceWorkOrderService.MapMaintenanceOrderStatusResultToOrderLineItems(orderStatus);
 
-            }, progressIndicatorMessage: LocalizableStrings.RetreiveMaintenanceWorkOrderRecordsProgressIndicatorMessage);
+            }, message: LocalizableStrings.RetreiveMaintenanceWorkOrderRecordsProgressIndicatorMessage);
         }
 
         public override async Task SaveAsync(ServerConfiguration serverConfig)

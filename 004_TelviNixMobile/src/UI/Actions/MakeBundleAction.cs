@@ -77,6 +77,11 @@ namespace TelviNix.Mobile.UI.Actions
 			get => GetCustomAssetInfoValueFromDynamicFormByType(CustomAssetInfoTypes.BundleQuantity);
 			set => SetDynamicFormFieldValueFromCustomAssetInfo(CustomAssetInfoTypes.BundleQuantity, value);
 		}
+
+		/// <summary>
+		/// The number of assets in the bundle, as entered on the form.
+		/// </summary>
+		public string BundleQuantity => ContainedAssetQuantity;
 		
 		public override string CannotEditRegularAssetMessage => LocalizableStrings.CannotEditNonBundleAssets;
 
@@ -88,7 +93,7 @@ namespace TelviNix.Mobile.UI.Actions
 			get
 			{
 				// A bundle can't be created with a pack
-				return TemporaryTypeTagScanned != AssetTags.AssetTagType.None;
+				return TemporaryTypeTagScanned != TemporaryTagType.None;
 			}
 		}
 
@@ -98,7 +103,7 @@ namespace TelviNix.Mobile.UI.Actions
 		/// True when a temporary tag was scanned and the asset picked for merging is already a
 		/// pack, so the flow should continue as a pack action instead of a bundle.
 		/// </summary>
-		public bool ShouldRedirectToPackAction => TemporaryTypeTagScanned != AssetTags.AssetTagType.None && SelectedOldAssetForMerge?.IsPack == true;
+		public bool ShouldRedirectToPackAction => TemporaryTypeTagScanned != TemporaryTagType.None && SelectedOldAssetForMerge?.IsPack == true;
 		
 		/// <summary>
 		/// Carries the current selection, tags, key fields and form values over so the pack action

@@ -94,7 +94,7 @@ namespace TelviNix.Mobile.UI.Actions
 		/// that rule is dropped so an existing pack or bundle can be chosen.
 		/// </summary>
 		public override IEnumerable<ISpecification<AssetSearchResult>> ValidAssetSelectionSpecifications => 
-			TemporaryTypeTagScanned == AssetTags.AssetTagType.None 
+			TemporaryTypeTagScanned == TemporaryTagType.None 
 				? base.ValidAssetSelectionSpecifications.Append(packDoesNotContainAssetsSpecification) 
 				: base.ValidAssetSelectionSpecifications;
 
@@ -133,7 +133,7 @@ namespace TelviNix.Mobile.UI.Actions
 				return false;
 
 			// When scanning an asset to add to a bundle, we need to skip EnterAssets
-			if (step.View == MobileViews.EnterAssets && TemporaryTypeTagScanned != AssetTags.AssetTagType.None && SelectedOldAssetForMerge != null)
+			if (step.View == MobileViews.EnterAssets && TemporaryTypeTagScanned != TemporaryTagType.None && SelectedOldAssetForMerge != null)
 				return false;
 			
 			// The skips above are checked before the base rules, so they apply whatever the base
@@ -289,6 +289,6 @@ namespace TelviNix.Mobile.UI.Actions
 		/// Continue only when the scanned count equals the pack quantity, or when a temporary tag
 		/// was scanned onto an existing merge target, since then no assets are entered here.
 		/// </summary>
-		public bool CanContinueFromEnterAssets => Assets.Count() == ContainedAssetQuantityAsInt || (TemporaryTypeTagScanned != AssetTags.AssetTagType.None && SelectedOldAssetForMerge != null);
+		public bool CanContinueFromEnterAssets => Assets.Count() == ContainedAssetQuantityAsInt || (TemporaryTypeTagScanned != TemporaryTagType.None && SelectedOldAssetForMerge != null);
 	}
 }

@@ -10,7 +10,6 @@ namespace TelviNix.Mobile.UI.Actions;
 /// Prints lot labels; this is not a persisted action, so nothing is stored or synced when it
 /// completes.
 /// </summary>
-[Action(Action.PrintLotLabels)]
 public class PrintAllLotLabelsAction : BaseAction
 {
     private const string SelectedFillRecordStateKey = "PrintLotLabels_SelectedFillRecord";

@@ -51,16 +51,9 @@ namespace TelviNix.Mobile.UI.Actions
                     HasBeenSet = true
                 };
 
-                // Read-only with no edit, clear or icon callbacks, because the value comes from
-                // the reason code picked earlier, not from this form.
-                var dff = DynamicFormField.Create(dffReasonCode,
-                                                                dffValue,
-                                                                editCallback: null,
-                                                                clearCallback: null,
-                                                                extraIconCallback: null,
-                                                                isReadOnly: true,
-                                                                extraErrorKey: null,
-                                                                extraIconTintColor: null);
+                // No update or validation callbacks, because the value comes from the reason code
+                // picked earlier, not from this form; the field only carries it into the record.
+                var dff = DynamicFormField.Create(dffReasonCode, dffValue);
 
                 this.SetDynamicFormFieldValue(dff, false, false);
             }

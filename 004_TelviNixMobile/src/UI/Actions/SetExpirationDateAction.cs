@@ -2,6 +2,7 @@ using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.EnteredItemFormatters;
 using TelviNix.Mobile.UI.Controllers.Options;

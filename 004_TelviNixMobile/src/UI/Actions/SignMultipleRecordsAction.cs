@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using telvinix.mobile;
 using TelviNix.Mobile.Core;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Enums;
@@ -10,7 +9,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.UI.Actions.ScanAssetsConfiguration;
 using TelviNix.Mobile.Core.Validators;
 
 namespace TelviNix.Mobile.UI.Actions

@@ -152,15 +152,15 @@ public class ValveEntryMapper
                 foreach (var fieldMapping in valveMapping.FieldMappings)
                 {
                     var formField = formFieldRepository.GetFormFieldFor(fieldMapping.FormFieldId);
-                    // Only the field's name, versioning flag and suffix are taken from the created
-                    // form field.
+                    // Only the field's name, versioning flag, suffix and control type are taken
+                    // from the created form field.
                     var dynamicFormField = DynamicFormField.Create(formField, null, null, null, null, true);
 
                     valveEntriesValues.Add(new DynamicFormEntry
                                            {
                                                FieldInfo = new FormFieldInfo { CustomAssetInfoTypeTId = fieldMapping.CustomAssetInfoTypeId, FieldName = dynamicFormField.FieldName, IsVersionedCustomAssetInfo = dynamicFormField.IsVersionedCustomAssetInfo, SuffixLabel = dynamicFormField.Suffix },
                                                FieldTId = fieldMapping.FormFieldId,
-                                               Value = new DynamicFormValue { Text = fieldMapping.GetValue(valveEntry), Type = formField.FormControlType.GetDataType() }
+                                               Value = new DynamicFormValue { Text = fieldMapping.GetValue(valveEntry), Type = dynamicFormField.FormControlType.GetDataType() }
                                            });
                 }
             }

@@ -74,8 +74,8 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             this.quantityOnTruckInput = new Input<string>(
-                text: this.quantityOnTruck.ToString(this.formatString, CultureInfo.CurrentCulture.NumberFormat).Normalize(),
-                validation: s => { });
+                initialValue: this.quantityOnTruck.ToString(this.formatString, CultureInfo.CurrentCulture.NumberFormat).Normalize(),
+                afterValueChanged: s => { });
         }
 
         protected override async Task InitializeAsync()
@@ -96,8 +96,8 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             this.Adapter.AmendReason = new Input<string>(
-                text: this.amendReason,
-                validation: amendReason =>
+                initialValue: this.amendReason,
+                afterValueChanged: amendReason =>
                 {
                     this.amendReason = amendReason;
                     // Validation reruns on every reason edit because an empty reason can block

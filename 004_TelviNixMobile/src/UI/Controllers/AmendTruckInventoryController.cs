@@ -38,8 +38,8 @@ namespace TelviNix.Mobile.UI.Controllers
             this.maximumPrecisionAllowed = this.amendItem.IsHardGood ? this.deviceConfig.MaxHardGoodQuantityPrecision : 0;
             this.originalQuantityOnTruck = this.amendItem.QuantityOnTruck;
             this.Adapter.AmendReason = new Input<string>(
-                text: this.amendReason,
-                validation: amendReason => { this.amendReason = amendReason; });
+                initialValue: this.amendReason,
+                afterValueChanged: amendReason => { this.amendReason = amendReason; });
 
             this.Adapter.AmendReasonRequired = this.deviceConfig.AmendReasonRequired;
             this.Adapter.Done = this.Done;

@@ -6,7 +6,6 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.ViewModels;
 using Microsoft.Maui.Controls;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.UI.Rendering.Controls;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

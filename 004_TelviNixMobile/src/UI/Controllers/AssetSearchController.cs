@@ -82,7 +82,7 @@ public class AssetSearchController : BaseAssetSearchController<
     private AssetsEntryOptions AssetEntryOptions => new AssetsEntryOptions
     {
         MaxEntryQuantity = 1,
-        PreferredKeyInMode = deviceConfig.UseOnlyTagForWirelessLookup ? KeyInMode.PreferRfidNumber : KeyInMode.PreferNonRfidNumber,
+        PreferredKeyInMode = deviceConfig.UseOnlyTagForWirelessLookup ? KeyInMode.BarcodeOnly : KeyInMode.BarcodeAndSerial,
         LookupType = LookupTypes.Local,
         SkipAssetAlerts = true
     };

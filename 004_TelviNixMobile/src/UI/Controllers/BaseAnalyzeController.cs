@@ -1,14 +1,12 @@
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Views;
 using System;
 using System.Threading.Tasks;
 using CommunityToolkit.Maui.Views;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.Infrastructure.Messages;
-using TelviNix.Services.Models;
 using TelviNix.Mobile.Infrastructure;
 using Microsoft.Maui.Devices;
 using TelviNix.Mobile.Infrastructure.Exceptions;

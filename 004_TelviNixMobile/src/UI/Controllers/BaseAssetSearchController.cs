@@ -4,13 +4,9 @@ using TelviNix.Mobile.Infrastructure.Messages;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Views;
-using TelviNix.Services.Models;
 using CommunityToolkit.Maui.Views;
 using System;
 using System.Threading.Tasks;
-using TelviNix.Mobile.UI.Widgets;
-using TelviNix.Mobile.UI.Views.Common;
 using TelviNix.Mobile.Infrastructure;
 namespace TelviNix.Mobile.UI.Controllers
 {

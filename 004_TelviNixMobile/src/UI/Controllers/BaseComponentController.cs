@@ -61,7 +61,7 @@ namespace TelviNix.Mobile.UI.Controllers
         /// </summary>
         protected void NotifyUser(bool success)
         {
-            ParentAdapter.PlaySound(success ? Sound.RequestSucceeded : Sound.RequestFailed);
+            ParentAdapter.PlaySound(success ? Sound.ScanSuccess : Sound.ScanFailed);
             if (!preferencesManager.VibrationEnabled) { return; }
 
             if (success)

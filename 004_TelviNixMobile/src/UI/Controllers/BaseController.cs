@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using DynamicExpresso;
 using Microsoft.Maui.ApplicationModel;
-using TelviNix.Mobile.Core.Extensions;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
@@ -254,7 +253,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         protected void NotifyUser(bool success)
         {
-            Sound sound = success ? Sound.Success : Sound.Failure;
+            Sound sound = success ? Sound.ScanSuccess : Sound.ScanFailed;
             Adapter.PlaySound(sound);
 
             // The sound always plays. Only the vibration depends on the preference.

@@ -47,7 +47,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // When the signature screen comes after handover, both the inline signature controls
             // and the sign-later option are hidden here.
             var showSignatureAfterHandover = Action is DeliveryAction action && action.ShowSignatureScreenAfterConfirmation;
-            isSignatureControlsShown = DeviceConfig.HandoffSignatureFeature != FeatureTristateOptions.Off && !showSignatureAfterHandover;
+            isSignatureControlsShown = DeviceConfig.HandoffSignatureFeature != FeatureTristateOptions.Hidden && !showSignatureAfterHandover;
             Adapter.ShowSignLater = Action.ShouldShowSignLater && !showSignatureAfterHandover;
             Adapter.SignLater = Action.SignLater;
             Adapter.SignLaterChanged = SignLaterChanged;

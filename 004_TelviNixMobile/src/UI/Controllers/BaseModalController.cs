@@ -24,7 +24,7 @@ public abstract class BaseModalController < TAdapter, T > : BaseController<TAdap
     {
         // Return plays the receive sound and vibrates once. Every other mode plays the send sound
         // and vibrates twice. The sound plays even when vibration is turned off.
-        Adapter.PlaySound(entryMode == ShipReturnMode.Return ? Sound.ReceiveSuccess : Sound.SendSuccess);
+        Adapter.PlaySound(entryMode == ShipReturnMode.Return ? Sound.ScanSuccessReturn : Sound.ScanSuccess);
 
         if (!preferencesManager.VibrationEnabled) return;
 

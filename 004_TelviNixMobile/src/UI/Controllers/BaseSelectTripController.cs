@@ -31,7 +31,7 @@ public class BaseSelectTripController<TAction, TController> : BaseActionControll
 
         tripSearch = new(Adapter.TripSearch, Adapter, SearchOptions);
         // Prefills the search with any trip number already on the action.
-        await tripSearch.Initialize(OnTripSelected, initialQuery: Action.TripNumber);
+        await tripSearch.Initialize(OnTripSelected, selectedItemMId: Action.TripNumber);
     }
 
     private void OnTripSelected(SearchItem? item)
@@ -76,7 +76,7 @@ public class BaseSelectTripController<TAction, TController> : BaseActionControll
 
         // A search that failed to load while offline is retried once the network returns.
         if ((tripSearch is not null) && (!tripSearch.HasLoadedData))
-            await tripSearch.Reinitialize(initialQuery: Action.TripNumber);
+            await tripSearch.Reinitialize(selectedItemMId: Action.TripNumber);
 
         Validate();
     }

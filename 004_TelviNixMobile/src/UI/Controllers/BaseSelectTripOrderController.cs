@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Actions;
-using TelviNix.Mobile.Adapters;
-using TelviNix.Mobile.Adapters.Interfaces;
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
@@ -143,7 +140,7 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
     private async Task OpenNotesScreen(string label, string notes)
     {
         await navigationProvider.ShowModalAsync<string>(Adapter, MobileViews.OrderNotes,
-            options: null, model: new OrderNotes
+            options: null, data: new OrderNotes
             {
                 Label = label,
                 Notes = notes

@@ -8,7 +8,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Messaging;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

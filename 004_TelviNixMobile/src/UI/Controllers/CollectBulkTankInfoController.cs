@@ -8,7 +8,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Infrastructure;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -2,7 +2,6 @@ using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Mobile.Infrastructure.Interfaces.Logging;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;

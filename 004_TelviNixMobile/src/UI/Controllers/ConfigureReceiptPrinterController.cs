@@ -99,7 +99,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 await printService.Print(language => CreateTestReceiptPrintJobs(template, language));
 
                 RefreshView();
-            }, progressMessage: LocalizableStrings.PreparingPrintJobsProgressMessage);
+            }, message: LocalizableStrings.PreparingPrintJobsProgressMessage);
         }
 
         private PrintJob[] CreateTestReceiptPrintJobs(TemplateDocument template, PrinterLanguage language)

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using TelviNix.Mobile.Constants;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Core.Specifications;
-using TelviNix.Mobile.Core.Utilities;
 using TelviNix.Mobile.Data.DataSources;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;

@@ -89,7 +89,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private async Task EnterUniqueAsset(MobileViews view)
         {
-            var result = await navigationProvider.ShowModalAsync<List<ItemEntryResult>>(Adapter, view, ScanOptions, availableAssets, pushModal: false);
+            var result = await navigationProvider.ShowModalAsync<List<ItemEntryResult>>(Adapter, view, ScanOptions, availableAssets);
 
             // An empty or cancelled entry changes nothing.
             if (result.None())

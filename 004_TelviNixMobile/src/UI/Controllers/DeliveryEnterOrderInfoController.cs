@@ -7,7 +7,6 @@ using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
@@ -78,7 +77,7 @@ public class DeliveryEnterOrderInfoController
                 UseInvoiceRepository = deviceConfig.EnableInvoiceRepository &&
                                        deviceConfig.UseInvoiceRepositoryInPaperlessDeliveryWhenNotInList,
                 OrderNumber = initialDeliveryOrderInfo?.Order?.OrderNumber,
-                ShowTrip = deviceConfig.HandoffCollectTripNumber != FeatureTristateOptions.Disabled,
+                ShowTrip = deviceConfig.HandoffCollectTripNumber != FeatureTristateOptions.Hidden,
                 IsTripRequired = deviceConfig.HandoffCollectTripNumber == FeatureTristateOptions.Required,
                 TripSelected = TripSelected,
                 IsShowPricesVisible = deviceConfig.ShowProductPricesForAdHocPodDeliveries == FeatureTristateOptions.Optional,
@@ -112,7 +111,7 @@ public class DeliveryEnterOrderInfoController
 
         // The saved trip is restored into state only when trip collection is enabled. The trip row
         // text is still filled from the saved info either way.
-        if (deviceConfig.HandoffCollectTripNumber != FeatureTristateOptions.Disabled)
+        if (deviceConfig.HandoffCollectTripNumber != FeatureTristateOptions.Hidden)
         {
             tripNumber = initialDeliveryOrderInfo.TripNumber;
         }
@@ -168,7 +167,7 @@ public class DeliveryEnterOrderInfoController
                 HolderStr = selectedHolder.MId,
                 HolderName = selectedHolder.Name,
                 OrderNumber = componentController.OrderNumber?.Tag?.Value,
-                DocumentType = IsBranch(selectedHolder.MId) ? DocumentTypes.Delivery : DocumentTypes.Order,
+                DocumentType = IsBranch(selectedHolder.MId) ? DocumentTypes.BranchTransfer : DocumentTypes.Delivery,
                 IsPricingRequired = showPricesRequired,
                 IsPriceAdjustmentAllowed = showPricesRequired && deviceConfig.AllowPriceAdjustmentsDuringAdHocDeliveries,
                 TripNumber = tripNumber,

@@ -13,7 +13,6 @@ using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Search;
 using TelviNix.Mobile.UI.Controllers.Services;
-using TelviNix.Mobile.UI.Session;
 
 namespace TelviNix.Mobile.UI.Controllers
 {
@@ -134,7 +133,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             bool emptyDeliveriesAllowed = AreEmptyDeliveriesAllowed(options.LineItem.ProductCode);
 
-            var fullProductCodes = productCodeRepository.GetMany(ProductSearchTypes.Full, relatedEmptyProductCode: deliveryLineItem.LineItemProductCode.Id, orderLineId: AppData.CurrentAction?.ActionId).ToArray();
+            var fullProductCodes = productCodeRepository.GetMany(ProductSearchTypes.FullProductCodes, emptyProductCodeIdFilter: deliveryLineItem.LineItemProductCode.Id, currentActionId: AppData.CurrentAction?.ActionId).ToArray();
             var plural = fullProductCodes.Length;
 
             // The empty code itself counts as an option when empty deliveries are allowed. For

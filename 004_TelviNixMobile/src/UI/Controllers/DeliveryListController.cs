@@ -121,7 +121,7 @@ public class DeliveryListController : BaseActionController<IDeliveryListAdapter,
         }));
 
         var searchTypes = deviceConfig.MaxNSUserCanEnterAtATime > 0
-            ? ProductSearchTypes.AnySerializedOrNonScannedAssetSearch
+            ? ProductSearchTypes.ActiveProductCodes
             : default(ProductSearchTypes);
 
         if (deviceConfig.IsHardGoodsEnabled)

@@ -178,7 +178,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void ToggleEntryType()
         {
-            entryType = InTagMode() ? AssetEntryType.Serial : AssetEntryType.Tag;
+            entryType = InTagMode() ? AssetEntryType.SerialNumber : AssetEntryType.Tag;
 
             UpdateEntryType();
         }

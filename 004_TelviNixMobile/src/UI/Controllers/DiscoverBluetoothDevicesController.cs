@@ -6,6 +6,7 @@ using TelviNix.Mobile.Infrastructure.Devices;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
+using static TelviNix.Mobile.IoC;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -47,12 +47,12 @@ namespace TelviNix.Mobile.UI.Controllers
 			searchableListComponent = new SearchableListComponentController(
 				Adapter.SearchableListComponent,
 				Adapter,
-				SearchOptions.Trucks(includeBarcode: false)
+				SearchOptions.Trucks(required: false)
 			);
 
 			// No preset list, row or prompt is passed, so the component loads trucks itself; a
 			// selection comes back through ItemSelected.
-			await searchableListComponent.Initialize(itemSelected: ItemSelected, itemList: null, currentRowid: null, prompt: null);
+			await searchableListComponent.Initialize(onItemSelected: ItemSelected);
 
 			// Done starts disabled because no truck has been picked yet.
 			Validate();

@@ -8,6 +8,7 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.ViewModels;
+using static TelviNix.Mobile.IoC;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

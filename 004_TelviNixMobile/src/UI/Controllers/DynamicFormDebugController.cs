@@ -5,6 +5,7 @@ using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.ViewModels;
+using static TelviNix.Mobile.IoC;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Control;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
@@ -126,7 +125,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 return;
             }
 
-            var result = await navigationProvider.ShowModalAsync<Holder>(Adapter, MobileViews.SelectDepartment, parameter: Action.ParentHolder);
+            var result = await navigationProvider.ShowModalAsync<Holder>(Adapter, MobileViews.SelectDepartment, data: Action.ParentHolder);
             
             if (result == null)
             {

@@ -7,7 +7,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Services;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;

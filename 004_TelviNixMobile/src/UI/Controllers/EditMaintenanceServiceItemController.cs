@@ -6,6 +6,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

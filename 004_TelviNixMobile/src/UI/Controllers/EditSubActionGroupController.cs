@@ -4,7 +4,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.UI.Controls;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

@@ -3,13 +3,11 @@ using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.Services;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services;
-using TelviNix.Mobile.UI.Views.Filters.AssetsEntry;
 
 namespace TelviNix.Mobile.UI.Controllers;
 
@@ -68,16 +66,12 @@ public class EnterAssetsHardwareScanSubController
         AssetEntry previousAssetEntry = previousAssetEntries.LastOrDefault();
 
         ItemEntryResult assetEntryResult = await assetEntryService.ResolveAsset(
-            actionFlow: AppData.CurrentAction,
-            tagValue: scannedEntry.Tag,
-            serialNumberValue: scannedEntry.SerialNumber,
-            enteredAsset: previousAssetEntry,
-            fetchBaseAssetFromServer: false,
-            itemUpdatedBeforeScanning: null,
-            previousEntries: previousAssetEntries,
-            includeChildAssets: assetEntryOptions.FetchContainerChildren,
-            createNewAsset: false,
-            HandlesItemUpdatedBeforeScanning: true);
+            action: AppData.CurrentAction,
+            tag: scannedEntry.Tag,
+            serialNumber: scannedEntry.SerialNumber,
+            lastAsset: previousAssetEntry,
+            previousAssetEntries: previousAssetEntries,
+            fetchContainerChildren: assetEntryOptions.FetchContainerChildren);
 
         if (assetEntryResult.HasError)
         {

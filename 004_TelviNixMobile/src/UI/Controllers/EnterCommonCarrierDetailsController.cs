@@ -194,5 +194,5 @@ public class EnterCommonCarrierDetailsController : BaseModalController<IEnterCom
         Adapter.CarrierInvoiceNumber = carrier.Carrier.CarrierInvoiceNumber;
     }
 
-    protected SearchOptions CommonCarrierSearchOptions => SearchOptions.CommonCarriers(forHistoricalLookup: false);
+    protected SearchOptions CommonCarrierSearchOptions => SearchOptions.CommonCarriers(required: false);
 }

@@ -41,7 +41,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             // Preselects the correlation already stored on the action for this type, if any.
             string selectRecordCorrelationOfCorrelationId = Action.GetRecordCorrelationFor(recordCorrelationType)?.CorrelationId;
-            await searchableListComponent.Initialize(ItemSelected, selectRecordCorrelationOfCorrelationId: selectRecordCorrelationOfCorrelationId);
+            await searchableListComponent.Initialize(ItemSelected, selectedItemMId: selectRecordCorrelationOfCorrelationId);
 
             Validate();
 		}

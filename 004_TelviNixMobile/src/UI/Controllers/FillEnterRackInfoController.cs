@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Core.Extensions;
 using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Core.UnitOfMeasureConversion;

@@ -119,7 +119,7 @@ namespace TelviNix.Mobile.UI.Controllers
             await Adapter.ShowProgressIndicatorFor
             (
                 () => SetLotInformationForTagCore(tagValue),
-                localization: LocalizableStrings.RetrievingLotLabelData
+                message: LocalizableStrings.RetrievingLotLabelData
             );
 
             // This runs even when the lookup failed. SelectedLot is not cleared on failure, so the

@@ -326,7 +326,7 @@ public class LoadTruckEnterAssetsController : BaseActionController<ILoadTruckEnt
             assetEntry.SerialNumber,
             previousEntry,
             fetchContainerChildren: ScanOptions.FetchContainerChildren,
-            shouldNotifyUser: true);
+            notifyUser: true);
 
         if (assetEntryResult.HasError)
         {

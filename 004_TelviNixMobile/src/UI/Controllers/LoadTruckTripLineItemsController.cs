@@ -1,6 +1,5 @@
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Mobile.Infrastructure.Extensions;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;

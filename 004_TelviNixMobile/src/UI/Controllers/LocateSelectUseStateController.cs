@@ -38,7 +38,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 GetUseState(UseStates.NoChange), 
                 GetUseState(UseStates.NotReadyForUse),
-                GetUseState(UseStates.UseStateReadyForUse)
+                GetUseState(UseStates.ReadyForUse)
             };
             Adapter.UseStates = useStates;
             Adapter.UseStateSelected = UseStateSelected;

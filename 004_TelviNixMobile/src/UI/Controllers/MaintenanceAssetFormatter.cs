@@ -1,5 +1,4 @@
 using System.Linq;
-using TelviNix.Mobile.Constants;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;

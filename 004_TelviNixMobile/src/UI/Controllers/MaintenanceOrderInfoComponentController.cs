@@ -158,10 +158,10 @@ public class MaintenanceOrderInfoComponentController : BaseComponentController<I
 	/// </summary>
 	private void InitializeInputs()
 	{
-		purchaseOrderInput = new Input<string>(defaultValue: null, valueChangedCallback: maintenanceInfoOptions.PurchaseOrderChanged);
+		purchaseOrderInput = new Input<string>(initialValue: null, afterValueChanged: maintenanceInfoOptions.PurchaseOrderChanged);
 		Adapter.PurchaseOrderInput = purchaseOrderInput;
 
-		notesInput = new Input<string>(defaultValue: null, valueChangedCallback: maintenanceInfoOptions.NotesChanged);
+		notesInput = new Input<string>(initialValue: null, afterValueChanged: maintenanceInfoOptions.NotesChanged);
 		Adapter.NotesInput = notesInput;
 	}
 

@@ -76,7 +76,7 @@ public class MaintenanceWorkOrderConfirmController(IMaintenanceWorkOrderConfirmA
             SaveCrashRecovery();
         });
 
-        Adapter.ShowSignatureControls = deviceConfig.MaintenanceWorkOrderCollectSignature != FeatureTristateOptions.None;
+        Adapter.ShowSignatureControls = deviceConfig.MaintenanceWorkOrderCollectSignature != FeatureTristateOptions.Hidden;
         Adapter.ShowSignerNameRequired = deviceConfig.MaintenanceWorkOrderCollectSignature == FeatureTristateOptions.Required;
         Adapter.SignersName = signersNameInput;
         Adapter.SignatureComponent.SignatureData = Action.SignatureData;

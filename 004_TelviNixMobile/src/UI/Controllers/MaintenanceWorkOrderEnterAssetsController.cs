@@ -735,11 +735,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 assetEntry.Tag,
                 assetEntry.SerialNumber,
                 lastAddedAsset,
-                reSubmitCachedAssetWithError: false,
-                childAssets: AssetsOnAllSelectedServiceItems.OfType<AssetEntry>(),
-                lookupLocationForNewAssets: true,
-                useHardwareScannerAssetInformation: false,
-                useTraxLookup: true
+                previousAssetEntries: AssetsOnAllSelectedServiceItems.OfType<AssetEntry>()
             );
 
             if (assetEntryResult.HasError)
@@ -925,9 +921,9 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private async Task CompleteOrder()
         {
-            // Completes the order with retrograde set to false.
+            // Completes the order without saving what was entered.
             await MaintenanceOrderService.CompleteOrder(Adapter, Action, ServerConfig,
-                preferencesManager, eventTracker, geolocationService, isRetrograde: false);
+                preferencesManager, eventTracker, geolocationService, saveEnabled: false);
         }
 
         private async Task<bool> ValidateRequiredHardGoodsAreAdded()

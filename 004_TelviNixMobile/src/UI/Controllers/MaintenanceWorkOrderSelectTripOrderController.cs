@@ -85,7 +85,7 @@ public class MaintenanceWorkOrderSelectTripOrderController : BaseSelectTripOrder
     private async Task SetManuallyEnteredOrder(MaintenanceWorkOrderInfo info)
     {
         // The entry method records whether the order number was typed or scanned.
-        SetOrder(info.Order, info.IsOrderNumberKeyedIn ? EntryMethod.Keyboard : EntryMethod.Scanned);
+        SetOrder(info.Order, info.IsOrderNumberKeyedIn ? EntryMethod.Manual : EntryMethod.Scanned);
         Action.Holder = info.Holder;
         Action.KeyedInHolder = info.IsHolderKeyedIn;
         Action.SetActionData(ActionDataType.PurchaseOrder, info.PurchaseOrderNumber);

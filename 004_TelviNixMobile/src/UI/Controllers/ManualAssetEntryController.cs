@@ -197,13 +197,11 @@ namespace TelviNix.Mobile.UI.Controllers
 			var assetEntryResult = await assetEntryService.ResolveAsset(action: AppData.CurrentAction,
 			                                                        tag: tag,
 			                                                        serialNumber: serialNumber,
-			                                                        pendingAsset: pendingOrAddedAsset,
-			                                                        returnOnly: options.EntryMode == AssetEntryMode.ReturnOnly,
-			                                                        skipLookup: null,
-			                                                        customerAssets: previouslyEnteredAssets.Concat(enteredItems.Select(e => e.Asset)),
+			                                                        lastAsset: pendingOrAddedAsset,
+			                                                        returnsOnly: options.EntryMode == AssetEntryMode.ReturnOnly,
+			                                                        previousAssetEntries: previouslyEnteredAssets.Concat(enteredItems.Select(e => e.Asset)),
 			                                                        fetchContainerChildren: options.FetchContainerChildren,
-			                                                        shipOnly: options.EntryMode == AssetEntryMode.ShipOnly,
-			                                                        suppressErrors: true);
+			                                                        isShip: options.EntryMode == AssetEntryMode.ShipOnly);
 
 			if(assetEntryResult.HasError)
 			{

@@ -38,7 +38,7 @@ public class OverrideUnitPriceComponentController : BaseComponentController<IOve
             : LocalizableStrings.NoOriginalUnitPriceHint;
         var currency = CurrencyTools.GetCurrencyByIsoCurrencySymbol(lineItem?.Currency);
         // Starts from any override already saved, so reopening the screen shows the earlier value.
-        amountController.Initialize(lineItem.UnitPriceOverride, currency, hint, relevantAttribute: true);
+        amountController.Initialize(lineItem.UnitPriceOverride, currency, hint, isCurrencyReadOnly: true);
         Adapter.OriginalUnitPriceNote = GetOriginalUnitPriceNote();
     }
 

@@ -85,7 +85,7 @@ public class PasswordEntryController : BaseController<IPasswordEntryAdapter, Pas
     private void ToggleShowPassword()
     {
         showPassword = !showPassword;
-        Adapter.PasswordMode = showPassword ? PasswordMode.Clear : PasswordMode.Obscured;
+        Adapter.PasswordMode = showPassword ? PasswordMode.Visible : PasswordMode.Obscured;
         Adapter.ToggleShowPasswordText = showPassword ? LocalizableStrings.LinkHidePassword : LocalizableStrings.LinkShowPassword;
     }
 

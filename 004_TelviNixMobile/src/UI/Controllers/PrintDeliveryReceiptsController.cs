@@ -76,7 +76,7 @@ namespace TelviNix.Mobile.UI.Controllers
                     await ExecutePrintJob(receipt, printNumber, printNumberOfLabels);
                     printNumber++;
                 }
-            }, progressMessage: LocalizableStrings.PreparingPrintJobsProgressMessage);
+            }, message: LocalizableStrings.PreparingPrintJobsProgressMessage);
         }
 
         private async Task ExecutePrintJob(Receipt receipt, int documentNumber, int documentCount)

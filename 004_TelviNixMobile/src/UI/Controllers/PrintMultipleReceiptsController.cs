@@ -83,7 +83,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		
 		private async Task PrintReceipts()
 		{
-			await Adapter.ShowProgressIndicatorFor(PrintDeliveryReceipts, progressMessage: LocalizableStrings.PreparingPrintJobsProgressMessage);
+			await Adapter.ShowProgressIndicatorFor(PrintDeliveryReceipts, message: LocalizableStrings.PreparingPrintJobsProgressMessage);
 		}
 
 		private async Task PrintDeliveryReceipts()
@@ -96,7 +96,7 @@ namespace TelviNix.Mobile.UI.Controllers
 				return;
 			}
 
-			if (!await CheckAndRequestBluetoothPermissions(promptToEnableBluetooth: false))
+			if (!await CheckAndRequestBluetoothPermissions(suppressErrorMessage: false))
 				return;
 
 			// Counts from 1 and leaves the message null for the first delivery, so the "X of Y"

@@ -160,7 +160,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 return await order.SetPodDeliveryCounter();
             },
-            progressMessage: LocalizableStrings.RetrievingNextDeliveryCounterMessage);
+            message: LocalizableStrings.RetrievingNextDeliveryCounterMessage);
 
             // Item1 is the success flag and Item2 the message shown to the driver on failure.
             if (!result.Item1)
@@ -245,7 +245,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 {
                     OnPrinted();
                 }
-            }, progressMessage: LocalizableStrings.PreparingPrintJobsProgressMessage);
+            }, message: LocalizableStrings.PreparingPrintJobsProgressMessage);
         }
         
         public Task OnBluetoothEnabled()

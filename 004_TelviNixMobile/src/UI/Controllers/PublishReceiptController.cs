@@ -206,7 +206,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 return await order.SetPodDeliveryCounter();
             },
-            progressMessage: LocalizableStrings.RetrievingNextDeliveryCounterMessage);
+            message: LocalizableStrings.RetrievingNextDeliveryCounterMessage);
 
             if (!result.Item1)
             {
@@ -410,7 +410,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 {
                     OnPrinted();
                 }
-            }, progressMessage: LocalizableStrings.PreparingPrintJobsProgressMessage);
+            }, message: LocalizableStrings.PreparingPrintJobsProgressMessage);
         }
         
         public Task OnBluetoothEnabled()

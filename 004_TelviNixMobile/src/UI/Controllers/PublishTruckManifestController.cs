@@ -187,7 +187,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 // The job builder is passed as a method group, so print jobs are built by the
                 // print service when it prints.
                 await printService.Print(Action.GetThermalPrinterReceiptPrintJobs);
-            }, progressLabel: LocalizableStrings.PreparingPrintJobsProgressMessage);
+            }, message: LocalizableStrings.PreparingPrintJobsProgressMessage);
         }
 
         public Task OnBluetoothEnabled()
@@ -240,7 +240,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 // The HTML document is built on a worker thread so the progress indicator stays
                 // responsive.
                 htmlManifest = await Task.Run(() => Action.GetHtmlDocument());
-            }, progressLabel: LocalizableStrings.LoadingManifestMessage);
+            }, message: LocalizableStrings.LoadingManifestMessage);
 
             // Without a document, the web view and print label are never configured, so no HTML
             // printing is offered.
@@ -289,7 +289,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 action.SetActionData(ActionDataType.OriginLocationId, (int?)userLocation.TId);
 
                 await action.Store(preferencesManager.AuthenticationSession, ServerConfig);
-            }, progressLabel: LocalizableStrings.SavingPrintTruckManifestRecord);
+            }, message: LocalizableStrings.SavingPrintTruckManifestRecord);
         }
 
         private void OnBluetoothPowerStateChanged()

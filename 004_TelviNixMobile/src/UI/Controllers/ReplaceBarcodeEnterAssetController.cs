@@ -33,8 +33,8 @@ public class ReplaceBarcodeEnterAssetController : BaseActionController<IReplaceB
         // Every change writes back and re-runs Validate.
         this.tagInput = new Input<ScannedItem>
         (
-            currentValue: Action.GetActionData<ScannedItem>(ActionDataType.CurrentTag),
-            onValueChanged: (s) =>
+            initialValue: Action.GetActionData<ScannedItem>(ActionDataType.CurrentTag),
+            afterValueChanged: (s) =>
             {
                 Action.SetActionData(ActionDataType.CurrentTag, s);
                 Validate();
@@ -46,8 +46,8 @@ public class ReplaceBarcodeEnterAssetController : BaseActionController<IReplaceB
 
         this.serialNumberInput = new Input<string>
         (
-            currentValue: Action.GetActionData<string>(ActionDataType.CurrentSerialNumber),
-            onValueChanged: (s) =>
+            initialValue: Action.GetActionData<string>(ActionDataType.CurrentSerialNumber),
+            afterValueChanged: (s) =>
             {
                 Action.SetActionData(ActionDataType.CurrentSerialNumber, s);
                 Validate();
@@ -122,9 +122,9 @@ public class ReplaceBarcodeEnterAssetController : BaseActionController<IReplaceB
             if (!await IoC.Resolve<AssetEntryValidator>().ValidateManualEntry
             (
                 adapter: Adapter.CastAs<IAdapter>(),
-                assetEntry: assetEntry,
-                showScanErrorAsAlert: NotifyUser,
-                showDuplicateBarcodeAsToast: (s) => Adapter.ShowToast(s)
+                asset: assetEntry,
+                notifyAction: NotifyUser,
+                messageAction: (s) => Adapter.ShowToast(s)
             ))
             {
                 return false;

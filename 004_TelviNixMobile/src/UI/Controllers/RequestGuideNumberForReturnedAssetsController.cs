@@ -92,7 +92,7 @@ namespace TelviNix.Mobile.UI.Controllers
 			{
 				await Adapter.ShowProgressIndicatorFor(
 					async () => response = await new ElectronicGuideNumbersService().RequestGuideNumberForReturnedAssets(guideNumberCriteria),
-					progressIndicatorMessage: LocalizableStrings.SendingRequestProgressIndicatorMessage);
+					message: LocalizableStrings.SendingRequestProgressIndicatorMessage);
 			}
 			catch (Exception e)
 			{

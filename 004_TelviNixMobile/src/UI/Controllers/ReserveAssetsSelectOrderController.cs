@@ -305,7 +305,7 @@ namespace TelviNix.Mobile.UI.Controllers
           }
           else
           {
-            ordersResponse = await ordersService.GetOrdersForTrip(Action.TripNumber, includeLineItems, useCache: false);
+            ordersResponse = await ordersService.GetOrdersForTrip(Action.TripNumber, includeLineItems, includeLineItems, includeReservations: false);
           }
 
           if (ordersResponse.IsInvalid)

@@ -12,7 +12,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Components;
 using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers

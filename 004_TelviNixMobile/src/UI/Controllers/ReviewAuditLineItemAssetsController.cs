@@ -4,7 +4,6 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Entities;
 using TelviNix.Mobile.Models.Mapping;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Actions;

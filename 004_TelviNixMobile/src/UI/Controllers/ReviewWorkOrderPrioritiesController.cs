@@ -94,7 +94,7 @@ public class ReviewWorkOrderPrioritiesController
             {
                 Action.WorkOrders = workOrdersResponse.Data?.ToList();
             }
-        }, progressMessage: LocalizableStrings.RetrieveWorkOrdersProgressMessage);
+        }, message: LocalizableStrings.RetrieveWorkOrdersProgressMessage);
     }
 
     /// <summary>

@@ -164,7 +164,7 @@ public class RfidSettingsController : BaseModalController<IRfidSettingsAdapter, 
 
         Adapter.ScannedTags = scannedTags.ToList();
 
-        NotifyUser(successful: true);
+        NotifyUser(success: true);
 
         if (value.HasValue() && preferencesManager.HasRfidHardwareScanner)
         {

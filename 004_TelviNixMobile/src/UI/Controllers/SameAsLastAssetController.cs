@@ -44,7 +44,7 @@ public class SameAsLastAssetController : BaseSecondaryWorkflowController<ISameAs
         if (options.CollectingDeliveryInfo)
         {
             Adapter.Direction = options.LastAsset.DisplayDirection;
-            Adapter.LastAssetColor = options.LastAsset.IsShip ? DirectionColor.Green : DirectionColor.Blue;
+            Adapter.LastAssetColor = options.LastAsset.IsShip ? DirectionColor.Ship : DirectionColor.Return;
             Adapter.BillingCode = GetBillingCode(options.LastAsset.OrderItemOwnerFlagId);
 
             // Unit price and comments come from the selected order's unsorted line item with the

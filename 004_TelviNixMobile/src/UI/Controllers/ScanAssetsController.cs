@@ -2,14 +2,12 @@ using System.Diagnostics;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.Events;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Messages;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using CrashRecoveryDataManager = TelviNix.Mobile.Infrastructure.CrashRecoveryDataManager;
 using TelviNix.Mobile.Core;
 using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Core.Services;
@@ -112,7 +110,7 @@ public class ScanAssetsController : BaseModalController<IScanAssetsAdapter, Scan
                 ? LocalizableStrings.ViewTitleScanAsset
                 : LocalizableStrings.ViewTitleScanAssets;
         // Key-in is also allowed whenever IsLocal is true, even if the mode is Disabled.
-        bool allowKeyIn = options.EffectiveKeyInMode != KeyInMode.Disabled || propertiesReader.IsLocal();
+        bool allowKeyIn = options.EffectiveKeyInMode != KeyInMode.None || propertiesReader.IsLocal();
         this.Adapter.AllowKeyIn = allowKeyIn;
         if (allowKeyIn)
         {
@@ -316,9 +314,7 @@ public class ScanAssetsController : BaseModalController<IScanAssetsAdapter, Scan
             options.EntryMode == AssetEntryMode.ReturnOnly,
             barcodeScanner,
             previouslyEnteredAssets.Concat(this.enteredItems.Where(e => e.Asset != null).Select(e =>e.Asset)),
-            options.FetchContainerChildren,
-            isKeyIn: false,
-            isScan: true);
+            options.FetchContainerChildren);
 
         if (itemEntryResult.HasError)
         {
@@ -517,7 +513,7 @@ public class ScanAssetsController : BaseModalController<IScanAssetsAdapter, Scan
                 if (options.EntryMode == AssetEntryMode.ShipAndReturn)
                 {
                     // Green marks a shipped asset and blue a returned one.
-                    this.Adapter.LastAssetColor = itemInfo.LastEnteredItem.Asset.IsShip ? DirectionColor.Green : DirectionColor.Blue;
+                    this.Adapter.LastAssetColor = itemInfo.LastEnteredItem.Asset.IsShip ? DirectionColor.Ship : DirectionColor.Return;
                 }
             }
         }

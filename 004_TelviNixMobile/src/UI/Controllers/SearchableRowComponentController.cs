@@ -27,11 +27,11 @@ namespace TelviNix.Mobile.UI.Controllers
         private SearchOptions searchOptions;
         private bool disabled;
 
-        public SearchableRowComponentController(ISearchableRowComponentAdapter adapter, IAdapter parentAdapter, SearchOptions options, SearchableRowConfig<T> config)
-            : base(adapter, parentAdapter)
+        public SearchableRowComponentController(ISearchableRowComponentAdapter sharedAdapter, IAdapter parentAdapter, SearchOptions options, SearchableRowConfig<T> rowConfig)
+            : base(sharedAdapter, parentAdapter)
         {
             searchOptions = options;
-            this.config = config ?? new SearchableRowConfig<T>();
+            config = rowConfig ?? new SearchableRowConfig<T>();
             navigationProvider = IoC.Resolve<INavigationProvider>();
         }
 

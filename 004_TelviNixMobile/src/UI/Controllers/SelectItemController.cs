@@ -73,7 +73,7 @@ public class SelectItemController<TItem> : BaseModalController<ISelectItemAdapte
         searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, options);
         // Passing the preselected item's id lets the list show it as chosen, but selectedItem
         // stays null until ItemSelected fires.
-        await searchableListComponent.Initialize(ItemSelected, selectedId: options.SelectedItem?.ItemId);
+        await searchableListComponent.Initialize(ItemSelected, selectedItemId: options.SelectedItem?.ItemId);
 
         // Done starts enabled only if a valid selection already exists after initialization.
         Validate();

@@ -58,7 +58,7 @@ public class SelectLocationController : BaseActionController<ICommonSearchableLi
         searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, options);
         // The action's current location takes precedence; without one the session's default
         // location is preselected.
-        await searchableListComponent.Initialize(ItemSelected, selectedId: currentLocation != null
+        await searchableListComponent.Initialize(ItemSelected, selectedItemId: currentLocation != null
             ? currentLocation.TId
             : preferencesManager.AuthenticationSession.DefaultLocationTId);
 

@@ -49,7 +49,7 @@ public class SelectLocationOrHolderController : BaseActionController<ICommonSear
         var currentLocation = Action.GetActionData<Location>(ActionDataType.Location);
 
         searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, options);
-        await searchableListComponent.Initialize(ItemSelected, selectedId: currentLocation?.TId);
+        await searchableListComponent.Initialize(ItemSelected, selectedItemId: currentLocation?.TId);
 
         Validate();
     }

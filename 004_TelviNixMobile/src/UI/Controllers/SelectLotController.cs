@@ -243,7 +243,7 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             var result = await Adapter.ShowProgressIndicatorFor(
-                lotsService.GetPrintableLots, progressMsg: LocalizableStrings.RetrievePrintableLotsProgressMessage);
+                lotsService.GetPrintableLots, message: LocalizableStrings.RetrievePrintableLotsProgressMessage);
 
             if (result.IsInvalid)
             {
@@ -341,7 +341,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             var result = await Adapter.ShowProgressIndicatorFor(
                 async () => await lotsService.GetLotLabelInformationForRampLot(Action.SelectedLot?.LotNumber),
-                progressMsg: LocalizableStrings.RetrievingLotLabelData);
+                message: LocalizableStrings.RetrievingLotLabelData);
 
             if (result.IsInvalid)
             {

@@ -59,7 +59,7 @@ namespace TelviNix.Mobile.UI.Controllers
             var selectedReason = reprintReasons.FirstOrDefault(reason => reason.ItemDisplayName.Equals(ReprintReason?.Reason));
 
             searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, searchOptions);
-            await searchableListComponent.Initialize(ItemSelected, defaultItemId: selectedReason?.ItemId);
+            await searchableListComponent.Initialize(ItemSelected, selectedItemId: selectedReason?.ItemId);
 
             Validate();
         }

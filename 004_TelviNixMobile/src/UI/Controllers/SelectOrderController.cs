@@ -235,7 +235,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // kept.
             SetOrder(
                 deliveryOrderInfo.Order,
-                (deliveryOrderInfo.IsOrderNumberKeyedIn ? EntryMethod.KeyedIn : EntryMethod.Scanned)
+                (deliveryOrderInfo.IsOrderNumberKeyedIn ? EntryMethod.Manual : EntryMethod.Scanned)
             );
             Action.Holder = deliveryOrderInfo.Holder;
             Action.KeyedInHolder = deliveryOrderInfo.IsHolderKeyedIn;

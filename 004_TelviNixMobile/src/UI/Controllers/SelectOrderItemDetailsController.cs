@@ -95,7 +95,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 }
             }
 
-            if (deviceConfig.ShowUsedHolderProductCodesInDelivery is ShowUsedHolderProductCodesInDeliveryMode.ShowAllExceptEmpty or ShowUsedHolderProductCodesInDeliveryMode.ShowAllItemsUsedByDestinationHolder)
+            if (deviceConfig.ShowUsedHolderProductCodesInDelivery is ShowUsedHolderProductCodesInDeliveryMode.ShowAllExceptEmpty or ShowUsedHolderProductCodesInDeliveryMode.ShowAll)
             {
                 // showEmpty is true in ShowAllExceptEmpty mode, or whenever empty assets may not
                 // be delivered.

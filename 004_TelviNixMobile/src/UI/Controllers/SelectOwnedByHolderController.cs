@@ -30,7 +30,7 @@ namespace TelviNix.Mobile.UI.Controllers
             searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, SearchOptions.OwnedByHoldersHolders(deviceConfig.OwnerHolderSetting == OwnedByCustomerType.Required));
             // Preselects the holder already stored on the action, for example after crash
             // recovery.
-            await searchableListComponent.Initialize(ItemSelected, selectItemWithId: Action.GetActionData<Holder>(ActionDataType.OwnerHolder)?.TId);
+            await searchableListComponent.Initialize(ItemSelected, selectedItemId: Action.GetActionData<Holder>(ActionDataType.OwnerHolder)?.TId);
 
             Validate();
 

@@ -41,7 +41,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 : null;
             
             searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, SearchOptions.Ownerships(ownershipIds, ownershipTypeFilter));
-            await searchableListComponent.Initialize(ItemSelected, selectItemWithId: Action.GetActionData<Ownership>(ActionDataType.Ownership)?.Id);
+            await searchableListComponent.Initialize(ItemSelected, selectedItemId: Action.GetActionData<Ownership>(ActionDataType.Ownership)?.Id);
 
             Validate();
 

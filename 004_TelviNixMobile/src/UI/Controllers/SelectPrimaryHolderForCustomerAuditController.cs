@@ -31,8 +31,8 @@ namespace TelviNix.Mobile.UI.Controllers
             await base.InitializeAsync();
 
             var options = SearchOptions.HoldersForNonDeliveryActions(
-                useChildHolderAndHolderTypeFilteringIfAvailable: true,
-                currentlySelectedHolderId: null);
+                required: true,
+                limitToIds: null);
 
             searchableListComponent = new SearchableListComponentController(
                                                 Adapter.SearchableListComponent,

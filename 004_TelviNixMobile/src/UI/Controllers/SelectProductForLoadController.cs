@@ -60,10 +60,10 @@ namespace TelviNix.Mobile.UI.Controllers
             };
             componentController = new SelectOwnerFlagAndProductComponentController(
                 Adapter.SelectOwnerFlagAndProductComponent,
-                    selectProductAdapter: Adapter,
+                    parentAdapter: Adapter,
                     options: componentOptions,
-                    onSelectedProductCallback: ProductSelected,
-                    onSelectedOwnerFlagCallback: _ => {});
+                    productSelected: ProductSelected,
+                    ownerFlagSelected: _ => {});
 
             await componentController.Initialize(InitializationModes.InitAll);
         }

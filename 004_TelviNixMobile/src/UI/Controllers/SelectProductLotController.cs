@@ -78,7 +78,7 @@ namespace TelviNix.Mobile.UI.Controllers
             await Adapter.ShowProgressIndicatorFor(async () =>
             {
                 response = await fillsService.GetOpenProductLots(workingLocationId.Value);
-            }, progressIndicationMessage: LocalizableStrings.RetrievingProductLots);
+            }, message: LocalizableStrings.RetrievingProductLots);
 
             if (response.IsInvalid)
             {

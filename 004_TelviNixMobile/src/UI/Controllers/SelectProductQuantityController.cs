@@ -6,7 +6,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.Workflows;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -43,12 +43,12 @@ namespace TelviNix.Mobile.UI.Controllers
             searchableListComponent = new SearchableListComponentController(
                 Adapter.SearchableListComponent,
                 Adapter,
-                SearchOptions.AllLocations(includeBarcode: false)
+                SearchOptions.AllLocations(includeLimitedPermissionLocations: false)
             );
 
             // No preset list, row or prompt is passed; the component loads all locations and
             // reports picks through ItemSelected.
-            await searchableListComponent.Initialize(itemSelected: ItemSelected, itemList: null, currentRowid: null, prompt: null);
+            await searchableListComponent.Initialize(onItemSelected: ItemSelected);
 
             Validate();
         }

@@ -7,7 +7,6 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Domain;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.Infrastructure.Interfaces;

@@ -7,7 +7,6 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Messages;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Models.Domain;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 
@@ -246,8 +245,8 @@ public class SimpleScanAssetsController : BaseModalController<IScanAssetsAdapter
             {
                 // lastEntry is non-null here because the list has items.
                 Adapter.LastAssetColor = lastEntry.Asset.IsShip 
-                    ? DirectionColor.YellowOrBlue 
-                    : DirectionColor.OrangeOrGreen;
+                    ? DirectionColor.Ship 
+                    : DirectionColor.Return;
             }
         }
 

@@ -295,7 +295,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
                 if (!Action.Container.TagValueOrDefault().AreEqualWhenScrubbed(asset.TagValueOrDefault()) &&
                     !TagAlreadyAdded(asset.TagValueOrDefault()))
                 {
-                    var assetEntryResult = await assetEntryService.ResolveAsset(Action, asset.Tag, asset.SerialNumber, dispositionReasonId: null);
+                    var assetEntryResult = await assetEntryService.ResolveAsset(Action, asset.Tag, asset.SerialNumber);
 
                     if (assetEntryResult.HasError)
                         assetsNotAdded.Add(asset.BuildErrorMessage(assetEntryResult.ErrorMessage));
@@ -385,7 +385,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
         {
             var tag = Action.Container.TagValueOrDefault();
             var locationTId = preferencesManager.AuthenticationSession.DefaultLocationTId.Value;
-            var response = await containersService.GetContainerForSort(Action.ActionId, tag, locationTId, supportsExtendedOverCapacity: true);
+            var response = await containersService.GetContainerForSort(Action.ActionId, tag, locationTId, includeChildren: true);
 
             if (response.IsInvalid)
             {
@@ -480,7 +480,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
 
         var searchOptions = deviceConfig.IsHardGoodsEnabled
             ? SearchOptions.ActiveProductCodesAndHardGoods(Action.ActionId)
-            : SearchOptions.ActiveProductCodes(Action.ActionId, suppressLocalRestrictionsCheck: false);
+            : SearchOptions.ActiveProductCodes(Action.ActionId, limitToContainerProductCodes: false);
 
         var result = await navigationProvider.StartSecondaryWorkflow<ProductEntryResult>(
             Adapter,
@@ -548,7 +548,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
             return;
         }
 
-        var assetEntryResult = await assetEntryService.ResolveAsset(Action, entryItem.Tag, entryItem.SerialNumber, dispositionReasonId: null, singleEntry: true);
+        var assetEntryResult = await assetEntryService.ResolveAsset(Action, entryItem.Tag, entryItem.SerialNumber);
 
         if (assetEntryResult.HasError)
         {
@@ -621,7 +621,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
             Adapter,
             mobileView,
             ScanOptions,
-            passThroughData: containerItems?.ToList());
+            data: containerItems?.ToList());
         // A cancelled modal gives null, which is treated as no assets, so the list is just
         // reloaded.
         var assets = entryResults?.Select(aer => aer.Asset).ToList() ?? [];

@@ -121,7 +121,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 await AddReservedItems();
 
                 await LoadTripItems();
-            }, progressMessage: LocalizableStrings.RetrievingTripDataProgressMessage);
+            }, message: LocalizableStrings.RetrievingTripDataProgressMessage);
             
             // The split menu is wired only when the action has hard goods.
             if (Action.IsHardGoodsPresent)
@@ -177,7 +177,7 @@ namespace TelviNix.Mobile.UI.Controllers
                     await AddReservedItems();
 
                     await LoadTripItems();
-                }, progressMessage: LocalizableStrings.RetrievingTripDataProgressMessage);
+                }, message: LocalizableStrings.RetrievingTripDataProgressMessage);
             }
 
             Validate();
@@ -260,7 +260,7 @@ namespace TelviNix.Mobile.UI.Controllers
                                 {
                                     EntryMethod = EntryMethod.Manual,
                                     Value = asset.TrackNum
-                                }, searchValue: asset.CrossRef);
+                                }, serialNumber: asset.CrossRef);
 
                                 // Only results that resolved to an asset are picked or reported.
                                 if (assetEntryResult.Asset != null)
@@ -292,7 +292,7 @@ namespace TelviNix.Mobile.UI.Controllers
                         SaveCrashRecovery(null);
                     }
                 }
-            }, progressMessage: LocalizableStrings.CheckingForReservedAssets);
+            }, message: LocalizableStrings.CheckingForReservedAssets);
         }
         
         private async Task AddTransferItems()
@@ -321,13 +321,13 @@ namespace TelviNix.Mobile.UI.Controllers
                 {
                     foreach (var asset in assets)
                     {
-                        var assetEntryResult = await assetEntryService.ResolveAsset(Action, asset.Tag, searchValue: asset.SerialNumber);
+                        var assetEntryResult = await assetEntryService.ResolveAsset(Action, asset.Tag, serialNumber: asset.SerialNumber);
                         if (assetEntryResult.HasError)
                         {
                             assetsNotAdded.Add(asset.BuildErrorMessage(assetEntryResult.ErrorMessage));
                         }
                     }
-                }, progressMessage: LocalizableStrings.AddingTransferredAssetsToTrip);
+                }, message: LocalizableStrings.AddingTransferredAssetsToTrip);
 
                 if (assetsNotAdded.Any())
                 {
@@ -399,7 +399,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
                     Validate();
                 }
-            }, progressMessage: LocalizableStrings.RetrievingTripDataProgressMessage);
+            }, message: LocalizableStrings.RetrievingTripDataProgressMessage);
         }
 
         private void Validate()
@@ -537,7 +537,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 }
 
                 await LoadTripItems();
-            }, progressMessage: LocalizableStrings.UpdatingTripItemsProgressMessage);
+            }, message: LocalizableStrings.UpdatingTripItemsProgressMessage);
         }
 
         /// <summary>
@@ -772,7 +772,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
                 // The validate-only service resolves the scan without picking it. The pick happens
                 // in HandleAssetEntry after alerts, the reservation check and classification.
-                var assetEntryResult = await assetEntryServiceValidateOnly.ResolveAsset(Action, assetEntry.Tag, searchValue: assetEntry.SerialNumber, validateOnly: true);
+                var assetEntryResult = await assetEntryServiceValidateOnly.ResolveAsset(Action, assetEntry.Tag, serialNumber: assetEntry.SerialNumber);
                 if (assetEntryResult.HasError)
                 {
                     Adapter.ShowToast(assetEntryResult.ErrorMessage);
@@ -947,7 +947,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 // A separate service with online-lookup options is built only for this
                 // reclassification lookup.
                 var reclassifyIER = new AssetEntryService(Adapter, ReclassifyScanOptions);
-                var result = await reclassifyIER.ResolveAsset(Action, itemEntryResult.Asset.Tag, searchValue: itemEntryResult.Asset.SerialNumber, strictChecking: true);
+                var result = await reclassifyIER.ResolveAsset(Action, itemEntryResult.Asset.Tag, serialNumber: itemEntryResult.Asset.SerialNumber);
 
                 if (result.HasError)
                 {
@@ -1009,7 +1009,7 @@ namespace TelviNix.Mobile.UI.Controllers
                             { "NewProductCodeId", itemEntryResult?.Asset?.ProductCode?.Id.ToString() }
                         });
                     }
-                }, progressMessage: LocalizableStrings.ReclassifyingAssetPleaseWait);
+                }, message: LocalizableStrings.ReclassifyingAssetPleaseWait);
 
                 return !reclassificationHasError;
             }

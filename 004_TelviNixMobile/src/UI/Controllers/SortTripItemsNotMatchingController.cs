@@ -6,7 +6,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.Extensions;
-using TelviNix.Mobile.ViewModels;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

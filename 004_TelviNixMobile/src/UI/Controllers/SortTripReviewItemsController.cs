@@ -1,24 +1,18 @@
-using TelviNix.Enums;
-using TelviNix.Mobile.Core.Configurations;
-using TelviNix.Mobile.Core.Interfaces;
 using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Extensions.Domain;
-using TelviNix.Mobile.Extensions.Object;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Components;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services;
 using TelviNix.RestApi.Interface.Common;
 using AssetEntryService = TelviNix.Mobile.UI.Controllers.Services.AssetEntryService;
-using EnteredItemFormatter = TelviNix.Mobile.UI.Components.EnteredItemFormatter;
 
 namespace TelviNix.Mobile.UI.Controllers;
 
@@ -88,7 +82,7 @@ public class SortTripReviewItemsController : BaseModalController<ISortTripReview
         // MapEnteredItemsFrom when items load.
         if (options.PreselectAssetWithFutureDelivery)
         {
-            Adapter.SelectItems(AssetWithFutureDeliveryFilter, selectAll: true);
+            Adapter.SelectItems(AssetWithFutureDeliveryFilter, deselectOthers: true);
         }
         if (deviceConfig.AllowReclassificationDuringSortTrip)
         {
@@ -360,7 +354,7 @@ public class SortTripReviewItemsController : BaseModalController<ISortTripReview
                                             }
                                         }
                                     }
-                                    , localization: LocalizableStrings.ReclassifyingAssetPleaseWait);
+                                    , message: LocalizableStrings.ReclassifyingAssetPleaseWait);
                                 }
                             }
                         }

@@ -56,7 +56,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // The trip list stays disabled until a truck is chosen, so a resumed action without a
             // truck starts with it locked.
             DisableTrip(Action.Truck);
-            await tripSearch.Initialize(TripSelected, initialValue: Action.TripNumber);
+            await tripSearch.Initialize(TripSelected, selectedItemMId: Action.TripNumber);
 
             Validate();
         }
@@ -99,7 +99,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // existing choice is kept.
             if (tripSearch != null && !tripSearch.HasLoadedData)
             {
-                await tripSearch.Reinitialize(tripNumber: Action.TripNumber);
+                await tripSearch.Reinitialize(selectedItemMId: Action.TripNumber);
             }
         }
         protected override async Task OnNetworkDisconnected()

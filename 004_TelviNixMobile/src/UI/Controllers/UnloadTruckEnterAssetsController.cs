@@ -4,7 +4,6 @@ using TelviNix.Mobile.Core.Responses;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Data;
 using TelviNix.Mobile.Enums;
-using TelviNix.Mobile.Enums.Configuration;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
@@ -175,7 +174,7 @@ public class UnloadTruckEnterAssetsController : BaseActionController<IUnloadTruc
                 expectedInventory = apiResponse.Data;
                 UpdateLineItems();
             },
-            loadingDisplayText: LocalizableStrings.RetreivingExpectedTruckInventory);
+            message: LocalizableStrings.RetreivingExpectedTruckInventory);
     }
 
     /// <summary>

@@ -179,7 +179,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 {
                     Label = IsUsingPodDelivery ? LocalizableStrings.LabelDeliverFrom : LocalizableStrings.LabelTruck,
                     SearchPlaceholder = IsUsingPodDelivery ? LocalizableStrings.PlaceholderSearchLocationAndTruck : LocalizableStrings.PlaceholderSearchTruck,
-                    SearchType = IsUsingPodDelivery ? SearchType.BranchAndTruckLocations : SearchType.TruckLocations,
+                    SearchType = IsUsingPodDelivery ? SearchType.BranchLocationsAndTrucks : SearchType.Trucks,
                     Required = IsUsingPodDelivery,
                     NoDataMessage = LocalizableStrings.SearchLocationsAndTrucksNoDataMessage,
                     NoneItemText = IsUsingPodDelivery ? null : LocalizableStrings.NotSet,

@@ -82,6 +82,11 @@ public abstract class DynamicFormField
 
     public bool IsRequired => Config.IsRequired;
 
+    /// <summary>
+    /// The kind of control the field is configured as.
+    /// </summary>
+    public DynamicFormControlType FormControlType => (DynamicFormControlType)Config.FormControlTypeId;
+
     public int DisplayIndex => Config.DisplayIndex;
 
     public int CustomAssetInfoTypeId => Config.CustomAssetInfoTypeId;

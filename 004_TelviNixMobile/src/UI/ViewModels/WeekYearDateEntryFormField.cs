@@ -28,6 +28,25 @@ public class WeekYearDateEntryFormField : DateEntryFormField
     public override string DisplayValue => ValueFormatted;
 
     /// <summary>
+    /// Formats a stored value the way this field shows it, for use where only the stored text is
+    /// at hand (printing, summaries). A value that is not a date gives empty values.
+    /// </summary>
+    public static FormattedDateString FormattedValue(string storedValue)
+    {
+        var value = storedValue.ParseAsInvariantDateTime().ToWeekYear();
+        if (value == null)
+        {
+            return FormattedDateString.Empty;
+        }
+
+        return new FormattedDateString
+        {
+            InvariantValue = value.ToDate().ToDynamicFormStringValue(),
+            LocalValue = value.ToDisplayString()
+        };
+    }
+
+    /// <summary>
     /// Accepts "WW-yyyy" or a full date; returns true when the scan gave a week.
     /// </summary>
     public async Task<bool> SetWeekYearFromScan(IAdapter adapter)

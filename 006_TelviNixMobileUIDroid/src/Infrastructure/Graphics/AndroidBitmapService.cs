@@ -2,6 +2,7 @@ using Android.Graphics;
 using Microsoft.Maui.Storage;
 using TelviNix.Mobile.Infrastructure.Graphics;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using IFileSystem = TelviNix.Mobile.Infrastructure.Interfaces.IFileSystem;
 
 namespace TelviNix.Mobile.UI.Droid.Infrastructure.Graphics
 {

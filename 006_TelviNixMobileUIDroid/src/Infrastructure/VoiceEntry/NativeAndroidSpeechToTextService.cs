@@ -1,9 +1,9 @@
 using System.Threading.Tasks;
 using Android.Content;
 using Android.Media;
+using Stream = Android.Media.Stream;
 using Android.Speech;
 using Java.Util;
-using TelviNix.Mobile.Core.Adapters;
 using TelviNix.Mobile.Core.Services.VoiceEntry;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Infrastructure;

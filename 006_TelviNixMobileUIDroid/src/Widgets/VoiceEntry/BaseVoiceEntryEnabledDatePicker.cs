@@ -11,7 +11,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets.VoiceEntry;
 /// </summary>
 /// <typeparam name="T"></typeparam>
 public abstract class BaseVoiceEntryEnabledDatePicker<T>
-	: BaseVoiceEnabledFieldControl
+	: BaseVoiceEnabledFieldControl, IVoiceEntryEnabledValueControl
 {
 	//always a TextView - used for showing content and to check if the control is populated
 

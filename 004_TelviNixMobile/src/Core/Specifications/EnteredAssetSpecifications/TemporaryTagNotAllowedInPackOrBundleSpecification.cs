@@ -1,6 +1,6 @@
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Localization;
-using TelviNix.Mobile.Models.Enumerations;
+using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.Core.Specifications.EnteredAssetSpecifications {
     /// <summary>

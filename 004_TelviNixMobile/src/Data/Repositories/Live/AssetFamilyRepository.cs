@@ -3,6 +3,7 @@ using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using ServiceStack;
 
 namespace TelviNix.Mobile.Data.Repositories.Live
 {

@@ -43,7 +43,7 @@ public class HardGoodProductCodeRepository : BaseRepository<HardGoodProductCodeT
         if (input.HasValue())
         {
             var searchStringCte = new SearchString(input!);
-            var productCodeMatchExpression = searchStringCte.ToFuzzyMatchExpression(kindOfWorks: true);
+            var productCodeMatchExpression = searchStringCte.ToFuzzyMatchExpression(forceUpperCase: true);
             // The parameter order must follow the "?" placeholders in the query below. Each
             // like-pattern is paired with "\" as its escape character: six fuzzy patterns for the
             // three tiers and their exclusions, then the exact, prefix and contains patterns for

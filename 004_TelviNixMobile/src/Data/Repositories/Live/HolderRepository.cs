@@ -131,7 +131,7 @@ public class HolderRepository : BaseRepository<HolderTable, Holder>, IHolderRepo
         var query = "select * from Holders h";
         List<object> queryParams = [];
         var searchStringCte = new SearchString(input!);
-        var kindOfWorkMatchExpression = searchStringCte.ToFuzzyMatchExpression(kindOfWorks: true);
+        var kindOfWorkMatchExpression = searchStringCte.ToFuzzyMatchExpression(forceUpperCase: true);
         queryParams.AddRange([kindOfWorkMatchExpression, @"\", kindOfWorkMatchExpression, @"\"]);
         query += $@" where (Upper(h.HolderStr) like ? escape ?
                             or Upper(h.HolderName) like ? escape ?)";
@@ -175,7 +175,7 @@ public class HolderRepository : BaseRepository<HolderTable, Holder>, IHolderRepo
             PrimaryServicingLocationId = table.PrimaryServicingLocationId
         };
 
-        holder.CustomInfo = customInfoRepository.GetByItemIdAndCategory(holder.TId, (int)CustomInfoCategory.Holder).ToList();
+        holder.CustomInfo = customInfoRepository.GetByItemIdAndCategory(holder.TId, (int)CustomInfoTypeCategories.HolderInfo).ToList();
 
         return holder;
     }

@@ -4,6 +4,8 @@ using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using System.Collections;
+using ServiceStack;
+using TelviNix.Mobile.Extensions;
 
 namespace TelviNix.Mobile.Data.Repositories.Live;
 

@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Data.Tables.Live;
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 

@@ -1,6 +1,8 @@
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using ServiceStack;
+using TelviNix.Mobile.Extensions;
 
 namespace TelviNix.Mobile.Data.Repositories.Live;
 

@@ -2,6 +2,7 @@ using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using ServiceStack;
 
 namespace TelviNix.Mobile.Data.Repositories.Reference;
 

@@ -1,16 +1,12 @@
 using Newtonsoft.Json;
-using TelviNix.Mobile.Api.ActionExecute;
 using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.Attributes;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.UI.Actions.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.ViewModels;
-using TelviNix.Mobile.Utilities;
 
 namespace TelviNix.Mobile.UI.Actions.FOT
 {

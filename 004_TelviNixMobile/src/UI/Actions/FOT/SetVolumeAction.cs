@@ -1,12 +1,9 @@
-using TelviNix.Mobile.Api.ActionExecute;
 using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Infrastructure.Attributes;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Mobile.Utilities;
 
 namespace TelviNix.Mobile.UI.Actions.FOT
 {

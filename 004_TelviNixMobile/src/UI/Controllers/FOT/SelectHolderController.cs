@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Data.Repositories;
+using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;

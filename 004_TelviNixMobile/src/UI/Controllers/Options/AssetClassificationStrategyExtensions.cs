@@ -8,6 +8,6 @@ public static class AssetClassificationStrategyExtensions
     /// </summary>
     public static bool RequiresProductCode(this AssetClassificationStrategy strategy)
     {
-        return strategy != AssetClassificationStrategy.None;
+        return strategy != AssetClassificationStrategy.NotRequired;
     }
 }

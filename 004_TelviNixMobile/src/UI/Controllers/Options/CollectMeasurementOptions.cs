@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Constants;
 
@@ -34,7 +35,7 @@ public class CollectMeasurementOptions : IControllerOptions
         ContextTitle = contextTitle,
         Label = LocalizableStrings.LabelVolume,
         Precision = DecimalPrecision.Volume,
-        UnitOfMeasureTypes = collectUnitOfMeasurement ? [(int)UnitOfMeasureDataTypes.Volume] : null,
+        UnitOfMeasureTypes = collectUnitOfMeasurement ? [UnitOfMeasureTypeIds.Volume] : null,
         SetUnitOfMeasureToDefault = collectUnitOfMeasurement,
         ConvertibleToUomId = convertibleToUomId
     };
@@ -44,7 +45,7 @@ public class CollectMeasurementOptions : IControllerOptions
         Title = LocalizableStrings.CollectWeightTitle,
         Label = LocalizableStrings.LabelWeight,
         Precision = DecimalPrecision.Weight,
-        UnitOfMeasureTypes = collectUnitOfMeasurement ? [(int)UnitOfMeasureDataTypes.Weight] : null,
+        UnitOfMeasureTypes = collectUnitOfMeasurement ? [UnitOfMeasureTypeIds.Weight] : null,
         SetUnitOfMeasureToDefault = collectUnitOfMeasurement
     };
 
@@ -58,8 +59,8 @@ public class CollectMeasurementOptions : IControllerOptions
         Precision = DecimalPrecision.Volume,
         UnitOfMeasureTypes =
         [
-            (int)UnitOfMeasureDataTypes.Weight,
-            (int)UnitOfMeasureDataTypes.Volume
+            UnitOfMeasureTypeIds.Weight,
+            UnitOfMeasureTypeIds.Volume
         ]
     };
 
@@ -68,7 +69,7 @@ public class CollectMeasurementOptions : IControllerOptions
         Title = LocalizableStrings.CollectPressureTitle,
         Label = LocalizableStrings.LabelPressure,
         Precision = DecimalPrecision.Pressure,
-        UnitOfMeasureTypes = collectUnitOfMeasurement ? [(int)UnitOfMeasureDataTypes.Pressure] : null,
+        UnitOfMeasureTypes = collectUnitOfMeasurement ? [UnitOfMeasureTypeIds.Pressure] : null,
         SetUnitOfMeasureToDefault = collectUnitOfMeasurement
     };
 
@@ -77,7 +78,7 @@ public class CollectMeasurementOptions : IControllerOptions
         Title = LocalizableStrings.CollectTemperatureTitle,
         Label = LocalizableStrings.LabelTemperature,
         Precision = DecimalPrecision.Temperature,
-        UnitOfMeasureTypes = collectUnitOfMeasurement ? [(int)UnitOfMeasureDataTypes.Temperature] : null,
+        UnitOfMeasureTypes = collectUnitOfMeasurement ? [UnitOfMeasureTypeIds.Temperature] : null,
         SetUnitOfMeasureToDefault = collectUnitOfMeasurement
     };
 }

@@ -7,6 +7,10 @@ namespace TelviNix.Mobile.UI.Controllers.Options
     {
         Delivery = 0,
         CancelOrder = 1,
-        MaintenanceWorkOrder = 2
+        MaintenanceWorkOrder = 2,
+        /// <summary>
+        /// The gallery of the action's own photos, taken on a workflow step.
+        /// </summary>
+        ActionProperty = 3
     }
 }

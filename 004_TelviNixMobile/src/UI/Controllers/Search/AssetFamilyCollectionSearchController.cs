@@ -5,10 +5,8 @@ using TelviNix.Mobile.Data.DataSources;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Mobile.Shipping.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Services;
-using TelviNix.Mobile.UI.Support;
 
 namespace TelviNix.Mobile.UI.Controllers.Search
 {

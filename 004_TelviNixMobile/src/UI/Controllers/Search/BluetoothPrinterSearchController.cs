@@ -8,7 +8,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Services;
-using TelviNix.Mobile.UI.Support;
 
 namespace TelviNix.Mobile.UI.Controllers.Search
 {

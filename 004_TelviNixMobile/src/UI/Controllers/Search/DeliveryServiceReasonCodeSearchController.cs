@@ -7,7 +7,6 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Services;
-using TelviNix.Mobile.UI.Support;
 
 namespace TelviNix.Mobile.UI.Controllers.Search
 {

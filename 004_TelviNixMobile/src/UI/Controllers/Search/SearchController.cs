@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Data.DataSources;
-using TelviNix.Mobile.Data.Repositories.Tag;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;

@@ -44,11 +44,11 @@ namespace TelviNix.Mobile.UI.Controllers.Search
             // reach the product controller.
             ISearchController searchController = options.SearchType switch
             {
-                SearchType.AllLocations => new LocationSearchController(SearchLocationType.All, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr, onlyIncludePermitted: options.IncludeLimitedPermissionLocations),
-                SearchType.BranchLocations => new LocationSearchController(SearchLocationType.Branch, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr, onlyIncludePermitted: options.IncludeLimitedPermissionLocations),
+                SearchType.AllLocations => new LocationSearchController(SearchLocationType.All, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr, includeLimitedPermissionLocations: options.IncludeLimitedPermissionLocations),
+                SearchType.BranchLocations => new LocationSearchController(SearchLocationType.Branch, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr, includeLimitedPermissionLocations: options.IncludeLimitedPermissionLocations),
                 SearchType.ResellerLocations => new LocationSearchController(SearchLocationType.Reseller, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr),
                 SearchType.SupplierLocations => new LocationSearchController(SearchLocationType.Supplier, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr),
-                SearchType.LocationsByFilter => new LocationSearchController(SearchLocationType.All, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr, searchCriteria: searchOptions.LocationSearchFilter),
+                SearchType.LocationsByFilter => new LocationSearchController(SearchLocationType.All, LocalizableStrings.ViewTitleScanLocation, ScanItemType.LocationStr, locationFilter: searchOptions.LocationSearchFilter),
                 SearchType.Trucks => new LocationSearchController(SearchLocationType.Truck, LocalizableStrings.ViewTitleScanTruck, ScanItemType.TruckLocationStr),
                 SearchType.BranchLocationsAndTrucks => new LocationSearchController(SearchLocationType.BranchAndTruck, LocalizableStrings.ViewTitleScanLocationOrTruck, ScanItemType.BranchOrTruckLocationStr),
                 SearchType.HoldersOrLocationsForCreateOrder => new LocationOrHolderSearchController(IoC.Resolve<ValidCustomerIdSpecification>(), IoC.Resolve<ValidLocationStringSpecification>(), options.ShowSecondaryText, new LocationOrHolderSearchDataSource(options.IncludeLimitedPermissionLocations)),

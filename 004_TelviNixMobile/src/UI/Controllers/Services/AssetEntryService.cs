@@ -407,7 +407,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                     OtherAssetsOnAction = otherAssetsOnAction?.ToList()
                 };
                 var lastAsset = await navigationProvider.StartSecondaryWorkflow<SecondaryAddNewResult>(
-                    adapter, SecondaryWorkflowType.SecondaryAddNew, action: null, data: request);
+                    adapter, SecondaryWorkflowType.SecondaryAddNew, options: null, data: request);
                 // A null result means the user left the workflow, and the entry becomes a
                 // cancelled error. Otherwise the new asset takes the caller's ship direction and
                 // is marked as already notified.

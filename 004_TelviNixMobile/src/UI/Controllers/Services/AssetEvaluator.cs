@@ -58,7 +58,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                 }
             }
 
-            if (deviceConfig.AssetsTreatedAsReturnsForPaperlessDelivery == AssetsTreatedAsReturnsOptions.AssetsThatAreNotHeld && asset.HolderStr.HasValue())
+            if (deviceConfig.AssetsTreatedAsReturnsForPaperlessDelivery == AssetsTreatedAsReturnsOptions.AssetsWithCustomer && asset.HolderStr.HasValue())
             {
                 return false;
             }

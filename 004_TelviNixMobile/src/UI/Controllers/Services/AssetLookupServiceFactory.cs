@@ -69,23 +69,23 @@ public class AssetLookupServiceFactory
 			LookupTypes.AddAssetToContainerSort => new ContainerSortOnlineAssetLookupStrategy(),
 			LookupTypes.NormalFill => new NormalFillOnlineAssetLookupStrategy(),
 			LookupTypes.OnlineLookupRequired => new OnlineAssetLookupByActionStrategy(
-				requireAssetFound: true, skipRentedCheck: false),
+				onlineLookupRequired: true, includeAssetReservationInfo: false),
 			LookupTypes.LookupByAction
 			or LookupTypes.CustomerAuditOnline
 			or LookupTypes.RemoveFromLot => new OnlineAssetLookupByActionStrategy(
-				requireAssetFound: false, skipRentedCheck: false),
+				onlineLookupRequired: false, includeAssetReservationInfo: false),
 			LookupTypes.PaperlessDeliveryOnline => new PaperlessDeliveryOnlineAssetLookupStrategy(),
-			LookupTypes.PickAssetForSortTrip => new SortTripOnlineAssetLookupStrategy(isValidateAsset: false),
-			LookupTypes.ValidateAssetForSortTrip => new SortTripOnlineAssetLookupStrategy(isValidateAsset: true),
+			LookupTypes.PickAssetForSortTrip => new SortTripOnlineAssetLookupStrategy(validateOnly: false),
+			LookupTypes.ValidateAssetForSortTrip => new SortTripOnlineAssetLookupStrategy(validateOnly: true),
 			LookupTypes.RackFill => new RackFillOnlineAssetLookupStrategy(),
 			LookupTypes.ReserveAssets => new OnlineAssetLookupByActionStrategy(
-				requireAssetFound: true, skipRentedCheck: true),
+				onlineLookupRequired: true, includeAssetReservationInfo: true),
 			LookupTypes.BranchTransferSend => new BranchTransferSendOnlineAssetLookupStrategy(),
 			LookupTypes.UnmakePack => new UnmakePackOnlineAssetLookupStrategy(),
 			LookupTypes.AddToPack => new AddToPackOnlineAssetLookupStrategy(),
 			LookupTypes.PhysicalInventoryAudit => new PhysicalInventoryLookupStrategy(),
 			LookupTypes.SetExpirationDate => new SetExpirationDateOnlineAssetLookupStrategy(
-				requireAssetFound: true, skipRentedCheck: false),
+				onlineLookupRequired: true, includeAssetReservationInfo: false),
 			_ => throw new InvalidOperationException($"'{lookupType}' does not use an IOnlineAssetLookupStrategy.")
 		};
 	}

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using TelviNix.Mobile.Data.Repositories;
+using TelviNix.Mobile.Data.Repositories.Reference;
+using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.UI.Adapters;

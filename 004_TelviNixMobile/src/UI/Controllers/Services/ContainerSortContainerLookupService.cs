@@ -6,7 +6,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Mobile.UI.Models;
 using TelviNix.RestApi.Interface.Models;
 
 namespace TelviNix.Mobile.UI.Controllers.Services;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TelviNix.Mobile.Core.Domain;
 using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;

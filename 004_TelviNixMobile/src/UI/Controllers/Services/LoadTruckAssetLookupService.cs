@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Data.Repositories;
+using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;

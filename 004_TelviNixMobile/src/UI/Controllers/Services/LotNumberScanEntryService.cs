@@ -3,7 +3,6 @@ using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
-using TelviNix.Mobile.Levels;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;

@@ -8,7 +8,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Mobile.UI.Components;
 
 namespace TelviNix.Mobile.UI.Controllers.Services;
 

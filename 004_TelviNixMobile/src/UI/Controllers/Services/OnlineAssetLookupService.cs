@@ -215,7 +215,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                                 await barcodeScanner.Start();
                         }
                     },
-                    progressMessage: LocalizableStrings.RetrieveAssetDetailsProgressMessage);
+                    message: LocalizableStrings.RetrieveAssetDetailsProgressMessage);
         }
 
         private (bool valid, string failureMsg) ValidateAssetUseState(AssetSearchResult asset, IAction action, bool isReturn)

@@ -1,13 +1,11 @@
 using System.Threading.Tasks;
 using TelviNix.Mobile.Data.Repositories.Live;
-using TelviNix.Mobile.Data.Repositories.Online;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Mobile.UI.Actions.Assets;
 using TelviNix.Mobile.UI.Adapters;
 
 namespace TelviNix.Mobile.UI.Controllers.Services
@@ -131,7 +129,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
             
 			// Under this option any asset with a holder is returned; a null or zero holder id
 			// ships.
-			if (deviceConfig.AssetsTreatedAsReturnsForPaperlessDelivery == AssetsTreatedAsReturnsOptions.AssetsNotAtHome
+			if (deviceConfig.AssetsTreatedAsReturnsForPaperlessDelivery == AssetsTreatedAsReturnsOptions.AssetsWithCustomer
 				&& assetInfo?.HolderId > 0)
 			{
 				return DeliveryDirection.Return;

@@ -1,9 +1,7 @@
 using SQLite;
 using TelviNix.Mobile.Core.Responses;
-using TelviNix.Mobile.Data.Connections;
 using TelviNix.Mobile.UI.Actions;
 using ServiceStack;
-using TelviNix.Mobile.Entities.LocalQuerymodels;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;

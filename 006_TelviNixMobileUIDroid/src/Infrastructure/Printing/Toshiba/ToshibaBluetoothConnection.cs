@@ -2,7 +2,6 @@ using Android.Bluetooth;
 using System;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using System.Text;
-using TelviNix.Mobile.Infrastructure.Logging;
 
 namespace TelviNix.Mobile.UI.Droid.Infrastructure.Printing.Toshiba
 {

@@ -13,14 +13,14 @@ namespace TelviNix.RestApi.Interface.Models
     [Route("/orders/pending", "POST")]
     public class NewPendingOrder : IReturnVoid
     {
-        public OrderType OrderType { get; set; }
+        public PendingOrderType OrderType { get; set; }
         public OrderPriority OrderPriority { get; set; }
         public CustomerRequest Customer { get; set; }
         public OrderLocation Truck { get; set; }
         public OrderLocation OriginLocation { get; set; }
         public OrderLocation DestinationLocation { get; set; }
         public AddressWithGeolocation ShipToAddress { get; set; }
-        public List<OrderLineItem> LineItems { get; set; }
+        public List<PendingOrderLineItem> LineItems { get; set; }
         public List<OrderHardGoodItem> HardGoods { get; set; }
         public List<OrderServiceItem> ServiceItems { get; set; }
         public string OrderedDate { get; set; }
@@ -39,9 +39,18 @@ namespace TelviNix.RestApi.Interface.Models
     }
 
     /// <summary>
+    /// Whether a new order brings products to the customer or picks them up.
+    /// </summary>
+    public enum PendingOrderType
+    {
+        Delivery = 0,
+        Pickup = 1
+    }
+
+    /// <summary>
     /// An asset line of a new order.
     /// </summary>
-    public class OrderLineItem
+    public class PendingOrderLineItem
     {
         public decimal AccountingLineNumber { get; set; }
         public PendingOrderProductCodeCreateRequest ProductCode { get; set; }

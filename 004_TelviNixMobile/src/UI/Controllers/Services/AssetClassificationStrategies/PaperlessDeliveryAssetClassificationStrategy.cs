@@ -11,7 +11,6 @@ using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Core.Processors.AssetEntryProcessors;
-using TelviNix.Mobile.Core.Extensions;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
