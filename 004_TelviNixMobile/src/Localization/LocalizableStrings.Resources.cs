@@ -52,6 +52,7 @@ namespace TelviNix.Mobile.Localization {
         public static string AdditionalEmailReceiptTo => ResourceManager.GetString("AdditionalEmailReceiptTo", resourceCulture);
         public static string AdditionalQuantity => ResourceManager.GetString("AdditionalQuantity", resourceCulture);
         public static string Address => ResourceManager.GetString("Address", resourceCulture);
+        public static string AllAssetsRetiredOrJunkedMessage => ResourceManager.GetString("AllAssetsRetiredOrJunkedMessage", resourceCulture);
         public static string AllContainedAssetsMustHaveTheSameLotNumberX0 => ResourceManager.GetString("AllContainedAssetsMustHaveTheSameLotNumberX0", resourceCulture);
         public static string AllDepartments => ResourceManager.GetString("AllDepartments", resourceCulture);
         public static string AllProductCodes => ResourceManager.GetString("AllProductCodes", resourceCulture);
@@ -112,6 +113,7 @@ namespace TelviNix.Mobile.Localization {
         public static string AssetOverfilledTitle => ResourceManager.GetString("AssetOverfilledTitle", resourceCulture);
         public static string AssetProductCodeDoesNotMatchReclassificationRequired => ResourceManager.GetString("AssetProductCodeDoesNotMatchReclassificationRequired", resourceCulture);
         public static string AssetProductCodeDoesNotMatchReclassifyPrompt => ResourceManager.GetString("AssetProductCodeDoesNotMatchReclassifyPrompt", resourceCulture);
+        public static string AssetProductCodeDoesNotMatchSortProductCodeX0X1X2 => ResourceManager.GetString("AssetProductCodeDoesNotMatchSortProductCodeX0X1X2", resourceCulture);
         public static string AssetProductCodeInvalid => ResourceManager.GetString("AssetProductCodeInvalid", resourceCulture);
         public static string AssetPropertiesHeader => ResourceManager.GetString("AssetPropertiesHeader", resourceCulture);
         public static string AssetRecentlyDeliveredTitle => ResourceManager.GetString("AssetRecentlyDeliveredTitle", resourceCulture);
@@ -120,6 +122,7 @@ namespace TelviNix.Mobile.Localization {
         public static string AssetRequiredForServiceItemWarningMessage => ResourceManager.GetString("AssetRequiredForServiceItemWarningMessage", resourceCulture);
         public static string AssetSearchResultHeader => ResourceManager.GetString("AssetSearchResultHeader", resourceCulture);
         public static string AssetSearchServerError => ResourceManager.GetString("AssetSearchServerError", resourceCulture);
+        public static string AssetStatusInvalidErrorMessage => ResourceManager.GetString("AssetStatusInvalidErrorMessage", resourceCulture);
         public static string AssetTagMatchesMultipleRangeRulesErrorMessageX0 => ResourceManager.GetString("AssetTagMatchesMultipleRangeRulesErrorMessageX0", resourceCulture);
         public static string AssetUnderFilledTitle => ResourceManager.GetString("AssetUnderFilledTitle", resourceCulture);
         public static string AssetX0InvalidUseStateX1 => ResourceManager.GetString("AssetX0InvalidUseStateX1", resourceCulture);
@@ -134,6 +137,7 @@ namespace TelviNix.Mobile.Localization {
         public static string BluetoothLocationPermissionFailureMessage => ResourceManager.GetString("BluetoothLocationPermissionFailureMessage", resourceCulture);
         public static string BluetoothMustBeEnabled => ResourceManager.GetString("BluetoothMustBeEnabled", resourceCulture);
         public static string BluetoothScanPermissionFailureMessage => ResourceManager.GetString("BluetoothScanPermissionFailureMessage", resourceCulture);
+        public static string BranchTransferLocPermissionDeniedErrorMessage => ResourceManager.GetString("BranchTransferLocPermissionDeniedErrorMessage", resourceCulture);
         public static string BulkTankCustomerDoesNotMatchDeliveryMessageX0X1 => ResourceManager.GetString("BulkTankCustomerDoesNotMatchDeliveryMessageX0X1", resourceCulture);
         public static string BundleQuantityLabel => ResourceManager.GetString("BundleQuantityLabel", resourceCulture);
         public static string ButtonAddNew => ResourceManager.GetString("ButtonAddNew", resourceCulture);
@@ -544,6 +548,7 @@ namespace TelviNix.Mobile.Localization {
         public static string PhysicalInventoryChangedDataRequiresAssetsCleared => ResourceManager.GetString("PhysicalInventoryChangedDataRequiresAssetsCleared", resourceCulture);
         public static string PhysicalInventoryContainerAssetsNotAdded => ResourceManager.GetString("PhysicalInventoryContainerAssetsNotAdded", resourceCulture);
         public static string PhysicalInventoryScanContainerAssetIndividually => ResourceManager.GetString("PhysicalInventoryScanContainerAssetIndividually", resourceCulture);
+        public static string PhysicalInventoryX0AssetsWithIssuesScanContainerAssetIndividually => ResourceManager.GetString("PhysicalInventoryX0AssetsWithIssuesScanContainerAssetIndividually", resourceCulture);
         public static string PickHardGoods => ResourceManager.GetString("PickHardGoods", resourceCulture);
         public static string PlaceholderAnalyteTypes => ResourceManager.GetString("PlaceholderAnalyteTypes", resourceCulture);
         public static string PlaceholderAnalyteValue => ResourceManager.GetString("PlaceholderAnalyteValue", resourceCulture);
@@ -620,6 +625,9 @@ namespace TelviNix.Mobile.Localization {
         public static string PrinterTestMessage => ResourceManager.GetString("PrinterTestMessage", resourceCulture);
         public static string PrintingInProgressTitle => ResourceManager.GetString("PrintingInProgressTitle", resourceCulture);
         public static string PrintingInProgressX0X1Title => ResourceManager.GetString("PrintingInProgressX0X1Title", resourceCulture);
+        public static string PriorityHigh => ResourceManager.GetString("PriorityHigh", resourceCulture);
+        public static string PriorityLow => ResourceManager.GetString("PriorityLow", resourceCulture);
+        public static string PriorityUrgent => ResourceManager.GetString("PriorityUrgent", resourceCulture);
         public static string ProcessingTruckInventoryMessage => ResourceManager.GetString("ProcessingTruckInventoryMessage", resourceCulture);
         public static string ProcessingTruckInventoryTitle => ResourceManager.GetString("ProcessingTruckInventoryTitle", resourceCulture);
         public static string ProductCodeChangedDuringReclassifyMessage => ResourceManager.GetString("ProductCodeChangedDuringReclassifyMessage", resourceCulture);
@@ -637,6 +645,9 @@ namespace TelviNix.Mobile.Localization {
         public static string ProductLotClosed => ResourceManager.GetString("ProductLotClosed", resourceCulture);
         public static string ProductLotRetrievalTitle => ResourceManager.GetString("ProductLotRetrievalTitle", resourceCulture);
         public static string ProductionAbbreviation => ResourceManager.GetString("ProductionAbbreviation", resourceCulture);
+        public static string ProductX0IsABulkTank => ResourceManager.GetString("ProductX0IsABulkTank", resourceCulture);
+        public static string ProductX0IsUnmapped => ResourceManager.GetString("ProductX0IsUnmapped", resourceCulture);
+        public static string ProductX0PartOfX1ThatIsFullyTracked => ResourceManager.GetString("ProductX0PartOfX1ThatIsFullyTracked", resourceCulture);
         public static string QuantityMaxDecimalPlacesAllowedMessage => ResourceManager.GetString("QuantityMaxDecimalPlacesAllowedMessage", resourceCulture);
         public static string QuantityOutOfRangeMessage => ResourceManager.GetString("QuantityOutOfRangeMessage", resourceCulture);
         public static string RackValidationTitle => ResourceManager.GetString("RackValidationTitle", resourceCulture);
@@ -775,6 +786,7 @@ namespace TelviNix.Mobile.Localization {
         public static string SelectBulkDelivered => ResourceManager.GetString("SelectBulkDelivered", resourceCulture);
         public static string SelectCustomer => ResourceManager.GetString("SelectCustomer", resourceCulture);
         public static string SelectDeliveries => ResourceManager.GetString("SelectDeliveries", resourceCulture);
+        public static string SelectedBulkAssetErrorMessageX0 => ResourceManager.GetString("SelectedBulkAssetErrorMessageX0", resourceCulture);
         public static string SelectExistingInstruction => ResourceManager.GetString("SelectExistingInstruction", resourceCulture);
         public static string SelectItemToDeleteErrorMessage => ResourceManager.GetString("SelectItemToDeleteErrorMessage", resourceCulture);
         public static string SelectLineItemInstruction => ResourceManager.GetString("SelectLineItemInstruction", resourceCulture);

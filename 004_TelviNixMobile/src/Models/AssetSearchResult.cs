@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.UI.Controllers;
 
 namespace TelviNix.Mobile.Models
 {
     /// <summary>
     /// An asset as found by a search on the server, with its location, owner and properties.
     /// </summary>
-    public class AssetSearchResult
+    public class AssetSearchResult : IActionAsset
     {
         public int TId { get; set; }
         public string Tag { get; set; }
@@ -55,6 +56,11 @@ namespace TelviNix.Mobile.Models
         public bool IsBundle => HasCustomAssetInfoValueFor(322);
 
         public bool IsPack => HasCustomAssetInfoValueFor(9);
+
+        /// <summary>
+        /// The bundle quantity property; null when the asset is no bundle.
+        /// </summary>
+        public string BundleQuantity => GetCustomAssetInfoValueFor(CustomAssetInfoTypeIds.BundleQuantity);
 
         /// <summary>
         /// The asset class shown to the user: container, bundle or cylinder.

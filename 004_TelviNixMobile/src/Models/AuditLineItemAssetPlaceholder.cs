@@ -37,7 +37,7 @@ namespace TelviNix.Mobile.Models
 
         public static AuditLineItemAssetPlaceholder For(AuditAssetListMode mode)
         {
-            // Every mode except Found gets the "no missing assets" message.
+            // Every mode except Entered gets the "no missing assets" message.
             var message = mode == AuditAssetListMode.Entered
                 ? LocalizableStrings.PlaceholderNoFoundAssets
                 : LocalizableStrings.PlaceholderNoMissingAssets;

@@ -45,6 +45,16 @@ namespace TelviNix.Mobile.Models
             return ValueIsTrue && (action.CustomAssetInfoTypeSubActionRulesForAction?.Any(rule => rule.CustomAssetInfoTypeId == TypeId) ?? false);
         }
 
+        /// <summary>
+        /// True when the stored value is the given text, ignoring case.
+        /// </summary>
+        public bool ValueEquals(string value) => string.Equals(Value, value, StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// A copy with the same type, value, option and unit, so two assets do not share one object.
+        /// </summary>
+        public CustomAssetInfo Clone() => (CustomAssetInfo)MemberwiseClone();
+
         public DateTime? ValueAsDateTime()
         {
             return Value.ParseAsInvariantDateTime();

@@ -7,6 +7,7 @@ using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.UI.Adapters;
 
 namespace TelviNix.Mobile.Models
 {
@@ -41,6 +42,11 @@ namespace TelviNix.Mobile.Models
         public int? DeliveryCounter { get; set; }
 
         /// <summary>
+        /// Whether the payment of a cash order was received; null until the driver says.
+        /// </summary>
+        public bool? IsCashReceived { get; set; }
+
+        /// <summary>
         /// Reservation state, kept on the device only.
         /// </summary>
         [JsonIgnore] public int ReservedQuantity { get; set; }
@@ -56,6 +62,28 @@ namespace TelviNix.Mobile.Models
 
         [JsonIgnore]
         public string DeliveryCounterFormatted => DeliveryCounter?.ToString() ?? string.Empty;
+
+        /// <summary>
+        /// The search list priority shown for an order priority; Standard shows as Normal.
+        /// </summary>
+        public static SearchItemPriority MapToSearchItemPriority(OrderPriority priority) => priority switch
+        {
+            OrderPriority.Urgent => SearchItemPriority.Urgent,
+            OrderPriority.High => SearchItemPriority.High,
+            OrderPriority.Low => SearchItemPriority.Low,
+            _ => SearchItemPriority.Normal
+        };
+
+        /// <summary>
+        /// The word shown for a priority other than Standard; null for Standard, which shows none.
+        /// </summary>
+        public static string GetVerbiageForPriority(OrderPriority priority) => priority switch
+        {
+            OrderPriority.Urgent => LocalizableStrings.PriorityUrgent,
+            OrderPriority.High => LocalizableStrings.PriorityHigh,
+            OrderPriority.Low => LocalizableStrings.PriorityLow,
+            _ => null
+        };
 
         /// <summary>
         /// Asks the server for the next delivery counter of the current inventory location (or

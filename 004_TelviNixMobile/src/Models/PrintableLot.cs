@@ -14,5 +14,10 @@ namespace TelviNix.Mobile.Models
         public bool IsRampLot { get; set; }
         public int AssetQuantity { get; set; }
         public int PrintedLabelQuantity { get; set; }
+
+        /// <summary>
+        /// Labels not printed yet; never below zero.
+        /// </summary>
+        public int RemainingLabelQuantity => Math.Max(AssetQuantity - PrintedLabelQuantity, 0);
     }
 }

@@ -8,7 +8,7 @@ namespace TelviNix.Mobile.Models
     /// One orderable product: exactly one of ProductCode, HardGoodProductCode and
     /// ServiceProductCode is set, by the constructor used.
     /// </summary>
-    public class Product
+    public class Product : ISelectableItem
     {
         public Product()
         {
@@ -43,5 +43,14 @@ namespace TelviNix.Mobile.Models
         /// Text besides the name that a search matches on: the description.
         /// </summary>
         public IEnumerable<string> SecondarySearchTerms => new[] { Description }.Where(t => t.HasValue());
+
+        /// <summary>
+        /// A product is valid when it names a stored product code of one of the three kinds.
+        /// </summary>
+        public bool IsValid => ItemId > 0;
+
+        public string ItemDisplayName => DisplayName;
+
+        public string ItemDescription => Description;
     }
 }

@@ -49,6 +49,12 @@ namespace TelviNix.Mobile.Models
         public bool IsInvalid => !IsValid;
 
         /// <summary>
+        /// A full product code that names the product code of its empty asset.
+        /// </summary>
+        [Ignore]
+        public bool IsFullAndHasEmptyAssigned => IsFull && EmptyProductCodeId.HasValue;
+
+        /// <summary>
         /// Category, group and type names joined as "category::group::type".
         /// </summary>
         [Ignore]

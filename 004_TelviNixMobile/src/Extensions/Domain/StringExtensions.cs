@@ -12,17 +12,6 @@ namespace TelviNix.Mobile.Extensions.Domain
         }
 
         /// <summary>
-        /// Two nulls are equal. Otherwise the values match after trimming, ignoring case.
-        /// </summary>
-        public static bool AreEqualWhenScrubbed(this string source, string other)
-        {
-            if (source == null)
-                return other == null;
-
-            return source == other || source.Trim().Equals(other?.Trim(), StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>
         /// These codes are matched by exact, case-sensitive text. Any other value, or null, returns
         /// false.
         /// </summary>

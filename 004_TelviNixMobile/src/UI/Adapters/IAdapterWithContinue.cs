@@ -3,7 +3,6 @@ namespace TelviNix.Mobile.UI.Adapters;
 /// <summary>
 /// A screen with a continue button that the controller enables or disables.
 /// </summary>
-public interface IAdapterWithContinue : IAdapter
+public interface IAdapterWithContinue : IAdapter, ISupportContinue
 {
-    bool CanContinue { get; set; }
 }

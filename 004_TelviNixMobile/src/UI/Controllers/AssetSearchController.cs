@@ -13,6 +13,7 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.Data.Repositories.Reference;
 
 namespace TelviNix.Mobile.UI.Controllers;
 
@@ -65,7 +66,7 @@ public class AssetSearchController : BaseAssetSearchController<
         await base.RefreshAsync();
         // When a cancelled scan asks to close the parent, this handler closes this screen, either
         // by dismissing the modal or by finishing the action.
-        if (FeatureToggles.GetFeatureToggles().UseLegacyiOSModalDismissalBehavior)
+        if (IoC.Resolve<SettingsRepository>().GetFeatureToggles().UseLegacyiOSModalDismissalBehavior)
         {
             IoC.Resolve<MessageQueue>().Consume<CancelScanShouldCloseParentMessage>(m => Adapter.DismissModal());
         }

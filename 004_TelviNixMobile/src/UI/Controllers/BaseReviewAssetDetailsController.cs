@@ -158,7 +158,7 @@ where TController : BaseReviewAssetDetailsController<TActionAdapter, TAction, TC
         var proposedSerialNumber = Action.GetProposedSerialNumber();
         if (!AdditionalPropertiesAreValid())
         {
-            return ValidationResult.Invalid();
+            return ValidationResult.Invalid(null);
         }
         
         // With a tag present, it is checked against the temporary-tag ownership rule when one is
@@ -195,7 +195,7 @@ where TController : BaseReviewAssetDetailsController<TActionAdapter, TAction, TC
         // An empty tag gives an invalid result with no message, so no warning text is shown for
         // it.
         if (tagValue.DoesNotHaveValue())
-            return ValidationResult.Invalid();
+            return ValidationResult.Invalid(null);
         
         if (proposedSerialNumber.DoesNotHaveValue())
             return ValidationResult.Invalid(LocalizableStrings.SerialRequiredTitle);
@@ -207,7 +207,7 @@ where TController : BaseReviewAssetDetailsController<TActionAdapter, TAction, TC
     {
         if (!Action.GetProposedSerialNumber().HasValue() || !AdditionalPropertiesAreValid())
         {
-            return ValidationResult.Invalid();
+            return ValidationResult.Invalid(null);
         }
         
         return ValidationResult.Valid();

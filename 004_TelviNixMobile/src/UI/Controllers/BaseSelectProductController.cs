@@ -11,7 +11,7 @@ namespace TelviNix.Mobile.UI.Controllers;
 public abstract class BaseSelectProductController<TController>(ISelectProductAdapter adapter) : BaseSecondaryWorkflowController<ISelectProductAdapter, TController>(adapter) where TController : BaseSelectProductController<TController>
 {
     private readonly OrderItemOwnerFlagRepository orderItemOwnerFlagRepository = IoC.Resolve<OrderItemOwnerFlagRepository>();
-    private readonly ISelectProductOptions options = Workflow.GetData<ISelectProductOptions>(Workflow.WorkflowOptionsKey);
+    private ISelectProductOptions options => Workflow.GetData<ISelectProductOptions>(Workflow.WorkflowOptionsKey);
     private SelectOwnerFlagAndProductComponentController? componentController;
 
     #region Setup

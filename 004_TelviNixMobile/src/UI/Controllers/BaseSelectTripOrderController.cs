@@ -229,7 +229,7 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
             {
                 // With this setting, a trip that has no orders is dropped from both the stored
                 // session and the action. Otherwise RefreshTripFromPreferences would put it back.
-                if (deviceConfig.HandoffCollectTripNumber == HandoffTripCollection.TripOrHandoffTrip)
+                if (deviceConfig.HandoffCollectTripNumber == FeatureTristateOptions.Hidden)
                 {
                     var session = preferencesManager.AuthenticationSession;
                     session.OrderTrip = null;

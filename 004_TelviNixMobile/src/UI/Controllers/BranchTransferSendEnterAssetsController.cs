@@ -13,6 +13,7 @@ using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.Localization;
 using AppData = TelviNix.Mobile.Infrastructure.AppData;
+using SecondaryWorkflows = TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

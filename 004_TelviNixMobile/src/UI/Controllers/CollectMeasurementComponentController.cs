@@ -122,7 +122,7 @@ public class CollectMeasurementComponentController : BaseComponentController<ICo
 		measurementInput = new Input<string>(null,
 			value =>
 			{
-				if (options.DataType == TrackingDataType.Decimal)
+				if (options.DataType == UnitOfMeasureDataTypes.Decimal)
 				{
 					currentValue = value.ToNullableDecimal();
 				}

@@ -75,7 +75,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             //connection Type
             {
-                var connectionTypes = customAssetInfoOptionsRepository.GetOptionsByTypeId((int)DataCollectorReportedDataTypeId.ConnectionType);
+                var connectionTypes = customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypeIds.ConnectionType);
                 connectionTypeRow = new SearchableRowComponentController<CustomAssetInfoOption>(
                     sharedAdapter: Adapter.ConnectionTypeRow,
                     parentAdapter: Adapter,
@@ -104,7 +104,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             //manufacturer
             {
-                var manufacturers = customAssetInfoOptionsRepository.GetOptionsByTypeId((int)DataCollectorReportedDataTypeId.Manufacturer);
+                var manufacturers = customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypeIds.ValveManufacturer);
                 manufacturerRow = new SearchableRowComponentController<CustomAssetInfoOption>(
                     sharedAdapter: Adapter.ManufacturerRow,
                     parentAdapter: Adapter,

@@ -66,7 +66,7 @@ namespace TelviNix.Mobile.UI.Controllers
             var printService = PrintService<TcpPrinterInfo>.ForLabelPrinter(Adapter, OnPrinterSelected);
             var printJob = lotLabelsPrintJobFactory.CreateTestPrintJob();
 
-            await printService.Print(printJob);
+            await printService.Print([printJob]);
             Adapter.CanPrint = CanPrint;
         }
 

@@ -85,7 +85,7 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             // Alpha in the device default maps to keyboard mode 0, and any other default maps to
             // mode 1.
-            var mode = (KeyboardMode)(deviceConfig.BarcodeKeypadDefault == BarcodeKeypadDefaults.Alpha ? 0 : 1);
+            var mode = (KeyboardMode)(deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Alpha ? 0 : 1);
             Adapter.SetKeyboardMode = mode;
         }
 

@@ -41,7 +41,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 });
             Adapter.PurchaseOrderNumber = purchaseOrderNumberInput;
 
-            Adapter.SummaryComponent.OrderNumber = Action.GetActionData<Models.ScannedItem>(Actions.ActionDataType.OrderNumber).TagValueOrDefault();
+            Adapter.SummaryComponent.OrderNumber = Action.GetActionData<ScannedItem>(Actions.ActionDataType.OrderNumber).TagValueOrDefault();
             Adapter.SummaryComponent.CustomerMId = Action.Holder.MId;
             Adapter.SummaryComponent.ShowShips = Action.EntryMode.CanShip();
             Adapter.SummaryComponent.ReturnCount = Action.ReturnCountString;

@@ -74,7 +74,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void SetKeyboard()
         {
-            var mode = deviceConfig.BarcodeKeypadDefault == BarcodeKeypadDefault.Numeric ? KeyboardMode.Numeric : KeyboardMode.Alpha;
+            var mode = deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Numeric ? KeyboardMode.Numeric : KeyboardMode.Alpha;
             Adapter.SetKeyboardMode = mode;
         }
 

@@ -52,7 +52,7 @@ public class EnterServiceItemDetailsController
         resolutionCodeRow = new SearchableRowComponentController<DeliveryServiceReasonCode>(
             Adapter.ResolutionCode,
             Adapter,
-            SearchOptions.DeliveryServiceReasonCodes,
+            SearchOptions.DeliveryServiceReasonCodes(),
             new SearchableRowConfig<DeliveryServiceReasonCode>
             {
                 SelectedAction = (code, keyedIn) =>

@@ -188,7 +188,7 @@ namespace TelviNix.Mobile.UI.Controllers
                     return true;
                 }
 
-                if (deviceConfig.LotNumberRetrievalTiming == LotNumberRetrievalTiming.OnRackSelection)
+                if (deviceConfig.LotNumberRetrievalTiming == LotNumberRetrievalOptions.BeforeFillSave)
                 {
                     return await ReuseOrGenerateLotNumber();
                 }

@@ -523,7 +523,7 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             // Runs on every path through this method once logout has started.
-            IoC.Resolve<IEventTracker>().SetUsername();
+            IoC.Resolve<IEventTracker>().SetUsername(null);
         }
     }
 }

@@ -87,7 +87,7 @@ public class LoadTruckEnterAssetsController : BaseActionController<ILoadTruckEnt
     private async Task AddOrUpdateProduct(LoadLineItem lineItem = null)
     {
         var options = this.GetOptions(lineItem);
-        var workflow = lineItem == null ? SecondaryWorkflowType.AddProductForLoad : SecondaryWorkflowType.EditProductForLoad;
+        var workflow = lineItem == null ? SecondaryWorkflowType.SelectProductAndQuantityForLoad : SecondaryWorkflowType.SelectQuantityForLoad;
         var productEntryResult = await this.navigationProvider.StartSecondaryWorkflow<ProductEntryResult>(this.Adapter, workflow, options);
 
         if (productEntryResult?.NotScannedEntryResult != null)

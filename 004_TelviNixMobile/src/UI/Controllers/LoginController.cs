@@ -317,7 +317,7 @@ namespace TelviNix.Mobile.UI.Controllers
                     User user = userResponse.Data;
                     // Super users are refused here, before user details are added and before the
                     // home screen opens.
-                    if (user.UserType == UserType.SuperUser)
+                    if (user.UserType == Mobile.Models.UserType.SuperUser)
                     {
                         await Adapter.ShowErrorMessageAsync(LocalizableStrings.SuperUserLoginErrorMessage, LocalizableStrings.LoginErrorTitle);
                     }

@@ -91,7 +91,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		
 		private void SetKeyboard()
 		{
-			KeyboardMode mode = deviceConfig.BarcodeKeypadDefault == BarcodeKeypadDefault.Numeric
+			KeyboardMode mode = deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Numeric
 				                    ? KeyboardMode.Numeric
 				                    : KeyboardMode.Alpha;
 			Adapter.SetKeyboardMode = mode;

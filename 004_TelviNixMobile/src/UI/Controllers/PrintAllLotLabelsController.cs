@@ -6,6 +6,7 @@ using TelviNix.Mobile.Infrastructure.Printing.Printers.Zebra;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
+using Microsoft.Maui.Devices;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

@@ -12,6 +12,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
+using Microsoft.Maui.Devices;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

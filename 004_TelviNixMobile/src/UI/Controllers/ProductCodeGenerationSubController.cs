@@ -162,10 +162,10 @@ namespace TelviNix.Mobile.UI.Controllers
 
 			// Bundle or pack actions with a known temporary type tag get no asset; the generator
 			// is then called with null.
-			if (action.TemporaryTypeTagScanned != TemporaryTypeTag.Unknown && action is BaseMakeBundleOrPackAction)
+			if (action.TemporaryTypeTagScanned != TemporaryTagType.None && action is BaseMakeBundleOrPackAction)
 				return null;
 
-			return AssetEntry.FromAssetSearchResult(action.SelectedAsset);
+			return AssetEntry.FromAssetSearchResult(action.SelectedAsset, false);
 		}
 	}
 }

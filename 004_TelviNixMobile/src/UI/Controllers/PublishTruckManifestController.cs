@@ -7,6 +7,7 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using Microsoft.Maui.Devices;
+using TelviNix.Mobile.Extensions;
 
 namespace TelviNix.Mobile.UI.Controllers
 {
@@ -175,9 +176,8 @@ namespace TelviNix.Mobile.UI.Controllers
                     return;
                 }
 
-                // The permission check is told not to print on its own, because the print call
-                // below does that.
-                if (!await CheckAndRequestBluetoothPermissions(triggerPrintWhenChecked: false))
+                // A refused permission shows its message and stops the print.
+                if (!await CheckAndRequestBluetoothPermissions(suppressErrorMessage: false))
                 {
                     return;
                 }
@@ -244,7 +244,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             // Without a document, the web view and print label are never configured, so no HTML
             // printing is offered.
-            if (htmlManifest.IsNullOrEmpty()) return;
+            if (htmlManifest.DoesNotHaveValue()) return;
 
             // The web view is shown only after the template has loaded.
             Adapter.OnHtmlTemplateLoaded = () => Adapter.ShowWebViewPrinting = true;
@@ -272,7 +272,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
                 var actionState = new ActionState
                 {
-                    MobileAction = Models.MobileAction.PrintTruckLoadInventoryAction,
+                    MobileAction = MobileAction.PrintTruckLoadInventoryAction,
                 };
 
                 var action = new PrintTruckLoadManifestAction(actionState)

@@ -1,6 +1,7 @@
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.Extensions;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

@@ -328,7 +328,7 @@ public class ReplaceBarcodeEnterNewBarcodeController : BaseActionController<IRep
     if (TagsAreDifferent(scannedItem) || IsSameBarcodeRequired())
     {
       newTagInput.Value = scannedItem;
-      NotifyUser();
+      NotifyUser(true);
     }
     else
     {

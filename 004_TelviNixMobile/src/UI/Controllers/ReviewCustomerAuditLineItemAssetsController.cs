@@ -132,7 +132,7 @@ namespace TelviNix.Mobile.UI.Controllers
                     Action.RemoveAsset(assetEntryToRemove);
 
                 // Tracked once per selected item, even when no matching entry was found to remove.
-                eventTracker.Track("Remove Asset from Customer Audit");
+                eventTracker.TrackEvent("Remove Asset from Customer Audit");
             }
 
             // Selection is cleared before refreshing because the removed items' rows no longer

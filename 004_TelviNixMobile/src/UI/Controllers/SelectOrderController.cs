@@ -85,7 +85,7 @@ namespace TelviNix.Mobile.UI.Controllers
             RefreshTripFromPreferences();
             CheckTripAndLoadOrders();
 
-            if(orderRepository.GetTrips().None())
+            if(orderRepository.GetAllTrips().None())
             {
                 Adapter.WarningMessage = LocalizableStrings.NoOrdersAvailableWarningMessage;
                 Adapter.TripSearch.Visible = false;
@@ -127,7 +127,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 {
                     // The stored trip is cleared only when HandoffCollectTripNumber is at its
                     // default value.
-                    if(deviceConfig.HandoffCollectTripNumber == default(HandoffCollectTripNumberTypes))
+                    if(deviceConfig.HandoffCollectTripNumber == default(FeatureTristateOptions))
                     {
                         var authSession = preferencesManager.AuthenticationSession;
                         authSession.OrderTrip = null;
@@ -147,7 +147,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void SetTripIfOnlyOne()
         {
-            var trips = orderRepository.GetTrips();
+            var trips = orderRepository.GetAllTrips();
 
             // A single trip is chosen automatically, while with none or several the driver
             // chooses.

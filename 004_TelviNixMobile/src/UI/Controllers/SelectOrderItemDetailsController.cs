@@ -6,6 +6,9 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.Enums;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Localization;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

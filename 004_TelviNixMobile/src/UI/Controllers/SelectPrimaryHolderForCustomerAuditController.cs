@@ -7,6 +7,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.Extensions;
 
 namespace TelviNix.Mobile.UI.Controllers
 {

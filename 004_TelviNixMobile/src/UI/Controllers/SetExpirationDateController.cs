@@ -99,6 +99,14 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		private DateTime? EnteredExpirationDate => expirationDateInput?.Value;
 
+		/// <summary>
+		/// Done is offered only while a date is entered.
+		/// </summary>
+		private void Validate()
+		{
+			Adapter.EnableDone = EnteredExpirationDate.HasValue;
+		}
+
 		private void Cancel()
 		{
 			Adapter.CancelAndDismiss();

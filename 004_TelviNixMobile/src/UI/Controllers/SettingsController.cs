@@ -78,7 +78,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		{
 			Adapter.ShowListPrompt (LocalizableStrings.SettingsPreferredBarcodeScanMethod, 
 				preferencesManager.GetListOptionsFor (PreferredScanMethods.All), s => { 
-					eventTracker.Track ("Preferred Scan Method Changed", "Preferred Scan Method ", s);
+					eventTracker.TrackEvent ("Preferred Scan Method Changed", "Preferred Scan Method ", s);
 					preferencesManager.PreferredScanMethod = s;
 					// The label shows the display form read back from preferences, not the raw
 					// selection.
@@ -110,7 +110,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		{
 			Adapter.ShowListPrompt (LocalizableStrings.SettingsFontSize, 
 				preferencesManager.GetListOptionsFor (FontSizes.AllSizes), s => { 
-					eventTracker.Track ("Font Size Changed", "Font Size", s);
+					eventTracker.TrackEvent ("Font Size Changed", "Font Size", s);
 					preferencesManager.FontSize = s;
 					Adapter.FontSize = preferencesManager.FontSizeDisplay;
 					Adapter.FontSizeChanged ();
@@ -119,14 +119,14 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		void VibrateClicked (bool isChecked)
 		{
-			eventTracker.Track ("Vibration Changed", "Enabled", isChecked.ToString ());
-			preferencesManager.VibrationEnabled = isChecked;
+			eventTracker.TrackEvent ("Vibration Changed", "Enabled", isChecked.ToString ());
+			_ = preferencesManager.SetVibrationEnabledAsync (isChecked);
 		}
 
 		void RequireWifiForPhotoUploadsClicked (bool isChecked)
 		{
-			eventTracker.Track ("Require Wifi for Photo Uploads Changed", "Enabled", isChecked.ToString ());
-			preferencesManager.RequireWifiForPhotoUploads = isChecked;
+			eventTracker.TrackEvent ("Require Wifi for Photo Uploads Changed", "Enabled", isChecked.ToString ());
+			_ = preferencesManager.SetRequireWifiForPhotoUploadsAsync (isChecked);
 		}
 
 		async Task BarcodeScanCheckClicked ()
@@ -161,7 +161,7 @@ namespace TelviNix.Mobile.UI.Controllers
 			Adapter.ShowListPrompt (LocalizableStrings.SettingsHostname, 
 				preferencesManager.GetListOptionsFor (hostnames),
 				s => { 
-					eventTracker.Track ("Environment Changed", "Environment", s);
+					eventTracker.TrackEvent ("Environment Changed", "Environment", s);
 					preferencesManager.Hostname = s;
 					Adapter.EnvironmentName = preferencesManager.EnvironmentDisplay;
 				});
@@ -175,9 +175,9 @@ namespace TelviNix.Mobile.UI.Controllers
 			// one.
 			if (versionClicks == 10) {
 				var secretModeEnabled = !preferencesManager.SecretModeEnabled;
-				eventTracker.Track (secretModeEnabled ? "Secret Mode Enabled" : "Secret Mode Disabled");
+				eventTracker.TrackEvent (secretModeEnabled ? "Secret Mode Enabled" : "Secret Mode Disabled");
 				Adapter.ShowToast (secretModeEnabled ? "Secret mode enabled" : "Secret mode disabled");
-				preferencesManager.SecretModeEnabled = secretModeEnabled;
+				_ = preferencesManager.SetSecretModeEnabledAsync (secretModeEnabled);
 				versionClicks = 0;
 			}
 		}
@@ -213,7 +213,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		async Task ShowPushNotificationInstallationId ()
 		{
 			var pushService = IoC.Resolve<IPushNotificationRegistrationService> ();
-			await Adapter.ShowErrorMessageAsync (pushService.InstallationId, "Push Notification Installation ID");
+			await Adapter.ShowErrorMessageAsync (preferencesManager.AzureNotificationHubInstallationId, "Push Notification Installation ID");
 		}
 	}
 }

@@ -86,7 +86,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
         // menu item and per-asset reason collection.
         canUseSendToMaintenanceAction = SendToMaintenanceAction.Value != null &&
                                         sendToMaintenancePrerequisitesSpecification.IsSatisfied(
-                                            SendToMaintenanceAction.Value);
+                                            SendToMaintenanceAction.Value, null);
 
         // A missing capacity record leaves maxCapacity null, which turns off every capacity check
         // and count limit on this screen. SingleOrDefault throws if the product code has more than
@@ -262,7 +262,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
             var overCapacity = new OverCapacityDetails
             {
                 MaxCapacity = maxCapacity.Value,
-                InitialContainerAssetCount = containerItems.AssetItemCount(),
+                InitialContainerAssetCount = containerItems.AssetItemCount(ScanOptions.IncludeContainersWhenCountingAssets),
                 AssetsBeingTransferredCount = assetsBeingTransferCount
             };
 

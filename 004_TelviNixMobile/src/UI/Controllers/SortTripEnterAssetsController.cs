@@ -20,6 +20,7 @@ using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services;
 using TelviNix.RestApi.Interface.Common;
+using Specifications = TelviNix.Mobile.Core.Specifications;
 
 namespace TelviNix.Mobile.UI.Controllers
 {
@@ -279,7 +280,7 @@ namespace TelviNix.Mobile.UI.Controllers
                                     }
                                 }
                             }
-                        }, progressMessage: LocalizableStrings.AddingReservedAssetsToTrip);
+                        }, message: LocalizableStrings.AddingReservedAssetsToTrip);
 
                         if (assetsNotAdded.Any())
                         {

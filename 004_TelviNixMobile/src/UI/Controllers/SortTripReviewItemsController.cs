@@ -13,6 +13,7 @@ using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services;
 using TelviNix.RestApi.Interface.Common;
 using AssetEntryService = TelviNix.Mobile.UI.Controllers.Services.AssetEntryService;
+using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.UI.Controllers;
 

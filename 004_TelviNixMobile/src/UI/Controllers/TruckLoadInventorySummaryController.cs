@@ -18,10 +18,10 @@ namespace TelviNix.Mobile.UI.Controllers
     using Localization;
     using Models;
     using RestApi.Interface.Models;
-    using Sync;
+    using TelviNix.Mobile.Models.Constants;
     using UI.Actions;
     using Microsoft.Maui.Devices;
-    using SecondaryWorkflows;
+    using Infrastructure.SecondaryWorkflows;
     using static Infrastructure.TruckInventoryCache;
     using Action = Actions.TruckLoadInventoryAction;
 

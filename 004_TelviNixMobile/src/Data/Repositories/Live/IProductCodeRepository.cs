@@ -40,5 +40,5 @@ public interface IProductCodeRepository
     /// Unlike GetMany, assetFamilyId and mobileActionId are positional here, and the action id is
     /// required.
     /// </summary>
-    IEnumerable<ProductCode> GetFullProductCodesFor(ProductCode emptyProductCode, int? assetFamilyId, int mobileActionId);
+    IEnumerable<ProductCode> GetFullProductCodesFor(ProductCode emptyProductCode, int? assetFamilyId = null, int? mobileActionId = null);
 }

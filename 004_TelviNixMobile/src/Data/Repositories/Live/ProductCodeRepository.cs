@@ -406,7 +406,7 @@ public class ProductCodeRepository : BaseRepository<ProductCode, ProductCode>, I
         return table;
     }
 
-    public IEnumerable<ProductCode>? GetFullProductCodesFor(ProductCode emptyProductCode, int? assetFamilyId, int mobileActionId)
+    public IEnumerable<ProductCode>? GetFullProductCodesFor(ProductCode emptyProductCode, int? assetFamilyId = null, int? mobileActionId = null)
     {
         return GetMany(ProductSearchTypes.AllProductCodes, emptyProductCode.Id, assetFamilyId, currentActionId: mobileActionId);
     }

@@ -19,6 +19,7 @@ public class DatabaseSyncOptions : IControllerOptions
     public int? ParentHolderIdForCustomerAudit { get; set; }
     public string TitleOverride { get; set; }
     public bool SkipParentAdapterRefresh { get; set; }
+    public bool PreserveLocalWorkingLocation { get; set; }
 
     [Newtonsoft.Json.JsonIgnore]
     public bool UserDetailsChanged => NewWorkingLocation != null || NewInventoryLocation != null ||

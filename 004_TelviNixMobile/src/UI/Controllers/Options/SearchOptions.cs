@@ -235,7 +235,7 @@ public class SearchOptions : IControllerOptions
         LimitToOwnershipType = limitToType
     };
 
-    public static SearchOptions ActiveProductCodes(int? currentActionId, bool limitToContainerProductCodes, IEnumerable<int> limitToIds = null)
+    public static SearchOptions ActiveProductCodes(int? currentActionId, bool limitToContainerProductCodes = false, IEnumerable<int> limitToIds = null)
     {
         // With limitToContainerProductCodes false only ActiveProductCodes is used, so
         // non-container codes are included too.
@@ -359,7 +359,7 @@ public class SearchOptions : IControllerOptions
         };
     }
 
-    public static SearchOptions OrderTrips(bool allowAdHocTrips, bool required)
+    public static SearchOptions OrderTrips(bool allowAdHocTrips = false, bool required = false)
     {
         return new SearchOptions
                {

@@ -16,6 +16,8 @@ namespace TelviNix.Mobile.UI.Controllers.Search
         ContainerProductCodes = 0x10,
         BulkProductCodes = 0x20,
         InitializableProductCodes = 0x40,
-        ServiceProductCodes = 0x80
+        ServiceProductCodes = 0x80,
+        AssetAdvancedSearch = 0x100,
+        CompleteAdvancedSearch = 0x200
     }
 }

@@ -143,7 +143,7 @@ public class LocalDatabaseAssetLookupService : IAssetLookupService
         assetEntry.LotNumber = localAsset?.LotNumber;
         assetEntry.ExpDate = localAsset?.ExpDate;
         assetEntry.UseStateId = localAsset?.UseStateId;
-        assetEntry.Ownership = localAsset?.OwnershipId.NullOr(GetOwnership);
+        assetEntry.Ownership = (localAsset?.OwnershipId).NullOr(GetOwnership);
         assetEntry.Note = assetNoteRepository.GetAssetNote(assetEntry);
         assetEntry.WasLookupAlertSkipped = true;
         assetEntry.OrderItemOwnerFlagId = localAsset?.OrderItemOwnerFlagId;

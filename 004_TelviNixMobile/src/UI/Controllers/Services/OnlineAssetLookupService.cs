@@ -166,10 +166,10 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                                 var assetDeliveryDirection = await assetDirectionEvaluator
                                     .GetStandardAssetDeliveryDirection(assetInfo, action, adapter);
 
-                                // This overrides the caller's isShip: In and Transfer count as
+                                // This overrides the caller's isShip: Ship and Transfer count as
                                 // shipping, and any other direction counts as a return when use
                                 // state is checked.
-                                isShip = assetDeliveryDirection == DeliveryDirection.In
+                                isShip = assetDeliveryDirection == DeliveryDirection.Ship
                                          || assetDeliveryDirection == DeliveryDirection.Transfer;
 
                                 isTransferFromRelatedHolder = assetDeliveryDirection == DeliveryDirection.Transfer;

@@ -186,6 +186,35 @@ namespace TelviNix.Mobile.UI.Controllers.Services
 			return DeliveryDirection.Return;
 		}
 
+		/// <summary>
+		/// Whether a standard asset ships under the action-type, lost-status and device config rules,
+		/// without asking the driver: a null asset ships like an unknown one.
+		/// </summary>
+		public bool IsShipForStandardAsset(Asset asset, BaseDeliveryAction action)
+		{
+			var assetInfo = asset == null ? null : AssetInfo.MapFrom(asset);
+			var isShip = IsShipCore(action, forUnknownAsset: assetInfo == null);
+
+			if (isShip != null)
+			{
+				return isShip.Value;
+			}
+
+			if (assetInfo.Status == AssetStatus.Lost)
+			{
+				return false;
+			}
+
+			if (deviceConfig.AssetsTreatedAsReturnsForPaperlessDelivery == AssetsTreatedAsReturnsOptions.AssetsNotOnTruck
+				&& (IsLocationUnknown(assetInfo.LocationId) || IsNotTruck(assetInfo.LocationId)))
+			{
+				return false;
+			}
+
+			return !(deviceConfig.AssetsTreatedAsReturnsForPaperlessDelivery == AssetsTreatedAsReturnsOptions.AssetsWithCustomer
+				&& assetInfo.HolderId > 0);
+		}
+
 		public async Task<bool> IsShipForBulkTank(BaseDeliveryAction action, ProductCode productCode, IAdapter adapter)
 		{
 			// A bulk tank is never treated as an unknown asset, so only the action type can settle

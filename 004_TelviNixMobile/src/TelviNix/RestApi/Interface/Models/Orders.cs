@@ -134,6 +134,8 @@ namespace TelviNix.RestApi.Interface.Models
 
     public class OrderResultLineItem
     {
+        public decimal AccountingLineNumber { get; set; }
+        public string Comments { get; set; }
         public ProductCodeReference ProductCode { get; set; }
         public OrderResultOwnerFlag OrderItemOwnerFlag { get; set; }
         public int OrderQuantity { get; set; }
@@ -144,6 +146,8 @@ namespace TelviNix.RestApi.Interface.Models
 
     public class OrderResultHardGoodItem
     {
+        public decimal AccountingLineNumber { get; set; }
+        public string Comments { get; set; }
         public HardGoodProductCodeReference ProductCode { get; set; }
         public OrderResultOwnerFlag OrderItemOwnerFlag { get; set; }
         public decimal OrderQuantity { get; set; }

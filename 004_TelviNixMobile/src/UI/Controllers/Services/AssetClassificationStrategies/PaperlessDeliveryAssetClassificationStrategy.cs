@@ -362,7 +362,7 @@ public class PaperlessDeliveryAssetClassificationStrategy : IAssetClassification
 		OrderItemOwnerFlag? initialOwnerFlag = null;
 		// A return temp tag counts only when some temp tag was scanned and that tag type is
 		// allowed for returns.
-		var isValidScanOfReturn = action.TemporaryTypeTagScanned != TemporaryTypeTagScanned.None && action.TemporaryTagTypesAllowedForReturns.Contains(action.TemporaryTypeTagScanned);
+		var isValidScanOfReturn = action.TemporaryTypeTagScanned != TemporaryTagType.None && action.TemporaryTagTypesAllowedForReturns.Contains(action.TemporaryTypeTagScanned);
 		//if this is a valid scan of a return temp tag, set the default owner flag
 		if (isValidScanOfReturn)
 		{
