@@ -147,15 +147,15 @@ public class LookupProductCodeByAssetService
     }
 
     /// <summary>
-    /// On success the sound and vibration depend on the entry mode: Ship plays ReceiveEntry with
-    /// one vibration, and other modes play ShipEntry with a double vibration. Failure has its own
+    /// On success the sound and vibration depend on the entry mode: Ship plays ScanSuccessReturn with
+    /// one vibration, and other modes play ScanSuccess with a double vibration. Failure has its own
     /// sound and vibration. Vibration happens only when it is enabled.
     /// </summary>
     private void NotifyLookupComplete(bool success, ShipReturnMode entryMode, IAdapter adapter)
     {
         adapter.PlaySound(success
-            ? entryMode == ShipReturnMode.Ship ? Sound.ReceiveEntry : Sound.ShipEntry
-            : Sound.EntryFailed);
+            ? entryMode == ShipReturnMode.Ship ? Sound.ScanSuccessReturn : Sound.ScanSuccess
+            : Sound.ScanFailed);
 
         if (preferencesManager.VibrationEnabled.IsFalse())
         {

@@ -36,5 +36,6 @@ public enum ActionSubType
     PrintAllLotLabels = 27,
     SimplePodDelivery = 28,
     RegisterTemporaryAsset = 29,
-    VendorReceiveNormalWithOnlineLookup = 30
+    VendorReceiveNormalWithOnlineLookup = 30,
+    SortContainerForMaintenance = 31
 }

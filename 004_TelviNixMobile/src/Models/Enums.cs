@@ -16,6 +16,16 @@ namespace TelviNix.Mobile.Models
     }
 
     /// <summary>
+    /// Use states that an edit of a never-filled asset checks before collecting its asset family.
+    /// </summary>
+    public enum PredefinedUseStates
+    {
+        Default = 3,
+        RejectedMobile = 4,
+        PaymentReceived = 5
+    }
+
+    /// <summary>
     /// Values are explicit integers, so reordering members is safe but changing a number changes
     /// what stored values mean.
     /// </summary>
@@ -36,7 +46,10 @@ namespace TelviNix.Mobile.Models
     {
         Normal,
         GeneratedProductCode,
-        NormalWithOnlineLookup
+        NormalWithOnlineLookup,
+        None,
+        With,
+        With_And_Without_PoNumbers
     }
 
     /// <summary>

@@ -36,6 +36,13 @@ namespace TelviNix.Mobile.Models
         public int? UnitOfMeasureId { get; set; }
         public int? SecondaryUnitOfMeasureId { get; set; }
 
+        /// <summary>
+        /// The bulk product name that delivery line matching writes on a bulk tank's product code
+        /// and groups its lines by; not stored.
+        /// </summary>
+        [Ignore]
+        public string BulkTankDisplayName { get; set; }
+
         [Ignore]
         public bool IsFull => !IsEmpty;
 

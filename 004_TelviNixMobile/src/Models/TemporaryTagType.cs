@@ -22,6 +22,11 @@ namespace TelviNix.Mobile.Models
         /// <summary>
         /// Value 2 signifies that temporary tags are allowed on entering customer owned assets.
         /// </summary>
-        TemporaryTagsForCustomerOwned = 2
+        TemporaryTagsForCustomerOwned = 2,
+
+        /// <summary>
+        /// Allows temporary tags on DOT cylinders; their tag numbers are range-checked.
+        /// </summary>
+        TemporaryTagsForDotCylinders = 4
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Devices;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;

@@ -64,7 +64,7 @@ public class PackActionPreSaveProcessor
             {
                 // Fill quantity is written before generation so the generator sees the current
                 // contained count.
-                primaryAsset.UpdateOrAddCustomAssetInfoValue((int)CustomAssetInfoKey.FillQuantity,
+                primaryAsset.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.PackQuantity,
                     action.ContainedAssetQuantity);
 
                 var (success, productCode, errorMessage) =
@@ -168,13 +168,13 @@ public class PackActionPreSaveProcessor
             return;
         }
 
-        primaryAsset.UpdateOrAddCustomAssetInfoValue((int)CustomAssetInfoKey.FillQuantity,
+        primaryAsset.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.PackQuantity,
             action.ContainedAssetQuantity);
         // When the selected asset carries a bundle quantity, the pack's bundle quantity is cleared
         // to null.
         if (action.SelectedAsset?.BundleQuantity != null)
         {
-            action.PrimaryAsset.UpdateOrAddCustomAssetInfoValue((int)CustomAssetInfoKey.BundleQuantity, null);
+            action.PrimaryAsset.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.BundleQuantity, null);
         }
 
         SetLastTestDateOnPack(primaryAsset, containedAssets);
@@ -190,8 +190,8 @@ public class PackActionPreSaveProcessor
         // Ascending order with FirstOrDefault yields the earliest valid test date among the
         // contained assets; assets without a parseable date are ignored.
         var latestContainedAssetFillDate = (from a in packedAssets
-                where a.HasCustomAssetInfoWithValue((int)CustomAssetInfoKey.LastTestDate)
-                select a.GetCustomAssetInfo((int)CustomAssetInfoKey.LastTestDate)
+                where a.HasCustomAssetInfoWithValue(CustomAssetInfoTypeIds.LastRetestDate)
+                select a.GetCustomAssetInfo(CustomAssetInfoTypeIds.LastRetestDate)
                 into cai
                 where cai.ValueAsDateTime() != null
                 orderby cai.ValueAsDateTime()
@@ -203,7 +203,7 @@ public class PackActionPreSaveProcessor
             return;
         }
 
-        packAsset.UpdateOrAddCustomAssetInfoValue((int)CustomAssetInfoKey.LastTestDate,
+        packAsset.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.LastRetestDate,
             latestContainedAssetFillDate.Value);
     }
 
@@ -212,7 +212,7 @@ public class PackActionPreSaveProcessor
     {
         foreach (var asset in packedAssets)
         {
-            asset.UpdateOrAddCustomAssetInfoValue((int)CustomAssetInfoKey.Pack, packAssetSerialNumber);
+            asset.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.PackNumber, packAssetSerialNumber);
         }
     }
 }

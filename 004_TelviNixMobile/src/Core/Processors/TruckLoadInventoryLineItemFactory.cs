@@ -27,15 +27,15 @@ public class TruckLoadInventoryLineItemFactory
         // These are the only custom info types read for a line. A key missing here always leaves
         // its field empty or zero.
         customInfoKeys = new []
-            { (int)CustomInfoKeys.ErGuideNumber, 
-              (int)CustomInfoKeys.UnitEmptyWeight, 
-              (int)CustomInfoKeys.Package, 
-              (int)CustomInfoKeys.PackingGroup, 
-              (int)CustomInfoKeys.ProperShippingName, 
-              (int)CustomInfoKeys.ReportableQuantity, 
-              (int)CustomInfoKeys.SpecialPermitNumber, 
-              (int)CustomInfoKeys.UnitFullWeight, 
-              (int)CustomInfoKeys.TripFuelCodesPackageSizeOrWaterPortableTool };
+            { (int)CustomInfo.KnownTypes.ErGuideNumber, 
+              (int)CustomInfo.KnownTypes.EmptyWeight, 
+              (int)CustomInfo.KnownTypes.Package, 
+              (int)CustomInfo.KnownTypes.PackingGroup, 
+              (int)CustomInfo.KnownTypes.ProperShippingName, 
+              (int)CustomInfo.KnownTypes.ReportableQuantity, 
+              (int)CustomInfo.KnownTypes.SpecialPermitNumber, 
+              (int)CustomInfo.KnownTypes.TotalWeight, 
+              (int)CustomInfo.KnownTypes.PackQuantity };
     }
 
     public TruckLoadInventoryLineItem CreateFromLoadItem(TruckLoadWithInventory load, TruckLoadWithInventory.TruckLoadWithInventoryProductCodeItem loadItem)
@@ -186,15 +186,15 @@ public class TruckLoadInventoryLineItemFactory
                 customInfoKeys)
             .ToDictionary(ci => ci.TypeId, ci => ci);
         
-        lineItem.ErGuideNumber = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.ErGuideNumber, out var erGuideCI) ? erGuideCI.Value : "";
-        lineItem.Package = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.Package, out var packageCI) ? packageCI.Value : "";
-        lineItem.PackingGroup = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.PackingGroup, out var packingGroupCI) ? packingGroupCI.Value : "";
-        lineItem.ProperShippingName = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.ProperShippingName, out var shippingNameCI) ? shippingNameCI.Value : "";
-        lineItem.ReportableQuantity = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.ReportableQuantity, out var reportableQuantityCI) ? reportableQuantityCI.Value : "";
-        lineItem.SpecialPermitNumber = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.SpecialPermitNumber, out var specialPermitNumberCI) ? specialPermitNumberCI.Value : "";
+        lineItem.ErGuideNumber = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.ErGuideNumber, out var erGuideCI) ? erGuideCI.Value : "";
+        lineItem.Package = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.Package, out var packageCI) ? packageCI.Value : "";
+        lineItem.PackingGroup = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.PackingGroup, out var packingGroupCI) ? packingGroupCI.Value : "";
+        lineItem.ProperShippingName = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.ProperShippingName, out var shippingNameCI) ? shippingNameCI.Value : "";
+        lineItem.ReportableQuantity = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.ReportableQuantity, out var reportableQuantityCI) ? reportableQuantityCI.Value : "";
+        lineItem.SpecialPermitNumber = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.SpecialPermitNumber, out var specialPermitNumberCI) ? specialPermitNumberCI.Value : "";
 
         // Override UnitEmptyWeight (in case of a changed UnitWeight)
-        if (customInfoByTypeId.TryGetValue((int)CustomInfoKeys.UnitEmptyWeight, out var unitEmptyWeight) &&
+        if (customInfoByTypeId.TryGetValue((int)CustomInfo.KnownTypes.EmptyWeight, out var unitEmptyWeight) &&
             decimal.TryParse(unitEmptyWeight.Value, out decimal convertedUnitEmptyWeight))
         {
             lineItem.UnitEmptyWeight = convertedUnitEmptyWeight;
@@ -208,7 +208,7 @@ public class TruckLoadInventoryLineItemFactory
         }
 
         // Override UnitFullWeight (in case of a changed UnitWeight)
-        if (customInfoByTypeId.TryGetValue((int) CustomInfoKeys.UnitFullWeight, out var unitFullWeight) &&
+        if (customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.TotalWeight, out var unitFullWeight) &&
             decimal.TryParse(unitFullWeight.Value, out decimal convertedUnitFullWeight))
         {
             lineItem.UnitFullWeight = convertedUnitFullWeight;
@@ -221,7 +221,7 @@ public class TruckLoadInventoryLineItemFactory
 
         // According to the requestor, Unpacked Size is actually a multiplier of the PackageSize
         // so we are just going to fix the naming rather than change these variable names.
-        if(customInfoByTypeId.TryGetValue((int) CustomInfoKeys.TripFuelCodesPackageSizeOrWaterPortableTool, out var multiplier) &&
+        if(customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.PackQuantity, out var multiplier) &&
             decimal.TryParse(multiplier.Value, out var packageSizeMultiplier))
         {
             // Multipliers of 1 or less are treated as 1 for the unpacked quantity, though the raw
@@ -249,15 +249,15 @@ public class TruckLoadInventoryLineItemFactory
                 customInfoKeys)
             .ToDictionary(ci => ci.TypeId, ci => ci);
         
-        lineItem.FullProductCodeErGuideNumber = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.ErGuideNumber, out var erGuideCI) ? erGuideCI.Value : "";
-        lineItem.FullProductCodePackage = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.Package, out var packageCI) ? packageCI.Value : "";
-        lineItem.FullProductCodePackingGroup = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.PackingGroup, out var packingGroupCI) ? packingGroupCI.Value : "";
-        lineItem.FullProductCodeProperShippingName = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.ProperShippingName, out var shippingNameCI) ? shippingNameCI.Value : "";
-        lineItem.FullProductCodeReportableQuantity = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.ReportableQuantity, out var reportableQuantityCI) ? reportableQuantityCI.Value : "";
-        lineItem.FullProductCodeSpecialPermitNumber = customInfoByTypeId.TryGetValue((int) CustomInfoKeys.SpecialPermitNumber, out var specialPermitNumberCI) ? specialPermitNumberCI.Value : "";
+        lineItem.FullProductCodeErGuideNumber = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.ErGuideNumber, out var erGuideCI) ? erGuideCI.Value : "";
+        lineItem.FullProductCodePackage = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.Package, out var packageCI) ? packageCI.Value : "";
+        lineItem.FullProductCodePackingGroup = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.PackingGroup, out var packingGroupCI) ? packingGroupCI.Value : "";
+        lineItem.FullProductCodeProperShippingName = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.ProperShippingName, out var shippingNameCI) ? shippingNameCI.Value : "";
+        lineItem.FullProductCodeReportableQuantity = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.ReportableQuantity, out var reportableQuantityCI) ? reportableQuantityCI.Value : "";
+        lineItem.FullProductCodeSpecialPermitNumber = customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.SpecialPermitNumber, out var specialPermitNumberCI) ? specialPermitNumberCI.Value : "";
 
         // Override UnitEmptyWeight (in case of a changed UnitWeight)
-        if (customInfoByTypeId.TryGetValue((int)CustomInfoKeys.UnitEmptyWeight, out var unitEmptyWeight) &&
+        if (customInfoByTypeId.TryGetValue((int)CustomInfo.KnownTypes.EmptyWeight, out var unitEmptyWeight) &&
             decimal.TryParse(unitEmptyWeight.Value, out decimal convertedUnitEmptyWeight))
         {
             lineItem.UnitFullProductCodeEmptyWeight = convertedUnitEmptyWeight;
@@ -269,7 +269,7 @@ public class TruckLoadInventoryLineItemFactory
         }
 
         // Override UnitFullWeight (in case of a changed UnitWeight)
-        if (customInfoByTypeId.TryGetValue((int) CustomInfoKeys.UnitFullWeight, out var unitFullWeight) &&
+        if (customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.TotalWeight, out var unitFullWeight) &&
             decimal.TryParse(unitFullWeight.Value, out decimal convertedUnitFullWeight))
         {
             lineItem.UnitFullProductCodeFullWeight = convertedUnitFullWeight;
@@ -280,7 +280,7 @@ public class TruckLoadInventoryLineItemFactory
             lineItem.FullProductCodeFullWeight = 0.0m;
         }
 
-        if(customInfoByTypeId.TryGetValue((int) CustomInfoKeys.TripFuelCodesPackageSizeOrWaterPortableTool, out var multiplier) &&
+        if(customInfoByTypeId.TryGetValue((int) CustomInfo.KnownTypes.PackQuantity, out var multiplier) &&
            decimal.TryParse(multiplier.Value, out var packageSizeMultiplier))
         {
             // Multipliers of 1 or less count as 1 here too. For example, a multiplier of 4 with a

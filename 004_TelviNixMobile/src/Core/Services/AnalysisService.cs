@@ -57,7 +57,7 @@ public class AnalysisService : BaseService
             SignatureData = action.SignatureData?.Bytes,
             SignersName = action.SignersName ?? string.Empty,
             TestMethod = (TestMethods)(action.SelectedAnalysisMethod == Enums.AnalysisMethod.Batch ? 1 : 0),
-            TestTiming = (TestTimings)(action.SelectedAnalysisTestTime == Enums.AnalysisTestType.CheckIn ? 0 : 1),
+            TestTiming = (TestTimings)(action.SelectedAnalysisTestTime == Enums.AnalysisTestTimes.PostFill ? 0 : 1),
             UserEntryEndDate = action.Effective,
             UserEntryStartDate = action.Started,
             UserId = action.UserId

@@ -711,12 +711,12 @@ namespace TelviNix.Mobile.Core.Services
                     new CustomAssetProperty
                     {
                         Value = action.NextLotNumber,
-                        TId = (int) CustomAssetInfoTypes.LotNumber,
+                        TId = CustomAssetInfoTypeIds.NextLotNumber,
                     },
                     new CustomAssetProperty
                     {
                         Value = action.NextProductCodeNumber,
-                        TId = (int) CustomAssetInfoTypes.ProductCodeNumber,
+                        TId = CustomAssetInfoTypeIds.NextProductCode,
                     },
                 };
             }

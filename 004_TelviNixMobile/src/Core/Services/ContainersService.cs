@@ -181,7 +181,7 @@ namespace TelviNix.Mobile.Core.Services
 			return request;
 		}
 
-		public async Task<ApiResponse<SortContainerResult>> GetContainerForSort(int actionId, string tag, int locationId, bool includeChildren, bool skipStoringStateOnServer)
+		public async Task<ApiResponse<SortContainerResult>> GetContainerForSort(int actionId, string tag, int locationId, bool includeChildren = false, bool skipStoringStateOnServer = false)
 		{
 			return await ExecuteApiAndWrapErrors(async () =>
 			{
@@ -226,7 +226,7 @@ namespace TelviNix.Mobile.Core.Services
 			});
 		}
 
-		public async Task<ApiResponse<List<AssetSearchResult>>> AddAssetToContainerSort(BaseSortContainerAction action, string assetTag, bool confirmMove)
+		public async Task<ApiResponse<List<AssetSearchResult>>> AddAssetToContainerSort(BaseSortContainerAction action, string assetTag, bool confirmMove = false)
 		{
 			return await ExecuteApiAndWrapErrors(async () =>
 			{

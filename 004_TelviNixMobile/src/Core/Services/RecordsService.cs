@@ -112,6 +112,44 @@ namespace TelviNix.Mobile.Core.Services
         }
 
         /// <summary>
+        /// Posts a simple action's tagged assets with the product code, ownership, use state and
+        /// location that the action collects; throws when the post fails.
+        /// </summary>
+        public async Task CreateSimpleActionRecord(SimpleAction action, int workingLocationId)
+        {
+            int? productCodeId = action.CollectsProductCode ? action.GetActionData<ProductCode>(ActionDataType.ProductCode)?.Id : null;
+            int? ownershipId = action.CollectsOwnership ? action.GetActionData<Ownership>(ActionDataType.Ownership)?.Id : null;
+            int locationId = action.CollectsLocation ? action.GetActionData<Location>(ActionDataType.Location)?.TId ?? workingLocationId : workingLocationId;
+            int? useState = action.CollectsUseState ? action.GetActionData<UseState>(ActionDataType.UseState)?.Id : null;
+
+            var record = new CreateRecordSync
+            {
+                ActionTId = action.ActionId,
+                UserEntryStartDate = action.Started,
+                UserEntryEndDate = action.Effective,
+                LocationTId = locationId,
+                ProductCodeTId = productCodeId ?? 0,
+                UseStateTId = useState ?? 0,
+                OwnershipTId = ownershipId ?? 0,
+                Assets = new CreateRecordAssetCollection
+                {
+                    Tagged = action.Assets.Select(ae => new CreateRecordAsset
+                    {
+                        TId = ae.AssetId > 0 ? ae.AssetId : null,
+                        Tag = ConvertToTag(ae.Tag),
+                        SerialNumber = ae.SerialNumber,
+                        TimeEntered = ae.EnteredAt,
+                        Geolocation = ae.Geolocation.ConvertForApi()
+                    }).ToList()
+                },
+                DynamicFormEntries = GetDynamicFormEntries(action),
+                Geolocations = action.Geolocations.ConvertForApi()
+            };
+
+            await PostAndThrowIfError(record);
+        }
+
+        /// <summary>
         /// A server id takes precedence over a scannable MId; a holder with neither maps to no
         /// customer at all.
         /// </summary>

@@ -45,7 +45,7 @@ namespace TelviNix.Mobile.Core.Specifications
             return true;
 		}
         bool HasRequiredCustomAssetInfo => customAssetInfoOptionsRepository
-            .GetOptionsByTypeId(CustomAssetInfoType.Bundle)
+            .GetOptionsByTypeId(CustomAssetInfoTypeIds.BundleQuantity)
             .Any();
         /// <summary>
         /// Builds a full action with a new geolocation service on each call just to ask about its
@@ -53,7 +53,7 @@ namespace TelviNix.Mobile.Core.Specifications
         /// </summary>
         bool HasRequiredDynamicFormDefined(MobileAction mobileAction) => ActionFactory
             .Create(mobileAction, geolocationServiceFactory.Create())
-            .HasDynamicFormConfiguredFor(CustomAssetInfoType.Bundle);
+            .HasDynamicFormConfiguredFor(CustomAssetInfoTypeIds.BundleQuantity);
 
 		public string LocalizedErrorMessage { get; private set; }
 	}

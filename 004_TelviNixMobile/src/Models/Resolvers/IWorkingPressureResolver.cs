@@ -8,5 +8,5 @@ namespace TelviNix.Mobile.Models.Resolvers;
 /// </summary>
 public interface IWorkingPressureResolver
 {
-    Measurement? GetWorkingPressure(IAction action, AssetEntry assetEntry, AssetFamily assetFamily, bool ignoreDynamicFormValues = false);
+    Measurement? GetWorkingPressure(IAction action, AssetEntry assetEntry, AssetFamily assetFamily, bool ignoreDynamicFormValues = false, bool shouldUseBaseValue = false, bool validateValue = true);
 }

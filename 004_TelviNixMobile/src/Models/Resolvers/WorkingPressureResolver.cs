@@ -31,13 +31,16 @@ public class WorkingPressureResolver : IWorkingPressureResolver
 
     /// <summary>
     /// Returns null when no working pressure is recorded; otherwise the value is overfill-adjusted
-    /// and falls back to the default pressure unit.
+    /// and falls back to the default pressure unit. shouldUseBaseValue returns the recorded value
+    /// without the overfill increase; validateValue treats a value not above zero as not recorded.
     /// </summary>
     public Measurement GetWorkingPressure(
         IAction action,
         AssetEntry assetEntry,
         AssetFamily assetFamily,
-        bool ignoreDynamicFormValues = false)
+        bool ignoreDynamicFormValues = false,
+        bool shouldUseBaseValue = false,
+        bool validateValue = true)
     {
         return customAssetInfoResolver
             .GetMeasurement(
@@ -45,9 +48,9 @@ public class WorkingPressureResolver : IWorkingPressureResolver
                 assetEntry,
                 CustomAssetInfoTypeIds.WorkingPressure,
                 ignoreDynamicFormValues)
-            .NullOr(wp => new Measurement
+            .NullOr(wp => validateValue && wp!.Value <= decimal.Zero ? null : new Measurement
             {
-                Value = GetOverfillAdjustedPressure(action, assetEntry, assetFamily, wp!.Value, ignoreDynamicFormValues),
+                Value = shouldUseBaseValue ? wp!.Value : GetOverfillAdjustedPressure(action, assetEntry, assetFamily, wp!.Value, ignoreDynamicFormValues),
                 UnitOfMeasure = wp!.UnitOfMeasure ?? DefaultPressureUnitOfMeasure
             });
     }

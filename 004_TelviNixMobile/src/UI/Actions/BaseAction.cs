@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using ServiceStack;
 using TelviNix.Mobile.Models.Constants;
 using TelviNix.Mobile.Core.Services;
 using TelviNix.Mobile.Core.Specifications;

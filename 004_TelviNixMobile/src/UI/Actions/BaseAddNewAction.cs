@@ -33,7 +33,7 @@ public abstract class BaseAddNewAction : KeyFieldAction, IAddNewAction
     public override bool IsKeyFieldEntryNeeded => ActionSubTypeUsesKeyField && PossibleAssets.None() &&
                                                   MissingValidSerialNumberOrKeyFields || IsTemporaryTagScanned;
 
-    private bool IsTemporaryTagScanned => TemporaryTypeTagScanned != TemporaryTagType.UnKnownTemporaryTag;
+    private bool IsTemporaryTagScanned => TemporaryTypeTagScanned != TemporaryTagType.None;
 
     private bool MissingValidSerialNumberOrKeyFields
     {

@@ -218,9 +218,27 @@ public class CustomerAuditAction : EnterAssetsAction, IAuditAction, ICollectSign
         return AuditLineItemMapper.MapAll(this).OrderBy(li => li.ProductCode?.Name).ToList();
     }
 
-    public IEnumerable<IAuditLineItemAsset> GetLineItemAssetsFor(int productCodeId)
+    /// <summary>
+    /// The rows of one product code: its server assets (a not-scanned entry carries its expected
+    /// quantity) matched against the assets entered on this action.
+    /// </summary>
+    public IEnumerable<ICustomerAuditLineItemAsset> GetLineItemAssetsFor(int productCodeId)
     {
-        return AuditLineItemAssetMapper.MapAll(this, productCodeId);
+        var serverAssets = (CustomerAuditStatusInfo?.AllAuditAssets ?? [])
+            .Where(a => a.ProductCode?.Id == productCodeId)
+            .Select(a => new CustomerAuditAssetInfo
+            {
+                AssetId = a.AssetId,
+                TrackNum = a.TrackNum,
+                CrossRef = a.CrossRef,
+                ProductCode = a.ProductCode,
+                IsExpected = a.IsExpected,
+                IsFound = a.IsFound,
+                HasInvalidProductCode = a.HasInvalidProductCode,
+                Quantity = a.ExpectedQuantity
+            });
+
+        return new CustomerAuditLineItemAssetMapper(serverAssets, Assets.Where(ae => ae.ProductCode?.Id == productCodeId)).MapAll();
     }
 
     #endregion

@@ -79,7 +79,7 @@ namespace TelviNix.Mobile.UI.Actions
                 FetchContainerChildren = supportsContainers,
                 AssetEntryProcessor = GetAssetProcessor(),
                 DisableKeyIn = GenericConfig.DisableKeyIn,
-                LookupType = GenericConfig?.DisableAssetOnlineLookup ?? false ? LookupTypes.OnlyLocal : LookupTypes.LocalAndOnline,
+                LookupType = GenericConfig?.DisableAssetOnlineLookup ?? false ? LookupTypes.Local : LookupTypes.LookupByAction,
                 SimpleScanAssetsOptions = SimpleScanAssetsOptions.From(GenericConfig)
             },
             Rows = GetEnterAssetsValueRows(),

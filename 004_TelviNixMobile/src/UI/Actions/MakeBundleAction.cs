@@ -70,12 +70,12 @@ namespace TelviNix.Mobile.UI.Actions
 		/// <summary>
 		/// The 'bundle quantity' custom asset info
 		/// </summary>
-		public override int ContainedAssetQuantityCustomAssetInfoTypeId => CustomAssetInfoTypes.BundleQuantity;
+		public override int ContainedAssetQuantityCustomAssetInfoTypeId => CustomAssetInfoTypeIds.BundleQuantity;
 
 		public override string ContainedAssetQuantity
 		{
-			get => GetCustomAssetInfoValueFromDynamicFormByType(CustomAssetInfoTypes.BundleQuantity);
-			set => SetDynamicFormFieldValueFromCustomAssetInfo(CustomAssetInfoTypes.BundleQuantity, value);
+			get => GetCustomAssetInfoValueFromDynamicFormByType(CustomAssetInfoTypeIds.BundleQuantity);
+			set => SetDynamicFormFieldValueFromCustomAssetInfo(CustomAssetInfoTypeIds.BundleQuantity, value);
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using ServiceStack;
 using TelviNix.Mobile.Core.ProductCodeGeneration;
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Core.Specifications.EnteredAssetSpecifications;
@@ -25,7 +26,7 @@ namespace TelviNix.Mobile.UI.Actions
 	/// Action that makes, adds to or updates a pack, requiring exactly the pack quantity of scanned
 	/// assets.
 	/// </summary>
-	public class PackAction : BaseMakeBundleOrPackAction, IEnterAssetsAction, IPackAction
+	public class PackAction : BaseMakeBundleOrPackAction, IEnterAssetsAction, IPackAction, IAssignsFullProductCodes
 	{
 		private readonly AssetsService assetsService;
 		private readonly DeviceConfig deviceConfig;
@@ -188,7 +189,7 @@ namespace TelviNix.Mobile.UI.Actions
 		/// <summary>
 		/// The 'pack quantity' custom asset info
 		/// </summary>
-		public override int ContainedAssetQuantityCustomAssetInfoTypeId => CustomAssetInfoTypes.PackQuantity;
+		public override int ContainedAssetQuantityCustomAssetInfoTypeId => CustomAssetInfoTypeIds.PackQuantity;
 		
 		/// <summary>
 		/// This action does not persist the contained-asset quantity via the dynamic-form approach; instead the presenters
@@ -229,7 +230,7 @@ namespace TelviNix.Mobile.UI.Actions
 
 		private void SetPackQuantity(TelviNix.Mobile.Models.AssetSearchResult selectedAsset)
 		{
-			var packCount = selectedAsset?.GetCustomAssetInfoValueFor(CustomAssetInfoTypes.PackQuantity);
+			var packCount = selectedAsset?.GetCustomAssetInfoValueFor(CustomAssetInfoTypeIds.PackQuantity);
 			// An empty pack quantity on the asset leaves the current value in place.
 			if (packCount.HasValue())
 			{
@@ -239,13 +240,13 @@ namespace TelviNix.Mobile.UI.Actions
 
 		private void TryConvertBundleQuantityToPackQuantity(TelviNix.Mobile.Models.AssetSearchResult selectedAsset)
 		{
-			var bundleCountString = selectedAsset?.GetCustomAssetInfoValueFor(CustomAssetInfoTypes.BundleQuantity);
+			var bundleCountString = selectedAsset?.GetCustomAssetInfoValueFor(CustomAssetInfoTypeIds.BundleQuantity);
 			if (bundleCountString.IsNullOrEmpty()) return;
 
 			// Matching is first by option text ignoring case, then by integer value, e.g. bundle
 			// quantity "6" matches an option whose value is 6. The stored value is always the
 			// option's ValueToStore; with no match the quantity is left as it was.
-			var packQuantitiesOptions = customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypes.PackQuantity);
+			var packQuantitiesOptions = customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypeIds.PackQuantity);
 			var exactMatch = packQuantitiesOptions.FirstMatchingTextValue(bundleCountString, StringComparison.OrdinalIgnoreCase);
 			if (exactMatch != null)
 			{

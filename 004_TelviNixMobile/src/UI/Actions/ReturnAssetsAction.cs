@@ -40,8 +40,8 @@ namespace TelviNix.Mobile.UI.Actions
                 ScanOptions = new AssetsEntryOptions
                 {
                     ProductSearchType = this.deviceConfig.MaxNSUserCanEnterAtATime > 0
-                        ? ProductSearchTypes.BarcodeOrProductCode
-                        : ProductSearchTypes.BarcodeOnly,
+                        ? ProductSearchTypes.ActiveProductCodes
+                        : ProductSearchTypes.None,
                     EntryMode = AssetEntryMode.ReturnOnly,
                     AllowSecondaryAddNew = this.deviceConfig.DeliveryEnableSecondaryAddNew,
                     FetchContainerChildren = true

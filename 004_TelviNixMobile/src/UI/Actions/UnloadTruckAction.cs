@@ -42,8 +42,8 @@ public class UnloadTruckAction : LoadUnloadTruckAction
             if (deviceConfig.EnableNSAssetsOnSort && deviceConfig.MaxNSUserCanEnterAtATime > 0)
             {
                 productSearchType |= IsOnlineWithTripNumber
-                    ? ProductSearchTypes.ProductsWithTripItems
-                    : ProductSearchTypes.AllProducts;
+                    ? ProductSearchTypes.ActiveProductCodes
+                    : ProductSearchTypes.AllProductCodes;
             }
 
             if (deviceConfig.IsHardGoodsEnabled && deviceConfig.EnableHardGoodsTrackingForTruckActions)

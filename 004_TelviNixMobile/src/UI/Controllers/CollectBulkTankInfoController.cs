@@ -139,7 +139,7 @@ namespace TelviNix.Mobile.UI.Controllers
         /// </summary>
         private void Validate()
         {
-            Adapter.CanContinue = (Action.Holder.HasValue()
+            Adapter.CanContinue = (Action.Holder != null
                                   && (!ShouldShowMaxCapacity || Action.MaxCapacity != null)
                                   && (!ShouldShowUnitOfMeasure || Action.MaxCapacity?.UnitOfMeasure != null)
                                   && (!ShouldShowInstallDate || Action.InstallDate != null));

@@ -89,7 +89,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void Validate()
         {
-            Adapter.CanContinue = Action.Holder.HasValue();
+            Adapter.CanContinue = Action.Holder != null;
         }
     }
 }

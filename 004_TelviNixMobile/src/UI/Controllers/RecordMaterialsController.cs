@@ -317,7 +317,7 @@ public class RecordMaterialsController : BaseActionController<IRecordMaterialsAd
             }
 
             // A container that already holds a record-materials entry blocks a second recording.
-            if (response.Data.Materials.Any(c => c.ActionId == (int)ActionTypes.RecordMaterials))
+            if (response.Data.Materials.Any(c => c.ActionId == recordMaterialsAction.ActionId))
             {
                 Adapter.WarningMessage = LocalizableStrings.RecordMaterialsActionExists;
                 Adapter.CanContinue = false;

@@ -66,7 +66,7 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             // Only these receive types need a lot number; other types pass through to the base
             // validation.
-            if (deviceConfig.VendorReceiveType.IsIn(VendorReceiveTypes.With, VendorReceiveTypes.With_And_Without_PoNumbers) && Action.IsMissingRequiredLotNumber)
+            if (deviceConfig.VendorReceiveType.In(VendorReceiveTypes.With, VendorReceiveTypes.With_And_Without_PoNumbers) && Action.IsMissingRequiredLotNumber)
             {
                 // The error tells the user to go back, because the lot number is not entered on
                 // this screen.

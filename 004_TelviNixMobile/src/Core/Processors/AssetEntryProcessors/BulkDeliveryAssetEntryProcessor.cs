@@ -34,7 +34,7 @@ namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
             unitOfMeasureRepository = IoC.Resolve<UnitOfMeasureRepository>();
             holderRepository = IoC.Resolve<HolderRepository>();
             productCodeRepository = IoC.Resolve<ProductCodeRepository>();
-            itemNumberForBulkFillsCustomInfo = IoC.Resolve<CustomInfoRepository>().GetByTypeId((int)CustomInformationTypes.ItemNumberForBulkFills).ToList();
+            itemNumberForBulkFillsCustomInfo = IoC.Resolve<CustomInfoRepository>().GetByTypeId(CustomInfo.KnownTypes.ItemNumberForBulkFills).ToList();
         }
 
         public RfidScanAcceptance? AcceptRfidScansOverride => RfidScanAcceptance.SingleScanOnly;
@@ -199,7 +199,7 @@ namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
         /// Returns the order line items that match the asset and its bulk fill product, plus
         /// whether the asset should still be added; a null line item list is treated as empty.
         /// </summary>
-        public async Task<(List<OrderLineItem>, bool addAsset)> GetProductCodeFromCustomInfo(IAdapter adapter, AssetEntry assetEntry, IAction? action, List<OrderLineItem>? orderLineItems)
+        public async Task<(List<OrderLineItem>, bool addAsset)> GetProductCodeFromCustomInfo(IAdapter adapter, AssetEntry assetEntry, IAction? action, List<OrderLineItem>? orderLineItems = null)
         {
             var addAsset = true;
             // Returns carry no bulk fill product; lines match on product code and owner flag only.

@@ -41,7 +41,7 @@ namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
             if (deviceConfig.IsUsingElectronicGuideNumbers.IsFalse())
                 return false;
 
-            if (deviceConfig.ElectronicGuideNumbersDeliveryValidationRule == FeatureTristateOptions.Off)
+            if (deviceConfig.ElectronicGuideNumbersDeliveryValidationRule == FeatureTristateOptions.Hidden)
                 return false;
 
             return assetEntry.IsShip;

@@ -32,9 +32,9 @@ namespace TelviNix.Mobile.Core.Specifications.ActionPrerequisiteSpecifications
             {
                 // Load & TruckLoad require the online flag for getting transfer lookup info
                 // We already guard against edits without online for Load but not for Transfer edits so adding extra check
-                case LegacyActionIds.Load or LegacyActionIds.Transfer when deviceConfig.TruckLoadType != TAMobile7LoadActions.None:
+                case LegacyActionIds.Load or LegacyActionIds.Transfer when deviceConfig.TruckLoadType != TruckLoadTypes.Offline:
                 // Add could potentially be a transfer based on the TAMobile7 Add Type and will then need the online flag
-                case LegacyActionIds.Add when deviceConfig.AddNewModeTAMobile7 != TAM7AddNewAssetMode.OpenTransfers:
+                case LegacyActionIds.Add when deviceConfig.AddNewModeTAMobile7 != TAMobile7AddNewModes.WithoutLookup:
                     return networkStatusProvider.IsOnline;
                 case LegacyActionIds.Load or LegacyActionIds.Transfer:
                 case LegacyActionIds.Add:

@@ -49,7 +49,7 @@ namespace TelviNix.Mobile.Core.Specifications.ActionPrerequisiteSpecifications
         {
             get
             {
-                var packQuantityOptions = this.customAssetInfoOptionsRepository.GetOptionsByTypeId((int)CustomAssetInfoType.PackQuantity);
+                var packQuantityOptions = this.customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypeIds.PackQuantity);
                 return packQuantityOptions.None() == false;
             }
         }
@@ -58,14 +58,14 @@ namespace TelviNix.Mobile.Core.Specifications.ActionPrerequisiteSpecifications
         {
             get
             {
-                var packQuantityOptions = this.customAssetInfoOptionsRepository.GetOptionsByTypeId((int)CustomAssetInfoType.PackQuantity);
+                var packQuantityOptions = this.customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypeIds.PackQuantity);
                 // An option whose stored value does not parse as an invariant integer, such as
                 // "10a", fails the check.
                 return packQuantityOptions.Any(o => o.ValueToStore.ToInvariantNullableInteger().HasValue == false);
             }
         }
 
-        private bool HasPackNumber => this.customAssetInfoTypeRepository.DoesNotExist((int) CustomAssetInfoType.PackNumber) == false;
+        private bool HasPackNumber => this.customAssetInfoTypeRepository.DoesNotExist(CustomAssetInfoTypeIds.PackNumber) == false;
 
         public string LocalizedErrorMessage { get; private set; }
     }

@@ -29,9 +29,9 @@ namespace TelviNix.Mobile.Core.Specifications.ActionPrerequisiteSpecifications
         }
 
         /// <summary>
-        /// Unmaking a pack requires the TotalifyPackOrBundle custom asset info type to exist.
+        /// Unmaking a pack requires the pack number custom asset info type to exist.
         /// </summary>
-        private bool HasRequiredCustomAssetInfoType => this.customAssetInfoTypeRepository.Exists((int)CustomAssetInfoType.TotalifyPackOrBundle);
+        private bool HasRequiredCustomAssetInfoType => this.customAssetInfoTypeRepository.Exists(CustomAssetInfoTypeIds.PackNumber);
 
         public string LocalizedErrorMessage { get; private set; }
     }

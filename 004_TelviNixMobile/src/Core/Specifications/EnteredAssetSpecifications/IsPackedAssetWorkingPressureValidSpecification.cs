@@ -35,7 +35,7 @@ namespace TelviNix.Mobile.Core.Specifications.EnteredAssetSpecifications
         {
             // The check is skipped entirely when the device setting is off or the pack working
             // pressure info type is not configured.
-            if (!deviceConfig.ValidateAssetWorkingPressureAgainstPack || this.customAssetInfoTypeRepository.DoesNotExist((int) CustomAssetInfoType.PackWorkingPress))
+            if (!deviceConfig.ValidateAssetWorkingPressureAgainstPack || this.customAssetInfoTypeRepository.DoesNotExist(CustomAssetInfoTypeIds.WorkingPressure))
             {
                 return ValidationResult.Valid();
             }

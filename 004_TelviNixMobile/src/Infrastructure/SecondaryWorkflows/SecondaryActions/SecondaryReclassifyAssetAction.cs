@@ -12,7 +12,7 @@ public class SecondaryReclassifyAssetAction : SecondaryAction
         if (view == MobileViews.SelectAssetProductCode)
         {
             // Product code entry applies only to the disabled and enter-initializable modes.
-            return  deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.Disabled ||
+            return  deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.Offline ||
                     deviceConfig.ReclassifyAssetActionMode == ReclassifyAssetActionModes.ConnectedEnterInitializableProductCodes;
         }
 

@@ -450,7 +450,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                         await adapter.ShowProgressIndicatorFor(async () =>
                         {
                             var apiResponse = await containersService.AddAssetToContainerSort(
-                                action.CastAs<BaseSortContainerAction>(), tag?.Value);
+                                action.CastAs<BaseSortContainerAction>(), tag?.Value, confirmMove: true);
                             if (apiResponse.IsInvalid)
                             {
                                 error = apiResponse.ServerErrorOr(LocalizableStrings.MoveAssetErrorMessage);

@@ -227,7 +227,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                 // is already added or switched but is not kept as LastEnteredAsset.
                 var productCodeData = await bulkProcessor.GetProductCodeFromCustomInfo(adapter, asset, AppData.CurrentAction);
 
-                if (!productCodeData.success)
+                if (!productCodeData.addAsset)
                 {
                     return new ItemEntryResult(
                         GetFailureToSelectBulkDelivered(asset.Tag),

@@ -1267,7 +1267,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 					Value = lineItem.PreviouslyDeliveredVolume,
 					UnitOfMeasure = IoC.Resolve<UnitOfMeasureRepository>().Get(lineItem.PreviouslyDeliveredVolumeUnitOfMeasureId.Value)
 				}
-			}).AsEnumerable()
+			}).AsEnumerable<Measurement>()
 			: [];
 
 		var assetMeasurements = notScannedAssetsVolumes.Concat(deliveredAssetsVolumes).Concat(previouslyDeliveredVolumes);

@@ -171,7 +171,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.Delivery
             // A non-DeliveryAction, or a null result, gets an empty array of guide numbers.
             document.ElectronicGuideNumbers = GetPopulatedTags(document.ElectronicGuideNumbers,
                                                                action,
-                                                               () => (action as DeliveryAction)?.GetDeliveryGuideNumbers() ?? Array.Empty<ElectronicGuideNumbers.DeliveryGuideNumber>());
+                                                               () => (action as DeliveryAction)?.GetDeliveryGuideNumbers() ?? Array.Empty<Models.ElectronicGuideNumbers.DeliveryGuideNumber>());
 
             document.LotsByCompositeProductCode = GetPopulatedTags<CompositeProductCodeLineItem>(document.LotsByCompositeProductCode,
                 action,

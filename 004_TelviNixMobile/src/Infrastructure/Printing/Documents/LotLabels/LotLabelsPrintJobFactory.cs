@@ -89,7 +89,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.LotLabels
             }
 
             var customLabel =
-                customInfoRepository.GetByItemIdAndTypeId(assetFamilyId.Value, (int)CustomInfoType.AssetFamilyLabel)
+                customInfoRepository.GetByItemIdAndTypeId(assetFamilyId.Value, CustomInfo.KnownTypes.LotLabelZplOverride)
                     .FirstOrDefault();
 
             return LotLabelTemplate.Create(customLabel?.Value ?? deviceConfig.LotLabelZPL);

@@ -81,7 +81,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.TruckLoadInventory
             var uomRepository = IoC.Resolve<IUnitOfMeasureRepository>();
             // Every weight prints in this single default unit, whatever unit the line items were
             // recorded in.
-            defaultWeightUom = uomRepository.GetDefaultUnitOfMeasure(UnitOfMeasure.UnitType.Weight);
+            defaultWeightUom = uomRepository.GetDefaultUnitOfMeasure(UnitOfMeasureTypeIds.Weight);
             // Location, address, unit and session are read once at construction, so a retriever
             // reused after the session changes keeps the old values.
             currentWorkingLocation = authenticationSession.DefaultLocationTId is not null ?
