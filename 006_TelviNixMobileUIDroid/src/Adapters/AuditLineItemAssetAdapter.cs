@@ -13,7 +13,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
 {
     public class AuditLineItemAssetAdapter : BaseRecyclerAdapter<IAuditLineItemAsset, AuditLineItemAssetAdapter.ViewModel>
     {
-        public class ViewModel : RecyclerView.ViewHolder, ISelectable
+        public class ViewModel : BaseRecyclerViewModel, ISelectable
         {
             #region Properties
 
@@ -59,7 +59,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
 
         #endregion
 
-        public AuditLineItemAssetAdapter(List<IAuditLineItemAsset> data) : base(data, Resource.Layout.list_item_audit_line_item_asset)
+        public AuditLineItemAssetAdapter(List<IAuditLineItemAsset> data) : base(data, Resource.Layout.list_item_audit_line_item_asset, Models.SelectionMode.None)
         {
         }
 
@@ -68,7 +68,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             return new ViewModel(view);
         }
 
-        protected override void PopulateViewModel(ViewModel viewModel, IAuditLineItemAsset data, int position)
+        protected override void OnPopulateViewModel(ViewModel viewModel, IAuditLineItemAsset data, int position)
         {
             // Every bind appends the holder, so a recycled holder is stored again; the list only
             // grows and holds duplicates, which DeselectAll tolerates because clearing twice is

@@ -20,7 +20,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
     {
         private readonly List<ViewModel> viewModels = new List<ViewModel>();
         public CustomerAuditLineItemAssetAdapter(List<ICustomerAuditLineItemAsset> data) 
-        :       base(data, Resource.Layout.RecyclerItemCustomerAuditAsset)
+        :       base(data, Resource.Layout.RecyclerItemCustomerAuditAsset, Models.SelectionMode.None)
         {
         }
         protected override ViewModel CreateViewModel(Android.Views.View view)
@@ -32,7 +32,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         {
             private get; set;
         }
-        protected override void PopulateViewModel(ViewModel viewModel, ICustomerAuditLineItemAsset data, int position)
+        protected override void OnPopulateViewModel(ViewModel viewModel, ICustomerAuditLineItemAsset data, int position)
         {
             // Every bound holder is recorded so DeselectAll can reach rows bound earlier. A
             // recycled holder is added again on each rebind, so it can appear more than once.
@@ -110,7 +110,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         {
             viewModel.PrimaryText.Text = placeholder.Text;
         }
-        public class ViewModel : RecyclerView.ViewHolder, ISelectable
+        public class ViewModel : BaseRecyclerViewModel, ISelectable
         {
             public ViewModel(Android.Views.View view) : base(view)
             {

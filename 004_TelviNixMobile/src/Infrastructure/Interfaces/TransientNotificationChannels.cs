@@ -8,6 +8,8 @@ public enum TransientNotificationChannels
     Announcements = 100,
     UrgentOrders = 101,
     Orders = 102,
+    StayOnOwnerPickupRequestSent = 103,
+    StayOnRemotePickupRequestSent = 104,
     RecordsPushed = 1001,
     RecordsSentToSupport = 1002,
 
