@@ -1,10 +1,13 @@
 // Stand-in for the Android part of MAUI Essentials' Platform class (Init, CurrentActivity, AppContext),
-// which the net10.0 Microsoft.Maui.Essentials package lacks; it reads them from the Android host.
+// which the net10.0 Microsoft.Maui.Essentials package lacks; it reads them from the Android host, and
+// Init installs the host's SecureStorage (AppDataSecureStorage).
 // The extension sits in the global namespace, so that calls written with the full name
 // (Microsoft.Maui.ApplicationModel.Platform.Init) find it without a using.
+using System.Reflection;
 using Android.App;
 using Android.Content;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Storage;
 
     public static partial class PlatformAndroidExtensions
     {
@@ -18,7 +21,8 @@ using Microsoft.Maui.ApplicationModel;
             public static Context AppContext => Application.Context;
 
             /// <summary>
-            /// Ties Essentials to the app; the host already knows the bound application.
+            /// Ties Essentials to the app; the host already knows the bound application. SecureStorage
+            /// gets the host's storage through its SetDefault, which the package keeps internal.
             /// </summary>
             public static void Init(Application application)
             {
@@ -26,6 +30,9 @@ using Microsoft.Maui.ApplicationModel;
                 {
                     throw new ArgumentException("Platform.Init expects the running application", nameof(application));
                 }
+
+                typeof(SecureStorage).GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { new AppDataSecureStorage() });
             }
         }
     }

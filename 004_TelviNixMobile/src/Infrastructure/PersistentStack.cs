@@ -72,7 +72,10 @@ namespace TelviNix.Mobile.Infrastructure
                 try
                 {
                     //This can fail if we switch down versions and the app can no longer properly serialize the existing cache
-                    stack = text.DeserializeToObject<Stack<T>>();
+                    // The file lists the items from the top down; pushing them bottom first keeps the
+                    // top on top (a Stack read straight from the list would come back reversed).
+                    var items = text.DeserializeToObject<List<T>>();
+                    stack = items == null ? null : new Stack<T>(Enumerable.Reverse(items));
                 }
                 catch (Exception e)
                 {

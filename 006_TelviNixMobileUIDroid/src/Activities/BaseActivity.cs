@@ -415,8 +415,17 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             var generic = registration.RegisterGenericDataWedgeScanReceiver(this, AcceptBarcodeHardwareScans, OnHardwareScan);
             scanReceivers.AddRange(new BroadcastReceiver[] { zebra, generic }.Where(r => r != null));
 
-            hidScanWedge ??= new GenericHidScanWedge(PreferencesManager, IoC.Resolve<IDeviceConfigManager>(), Logger);
-            hidScanWedge.Activity = this;
+            // The wedge reads the device config, which exists only once the databases are installed.
+            var deviceConfigManager = IoC.Resolve<IDeviceConfigManager>();
+            if (hidScanWedge == null && deviceConfigManager.Current != null)
+            {
+                hidScanWedge = new GenericHidScanWedge(PreferencesManager, deviceConfigManager, Logger);
+            }
+
+            if (hidScanWedge != null)
+            {
+                hidScanWedge.Activity = this;
+            }
         }
 
         private void UnregisterHardwareScanReceivers()

@@ -27,6 +27,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         /// </summary>
         private static readonly Dictionary<MobileViews, MobileViewConfig> Views = new Dictionary<MobileViews, MobileViewConfig>
         {
+            { MobileViews.Login, new MobileViewConfig(null, typeof(LoginActivity)) },
             { MobileViews.Home, new MobileViewConfig(null, typeof(HomeActivity)) },
             { MobileViews.DeliverySelectNotScannedLineItem, new MobileViewConfig(null, typeof(SelectNotScannedLineItemActivity)) },
             { MobileViews.EnterReprintReasonDetails, new MobileViewConfig(null, typeof(EnterReprintReasonDetailsActivity)) },
@@ -34,6 +35,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SecondarySelectOwnedByHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
             { MobileViews.SelectProductCodeForAsset, new MobileViewConfig(null, typeof(SelectProductCodeForAssetActivity)) },
             { MobileViews.EnterText, new MobileViewConfig(ShowFragment<EnterTextFragment>, null) },
+            { MobileViews.PasswordEntry, new MobileViewConfig(ShowFragment<PasswordEntryFragment>, null) },
             { MobileViews.HardwareScanSimulator, new MobileViewConfig(ShowFragment<HardwareScanSimulatorFragment>, null) },
             { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
         };

@@ -39,9 +39,20 @@ namespace Android.App
 
         /// <summary>
         /// Makes the calling thread the main thread, attaches the application and runs its OnCreate.
+        /// The app's data lives in dataDirectory when one is given, else in the user's local
+        /// application data folder.
         /// </summary>
-        public static void BindApplication(Application application)
+        public static void BindApplication(Application application, string dataDirectory = null)
         {
+            if (dataDirectory != null)
+            {
+                Package.DataDirectory = dataDirectory;
+            }
+
+            // As on a device, the app's home, where .NET's special folders such as MyDocuments lie, is its own data
+            // folder.
+            System.Environment.SetEnvironmentVariable("HOME", Package.DataDirectory);
+            Directory.CreateDirectory(Path.Combine(Package.DataDirectory, "Documents"));
             Looper.PrepareMainLooper();
             Application = application;
             application.Attach(null);
@@ -289,7 +300,7 @@ namespace Android.App
             public string PackageName { get; private set; }
             public string VersionName { get; private set; }
             public int VersionCode { get; private set; }
-            public string DataDirectory { get; private set; }
+            public string DataDirectory { get; set; }
             public PackageManager PackageManager { get; private set; }
 
             public static PackageInfoHolder Load()
@@ -303,7 +314,7 @@ namespace Android.App
                     VersionName = (string)root?.Attribute(android + "versionName"),
                     VersionCode = int.TryParse((string)root?.Attribute(android + "versionCode"), out var code) ? code : 0,
                 };
-                holder.DataDirectory = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), holder.PackageName);
+                holder.DataDirectory = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolderOption.Create), holder.PackageName);
                 holder.PackageManager = new PackageManager(holder);
                 return holder;
             }

@@ -12,6 +12,7 @@ namespace Android.Content
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionMain = "android.intent.action.MAIN";
+        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string ExtraText = "android.intent.extra.TEXT";
 
         private readonly List<string> categories = new List<string>();

@@ -172,6 +172,8 @@ namespace Android.Text
         ClassNumber = 2,
         NumberFlagDecimal = 0x2000,
         TextFlagCapCharacters = 0x1000,
+        TextVariationPassword = 0x80,
+        TextVariationVisiblePassword = 0x90,
     }
 
     public enum FromHtmlOptions

@@ -83,9 +83,9 @@ namespace TelviNix.Mobile.Core.Services.VoiceEntry
             // DayOfWeek counts Sunday as 0. When 4 January is a Sunday this lands on the following
             // Monday, 5 January, and the check below moves it back one week.
             var startOfWeek1 = jan4.AddDays(1 - (int)jan4.DayOfWeek);
-            // Example: 4 January 2026 is a Sunday, so the first step gives 5 January (day 5). That
-            // is greater than 4, so week 1 starts on 29 December 2025.
-            if (startOfWeek1.DayOfYear > 4)
+            // Example: 4 January 2026 is a Sunday, so the first step gives 5 January, which is
+            // after 4 January, so week 1 starts on 29 December 2025.
+            if (startOfWeek1 > jan4)
             {
                 startOfWeek1 = startOfWeek1.AddDays(-7);
             }

@@ -186,7 +186,7 @@ public class LocationRepository : BaseRepository<LocationTable, Location>, ILoca
                 """
                  and (Upper(l.Str) like ? escape ?
                  or Upper(l.Name) like ? escape ?)
-                 """;
+                """;
 
             (query, args) = AddOrdering(query, args, input, "l.str", "l.Name");
         }
@@ -223,7 +223,7 @@ public class LocationRepository : BaseRepository<LocationTable, Location>, ILoca
                  and (Upper(l.DeliveryId) like ? escape ?
                  or Upper(l.Name) like ? escape ?)
                  and length(l.DeliveryId) > 0
-                 """;
+                """;
 
             (query, args) = AddOrdering(query, args, input, "l.DeliveryId", "l.Name");
         }

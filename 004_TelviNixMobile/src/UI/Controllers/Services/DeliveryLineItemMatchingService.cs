@@ -336,29 +336,14 @@ public class DeliveryLineItemMatchingService : BaseOrderLineItemMatchingService,
             return true;
         }
 
-        // For a returned entry the search finds no line and yields null. Since lineItem is never
-        // null here, this test fails and checking moves on.
-        if (matchingLineItems.FirstOrDefault(li => isShippingAsset && li.IsShipOnly) == lineItem)
-        {
-            return true;
-        }
+        // Only the first category that has a line decides, so an entry is never claimed by two
+        // lines. For a returned entry the ship-only search finds no line and yields null.
+        var bestLineItem = matchingLineItems.FirstOrDefault(li => isShippingAsset && li.IsShipOnly)
+            ?? matchingLineItems.FirstOrDefault(li => !isShippingAsset && li.IsReturnOnly)
+            ?? matchingLineItems.FirstOrDefault(li => li.IsShipAndReturn)
+            ?? matchingLineItems.FirstOrDefault(li => li.HasNoShipsOrReturns);
 
-        if (matchingLineItems.FirstOrDefault(li => !isShippingAsset && li.IsReturnOnly) == lineItem)
-        {
-            return true;
-        }
-
-        if (matchingLineItems.FirstOrDefault(li => li.IsShipAndReturn) == lineItem)
-        {
-            return true;
-        }
-
-        if (matchingLineItems.FirstOrDefault(li => li.HasNoShipsOrReturns) == lineItem)
-        {
-            return true;
-        }
-
-        return false;
+        return bestLineItem == lineItem;
     }
 
     private int? GetDisplayProductCodeIdFor(AssetEntryBase assetEntry)

@@ -87,6 +87,11 @@ namespace Android.Content.Res
 
         public string GetResourceEntryName(int id) => Entry(id).name;
 
+        /// <summary>
+        /// The name of one of the app's view ids, or null when the id is none of them.
+        /// </summary>
+        internal string GetIdName(int id) => byId.TryGetValue(id, out var entry) && entry.type == "id" ? entry.name : null;
+
         public string GetResourceTypeName(int id) => Entry(id).type;
 
         internal (string type, string name) Entry(int id) =>

@@ -1,0 +1,88 @@
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.App;
+
+[Collection(AndroidAppCollection.Name)]
+public class LoginTests : IDisposable
+{
+    private readonly AndroidApp app;
+
+    public LoginTests(AndroidApp app)
+    {
+        this.app = app;
+    }
+
+    private static IPreferencesManager Preferences => IoC.Resolve<IPreferencesManager>();
+
+    /// <summary>
+    /// The server of a user who signs in with a password (no single sign-on).
+    /// </summary>
+    private static (int, string) PasswordUserServer(string request) => request switch
+    {
+        "GET /api/tokens/singlesignon/jo" => (200, """{"SingleSignOnEnabled":false}"""),
+        "POST /api/tokens/basic" => (200, """{"Token":"t1","LogoutToken":"l1","SessionId":"s1","Expires":"2099-01-01T00:00:00Z"}"""),
+        "GET /api/users/current" => (200, """{"TId":7,"FirstName":"Jo","Type":"User","DefaultLocation":{"TId":3}}"""),
+        _ => (404, "{}")
+    };
+
+    public void Dispose()
+    {
+        Preferences.AuthenticationSession = null;
+    }
+
+    [Fact]
+    public void StartOpensLoginWhichRefusesAnEmptyUsername()
+    {
+        app.StartLauncher();
+
+        Assert.StartsWith("== LoginActivity", app.Screen);
+        Assert.False(app.Tap("login_button"));
+
+        Assert.True(app.Type("username_field", "jo"));
+        Assert.Contains("[login_button] Log in" + Environment.NewLine, app.Screen);
+
+        app.Type("username_field", string.Empty);
+        Assert.Contains("[login_button] Log in (disabled)", app.Screen);
+        Assert.False(app.Tap("login_button"));
+    }
+
+    [Fact]
+    public void LoggingInWithAPasswordReachesHome()
+    {
+        using var server = new AppServer(PasswordUserServer);
+        InstalledDatabases.Install(app.DocumentsDirectory);
+        Preferences.Hostname = server.Hostname;
+        app.StartLauncher();
+
+        app.Type("username_field", "jo");
+        Assert.True(app.Tap("login_button"));
+        Assert.Contains("[password_username] jo", app.Screen);
+        app.Type("password_field", "secret");
+        Assert.True(app.Tap("password_login_button"));
+
+        Assert.StartsWith("== HomeActivity", app.Screen);
+        Assert.Contains(server.Requests, r => r.Request == "POST /api/tokens/basic" && r.Body.Contains("\"password\":\"secret\""));
+        Assert.Equal((7, "t1"), (Preferences.AuthenticationSession.UserId, Preferences.AuthenticationSession.Token));
+    }
+
+    [Fact]
+    public void ClosingThePasswordScreenReturnsToLoginSignedOut()
+    {
+        using var server = new AppServer(PasswordUserServer);
+        Preferences.Hostname = server.Hostname;
+        app.StartLauncher();
+        app.Type("username_field", "jo");
+        app.Tap("login_button");
+
+        app.Back();
+
+        var screen = app.Screen;
+        Assert.StartsWith("== LoginActivity", screen);
+        Assert.DoesNotContain("dialog:", screen);
+        Assert.DoesNotContain(server.Requests, r => r.Request == "POST /api/tokens/basic");
+        Assert.Null(Preferences.AuthenticationSession);
+    }
+}

@@ -1,0 +1,40 @@
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Printing;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Tests.Infrastructure.Host;
+using Xunit;
+
+namespace TelviNix.Tests.Infrastructure;
+
+/// <summary>
+/// Printing the receipt of a customer audit (CustomerAuditAction through
+/// ThermalCustomerAuditReceiptService, CustomerAuditReceiptTemplateDocumentPopulator and its tag values).
+/// </summary>
+[Collection(InfraHostCollection.Name)]
+public class CustomerAuditReceiptTests(InfraHost host)
+{
+    [Fact]
+    public void The_receipt_shows_the_customer_the_counted_quantity_of_each_product_and_the_signer()
+    {
+        host.Reset(new DeviceConfig
+        {
+            PrintingCustomerAuditReceiptTemplate = "{HEAD}{HOLDERSTR|0|20|L}{CR|1}{/HEAD}{BODY}{Items}{PCode|0|8|L}{ItemQuantity|8|3|R}{CR|1}{/Items}{SIGNERNAME|0|20|L}{CR|1}{/BODY}"
+        });
+        host.SignIn();
+        var oxygen = new ProductCode { Id = 1, Name = "OX300" };
+        var action = new CustomerAuditAction(new MobileAction { TId = 80 }, new ActionConfig { Steps = [] }, null, new NoOpGeolocationService())
+        {
+            PrimaryHolderSelection = new Holder { Name = "Acme", MId = "42" },
+            SignersName = "Bob"
+        };
+        action.State.Assets.Add(new AssetEntry { Tag = new Tag { Value = "T-1" }, ProductCode = oxygen });
+        action.State.Assets.Add(new AssetEntry { Tag = new Tag { Value = "T-2" }, ProductCode = oxygen });
+        action.State.NotScannedAssets.Add(new NotScannedAssetEntry { ProductCode = new ProductCode { Id = 2, Name = "NI200" }, Quantity = 3 });
+
+        var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
+
+        var rows = job.StringData.Split("\r\n").Where(l => l.Contains("^FD")).Select(l => l[(l.IndexOf("^FD") + 3)..^3]);
+        Assert.Equal(new[] { "Acme (42)", "NI200     3", "OX300     2", "Signer name: Bob" }, rows);
+    }
+}

@@ -1,0 +1,149 @@
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Tests.Infrastructure.Host;
+using Xunit;
+
+namespace TelviNix.Tests.Infrastructure;
+
+/// <summary>
+/// Choosing the workflow of an action from the device config (BaseWorkflowRepository, ActionFactory)
+/// and handing out secondary workflows.
+/// </summary>
+[Collection(InfraHostCollection.Name)]
+public class WorkflowRepositoryTests(InfraHost host)
+{
+    private const int Delivery = 10, Unload = 20, Audit = 30, Simple = 40;
+
+    private const string Workflows = """
+        [
+          { "ActionId": 10, "ActionType": "d1", "SubType": "StandardDelivery", "Steps": [] },
+          { "ActionId": 10, "ActionType": "d2", "SubType": "StandardDeliveryScanAssetsFirst", "Steps": [] },
+          { "ActionId": 10, "ActionType": "d3", "SubType": "PodDelivery", "Steps": [] },
+          { "ActionId": 20, "ActionType": "u1", "SubType": "UnloadTruckOffline", "Steps": [] },
+          { "ActionId": 20, "ActionType": "u2", "SubType": "UnloadTruckOnlineWithTripNumber", "Steps": [] },
+          { "ActionId": 20, "ActionType": "u3", "SubType": "UnloadTruckOnlineWithReconciliation", "Steps": [] },
+          { "ActionId": 30, "ActionType": "a1", "SubType": "CustomerAuditOffline", "Steps": [] },
+          { "ActionId": 30, "ActionType": "a2", "SubType": "CustomerAuditOnline", "Steps": [] },
+          { "ActionId": 40, "ActionType": "TelviNix.Mobile.UI.Actions.SimpleAction, 004_TelviNixMobile", "SubType": "NotApplicable",
+            "Steps": [ "EnterAssets" ] }
+        ]
+        """;
+
+    private const string SecondaryWorkflows = """
+        [ { "WorkflowType": "SecondaryAddNew", "Views": [ "SecondarySelectProductCode", "SecondarySelectOwnedByHolder" ] } ]
+        """;
+
+    private BundledWorkflowRepository Repository(DeviceConfig config)
+    {
+        host.Reset(config);
+        return new BundledWorkflowRepository(IoC.Resolve<IDeviceConfigManager>(), Workflows, SecondaryWorkflows);
+    }
+
+    [Fact]
+    public void A_new_action_gets_the_type_and_steps_of_its_configured_workflow()
+    {
+        host.Reset();
+        IoC.Register<IWorkflowRepository>(new BundledWorkflowRepository(IoC.Resolve<IDeviceConfigManager>(), Workflows));
+
+        var action = ActionFactory.Create(new MobileAction { TId = Simple, Name = "Inspect" }, new NoOpGeolocationService());
+
+        Assert.IsType<SimpleAction>(action);
+        Assert.Equal(new[] { MobileViews.EnterAssets }, action.WorkflowSteps.Select(s => s.View));
+        Assert.Equal(2, action.DataVersion);
+        Assert.Equal("1.0", action.AppVersionOnCreate);
+    }
+
+    [Fact]
+    public void An_action_that_no_workflow_configures_is_refused()
+    {
+        host.Reset();
+        IoC.Register<IWorkflowRepository>(new BundledWorkflowRepository(IoC.Resolve<IDeviceConfigManager>(), Workflows));
+
+        Assert.Throws<TelviNix.Mobile.Infrastructure.Exceptions.InvalidActionException>(
+            () => ActionFactory.Create(new MobileAction { TId = 99 }, new NoOpGeolocationService()));
+    }
+
+    [Theory]
+    [InlineData(false, 1, "d1")]
+    [InlineData(false, 0, "d2")]
+    [InlineData(true, 1, "d3")]
+    [InlineData(false, 2, null)]
+    public void The_delivery_workflow_follows_paperless_delivery_and_the_handoff_sequence(bool paperless, int handoffSequence, string expectedType)
+    {
+        var repository = Repository(new DeviceConfig { IsPaperlessDeliveryFeatureEnabled = paperless, HandoffSequence = handoffSequence });
+
+        Assert.Equal(expectedType, repository.GetWorkflowConfigFor(Delivery, null)?.ActionType);
+    }
+
+    [Theory]
+    [InlineData(TruckLoadTypes.Offline, false, "u1")]
+    [InlineData(TruckLoadTypes.Online, false, "u1")]
+    [InlineData(TruckLoadTypes.OnlineWithTripNumber, false, "u2")]
+    [InlineData(TruckLoadTypes.OnlineWithTripNumber, true, "u3")]
+    public void The_unload_workflow_follows_the_truck_load_type_and_reconciliation(TruckLoadTypes loadType, bool reconciliation, string expectedType)
+    {
+        var repository = Repository(new DeviceConfig { TruckLoadType = loadType, UseUnloadTruckReconciliation = reconciliation });
+
+        Assert.Equal(expectedType, repository.GetWorkflowConfigFor(Unload, null).ActionType);
+    }
+
+    [Theory]
+    [InlineData(CustomerAuditModes.Online, true, "a2")]
+    [InlineData(CustomerAuditModes.Online, false, "a1")]
+    [InlineData(CustomerAuditModes.Offline, true, "a1")]
+    public void An_online_audit_falls_back_to_the_offline_workflow_without_a_network(CustomerAuditModes mode, bool online, string expectedType)
+    {
+        var repository = Repository(new DeviceConfig { CustomerAuditMode = mode });
+        host.Network.IsOnline = online;
+
+        Assert.Equal(expectedType, repository.GetWorkflowConfigFor(Audit, null).ActionType);
+    }
+
+    [Fact]
+    public void A_subtype_asked_for_is_given_whatever_the_device_config_says()
+    {
+        var repository = Repository(new DeviceConfig { HandoffSequence = 1 });
+
+        Assert.Equal("d3", repository.GetWorkflowConfigFor(Delivery, ActionSubType.PodDelivery).ActionType);
+    }
+
+    [Fact]
+    public void Without_installed_databases_no_device_dependent_workflow_is_chosen()
+    {
+        var repository = Repository(new DeviceConfig { HandoffSequence = 1 });
+        File.Delete(Path.Combine(host.DataPath, "live.sqlite"));
+
+        Assert.Null(repository.GetWorkflowConfigFor(Delivery, null));
+    }
+
+    [Fact]
+    public void A_secondary_workflow_carries_its_options_and_a_valid_product_code_from_the_request()
+    {
+        var repository = Repository(new DeviceConfig());
+        var options = new TelviNix.Mobile.UI.Controllers.Options.SelectProductForLoadOptions();
+        var request = new SecondaryAddNewRequest { ProductCode = new ProductCode { Id = 5 } };
+
+        var workflow = repository.GetSecondaryWorkflow(SecondaryWorkflowType.SecondaryAddNew, options, request);
+
+        Assert.Same(options, workflow.GetData<object>(workflow.WorkflowOptionsKey));
+        Assert.Equal(5, workflow.GetData<ProductCode>(nameof(ProductCode)).Id);
+        Assert.False(workflow.IsViewValid(MobileViews.SecondarySelectProductCode));
+        Assert.Null(repository.GetSecondaryWorkflow(SecondaryWorkflowType.SecondaryAddNew).GetData<ProductCode>(nameof(ProductCode)));
+    }
+
+    [Fact]
+    public void An_invalid_product_code_in_the_request_leaves_the_product_code_view_in_the_workflow()
+    {
+        var repository = Repository(new DeviceConfig());
+
+        var workflow = repository.GetSecondaryWorkflow(SecondaryWorkflowType.SecondaryAddNew, null,
+            new SecondaryAddNewRequest { ProductCode = new ProductCode { Id = 0 } });
+
+        Assert.Null(workflow.GetData<ProductCode>(nameof(ProductCode)));
+        Assert.True(workflow.IsViewValid(MobileViews.SecondarySelectProductCode));
+    }
+}

@@ -1,0 +1,137 @@
+using System.Collections.Concurrent;
+using Android.App;
+using Android.Runtime;
+using ServiceStack.Text;
+using TelviNix.Mobile.UI.Droid;
+using Xunit;
+
+namespace TelviNix.Tests.Support;
+
+/// <summary>
+/// Tests that drive the running app share one app, alone (the Android host and the IoC container are
+/// process-wide).
+/// </summary>
+[CollectionDefinition(Name, DisableParallelization = true)]
+public class AndroidAppCollection : ICollectionFixture<AndroidApp>
+{
+    public const string Name = "Android app";
+}
+
+/// <summary>
+/// The app started as stubs/AndroidHost starts it: TelviNixApp through its handle constructor, bound
+/// by the Android host stand-in (OnCreate), with its data in a temporary folder (the host makes it the
+/// process's home, so that the app's documents folder, where AndroidFileSystem keeps the databases,
+/// lies in it). The host's main thread is a thread of
+/// its own here: each call runs on it and returns once the app waits on the user, so what the app
+/// throws on its main thread fails the test.
+/// </summary>
+public sealed class AndroidApp : IDisposable
+{
+    private readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+    private readonly string dataDirectory = Directory.CreateTempSubdirectory("tnx-app-").FullName;
+    private readonly string home = Environment.GetEnvironmentVariable("HOME");
+
+    public AndroidApp()
+    {
+        new Thread(() =>
+        {
+            foreach (var action in work.GetConsumingEnumerable())
+            {
+                action();
+            }
+        }) { IsBackground = true, Name = "main" }.Start();
+
+        Bind();
+    }
+
+    /// <summary>
+    /// The app's documents folder (AndroidFileSystem.DataPath).
+    /// </summary>
+    public string DocumentsDirectory => Path.Combine(dataDirectory, "Documents");
+
+    /// <summary>
+    /// Starts the launcher activity, as the device's home screen does.
+    /// </summary>
+    public void StartLauncher() => Run(ActivityThread.StartLauncherActivity);
+
+    /// <summary>
+    /// Types into the shown text field with this id name; false when there is none or it is disabled.
+    /// </summary>
+    public bool Type(string idName, string text) => Run(() => ActivityThread.TypeText(idName, text));
+
+    /// <summary>
+    /// Taps the shown view with this id name; false when there is none or it is disabled.
+    /// </summary>
+    public bool Tap(string idName) => Run(() => ActivityThread.Tap(idName));
+
+    public void Back() => Run(ActivityThread.Back);
+
+    /// <summary>
+    /// Ends the app as the system ends its process (its dialogs and screens close) and starts it
+    /// again on the same data: a new TelviNixApp is bound.
+    /// </summary>
+    public void Restart()
+    {
+        Run(() =>
+        {
+            foreach (var dialog in Dialog.Showing.Reverse())
+            {
+                dialog.Cancel();
+            }
+
+            foreach (var activity in ActivityThread.Activities)
+            {
+                activity.Finish();
+            }
+        });
+        Bind();
+    }
+
+    /// <summary>
+    /// What the screen shows: the current activity, its views' texts, dialogs and new toasts.
+    /// </summary>
+    public string Screen => Run(ActivityThread.DescribeScreen);
+
+    /// <summary>
+    /// Stops the main thread and gives the tests after these the home folder back, and ServiceStack's
+    /// JSON defaults, which the app's start (ApiConfig.Configure) changed for the whole process. The
+    /// data folder stays: the app's storage stays installed in the process.
+    /// </summary>
+    public void Dispose()
+    {
+        work.CompleteAdding();
+        JsConfig.Reset();
+        Environment.SetEnvironmentVariable("HOME", home);
+    }
+
+    private void Bind() => Run(() => ActivityThread.BindApplication(new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), dataDirectory));
+
+    /// <summary>
+    /// Runs the action on the main thread, as the app's own code runs, and returns once the app waits
+    /// on the user.
+    /// </summary>
+    public void Run(Action action) => Run(() =>
+    {
+        action();
+        return true;
+    });
+
+    private T Run<T>(Func<T> action)
+    {
+        var done = new TaskCompletionSource<T>();
+        work.Add(() =>
+        {
+            try
+            {
+                var result = action();
+                ActivityThread.RunUntilSettled();
+                done.SetResult(result);
+            }
+            catch (Exception ex)
+            {
+                done.SetException(ex);
+            }
+        });
+        return done.Task.GetAwaiter().GetResult();
+    }
+}

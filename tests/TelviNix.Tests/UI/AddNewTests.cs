@@ -1,0 +1,90 @@
+using TelviNix.Mobile;
+using TelviNix.Mobile.Data.Repositories.Live;
+using TelviNix.Mobile.Data.Tables.Reference;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.ViewModels;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Jobs: a new cylinder is registered with its barcode, serial number and product (add new), and
+/// a bundle is made with the number of cylinders it holds (make bundle); on the review screen the
+/// barcode is checked with the server before the record is saved.
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class AddNewTests : IDisposable
+{
+    private readonly UiApp app;
+
+    public AddNewTests(AndroidApp android)
+    {
+        app = new UiApp(android);
+        app.ProductCode(3, "OX20");
+    }
+
+    public void Dispose() => app.Dispose();
+
+    private TAction Start<TAction>(int actionId, ActionSubType subType) where TAction : BaseAddNewAction
+    {
+        var action = app.Start<TAction>(actionId, subType, MobileViews.AssetDetails);
+        action.SetActionData(ActionDataType.ProductCode, IoC.Resolve<ProductCodeRepository>().Get(3));
+        action.CurrentTag = ScannedItem.WithTag("N5", EntryMethod.Scanned);
+        action.CurrentSerialNumber = "sn 5";
+        return action;
+    }
+
+    [Theory]
+    [InlineData("""{"totalRows":0,"rows":[]}""", 1, null)]
+    [InlineData("""{"totalRows":1,"rows":[{"tId":77,"tag":"N5"}]}""", 0, nameof(LocalizableStrings.BarcodeAlreadyUsed))]
+    public async Task ANewCylinderIsSavedWithItsBarcodeUnlessTheServerAlreadyHasTheBarcode(string found, int saved, string message)
+    {
+        using var server = new LoopbackHttps(_ => (200, found));
+        app.Preferences.Hostname = server.Hostname;
+        var action = Start<AddNewAction>(1, ActionSubType.AddNewWithoutLookup);
+        var screen = Screen<IAssetDetailsReviewAdapter>.Create().With("Action", action);
+        _ = new AssetDetailsReviewController(screen.Instance);
+        await screen.Run("InitializeAsync");
+
+        Assert.True(screen.Get<bool>("CanContinue"));
+        await screen.Run("Next");
+
+        Assert.Equal("/api/actions/1/assets/tags/N5", Assert.Single(server.Requests).PathAndQuery.Split('?')[0]);
+        Assert.Equal(saved, app.QueuedRecords.Count);
+        Assert.Equal(message == null ? [] : [(string)typeof(LocalizableStrings).GetProperty(message)!.GetValue(null)], screen.Messages);
+        if (saved == 1)
+        {
+            var asset = UiApp.Restore<AddNewAction>(app.QueuedRecords[0]).PrimaryAsset;
+            Assert.Equal(("N5", "SN5", "OX20"), (asset.Tag.Value, asset.SerialNumber, asset.ProductCode.Name));
+        }
+    }
+
+    [Fact]
+    public async Task ABundleIsSavedOnlyOnceTheNumberOfCylindersInItIsEntered()
+    {
+        using var server = new LoopbackHttps(_ => (200, """{"totalRows":0,"rows":[]}"""));
+        app.Preferences.Hostname = server.Hostname;
+        app.Reference(c => c.Insert(new CustomAssetInfoTypeTable { Id = CustomAssetInfoTypeIds.BundleQuantity, Name = "Bundle quantity", DataType = (int)DataType.Integer }));
+        var action = Start<MakeBundleAction>(30, ActionSubType.NotApplicable);
+        // The bundle's form holds the quantity field.
+        action.State.DynamicFormFields.Add(9, new DynamicFormFieldValue { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.BundleQuantity });
+        var screen = Screen<IReviewBundleOrPackDetailsAdapter>.Create().With("Action", action);
+        _ = new ReviewBundleOrPackDetailsController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        Assert.False(screen.Get<bool>("CanContinue"));
+
+        screen.Get<CustomAssetInfoField>("ContainedAssetQuantityField").Input.Value = "6";
+        await screen.Run("Next");
+
+        Assert.True(screen.Get<bool>("CanContinue"));
+        Assert.Equal("6", UiApp.Restore<MakeBundleAction>(Assert.Single(app.QueuedRecords)).BundleQuantity);
+    }
+}

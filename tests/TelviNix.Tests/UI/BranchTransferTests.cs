@@ -1,0 +1,89 @@
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Job: the branch loads a transfer order for another branch: each cylinder scanned is added to the
+/// order's load on the server, the order's lines show what is loaded against what is ordered, and
+/// the transfer is saved.
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class BranchTransferTests : IDisposable
+{
+    private readonly UiApp app;
+
+    public BranchTransferTests(AndroidApp android)
+    {
+        app = new UiApp(android);
+        app.ProductCode(3, "OX20");
+    }
+
+    public void Dispose() => app.Dispose();
+
+    /// <summary>The server keeps the load: two OX20 ordered, A1 loaded once the scan was accepted.</summary>
+    private LoopbackHttps Server(int addStatus, string addAnswer)
+    {
+        var loaded = false;
+        var server = new LoopbackHttps(r =>
+        {
+            if (r.Method == "POST")
+            {
+                loaded = addStatus == 200;
+                return (addStatus, addAnswer);
+            }
+
+            return (200, $$"""{"orderedAssets":[{"productCodeTId":3,"productCodeName":"OX20","shipQuantity":2}],"assets":[{{(loaded ? """{"tag":"A1","productCodeTId":3,"productCodeName":"OX20"}""" : "")}}]}""");
+        });
+        app.Preferences.Hostname = server.Hostname;
+        return server;
+    }
+
+    private async Task<Screen<IBranchTransferEnterAssetsAdapter>> OpenLoad()
+    {
+        var action = app.Start<BranchTransferSendAction>(60, ActionSubType.NotApplicable, MobileViews.EnterAssets);
+        action.Order = new Order { Id = 5, OrderNumber = "BT1", IsBranchTransfer = true };
+        var screen = Screen<IBranchTransferEnterAssetsAdapter>.Create().With("Action", action);
+        _ = new BranchTransferSendEnterAssetsController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        return screen;
+    }
+
+    private static LoadLineItem Line(Screen<IBranchTransferEnterAssetsAdapter> screen) =>
+        Assert.Single(screen.Component<ILoadItemsGridComponentAdapter>("LoadItemsGridComponent").Get<IEnumerable<LoadLineItem>>("LineItems"));
+
+    [Fact]
+    public async Task CylindersLoadedOnTheServerCountAgainstTheOrderAndTheTransferIsSaved()
+    {
+        using var server = Server(200, """{"assetTId":11,"tag":"A1","serialNumber":"SN11","productCode":{"tId":3,"mId":"OX20"}}""");
+        var screen = await OpenLoad();
+        Assert.False(screen.Get<bool>("CanContinue"));
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        await screen.Run("Next");
+
+        Assert.Equal(("POST", "/api/branchtransfers/send/BT1/assets"), (server.Requests[1].Method, server.Requests[1].PathAndQuery));
+        Assert.Equal((2m, 1m), (Line(screen).OrderedQuantity, Line(screen).ActualQuantity));
+        Assert.Equal("BT1", UiApp.Restore<BranchTransferSendAction>(Assert.Single(app.QueuedRecords)).Order.OrderNumber);
+    }
+
+    [Fact]
+    public async Task ACylinderTheServerRefusesIsNotLoadedAndTheServersReasonIsShown()
+    {
+        using var server = Server(400, """{"responseStatus":{"errorCode":"Closed","message":"Order BT1 is closed"}}""");
+        var screen = await OpenLoad();
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+
+        Assert.Equal(["Order BT1 is closed"], screen.Messages);
+        Assert.Equal(0m, Line(screen).ActualQuantity);
+        Assert.False(screen.Get<bool>("CanContinue"));
+    }
+}

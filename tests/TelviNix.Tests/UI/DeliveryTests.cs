@@ -1,0 +1,106 @@
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Job: the driver delivers to a customer, scanning the fulls shipped and the empties taken back on
+/// the delivery list (ship or return mode), and saves the delivery.
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class DeliveryTests : IDisposable
+{
+    private readonly UiApp app;
+
+    public DeliveryTests(AndroidApp android)
+    {
+        app = new UiApp(android);
+        app.ProductCode(3, "OX20");
+        app.Asset(11, "A1", 3);
+        app.Asset(12, "B2", 3, holderId: 40);
+    }
+
+    public void Dispose() => app.Dispose();
+
+    private async Task<Screen<IDeliveryListAdapter>> OpenDeliveryList(DeliveryAction action)
+    {
+        var screen = Screen<IDeliveryListAdapter>.Create().With("Action", action);
+        _ = new DeliveryListController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        return screen;
+    }
+
+    [Fact]
+    public async Task ShippedAndReturnedCylindersAreSavedWithTheDelivery()
+    {
+        var action = app.Start<DeliveryAction>(3, ActionSubType.StandardDelivery, MobileViews.DeliveryScan);
+        action.Holder = new Holder { TId = 40, MId = "C40", Name = "Acme" };
+        var screen = await OpenDeliveryList(action);
+
+        await screen.Run("HardwareScanReceived", "a1", TagType.Barcode);
+        await screen.Run("Return");
+        await screen.Run("HardwareScanReceived", "B2", TagType.Barcode);
+        await screen.Run("Next");
+
+        var record = Assert.Single(app.QueuedRecords);
+        Assert.Equal("A1", Assert.Single(record.Assets, a => a.IsShip).Tag.Value);
+        Assert.Equal("B2", Assert.Single(record.Assets, a => a.IsReturn).Tag.Value);
+        Assert.Equal(40, UiApp.Restore<DeliveryAction>(record).Holder.TId);
+        Assert.True(app.Navigation.Called(nameof(INavigationProvider.FinishAction)));
+    }
+
+    [Theory]
+    [InlineData(200, 0)]
+    [InlineData(500, 1)]
+    public async Task ADeliverySyncedAtOnceGoesToTheServerOrIsQueuedWhenTheServerFails(int status, int queued)
+    {
+        using var server = new LoopbackHttps(_ => (status, status == 200 ? "{}" : "{\"ResponseStatus\":{\"Message\":\"down\"}}"));
+        app.Preferences.Hostname = server.Hostname;
+        var action = app.Start<DeliveryAction>(3, ActionSubType.StandardDelivery, MobileViews.DeliveryScan);
+        action.Holder = new Holder { TId = 40, MId = "C40", Name = "Acme" };
+        action.PreferImmediateSync = true;
+        var screen = await OpenDeliveryList(action);
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        await screen.Run("Next");
+
+        var request = Assert.Single(server.Requests);
+        Assert.Equal("POST", request.Method);
+        Assert.Equal("/api/deliveries", request.PathAndQuery);
+        Assert.Contains("\"tag\":{\"value\":\"A1\",\"entryMethod\":\"Scanned\"}", request.Body);
+        Assert.Contains("\"direction\":\"Delivered\"", request.Body);
+        Assert.Equal(queued, app.QueuedRecords.Count);
+    }
+
+    [Theory]
+    [InlineData(false, true)]
+    [InlineData(true, false)]
+    public async Task ACylinderScannedAgainIsRefusedInTheSameModeAndSwitchedInTheOther(bool switchToReturn, bool shipped)
+    {
+        var action = app.Start<DeliveryAction>(3, ActionSubType.StandardDelivery, MobileViews.DeliveryScan);
+        var screen = await OpenDeliveryList(action);
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        if (switchToReturn)
+        {
+            await screen.Run("Return");
+        }
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+
+        var asset = Assert.Single(action.Assets);
+        Assert.Equal(shipped, asset.IsShip);
+        var expected = switchToReturn
+            ? LocalizableStrings.SwitchedModeWarningMessage.FormatUsing(asset.DisplayName, LocalizableStrings.ModeReturn)
+            : LocalizableStrings.AssetAlreadyAdded.FormatUsing(asset.DisplayName);
+        Assert.Equal(expected, Assert.Single(screen.Messages));
+    }
+}

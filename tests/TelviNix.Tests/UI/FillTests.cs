@@ -1,0 +1,119 @@
+using TelviNix.Mobile;
+using TelviNix.Mobile.Data.Repositories.Live;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Jobs: the filler fills cylinders for a chosen product code and lot (normal fill), or fills a
+/// rack of an asset family, each cylinder looked up on the server (rack fill).
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class FillTests : IDisposable
+{
+    private const string FoundA1 = """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","productCode":{"tId":3,"mId":"OX20"}}]}""";
+
+    private readonly UiApp app;
+
+    public FillTests(AndroidApp android)
+    {
+        app = new UiApp(android);
+        app.ProductCode(3, "OX20");
+        app.Asset(11, "A1", 3);
+    }
+
+    public void Dispose() => app.Dispose();
+
+    private static async Task<Screen<IEnterAssetsAdapter>> OpenEnterAssets(BaseAction action)
+    {
+        var screen = Screen<IEnterAssetsAdapter>.Create().With("Action", action);
+        _ = new EnterAssetsController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        return screen;
+    }
+
+    [Fact]
+    public async Task CylindersFilledForTheChosenProductAndLotAreSaved()
+    {
+        var action = app.Start<FillAction>(2, ActionSubType.NormalFill, MobileViews.EnterAssets);
+        action.SetActionData(ActionDataType.ProductCode, IoC.Resolve<ProductCodeRepository>().Get(3));
+        action.LotNumber = ScannedItem.WithTag("LOT7");
+        var screen = await OpenEnterAssets(action);
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        await screen.Run("Next");
+
+        var fill = UiApp.Restore<FillAction>(Assert.Single(app.QueuedRecords));
+        Assert.Equal(11, Assert.Single(fill.Assets).AssetId);
+        Assert.Equal("LOT7", fill.LotNumber.Tag.Value);
+        Assert.Equal("OX20", fill.GetActionData(ActionDataType.ProductCode).Name);
+    }
+
+    [Fact]
+    public async Task ARackFillLooksEachCylinderUpOnTheServerForTheRackAndFamily()
+    {
+        using var server = new LoopbackHttps(_ => (200, FoundA1));
+        app.Preferences.Hostname = server.Hostname;
+        var screen = await OpenEnterAssets(StartRackFill());
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        await screen.Run("Next");
+
+        Assert.Contains("/actions/2/assets/tags/A1", Assert.Single(server.Requests).PathAndQuery);
+        var fill = UiApp.Restore<FillAction>(Assert.Single(app.QueuedRecords));
+        Assert.Equal(11, Assert.Single(fill.Assets).AssetId);
+        Assert.Equal(4, fill.Rack.Id);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public async Task WhenTheServerCannotAnswerARackFillTakesTheTagAsAnUnknownCylinder(bool online)
+    {
+        using var server = new LoopbackHttps(_ => (500, """{"responseStatus":{"message":"Lookup failed"}}"""));
+        app.Preferences.Hostname = server.Hostname;
+        app.Network.IsOnline = online;
+        var action = StartRackFill();
+        var screen = await OpenEnterAssets(action);
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+
+        var asset = Assert.Single(action.Assets);
+        Assert.Null(asset.AssetId);
+        Assert.Equal("A1", asset.Tag.Value);
+        Assert.Equal(online ? 1 : 0, server.Requests.Count);
+    }
+
+    [Theory]
+    [InlineData(200, """{"totalRows":0,"rows":[]}""", nameof(LocalizableStrings.AssetLookupAssetNotFoundMessage))]
+    [InlineData(200, """{"totalRows":2,"rows":[{"tId":11,"tag":"A1"},{"tId":12,"tag":"A1"}]}""", nameof(LocalizableStrings.AssetLookupMoreThanOneAssetFoundMessage))]
+    [InlineData(200, """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","message":"Cylinder condemned"}]}""", "Cylinder condemned")]
+    public async Task ARackFillRefusesACylinderThatTheServerDoesNotFindOnce(int status, string body, string message)
+    {
+        using var server = new LoopbackHttps(_ => (status, body));
+        app.Preferences.Hostname = server.Hostname;
+        var screen = await OpenEnterAssets(StartRackFill());
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+
+        Assert.Empty(AppData.CurrentAction.Assets);
+        Assert.Equal(typeof(LocalizableStrings).GetProperty(message)?.GetValue(null) ?? message, Assert.Single(screen.Messages));
+    }
+
+    private FillAction StartRackFill()
+    {
+        var action = app.Start<FillAction>(2, ActionSubType.RackFill, MobileViews.EnterAssets);
+        action.Rack = new Rack { Id = 4, Name = "R4" };
+        action.AssetFamily = new AssetFamily { Id = 6, Name = "Oxygen" };
+        return action;
+    }
+}

@@ -1,0 +1,103 @@
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Infrastructure.Printing;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Job: the filler prints the labels of a filled lot on the label printer; once printed, the
+/// printing is recorded on the server and the action ends.
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class PrintLotLabelsTests : IDisposable
+{
+    private readonly UiApp app;
+    private readonly LoopbackHttps server = new(_ => (200, "{}"));
+    private readonly List<PrintJob> printed = new();
+
+    public PrintLotLabelsTests(AndroidApp android)
+    {
+        app = new UiApp(android, new DeviceConfig { LotLabelZPL = "^XA^FD{LotNumberWithLabel}^FS^FD{Counter}^FS^XZ" });
+        app.Preferences.Hostname = server.Hostname;
+        app.Preferences.SetLabelPrinterAsync(new TcpPrinterInfo("127.0.0.1", 9100, PrinterLanguage.Zebra)).GetAwaiter().GetResult();
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+        app.Dispose();
+    }
+
+    private async Task<Screen<IPrintLotLabelsAdapter>> OpenLabels(PrintResult printResult, PrintableLabelQuantity labels)
+    {
+        // The print screen sends the jobs to the printer and reports how it went.
+        app.Navigation.On(nameof(INavigationProvider.ShowModalAsync), args =>
+        {
+            printed.AddRange((PrintJob[])args[3]);
+            return Task.FromResult(printResult);
+        });
+        var action = app.Start<PrintLotLabelsAction>(70, ActionSubType.PrintLotLabelsStandard, MobileViews.SelectPrinter);
+        action.SelectedLot = new PrintableLot { LotNumber = "L-100", AssetQuantity = 2 };
+        action.PrintableLabelQuantities = [labels];
+        var screen = Screen<IPrintLotLabelsAdapter>.Create().With("Action", action);
+        _ = new PrintLotLabelsController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        return screen;
+    }
+
+    private static PrintableLabelQuantity LotLabels(int print, int reprint = 0, int printedBefore = 0) => new()
+    {
+        LabelType = LotLabelType.Lot, TotalAssetQuantity = 2, PrintedQuantity = printedBefore, PrintQuantity = print, ReprintQuantity = reprint,
+        LabelData = new LotLabelData { ProductCodeId = 3, LotNumber = "L-100", ProductCodeName = "OX20", ProductDescription = "Oxygen" }
+    };
+
+    [Fact]
+    public async Task TheLotsLabelsArePrintedAndThePrintingIsRecorded()
+    {
+        var screen = await OpenLabels(PrintResult.Success, LotLabels(print: 2));
+
+        await screen.Run("PrintLotLabels");
+
+        Assert.Equal(["^XA^FDLot: L-100^FS^FD1 of 2^FS^XZ", "^XA^FDLot: L-100^FS^FD2 of 2^FS^XZ"], printed.Select(j => j.StringData));
+        var record = Assert.Single(server.Requests);
+        Assert.Equal("POST", record.Method);
+        Assert.Contains("\"rampLot\":\"L-100\"", record.Body);
+        Assert.Contains("\"printQuantity\":2", record.Body);
+        Assert.True(app.Navigation.Called(nameof(INavigationProvider.FinishAction)));
+    }
+
+    [Theory]
+    [InlineData(PrintResult.UnableToConnect, 1, nameof(LocalizableStrings.UnableToConnectToPrinterMessage))]
+    [InlineData(PrintResult.UnableToVerifyCompletion, 1, nameof(LocalizableStrings.UnableToVerifyPrintJobCompletedMessage))]
+    public async Task APrintThatMayHaveFailedIsRecordedOnlyWhenItMayHaveReachedThePrinter(PrintResult result, int jobs, string message)
+    {
+        var screen = await OpenLabels(result, LotLabels(print: 1));
+        screen.Confirm = false;
+
+        await screen.Run("PrintLotLabels");
+
+        Assert.Equal(jobs, printed.Count);
+        Assert.Equal(result == PrintResult.UnableToConnect ? 0 : 1, server.Requests.Count);
+        Assert.Equal(typeof(LocalizableStrings).GetProperty(message)!.GetValue(null), screen.Messages[0]);
+    }
+
+    [Fact]
+    public async Task AReprintNeedsAReasonBeforeAnythingIsPrinted()
+    {
+        var screen = await OpenLabels(PrintResult.Success, LotLabels(print: 0, reprint: 1, printedBefore: 2));
+
+        await screen.Run("PrintLotLabels");
+
+        Assert.Empty(printed);
+        Assert.Equal([LocalizableStrings.MissingReprintReasonCodeErrorMessage], screen.Messages);
+    }
+}

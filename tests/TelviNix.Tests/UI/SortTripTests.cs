@@ -1,0 +1,82 @@
+using TelviNix.Mobile.Data.Tables.Reference;
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Job: the warehouse sorts (picks) a trip; where the picked quantity of a product differs from the
+/// trip's orders, a difference reason code is chosen before the sort is saved.
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class SortTripTests : IDisposable
+{
+    private readonly UiApp app;
+    private readonly LoopbackHttps server;
+
+    public SortTripTests(AndroidApp android)
+    {
+        app = new UiApp(android);
+        app.ProductCode(3, "OX20");
+        // Two OX20 ordered on the trip, one picked.
+        server = new LoopbackHttps(r => (200, r.PathAndQuery.StartsWith("/api/trips/T100/orders")
+            ? """{"totalRows":1,"rows":[{"tId":1,"orderNumber":"O1","customer":{"tId":40,"mId":"C40","name":"Acme"},"lineItems":[{"productCode":{"tId":3,"mId":"OX20","name":"Oxygen"},"orderQuantity":2}],"hardGoods":[]}]}"""
+            : """{"assets":[{"tag":"A1","productCodeTId":3,"productCodeName":"OX20"}]}"""));
+        app.Preferences.Hostname = server.Hostname;
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+        app.Dispose();
+    }
+
+    private async Task<(SortTripAction, Screen<IBaseItemsNotMatchingAdapter>)> OpenItemsNotMatching()
+    {
+        var action = app.Start<SortTripAction>(84, ActionSubType.NotApplicable, MobileViews.SortTripReviewItems);
+        action.Trip = new Trip { TripNumber = "T100", TruckId = 9 };
+        var screen = Screen<IBaseItemsNotMatchingAdapter>.Create().With("Action", action);
+        _ = new SortTripItemsNotMatchingController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        return (action, screen);
+    }
+
+    [Fact]
+    public async Task AShortPickNeedsAReasonCodeWhichIsSavedWithTheSort()
+    {
+        var shortPick = new DifferenceReasonCode { Id = 5, Code = "SHORT", Type = DifferenceReasonCodeType.SortTrip };
+        app.Navigation.On(nameof(INavigationProvider.ShowModalAsync), _ => Task.FromResult(shortPick));
+        var (_, screen) = await OpenItemsNotMatching();
+        var grid = screen.Component<ILoadItemsGridComponentAdapter>("LoadItemsGridComponent");
+        var line = Assert.Single(grid.Get<IEnumerable<LoadLineItem>>("LineItems"));
+        Assert.Equal((2m, 1m), (line.OrderedQuantity, line.ActualQuantity));
+        Assert.False(screen.Get<bool>("CanContinue"));
+
+        await grid.Run("LineItemSelected", line);
+        await screen.Run("Next");
+
+        Assert.True(screen.Get<bool>("CanContinue"));
+        var sort = UiApp.Restore<SortTripAction>(Assert.Single(app.QueuedRecords));
+        Assert.Equal("SHORT", sort.GetReasonCode(new ProductCode { Id = 3 }).Code);
+        Assert.Equal("T100", sort.TripNumber);
+    }
+
+    [Theory]
+    [InlineData(false, false)]
+    [InlineData(true, true)]
+    public async Task AProductMarkedAsNeedingNoReasonCanBeShortPickedWithoutOne(bool reasonNotRequired, bool canContinue)
+    {
+        app.Reference(c => c.Insert(new CustomInfoTable { Id = 1, ItemId = 3, TypeId = 355, BooleanValue = reasonNotRequired }));
+
+        var (_, screen) = await OpenItemsNotMatching();
+
+        Assert.Equal(canContinue, screen.Get<bool>("CanContinue"));
+    }
+}

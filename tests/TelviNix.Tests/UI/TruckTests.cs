@@ -1,0 +1,100 @@
+using TelviNix.Mobile.Infrastructure;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Tests.Support;
+using TelviNix.Tests.UI.Host;
+using Xunit;
+
+namespace TelviNix.Tests.UI;
+
+/// <summary>
+/// Jobs: the driver loads cylinders onto the truck (each one checked with the server), and unloads
+/// the truck against what the server expects back from the trip.
+/// </summary>
+[Collection(UiAppCollection.Name)]
+public class TruckTests : IDisposable
+{
+    private readonly UiApp app;
+
+    public TruckTests(AndroidApp android)
+    {
+        app = new UiApp(android);
+        app.ProductCode(3, "OX20");
+        app.Asset(11, "A1", 3);
+    }
+
+    public void Dispose() => app.Dispose();
+
+    [Fact]
+    public async Task LoadedCylindersAreCheckedOnlineAndTheLoadIsSentForTheTruckAndBranch()
+    {
+        using var server = new LoopbackHttps(r => (200, r.Method == "GET"
+            ? """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","productCode":{"tId":3,"mId":"OX20"}}]}"""
+            : "{}"));
+        app.Preferences.Hostname = server.Hostname;
+        var action = app.Start<LoadTruckAction>(55, ActionSubType.LoadTruckOnline, MobileViews.EnterAssets);
+        action.Truck = new Truck { TId = 9, Name = "T9" };
+        action.PreferImmediateSync = true;
+        var screen = Screen<ILoadTruckEnterAssetsAdapter>.Create().With("Action", action);
+        _ = new LoadTruckEnterAssetsController(screen.Instance);
+        await screen.Run("InitializeAsync");
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        await screen.Run("Next");
+
+        Assert.Equal("/api/actions/55/assets/tags/A1", server.Requests[0].PathAndQuery.Split('?')[0]);
+        var load = server.Requests[1];
+        Assert.Equal("/api/trucks/9/load", load.PathAndQuery);
+        Assert.Contains("\"locationTId\":3", load.Body);
+        Assert.Contains("\"value\":\"A1\"", load.Body);
+        Assert.Empty(app.QueuedRecords);
+    }
+
+    [Fact]
+    public async Task UnloadedCylindersAreCountedAgainstTheTripsExpectedReturns()
+    {
+        using var server = new LoopbackHttps(_ => (200, """{"expectedAssets":[{"productCodeTId":3,"quantity":5}]}"""));
+        app.Preferences.Hostname = server.Hostname;
+        var (action, screen) = await OpenUnload();
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+        var grid = screen.Component<ILoadItemsGridComponentAdapter>("LoadItemsGridComponent");
+        var line = Assert.Single(grid.Get<IEnumerable<LoadLineItem>>("LineItems"));
+        await screen.Run("Next");
+
+        Assert.Equal("/api/trucks/9/trips/T100/expectedunload", server.Requests[0].PathAndQuery);
+        Assert.Equal((5m, 1m), (line.OrderedQuantity, line.ActualQuantity));
+        var unload = UiApp.Restore<UnloadTruckAction>(Assert.Single(app.QueuedRecords));
+        Assert.Equal(11, Assert.Single(unload.Assets).AssetId);
+        Assert.Equal("T100", unload.TripNumber);
+    }
+
+    [Fact]
+    public async Task NoCylinderIsUnloadedUntilTheExpectedReturnsAreLoaded()
+    {
+        using var server = new LoopbackHttps(_ => (500, "{}"));
+        app.Preferences.Hostname = server.Hostname;
+        var (action, screen) = await OpenUnload();
+
+        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
+
+        Assert.Empty(action.Assets);
+        Assert.Equal([LocalizableStrings.RetrieveExpectedInventoryFailure, LocalizableStrings.UnableToAddAssetsDataNotLoaded], screen.Messages);
+        Assert.False(screen.Get<bool>("CanContinue"));
+    }
+
+    private async Task<(UnloadTruckAction, Screen<IUnloadTruckEnterAssetsAdapter>)> OpenUnload()
+    {
+        var action = app.Start<UnloadTruckAction>(56, ActionSubType.UnloadTruckOnlineWithTripNumber, MobileViews.EnterAssets);
+        action.Truck = new Truck { TId = 9, Name = "T9" };
+        action.Trip = new Trip { TripNumber = "T100", TruckId = 9 };
+        var screen = Screen<IUnloadTruckEnterAssetsAdapter>.Create().With("Action", action);
+        _ = new UnloadTruckEnterAssetsController(screen.Instance);
+        await screen.Run("InitializeAsync");
+        return (action, screen);
+    }
+}
