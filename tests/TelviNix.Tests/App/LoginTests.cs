@@ -20,7 +20,7 @@ public class LoginTests : IDisposable
     /// <summary>
     /// The server of a user who signs in with a password (no single sign-on).
     /// </summary>
-    private static (int, string) PasswordUserServer(string request) => request switch
+    private static LoopbackHttps.Response PasswordUserServer(LoopbackHttps.Request request) => $"{request.Method} {request.PathAndQuery}" switch
     {
         "GET /api/tokens/singlesignon/jo" => (200, """{"SingleSignOnEnabled":false}"""),
         "POST /api/tokens/basic" => (200, """{"Token":"t1","LogoutToken":"l1","SessionId":"s1","Expires":"2099-01-01T00:00:00Z"}"""),
@@ -52,7 +52,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void LoggingInWithAPasswordReachesHome()
     {
-        using var server = new AppServer(PasswordUserServer);
+        using var server = new LoopbackHttps(PasswordUserServer);
         InstalledDatabases.Install(app.DocumentsDirectory);
         Preferences.Hostname = server.Hostname;
         app.StartLauncher();
@@ -64,14 +64,14 @@ public class LoginTests : IDisposable
         Assert.True(app.Tap("password_login_button"));
 
         Assert.StartsWith("== HomeActivity", app.Screen);
-        Assert.Contains(server.Requests, r => r.Request == "POST /api/tokens/basic" && r.Body.Contains("\"password\":\"secret\""));
+        Assert.Contains(server.Requests, r => (r.Method, r.PathAndQuery) == ("POST", "/api/tokens/basic") && r.Body.Contains("\"password\":\"secret\""));
         Assert.Equal((7, "t1"), (Preferences.AuthenticationSession.UserId, Preferences.AuthenticationSession.Token));
     }
 
     [Fact]
     public void ClosingThePasswordScreenReturnsToLoginSignedOut()
     {
-        using var server = new AppServer(PasswordUserServer);
+        using var server = new LoopbackHttps(PasswordUserServer);
         Preferences.Hostname = server.Hostname;
         app.StartLauncher();
         app.Type("username_field", "jo");
@@ -82,7 +82,7 @@ public class LoginTests : IDisposable
         var screen = app.Screen;
         Assert.StartsWith("== LoginActivity", screen);
         Assert.DoesNotContain("dialog:", screen);
-        Assert.DoesNotContain(server.Requests, r => r.Request == "POST /api/tokens/basic");
+        Assert.DoesNotContain(server.Requests, r => (r.Method, r.PathAndQuery) == ("POST", "/api/tokens/basic"));
         Assert.Null(Preferences.AuthenticationSession);
     }
 }

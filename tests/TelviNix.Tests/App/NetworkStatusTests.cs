@@ -1,5 +1,5 @@
-using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.UI.Droid.Infrastructure;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.App;
@@ -18,7 +18,7 @@ public class NetworkStatusTests
     [InlineData(false, 1, false)]
     public void SimulatedOfflineOverridesTheDevicesConnection(bool deviceOnline, int toggles, bool online)
     {
-        var status = new AndroidNetworkStatusProvider(new DeviceNetwork(deviceOnline));
+        var status = new AndroidNetworkStatusProvider(new HostNetwork { IsOnline = deviceOnline });
 
         for (var i = 0; i < toggles; i++)
         {
@@ -26,19 +26,5 @@ public class NetworkStatusTests
         }
 
         Assert.Equal((online, !online), (status.IsOnline, status.IsOffline));
-    }
-
-    /// <summary>
-    /// The device's connection as the system reports it.
-    /// </summary>
-    private sealed class DeviceNetwork(bool online) : INetworkStatusMonitor
-    {
-        public bool IsOnline => online;
-
-        public bool IsOffline => !online;
-
-        public void StartMonitoringNetwork(Action onNetworkStatusChange) => throw new NotSupportedException();
-
-        public void StopMonitoringNetwork() => throw new NotSupportedException();
     }
 }

@@ -43,17 +43,4 @@ public class PreferencesTests : IDisposable
         app.StartLauncher();
         Assert.Contains("tnx.test:8443", app.Screen);
     }
-
-    /// <summary>
-    /// Without a stored server the app calls config.json's DefaultHostname (localhost).
-    /// </summary>
-    [Theory]
-    [InlineData("", "localhost")]
-    [InlineData("tnx.test", "tnx.test")]
-    public void TheServerIsTheStoredHostElseTheConfiguredDefault(string stored, string server)
-    {
-        Preferences.Hostname = stored;
-
-        Assert.Equal($"https://{server}/api/", Preferences.ServerConfig.BaseUrl);
-    }
 }

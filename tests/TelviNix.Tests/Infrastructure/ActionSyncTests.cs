@@ -3,7 +3,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -12,7 +12,7 @@ namespace TelviNix.Tests.Infrastructure;
 /// Keeping finished actions on the device and sending them to the server (PersistedAction.Store,
 /// ActionManager, ActionCache, DeferredActionCache, CrashRecoveryCache, ActionRepository).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public sealed class ActionSyncTests : IDisposable
 {
     private const string Workflows = """
@@ -21,17 +21,17 @@ public sealed class ActionSyncTests : IDisposable
 
     private const string ExpiredToken = """{ "responseStatus": { "errorCode": "ExpiredToken", "message": "Token expired" } }""";
 
-    private readonly InfraHost host;
+    private readonly AppHost host;
     private readonly AuthenticationSession session;
-    private readonly HttpsLoopback server;
-    private Func<HttpsLoopback.Request, (int, string)> answer = _ => (200, "{}");
+    private readonly LoopbackHttps server;
+    private Func<LoopbackHttps.Request, (int, string)> answer = _ => (200, "{}");
 
-    public ActionSyncTests(InfraHost host)
+    public ActionSyncTests(AppHost host)
     {
         this.host = host;
         host.Reset();
         session = host.SignIn();
-        server = new HttpsLoopback(r => answer(r));
+        server = new LoopbackHttps(r => answer(r));
         host.Preferences.Hostname = server.Hostname;
         IoC.Register<IWorkflowRepository>(new BundledWorkflowRepository(IoC.Resolve<IDeviceConfigManager>(), Workflows));
     }
@@ -60,8 +60,8 @@ public sealed class ActionSyncTests : IDisposable
         Assert.True(result.Success);
         Assert.Equal(1, result.ItemsSynced);
         var request = Assert.Single(server.Requests);
-        Assert.Equal(("POST", "/api/records/sync"), (request.Method, request.Path));
-        Assert.Contains("\"ActionTId\":40", request.Body.Replace(" ", ""));
+        Assert.Equal(("POST", "/api/records/sync"), (request.Method, request.PathAndQuery));
+        Assert.Contains("\"actionTId\":40", request.Body.Replace(" ", ""));
         Assert.Equal(new[] { (1, 1) }, progress);
         Assert.Equal(0, ActionManager.UnpushedActionCountForCurrentUser);
     }
@@ -95,7 +95,7 @@ public sealed class ActionSyncTests : IDisposable
         Assert.Equal(SyncErrorType.Unauthorized, result.ErrorType);
         Assert.Single(server.Requests);
         Assert.Equal(2, Queue.Load().Count());
-        Assert.Contains(nameof(INavigationProvider.Logout), host.Navigation.Calls);
+        Assert.True(host.Navigation.Called(nameof(INavigationProvider.Logout)));
     }
 
     [Fact]

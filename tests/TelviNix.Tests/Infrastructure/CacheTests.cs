@@ -3,7 +3,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -12,14 +12,14 @@ namespace TelviNix.Tests.Infrastructure;
 /// What the device keeps between screens and sessions (FileCache and its caches of completed
 /// deliveries, payments, truck inventory and actions; PersistentStack).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class CacheTests
 {
     private const string Server = "https://127.0.0.1:9/api/";
 
-    private readonly InfraHost host;
+    private readonly AppHost host;
 
-    public CacheTests(InfraHost host)
+    public CacheTests(AppHost host)
     {
         this.host = host;
         host.Reset(new DeviceConfig { HoursToStoreCompletedDeliveries = 48, HoursToStoreCompletedPayments = 24 });

@@ -2,7 +2,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -11,8 +11,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// Printing the receipt of a customer audit (CustomerAuditAction through
 /// ThermalCustomerAuditReceiptService, CustomerAuditReceiptTemplateDocumentPopulator and its tag values).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class CustomerAuditReceiptTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class CustomerAuditReceiptTests(AppHost host)
 {
     [Fact]
     public void The_receipt_shows_the_customer_the_counted_quantity_of_each_product_and_the_signer()

@@ -3,7 +3,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -13,8 +13,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// DeliveryReceiptTemplateDocumentFactory, DeliveryReceiptTemplateDocumentPopulator and the delivery
 /// tag values).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class DeliveryReceiptTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class DeliveryReceiptTests(AppHost host)
 {
     private const string Template =
         "{HEAD}{HOLDERNAME|0|20|L}{CR|1}{/HEAD}" +
@@ -54,24 +54,15 @@ public class DeliveryReceiptTests(InfraHost host)
     }
 
     [Fact]
-    public void A_direction_with_no_assets_prints_no_section()
-    {
-        var action = Delivery(Template, ("T-1", Oxygen, true));
-
-        action.BeforeSave();
-
-        Assert.DoesNotContain("RETURNED", action.CachedFormattedPrintContent);
-        Assert.Contains("OUT   1 IN   0", action.CachedFormattedPrintContent);
-    }
-
-    [Fact]
-    public void The_receipt_text_is_kept_with_the_record_before_it_is_saved()
+    public void The_receipt_text_is_kept_with_the_record_before_it_is_saved_without_a_section_for_a_direction_with_no_assets()
     {
         var action = Delivery(Template, ("T-1", Oxygen, true));
 
         action.BeforeSave();
 
         Assert.Contains("T-1   OX300", action.CachedFormattedPrintContent);
+        Assert.DoesNotContain("RETURNED", action.CachedFormattedPrintContent);
+        Assert.Contains("OUT   1 IN   0", action.CachedFormattedPrintContent);
     }
 
     [Fact]
@@ -91,7 +82,7 @@ public class DeliveryReceiptTests(InfraHost host)
     public void A_template_override_assigned_to_the_home_location_replaces_only_the_sections_it_sets(int assignedLocation, string expectedFirstRow)
     {
         var action = Delivery(Template, ("T-1", Oxygen, true));
-        host.Seed(c =>
+        host.Reference(c =>
         {
             c.Insert(new DeliveryReceiptTemplateOverrideTable { Id = 1, Content = "{HEAD}{LITERAL|0|10|L|BRANCH 3}{CR|1}{/HEAD}" });
             c.Execute("insert into DeliveryReceiptTemplateOverrideAssignedLocations values (1, ?)", assignedLocation);

@@ -2,7 +2,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -11,8 +11,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// Printing the document of a server-configured action from the action's own template
 /// (GenericAction through ThermalGenericActionDocumentService and GenericActionTagValueRetriever).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class GenericActionDocumentTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class GenericActionDocumentTests(AppHost host)
 {
     [Fact]
     public void The_document_lists_the_actions_assets_by_product_code_with_the_chosen_values()

@@ -4,7 +4,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using Location = Microsoft.Maui.Devices.Sensors.Location;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 using Geolocation = TelviNix.Mobile.Models.Geolocation;
 
@@ -14,8 +14,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// Recording where the user was during an action (GeolocationSelector, GeolocationService,
 /// GeolocationServiceFactory).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class GeolocationTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class GeolocationTests(AppHost host)
 {
     private static readonly DateTime Now = new(2024, 3, 5, 12, 0, 0);
 

@@ -4,7 +4,7 @@ using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing.Documents.Delivery;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -12,10 +12,10 @@ namespace TelviNix.Tests.Infrastructure;
 /// <summary>
 /// The app's service wiring (IoC, IoC.RegisterSharedDependencies with TelviNixApp's own registrations).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class IoCTests
 {
-    public IoCTests(InfraHost host) => host.Reset();
+    public IoCTests(AppHost host) => host.Reset();
 
     [Theory]
     [InlineData(typeof(AppData))]

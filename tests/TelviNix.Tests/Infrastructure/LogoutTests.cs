@@ -3,7 +3,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -12,20 +12,20 @@ namespace TelviNix.Tests.Infrastructure;
 /// Logging out (SessionManager.Logout): what the device forgets, what it keeps for later and what it
 /// tells the user.
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class LogoutTests
 {
-    private readonly InfraHost host;
-    private readonly HostRecorder<ILocalNotificationProvider> notifications = HostRecorder<ILocalNotificationProvider>.Create();
-    private readonly HostRecorder<IPushNotificationRegistrationService> push = HostRecorder<IPushNotificationRegistrationService>.Create();
+    private readonly AppHost host;
+    private readonly HostDouble<ILocalNotificationProvider> notifications = HostDouble<ILocalNotificationProvider>.Create();
+    private readonly HostDouble<IPushNotificationRegistrationService> push = HostDouble<IPushNotificationRegistrationService>.Create();
 
-    public LogoutTests(InfraHost host)
+    public LogoutTests(AppHost host)
     {
         this.host = host;
         host.Reset();
         IoC.Register(notifications.Instance);
         IoC.Register(push.Instance);
-        IoC.Register(HostRecorder<IScheduler>.Create().Instance);
+        IoC.Register(HostDouble<IScheduler>.Create().Instance);
     }
 
     [Fact]
@@ -44,11 +44,11 @@ public class LogoutTests
         Assert.Null(host.Preferences.AuthenticationSession);
         Assert.Equal("logout-1", host.Preferences.CurrentLogoutToken);
         Assert.Null(host.Preferences.AzureNotificationHubListenConnectionString);
-        Assert.Contains(nameof(IPushNotificationRegistrationService.DeleteRegistration), push.Calls);
+        Assert.True(push.Called(nameof(IPushNotificationRegistrationService.DeleteRegistration)));
         Assert.False(IoC.Resolve<IDatabaseManager>().DatabasesInstalled);
         Assert.True(new UnfinishedActionStack().None());
         Assert.Empty(IoC.Resolve<CrashRecoveryCache>().Load());
-        Assert.DoesNotContain(nameof(ILocalNotificationProvider.NotifyPersistent), notifications.Calls);
+        Assert.False(notifications.Called(nameof(ILocalNotificationProvider.NotifyPersistent)));
     }
 
     [Fact]
@@ -59,8 +59,8 @@ public class LogoutTests
 
         await IoC.Resolve<SessionManager>().Logout();
 
-        var index = notifications.Calls.IndexOf(nameof(ILocalNotificationProvider.NotifyPersistent));
-        Assert.Equal((PersistNotificationChannels.UnpushedRecords, 1), ((PersistNotificationChannels)notifications.Arguments[index][2], (int)notifications.Arguments[index][3]));
+        var notified = notifications.CallsTo(nameof(ILocalNotificationProvider.NotifyPersistent))[0];
+        Assert.Equal((PersistNotificationChannels.UnpushedRecords, 1), ((PersistNotificationChannels)notified[2], (int)notified[3]));
         Assert.Single(IoC.Resolve<ActionCache>().Load());
     }
 }

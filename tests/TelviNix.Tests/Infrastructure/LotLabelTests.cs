@@ -6,7 +6,7 @@ using TelviNix.Mobile.Infrastructure.Printing.Documents.LotLabels;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.RestApi.Interface.Models;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -15,8 +15,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// Printing lot, asset family and rack labels on the label printer (LotLabelsPrintJobFactory,
 /// LotLabelTemplate, LabelTemplateDocumentPopulator).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class LotLabelTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class LotLabelTests(AppHost host)
 {
     private const string LotLabel = "^XA^FD{ProductCodeDescriptionLine1}|{ProductCodeDescriptionLine2}^FS^FD{LotNumberWithLabel}^FS^FD{Counter}^FS^FD{ExpirationDateWithLabel}^FS^FD{CustomRecordData|7|Batch note}^FS^XZ";
 
@@ -75,7 +75,7 @@ public class LotLabelTests(InfraHost host)
     public void A_fill_prints_one_label_per_asset_with_the_fills_own_data_and_the_asset_familys_template()
     {
         var factory = Factory();
-        host.Seed(c => c.Insert(new CustomInfoTable { Id = 1, ItemId = 4, TypeId = CustomInfo.KnownTypes.LotLabelZplOverride, Value = "{SerialNumber} {UserName} {CustomRecordData|7}" }));
+        host.Reference(c => c.Insert(new CustomInfoTable { Id = 1, ItemId = 4, TypeId = CustomInfo.KnownTypes.LotLabelZplOverride, Value = "{SerialNumber} {UserName} {CustomRecordData|7}" }));
         var fill = new LotLabelFillRecordDetails
         {
             AssetFamilyId = 4, FillRecordUserName = "ann", LotNumber = "L-9", CustomFillData = { [7] = "B-12" },

@@ -1,6 +1,6 @@
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -8,14 +8,14 @@ namespace TelviNix.Tests.Infrastructure;
 /// <summary>
 /// Push notifications received by the device (NotificationDataHandler, NotificationDataParser).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class NotificationTests
 {
     private const string Order = """{ "OrderNumber": "SO-9", "TripNumber": "T-4", "DeliverTo": "Acme", "Address": "1 Main St", "TruckId": 55 }""";
 
-    private readonly InfraHost host;
+    private readonly AppHost host;
 
-    public NotificationTests(InfraHost host)
+    public NotificationTests(AppHost host)
     {
         this.host = host;
         host.Reset();

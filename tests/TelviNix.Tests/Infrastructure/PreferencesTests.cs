@@ -4,8 +4,9 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Droid.Infrastructure;
 using DistanceUnitOfMeasures = TelviNix.Mobile.Models.DistanceUnitOfMeasures;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 using SecureStorage = Microsoft.Maui.Storage.SecureStorage;
 
@@ -14,12 +15,12 @@ namespace TelviNix.Tests.Infrastructure;
 /// <summary>
 /// The user's settings kept on the device (BasePreferencesManager over the secure store).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class PreferencesTests
 {
-    private readonly InfraHost host;
+    private readonly AppHost host;
 
-    public PreferencesTests(InfraHost host)
+    public PreferencesTests(AppHost host)
     {
         this.host = host;
         host.Reset(new DeviceConfig { DistanceUnitOfMeasure = DistanceUnitOfMeasures.Kilometers });
@@ -37,7 +38,7 @@ public class PreferencesTests
         await Preferences.SetSortTripGroupingModeAsync(SortTripGroupingMode.ByProductCode);
         Preferences.AuthenticationSession = new AuthenticationSession { UserId = 7, FirstName = "Ann" };
 
-        var later = new HostPreferencesManager(IoC.Resolve<IPropertiesReader>());
+        var later = new AndroidPreferencesManager(IoC.Resolve<IPropertiesReader>());
 
         Assert.Equal(("00:11:22:33:44:55", PrinterLanguage.Toshiba), (later.ReceiptPrinter.Address, later.ReceiptPrinter.PrinterLanguage));
         Assert.False(later.VibrationEnabled);
@@ -122,14 +123,14 @@ public class PreferencesTests
     [InlineData("Endpoint=a", "Endpoint=b", true)]
     public async Task Moving_to_another_notification_hub_unregisters_the_devices_push_tags(string before, string after, bool unregisters)
     {
-        var push = HostRecorder<IPushNotificationRegistrationService>.Create();
+        var push = HostDouble<IPushNotificationRegistrationService>.Create();
         IoC.Register(push.Instance);
         await Preferences.SetAzureNotificationHubListenConnectionStringAsync(before);
         IoC.Resolve<AppData>().Set("PushNotificationsRegistered", true);
 
         await Preferences.SetSecretAsync("azurenotificationhublistenconnectionstring", after);
 
-        Assert.Equal(unregisters, push.Calls.Contains(nameof(IPushNotificationRegistrationService.UnregisterTags)));
+        Assert.Equal(unregisters, push.Called(nameof(IPushNotificationRegistrationService.UnregisterTags)));
         Assert.Equal(!unregisters, IoC.Resolve<AppData>().Get<bool>("PushNotificationsRegistered"));
         Assert.Equal(after, Preferences.AzureNotificationHubListenConnectionString ?? "");
     }

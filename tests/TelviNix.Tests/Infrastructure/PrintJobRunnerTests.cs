@@ -1,7 +1,8 @@
 using System.Text;
+using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Infrastructure.Printing.Printers.Toshiba;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -10,7 +11,7 @@ namespace TelviNix.Tests.Infrastructure;
 /// Sending print jobs to the chosen printer (PrintJobRunner over the writer that PrinterWriterFactory
 /// picks for the printer's language).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class PrintJobRunnerTests
 {
     private static readonly byte[] ToshibaReady = Encoding.ASCII.GetBytes("<?00");
@@ -19,7 +20,7 @@ public class PrintJobRunnerTests
     private readonly PrinterLink link = new();
     private readonly List<int> progress = new();
 
-    public PrintJobRunnerTests(InfraHost host) => host.Reset();
+    public PrintJobRunnerTests(AppHost host) => host.Reset();
 
     private static PrintJob Job(string text) => new(Encoding.UTF8.GetBytes(text), text);
 
@@ -89,5 +90,43 @@ public class PrintJobRunnerTests
         var result = new PrintJobRunner(PrinterWriterFactory.CreateWriter(PrinterLanguage.Zebra, null), progress.Add).Print(new[] { Job("x") });
 
         Assert.Equal(PrintResult.UnexpectedError, result);
+    }
+
+    /// <summary>
+    /// The Bluetooth or network link to a printer: keeps what is written, answers reads from the replies
+    /// the test queues (nothing when none is left), and can refuse writes after a number of them.
+    /// </summary>
+    private sealed class PrinterLink : IDeviceConnection
+    {
+        public List<byte[]> Written { get; } = new();
+
+        public Queue<byte[]> Replies { get; } = new();
+
+        public int? FailWritesAfter { get; set; }
+
+        public bool IsNotConnected { get; set; }
+
+        public bool Open() => true;
+
+        public bool Write(byte[] pageBytes)
+        {
+            if (Written.Count >= FailWritesAfter) return false;
+            Written.Add(pageBytes);
+            return true;
+        }
+
+        public byte[] Read(int maxLength, int timeoutMs = 1000) => Replies.Count > 0 ? Replies.Dequeue() : Array.Empty<byte>();
+
+        public void FlushInputStream()
+        {
+        }
+
+        public void Close()
+        {
+        }
+
+        public void Dispose()
+        {
+        }
     }
 }

@@ -4,7 +4,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Infrastructure.Printing.Printers.Zebra;
 using TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -14,12 +14,12 @@ namespace TelviNix.Tests.Infrastructure;
 /// PrintLayoutEngine (wrapping, alignment, pages), PrintDocumentFormat and PrintDocument with the Zebra
 /// (ZPL) and Toshiba (TPCL) command factories.
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class PrintTemplateTests
 {
     private readonly TemplateTagFactory factory = new();
 
-    public PrintTemplateTests(InfraHost host) => host.Reset();
+    public PrintTemplateTests(AppHost host) => host.Reset();
 
     private TemplateDocument Parse(string template) => new TemplateParser(factory, IoC.Resolve<IEventTracker>()).Parse(template);
 

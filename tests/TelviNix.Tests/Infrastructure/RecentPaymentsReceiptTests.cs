@@ -3,7 +3,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -12,7 +12,7 @@ namespace TelviNix.Tests.Infrastructure;
 /// Printing the receipt of the payments a driver hands in (RecentPaymentsAction through
 /// ThermalRecentPaymentsReceiptService, RecentPaymentsTemplateDocumentPopulator and its tag values).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public sealed class RecentPaymentsReceiptTests : IDisposable
 {
     private const string Template =
@@ -23,10 +23,10 @@ public sealed class RecentPaymentsReceiptTests : IDisposable
 
     private static readonly Currency Dollar = new("USD", "$", "US Dollar");
 
-    private readonly InfraHost host;
+    private readonly AppHost host;
     private readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
-    public RecentPaymentsReceiptTests(InfraHost host)
+    public RecentPaymentsReceiptTests(AppHost host)
     {
         this.host = host;
         CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");

@@ -5,7 +5,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -15,8 +15,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// items): which of their screens apply, and what they hand back (SecondaryWorkflow and its
 /// secondary actions).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class SecondaryWorkflowTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class SecondaryWorkflowTests(AppHost host)
 {
     private static SecondaryWorkflow Workflow(SecondaryWorkflowType type, params MobileViews[] views) =>
         new() { WorkflowType = type, Views = views };

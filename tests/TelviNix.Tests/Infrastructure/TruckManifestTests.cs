@@ -5,7 +5,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -14,7 +14,7 @@ namespace TelviNix.Tests.Infrastructure;
 /// Printing the manifest of what is on the truck (TruckLoadInventoryAction through
 /// ThermalTruckManifestService and TruckManifestTagValueRetriever).
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public sealed class TruckManifestTests : IDisposable
 {
     private const string Template =
@@ -22,10 +22,10 @@ public sealed class TruckManifestTests : IDisposable
         "{BODY}{TruckInventoryLineItems}{ProductCode|0|8|L}{FullCylinders|8|3|R}{EmptyCylinders|11|3|R}{FullWeight|14|10|R}{CR|1}{/TruckInventoryLineItems}" +
         "{CylinderTotal|0|5|L}{WeightTotal|5|12|R}{CR|1}{/BODY}";
 
-    private readonly InfraHost host;
+    private readonly AppHost host;
     private readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
-    public TruckManifestTests(InfraHost host)
+    public TruckManifestTests(AppHost host)
     {
         this.host = host;
         CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
@@ -39,7 +39,7 @@ public sealed class TruckManifestTests : IDisposable
         var session = host.SignIn();
         session.InventoryLocation = new Location { TId = 55, MId = "TRK-1" };
         host.Preferences.AuthenticationSession = session;
-        host.Seed(c =>
+        host.Reference(c =>
         {
             c.Insert(new UnitOfMeasureTable { Id = 1, Code = "lb", TypeId = 2, IsDefault = true });
             c.Insert(new LocationTable { Id = 3, Str = "BR-3", Name = "Branch 3" });

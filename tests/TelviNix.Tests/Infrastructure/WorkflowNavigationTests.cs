@@ -4,7 +4,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -13,7 +13,7 @@ namespace TelviNix.Tests.Infrastructure;
 /// Moving through the steps of an action (WorkflowNavigation): starting at the first step that
 /// applies, going on and back, finishing and cancelling.
 /// </summary>
-[Collection(InfraHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class WorkflowNavigationTests
 {
     private const string Workflows = """
@@ -21,10 +21,10 @@ public class WorkflowNavigationTests
             "Steps": [ "EnterAssets", "ScanAssets", "SelectLocation" ], "Options": { "DisableGeolocation": true } } ]
         """;
 
-    private readonly InfraHost host;
-    private readonly HostRecorder<IActionAdapter> screen = HostRecorder<IActionAdapter>.Create();
+    private readonly AppHost host;
+    private readonly HostDouble<IActionAdapter> screen = HostDouble<IActionAdapter>.Create();
 
-    public WorkflowNavigationTests(InfraHost host)
+    public WorkflowNavigationTests(AppHost host)
     {
         this.host = host;
         host.Reset();
@@ -33,16 +33,15 @@ public class WorkflowNavigationTests
 
     private async Task<BaseAction> Start()
     {
-        await WorkflowNavigation.NavigateToFirst(HostRecorder<IHomeAdapter>.Create().Instance,
+        await WorkflowNavigation.NavigateToFirst(HostDouble<IHomeAdapter>.Create().Instance,
             new MobileAction { TId = 40, Name = "Inspect", IsSavedWithNoAssets = true }, null, new NoOpGeolocationService());
-        screen.Answers[nameof(IActionAdapter.Action)] = AppData.CurrentAction;
+        screen.With(nameof(IActionAdapter.Action), AppData.CurrentAction);
         return AppData.CurrentAction;
     }
 
     private MobileViews LastShownView()
     {
-        var index = host.Navigation.Calls.LastIndexOf(nameof(INavigationProvider.GoTo));
-        return (MobileViews)host.Navigation.Arguments[index][1];
+        return (MobileViews)host.Navigation.CallsTo(nameof(INavigationProvider.GoTo))[^1][1];
     }
 
     [Fact]
@@ -51,7 +50,7 @@ public class WorkflowNavigationTests
         var action = await Start();
 
         Assert.Equal(MobileViews.ScanAssets, action.CurrentStep.View);
-        Assert.Contains(nameof(INavigationProvider.StartAction), host.Navigation.Calls);
+        Assert.True(host.Navigation.Called(nameof(INavigationProvider.StartAction)));
 
         WorkflowNavigation.NavigateToNext(screen.Instance);
 
@@ -67,7 +66,7 @@ public class WorkflowNavigationTests
 
         WorkflowNavigation.NavigateToNext(screen.Instance);
 
-        Assert.Contains(nameof(INavigationProvider.FinishAction), host.Navigation.Calls);
+        Assert.True(host.Navigation.Called(nameof(INavigationProvider.FinishAction)));
         Assert.Null(AppData.CurrentAction);
     }
 
@@ -81,7 +80,7 @@ public class WorkflowNavigationTests
         Assert.Equal(MobileViews.ScanAssets, LastShownView());
 
         WorkflowNavigation.NavigateToPrevious(screen.Instance);
-        Assert.Contains(nameof(INavigationProvider.FinishAction), host.Navigation.Calls);
+        Assert.True(host.Navigation.Called(nameof(INavigationProvider.FinishAction)));
         Assert.Null(AppData.CurrentAction);
         Assert.Empty(IoC.Resolve<CrashRecoveryCache>().Load());
     }

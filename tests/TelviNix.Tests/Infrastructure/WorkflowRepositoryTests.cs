@@ -4,7 +4,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Infrastructure.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Infrastructure;
@@ -13,8 +13,8 @@ namespace TelviNix.Tests.Infrastructure;
 /// Choosing the workflow of an action from the device config (BaseWorkflowRepository, ActionFactory)
 /// and handing out secondary workflows.
 /// </summary>
-[Collection(InfraHostCollection.Name)]
-public class WorkflowRepositoryTests(InfraHost host)
+[Collection(AppHostCollection.Name)]
+public class WorkflowRepositoryTests(AppHost host)
 {
     private const int Delivery = 10, Unload = 20, Audit = 30, Simple = 40;
 

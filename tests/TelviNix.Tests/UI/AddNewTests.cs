@@ -10,7 +10,6 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.ViewModels;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -20,18 +19,17 @@ namespace TelviNix.Tests.UI;
 /// a bundle is made with the number of cylinders it holds (make bundle); on the review screen the
 /// barcode is checked with the server before the record is saved.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class AddNewTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class AddNewTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public AddNewTests(AndroidApp android)
+    public AddNewTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
     }
-
-    public void Dispose() => app.Dispose();
 
     private TAction Start<TAction>(int actionId, ActionSubType subType) where TAction : BaseAddNewAction
     {
@@ -50,7 +48,7 @@ public class AddNewTests : IDisposable
         using var server = new LoopbackHttps(_ => (200, found));
         app.Preferences.Hostname = server.Hostname;
         var action = Start<AddNewAction>(1, ActionSubType.AddNewWithoutLookup);
-        var screen = Screen<IAssetDetailsReviewAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IAssetDetailsReviewAdapter>.Create().With("Action", action);
         _ = new AssetDetailsReviewController(screen.Instance);
         await screen.Run("InitializeAsync");
 
@@ -62,7 +60,7 @@ public class AddNewTests : IDisposable
         Assert.Equal(message == null ? [] : [(string)typeof(LocalizableStrings).GetProperty(message)!.GetValue(null)], screen.Messages);
         if (saved == 1)
         {
-            var asset = UiApp.Restore<AddNewAction>(app.QueuedRecords[0]).PrimaryAsset;
+            var asset = AppHost.Restore<AddNewAction>(app.QueuedRecords[0]).PrimaryAsset;
             Assert.Equal(("N5", "SN5", "OX20"), (asset.Tag.Value, asset.SerialNumber, asset.ProductCode.Name));
         }
     }
@@ -76,7 +74,7 @@ public class AddNewTests : IDisposable
         var action = Start<MakeBundleAction>(30, ActionSubType.NotApplicable);
         // The bundle's form holds the quantity field.
         action.State.DynamicFormFields.Add(9, new DynamicFormFieldValue { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.BundleQuantity });
-        var screen = Screen<IReviewBundleOrPackDetailsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IReviewBundleOrPackDetailsAdapter>.Create().With("Action", action);
         _ = new ReviewBundleOrPackDetailsController(screen.Instance);
         await screen.Run("InitializeAsync");
         Assert.False(screen.Get<bool>("CanContinue"));
@@ -85,6 +83,6 @@ public class AddNewTests : IDisposable
         await screen.Run("Next");
 
         Assert.True(screen.Get<bool>("CanContinue"));
-        Assert.Equal("6", UiApp.Restore<MakeBundleAction>(Assert.Single(app.QueuedRecords)).BundleQuantity);
+        Assert.Equal("6", AppHost.Restore<MakeBundleAction>(Assert.Single(app.QueuedRecords)).BundleQuantity);
     }
 }

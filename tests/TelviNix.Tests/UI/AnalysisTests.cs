@@ -10,7 +10,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -19,14 +18,15 @@ namespace TelviNix.Tests.UI;
 /// Job: the lab analyses a filled cylinder: the analytes that the post-fill rules require for it
 /// are listed, each is tested, and the analysis is saved only once every required one is tested.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class AnalysisTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class AnalysisTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public AnalysisTests(AndroidApp android)
+    public AnalysisTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Reference(c =>
         {
@@ -35,8 +35,6 @@ public class AnalysisTests : IDisposable
             c.Insert(new PostFillAnalyteTypesTable { Id = 2, Name = "Purity" });
         });
     }
-
-    public void Dispose() => app.Dispose();
 
     [Fact]
     public async Task TheAnalysisIsSavedOnceTheRequiredAnalyteIsTested()
@@ -51,7 +49,7 @@ public class AnalysisTests : IDisposable
         {
             AnalyteRule = action.AnalysisEntries[0].AnalyteRule, AnalyteResult = AnalyteResult.Pass, MeasurementValue = "99.5"
         }));
-        var screen = Screen<IAnalysisSummaryAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IAnalysisSummaryAdapter>.Create().With("Action", action);
         _ = new AnalysisSummaryController(screen.Instance);
         await screen.Run("InitializeAsync");
         Assert.Equal("Purity", Assert.Single(action.AnalysisEntries).AnalyteRule.AnalyteType.Name);
@@ -63,7 +61,7 @@ public class AnalysisTests : IDisposable
         await screen.Run("AddAnalysis");
         await screen.Run("Next");
 
-        var entry = Assert.Single(UiApp.Restore<AnalyzeAction>(Assert.Single(app.QueuedRecords)).AnalysisEntries);
+        var entry = Assert.Single(AppHost.Restore<AnalyzeAction>(Assert.Single(app.QueuedRecords)).AnalysisEntries);
         Assert.Equal((AnalyteResult.Pass, "99.5"), (entry.AnalyteResult, entry.MeasurementValue));
     }
 }

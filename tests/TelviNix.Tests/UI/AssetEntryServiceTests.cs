@@ -7,7 +7,6 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -16,20 +15,19 @@ namespace TelviNix.Tests.UI;
 /// The rules every scanned cylinder goes through (AssetEntryService.ResolveAsset): its direction and
 /// whether an unknown cylinder is taken.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class AssetEntryServiceTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class AssetEntryServiceTests
 {
-    private readonly UiApp app;
-    private readonly Screen<IActionAdapter> screen = Screen<IActionAdapter>.Create();
+    private readonly AppHost app;
+    private readonly HostDouble<IActionAdapter> screen = HostDouble<IActionAdapter>.Create();
 
-    public AssetEntryServiceTests(AndroidApp android)
+    public AssetEntryServiceTests(AppHost app)
     {
-        app = new UiApp(android, new DeviceConfig { EnableAssetLookupOnTAMobile7 = true, ActionsRequiringKnownAssetsTAMobile7 = "5,3" });
+        this.app = app;
+        app.SignedIn(new DeviceConfig { EnableAssetLookupOnTAMobile7 = true, ActionsRequiringKnownAssetsTAMobile7 = "5,3" });
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3);
     }
-
-    public void Dispose() => app.Dispose();
 
     private static Tag Scanned(string value) => new() { Value = value, EntryMethod = EntryMethod.Scanned };
 

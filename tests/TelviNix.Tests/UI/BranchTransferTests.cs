@@ -5,7 +5,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -15,18 +14,17 @@ namespace TelviNix.Tests.UI;
 /// order's load on the server, the order's lines show what is loaded against what is ordered, and
 /// the transfer is saved.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class BranchTransferTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class BranchTransferTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public BranchTransferTests(AndroidApp android)
+    public BranchTransferTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
     }
-
-    public void Dispose() => app.Dispose();
 
     /// <summary>The server keeps the load: two OX20 ordered, A1 loaded once the scan was accepted.</summary>
     private LoopbackHttps Server(int addStatus, string addAnswer)
@@ -46,17 +44,17 @@ public class BranchTransferTests : IDisposable
         return server;
     }
 
-    private async Task<Screen<IBranchTransferEnterAssetsAdapter>> OpenLoad()
+    private async Task<HostDouble<IBranchTransferEnterAssetsAdapter>> OpenLoad()
     {
         var action = app.Start<BranchTransferSendAction>(60, ActionSubType.NotApplicable, MobileViews.EnterAssets);
         action.Order = new Order { Id = 5, OrderNumber = "BT1", IsBranchTransfer = true };
-        var screen = Screen<IBranchTransferEnterAssetsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IBranchTransferEnterAssetsAdapter>.Create().With("Action", action);
         _ = new BranchTransferSendEnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;
     }
 
-    private static LoadLineItem Line(Screen<IBranchTransferEnterAssetsAdapter> screen) =>
+    private static LoadLineItem Line(HostDouble<IBranchTransferEnterAssetsAdapter> screen) =>
         Assert.Single(screen.Component<ILoadItemsGridComponentAdapter>("LoadItemsGridComponent").Get<IEnumerable<LoadLineItem>>("LineItems"));
 
     [Fact]
@@ -71,7 +69,7 @@ public class BranchTransferTests : IDisposable
 
         Assert.Equal(("POST", "/api/branchtransfers/send/BT1/assets"), (server.Requests[1].Method, server.Requests[1].PathAndQuery));
         Assert.Equal((2m, 1m), (Line(screen).OrderedQuantity, Line(screen).ActualQuantity));
-        Assert.Equal("BT1", UiApp.Restore<BranchTransferSendAction>(Assert.Single(app.QueuedRecords)).Order.OrderNumber);
+        Assert.Equal("BT1", AppHost.Restore<BranchTransferSendAction>(Assert.Single(app.QueuedRecords)).Order.OrderNumber);
     }
 
     [Fact]

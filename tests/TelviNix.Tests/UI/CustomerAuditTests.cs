@@ -7,7 +7,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -16,19 +15,18 @@ namespace TelviNix.Tests.UI;
 /// Job: the driver audits the cylinders at a customer against what the server expects there, and
 /// saves the audit once the server's audit data is still current.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class CustomerAuditTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class CustomerAuditTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public CustomerAuditTests(AndroidApp android)
+    public CustomerAuditTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3, holderId: 40);
     }
-
-    public void Dispose() => app.Dispose();
 
     /// <summary>
     /// Before saving, the server is asked whether other audits were recorded meanwhile: the audit
@@ -45,7 +43,7 @@ public class CustomerAuditTests : IDisposable
             : (200, """{"totalRows":2,"auditRecordIds":[70],"rows":[{"assetId":11,"trackNum":"A1","productCode":{"tId":3,"mId":"OX20"},"quantity":1},{"assetId":12,"trackNum":"B2","productCode":{"tId":3,"mId":"OX20"},"quantity":1}]}"""));
         app.Preferences.Hostname = server.Hostname;
         var action = app.Start<CustomerAuditAction>(20, ActionSubType.CustomerAuditOnline, MobileViews.EnterAssets);
-        var screen = Screen<IBaseAuditEnterAssetsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IBaseAuditEnterAssetsAdapter>.Create().With("Action", action);
         action.PrimaryHolderSelection = new Holder { TId = 40, MId = "C40", Name = "Acme", IsLeaf = true };
         Assert.True(await action.TryRetrieveInitialAuditInfo(screen.Instance));
         _ = new CustomerAuditEnterAssetsController(screen.Instance);

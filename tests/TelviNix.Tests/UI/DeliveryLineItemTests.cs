@@ -6,7 +6,6 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Services;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 using ProductCodeTable = TelviNix.Mobile.Data.Tables.Live.ProductCodeTable;
 
@@ -17,17 +16,16 @@ namespace TelviNix.Tests.UI;
 /// with the product code resolver), and which owner flag a delivered cylinder is billed under
 /// (DeliveryOwnerFlagResolverService), as the app resolves them.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class DeliveryLineItemTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class DeliveryLineItemTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public DeliveryLineItemTests(AndroidApp android)
+    public DeliveryLineItemTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
     }
-
-    public void Dispose() => app.Dispose();
 
     private static ProductCode Code(int id) => IoC.Resolve<ProductCodeRepository>().Get(id);
 
@@ -91,7 +89,7 @@ public class DeliveryLineItemTests : IDisposable
             picked == null ? null : new SearchItem { TId = picked.Value, RawObject = new OrderItemOwnerFlag { Id = picked.Value } }));
 
         var flag = await IoC.Resolve<DeliveryOwnerFlagResolverService>()
-            .GetOwnerFlagId(new AssetEntry { OrderItemOwnerFlagId = assetFlag }, Screen<IAdapter>.Create().Instance);
+            .GetOwnerFlagId(new AssetEntry { OrderItemOwnerFlagId = assetFlag }, HostDouble<IAdapter>.Create().Instance);
 
         Assert.Equal(expected, flag);
         Assert.Equal(assetFlag == null && !hasDefault, app.Navigation.Called(nameof(INavigationProvider.ShowModalAsync)));

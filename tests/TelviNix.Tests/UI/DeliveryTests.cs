@@ -7,7 +7,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -16,24 +15,23 @@ namespace TelviNix.Tests.UI;
 /// Job: the driver delivers to a customer, scanning the fulls shipped and the empties taken back on
 /// the delivery list (ship or return mode), and saves the delivery.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class DeliveryTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class DeliveryTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public DeliveryTests(AndroidApp android)
+    public DeliveryTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3);
         app.Asset(12, "B2", 3, holderId: 40);
     }
 
-    public void Dispose() => app.Dispose();
-
-    private async Task<Screen<IDeliveryListAdapter>> OpenDeliveryList(DeliveryAction action)
+    private async Task<HostDouble<IDeliveryListAdapter>> OpenDeliveryList(DeliveryAction action)
     {
-        var screen = Screen<IDeliveryListAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IDeliveryListAdapter>.Create().With("Action", action);
         _ = new DeliveryListController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;
@@ -54,7 +52,7 @@ public class DeliveryTests : IDisposable
         var record = Assert.Single(app.QueuedRecords);
         Assert.Equal("A1", Assert.Single(record.Assets, a => a.IsShip).Tag.Value);
         Assert.Equal("B2", Assert.Single(record.Assets, a => a.IsReturn).Tag.Value);
-        Assert.Equal(40, UiApp.Restore<DeliveryAction>(record).Holder.TId);
+        Assert.Equal(40, AppHost.Restore<DeliveryAction>(record).Holder.TId);
         Assert.True(app.Navigation.Called(nameof(INavigationProvider.FinishAction)));
     }
 

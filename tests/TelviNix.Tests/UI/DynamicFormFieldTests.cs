@@ -3,7 +3,6 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.ViewModels;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -12,17 +11,16 @@ namespace TelviNix.Tests.UI;
 /// The validation messages of a text field of a dynamic form step (TextBoxFormField, as
 /// DynamicFormField.Create makes it from the form's configuration).
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class DynamicFormFieldTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class DynamicFormFieldTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public DynamicFormFieldTests(AndroidApp android)
+    public DynamicFormFieldTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
     }
-
-    public void Dispose() => app.Dispose();
 
     /// <summary>A required "Batch" field of digits, between 1 and 50.</summary>
     [Theory]

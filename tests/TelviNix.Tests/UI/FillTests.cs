@@ -8,7 +8,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -17,25 +16,24 @@ namespace TelviNix.Tests.UI;
 /// Jobs: the filler fills cylinders for a chosen product code and lot (normal fill), or fills a
 /// rack of an asset family, each cylinder looked up on the server (rack fill).
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class FillTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class FillTests
 {
     private const string FoundA1 = """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","productCode":{"tId":3,"mId":"OX20"}}]}""";
 
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public FillTests(AndroidApp android)
+    public FillTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3);
     }
 
-    public void Dispose() => app.Dispose();
-
-    private static async Task<Screen<IEnterAssetsAdapter>> OpenEnterAssets(BaseAction action)
+    private static async Task<HostDouble<IEnterAssetsAdapter>> OpenEnterAssets(BaseAction action)
     {
-        var screen = Screen<IEnterAssetsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IEnterAssetsAdapter>.Create().With("Action", action);
         _ = new EnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;
@@ -52,7 +50,7 @@ public class FillTests : IDisposable
         await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
         await screen.Run("Next");
 
-        var fill = UiApp.Restore<FillAction>(Assert.Single(app.QueuedRecords));
+        var fill = AppHost.Restore<FillAction>(Assert.Single(app.QueuedRecords));
         Assert.Equal(11, Assert.Single(fill.Assets).AssetId);
         Assert.Equal("LOT7", fill.LotNumber.Tag.Value);
         Assert.Equal("OX20", fill.GetActionData(ActionDataType.ProductCode).Name);
@@ -69,7 +67,7 @@ public class FillTests : IDisposable
         await screen.Run("Next");
 
         Assert.Contains("/actions/2/assets/tags/A1", Assert.Single(server.Requests).PathAndQuery);
-        var fill = UiApp.Restore<FillAction>(Assert.Single(app.QueuedRecords));
+        var fill = AppHost.Restore<FillAction>(Assert.Single(app.QueuedRecords));
         Assert.Equal(11, Assert.Single(fill.Assets).AssetId);
         Assert.Equal(4, fill.Rack.Id);
     }

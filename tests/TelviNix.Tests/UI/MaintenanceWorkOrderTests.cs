@@ -7,7 +7,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -16,17 +15,18 @@ namespace TelviNix.Tests.UI;
 /// Job: the technician works a maintenance work order: picks a service line of the order (as the
 /// server reports it), scans the cylinders serviced for it, and saves the record.
 /// </summary>
-[Collection(UiAppCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class MaintenanceWorkOrderTests : IDisposable
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
     private readonly LoopbackHttps server;
     private readonly List<OrderLineItem> selectedLines = new();
-    private readonly Screen<IMaintenanceWorkOrderAssetGridComponentAdapter> grid;
+    private readonly HostDouble<IMaintenanceWorkOrderAssetGridComponentAdapter> grid;
 
-    public MaintenanceWorkOrderTests(AndroidApp android)
+    public MaintenanceWorkOrderTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.ProductCode(4, "N2");
         app.Live(c => c.Insert(new ServiceProductCodeTable { Id = 8, Name = "HYDRO", Description = "Hydro test" }));
@@ -34,20 +34,16 @@ public class MaintenanceWorkOrderTests : IDisposable
             ? """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","productCode":{"tId":3,"mId":"OX20"}}]}"""
             : """{"serviceItems":[{"lineNumber":1,"productCode":{"tId":8,"mId":"HYDRO"},"fulfilledQuantity":0}]}"""));
         app.Preferences.Hostname = server.Hostname;
-        grid = Screen<IMaintenanceWorkOrderAssetGridComponentAdapter>.Create().With("SelectedOrderLineItems", selectedLines);
+        grid = HostDouble<IMaintenanceWorkOrderAssetGridComponentAdapter>.Create().With("SelectedOrderLineItems", selectedLines);
     }
 
-    public void Dispose()
-    {
-        server.Dispose();
-        app.Dispose();
-    }
+    public void Dispose() => server.Dispose();
 
-    private async Task<(MaintenanceWorkOrderAction, Screen<IMaintenanceWorkOrderEnterAssetsAdapter>)> OpenWorkOrder(int? orderProductCodeId = null)
+    private async Task<(MaintenanceWorkOrderAction, HostDouble<IMaintenanceWorkOrderEnterAssetsAdapter>)> OpenWorkOrder(int? orderProductCodeId = null)
     {
         var action = app.Start<MaintenanceWorkOrderAction>((int)ActionType.MaintenanceWorkOrder, ActionSubType.NotApplicable, MobileViews.EnterAssets);
         action.Order = new MaintenanceOrder { OrderNumber = "W1", ProductCodeId = orderProductCodeId };
-        var screen = Screen<IMaintenanceWorkOrderEnterAssetsAdapter>.Create().With("Action", action).With("AssetGridComponent", grid.Instance);
+        var screen = HostDouble<IMaintenanceWorkOrderEnterAssetsAdapter>.Create().With("Action", action).With("AssetGridComponent", grid.Instance);
         _ = new MaintenanceWorkOrderEnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
         // The technician taps the service line.
@@ -64,7 +60,7 @@ public class MaintenanceWorkOrderTests : IDisposable
         await screen.Run("Next");
 
         Assert.Equal("/api/maintenanceorders/W1/status", server.Requests[0].PathAndQuery.Split('?')[0]);
-        var record = UiApp.Restore<MaintenanceWorkOrderAction>(Assert.Single(app.QueuedRecords));
+        var record = AppHost.Restore<MaintenanceWorkOrderAction>(Assert.Single(app.QueuedRecords));
         var service = Assert.Single(record.MaintenanceServiceItems);
         Assert.Equal(8, service.ServiceProductCode.Id);
         Assert.Equal(11, Assert.Single(service.Assets).AssetId);

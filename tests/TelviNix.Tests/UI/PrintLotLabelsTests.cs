@@ -8,7 +8,6 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -17,27 +16,24 @@ namespace TelviNix.Tests.UI;
 /// Job: the filler prints the labels of a filled lot on the label printer; once printed, the
 /// printing is recorded on the server and the action ends.
 /// </summary>
-[Collection(UiAppCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class PrintLotLabelsTests : IDisposable
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
     private readonly LoopbackHttps server = new(_ => (200, "{}"));
     private readonly List<PrintJob> printed = new();
 
-    public PrintLotLabelsTests(AndroidApp android)
+    public PrintLotLabelsTests(AppHost app)
     {
-        app = new UiApp(android, new DeviceConfig { LotLabelZPL = "^XA^FD{LotNumberWithLabel}^FS^FD{Counter}^FS^XZ" });
+        this.app = app;
+        app.SignedIn(new DeviceConfig { LotLabelZPL = "^XA^FD{LotNumberWithLabel}^FS^FD{Counter}^FS^XZ" });
         app.Preferences.Hostname = server.Hostname;
         app.Preferences.SetLabelPrinterAsync(new TcpPrinterInfo("127.0.0.1", 9100, PrinterLanguage.Zebra)).GetAwaiter().GetResult();
     }
 
-    public void Dispose()
-    {
-        server.Dispose();
-        app.Dispose();
-    }
+    public void Dispose() => server.Dispose();
 
-    private async Task<Screen<IPrintLotLabelsAdapter>> OpenLabels(PrintResult printResult, PrintableLabelQuantity labels)
+    private async Task<HostDouble<IPrintLotLabelsAdapter>> OpenLabels(PrintResult printResult, PrintableLabelQuantity labels)
     {
         // The print screen sends the jobs to the printer and reports how it went.
         app.Navigation.On(nameof(INavigationProvider.ShowModalAsync), args =>
@@ -48,7 +44,7 @@ public class PrintLotLabelsTests : IDisposable
         var action = app.Start<PrintLotLabelsAction>(70, ActionSubType.PrintLotLabelsStandard, MobileViews.SelectPrinter);
         action.SelectedLot = new PrintableLot { LotNumber = "L-100", AssetQuantity = 2 };
         action.PrintableLabelQuantities = [labels];
-        var screen = Screen<IPrintLotLabelsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IPrintLotLabelsAdapter>.Create().With("Action", action);
         _ = new PrintLotLabelsController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;

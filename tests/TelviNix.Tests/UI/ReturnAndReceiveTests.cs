@@ -7,7 +7,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -16,22 +15,21 @@ namespace TelviNix.Tests.UI;
 /// Jobs: the driver takes cylinders back from a customer (return assets), and the warehouse
 /// receives cylinders from a vendor for a product, purchase order and lot (vendor receive).
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class ReturnAndReceiveTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class ReturnAndReceiveTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public ReturnAndReceiveTests(AndroidApp android)
+    public ReturnAndReceiveTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3);
         app.Asset(12, "B2", 3, holderId: 40);
     }
 
-    public void Dispose() => app.Dispose();
-
-    private static async Task Scan<TAdapter>(Screen<TAdapter> screen, params string[] tags) where TAdapter : class
+    private static async Task Scan<TAdapter>(HostDouble<TAdapter> screen, params string[] tags) where TAdapter : class
     {
         await screen.Run("InitializeAsync");
         foreach (var tag in tags)
@@ -47,12 +45,12 @@ public class ReturnAndReceiveTests : IDisposable
     {
         var action = app.Start<ReturnAssetsAction>(4, ActionSubType.NotApplicable, MobileViews.EnterAssets);
         action.Holder = new Holder { TId = 40, MId = "C40", Name = "Acme" };
-        var screen = Screen<IEnterAssetsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IEnterAssetsAdapter>.Create().With("Action", action);
         _ = new EnterAssetsController(screen.Instance);
 
         await Scan(screen, "B2");
 
-        var record = UiApp.Restore<ReturnAssetsAction>(Assert.Single(app.QueuedRecords));
+        var record = AppHost.Restore<ReturnAssetsAction>(Assert.Single(app.QueuedRecords));
         Assert.True(Assert.Single(record.Assets).IsReturn);
         Assert.Equal(40, record.Holder.TId);
     }
@@ -64,12 +62,12 @@ public class ReturnAndReceiveTests : IDisposable
         action.ProductCode = IoC.Resolve<ProductCodeRepository>().Get(3);
         action.PurchaseOrder = "PO-9";
         action.LotNumber = ScannedItem.WithTag("LOT7");
-        var screen = Screen<IVendorReceiveEnterAssetsOnlineAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IVendorReceiveEnterAssetsOnlineAdapter>.Create().With("Action", action);
         _ = new VendorReceiveEnterAssetsOnlineController(screen.Instance);
 
         await Scan(screen, "A1");
 
-        var record = UiApp.Restore<VendorReceiveAction>(Assert.Single(app.QueuedRecords));
+        var record = AppHost.Restore<VendorReceiveAction>(Assert.Single(app.QueuedRecords));
         Assert.Equal(11, Assert.Single(record.Assets).AssetId);
         Assert.Equal(("OX20", "PO-9", "LOT7"), (record.ProductCode.Name, record.PurchaseOrder, record.LotNumber.Tag.Value));
     }

@@ -6,7 +6,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -15,15 +14,16 @@ namespace TelviNix.Tests.UI;
 /// Job: the warehouse sorts (picks) a trip; where the picked quantity of a product differs from the
 /// trip's orders, a difference reason code is chosen before the sort is saved.
 /// </summary>
-[Collection(UiAppCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class SortTripTests : IDisposable
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
     private readonly LoopbackHttps server;
 
-    public SortTripTests(AndroidApp android)
+    public SortTripTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         // Two OX20 ordered on the trip, one picked.
         server = new LoopbackHttps(r => (200, r.PathAndQuery.StartsWith("/api/trips/T100/orders")
@@ -32,17 +32,13 @@ public class SortTripTests : IDisposable
         app.Preferences.Hostname = server.Hostname;
     }
 
-    public void Dispose()
-    {
-        server.Dispose();
-        app.Dispose();
-    }
+    public void Dispose() => server.Dispose();
 
-    private async Task<(SortTripAction, Screen<IBaseItemsNotMatchingAdapter>)> OpenItemsNotMatching()
+    private async Task<(SortTripAction, HostDouble<IBaseItemsNotMatchingAdapter>)> OpenItemsNotMatching()
     {
         var action = app.Start<SortTripAction>(84, ActionSubType.NotApplicable, MobileViews.SortTripReviewItems);
         action.Trip = new Trip { TripNumber = "T100", TruckId = 9 };
-        var screen = Screen<IBaseItemsNotMatchingAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IBaseItemsNotMatchingAdapter>.Create().With("Action", action);
         _ = new SortTripItemsNotMatchingController(screen.Instance);
         await screen.Run("InitializeAsync");
         return (action, screen);
@@ -63,7 +59,7 @@ public class SortTripTests : IDisposable
         await screen.Run("Next");
 
         Assert.True(screen.Get<bool>("CanContinue"));
-        var sort = UiApp.Restore<SortTripAction>(Assert.Single(app.QueuedRecords));
+        var sort = AppHost.Restore<SortTripAction>(Assert.Single(app.QueuedRecords));
         Assert.Equal("SHORT", sort.GetReasonCode(new ProductCode { Id = 3 }).Code);
         Assert.Equal("T100", sort.TripNumber);
     }

@@ -6,7 +6,6 @@ using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
-using TelviNix.Tests.UI.Host;
 using Xunit;
 
 namespace TelviNix.Tests.UI;
@@ -15,19 +14,18 @@ namespace TelviNix.Tests.UI;
 /// Jobs: the driver loads cylinders onto the truck (each one checked with the server), and unloads
 /// the truck against what the server expects back from the trip.
 /// </summary>
-[Collection(UiAppCollection.Name)]
-public class TruckTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class TruckTests
 {
-    private readonly UiApp app;
+    private readonly AppHost app;
 
-    public TruckTests(AndroidApp android)
+    public TruckTests(AppHost app)
     {
-        app = new UiApp(android);
+        this.app = app;
+        app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3);
     }
-
-    public void Dispose() => app.Dispose();
 
     [Fact]
     public async Task LoadedCylindersAreCheckedOnlineAndTheLoadIsSentForTheTruckAndBranch()
@@ -39,7 +37,7 @@ public class TruckTests : IDisposable
         var action = app.Start<LoadTruckAction>(55, ActionSubType.LoadTruckOnline, MobileViews.EnterAssets);
         action.Truck = new Truck { TId = 9, Name = "T9" };
         action.PreferImmediateSync = true;
-        var screen = Screen<ILoadTruckEnterAssetsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<ILoadTruckEnterAssetsAdapter>.Create().With("Action", action);
         _ = new LoadTruckEnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
 
@@ -68,7 +66,7 @@ public class TruckTests : IDisposable
 
         Assert.Equal("/api/trucks/9/trips/T100/expectedunload", server.Requests[0].PathAndQuery);
         Assert.Equal((5m, 1m), (line.OrderedQuantity, line.ActualQuantity));
-        var unload = UiApp.Restore<UnloadTruckAction>(Assert.Single(app.QueuedRecords));
+        var unload = AppHost.Restore<UnloadTruckAction>(Assert.Single(app.QueuedRecords));
         Assert.Equal(11, Assert.Single(unload.Assets).AssetId);
         Assert.Equal("T100", unload.TripNumber);
     }
@@ -87,12 +85,12 @@ public class TruckTests : IDisposable
         Assert.False(screen.Get<bool>("CanContinue"));
     }
 
-    private async Task<(UnloadTruckAction, Screen<IUnloadTruckEnterAssetsAdapter>)> OpenUnload()
+    private async Task<(UnloadTruckAction, HostDouble<IUnloadTruckEnterAssetsAdapter>)> OpenUnload()
     {
         var action = app.Start<UnloadTruckAction>(56, ActionSubType.UnloadTruckOnlineWithTripNumber, MobileViews.EnterAssets);
         action.Truck = new Truck { TId = 9, Name = "T9" };
         action.Trip = new Trip { TripNumber = "T100", TruckId = 9 };
-        var screen = Screen<IUnloadTruckEnterAssetsAdapter>.Create().With("Action", action);
+        var screen = HostDouble<IUnloadTruckEnterAssetsAdapter>.Create().With("Action", action);
         _ = new UnloadTruckEnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
         return (action, screen);

@@ -4,7 +4,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 using CascadeMode = TelviNix.Mobile.Core.Processors.AssetEntryProcessors.CompositeAssetEntryProcessor.CascadeMode;
 
@@ -15,13 +15,13 @@ namespace TelviNix.Tests.Core.Processors;
 /// for missing data (on a modal screen, answered here by the host's navigation) and accept or
 /// refuse the scan.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class AssetEntryProcessorTests
 {
-    private readonly CoreHost host;
+    private readonly AppHost host;
     private readonly IAdapter screen = HostDouble<IAdapter>.Create().Instance;
 
-    public AssetEntryProcessorTests(CoreHost host)
+    public AssetEntryProcessorTests(AppHost host)
     {
         this.host = host;
         host.Reset();
@@ -30,7 +30,7 @@ public class AssetEntryProcessorTests
     private void UserAnswers(params object[] answers)
     {
         var queue = new Queue<object>(answers);
-        host.Navigation.Answers(nameof(INavigationProvider.ShowModalAsync), _ => queue.Dequeue());
+        host.Navigation.On(nameof(INavigationProvider.ShowModalAsync), _ => queue.Dequeue());
     }
 
     private static AssetEntry Asset(bool lotRequired, string lotNumber = null, bool isShip = true) => new()

@@ -1,7 +1,7 @@
 using TelviNix.Mobile.Core.Processors;
 using TelviNix.Mobile.Models;
 using TelviNix.RestApi.Interface.Models.References;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 using HardGoodItem = TelviNix.Mobile.Models.TruckLoadWithInventory.TruckLoadWithInventoryHardGoodItem;
 using ProductItem = TelviNix.Mobile.Models.TruckLoadWithInventory.TruckLoadWithInventoryProductCodeItem;
@@ -12,10 +12,10 @@ namespace TelviNix.Tests.Core.Processors;
 /// The truck's inventory: what the day's loads put on the truck, summed per product and lot, and an
 /// amendment of a product's count.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class TruckLoadInventoryTests
 {
-    public TruckLoadInventoryTests(CoreHost host)
+    public TruckLoadInventoryTests(AppHost host)
     {
         host.Reset();
     }

@@ -3,7 +3,7 @@ using TelviNix.Mobile.Core.ProductCodeGeneration;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.ProductCodeGeneration;
@@ -12,17 +12,16 @@ namespace TelviNix.Tests.Core.ProductCodeGeneration;
 /// The empty product code of an asset, built from the device's product code template: the asset
 /// family, parts of custom asset info values and product code parts mapped from combinations.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class EmptyProductCodeTests
 {
-    private readonly CoreHost host;
+    private readonly AppHost host;
 
-    public EmptyProductCodeTests(CoreHost host)
+    public EmptyProductCodeTests(AppHost host)
     {
         this.host = host;
         host.Reset();
-        host.Seed<CustomAssetInfoTypeSubActionsTable>(DatabaseType.Reference);
-        host.Seed(DatabaseType.Reference, new CustomAssetInfoTypeProductCodeMapTable { Id = 1, TypeId1 = 8, Value1 = "SS", OwnershipId = 3, ValueToUse = "S" });
+        host.Reference(c => c.Insert(new CustomAssetInfoTypeProductCodeMapTable { Id = 1, TypeId1 = 8, Value1 = "SS", OwnershipId = 3, ValueToUse = "S" }));
     }
 
     [Theory]

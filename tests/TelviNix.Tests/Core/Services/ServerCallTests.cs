@@ -9,7 +9,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.Services;
@@ -18,23 +18,25 @@ namespace TelviNix.Tests.Core.Services;
 /// The core's server calls, made by the app's services (resolved as the app resolves them) against
 /// a loopback HTTPS server that the app's host name setting points at.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public sealed class ServerCallTests : IDisposable
 {
-    private readonly CoreHost host;
-    private LoopbackServer server;
+    private readonly AppHost host;
+    private LoopbackHttps server;
 
-    public ServerCallTests(CoreHost host)
+    public ServerCallTests(AppHost host)
     {
         this.host = host;
     }
 
     public void Dispose() => server?.Dispose();
 
-    private LoopbackServer Serve(Func<LoopbackServer.Request, LoopbackServer.Response> handler)
+    private LoopbackHttps Serve(Func<LoopbackHttps.Request, LoopbackHttps.Response> handler)
     {
-        server = new LoopbackServer(handler);
-        host.Reset(server.Hostname);
+        server = new LoopbackHttps(handler);
+        host.Reset();
+        host.SignIn();
+        host.Preferences.Hostname = server.Hostname;
         return server;
     }
 
@@ -44,7 +46,7 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task LogIn_PostsTheCredentialsAndReturnsTheToken()
     {
-        Serve(_ => LoopbackServer.Json("{\"Token\":\"abc\",\"LogoutToken\":\"out\",\"SessionId\":\"s1\"}"));
+        Serve(_ => (200, "{\"Token\":\"abc\",\"LogoutToken\":\"out\",\"SessionId\":\"s1\"}"));
 
         var response = await IoC.Resolve<TokensService>().CreateBasic("driver", "secret");
 
@@ -64,7 +66,7 @@ public sealed class ServerCallTests : IDisposable
     [InlineData("SomethingElse", AuthenticationStatus.GeneralError)]
     public async Task LogIn_RefusalTellsWhy(string errorCode, AuthenticationStatus expected)
     {
-        Serve(_ => LoopbackServer.Json(Error(errorCode, "No way"), 401));
+        Serve(_ => (401, Error(errorCode, "No way")));
 
         var response = await IoC.Resolve<TokensService>().CreateBasic("driver", "wrong");
 
@@ -77,7 +79,7 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task LogIn_WithNoServerIsOffline()
     {
-        Serve(_ => LoopbackServer.Json("{}")).Dispose();
+        Serve(_ => (200, "{}")).Dispose();
 
         var response = await IoC.Resolve<TokensService>().CreateBasic("driver", "secret");
 
@@ -87,8 +89,7 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task CurrentUser_IsFetchedWithTheSessionTokenAndMapped()
     {
-        Serve(_ => LoopbackServer.Json(
-            "{\"TId\":12,\"FirstName\":\"Ann\",\"LastName\":\"Lee\",\"Type\":\"FollowOnUser\",\"DefaultLocation\":{\"TId\":4,\"MId\":\"BR1\",\"Name\":\"Branch 1\"}}"));
+        Serve(_ => (200, "{\"TId\":12,\"FirstName\":\"Ann\",\"LastName\":\"Lee\",\"Type\":\"FollowOnUser\",\"DefaultLocation\":{\"TId\":4,\"MId\":\"BR1\",\"Name\":\"Branch 1\"}}"));
 
         var response = await IoC.Resolve<UsersService>().GetCurrentUser();
 
@@ -115,7 +116,7 @@ public sealed class ServerCallTests : IDisposable
     [MemberData(nameof(StatusMessages))]
     public async Task ServerError_BecomesAnInvalidResponseWithTheStatusMessage(int status, string message)
     {
-        Serve(_ => LoopbackServer.Json(Error("Nope", "server words"), status));
+        Serve(_ => (status, Error("Nope", "server words")));
 
         var response = await IoC.Resolve<UsersService>().GetCurrentUser();
 
@@ -129,8 +130,8 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task ServerMessage_IsShownWithTheAppsTermsWhenTheCallAsksForIt()
     {
-        Serve(_ => LoopbackServer.Json(Error("NoSso", "No {{Customer}} sign-on"), 400));
-        host.Seed(DatabaseType.Reference, new TermLookupTable { Key = "customer", Value = "client" });
+        Serve(_ => (400, Error("NoSso", "No {{Customer}} sign-on")));
+        host.Reference(c => c.Insert(new TermLookupTable { Key = "customer", Value = "client" }));
 
         var response = await IoC.Resolve<TokensService>().GetSingleSignOnDetails("driver");
 
@@ -145,7 +146,7 @@ public sealed class ServerCallTests : IDisposable
     [InlineData("Forbidden", false, false)]
     public async Task AuthFailure_LogsTheUserOutOnlyWhenExpiredOrLockedOut(string errorCode, bool expired, bool lockedOut)
     {
-        Serve(_ => LoopbackServer.Json(Error(errorCode), 401));
+        Serve(_ => (401, Error(errorCode)));
 
         await IoC.Resolve<UsersService>().GetCurrentUser();
 
@@ -164,8 +165,8 @@ public sealed class ServerCallTests : IDisposable
     public async Task AssetLookupByTag_FetchesPropertyTypesOnceThenSearches()
     {
         Serve(request => request.PathAndQuery.StartsWith("/api/customassetproperties")
-            ? LoopbackServer.Json("{\"TotalRows\":2,\"Rows\":[{\"TId\":5},{\"TId\":6}]}")
-            : LoopbackServer.Json("{\"TotalRows\":1,\"Rows\":[{\"TId\":90,\"Tag\":\"AB123\",\"SerialNumber\":\"SN9\",\"ProductCode\":{\"TId\":8,\"MId\":\"OX40\",\"Name\":\"Oxygen\"}}]}"));
+            ? (200, "{\"TotalRows\":2,\"Rows\":[{\"TId\":5},{\"TId\":6}]}")
+            : (200, "{\"TotalRows\":1,\"Rows\":[{\"TId\":90,\"Tag\":\"AB123\",\"SerialNumber\":\"SN9\",\"ProductCode\":{\"TId\":8,\"MId\":\"OX40\",\"Name\":\"Oxygen\"}}]}"));
         var service = IoC.Resolve<IAssetsSearchService>();
 
         var first = await service.SearchByTag("AB123");
@@ -182,7 +183,7 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task ReferenceDataSync_DownloadsTheDatabaseAndKeepsTheServersSecrets()
     {
-        Serve(_ => new LoopbackServer.Response(200, "SQLite format 3", new[] { ("Secret-AzureNotificationHubName", "hub-1") }));
+        Serve(_ => new LoopbackHttps.Response(200, "SQLite format 3", new[] { ("Secret-AzureNotificationHubName", "hub-1") }));
 
         var response = await IoC.Resolve<DatabaseService>().Get(DatabaseType.Reference, new DatabaseSyncOptions());
 
@@ -191,20 +192,19 @@ public sealed class ServerCallTests : IDisposable
         Assert.Equal("POST /api/mobiledatabases/smartphone/reference", $"{request.Method} {request.PathAndQuery}");
         Assert.Equal("application/octet-stream", request.Headers["Accept"]);
         Assert.Contains("\"servicingLocation\":3", request.Body);
-        var secret = Assert.Single(host.Preferences.CallsTo(nameof(IPreferencesManager.SetSecretAsync)));
-        Assert.Equal(new object[] { "AzureNotificationHubName", "hub-1" }, secret);
+        Assert.Equal("hub-1", host.Preferences.AzureNotificationHubName);
     }
 
     [Fact]
     public async Task Delivery_IsPostedWithTheCustomerAndItsShippedAndReturnedCylinders()
     {
-        Serve(_ => LoopbackServer.Json("{}"));
+        Serve(_ => (200, "{}"));
         host.Configure(new DeviceConfig());
         var delivery = new SimpleDeliveryAction(new MobileAction { TId = 6 }, null, null, null) { Holder = new Holder { TId = 42 } };
         delivery.AddAsset(new AssetEntry { IsShip = true, AssetId = 5, Tag = new Tag { Value = "AB1", EntryMethod = EntryMethod.Scanned }, ProductCode = new ProductCode { Id = 8, Name = "OX40" } });
         delivery.AddAsset(new AssetEntry { IsShip = false, Tag = new Tag { Value = "AB2", EntryMethod = EntryMethod.Manual } });
 
-        await delivery.SaveAsync(host.Preferences.Instance.ServerConfig);
+        await delivery.SaveAsync(host.Preferences.ServerConfig);
 
         var request = Assert.Single(server.Requests);
         Assert.Equal("POST /api/deliveries", $"{request.Method} {request.PathAndQuery}");
@@ -221,7 +221,7 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task TruckLoad_IsPostedWithNotScannedCylindersSplitByLot()
     {
-        Serve(_ => LoopbackServer.Json("{}"));
+        Serve(_ => (200, "{}"));
         host.Configure(new DeviceConfig());
         var oxygen = new ProductCode { Id = 8, Name = "OX40" };
         var load = new LoadTruckAction(new MobileAction { TId = 55 }, null, null, null) { Truck = new Truck { TId = 77 } };
@@ -235,7 +235,7 @@ public sealed class ServerCallTests : IDisposable
             LotAssetQuantities = new() { new() { LotNumber = "A", Quantity = 2 }, new() { LotNumber = "B", Quantity = 0 }, new() { LotNumber = "C", Quantity = 3 } }
         });
 
-        await load.SaveAsync(host.Preferences.Instance.ServerConfig);
+        await load.SaveAsync(host.Preferences.ServerConfig);
 
         var request = Assert.Single(server.Requests);
         Assert.Equal("POST /api/trucks/77/load", $"{request.Method} {request.PathAndQuery}");
@@ -250,13 +250,13 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task Fill_IsPostedWithTheLotAndTheProductCodeChosenForTheFill()
     {
-        Serve(_ => LoopbackServer.Json("{}"));
+        Serve(_ => (200, "{}"));
         host.Configure(new DeviceConfig());
         var fill = new FillAction(new MobileAction { TId = 24 }, null, null, null) { LotNumber = ScannedItem.WithTag("LOT9") };
         fill.SetActionData(ActionDataType.ProductCode, new ProductCode { Id = 8 });
         fill.AddAsset(new AssetEntry { IsShip = true, AssetId = 5, Tag = new Tag { Value = "AB1" }, ProductCode = new ProductCode { Id = 2 } });
 
-        await fill.SaveAsync(host.Preferences.Instance.ServerConfig);
+        await fill.SaveAsync(host.Preferences.ServerConfig);
 
         var request = Assert.Single(server.Requests);
         Assert.Equal("POST /api/fills", $"{request.Method} {request.PathAndQuery}");
@@ -269,7 +269,7 @@ public sealed class ServerCallTests : IDisposable
     [Fact]
     public async Task CustomerAudit_IsPostedForTheParentAndTheDepartmentsAudited()
     {
-        Serve(_ => LoopbackServer.Json("{}"));
+        Serve(_ => (200, "{}"));
         host.Configure(new DeviceConfig());
         var customer = new Holder { TId = 40 };
         var audit = new CustomerAuditAction(new MobileAction { TId = 92 }, null, null, null)
@@ -280,7 +280,7 @@ public sealed class ServerCallTests : IDisposable
         audit.AddAsset(new AssetEntry { AssetId = 5, Tag = new Tag { Value = "AB1" }, ProductCode = new ProductCode { Id = 8 } });
         audit.AddNotScannedAsset(new NotScannedAssetEntry { ProductCode = new ProductCode { Id = 9 }, Quantity = 2 });
 
-        await audit.SaveAsync(host.Preferences.Instance.ServerConfig);
+        await audit.SaveAsync(host.Preferences.ServerConfig);
 
         var request = Assert.Single(server.Requests);
         Assert.Equal("POST /api/records/customeraudit", $"{request.Method} {request.PathAndQuery}");
@@ -297,9 +297,9 @@ public sealed class ServerCallTests : IDisposable
     [InlineData(false, MaintenanceActionType.AtCustomer, null, 3)]
     public async Task Maintenance_IsPostedWithItsWorkAndTheCustomerOnlyWhenDoneAtTheCustomer(bool atCustomerEnabled, MaintenanceActionType type, int? customer, int location)
     {
-        Serve(_ => LoopbackServer.Json("{}"));
+        Serve(_ => (200, "{}"));
         host.Configure(new DeviceConfig { MaintenanceEnableAtCustomer = atCustomerEnabled });
-        host.Seed(DatabaseType.Reference, new TelviNix.Mobile.Data.Tables.Reference.LocationTable { Id = 3, Name = "Branch 3" });
+        host.Reference(c => c.Insert(new TelviNix.Mobile.Data.Tables.Reference.LocationTable { Id = 3, Name = "Branch 3" }));
         var maintenance = new StandardMaintenanceAction(new MobileAction { TId = 102 }, null, null, null)
         {
             SelectedSubActions = new List<SubAction> { new() { Id = 20, Name = "Valve change" } }
@@ -307,7 +307,7 @@ public sealed class ServerCallTests : IDisposable
         _ = new MaintenanceActionDecorator(maintenance) { MaintenanceType = type, Location = new Location { TId = 9 }, Holder = new Holder { TId = 42 } };
         maintenance.AddAsset(new AssetEntry { AssetId = 5, Tag = new Tag { Value = "AB1" } });
 
-        await maintenance.SaveAsync(host.Preferences.Instance.ServerConfig);
+        await maintenance.SaveAsync(host.Preferences.ServerConfig);
 
         var request = Assert.Single(server.Requests);
         Assert.Equal("POST /api/records/maintenance", $"{request.Method} {request.PathAndQuery}");

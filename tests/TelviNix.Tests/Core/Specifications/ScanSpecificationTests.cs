@@ -5,7 +5,7 @@ using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.Specifications;
@@ -15,18 +15,20 @@ namespace TelviNix.Tests.Core.Specifications;
 /// screens get from ScannedItemSpecificationFactory, with the device config and reference data of
 /// the test database.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class ScanSpecificationTests
 {
-    private readonly CoreHost host;
+    private readonly AppHost host;
 
-    public ScanSpecificationTests(CoreHost host)
+    public ScanSpecificationTests(AppHost host)
     {
         this.host = host;
         host.Reset();
-        host.Seed(DatabaseType.Reference,
+        host.Reference(c => c.InsertAll(new object[]
+        {
             new TemporaryTagRangeTable { Id = 1, Prefix = "T", NumericLength = 4, LowerBoundary = 1, UpperBoundary = 100, TagType = (int)TemporaryTagType.TemporaryTagsForReturns },
-            new TemporaryTagRangeTable { Id = 2, Prefix = "C", Suffix = "X", LowerBoundary = 100, UpperBoundary = 199, TagType = (int)TemporaryTagType.TemporaryTagsForCustomerOwned });
+            new TemporaryTagRangeTable { Id = 2, Prefix = "C", Suffix = "X", LowerBoundary = 100, UpperBoundary = 199, TagType = (int)TemporaryTagType.TemporaryTagsForCustomerOwned }
+        }));
     }
 
     [Theory]
@@ -153,10 +155,12 @@ public class ScanSpecificationTests
     public void RangedTrackNumber_MustFallInExactlyOneRangeOfTheRequiredClass(string tag, AssetClass requiredClass, string error)
     {
         host.Configure(new DeviceConfig { TrackNumRangeFormat = TrackNumRangeFormat.Standard });
-        host.Seed(DatabaseType.Reference,
+        host.Reference(c => c.InsertAll(new object[]
+        {
             new RangedTrackNumRuleTable { Id = 1, Prefix = "CYL", LowerBoundary = "1", UpperBoundary = "9999", TotalLength = 8, AppliesTo = (int)AssetClass.Cylinder },
             new RangedTrackNumRuleTable { Id = 2, Prefix = "BND", LowerBoundary = "100", UpperBoundary = "200", TotalLength = 8, AppliesTo = (int)AssetClass.Bundle },
-            new RangedTrackNumRuleTable { Id = 3, Prefix = "BND0", LowerBoundary = "180", UpperBoundary = "199", AppliesTo = (int)AssetClass.Bundle });
+            new RangedTrackNumRuleTable { Id = 3, Prefix = "BND0", LowerBoundary = "180", UpperBoundary = "199", AppliesTo = (int)AssetClass.Bundle }
+        }));
 
         var (valid, message) = IoC.Resolve<IRangedTrackNumValidator>().Validate(tag, new RangedTrackNumConstraints { RequiredAssetClass = requiredClass });
 

@@ -4,7 +4,7 @@ using TelviNix.Mobile.Core.UnitOfMeasureConversion;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.UnitOfMeasureConversion;
@@ -13,27 +13,27 @@ namespace TelviNix.Tests.Core.UnitOfMeasureConversion;
 /// Converting a measured value (pressure, temperature...) to another unit with the conversion
 /// factors of the reference database.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class ConversionTests
 {
     private const int Fahrenheit = 1, Celsius = 2, Bar = 10, Psi = 11, KiloPascal = 12;
 
-    public ConversionTests(CoreHost host)
+    public ConversionTests(AppHost host)
     {
         host.Reset();
-        host.Seed(DatabaseType.Reference,
+        host.Reference(c => c.InsertAll(new object[]
+        {
             new UnitOfMeasureTypeTable { Id = 1, Name = "Pressure", ReferenceUnitOfMeasureId = Bar },
-            new UnitOfMeasureTypeTable { Id = 2, Name = "Temperature", ReferenceUnitOfMeasureId = Celsius });
-        host.Seed(DatabaseType.Reference,
+            new UnitOfMeasureTypeTable { Id = 2, Name = "Temperature", ReferenceUnitOfMeasureId = Celsius },
             new UnitOfMeasureTable { Id = Fahrenheit, Code = "F", TypeId = 2 },
             new UnitOfMeasureTable { Id = Celsius, Code = "C", TypeId = 2 },
             new UnitOfMeasureTable { Id = Bar, Code = "bar", TypeId = 1 },
             new UnitOfMeasureTable { Id = Psi, Code = "psi", TypeId = 1 },
-            new UnitOfMeasureTable { Id = KiloPascal, Code = "kPa", TypeId = 1 });
-        host.Seed(DatabaseType.Reference,
+            new UnitOfMeasureTable { Id = KiloPascal, Code = "kPa", TypeId = 1 },
             new UnitOfMeasureConversionFactorTable { Id = 1, UnitOfMeasureXId = Bar, UnitOfMeasureYId = Psi, XtoYFactor = 14.5m },
             new UnitOfMeasureConversionFactorTable { Id = 2, UnitOfMeasureXId = Bar, UnitOfMeasureYId = KiloPascal, XtoYFactor = 100m },
-            new UnitOfMeasureConversionFactorTable { Id = 3, UnitOfMeasureXId = Fahrenheit, UnitOfMeasureYId = Celsius, ConverterType = typeof(FahrenheitCelsiusConverter).FullName });
+            new UnitOfMeasureConversionFactorTable { Id = 3, UnitOfMeasureXId = Fahrenheit, UnitOfMeasureYId = Celsius, ConverterType = typeof(FahrenheitCelsiusConverter).FullName }
+        }));
     }
 
     [Theory]

@@ -1,9 +1,8 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Core.Validators;
-using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.Validators;
@@ -12,12 +11,12 @@ namespace TelviNix.Tests.Core.Validators;
 /// Whether an action may start: the prerequisites that ActionPrerequisitesValidator checks for
 /// the action chosen on the home screen.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class ActionPrerequisitesTests
 {
-    private readonly CoreHost host;
+    private readonly AppHost host;
 
-    public ActionPrerequisitesTests(CoreHost host)
+    public ActionPrerequisitesTests(AppHost host)
     {
         this.host = host;
         host.Reset();
@@ -33,7 +32,7 @@ public class ActionPrerequisitesTests
     public void OfflineDevice_StartsOnlyTheActionsThatNeedNoServer(int actionId, TruckLoadTypes truckLoad, TAMobile7AddNewModes addMode, bool allowed)
     {
         host.Configure(new DeviceConfig { TruckLoadType = truckLoad, AddNewModeTAMobile7 = addMode });
-        IoC.Register(HostDouble<INetworkStatusProvider>.Create().Returns(nameof(INetworkStatusProvider.IsOnline), false).Instance);
+        host.Network.IsOnline = false;
 
         var result = new ActionPrerequisitesValidator().ValidatePrerequisitesFor(new MobileAction { TId = actionId }, null);
 

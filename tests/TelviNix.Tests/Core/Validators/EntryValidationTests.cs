@@ -4,7 +4,7 @@ using TelviNix.Mobile.Core.Registries;
 using TelviNix.Mobile.Core.Validators;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.Validators;
@@ -13,14 +13,14 @@ namespace TelviNix.Tests.Core.Validators;
 /// How typed values of an asset's custom info (and dates in general) are checked before they are
 /// kept.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class EntryValidationTests
 {
     private static readonly string Tomorrow = DateTime.Today.AddDays(1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-    private readonly CoreHost host;
+    private readonly AppHost host;
 
-    public EntryValidationTests(CoreHost host)
+    public EntryValidationTests(AppHost host)
     {
         this.host = host;
         host.Reset();

@@ -1,7 +1,7 @@
 using TelviNix.Mobile.Core;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.Validators;
@@ -10,17 +10,17 @@ namespace TelviNix.Tests.Core.Validators;
 /// Whether an action asks for a lot number, from the device config and the product code chosen on
 /// the action.
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class LotNumberConfigTests
 {
-    private readonly CoreHost host;
+    private readonly AppHost host;
 
-    public LotNumberConfigTests(CoreHost host)
+    public LotNumberConfigTests(AppHost host)
     {
         this.host = host;
         host.Reset();
-        host.Seed(DatabaseType.Reference, new TelviNix.Mobile.Data.Tables.Reference.LocaleTable { Id = 1, Name = "en-US" });
-        host.Seed(DatabaseType.Reference, new TelviNix.Mobile.Data.Tables.ValidationMessageTable { Id = 1, LocaleId = 1, MessageType = (int)MessageTypes.LotNumberInvalid, Message = "Lot numbers start with L" });
+        host.Reference(c => c.Insert(new TelviNix.Mobile.Data.Tables.Reference.LocaleTable { Id = 1, Name = "en-US" }));
+        host.Reference(c => c.Insert(new TelviNix.Mobile.Data.Tables.ValidationMessageTable { Id = 1, LocaleId = 1, MessageType = (int)MessageTypes.LotNumberInvalid, Message = "Lot numbers start with L" }));
     }
 
     [Theory]

@@ -3,7 +3,7 @@ using TelviNix.Mobile;
 using TelviNix.Mobile.Core.Services.VoiceEntry;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models;
-using TelviNix.Tests.Core.Host;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Core.VoiceEntry;
@@ -12,7 +12,7 @@ namespace TelviNix.Tests.Core.VoiceEntry;
 /// Voice entry: what the recognised speech becomes in a field, through the post-processor that
 /// the factory gives for the field's validation type (an en-US device).
 /// </summary>
-[Collection(CoreHostCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public sealed class VoiceEntryTests : IDisposable
 {
     private static readonly string[] Gases = { "Oxygen", "Nitrogen", "Argon", "Carbon dioxide" };
@@ -20,11 +20,11 @@ public sealed class VoiceEntryTests : IDisposable
     private readonly CultureInfo culture = CultureInfo.CurrentCulture;
     private readonly CultureInfo uiCulture = CultureInfo.CurrentUICulture;
 
-    public VoiceEntryTests(CoreHost host)
+    public VoiceEntryTests(AppHost host)
     {
         host.Reset();
         host.Configure(new DeviceConfig());
-        host.Seed(DatabaseType.Reference, new VoiceEntryMappingTable { Id = 1, MappingType = (int)VoiceEntryMappingType.ListSelection, InputKey = "O two", MappedValue = "Oxygen" });
+        host.Reference(c => c.Insert(new VoiceEntryMappingTable { Id = 1, MappingType = (int)VoiceEntryMappingType.ListSelection, InputKey = "O two", MappedValue = "Oxygen" }));
         FieldValueVoiceEntryPostProcessorKnownValues.ClearCache();
         CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
     }

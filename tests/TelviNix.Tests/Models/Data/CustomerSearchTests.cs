@@ -4,6 +4,7 @@ using TelviNix.Mobile.Data.DataSources;
 using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -12,9 +13,17 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: pick the customer (holder) of a delivery or audit by typing part of its number or name, or
 /// a branch when the transfer screens list branches as customers.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class CustomerSearchTests
 {
+    private readonly AppHost host;
+
+    public CustomerSearchTests(AppHost host)
+    {
+        this.host = host;
+        host.Reset();
+    }
+
     private static void SeedHolders(SQLiteConnection c)
     {
         c.Insert(new HolderTable { Id = 1, HolderStr = "ACME1", HolderName = "Acme Gas" });
@@ -28,9 +37,8 @@ public class CustomerSearchTests
     [Fact]
     public void TypedTextFindsCustomersRankedByNumberThenName()
     {
-        using var databases = new LocalDatabases();
-        databases.Live(SeedHolders);
-        databases.Reference(c =>
+        host.Live(SeedHolders);
+        host.Reference(c =>
         {
             c.Insert(new CustomInfoTypeTable { Id = 40, CategoryId = 1, Name = "Route" });
             c.Insert(new CustomInfoTypeTable { Id = 41, CategoryId = 3, Name = "Asset type note" });
@@ -53,9 +61,8 @@ public class CustomerSearchTests
     [Fact]
     public void TransfersListBranchesWithADeliveryIdAsCustomers()
     {
-        using var databases = new LocalDatabases();
-        databases.Live(SeedHolders);
-        databases.Reference(c =>
+        host.Live(SeedHolders);
+        host.Reference(c =>
         {
             c.Insert(new LocationTable { Id = 8, Str = "BR8", Name = "Acme Branch North", Type = "Branch", DeliveryId = "D-8" });
             c.Insert(new LocationTable { Id = 9, Str = "BR9", Name = "Acme Branch South", Type = "Branch" });
@@ -74,8 +81,7 @@ public class CustomerSearchTests
     [Fact]
     public void DepartmentsAreListedUnderTheirParent()
     {
-        using var databases = new LocalDatabases();
-        databases.Live(SeedHolders);
+        host.Live(SeedHolders);
         var repository = IoC.Resolve<HolderRepository>();
 
         Assert.True(repository.HasDepartments(1));

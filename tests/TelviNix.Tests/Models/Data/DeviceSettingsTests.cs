@@ -1,6 +1,7 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Models;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -9,13 +10,20 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: the app runs under the settings the server put in the reference database (its
 /// "deviceConfig" entry), e.g. the currencies offered for payments and orders.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class DeviceSettingsTests
 {
+    private readonly AppHost host;
+
+    public DeviceSettingsTests(AppHost host)
+    {
+        this.host = host;
+    }
+
     [Fact]
     public void SettingsAndCurrenciesComeFromTheReferenceDatabase()
     {
-        using var databases = new LocalDatabases("""{"PaymentCurrencies":"EUR,XYZ,USD","ActionIdsToDisableDynamicFormsFor":"3|x|17","MinutesToWaitBeforeSyncingDeferredRecords":0}""");
+        host.Reset("""{"PaymentCurrencies":"EUR,XYZ,USD","ActionIdsToDisableDynamicFormsFor":"3|x|17","MinutesToWaitBeforeSyncingDeferredRecords":0}""");
 
         var settings = IoC.Resolve<IDeviceConfigManager>().Current;
         var payments = CurrencyConfiguration.PaymentCurrencies;

@@ -1,6 +1,7 @@
 using TelviNix.Mobile.Data.DataSources;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -9,14 +10,16 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: choose the working location, truck or branch from the local reference database, by typing
 /// or from the configured list; limited-permission locations only where the screen allows them.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
-public class LocationSearchTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class LocationSearchTests
 {
-    private readonly LocalDatabases databases = new();
+    private readonly AppHost host;
 
-    public LocationSearchTests()
+    public LocationSearchTests(AppHost host)
     {
-        databases.Reference(c =>
+        this.host = host;
+        host.Reset();
+        host.Reference(c =>
         {
             c.Insert(new LocationTable { Id = 1, Str = "BR1", Name = "Main Branch", Type = "Branch", SortOrder = 2 });
             c.Insert(new LocationTable { Id = 2, Str = "TRK7", Name = "Truck Seven", Type = "Truck" });
@@ -25,8 +28,6 @@ public class LocationSearchTests : IDisposable
             c.Insert(new LocationTable { Id = 5, Str = "TRK8", Name = "Bravo truck", Type = "Truck" });
         });
     }
-
-    public void Dispose() => databases.Dispose();
 
     [Theory]
     [InlineData(SearchLocationType.BranchAndTruck, false, "BR1,TRK8")]

@@ -6,6 +6,7 @@ using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Controllers.Services;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -14,15 +15,17 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: deliver the orders of a trip: list the trip's open orders (urgent first), read an order's
 /// lines, match the delivered and returned assets and hard goods to them and total them.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
-public class OrderDeliveryTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class OrderDeliveryTests
 {
-    private readonly LocalDatabases databases = new();
+    private readonly AppHost host;
 
-    public OrderDeliveryTests()
+    public OrderDeliveryTests(AppHost host)
     {
-        databases.Reference(c => c.Insert(new OrderItemOwnerFlagTable { Id = 1, AccountingCode = "CO", DisplayCode = "Company" }));
-        databases.Live(c =>
+        this.host = host;
+        host.Reset();
+        host.Reference(c => c.Insert(new OrderItemOwnerFlagTable { Id = 1, AccountingCode = "CO", DisplayCode = "Company" }));
+        host.Live(c =>
         {
             c.Insert(new AssetCategoryTable { Id = 1, Name = "Industrial" });
             c.Insert(new AssetGroupTable { Id = 1, Name = "Oxygen", AssetCategoryId = 1 });
@@ -40,8 +43,6 @@ public class OrderDeliveryTests : IDisposable
             c.Insert(new OrderChargesTable { Id = 1, OrderId = 1, LineNumber = 3, Code = "FUEL", Description = "Fuel surcharge", Amount = 5 });
         });
     }
-
-    public void Dispose() => databases.Dispose();
 
     [Fact]
     public void TripListsItsOpenOrdersUrgentFirstWithTheirOrderedTotals()

@@ -6,6 +6,7 @@ using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models.Constants;
 using TelviNix.Mobile.UI.Controllers.Search;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -14,14 +15,16 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: find the product (cylinder product code, hard good or service) to deliver, fill or add by
 /// typing part of it, from the local database, within what the screen allows.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
-public class ProductSearchTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class ProductSearchTests
 {
-    private readonly LocalDatabases databases = new();
+    private readonly AppHost host;
 
-    public ProductSearchTests()
+    public ProductSearchTests(AppHost host)
     {
-        databases.Live(c =>
+        this.host = host;
+        host.Reset();
+        host.Live(c =>
         {
             c.Insert(new AssetCategoryTable { Id = 1, Name = "Industrial" });
             c.Insert(new AssetGroupTable { Id = 1, Name = "Oxygen", AssetCategoryId = 1 });
@@ -44,10 +47,8 @@ public class ProductSearchTests : IDisposable
             c.Insert(new ServiceProductCodeTable { Id = 30, Name = "HYDRO", Description = "Hydrostatic oxygen test" });
             c.Insert(new ServiceProductCodeTable { Id = 31, Name = "PAINT", Description = "Repaint" });
         });
-        databases.Reference(c => c.Insert(new CustomInfoTable { Id = 1, ItemId = 14, TypeId = 80, BooleanValue = true }));
+        host.Reference(c => c.Insert(new CustomInfoTable { Id = 1, ItemId = 14, TypeId = 80, BooleanValue = true }));
     }
-
-    public void Dispose() => databases.Dispose();
 
     [Fact]
     public void TypedTextFindsProductsOfEveryKindPrefixMatchesFirst()

@@ -5,6 +5,7 @@ using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Models;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -13,15 +14,22 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: a scanned tag or typed serial number, scrubbed under the device settings, finds the asset
 /// in the local live database.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class ScannedAssetLookupTests
 {
+    private readonly AppHost host;
+
+    public ScannedAssetLookupTests(AppHost host)
+    {
+        this.host = host;
+    }
+
     [Fact]
     public void ScannedTagUrlFindsTheLocalAssetWithItsVolumeAndContainerState()
     {
-        using var databases = new LocalDatabases("""{"TagParamInUriTypeAssetTags":"tag"}""");
-        databases.Reference(c => c.Insert(new UnitOfMeasureTable { Id = 2, Code = "L", Name = "Litre", TypeId = 1 }));
-        databases.Live(c =>
+        host.Reset("""{"TagParamInUriTypeAssetTags":"tag"}""");
+        host.Reference(c => c.Insert(new UnitOfMeasureTable { Id = 2, Code = "L", Name = "Litre", TypeId = 1 }));
+        host.Live(c =>
         {
             c.Insert(new AssetTable { Id = 7, TrackNum = "A0B12", CrossRef = "SN1", ProductCodeId = 3, Status = (byte)AssetStatus.Lost, Volume = 50m, VolumeUnitOfMeasureId = 2, ExpDate = "2030-03-01" });
             c.Insert(new ContainerTable { Id = 1, AssetId = 7 });
@@ -50,7 +58,7 @@ public class ScannedAssetLookupTests
     [InlineData("""{"TagParamInUriTypeAssetTags":"tag"}""", "https://scan.invalid/a?id=x9", "")]
     public void TagsAreScrubbedByTheDeviceSettings(string deviceConfigJson, string scanned, string expected)
     {
-        using var databases = new LocalDatabases(deviceConfigJson);
+        host.Reset(deviceConfigJson);
 
         Assert.Equal(expected, scanned.ScrubAsTagNumber());
     }
@@ -60,8 +68,8 @@ public class ScannedAssetLookupTests
     [InlineData("[\"PastRetestDate\"]", false)]
     public void NoteOnTheScannedCylinderAlertsTheDriverWhenEnabled(string alertTypes, bool alerted)
     {
-        using var databases = new LocalDatabases($$"""{"EnabledAssetAlertTypes":{{alertTypes}}}""");
-        databases.Live(c =>
+        host.Reset($$"""{"EnabledAssetAlertTypes":{{alertTypes}}}""");
+        host.Live(c =>
         {
             c.Insert(new AssetNoteTable { AssetId = 7, TrackNum = "A1", CrossRef = "S1", Note = "Leaking valve" });
             c.Insert(new AssetNoteTable { AssetId = 8, TrackNum = "A2", CrossRef = "S2", Note = "Other" });
@@ -80,9 +88,9 @@ public class ScannedAssetLookupTests
     [Fact]
     public void BulkTankAddedOnTheDeviceIsFoundWhenScannedAgain()
     {
-        using var databases = new LocalDatabases();
-        databases.Reference(c => c.Insert(new UnitOfMeasureTable { Id = 2, Code = "L", TypeId = 1 }));
-        databases.Live(c =>
+        host.Reset();
+        host.Reference(c => c.Insert(new UnitOfMeasureTable { Id = 2, Code = "L", TypeId = 1 }));
+        host.Live(c =>
         {
             c.Insert(new AssetCategoryTable { Id = 1, Name = "Bulk" });
             c.Insert(new AssetGroupTable { Id = 1, Name = "Oxygen", AssetCategoryId = 1 });
@@ -111,8 +119,8 @@ public class ScannedAssetLookupTests
     [Fact]
     public void ContainerChildrenAreReadThroughTheContainerLinks()
     {
-        using var databases = new LocalDatabases();
-        databases.Live(c =>
+        host.Reset();
+        host.Live(c =>
         {
             c.Insert(new AssetTable { Id = 1, TrackNum = "P1", ProductCodeId = 3 });
             c.Insert(new AssetTable { Id = 2, TrackNum = "C2", ProductCodeId = 3 });

@@ -4,6 +4,7 @@ using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Data;
@@ -12,14 +13,16 @@ namespace TelviNix.Tests.Models.Data;
 /// Job: price the lines of a delivery from the trip prices sent to the device: the customer's
 /// price on that trip and branch, else the default price, then the driver's price overrides.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
-public class TripPricingTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class TripPricingTests
 {
-    private readonly LocalDatabases databases = new("""{"DaysInPastTripPricingIsEligibleToSendToDevices":30,"DefaultOrderCurrency":"USD"}""");
+    private readonly AppHost host;
 
-    public TripPricingTests()
+    public TripPricingTests(AppHost host)
     {
-        databases.Live(c =>
+        this.host = host;
+        host.Reset("""{"DaysInPastTripPricingIsEligibleToSendToDevices":30,"DefaultOrderCurrency":"USD"}""");
+        host.Live(c =>
         {
             c.Insert(new HolderTable { Id = 5, HolderStr = "ACME", HolderName = "Acme Gas" });
             c.Insert(new TripProductPricesTable { Id = 1, TripNumber = "T1", TripDate = "2030-01-01", HolderId = 5, Currency = "USD", ProductCodeId = 10, Price = 3.5m, TaxRate = 8, BranchLocationId = 2 });
@@ -28,8 +31,6 @@ public class TripPricingTests : IDisposable
             c.Insert(new TripProductPricesTable { Id = 4, TripNumber = "T1", TripDate = "2030-01-01", HolderId = 5, Currency = "EUR", ProductCodeId = 10, Price = 3m, BranchLocationId = 2 });
         });
     }
-
-    public void Dispose() => databases.Dispose();
 
     private static Order Order(int id, int? holderId, string holderStr, string tripNumber, int daysAgo = 0) => new()
     {

@@ -3,7 +3,7 @@ using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
-using TelviNix.Tests.Models.Data;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.DynamicForms;
@@ -13,14 +13,16 @@ namespace TelviNix.Tests.Models.DynamicForms;
 /// sequence, with the fields configured for them (e.g. the field that collects a custom asset
 /// property).
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
-public class DynamicFormLookupTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class DynamicFormLookupTests
 {
-    private readonly LocalDatabases databases = new();
+    private readonly AppHost host;
 
-    public DynamicFormLookupTests()
+    public DynamicFormLookupTests(AppHost host)
     {
-        databases.Reference(c =>
+        this.host = host;
+        host.Reset();
+        host.Reference(c =>
         {
             c.Insert(new FormTable { Id = 1, Title = "Safety check" });
             c.Insert(new FormTable { Id = 2, Title = "No fields" });
@@ -39,8 +41,6 @@ public class DynamicFormLookupTests : IDisposable
             c.Insert(new FormSetRuleTable { Id = 2, FormSetId = 11, ReferenceView = "ViewNotes", DisplayCondition = "1" });
         });
     }
-
-    public void Dispose() => databases.Dispose();
 
     [Fact]
     public void ScreenShowsItsConfiguredFormsInSequence()

@@ -1,7 +1,7 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Localization;
-using TelviNix.Tests.Models.Data;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Localization;
@@ -10,21 +10,21 @@ namespace TelviNix.Tests.Models.Localization;
 /// Job: text shown to the user (e.g. a server's error message) is worded with the customer's own
 /// terms from the reference database, in the case the text asks for.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
-public class TermLookupTests : IDisposable
+[Collection(AppHostCollection.Name)]
+public class TermLookupTests
 {
-    private readonly LocalDatabases databases = new();
+    private readonly AppHost host;
 
-    public TermLookupTests()
+    public TermLookupTests(AppHost host)
     {
-        databases.Reference(c =>
+        this.host = host;
+        host.Reset();
+        host.Reference(c =>
         {
             c.Insert(new TermLookupTable { Key = "truck", Value = "lorry" });
             c.Insert(new TermLookupTable { Key = "cylinder", Value = "gas bottle" });
         });
     }
-
-    public void Dispose() => databases.Dispose();
 
     [Fact]
     public void MessageIsWordedWithTheCustomersTerms()

@@ -3,7 +3,7 @@ using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Models.Resolvers;
-using TelviNix.Tests.Models.Data;
+using TelviNix.Tests.Support;
 using Xunit;
 
 namespace TelviNix.Tests.Models.Resolvers;
@@ -12,9 +12,17 @@ namespace TelviNix.Tests.Models.Resolvers;
 /// Job: filling a cylinder to its working pressure, ten percent more for a cylinder with a plus
 /// stamp unless its asset type or family is exempt from overfill.
 /// </summary>
-[Collection(LocalDatabasesCollection.Name)]
+[Collection(AppHostCollection.Name)]
 public class WorkingPressureTests
 {
+    private readonly AppHost host;
+
+    public WorkingPressureTests(AppHost host)
+    {
+        this.host = host;
+        host.Reset();
+    }
+
     [Theory]
     [InlineData("true", false, false, 220.0)]
     [InlineData("1", true, false, 200.0)]
@@ -23,14 +31,13 @@ public class WorkingPressureTests
     [InlineData("false", false, false, 200.0)]
     public void FillPressureIsTheWorkingPressurePlusOverfill(string plusStamp, bool typeExempt, bool familyExempt, double expected)
     {
-        using var databases = new LocalDatabases();
-        databases.Reference(c =>
+        host.Reference(c =>
         {
             c.Insert(new UnitOfMeasureTable { Id = 4, Code = "psi", TypeId = UnitOfMeasureTypeIds.Pressure, IsDefault = true });
             c.Insert(new CustomInfoTable { Id = 1, ItemId = 1, TypeId = CustomInfo.KnownTypes.IgnorePlusForOverfillAssetType, BooleanValue = typeExempt });
             c.Insert(new CustomInfoTable { Id = 2, ItemId = 7, TypeId = CustomInfo.KnownTypes.IgnorePlusForOverfillAssetFamily, BooleanValue = familyExempt });
         });
-        databases.Live(c =>
+        host.Live(c =>
         {
             c.Insert(new AssetFamilyTable { Id = 7, Name = "Oxygen" });
             c.Insert(new AssetFamilyClassificationTable { Id = 1, AssetFamilyId = 7, AssetGroupId = 3 });
@@ -53,7 +60,6 @@ public class WorkingPressureTests
     [InlineData("high")]
     public void NoUsableWorkingPressureGivesNone(string recorded)
     {
-        using var databases = new LocalDatabases();
         var cylinder = new AssetEntry { ProductCode = new ProductCode { Id = 10, AssetTypeId = 1 } };
         cylinder.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.WorkingPressure, recorded);
 

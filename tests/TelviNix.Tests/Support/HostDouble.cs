@@ -1,46 +1,47 @@
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
-namespace TelviNix.Tests.UI.Host;
+namespace TelviNix.Tests.Support;
 
 /// <summary>
-/// A screen of the app for its controller: a test implementation of an adapter interface (what the
-/// Android activity implements), or of the navigation between screens. It keeps what the
-/// controller sets (values and the callbacks the user triggers), runs the work shown under a
-/// progress indicator at once, answers confirmations with <see cref="Confirm"/>, records toasts,
-/// error messages and the other calls, and gives component screens of its own for the adapter's
-/// sub-adapters. A method the test scripts with <see cref="On"/> answers with that.
+/// A service or screen that the Android host supplies to the app's code: a test implementation of
+/// a host interface (navigation between screens, event tracker, push registration...) or of an
+/// adapter that an activity implements for its controller. It keeps what the code sets (values and
+/// the callbacks the user triggers), runs the work shown under a progress indicator at once,
+/// answers confirmations with <see cref="Confirm"/>, records toasts, error messages and the other
+/// calls, and gives component doubles of its own for the adapter's sub-adapters. A method the test
+/// scripts with <see cref="On"/> answers with that (wrapped in a task for async methods); any other
+/// gives a default (a completed task, null, false, 0).
 /// </summary>
-public class Screen<T> : DispatchProxy where T : class
+public class HostDouble<T> : DispatchProxy where T : class
 {
     private readonly Dictionary<string, object> values = new();
     private readonly Dictionary<string, Func<object[], object>> answers = new();
+    private readonly List<(string Name, object[] Args)> calls = new();
 
     public T Instance { get; private set; }
 
     /// <summary>Toasts and error messages, in order.</summary>
     public List<string> Messages { get; } = new();
 
-    /// <summary>The names of the methods called, with their arguments.</summary>
-    public List<(string Name, object[] Args)> Calls { get; } = new();
-
     public bool Confirm { get; set; } = true;
 
-    public static Screen<T> Create()
+    public static HostDouble<T> Create()
     {
-        var instance = Create<T, Screen<T>>();
-        var screen = (Screen<T>)(object)instance;
-        screen.Instance = instance;
-        return screen;
+        var instance = Create<T, HostDouble<T>>();
+        var host = (HostDouble<T>)(object)instance;
+        host.Instance = instance;
+        return host;
     }
 
-    /// <summary>Gives a property the screen holds (for example the action of an action screen).</summary>
-    public Screen<T> With(string property, object value)
+    /// <summary>Gives a property the double holds (for example the action of an action screen).</summary>
+    public HostDouble<T> With(string property, object value)
     {
         values[property] = value;
         return this;
     }
 
-    public Screen<T> On(string method, Func<object[], object> answer)
+    public HostDouble<T> On(string method, Func<object[], object> answer)
     {
         answers[method] = answer;
         return this;
@@ -48,11 +49,20 @@ public class Screen<T> : DispatchProxy where T : class
 
     public TValue Get<TValue>(string property) => values.TryGetValue(property, out var value) ? (TValue)value : default;
 
-    /// <summary>The screen of a sub-adapter that the controller reached through this one.</summary>
-    public Screen<TComponent> Component<TComponent>(string property) where TComponent : class =>
-        (Screen<TComponent>)values[property];
+    /// <summary>The double of a sub-adapter that the controller reached through this one.</summary>
+    public HostDouble<TComponent> Component<TComponent>(string property) where TComponent : class =>
+        (HostDouble<TComponent>)values[property];
 
-    public bool Called(string method) => Calls.Any(c => c.Name == method);
+    public bool Called(string method) => CallsTo(method).Any();
+
+    /// <summary>The arguments of each call of the method, in order.</summary>
+    public List<object[]> CallsTo(string method)
+    {
+        lock (calls)
+        {
+            return calls.Where(c => c.Name == method).Select(c => c.Args).ToList();
+        }
+    }
 
     /// <summary>Runs the callback that the controller gave the screen under this name (a tap, a lifecycle event).</summary>
     public async Task Run(string callback, params object[] args)
@@ -84,10 +94,14 @@ public class Screen<T> : DispatchProxy where T : class
             return value ?? DefaultOf(method.ReturnType);
         }
 
-        Calls.Add((name, args));
+        lock (calls)
+        {
+            calls.Add((name, args));
+        }
+
         if (answers.TryGetValue(name, out var answer))
         {
-            return answer(args);
+            return Wrap(method.ReturnType, answer(args));
         }
 
         switch (name)
@@ -99,7 +113,7 @@ public class Screen<T> : DispatchProxy where T : class
                 }
                 catch (TargetInvocationException ex)
                 {
-                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw(ex.InnerException!);
+                    ExceptionDispatchInfo.Throw(ex.InnerException!);
                     throw;
                 }
             case "ConfirmAsync":
@@ -117,8 +131,21 @@ public class Screen<T> : DispatchProxy where T : class
 
     private static object ComponentOf(Type adapter)
     {
-        var screen = typeof(Screen<>).MakeGenericType(adapter).GetMethod(nameof(Create))!.Invoke(null, null)!;
-        return screen.GetType().GetProperty(nameof(Instance))!.GetValue(screen);
+        var component = typeof(HostDouble<>).MakeGenericType(adapter).GetMethod(nameof(Create))!.Invoke(null, null)!;
+        return component.GetType().GetProperty(nameof(Instance))!.GetValue(component);
+    }
+
+    /// <summary>An answer as the method returns it: a plain value in a task for an async method.</summary>
+    private static object Wrap(Type type, object value)
+    {
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>) && value is not Task)
+        {
+            var result = type.GetGenericArguments()[0];
+            return typeof(Task).GetMethod(nameof(Task.FromResult))!.MakeGenericMethod(result)
+                .Invoke(null, new[] { value ?? DefaultOf(result) });
+        }
+
+        return value ?? DefaultOf(type);
     }
 
     private static object DefaultOf(Type type)

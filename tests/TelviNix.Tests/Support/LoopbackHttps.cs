@@ -6,26 +6,26 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using TelviNix.Mobile.Infrastructure;
 
-namespace TelviNix.Tests.Core.Host;
+namespace TelviNix.Tests.Support;
 
 /// <summary>
-/// An HTTPS server on 127.0.0.1 and a free port, for the core's service calls (the app's server
-/// address is always https://host/api/, which HttpListener cannot serve here). Each request is
-/// recorded and answered by the test's handler. While it runs, the process accepts its own
-/// self-signed certificate and leaves every other one to the app's CertificateValidation.
+/// The app's server on 127.0.0.1 and a free port, over HTTPS (the app's server address is always
+/// https://host/api/, which HttpListener cannot serve here). Each request is recorded and answered
+/// by the test's handler with a status, a JSON body and any headers. While it runs, the process
+/// accepts its self-signed certificate and leaves every other one to the app's CertificateValidation.
 /// </summary>
-public sealed class LoopbackServer : IDisposable
+public sealed class LoopbackHttps : IDisposable
 {
     private static readonly Lazy<X509Certificate2> Certificate = new(CreateCertificate);
 
     private readonly TcpListener listener = new(IPAddress.Loopback, 0);
     private readonly Func<Request, Response> handler;
-    private readonly RemoteCertificateValidationCallback previousValidation;
+    private readonly RemoteCertificateValidationCallback previous;
 
-    public LoopbackServer(Func<Request, Response> handler)
+    public LoopbackHttps(Func<Request, Response> handler)
     {
         this.handler = handler;
-        previousValidation = ServicePointManager.ServerCertificateValidationCallback;
+        previous = ServicePointManager.ServerCertificateValidationCallback;
         ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) =>
             certificate?.GetCertHashString() == Certificate.Value.GetCertHashString()
             || CertificateValidation.ServerCertificateValidationCallback(sender, certificate, chain, errors);
@@ -41,10 +41,8 @@ public sealed class LoopbackServer : IDisposable
     public void Dispose()
     {
         listener.Stop();
-        ServicePointManager.ServerCertificateValidationCallback = previousValidation;
+        ServicePointManager.ServerCertificateValidationCallback = previous;
     }
-
-    public static Response Json(string body, int status = 200, params (string Name, string Value)[] headers) => new(status, body, headers);
 
     private async Task AcceptAsync()
     {
@@ -130,7 +128,12 @@ public sealed class LoopbackServer : IDisposable
         return X509CertificateLoader.LoadPkcs12(certificate.Export(X509ContentType.Pfx), null);
     }
 
+    /// <param name="PathAndQuery">The path and query, unescaped.</param>
     public record Request(string Method, string PathAndQuery, IDictionary<string, string> Headers, string Body);
 
-    public record Response(int Status, string Body, (string Name, string Value)[] Headers);
+    public record Response(int Status, string Body, (string Name, string Value)[] Headers)
+    {
+        /// <summary>A status and a JSON body, with no other header.</summary>
+        public static implicit operator Response((int Status, string Body) answer) => new(answer.Status, answer.Body, []);
+    }
 }
