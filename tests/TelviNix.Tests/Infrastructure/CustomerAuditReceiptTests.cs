@@ -34,7 +34,7 @@ public class CustomerAuditReceiptTests(AppHost host)
 
         var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
 
-        var rows = job.StringData.Split("\r\n").Where(l => l.Contains("^FD")).Select(l => l[(l.IndexOf("^FD") + 3)..^3]);
+        var rows = job.ZplFields();
         Assert.Equal(new[] { "Acme (42)", "NI200     3", "OX300     2", "Signer name: Bob" }, rows);
     }
 }

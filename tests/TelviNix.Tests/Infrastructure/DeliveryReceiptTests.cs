@@ -46,7 +46,7 @@ public class DeliveryReceiptTests(AppHost host)
 
         var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
 
-        var rows = job.StringData.Split("\r\n").Where(l => l.Contains("^FD")).Select(l => l[(l.IndexOf("^FD") + 3)..^3]);
+        var rows = job.ZplFields();
         Assert.Equal(new[]
         {
             "Acme Gas", "DELIVERED", "T-1   OX300", "T-2   OX300", "RETURNED", "T-9   NI200", "OUT   2 IN   1", "Signer name: Bob"

@@ -30,7 +30,7 @@ public class GenericActionDocumentTests(AppHost host)
 
         var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
 
-        var rows = job.StringData.Split("\r\n").Where(l => l.Contains("^FD")).Select(l => l[(l.IndexOf("^FD") + 3)..^3]);
+        var rows = job.ZplFields();
         Assert.Equal(new[] { "no holder", "AR    T-1", "OX    T-2" }, rows);
     }
 }

@@ -54,7 +54,7 @@ public sealed class RecentPaymentsReceiptTests : IDisposable
 
         var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
 
-        var rows = job.StringData.Split("\r\n").Where(l => l.Contains("^FD")).Select(l => l[(l.IndexOf("^FD") + 3)..^3]);
+        var rows = job.ZplFields();
         Assert.Equal(new[]
         {
             "      PAYMENTS", "Ann Lee", "-- all --", "Cash      $10.00", "Check      $5.50", "-- checks --", "1234", "TOTAL     $15.50"

@@ -67,7 +67,7 @@ public sealed class TruckManifestTests : IDisposable
 
         var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
 
-        var rows = job.StringData.Split("\r\n").Where(l => l.Contains("^FD")).Select(l => l[(l.IndexOf("^FD") + 3)..^3]);
+        var rows = job.ZplFields();
         Assert.Equal(new[]
         {
             "TRK-1     Ann Lee", "NI        6  0  20.00 lb", "OX,OXE    3  2  60.00 lb", "11      100.00 lb"

@@ -46,8 +46,7 @@ public class WorkflowRepositoryTests(AppHost host)
     [Fact]
     public void A_new_action_gets_the_type_and_steps_of_its_configured_workflow()
     {
-        host.Reset();
-        IoC.Register<IWorkflowRepository>(new BundledWorkflowRepository(IoC.Resolve<IDeviceConfigManager>(), Workflows));
+        IoC.Register<IWorkflowRepository>(Repository(new DeviceConfig()));
 
         var action = ActionFactory.Create(new MobileAction { TId = Simple, Name = "Inspect" }, new NoOpGeolocationService());
 
@@ -60,8 +59,7 @@ public class WorkflowRepositoryTests(AppHost host)
     [Fact]
     public void An_action_that_no_workflow_configures_is_refused()
     {
-        host.Reset();
-        IoC.Register<IWorkflowRepository>(new BundledWorkflowRepository(IoC.Resolve<IDeviceConfigManager>(), Workflows));
+        IoC.Register<IWorkflowRepository>(Repository(new DeviceConfig()));
 
         Assert.Throws<TelviNix.Mobile.Infrastructure.Exceptions.InvalidActionException>(
             () => ActionFactory.Create(new MobileAction { TId = 99 }, new NoOpGeolocationService()));

@@ -91,7 +91,7 @@ public class HostDouble<T> : DispatchProxy where T : class
                 value = values[name[4..]] = ComponentOf(method.ReturnType);
             }
 
-            return value ?? DefaultOf(method.ReturnType);
+            return Wrap(method.ReturnType, value);
         }
 
         lock (calls)
@@ -126,7 +126,7 @@ public class HostDouble<T> : DispatchProxy where T : class
                 return Task.CompletedTask;
         }
 
-        return DefaultOf(method.ReturnType);
+        return Wrap(method.ReturnType, null);
     }
 
     private static object ComponentOf(Type adapter)
@@ -135,7 +135,7 @@ public class HostDouble<T> : DispatchProxy where T : class
         return component.GetType().GetProperty(nameof(Instance))!.GetValue(component);
     }
 
-    /// <summary>An answer as the method returns it: a plain value in a task for an async method.</summary>
+    /// <summary>An answer as the method returns it (the type's default for none): a plain value in a task for an async method.</summary>
     private static object Wrap(Type type, object value)
     {
         if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>) && value is not Task)
@@ -158,13 +158,6 @@ public class HostDouble<T> : DispatchProxy where T : class
         if (type == typeof(Task))
         {
             return Task.CompletedTask;
-        }
-
-        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Task<>))
-        {
-            var result = type.GetGenericArguments()[0];
-            return typeof(Task).GetMethod(nameof(Task.FromResult))!.MakeGenericMethod(result)
-                .Invoke(null, new[] { DefaultOf(result) });
         }
 
         return type.IsValueType ? Activator.CreateInstance(type) : null;

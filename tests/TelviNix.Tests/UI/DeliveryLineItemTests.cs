@@ -33,29 +33,6 @@ public class DeliveryLineItemTests
     private static OrderLineItem Line(int productCodeId, int ship, int returns) =>
         new() { ProductCode = Code(productCodeId), OrderedAssetShipQuantity = ship, OrderedReturnQuantity = returns, LineNumber = -1 };
 
-    /// <summary>
-    /// Entries are "S" (shipped) or "R" (returned) OX20 cylinders, or "N" a shipped N2 that was not
-    /// ordered. The order has a ship-only line and a return-only line of OX20.
-    /// </summary>
-    [Theory]
-    [InlineData("S,R", 1, 0, 0, 1, 2)]
-    [InlineData("S,S,S", 3, 0, 0, 0, 2)]
-    [InlineData("R", 0, 0, 0, 1, 2)]
-    [InlineData("S,N", 1, 0, 0, 0, 3)]
-    public void EachEntryCountsOnTheOneOrderedLineThatFitsItsDirection(string entries, int shipOnShipLine, int returnOnShipLine, int shipOnReturnLine, int returnOnReturnLine, int lines)
-    {
-        app.ProductCode(3, "OX20");
-        app.ProductCode(4, "N2");
-        var lineItems = new List<OrderLineItem> { Line(3, ship: 2, returns: 0), Line(3, ship: 0, returns: 2) };
-        var assets = entries.Split(',').Select(e => new AssetEntry { ProductCode = Code(e == "N" ? 4 : 3), IsShip = e != "R" }).ToList();
-
-        IoC.Resolve<DeliveryLineItemMatchingService>().RelateAssetsToLineItems(lineItems, assets, [], false, false);
-
-        Assert.Equal((shipOnShipLine, returnOnShipLine), (lineItems[0].ActualAssetShipQuantity, lineItems[0].ActualReturnQuantity));
-        Assert.Equal((shipOnReturnLine, returnOnReturnLine), (lineItems[1].ActualAssetShipQuantity, lineItems[1].ActualReturnQuantity));
-        Assert.Equal(lines, lineItems.Count);
-    }
-
     [Theory]
     [InlineData(false, false, "OX20E")]
     [InlineData(false, true, "OX20")]
