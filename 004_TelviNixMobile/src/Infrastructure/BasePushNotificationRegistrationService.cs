@@ -59,6 +59,8 @@ namespace TelviNix.Mobile.Infrastructure
             get { return PushChannel.HasValue() && preferencesManager.AzureNotificationHubInstallationId.HasValue(); }
         }
 
+        public string InstallationId => preferencesManager.AzureNotificationHubInstallationId;
+
         private bool DeviceSupportsPushNotifications
         {
             get { return capabilities.SupportsPushNotifications; }

@@ -6,6 +6,7 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces;
 public interface IPushNotificationRegistrationService
 {
     bool IsRegistrationValid { get; }
+    string InstallationId { get; }
     /// <summary>
     /// onRegisterSuccess runs only when registration succeeds.
     /// </summary>

@@ -213,7 +213,7 @@ namespace TelviNix.Mobile.UI.Controllers
 		async Task ShowPushNotificationInstallationId ()
 		{
 			var pushService = IoC.Resolve<IPushNotificationRegistrationService> ();
-			await Adapter.ShowErrorMessageAsync (preferencesManager.AzureNotificationHubInstallationId, "Push Notification Installation ID");
+			await Adapter.ShowErrorMessageAsync (pushService.InstallationId, "Push Notification Installation ID");
 		}
 	}
 }
