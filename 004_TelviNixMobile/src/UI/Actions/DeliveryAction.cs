@@ -505,18 +505,6 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
         }
     }
 
-    public override async Task OnCompleted(AuthenticationSession authenticationSession, ServerConfiguration serverConfiguration)
-    {
-        await base.OnCompleted(authenticationSession, serverConfiguration);
-
-        if (!IsCompletedActionCacheSaved)
-        {
-            BeforeCacheCompletedAction();
-            CacheCompletedAction();
-            IsCompletedActionCacheSaved = true;
-        }
-    }
-
     public override void BeforeSave()
     {
         base.BeforeSave();

@@ -27,11 +27,6 @@ public class FillAction : EnterAssetsAction, IRackInfoAction, IHasFillByMethod, 
     private const string SelectedWorkOrdersStateKey = "FillAction_SelectedWorkOrders";
     private const string NewCustomAssetInfosStateKey = "FillAction_NewCustomAssetInfos";
 
-    /// <summary>
-    /// Custom asset info type holding the lot number an asset got while it was sorted.
-    /// </summary>
-    private const int NextLotNumberCustomAssetInfoTypeId = 1148;
-
     private readonly DeviceConfig deviceConfig;
     private readonly FillsService fillsService;
     private readonly IPreferencesManager preferencesManager;
@@ -103,7 +98,7 @@ public class FillAction : EnterAssetsAction, IRackInfoAction, IHasFillByMethod, 
     /// The lot number the entered assets got while they were sorted, if any.
     /// </summary>
     public string LotNumberAssignedDuringSort => Assets
-        .Select(a => a.CustomAssetInfoProperties?.FirstOrDefault(cai => cai.TypeId == NextLotNumberCustomAssetInfoTypeId)?.DisplayValue)
+        .Select(a => a.CustomAssetInfoProperties?.FirstOrDefault(cai => cai.TypeId == CustomAssetInfoTypeIds.NextLotNumber)?.DisplayValue)
         .FirstOrDefault(lotNumber => lotNumber.HasValue());
 
     public string GetFillByMethod() => AssetFamily?.GetFillByMethod();

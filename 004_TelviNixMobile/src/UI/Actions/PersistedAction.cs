@@ -145,6 +145,14 @@ public abstract class PersistedAction : BaseAction, IPersistedAction
     {
         await base.OnCompleted(authenticationSession, serverConfiguration);
         await Store(authenticationSession, serverConfiguration);
+
+        // An action that caches itself once completed (a delivery, for reprinting) does it only once.
+        if (!IsCompletedActionCacheSaved)
+        {
+            BeforeCacheCompletedAction();
+            CacheCompletedAction();
+            IsCompletedActionCacheSaved = true;
+        }
     }
 
     public override Sound? CompletedSound => Sound.RecordSaveSucceeded;

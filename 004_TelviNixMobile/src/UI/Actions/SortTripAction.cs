@@ -306,15 +306,12 @@ public class SortTripAction : EnterAssetsAction, IActionWithTrip, IItemsNotMatch
         return lineItem;
     }
 
-    private LoadLineItem GetHardGoodLineFor(List<LoadLineItem> lineItems, int hardGoodProductCodeId, string name, bool requireRoom)
+    private LoadLineItem GetHardGoodLineFor(List<LoadLineItem> lineItems, int hardGoodProductCodeId, string name)
     {
         var matching = lineItems.Where(l => l.IsHardGoodsLineItem && l.HardGoodProductCode.Id == hardGoodProductCodeId).ToList();
 
-        var lineItem = requireRoom
-            ? matching.FirstOrDefault(l => l.ActualQuantity < l.OrderedQuantity)
-            : null;
-
-        lineItem ??= matching.FirstOrDefault(l => l.OrderNumber.DoesNotHaveValue());
+        var lineItem = matching.FirstOrDefault(l => l.ActualQuantity < l.OrderedQuantity)
+            ?? matching.FirstOrDefault(l => l.OrderNumber.DoesNotHaveValue());
 
         if (lineItem == null)
         {
@@ -393,7 +390,7 @@ public class SortTripAction : EnterAssetsAction, IActionWithTrip, IItemsNotMatch
             var remaining = quantity;
             while (remaining > 0)
             {
-                var lineItem = GetHardGoodLineFor(lineItems, item.ProductCodeTId, item.ProductCodeName, requireRoom: true);
+                var lineItem = GetHardGoodLineFor(lineItems, item.ProductCodeTId, item.ProductCodeName);
                 var room = lineItem.OrderNumber.HasValue() ? Math.Max(0, lineItem.OrderedQuantity - lineItem.ActualQuantity) : remaining;
                 var added = room > 0 ? Math.Min(room, remaining) : remaining;
 

@@ -44,10 +44,10 @@ public abstract class BaseAuditEnterAssetsController : BaseActionController<IBas
 
         await base.InitializeAsync();
 
+        // The lines are refreshed once after every hardware scan, in HardwareScanReceived.
         hardwareScanHandler = new EnterAssetsHardwareScanSubController(Adapter, ScanOptions)
         {
             NotifyUser = NotifyUser,
-            Refresh = RefreshLineItems,
             SaveAssets = SaveAssets
         };
 

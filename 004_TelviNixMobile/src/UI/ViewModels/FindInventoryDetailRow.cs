@@ -1,4 +1,3 @@
-using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.UI.ViewModels
@@ -15,19 +14,5 @@ namespace TelviNix.Mobile.UI.ViewModels
         }
 
         public InventoryDetailResult Result { get; }
-
-        /// <summary>
-        /// The barcode, or the serial number for an asset without one.
-        /// </summary>
-        public string Identifier => Result.Barcode.ValueOr(Result.Serial);
-
-        /// <summary>
-        /// The serial number when the barcode is the identifier, so it is not shown twice.
-        /// </summary>
-        public string SecondaryIdentifier => Result.Barcode.HasValue() ? Result.Serial : null;
-
-        public string UseState => Result.UseState;
-
-        public int DaysAtLocation => Result.DaysAtLocation;
     }
 }

@@ -41,7 +41,6 @@ public class MonthYearDateEntryFormField : DateEntryFormField
 
         return new FormattedDateString
         {
-            InvariantValue = value.ToDate().ToDynamicFormStringValue(),
             LocalValue = value.ToShortDateString()
         };
     }

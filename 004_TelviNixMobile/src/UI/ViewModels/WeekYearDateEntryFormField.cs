@@ -41,7 +41,6 @@ public class WeekYearDateEntryFormField : DateEntryFormField
 
         return new FormattedDateString
         {
-            InvariantValue = value.ToDate().ToDynamicFormStringValue(),
             LocalValue = value.ToDisplayString()
         };
     }

@@ -192,7 +192,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
 		/// </summary>
 		public bool IsShipForStandardAsset(Asset asset, BaseDeliveryAction action)
 		{
-			var assetInfo = asset == null ? null : AssetInfo.MapFrom(asset);
+			var assetInfo = AssetInfo.MapFrom(asset);
 			var isShip = IsShipCore(action, forUnknownAsset: assetInfo == null);
 
 			if (isShip != null)
