@@ -27,9 +27,17 @@ public class DoesNotAlreadyHaveAnExclusiveAssetSpecification
 
     public static ValidationResult IsSatisfiedBy(string tag, string serialNumber, BaseAction action, IEnumerable<AssetEntry> otherPendingAssets)
     {
+        return IsSatisfiedBy(tag, serialNumber, action.Assets.Concat(otherPendingAssets));
+    }
+
+    /// <summary>
+    /// The same check over the given pending assets.
+    /// </summary>
+    public static ValidationResult IsSatisfiedBy(string tag, string serialNumber, IEnumerable<AssetEntry> pendingAssets)
+    {
         // Assets matching the given tag or serial are excluded so the asset being checked does not
         // count against itself; a null or empty tag or serial disables that filter.
-        var pendingAssetsWithException = action.Assets.Concat(otherPendingAssets)
+        var pendingAssetsWithException = pendingAssets
                                     .Where(x => !tag.HasValue() || x.TagValueOrDefault() != tag)
                                     .Where(x => !serialNumber.HasValue() || x.SerialNumber != serialNumber)
                                     .ToArray();

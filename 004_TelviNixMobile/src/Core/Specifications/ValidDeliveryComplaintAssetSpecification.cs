@@ -1,5 +1,3 @@
-using TelviNix.Mobile.Extensions;
-using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 
 namespace TelviNix.Mobile.Core.Specifications;
@@ -15,28 +13,13 @@ public class ValidDeliveryComplaintAssetSpecification
 
     public bool IsSatisfiedBy(DeliveryComplaintAssetCandidate candidate)
     {
-        LocalizedErrorMessage = null;
+        var result = DoesNotAlreadyHaveAnExclusiveAssetSpecification.IsSatisfiedBy(
+            candidate.ComplaintAsset.TagValueOrDefault(),
+            candidate.ComplaintAsset.SerialNumber,
+            (candidate.DeliveryAssets ?? new List<IAssetEntry>()).OfType<AssetEntry>());
 
-        var tag = candidate.ComplaintAsset.TagValueOrDefault();
-        var serialNumber = candidate.ComplaintAsset.SerialNumber;
-        var otherAssets = (candidate.DeliveryAssets ?? new List<IAssetEntry>()).OfType<AssetEntry>()
-            .Where(a => !tag.HasValue() || a.TagValueOrDefault() != tag)
-            .Where(a => !serialNumber.HasValue() || a.SerialNumber != serialNumber)
-            .ToArray();
-
-        if (otherAssets.AlreadyHasAssetWithValueFor(CustomAssetInfoTypeIds.StoppedReason))
-        {
-            LocalizedErrorMessage = LocalizableStrings.MaintenanceActionAlreadyHasStoppedAsset;
-            return false;
-        }
-
-        if (otherAssets.Any(a => a.MissingPropertyFieldIds.HasItems()))
-        {
-            LocalizedErrorMessage = LocalizableStrings.ActionAlreadyHasAssetWithMissingProperties;
-            return false;
-        }
-
-        return true;
+        LocalizedErrorMessage = result.ErrorMessage;
+        return result.IsValid;
     }
 }
 

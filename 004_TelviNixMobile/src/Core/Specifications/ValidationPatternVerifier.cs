@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using TelviNix.Mobile.Extensions;
 
 namespace TelviNix.Mobile.Core.Specifications;
@@ -38,17 +37,7 @@ public class ValidationPatternVerifier
         foreach (var pattern in patterns.Split(new[] { "||" }, StringSplitOptions.RemoveEmptyEntries))
         {
             var regex = pattern.EndsWith("!") ? pattern.Substring(0, pattern.Length - 1) : pattern;
-            if (!regex.StartsWith("^"))
-            {
-                regex = "^" + regex;
-            }
-
-            if (!regex.EndsWith("$"))
-            {
-                regex += "$";
-            }
-
-            if (Regex.IsMatch(value, regex))
+            if (regex.HasValue() && PatternMatching.MatchesAnyPattern(regex, value))
             {
                 MatchedPattern = pattern;
                 return true;
