@@ -13,6 +13,7 @@ using TelviNix.Mobile.UI.Activities.Trace;
 using TelviNix.Mobile.UI.Activities.Unload;
 using TelviNix.Mobile.UI.Activities.Update;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.UI.Controllers.Results;
 using TelviNix.Mobile.UI.Models.Workflows;
 using TelviNix.Mobile.UI.Presenters;
 using TelviNix.Mobile.UI.Presenters.Addnew;

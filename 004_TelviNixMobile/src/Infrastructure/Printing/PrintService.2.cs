@@ -8,6 +8,7 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.PrinterSettings;
+using TelviNix.Mobile.UI.Controllers.Settings.Model;
 
 namespace TelviNix.Mobile.Infrastructure.Printing
 {
