@@ -1,4 +1,3 @@
-using System.Globalization;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -96,8 +95,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         {
         }
 
-        protected override object Parse(string text) =>
-            DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out var date) ? date : null;
+        protected override object Parse(string text) => text.ParseAsLocalDateTime();
 
         protected override string Format(object value) => ((DateTime)value).ToShortDateString();
 
@@ -114,10 +112,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         {
         }
 
-        protected override MonthYearResult Parse(string text) =>
-            DateTime.TryParseExact(text, new[] { "MM-yyyy", "M-yyyy", "MM/yyyy", "M/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)
-                ? date.ToMonthYear()
-                : null;
+        protected override MonthYearResult Parse(string text) => text.ParseAsMonthYear();
 
         protected override string Format(MonthYearResult value) => value.ToString();
 
@@ -134,13 +129,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         {
         }
 
-        protected override WeekYearResult Parse(string text)
-        {
-            var parts = text.Split('-', '/');
-            return parts.Length == 2 && int.TryParse(parts[0], out var week) && int.TryParse(parts[1], out var year) && week is >= 1 and <= 53
-                ? new WeekYearResult { Week = week, Year = year }
-                : null;
-        }
+        protected override WeekYearResult Parse(string text) => text.ParseAsWeekYear();
 
         protected override string Format(WeekYearResult value) => value.ToString();
 

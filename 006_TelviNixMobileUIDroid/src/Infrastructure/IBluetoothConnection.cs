@@ -22,13 +22,4 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         void Close();
         bool VerifyPrintJobCompleted();
     }
-
-    /// <summary>
-    /// Lets the user choose the printer to print on, from the devices found nearby.
-    /// </summary>
-    public interface IBluetoothDeviceResolver
-    {
-        void Initialize(TelviNix.Mobile.UI.Adapters.IAdapter adapter);
-        Task<bool> SetCurrentPrinter();
-    }
 }

@@ -5,7 +5,7 @@ using Android.Widget;
 namespace TelviNix.Mobile.UI.Droid.Widgets
 {
     /// <summary>
-    /// A text field with a clear icon at its end; tapping the icon empties the field.
+    /// The text field of a typed key field (the KeyFieldText layout).
     /// </summary>
     public class ClearableEditText : EditText
     {
@@ -15,14 +15,6 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
 
         public ClearableEditText(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-        }
-
-        /// <summary>
-        /// What a tap on the clear icon does.
-        /// </summary>
-        public void ClearIconClicked()
-        {
-            Text = string.Empty;
         }
     }
 }
