@@ -11,8 +11,6 @@ namespace TinyIoC
     /// </summary>
     public sealed class TinyIoCContainer
     {
-        private const string ConstructorAttributeName = "TinyIoCConstructorAttribute";
-
         private readonly object padlock = new object();
         private readonly Dictionary<Type, Registration> registrations = new Dictionary<Type, Registration>();
         private readonly Dictionary<Type, List<Registration>> multipleRegistrations = new Dictionary<Type, List<Registration>>();
@@ -164,7 +162,7 @@ namespace TinyIoC
 
         private object Construct(Type type, NamedParameterOverloads parameters)
         {
-            var constructor = GetUsableConstructors(type)
+            var constructor = TinyIoCReflectionCache.GetUsableConstructors(type)
                 .FirstOrDefault(c => this.CanUseConstructor(c, parameters, new HashSet<Type> { type }));
             if (constructor == null)
             {
@@ -237,7 +235,7 @@ namespace TinyIoC
             building.Add(type);
             try
             {
-                return GetUsableConstructors(type).Any(c => this.CanUseConstructor(c, new NamedParameterOverloads(), building));
+                return TinyIoCReflectionCache.GetUsableConstructors(type).Any(c => this.CanUseConstructor(c, new NamedParameterOverloads(), building));
             }
             finally
             {
@@ -265,18 +263,6 @@ namespace TinyIoC
         /// Public and internal constructors, those marked with a TinyIoCConstructor attribute only
         /// if there are any, the ones with the most parameters first.
         /// </summary>
-        private static IEnumerable<ConstructorInfo> GetUsableConstructors(Type type)
-        {
-            var usable = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Where(c => !c.IsPrivate && !c.IsFamily)
-                .ToList();
-            var preferred = usable
-                .Where(c => c.GetCustomAttributes(false).Any(a => a.GetType().Name == ConstructorAttributeName))
-                .ToList();
-
-            return (preferred.Any() ? preferred : usable).OrderByDescending(c => c.GetParameters().Length);
-        }
-
         /// <summary>
         /// How one registered type is made: from a type, an instance or a factory.
         /// </summary>
