@@ -50,31 +50,32 @@ namespace Com.Cognex.Mobile.Barcode.Sdk
 
     public partial class ReaderDevice : Java.Lang.Object
     {
-        private readonly Dictionary<Symbology, bool> symbologies = new Dictionary<Symbology, bool>();
-        private IReaderDeviceListener listener;
-
-        private ReaderDevice(Context context)
+        private ReaderDevice()
         {
-            Context = context;
         }
 
-        public Context Context { get; }
-
-        public ConnectionState ConnectionState { get; private set; } = ConnectionState.Disconnected;
+        public ConnectionState ConnectionState { get; } = ConnectionState.Disconnected;
 
         public DataManSystem DataManSystem { get; } = new DataManSystem();
 
-        public bool IsListeningForAvailability { get; private set; }
-
-        public static ReaderDevice GetMXDevice(Context context) => new ReaderDevice(context);
+        public static ReaderDevice GetMXDevice(Context context) => new ReaderDevice();
 
         public Availability GetAvailability() => Availability.Unavailable;
 
-        public void StartAvailabilityListening() => IsListeningForAvailability = true;
+        /// <summary>
+        /// The device never becomes available, so the listener is never called.
+        /// </summary>
+        public void StartAvailabilityListening()
+        {
+        }
 
-        public void StopAvailabilityListening() => IsListeningForAvailability = false;
+        public void StopAvailabilityListening()
+        {
+        }
 
-        public void SetReaderDeviceListener(IReaderDeviceListener value) => listener = value;
+        public void SetReaderDeviceListener(IReaderDeviceListener value)
+        {
+        }
 
         /// <summary>
         /// The device is unavailable, so the attempt completes at once with an error.
@@ -82,10 +83,13 @@ namespace Com.Cognex.Mobile.Barcode.Sdk
         public void Connect(IOnConnectionCompletedListener completed) =>
             completed?.OnConnectionCompleted(this, new Java.Lang.Exception("The MX device is not available"));
 
-        public void Disconnect() => ConnectionState = ConnectionState.Disconnected;
+        public void Disconnect()
+        {
+        }
 
-        public void SetSymbologyEnabled(Symbology symbology, bool enable, IOnSymbologyListener symbologyListener) =>
-            symbologies[symbology] = enable;
+        public void SetSymbologyEnabled(Symbology symbology, bool enable, IOnSymbologyListener symbologyListener)
+        {
+        }
 
         public sealed partial class Symbology : Java.Lang.Object
         {
@@ -136,7 +140,6 @@ namespace Com.Cognex.Mobile.Barcode.Sdk
 
         public partial interface IOnSymbologyListener
         {
-            void OnSymbologyEnabled(ReaderDevice reader, Symbology symbology, bool enabled, Java.Lang.Exception error);
         }
     }
 

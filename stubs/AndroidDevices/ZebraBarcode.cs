@@ -29,25 +29,25 @@ namespace ZebraBarcodeScannerSDK
     /// </summary>
     public partial class Scanners
     {
-        public OpMode OperationMode { get; private set; }
-
-        public bool AvailableScannersDetection { get; private set; }
-
-        public int EventMask { get; private set; }
-
         public event Action<Scanner> Appeared;
         public event Action<int> Disappeared;
         public event Action<Scanner> Connected;
         public event Action<int> Disconnected;
         public event Action<BarcodeEventData, int> BarcodeData;
 
-        public void SetOperationMode(OpMode mode) => OperationMode = mode;
+        public void SetOperationMode(OpMode mode)
+        {
+        }
 
-        public void EnableAvailableScannersDetection(bool enable) => AvailableScannersDetection = enable;
+        public void EnableAvailableScannersDetection(bool enable)
+        {
+        }
 
         public IList<Scanner> GetAvailableScanners() => new List<Scanner>();
 
-        public void SubscribeForEvents(int eventMask) => EventMask = eventMask;
+        public void SubscribeForEvents(int eventMask)
+        {
+        }
     }
 
     public partial class Scanner
@@ -62,8 +62,6 @@ namespace ZebraBarcodeScannerSDK
 
         public string Name { get; }
 
-        public bool IsEnabled { get; private set; } = true;
-
         /// <summary>
         /// The scanner is not in reach of the host, so connecting fails.
         /// </summary>
@@ -72,10 +70,6 @@ namespace ZebraBarcodeScannerSDK
         public void Disconnect()
         {
         }
-
-        public void EnableScanner() => IsEnabled = true;
-
-        public void DisableScanner() => IsEnabled = false;
     }
 
     public partial class BarcodeEventData

@@ -30,19 +30,9 @@ namespace Firebase.Messaging
 
         public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
 
-        public Task GetToken()
-        {
-            var task = new CompletedTask();
-            task.SetException(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
-            return task;
-        }
+        public Task GetToken() => new CompletedTask(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
 
-        public Task DeleteToken()
-        {
-            var task = new CompletedTask();
-            task.SetException(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
-            return task;
-        }
+        public Task DeleteToken() => new CompletedTask(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
     }
 
     /// <summary>

@@ -11,23 +11,15 @@ namespace AndroidX.AppCompat.App
     }
 
     /// <summary>
-    /// The bar at the top of the screen: its title and whether it shows the up (back) arrow.
+    /// The bar at the top of the screen, with its title; the host draws no bar.
     /// </summary>
     public partial class ActionBar : Java.Lang.Object
     {
         public string Title { get; set; }
 
-        public string Subtitle { get; set; }
-
-        public bool IsShowing { get; private set; } = true;
-
-        public bool DisplayHomeAsUpEnabled { get; private set; }
-
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
-
-        public void Show() => IsShowing = true;
-
-        public void Hide() => IsShowing = false;
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
+        {
+        }
     }
 
     public partial class AppCompatDialogFragment : AndroidX.Fragment.App.DialogFragment

@@ -4,7 +4,6 @@
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Views;
 
 namespace AndroidX.Core.App
 {
@@ -12,74 +11,33 @@ namespace AndroidX.Core.App
     {
         public partial class Builder : Java.Lang.Object
         {
-            private readonly Notification notification = new Notification();
-
             public Builder(Context context, string channelId)
             {
-                notification.ChannelId = channelId;
             }
 
-            public Builder SetAutoCancel(bool autoCancel)
-            {
-                notification.AutoCancel = autoCancel;
-                return this;
-            }
+            public Builder SetAutoCancel(bool autoCancel) => this;
 
-            public Builder SetOngoing(bool ongoing)
-            {
-                notification.Ongoing = ongoing;
-                return this;
-            }
+            public Builder SetOngoing(bool ongoing) => this;
 
-            public Builder SetSmallIcon(int icon)
-            {
-                notification.SmallIcon = icon;
-                return this;
-            }
+            public Builder SetSmallIcon(int icon) => this;
 
-            public Builder SetLargeIcon(Bitmap icon)
-            {
-                LargeIcon = icon;
-                return this;
-            }
-
-            public Bitmap LargeIcon { get; private set; }
+            public Builder SetLargeIcon(Bitmap icon) => this;
 
             public Builder SetColor(int argb) => this;
 
             public Builder SetLights(int argb, int onMs, int offMs) => this;
 
-            public Builder SetTicker(string tickerText)
-            {
-                notification.Ticker = tickerText;
-                return this;
-            }
+            public Builder SetTicker(string tickerText) => this;
 
-            public Builder SetContentTitle(string title)
-            {
-                notification.Title = title;
-                return this;
-            }
+            public Builder SetContentTitle(string title) => this;
 
-            public Builder SetContentText(string text)
-            {
-                notification.Text = text;
-                return this;
-            }
+            public Builder SetContentText(string text) => this;
 
-            public Builder SetContentIntent(PendingIntent intent)
-            {
-                notification.ContentIntent = intent;
-                return this;
-            }
+            public Builder SetContentIntent(PendingIntent intent) => this;
 
-            public Builder AddAction(int icon, string title, PendingIntent intent)
-            {
-                notification.Actions.Add((icon, title, intent));
-                return this;
-            }
+            public Builder AddAction(int icon, string title, PendingIntent intent) => this;
 
-            public Notification Build() => notification;
+            public Notification Build() => new Notification();
         }
     }
 
@@ -97,7 +55,6 @@ namespace AndroidX.Core.App
         public static void EnqueueWork(Context context, Java.Lang.Class cls, int jobId, Intent work)
         {
             var service = (JobIntentService)Activator.CreateInstance(cls.ManagedType);
-            service.Attach(context.ApplicationContext);
             System.Threading.Tasks.Task.Run(() =>
             {
                 service.OnCreate();
@@ -164,11 +121,6 @@ namespace AndroidX.Core.View
         {
         }
 
-        /// <summary>
-        /// The host's screen, which has no system bars or cutout.
-        /// </summary>
-        internal static WindowInsetsCompat Screen { get; } = new WindowInsetsCompat();
-
         public static WindowInsetsCompat Consumed { get; } = new WindowInsetsCompat();
 
         public AndroidX.Core.Graphics.Insets GetInsets(int typeMask) => AndroidX.Core.Graphics.Insets.None;
@@ -178,20 +130,6 @@ namespace AndroidX.Core.View
             public static int SystemBars() => 1 | 2;
 
             public static int DisplayCutout() => 128;
-        }
-    }
-
-    public static partial class ViewCompat
-    {
-        /// <summary>
-        /// Sets the listener, which gets the window's insets when the view is next laid out.
-        /// </summary>
-        public static void SetOnApplyWindowInsetsListener(Android.Views.View view, IOnApplyWindowInsetsListener listener)
-        {
-            if (listener != null)
-            {
-                view.Post(() => listener.OnApplyWindowInsets(view, WindowInsetsCompat.Screen));
-            }
         }
     }
 }

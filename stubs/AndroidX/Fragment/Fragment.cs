@@ -26,17 +26,11 @@ namespace AndroidX.Fragment.App
 
         public string Tag { get; private set; }
 
-        public int ContainerId { get; private set; }
-
         public bool IsAdded => Activity != null && !IsRemoving;
 
         public bool IsRemoving { get; private set; }
 
         public FragmentManager ParentFragmentManager => Activity?.SupportFragmentManager;
-
-        public FragmentManager ChildFragmentManager => childFragmentManager ??= new FragmentManager(Activity);
-
-        private FragmentManager childFragmentManager;
 
         internal bool Resumed { get; private set; }
 
@@ -89,7 +83,6 @@ namespace AndroidX.Fragment.App
         internal virtual void PerformAttach(FragmentActivity activity, int containerId, string tag, ViewGroup containerView)
         {
             Activity = activity;
-            ContainerId = containerId;
             Tag = tag;
             IsRemoving = false;
             OnAttach(activity);
@@ -220,13 +213,9 @@ namespace AndroidX.Fragment.App
 
         internal FragmentActivity Activity { get; }
 
-        public IList<Fragment> Fragments => fragments.ToList();
-
         public FragmentTransaction BeginTransaction() => new Transaction(this);
 
         public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.Tag == tag);
-
-        public Fragment FindFragmentById(int id) => fragments.LastOrDefault(f => f.ContainerId == id);
 
         internal void Add(Fragment fragment, int containerId, string tag, ViewGroup containerView = null)
         {
@@ -286,26 +275,6 @@ namespace AndroidX.Fragment.App
                 return this;
             }
 
-            public override FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
-            {
-                operations.Add(() => manager.Add(fragment, containerViewId, tag));
-                return this;
-            }
-
-            public override FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
-            {
-                operations.Add(() =>
-                {
-                    foreach (var existing in manager.fragments.Where(f => f.ContainerId == containerViewId).ToList())
-                    {
-                        manager.Remove(existing);
-                    }
-
-                    manager.Add(fragment, containerViewId, tag);
-                });
-                return this;
-            }
-
             public override FragmentTransaction Remove(Fragment fragment)
             {
                 operations.Add(() => manager.Remove(fragment));
@@ -318,8 +287,6 @@ namespace AndroidX.Fragment.App
                 ActivityThread.Post(() => work.ForEach(operation => operation()));
                 return 0;
             }
-
-            public override void CommitNow() => operations.ToList().ForEach(operation => operation());
         }
     }
 
@@ -327,21 +294,9 @@ namespace AndroidX.Fragment.App
     {
         public abstract FragmentTransaction Add(Fragment fragment, string tag);
 
-        public abstract FragmentTransaction Add(int containerViewId, Fragment fragment, string tag);
-
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add(containerViewId, fragment, null);
-
-        public abstract FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag);
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
-
         public abstract FragmentTransaction Remove(Fragment fragment);
 
         public abstract int Commit();
-
-        public int CommitAllowingStateLoss() => Commit();
-
-        public abstract void CommitNow();
     }
 
     public partial class FragmentActivity : AndroidX.Activity.ComponentActivity

@@ -24,8 +24,6 @@ namespace AndroidX.Lifecycle
     {
         public abstract void AddObserver(ILifecycleObserver observer);
 
-        public abstract void RemoveObserver(ILifecycleObserver observer);
-
         public sealed partial class Event : Java.Lang.Object
         {
             private Event()
@@ -64,8 +62,6 @@ namespace AndroidX.Lifecycle
             private int started;
 
             public override void AddObserver(ILifecycleObserver observer) => observers.Add(observer);
-
-            public override void RemoveObserver(ILifecycleObserver observer) => observers.Remove(observer);
 
             private void Raise<TEvent>()
                 where TEvent : Attribute
@@ -107,10 +103,6 @@ namespace AndroidX.Lifecycle
             }
 
             public void OnActivityPaused(Android.App.Activity activity)
-            {
-            }
-
-            public void OnActivitySaveInstanceState(Android.App.Activity activity, Bundle outState)
             {
             }
 

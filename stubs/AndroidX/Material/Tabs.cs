@@ -1,6 +1,6 @@
 // Stand-in for Google.Android.Material.Tabs: TabLayout, a row of tabs, and TabLayoutMediator, which
-// makes one tab per page of a ViewPager2 (texts from the configuration strategy) and keeps the selected
-// tab and the current page together.
+// makes one tab per page of a ViewPager2 (configured by the strategy) and keeps the selected tab and
+// the current page together.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Util;
@@ -22,8 +22,6 @@ namespace Google.Android.Material.Tabs
             : base(context, attrs)
         {
         }
-
-        public int TabCount => tabs.Count;
 
         public int SelectedTabPosition { get; private set; } = -1;
 
@@ -66,13 +64,10 @@ namespace Google.Android.Material.Tabs
 
             public int Position { get; internal set; }
 
-            public string Text { get; private set; }
-
-            public Tab SetText(string text)
-            {
-                Text = text;
-                return this;
-            }
+            /// <summary>
+            /// The host draws no tab, so its text is not kept.
+            /// </summary>
+            public Tab SetText(string text) => this;
 
             public void Select() => Parent.SelectTab(this);
         }

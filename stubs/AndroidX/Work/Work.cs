@@ -1,7 +1,5 @@
-// Stand-in for AndroidX.Work: WorkManager keeps the unique periodic work the app enqueues (by name,
-// until cancelled); the host runs no background jobs by itself. Worker and its result types are the
-// base of the app's workers.
-using System.Collections.Generic;
+// Stand-in for AndroidX.Work: WorkManager takes the unique periodic work the app enqueues, but the
+// host runs no background jobs. Worker and its result types are the base of the app's workers.
 using Android.Content;
 using Android.Runtime;
 using Java.Util.Concurrent;
@@ -11,7 +9,6 @@ namespace AndroidX.Work
     public partial class WorkManager : Java.Lang.Object
     {
         private static WorkManager instance;
-        private readonly Dictionary<string, PeriodicWorkRequest> uniqueWork = new Dictionary<string, PeriodicWorkRequest>();
 
         private WorkManager()
         {
@@ -19,26 +16,10 @@ namespace AndroidX.Work
 
         public static WorkManager GetInstance(Context context) => instance ??= new WorkManager();
 
-        /// <summary>
-        /// The unique periodic work enqueued, by name.
-        /// </summary>
-        public IReadOnlyDictionary<string, PeriodicWorkRequest> UniqueWork => uniqueWork;
+        public Operation EnqueueUniquePeriodicWork(string uniqueWorkName, ExistingPeriodicWorkPolicy existingPeriodicWorkPolicy, PeriodicWorkRequest periodicWork) =>
+            new Operation();
 
-        public Operation EnqueueUniquePeriodicWork(string uniqueWorkName, ExistingPeriodicWorkPolicy existingPeriodicWorkPolicy, PeriodicWorkRequest periodicWork)
-        {
-            if (existingPeriodicWorkPolicy != ExistingPeriodicWorkPolicy.Keep || !uniqueWork.ContainsKey(uniqueWorkName))
-            {
-                uniqueWork[uniqueWorkName] = periodicWork;
-            }
-
-            return new Operation();
-        }
-
-        public Operation CancelUniqueWork(string uniqueWorkName)
-        {
-            uniqueWork.Remove(uniqueWorkName);
-            return new Operation();
-        }
+        public Operation CancelUniqueWork(string uniqueWorkName) => new Operation();
     }
 
     /// <summary>
@@ -54,57 +35,31 @@ namespace AndroidX.Work
         {
         }
 
-        public static ExistingPeriodicWorkPolicy Keep { get; } = new ExistingPeriodicWorkPolicy();
-
         public static ExistingPeriodicWorkPolicy Update { get; } = new ExistingPeriodicWorkPolicy();
     }
 
     public abstract partial class WorkRequest : Java.Lang.Object
     {
-        protected WorkRequest(Type workerType)
-        {
-            WorkerType = workerType;
-        }
-
-        public Type WorkerType { get; }
     }
 
     public sealed partial class PeriodicWorkRequest : WorkRequest
     {
-        private PeriodicWorkRequest(Type workerType, long repeatIntervalMillis, long initialDelayMillis)
-            : base(workerType)
+        private PeriodicWorkRequest()
         {
-            RepeatIntervalMillis = repeatIntervalMillis;
-            InitialDelayMillis = initialDelayMillis;
         }
-
-        public long RepeatIntervalMillis { get; }
-
-        public long InitialDelayMillis { get; }
 
         public sealed partial class Builder : Java.Lang.Object
         {
-            private readonly Type workerType;
-            private readonly long repeatIntervalMillis;
-            private long initialDelayMillis;
-
-            private Builder(Type workerType, long repeatIntervalMillis)
+            private Builder()
             {
-                this.workerType = workerType;
-                this.repeatIntervalMillis = repeatIntervalMillis;
             }
 
             public static Builder From<TWorker>(long repeatInterval, TimeUnit repeatIntervalTimeUnit)
-                where TWorker : ListenableWorker =>
-                new Builder(typeof(TWorker), repeatIntervalTimeUnit.ToMillis(repeatInterval));
+                where TWorker : ListenableWorker => new Builder();
 
-            public Builder SetInitialDelay(long duration, TimeUnit timeUnit)
-            {
-                initialDelayMillis = timeUnit.ToMillis(duration);
-                return this;
-            }
+            public Builder SetInitialDelay(long duration, TimeUnit timeUnit) => this;
 
-            public WorkRequest Build() => new PeriodicWorkRequest(workerType, repeatIntervalMillis, initialDelayMillis);
+            public WorkRequest Build() => new PeriodicWorkRequest();
         }
     }
 
@@ -112,8 +67,6 @@ namespace AndroidX.Work
     {
         protected ListenableWorker(Context appContext, WorkerParameters workerParams)
         {
-            ApplicationContext = appContext;
-            Parameters = workerParams;
         }
 
         protected ListenableWorker(IntPtr javaReference, JniHandleOwnership transfer)
@@ -121,14 +74,10 @@ namespace AndroidX.Work
         {
         }
 
-        public Context ApplicationContext { get; }
-
-        public WorkerParameters Parameters { get; }
-
         /// <summary>
         /// Why the system stopped the work (one of the WorkInfo.StopReason values).
         /// </summary>
-        public int StopReason { get; internal set; }
+        public int StopReason { get; }
 
         public virtual void OnStopped()
         {
@@ -139,8 +88,6 @@ namespace AndroidX.Work
             public static Result InvokeSuccess() => new Outcome("SUCCESS");
 
             public static Result InvokeRetry() => new Outcome("RETRY");
-
-            public static Result InvokeFailure() => new Outcome("FAILURE");
 
             private sealed class Outcome : Result
             {

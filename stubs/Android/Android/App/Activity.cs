@@ -34,10 +34,6 @@ namespace Android.App
 
         public View CurrentFocus => Window.CurrentFocus;
 
-        public Application Application => ActivityThread.Application;
-
-        public string Title { get; set; }
-
         public bool IsFinishing { get; private set; }
 
         public bool IsDestroyed { get; private set; }
@@ -46,10 +42,6 @@ namespace Android.App
         /// The options menu that OnCreateOptionsMenu filled, or null when none was made.
         /// </summary>
         public IMenu OptionsMenu { get; private set; }
-
-        internal Result ResultCode { get; private set; } = Result.Canceled;
-
-        internal Intent ResultData { get; private set; }
 
         internal Lifecycle State { get; set; }
 
@@ -172,14 +164,6 @@ namespace Android.App
             }
         }
 
-        public void SetResult(Result resultCode) => SetResult(resultCode, null);
-
-        public void SetResult(Result resultCode, Intent data)
-        {
-            ResultCode = resultCode;
-            ResultData = data;
-        }
-
         public virtual void StartActivityForResult(Intent intent, int requestCode) =>
             ActivityThread.StartActivity(this, intent, this, requestCode);
 
@@ -251,7 +235,7 @@ namespace Android.App
 
         private void CreateOptionsMenu()
         {
-            var menu = new Menu(this);
+            var menu = new Menu();
             if (OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu))
             {
                 OptionsMenu = menu;
@@ -286,9 +270,5 @@ namespace Android.App
         internal FrameLayout Content { get; }
 
         public View CurrentFocus => DecorView.FindFocus();
-
-        public SoftInput SoftInputMode { get; private set; }
-
-        public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
     }
 }

@@ -4,7 +4,6 @@
 // BindApplication, StartActivity with an Intent, then Looper.MainLooper.RunUntilIdle.
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Xml.Linq;
 using Android.Content;
 using Android.Content.PM;
@@ -55,48 +54,18 @@ namespace Android.App
             Directory.CreateDirectory(Path.Combine(Package.DataDirectory, "Documents"));
             Looper.PrepareMainLooper();
             Application = application;
-            application.Attach(null);
             application.OnCreate();
         }
 
-        internal static void Post(Action action) => Looper.MainLooper.Enqueue(action, 0);
+        internal static void Post(Action action) => Looper.MainLooper.Enqueue(action);
 
         internal static void StartActivity(Context from, Intent intent, Activity caller, int requestCode)
         {
-            var type = ResolveActivity(intent)
+            var type = intent.ComponentType
                 ?? throw new ActivityNotFoundException($"No Activity found to handle {intent}");
 
             // Like the OS, the start is checked at once and carried out later on the main thread.
             Post(() => Launch(type, new Intent(intent), caller, requestCode));
-        }
-
-        private static Type ResolveActivity(Intent intent)
-        {
-            if (intent.ComponentType != null)
-            {
-                return intent.ComponentType;
-            }
-
-            if (intent.Component == null)
-            {
-                return null;
-            }
-
-            return AppDomain.CurrentDomain.GetAssemblies()
-                .SelectMany(SafeTypes)
-                .FirstOrDefault(t => t.FullName == intent.Component.ClassName && typeof(Activity).IsAssignableFrom(t));
-        }
-
-        private static IEnumerable<Type> SafeTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException ex)
-            {
-                return ex.Types.Where(t => t != null);
-            }
         }
 
         private static void Launch(Type type, Intent intent, Activity caller, int requestCode)
@@ -124,7 +93,6 @@ namespace Android.App
             }
 
             var activity = (Activity)Activator.CreateInstance(type);
-            activity.Attach(Application);
             activity.Intent = intent;
             var record = new ActivityRecord(activity, caller, requestCode);
             Stack.Add(record);
@@ -171,7 +139,7 @@ namespace Android.App
 
             if (record.Caller != null && record.RequestCode >= 0 && !record.Caller.IsDestroyed)
             {
-                record.Caller.PerformActivityResult(record.RequestCode, activity.ResultCode, activity.ResultData);
+                record.Caller.PerformActivityResult(record.RequestCode, Result.Canceled, null);
             }
 
             var next = CurrentActivity;

@@ -7,7 +7,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed partial class ActivityAttribute : Attribute
     {
-        public string Label { get; set; }
         public bool MainLauncher { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
     }

@@ -1,7 +1,6 @@
 // Stand-in for Android.App.Dialog and AlertDialog: windows over the current screen. Nothing is drawn;
 // a shown dialog is kept in Dialog.Showing (newest last) with its title, message, buttons, list items
-// and content view, and clicking one of its buttons or items (PerformButtonClick, PerformItemClick)
-// runs the app's handler and closes it, as a tap would.
+// and content view.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Views;
@@ -43,16 +42,11 @@ namespace Android.App
 
         public event EventHandler DismissEvent;
 
-        public event EventHandler CancelEvent;
-
         public void SetTitle(string title) => Title = title;
 
         public void SetContentView(View view) => ContentView = view;
 
         public void SetCancelable(bool flag) => Cancelable = flag;
-
-        public T FindViewById<T>(int id)
-            where T : View => ContentView?.FindViewById<T>(id);
 
         public virtual void Show()
         {
@@ -94,18 +88,15 @@ namespace Android.App
                 return;
             }
 
-            CancelEvent?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }
     }
 
     public partial class AlertDialog : Dialog
     {
-        private readonly Dictionary<DialogButtonType, (string text, EventHandler<DialogClickEventArgs> handler)> buttons =
-            new Dictionary<DialogButtonType, (string, EventHandler<DialogClickEventArgs>)>();
+        private readonly Dictionary<DialogButtonType, string> buttons = new Dictionary<DialogButtonType, string>();
 
         private string[] items;
-        private EventHandler<DialogClickEventArgs> itemHandler;
 
         protected AlertDialog(Context context)
             : base(context)
@@ -116,26 +107,7 @@ namespace Android.App
 
         public IReadOnlyList<string> Items => items;
 
-        public IReadOnlyDictionary<DialogButtonType, string> Buttons => buttons.ToDictionary(b => b.Key, b => b.Value.text);
-
-        /// <summary>
-        /// Clicks a button: its handler runs and the dialog closes.
-        /// </summary>
-        public void PerformButtonClick(DialogButtonType which)
-        {
-            var handler = buttons.TryGetValue(which, out var button) ? button.handler : null;
-            handler?.Invoke(this, new DialogClickEventArgs((int)which));
-            Dismiss();
-        }
-
-        /// <summary>
-        /// Clicks a list item: its handler runs with the item's position and the dialog closes.
-        /// </summary>
-        public void PerformItemClick(int position)
-        {
-            itemHandler?.Invoke(this, new DialogClickEventArgs(position));
-            Dismiss();
-        }
+        public IReadOnlyDictionary<DialogButtonType, string> Buttons => buttons;
 
         public partial class Builder : Java.Lang.Object
         {
@@ -158,12 +130,6 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetView(View view)
-            {
-                dialog.SetContentView(view);
-                return this;
-            }
-
             public Builder SetCancelable(bool cancelable)
             {
                 dialog.SetCancelable(cancelable);
@@ -172,26 +138,19 @@ namespace Android.App
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                dialog.buttons[DialogButtonType.Positive] = (text, handler);
+                dialog.buttons[DialogButtonType.Positive] = text;
                 return this;
             }
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                dialog.buttons[DialogButtonType.Negative] = (text, handler);
+                dialog.buttons[DialogButtonType.Negative] = text;
                 return this;
             }
 
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.items = items;
-                dialog.itemHandler = handler;
-                return this;
-            }
-
-            public Builder SetOnCancelListener(EventHandler handler)
-            {
-                dialog.CancelEvent += handler;
                 return this;
             }
 
@@ -225,12 +184,9 @@ namespace Android.App
 namespace Android.Content
 {
     /// <summary>
-    /// Stand-in for Android.Content.IDialogInterface: a dialog that can be closed.
+    /// Stand-in for Android.Content.IDialogInterface: a dialog.
     /// </summary>
     public partial interface IDialogInterface
     {
-        void Dismiss();
-
-        void Cancel();
     }
 }

@@ -1,7 +1,6 @@
-// Stand-in for the Android system services the app posts work to: AlarmManager (alarms are kept and
-// can be read back; the host fires none by itself), PendingIntent, NotificationManager (posted
-// notifications are kept by id until cancelled), NotificationChannel and Service.
-using System.Collections.Generic;
+// Stand-in for the Android system services the app posts work to: AlarmManager, PendingIntent,
+// NotificationManager, NotificationChannel and Service. The host has no alarm clock and no
+// notification shade: alarms never fire and notifications are shown nowhere.
 using Android.Content;
 using Android.OS;
 
@@ -9,15 +8,13 @@ namespace Android.App
 {
     public partial class AlarmManager : Java.Lang.Object
     {
-        private readonly Dictionary<PendingIntent, (AlarmType type, long triggerAtMillis, long intervalMillis)> alarms =
-            new Dictionary<PendingIntent, (AlarmType, long, long)>();
+        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation)
+        {
+        }
 
-        public IReadOnlyDictionary<PendingIntent, (AlarmType type, long triggerAtMillis, long intervalMillis)> Alarms => alarms;
-
-        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) =>
-            alarms[operation] = (type, triggerAtMillis, intervalMillis);
-
-        public void Cancel(PendingIntent operation) => alarms.Remove(operation);
+        public void Cancel(PendingIntent operation)
+        {
+        }
     }
 
     public enum AlarmType
@@ -33,112 +30,39 @@ namespace Android.App
     }
 
     /// <summary>
-    /// An intent to be sent later for the app. As on Android, two pending intents of the same kind
-    /// and request code for equal intents (same action, target and data) are the same one.
+    /// An intent to be sent later for the app.
     /// </summary>
     public sealed partial class PendingIntent : Java.Lang.Object
     {
-        private static readonly List<PendingIntent> Existing = new List<PendingIntent>();
-
-        private PendingIntent(Context context, string kind, int requestCode, Intent intent)
+        private PendingIntent()
         {
-            Context = context;
-            Kind = kind;
-            RequestCode = requestCode;
-            Intent = intent;
         }
 
-        internal Context Context { get; }
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
 
-        internal string Kind { get; }
-
-        public int RequestCode { get; }
-
-        public Intent Intent { get; private set; }
-
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
-            Get(context, "activity", requestCode, intent, flags);
-
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
-            Get(context, "broadcast", requestCode, intent, flags);
-
-        private static PendingIntent Get(Context context, string kind, int requestCode, Intent intent, PendingIntentFlags flags)
-        {
-            lock (Existing)
-            {
-                var existing = Existing.FirstOrDefault(p => p.Kind == kind && p.RequestCode == requestCode &&
-                    p.Intent.Action == intent.Action && p.Intent.ComponentType == intent.ComponentType && p.Intent.Data?.ToString() == intent.Data?.ToString());
-                if (existing != null)
-                {
-                    if ((flags & PendingIntentFlags.UpdateCurrent) != 0)
-                    {
-                        existing.Intent = new Intent(intent);
-                    }
-
-                    return existing;
-                }
-
-                var created = new PendingIntent(context, kind, requestCode, new Intent(intent));
-                Existing.Add(created);
-                return created;
-            }
-        }
-
-        /// <summary>
-        /// Carries out the intent: starts the activity or sends the broadcast.
-        /// </summary>
-        public void Send()
-        {
-            var intent = new Intent(Intent);
-            if (Kind == "activity")
-            {
-                Context.StartActivity(intent);
-            }
-            else if (intent.ComponentType != null && typeof(BroadcastReceiver).IsAssignableFrom(intent.ComponentType))
-            {
-                var receiver = (BroadcastReceiver)Activator.CreateInstance(intent.ComponentType);
-                ActivityThread.Post(() => receiver.OnReceive(Context, intent));
-            }
-            else
-            {
-                Context.SendBroadcast(intent);
-            }
-        }
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
     }
 
     public partial class NotificationManager : Java.Lang.Object
     {
-        private readonly Dictionary<int, Notification> posted = new Dictionary<int, Notification>();
-        private readonly Dictionary<string, NotificationChannel> channels = new Dictionary<string, NotificationChannel>();
+        public void Notify(int id, Notification notification)
+        {
+        }
 
-        /// <summary>
-        /// The notifications showing, by id.
-        /// </summary>
-        public IReadOnlyDictionary<int, Notification> Posted => posted;
+        public void Cancel(int id)
+        {
+        }
 
-        public IReadOnlyDictionary<string, NotificationChannel> Channels => channels;
-
-        public void Notify(int id, Notification notification) => posted[id] = notification;
-
-        public void Cancel(int id) => posted.Remove(id);
-
-        public void CreateNotificationChannel(NotificationChannel channel) => channels[channel.Id] = channel;
+        public void CreateNotificationChannel(NotificationChannel channel)
+        {
+        }
     }
 
     public partial class NotificationChannel : Java.Lang.Object
     {
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
-            Id = id;
-            Name = name;
-            Importance = importance;
         }
-
-        public string Id { get; }
-
-        public string Name { get; }
-
-        public NotificationImportance Importance { get; }
     }
 
     public enum NotificationImportance
@@ -149,19 +73,10 @@ namespace Android.App
     }
 
     /// <summary>
-    /// A posted notification, as NotificationCompat.Builder made it.
+    /// A notification, as NotificationCompat.Builder made it.
     /// </summary>
     public partial class Notification : Java.Lang.Object
     {
-        public string ChannelId { get; set; }
-        public string Title { get; set; }
-        public string Text { get; set; }
-        public string Ticker { get; set; }
-        public int SmallIcon { get; set; }
-        public bool AutoCancel { get; set; }
-        public bool Ongoing { get; set; }
-        public PendingIntent ContentIntent { get; set; }
-        public IList<(int icon, string title, PendingIntent intent)> Actions { get; } = new List<(int, string, PendingIntent)>();
     }
 
     /// <summary>

@@ -23,16 +23,12 @@ namespace Android.Bluetooth
 
         public bool IsDiscovering => false;
 
-        public State State => State.Off;
-
         /// <summary>
         /// Discovery needs the adapter switched on, so it does not start.
         /// </summary>
         public bool StartDiscovery() => false;
 
         public bool CancelDiscovery() => false;
-
-        public ICollection<BluetoothDevice> BondedDevices => new List<BluetoothDevice>();
 
         public Android.Bluetooth.LE.BluetoothLeScanner BluetoothLeScanner => null;
 
@@ -72,25 +68,19 @@ namespace Android.Bluetooth
         /// </summary>
         public string Name => null;
 
-        public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this, uuid);
+        public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket();
 
         /// <summary>
         /// Returns the connection object; the device is out of reach, so it never connects.
         /// </summary>
-        public BluetoothGatt ConnectGatt(Context context, bool autoConnect, BluetoothGattCallback callback) => new BluetoothGatt(this, callback);
+        public BluetoothGatt ConnectGatt(Context context, bool autoConnect, BluetoothGattCallback callback) => new BluetoothGatt(this);
     }
 
     public partial class BluetoothSocket : Java.Lang.Object
     {
-        internal BluetoothSocket(BluetoothDevice device, Java.Util.UUID uuid)
+        internal BluetoothSocket()
         {
-            RemoteDevice = device;
-            Uuid = uuid;
         }
-
-        public BluetoothDevice RemoteDevice { get; }
-
-        public Java.Util.UUID Uuid { get; }
 
         public bool IsConnected { get; private set; }
 
@@ -108,15 +98,12 @@ namespace Android.Bluetooth
 
     public partial class BluetoothGatt : Java.Lang.Object
     {
-        internal BluetoothGatt(BluetoothDevice device, BluetoothGattCallback callback)
+        internal BluetoothGatt(BluetoothDevice device)
         {
             Device = device;
-            Callback = callback;
         }
 
         public BluetoothDevice Device { get; }
-
-        internal BluetoothGattCallback Callback { get; }
 
         /// <summary>
         /// Services are only known after a connection, which this device never makes.
@@ -198,13 +185,7 @@ namespace Android.Bluetooth
 
         public Java.Util.UUID Uuid { get; }
 
-        public byte[] Value { get; private set; }
-
-        public bool SetValue(byte[] value)
-        {
-            Value = value;
-            return true;
-        }
+        public bool SetValue(byte[] value) => true;
     }
 
     public enum GattStatus
@@ -259,47 +240,29 @@ namespace Android.Bluetooth.LE
 
     public partial class ScanFilter : Java.Lang.Object
     {
-        private ScanFilter(Android.OS.ParcelUuid serviceUuid)
+        private ScanFilter()
         {
-            ServiceUuid = serviceUuid;
         }
-
-        public Android.OS.ParcelUuid ServiceUuid { get; }
 
         public partial class Builder : Java.Lang.Object
         {
-            private Android.OS.ParcelUuid serviceUuid;
+            public Builder SetServiceUuid(Android.OS.ParcelUuid value) => this;
 
-            public Builder SetServiceUuid(Android.OS.ParcelUuid value)
-            {
-                serviceUuid = value;
-                return this;
-            }
-
-            public ScanFilter Build() => new ScanFilter(serviceUuid);
+            public ScanFilter Build() => new ScanFilter();
         }
     }
 
     public partial class ScanSettings : Java.Lang.Object
     {
-        private ScanSettings(ScanCallbackType callbackType)
+        private ScanSettings()
         {
-            CallbackType = callbackType;
         }
-
-        public ScanCallbackType CallbackType { get; }
 
         public partial class Builder : Java.Lang.Object
         {
-            private ScanCallbackType callbackType = ScanCallbackType.AllMatches;
+            public Builder SetCallbackType(ScanCallbackType value) => this;
 
-            public Builder SetCallbackType(ScanCallbackType value)
-            {
-                callbackType = value;
-                return this;
-            }
-
-            public ScanSettings Build() => new ScanSettings(callbackType);
+            public ScanSettings Build() => new ScanSettings();
         }
     }
 }

@@ -39,14 +39,10 @@ namespace Android.Content
 
         public virtual AssetManager Assets => AssetManager.Instance;
 
-        public virtual Context ApplicationContext => (Context)ActivityThread.Application ?? this;
-
         /// <summary>
         /// The app's private files folder under the host's data folder for this package.
         /// </summary>
         public virtual Java.IO.File FilesDir => Directory(Path.Combine(ActivityThread.Package.DataDirectory, "files"));
-
-        public virtual Java.IO.File CacheDir => Directory(Path.Combine(ActivityThread.Package.DataDirectory, "cache"));
 
         public virtual Java.IO.File GetExternalFilesDir(string type)
         {
@@ -63,8 +59,6 @@ namespace Android.Content
         public virtual Java.Lang.Object GetSystemService(string name) => ActivityThread.GetSystemService(this, name);
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
-
-        public string GetString(int resId) => Resources.GetString(resId);
 
         public virtual void StartActivity(Intent intent) => ActivityThread.StartActivity(this, intent, null, -1);
 
@@ -83,19 +77,12 @@ namespace Android.Content
     {
         public ContextWrapper(Context baseContext)
         {
-            BaseContext = baseContext;
         }
 
         protected ContextWrapper(IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
         }
-
-        public Context BaseContext { get; private set; }
-
-        protected virtual void AttachBaseContext(Context baseContext) => BaseContext = baseContext;
-
-        internal void Attach(Context baseContext) => AttachBaseContext(baseContext);
     }
 
     public enum FileCreationMode

@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.Intent and ComponentName: a description of an activity to start or a
+// Stand-in for Android.Content.Intent: a description of an activity to start or a
 // broadcast to send, with its action, data, type, target and extras.
 using System.Collections.Generic;
 using Android.OS;
@@ -44,7 +44,6 @@ namespace Android.Content
             Data = other.Data;
             Type = other.Type;
             Package = other.Package;
-            Component = other.Component;
             ComponentType = other.ComponentType;
             Flags = other.Flags;
             categories.AddRange(other.categories);
@@ -58,8 +57,6 @@ namespace Android.Content
         public string Type { get; set; }
 
         public string Package { get; private set; }
-
-        public ComponentName Component { get; private set; }
 
         /// <summary>
         /// The managed class the intent names, when it was made for a class.
@@ -102,14 +99,6 @@ namespace Android.Content
         public Intent SetClass(Context packageContext, Type type)
         {
             ComponentType = type;
-            Component = new ComponentName(packageContext?.PackageName, type.FullName);
-            return this;
-        }
-
-        public Intent SetComponent(ComponentName component)
-        {
-            Component = component;
-            ComponentType = null;
             return this;
         }
 
@@ -125,12 +114,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetFlags(ActivityFlags flags)
-        {
-            Flags = flags;
-            return this;
-        }
-
         private Intent Put(string name, object value)
         {
             (extras ??= new Bundle()).PutValue(name, value);
@@ -139,35 +122,10 @@ namespace Android.Content
 
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
-        public Intent PutExtra(string name, long value) => Put(name, value);
-        public Intent PutExtra(string name, bool value) => Put(name, value);
-        public Intent PutExtra(string name, double value) => Put(name, value);
-        public Intent PutExtra(string name, float value) => Put(name, value);
-        public Intent PutExtra(string name, string[] value) => Put(name, value);
-        public Intent PutExtra(string name, Bundle value) => Put(name, value);
-        public Intent PutExtra(string name, IParcelable value) => Put(name, value);
         public Intent PutExtra(string name, Java.IO.ISerializable value) => Put(name, value);
-
-        public Intent PutExtras(Bundle values)
-        {
-            (extras ??= new Bundle()).PutAll(values);
-            return this;
-        }
-
-        public Intent RemoveExtra(string name)
-        {
-            extras?.Remove(name);
-            return this;
-        }
-
-        public bool HasExtra(string name) => extras?.ContainsKey(name) ?? false;
 
         public string GetStringExtra(string name) => extras?.GetValue(name) as string;
         public int GetIntExtra(string name, int defaultValue) => extras?.GetValue(name) is int value ? value : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => extras?.GetValue(name) is long value ? value : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => extras?.GetValue(name) is bool value ? value : defaultValue;
-        public string[] GetStringArrayExtra(string name) => extras?.GetValue(name) as string[];
-        public Bundle GetBundleExtra(string name) => extras?.GetValue(name) as Bundle;
 
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.GetValue(name) as Java.Lang.Object;
 
@@ -181,22 +139,7 @@ namespace Android.Content
         }
 
         public override string ToString() =>
-            $"Intent {{ act={Action} dat={Data} typ={Type} pkg={Package} cmp={Component} {extras} }}";
-    }
-
-    public partial class ComponentName : Java.Lang.Object
-    {
-        public ComponentName(string packageName, string className)
-        {
-            PackageName = packageName;
-            ClassName = className;
-        }
-
-        public string PackageName { get; }
-
-        public string ClassName { get; }
-
-        public override string ToString() => PackageName + "/" + ClassName;
+            $"Intent {{ act={Action} dat={Data} typ={Type} pkg={Package} cmp={ComponentType} {extras} }}";
     }
 
     public partial class IntentFilter : Java.Lang.Object
@@ -216,10 +159,6 @@ namespace Android.Content
         public void AddAction(string action) => actions.Add(action);
 
         public void AddCategory(string category) => categories.Add(category);
-
-        public bool HasAction(string action) => actions.Contains(action);
-
-        public bool HasCategory(string category) => categories.Contains(category);
 
         /// <summary>
         /// As on Android, an intent matches when its action is one of the filter's and every one

@@ -11,27 +11,16 @@ namespace Android.Content
 {
     public partial interface ISharedPreferences
     {
-        IDictionary<string, object> All { get; }
-        bool Contains(string key);
         string GetString(string key, string defValue);
-        int GetInt(string key, int defValue);
         long GetLong(string key, long defValue);
-        bool GetBoolean(string key, bool defValue);
-        float GetFloat(string key, float defValue);
-        ICollection<string> GetStringSet(string key, ICollection<string> defValues);
         ISharedPreferencesEditor Edit();
     }
 
     public partial interface ISharedPreferencesEditor
     {
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutInt(string key, int value);
         ISharedPreferencesEditor PutLong(string key, long value);
-        ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
-        ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
         ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
         void Apply();
     }
@@ -63,25 +52,6 @@ namespace Android.Content
             }
         }
 
-        public IDictionary<string, object> All
-        {
-            get
-            {
-                lock (gate)
-                {
-                    return new Dictionary<string, object>(values);
-                }
-            }
-        }
-
-        public bool Contains(string key)
-        {
-            lock (gate)
-            {
-                return values.ContainsKey(key);
-            }
-        }
-
         private T Read<T>(string key, T defValue)
         {
             lock (gate)
@@ -102,23 +72,14 @@ namespace Android.Content
         }
 
         public string GetString(string key, string defValue) => Read(key, defValue);
-        public int GetInt(string key, int defValue) => Read(key, defValue);
         public long GetLong(string key, long defValue) => Read(key, defValue);
-        public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
-        public float GetFloat(string key, float defValue) => Read(key, defValue);
-        public ICollection<string> GetStringSet(string key, ICollection<string> defValues) => Read(key, defValues);
 
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
-        private void Write(Dictionary<string, object> changes, HashSet<string> removals, bool clear)
+        private void Write(Dictionary<string, object> changes, HashSet<string> removals)
         {
             lock (gate)
             {
-                if (clear)
-                {
-                    values.Clear();
-                }
-
                 foreach (var key in removals)
                 {
                     values.Remove(key);
@@ -143,26 +104,8 @@ namespace Android.Content
                     case string text:
                         map.Add(new XElement("string", new XAttribute("name", pair.Key), text));
                         break;
-                    case ICollection<string> set:
-                        var element = new XElement("set", new XAttribute("name", pair.Key));
-                        foreach (var item in set)
-                        {
-                            element.Add(new XElement("string", item));
-                        }
-
-                        map.Add(element);
-                        break;
-                    case int number:
-                        map.Add(new XElement("int", new XAttribute("name", pair.Key), new XAttribute("value", number)));
-                        break;
                     case long number:
                         map.Add(new XElement("long", new XAttribute("name", pair.Key), new XAttribute("value", number)));
-                        break;
-                    case bool flag:
-                        map.Add(new XElement("boolean", new XAttribute("name", pair.Key), new XAttribute("value", flag ? "true" : "false")));
-                        break;
-                    case float number:
-                        map.Add(new XElement("float", new XAttribute("name", pair.Key), new XAttribute("value", number.ToString(CultureInfo.InvariantCulture))));
                         break;
                 }
             }
@@ -186,11 +129,7 @@ namespace Android.Content
                 result[name] = element.Name.LocalName switch
                 {
                     "string" => element.Value,
-                    "set" => new HashSet<string>(element.Elements().Select(e => e.Value)),
-                    "int" => int.Parse(value, CultureInfo.InvariantCulture),
                     "long" => long.Parse(value, CultureInfo.InvariantCulture),
-                    "boolean" => value == "true",
-                    "float" => float.Parse(value, CultureInfo.InvariantCulture),
                     _ => element.Value
                 };
             }
@@ -203,7 +142,6 @@ namespace Android.Content
             private readonly SharedPreferences owner;
             private readonly Dictionary<string, object> changes = new Dictionary<string, object>();
             private readonly HashSet<string> removals = new HashSet<string>();
-            private bool clear;
 
             public Editor(SharedPreferences owner)
             {
@@ -224,11 +162,7 @@ namespace Android.Content
             }
 
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
-            public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
             public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
-            public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
-            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values == null ? null : new HashSet<string>(values));
 
             public ISharedPreferencesEditor Remove(string key)
             {
@@ -237,15 +171,9 @@ namespace Android.Content
                 return this;
             }
 
-            public ISharedPreferencesEditor Clear()
-            {
-                clear = true;
-                return this;
-            }
-
             public bool Commit()
             {
-                owner.Write(changes, removals, clear);
+                owner.Write(changes, removals);
                 return true;
             }
 

@@ -23,8 +23,6 @@ namespace Android.Graphics
         /// </summary>
         public int GetPixel(int x, int y) => unchecked((int)(uint)Skia.GetPixel(x, y));
 
-        public void SetPixel(int x, int y, int color) => Skia.SetPixel(x, y, new SKColor(unchecked((uint)color)));
-
         public static Bitmap CreateBitmap(int width, int height, Config config) =>
             new Bitmap(new SKBitmap(width, height, SKColorType.Bgra8888, SKAlphaType.Premul));
 

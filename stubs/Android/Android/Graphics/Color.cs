@@ -11,19 +11,7 @@ namespace Android.Graphics
             this.argb = argb;
         }
 
-        public Color(byte r, byte g, byte b, byte a)
-        {
-            argb = (a << 24) | (r << 16) | (g << 8) | b;
-        }
-
-        public byte A => (byte)(argb >> 24);
-        public byte R => (byte)(argb >> 16);
-        public byte G => (byte)(argb >> 8);
-        public byte B => (byte)argb;
-
         public int ToArgb() => argb;
-
-        public static Color Argb(int alpha, int red, int green, int blue) => new Color((byte)red, (byte)green, (byte)blue, (byte)alpha);
 
         public static explicit operator int(Color color) => color.argb;
 
@@ -50,16 +38,11 @@ namespace Android.Graphics
 
     public partial class Typeface : Java.Lang.Object
     {
-        private Typeface(string family)
+        private Typeface()
         {
-            Family = family;
         }
 
-        public string Family { get; }
-
-        public static Typeface Default { get; } = new Typeface("sans-serif");
-
-        public static Typeface Monospace { get; } = new Typeface("monospace");
+        public static Typeface Monospace { get; } = new Typeface();
     }
 
     public enum TypefaceStyle
@@ -92,12 +75,6 @@ namespace Android.Graphics
     /// </summary>
     public partial class SurfaceTexture : Java.Lang.Object
     {
-        public SurfaceTexture(int texName)
-        {
-            TextureName = texName;
-        }
-
-        public int TextureName { get; }
     }
 }
 
@@ -114,9 +91,6 @@ namespace Android.Graphics.Drawables
     {
         public ColorDrawable(Color color)
         {
-            Color = color;
         }
-
-        public Color Color { get; }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Android.Media: SoundPool, AudioAttributes and AudioManager. The host has no speaker:
-// loaded sounds get ids and each play is kept in SoundPool.Played, and the audio manager keeps the
-// stream volume settings the app makes. Image and ImageReader are camera frames, which the host never has.
+// loaded sounds get ids and each play a stream id, and the audio manager keeps the streams the app
+// mutes. Image and ImageReader are camera frames, which the host never has.
 using System.Collections.Generic;
 using Android.Content;
 
@@ -8,23 +8,12 @@ namespace Android.Media
 {
     public partial class SoundPool : Java.Lang.Object
     {
-        private readonly Dictionary<int, int> sounds = new Dictionary<int, int>();
-        private readonly List<int> played = new List<int>();
+        private int loaded;
+        private int streams;
 
-        private SoundPool(int maxStreams, AudioAttributes attributes)
+        private SoundPool()
         {
-            MaxStreams = maxStreams;
-            Attributes = attributes;
         }
-
-        public int MaxStreams { get; }
-
-        public AudioAttributes Attributes { get; }
-
-        /// <summary>
-        /// The resource ids of the sounds played so far, oldest first.
-        /// </summary>
-        public IReadOnlyList<int> Played => played;
 
         /// <summary>
         /// Loads a raw sound resource and returns its sound id.
@@ -32,77 +21,40 @@ namespace Android.Media
         public int Load(Context context, int resId, int priority)
         {
             context.Resources.FilePath(resId);
-            var soundId = sounds.Count + 1;
-            sounds[soundId] = resId;
-            return soundId;
+            return ++loaded;
         }
 
         /// <summary>
         /// Returns a stream id, or 0 when the sound id was never loaded.
         /// </summary>
-        public int Play(int soundID, float leftVolume, float rightVolume, int priority, int loop, float rate)
-        {
-            if (!sounds.TryGetValue(soundID, out var resId))
-            {
-                return 0;
-            }
-
-            played.Add(resId);
-            return played.Count;
-        }
+        public int Play(int soundID, float leftVolume, float rightVolume, int priority, int loop, float rate) =>
+            soundID >= 1 && soundID <= loaded ? ++streams : 0;
 
         public partial class Builder : Java.Lang.Object
         {
-            private int maxStreams = 1;
-            private AudioAttributes attributes;
+            public Builder SetMaxStreams(int value) => this;
 
-            public Builder SetMaxStreams(int value)
-            {
-                maxStreams = value;
-                return this;
-            }
+            public Builder SetAudioAttributes(AudioAttributes value) => this;
 
-            public Builder SetAudioAttributes(AudioAttributes value)
-            {
-                attributes = value;
-                return this;
-            }
-
-            public SoundPool Build() => new SoundPool(maxStreams, attributes);
+            public SoundPool Build() => new SoundPool();
         }
     }
 
     public partial class AudioAttributes : Java.Lang.Object
     {
-        public AudioUsageKind Usage { get; private set; }
-
-        public AudioContentType ContentType { get; private set; }
-
-        public Stream LegacyStreamType { get; private set; }
+        private AudioAttributes()
+        {
+        }
 
         public partial class Builder : Java.Lang.Object
         {
-            private readonly AudioAttributes attributes = new AudioAttributes();
+            public Builder SetUsage(AudioUsageKind usage) => this;
 
-            public Builder SetUsage(AudioUsageKind usage)
-            {
-                attributes.Usage = usage;
-                return this;
-            }
+            public Builder SetContentType(AudioContentType contentType) => this;
 
-            public Builder SetContentType(AudioContentType contentType)
-            {
-                attributes.ContentType = contentType;
-                return this;
-            }
+            public Builder SetLegacyStreamType(Stream streamType) => this;
 
-            public Builder SetLegacyStreamType(Stream streamType)
-            {
-                attributes.LegacyStreamType = streamType;
-                return this;
-            }
-
-            public AudioAttributes Build() => attributes;
+            public AudioAttributes Build() => new AudioAttributes();
         }
     }
 

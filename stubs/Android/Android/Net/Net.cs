@@ -17,8 +17,6 @@ namespace Android.Net
 
         public static Uri Parse(string uriString) => new Uri(uriString ?? throw new Java.Lang.NullPointerException());
 
-        public string Scheme => text.Contains(':') ? text.Substring(0, text.IndexOf(':')) : null;
-
         public override string ToString() => text;
     }
 
@@ -115,32 +113,21 @@ namespace Android.Net
 
             public static State Connected { get; } = new State("CONNECTED");
 
-            public static State Disconnected { get; } = new State("DISCONNECTED");
-
             public override string ToString() => name;
         }
     }
 
     public partial class NetworkRequest : Java.Lang.Object
     {
-        private NetworkRequest(IReadOnlyList<NetCapability> capabilities)
+        private NetworkRequest()
         {
-            Capabilities = capabilities;
         }
-
-        public IReadOnlyList<NetCapability> Capabilities { get; }
 
         public partial class Builder : Java.Lang.Object
         {
-            private readonly List<NetCapability> capabilities = new List<NetCapability>();
+            public Builder AddCapability(NetCapability capability) => this;
 
-            public Builder AddCapability(NetCapability capability)
-            {
-                capabilities.Add(capability);
-                return this;
-            }
-
-            public NetworkRequest Build() => new NetworkRequest(capabilities.ToList());
+            public NetworkRequest Build() => new NetworkRequest();
         }
     }
 }

@@ -5,8 +5,6 @@ namespace Android.OS
     public static partial class Environment
     {
         public static string DirectoryPictures => "Pictures";
-        public static string DirectoryDocuments => "Documents";
-        public static string DirectoryDownloads => "Download";
     }
 
     public partial class ParcelUuid : Java.Lang.Object, IParcelable

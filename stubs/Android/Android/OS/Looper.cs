@@ -10,8 +10,7 @@ namespace Android.OS
     {
         private static Looper mainLooper;
         private readonly object gate = new object();
-        private readonly List<(long due, long seq, Action action)> queue = new List<(long, long, Action)>();
-        private long sequence;
+        private readonly Queue<Action> queue = new Queue<Action>();
 
         private Looper(Thread thread)
         {
@@ -34,8 +33,6 @@ namespace Android.OS
             }
         }
 
-        public static Looper MyLooper() => mainLooper != null && mainLooper.IsCurrentThread ? mainLooper : null;
-
         public Thread Thread { get; }
 
         public bool IsCurrentThread => Thread.CurrentThread == Thread;
@@ -50,20 +47,12 @@ namespace Android.OS
             SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(mainLooper));
         }
 
-        internal void Enqueue(Action action, long delayMillis)
+        internal void Enqueue(Action action)
         {
             lock (gate)
             {
-                queue.Add((SystemClock.UptimeMillis() + Math.Max(0, delayMillis), sequence++, action));
+                queue.Enqueue(action);
                 Monitor.PulseAll(gate);
-            }
-        }
-
-        internal void Remove(Action action)
-        {
-            lock (gate)
-            {
-                queue.RemoveAll(q => q.action == action);
             }
         }
 
@@ -72,25 +61,9 @@ namespace Android.OS
             lock (gate)
             {
                 var until = SystemClock.UptimeMillis() + waitMillis;
-                while (true)
+                while (queue.Count == 0)
                 {
                     var now = SystemClock.UptimeMillis();
-                    var index = -1;
-                    for (var i = 0; i < queue.Count; i++)
-                    {
-                        if (queue[i].due <= now && (index < 0 || queue[i].seq < queue[index].seq))
-                        {
-                            index = i;
-                        }
-                    }
-
-                    if (index >= 0)
-                    {
-                        var action = queue[index].action;
-                        queue.RemoveAt(index);
-                        return action;
-                    }
-
                     if (now >= until)
                     {
                         return null;
@@ -98,6 +71,8 @@ namespace Android.OS
 
                     Monitor.Wait(gate, (int)Math.Max(1, until - now));
                 }
+
+                return queue.Dequeue();
             }
         }
 
@@ -143,7 +118,7 @@ namespace Android.OS
                 this.looper = looper;
             }
 
-            public override void Post(SendOrPostCallback d, object state) => looper.Enqueue(() => d(state), 0);
+            public override void Post(SendOrPostCallback d, object state) => looper.Enqueue(() => d(state));
 
             public override void Send(SendOrPostCallback d, object state)
             {
@@ -154,7 +129,7 @@ namespace Android.OS
                 }
 
                 using var done = new ManualResetEventSlim();
-                looper.Enqueue(() => { try { d(state); } finally { done.Set(); } }, 0);
+                looper.Enqueue(() => { try { d(state); } finally { done.Set(); } });
                 done.Wait();
             }
 
@@ -166,30 +141,16 @@ namespace Android.OS
     {
         private readonly Looper looper;
 
-        public Handler() : this(Looper.MainLooper)
-        {
-        }
-
         public Handler(Looper looper)
         {
             this.looper = looper;
         }
 
-        public Looper Looper => looper;
-
         public bool Post(Action action)
         {
-            looper.Enqueue(action, 0);
+            looper.Enqueue(action);
             return true;
         }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            looper.Enqueue(action, delayMillis);
-            return true;
-        }
-
-        public void RemoveCallbacks(Action action) => looper.Remove(action);
     }
 
     public static partial class SystemClock

@@ -1,16 +1,18 @@
 // Stand-in for Android.OS.Vibrator, VibratorManager and VibrationEffect. The host has no vibration
-// motor: the context hands out no vibrator service, so these only hold what they are given.
+// motor: the context hands out no vibrator service, and a vibration does nothing.
 namespace Android.OS
 {
     public partial class Vibrator : Java.Lang.Object
     {
         public bool HasVibrator => false;
 
-        public long[] LastPattern { get; private set; }
+        public void Vibrate(VibrationEffect effect)
+        {
+        }
 
-        public void Vibrate(VibrationEffect effect) => LastPattern = effect.Timings;
-
-        public void Vibrate(long[] pattern, int repeat) => LastPattern = pattern;
+        public void Vibrate(long[] pattern, int repeat)
+        {
+        }
     }
 
     public partial class VibratorManager : Java.Lang.Object
@@ -20,16 +22,10 @@ namespace Android.OS
 
     public partial class VibrationEffect : Java.Lang.Object
     {
-        private VibrationEffect(long[] timings, int repeat)
+        private VibrationEffect()
         {
-            Timings = timings;
-            Repeat = repeat;
         }
 
-        public long[] Timings { get; }
-
-        public int Repeat { get; }
-
-        public static VibrationEffect CreateWaveform(long[] timings, int repeat) => new VibrationEffect(timings, repeat);
+        public static VibrationEffect CreateWaveform(long[] timings, int repeat) => new VibrationEffect();
     }
 }

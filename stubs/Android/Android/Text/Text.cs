@@ -1,6 +1,5 @@
 // Stand-in for Android.Text: styled text (ISpanned, SpannableString, SpannableStringBuilder, Html),
-// editable text with input filters (IEditable, IInputFilter), input types and the text-change event
-// arguments of TextView.
+// input filters (IInputFilter), input types and the text-change event arguments of TextView.
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -10,24 +9,6 @@ namespace Android.Text
 {
     public partial interface ISpanned : ICharSequence
     {
-        Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type);
-        int GetSpanStart(Java.Lang.Object what);
-        int GetSpanEnd(Java.Lang.Object what);
-    }
-
-    public partial interface ISpannable : ISpanned
-    {
-        void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags);
-        void RemoveSpan(Java.Lang.Object what);
-    }
-
-    public partial interface IEditable : ISpannable
-    {
-        IEditable Replace(int st, int en, ICharSequence text);
-        IEditable Insert(int where, ICharSequence text);
-        IEditable Delete(int st, int en);
-        IEditable Append(ICharSequence text);
-        void Clear();
     }
 
     [Flags]
@@ -37,19 +18,13 @@ namespace Android.Text
     }
 
     /// <summary>
-    /// Text with spans over ranges of it; the base of SpannableString and SpannableStringBuilder.
+    /// Text that can carry spans over ranges of it; the base of SpannableString and SpannableStringBuilder.
     /// </summary>
-    public abstract partial class SpannableStringInternal : Java.Lang.Object, ISpannable
+    public abstract partial class SpannableStringInternal : Java.Lang.Object, ISpanned
     {
-        private readonly List<(Java.Lang.Object what, int start, int end)> spans = new List<(Java.Lang.Object, int, int)>();
-
-        protected SpannableStringInternal(string text, ICharSequence source)
+        protected SpannableStringInternal(string text)
         {
             Builder = new System.Text.StringBuilder(text ?? string.Empty);
-            if (source is SpannableStringInternal spanned)
-            {
-                spans.AddRange(spanned.spans);
-            }
         }
 
         internal System.Text.StringBuilder Builder { get; }
@@ -66,44 +41,14 @@ namespace Android.Text
 
         public override string ToString() => Builder.ToString();
 
+        /// <summary>
+        /// Checks the range; the host draws no text, so the span itself has no effect.
+        /// </summary>
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
         {
             if (start < 0 || end > Builder.Length || start > end)
             {
                 throw new IndexOutOfBoundsException($"setSpan ({start} ... {end}) ends beyond length {Builder.Length}");
-            }
-
-            RemoveSpan(what);
-            spans.Add((what, start, end));
-        }
-
-        public void RemoveSpan(Java.Lang.Object what) => spans.RemoveAll(s => s.what == what);
-
-        public Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type) =>
-            spans.Where(s => s.start <= end && s.end >= start && (type == null || type.IsInstance(s.what))).Select(s => s.what).ToArray();
-
-        public int GetSpanStart(Java.Lang.Object what) => spans.Where(s => s.what == what).Select(s => s.start).DefaultIfEmpty(-1).First();
-
-        public int GetSpanEnd(Java.Lang.Object what) => spans.Where(s => s.what == what).Select(s => s.end).DefaultIfEmpty(-1).First();
-
-        /// <summary>
-        /// Replaces a range and moves the spans after it, as an edit of the text does.
-        /// </summary>
-        protected void ReplaceRange(int start, int end, string text)
-        {
-            Builder.Remove(start, end - start).Insert(start, text);
-            var shift = text.Length - (end - start);
-            for (var i = spans.Count - 1; i >= 0; i--)
-            {
-                var span = spans[i];
-                if (span.start >= end)
-                {
-                    spans[i] = (span.what, span.start + shift, span.end + shift);
-                }
-                else if (span.end > start)
-                {
-                    spans.RemoveAt(i);
-                }
             }
         }
     }
@@ -111,46 +56,42 @@ namespace Android.Text
     public partial class SpannableString : SpannableStringInternal
     {
         public SpannableString(ICharSequence source)
-            : base(source?.ToString(), source)
+            : base(source?.ToString())
         {
         }
 
         public SpannableString(string source)
-            : base(source, null)
+            : base(source)
         {
         }
     }
 
-    public partial class SpannableStringBuilder : SpannableStringInternal, IEditable
+    public partial class SpannableStringBuilder : SpannableStringInternal
     {
         public SpannableStringBuilder()
-            : base(string.Empty, null)
+            : base(string.Empty)
         {
         }
 
         public SpannableStringBuilder(ICharSequence source)
-            : base(source?.ToString(), source)
+            : base(source?.ToString())
         {
         }
 
         public SpannableStringBuilder(string source)
-            : base(source, null)
+            : base(source)
         {
         }
 
-        public IEditable Replace(int st, int en, ICharSequence text)
+        public SpannableStringBuilder Replace(int st, int en, ICharSequence text)
         {
-            ReplaceRange(st, en, text?.ToString() ?? string.Empty);
+            Builder.Remove(st, en - st).Insert(st, text?.ToString() ?? string.Empty);
             return this;
         }
 
-        public IEditable Insert(int where, ICharSequence text) => Replace(where, where, text);
+        public SpannableStringBuilder Delete(int st, int en) => Replace(st, en, null);
 
-        public IEditable Delete(int st, int en) => Replace(st, en, null);
-
-        public IEditable Append(ICharSequence text) => Replace(Length(), Length(), text);
-
-        public void Clear() => Replace(0, Length(), null);
+        public SpannableStringBuilder Append(ICharSequence text) => Replace(Length(), Length(), text);
     }
 
     /// <summary>
@@ -199,31 +140,10 @@ namespace Android.Text
 
     public partial class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text, int start, int beforeCount, int afterCount)
-        {
-            Text = text;
-            Start = start;
-            BeforeCount = beforeCount;
-            AfterCount = afterCount;
-        }
-
-        public IEnumerable<char> Text { get; }
-
-        public int Start { get; }
-
-        public int BeforeCount { get; }
-
-        public int AfterCount { get; }
     }
 
     public partial class AfterTextChangedEventArgs : EventArgs
     {
-        public AfterTextChangedEventArgs(IEditable editable)
-        {
-            Editable = editable;
-        }
-
-        public IEditable Editable { get; }
     }
 }
 

@@ -6,9 +6,6 @@ namespace Android.Util
 {
     public partial interface IAttributeSet
     {
-        int AttributeCount { get; }
-        string GetAttributeName(int index);
-        string GetAttributeValue(int index);
         string GetAttributeValue(string namespaceUri, string name);
     }
 
@@ -23,12 +20,6 @@ namespace Android.Util
         {
             attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray();
         }
-
-        public int AttributeCount => attributes.Length;
-
-        public string GetAttributeName(int index) => attributes[index].Name.LocalName;
-
-        public string GetAttributeValue(int index) => attributes[index].Value;
 
         public string GetAttributeValue(string namespaceUri, string name) =>
             (string)attributes.FirstOrDefault(a => a.Name.LocalName == name && a.Name.NamespaceName == (namespaceUri ?? string.Empty));

@@ -5,8 +5,6 @@ namespace Android.Util
     {
         public static int Verbose(string tag, string msg) => Write("V", tag, msg);
 
-        public static int Debug(string tag, string msg) => Write("D", tag, msg);
-
         public static int Info(string tag, string msg) => Write("I", tag, msg);
 
         public static int Warn(string tag, string msg) => Write("W", tag, msg);

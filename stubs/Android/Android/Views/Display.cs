@@ -46,28 +46,9 @@ namespace Android.Views.InputMethods
     public partial class InputMethodManager : Java.Lang.Object
     {
         /// <summary>
-        /// Whether the soft keyboard is up; it goes up when shown and down when hidden.
+        /// The keyboard is never shown, so there is none to hide.
         /// </summary>
-        public bool IsKeyboardShown { get; private set; }
-
-        public bool ShowSoftInput(View view, ShowFlags flags)
-        {
-            IsKeyboardShown = true;
-            return true;
-        }
-
-        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags)
-        {
-            var wasShown = IsKeyboardShown;
-            IsKeyboardShown = false;
-            return wasShown;
-        }
-    }
-
-    [Flags]
-    public enum ShowFlags
-    {
-        Implicit = 1,
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => false;
     }
 
     [Flags]

@@ -1,6 +1,6 @@
 // Stand-in for Android.Views.View and ViewGroup: the view tree of a screen. A view keeps what the app
-// sets on it (id, visibility, enabled and selected state, tag, colours, padding) and raises Click and
-// LongClick when it is clicked (PerformClick, PerformLongClick); FindViewById searches the tree by id.
+// sets on it (id, visibility, enabled and selected state, tag, colours, padding) and raises Click when
+// it is clicked (PerformClick); FindViewById searches the tree by id.
 // Views made by the layout inflater read their android: attributes in the constructor, as on a device.
 using System.Collections.Generic;
 using Android.Content;
@@ -54,10 +54,6 @@ namespace Android.Views
 
         public virtual bool Selected { get; set; }
 
-        public bool Clickable { get; set; }
-
-        public bool Focusable { get; set; } = true;
-
         public Java.Lang.Object Tag { get; set; }
 
         public ViewGroup Parent { get; internal set; }
@@ -91,8 +87,6 @@ namespace Android.Views
 
         public float Rotation { get; set; }
 
-        public float Alpha { get; set; } = 1f;
-
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
@@ -110,27 +104,9 @@ namespace Android.Views
 
         public Android.Content.Res.ColorStateList BackgroundTintList { get; set; }
 
-        /// <summary>
-        /// The background colour last set, or null when the background is a drawable resource.
-        /// </summary>
-        public Color? BackgroundColor => (Background as ColorDrawable)?.Color;
+        public virtual void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
 
-        /// <summary>
-        /// The drawable resource last set as background, or 0.
-        /// </summary>
-        public int BackgroundResource { get; private set; }
-
-        public virtual void SetBackgroundColor(Color color)
-        {
-            Background = new ColorDrawable(color);
-            BackgroundResource = 0;
-        }
-
-        public virtual void SetBackgroundResource(int resid)
-        {
-            BackgroundResource = resid;
-            Background = null;
-        }
+        public virtual void SetBackgroundResource(int resid) => Background = null;
 
         public int MeasuredWidth { get; private set; }
 
@@ -146,19 +122,9 @@ namespace Android.Views
             MeasuredHeight = MeasureSpec.GetMode(heightMeasureSpec) == MeasureSpecMode.Exactly ? MeasureSpec.GetSize(heightMeasureSpec) : 0;
         }
 
-        public void Invalidate()
-        {
-        }
-
-        public void RequestLayout()
-        {
-        }
-
         public event EventHandler Click;
 
         public event EventHandler<LongClickEventArgs> LongClick;
-
-        public event EventHandler<FocusChangeEventArgs> FocusChange;
 
         public event EventHandler<KeyEventArgs> KeyPress;
 
@@ -172,21 +138,11 @@ namespace Android.Views
             return handlers != null;
         }
 
-        public virtual bool PerformLongClick()
-        {
-            var handlers = LongClick;
-            var args = new LongClickEventArgs(true);
-            handlers?.Invoke(this, args);
-            return handlers != null && args.Handled;
-        }
-
-        public bool IsFocused => focused;
-
         public virtual bool HasFocus => focused;
 
         public bool RequestFocus()
         {
-            if (!Focusable || Visibility != ViewStates.Visible)
+            if (Visibility != ViewStates.Visible)
             {
                 return false;
             }
@@ -197,22 +153,13 @@ namespace Android.Views
                 return true;
             }
 
-            current?.SetFocused(false);
-            SetFocused(true);
-            return true;
-        }
-
-        public void ClearFocus() => SetFocused(false);
-
-        private void SetFocused(bool value)
-        {
-            if (focused == value)
+            if (current != null)
             {
-                return;
+                current.focused = false;
             }
 
-            focused = value;
-            FocusChange?.Invoke(this, new FocusChangeEventArgs(value));
+            focused = true;
+            return true;
         }
 
         public virtual View FindFocus() => focused ? this : null;
@@ -244,8 +191,6 @@ namespace Android.Views
         /// Runs the action later on the main thread.
         /// </summary>
         public bool Post(Action action) => new Handler(Looper.MainLooper).Post(action);
-
-        public bool PostDelayed(Action action, long delayMillis) => new Handler(Looper.MainLooper).PostDelayed(action, delayMillis);
 
         /// <summary>
         /// Reads the android: attributes that every view has.
@@ -283,16 +228,6 @@ namespace Android.Views
             }
 
             public bool Handled { get; set; }
-        }
-
-        public partial class FocusChangeEventArgs : EventArgs
-        {
-            public FocusChangeEventArgs(bool hasFocus)
-            {
-                HasFocus = hasFocus;
-            }
-
-            public bool HasFocus { get; }
         }
 
         public partial class KeyEventArgs : EventArgs
@@ -366,8 +301,6 @@ namespace Android.Views
 
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
 
-        public int IndexOfChild(View child) => children.IndexOf(child);
-
         public virtual void AddView(View child) => AddView(child, -1);
 
         public virtual void AddView(View child, int index)
@@ -388,12 +321,6 @@ namespace Android.Views
             }
         }
 
-        public virtual void AddView(View child, LayoutParams layoutParams)
-        {
-            child.LayoutParameters = layoutParams;
-            AddView(child, -1);
-        }
-
         public virtual void RemoveView(View view)
         {
             if (children.Remove(view))
@@ -401,8 +328,6 @@ namespace Android.Views
                 view.Parent = null;
             }
         }
-
-        public virtual void RemoveViewAt(int index) => RemoveView(children[index]);
 
         public virtual void RemoveAllViews()
         {
@@ -464,19 +389,6 @@ namespace Android.Views
             public MarginLayoutParams(int width, int height)
                 : base(width, height)
             {
-            }
-
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-
-            public void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
             }
         }
     }

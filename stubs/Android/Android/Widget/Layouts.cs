@@ -1,5 +1,5 @@
 // Stand-in for the Android layout containers (LinearLayout, RelativeLayout, FrameLayout, ScrollView)
-// and ImageView. On the host nothing is drawn, so a container only keeps its children and settings.
+// and ImageView. On the host nothing is drawn, so a container only keeps its children.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -22,10 +22,6 @@ namespace Android.Widget
         public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr)
             : base(context, attrs, defStyleAttr)
         {
-            if (attrs?.GetAttributeValue(AndroidNamespace, "orientation") == "vertical")
-            {
-                Orientation = Orientation.Vertical;
-            }
         }
 
         protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer)
@@ -33,23 +29,13 @@ namespace Android.Widget
         {
         }
 
-        public Orientation Orientation { get; set; } = Orientation.Horizontal;
-
         public new partial class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height)
                 : base(width, height)
             {
             }
-
-            public float Weight { get; set; }
         }
-    }
-
-    public enum Orientation
-    {
-        Horizontal = 0,
-        Vertical = 1,
     }
 
     public partial class RelativeLayout : ViewGroup
@@ -104,12 +90,6 @@ namespace Android.Widget
             : base(context, attrs)
         {
         }
-
-        public int ScrollY { get; private set; }
-
-        public void ScrollTo(int x, int y) => ScrollY = y;
-
-        public void SmoothScrollTo(int x, int y) => ScrollY = y;
     }
 
     public partial class ImageView : View
@@ -127,30 +107,6 @@ namespace Android.Widget
         public ImageView(Context context, IAttributeSet attrs, int defStyleAttr)
             : base(context, attrs, defStyleAttr)
         {
-            var source = attrs?.GetAttributeValue(AndroidNamespace, "src");
-            if (source != null)
-            {
-                ImageResource = context.Resources.ReferenceId(source);
-            }
-        }
-
-        /// <summary>
-        /// The drawable resource shown, or 0.
-        /// </summary>
-        public int ImageResource { get; private set; }
-
-        public Android.Graphics.Bitmap ImageBitmap { get; private set; }
-
-        public void SetImageResource(int resId)
-        {
-            ImageResource = resId;
-            ImageBitmap = null;
-        }
-
-        public void SetImageBitmap(Android.Graphics.Bitmap bitmap)
-        {
-            ImageBitmap = bitmap;
-            ImageResource = 0;
         }
     }
 }

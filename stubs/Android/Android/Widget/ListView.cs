@@ -14,7 +14,6 @@ namespace Android.Widget
     public partial interface IListAdapter
     {
         int Count { get; }
-        Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
         void RegisterDataSetObserver(DataSetObserver observer);
@@ -27,8 +26,6 @@ namespace Android.Widget
         private readonly List<DataSetObserver> observers = new List<DataSetObserver>();
 
         public abstract int Count { get; }
-
-        public abstract Java.Lang.Object GetItem(int position);
 
         public abstract long GetItemId(int position);
 
@@ -50,13 +47,11 @@ namespace Android.Widget
     }
 
     /// <summary>
-    /// Adapter of typed items; GetItem wraps the typed indexer's item for Java callers.
+    /// Adapter of typed items.
     /// </summary>
     public abstract partial class BaseAdapter<T> : BaseAdapter
     {
         public abstract T this[int position] { get; }
-
-        public override Java.Lang.Object GetItem(int position) => this[position] as Java.Lang.Object;
     }
 
     public abstract partial class AdapterView : ViewGroup
@@ -74,24 +69,18 @@ namespace Android.Widget
         public virtual bool PerformItemClick(View view, int position, long id)
         {
             var handlers = ItemClick;
-            handlers?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
+            handlers?.Invoke(this, new ItemClickEventArgs(position));
             return handlers != null;
         }
 
         public partial class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemClickEventArgs(int position)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
-                Id = id;
             }
 
-            public AdapterView Parent { get; }
-            public View View { get; }
             public int Position { get; }
-            public long Id { get; }
         }
     }
 
@@ -137,13 +126,9 @@ namespace Android.Widget
 
         public int DividerHeight { get; set; } = 1;
 
-        public int SelectedItemPosition { get; private set; } = -1;
-
         public int CheckedItemPosition => ChoiceMode == ChoiceMode.Single && checkedPositions.Count == 1 ? checkedPositions.First() : -1;
 
         public long GetItemIdAtPosition(int position) => adapter?.GetItemId(position) ?? long.MinValue;
-
-        public Java.Lang.Object GetItemAtPosition(int position) => adapter?.GetItem(position);
 
         public bool IsItemChecked(int position) => checkedPositions.Contains(position);
 
@@ -166,9 +151,13 @@ namespace Android.Widget
 
         public void ClearChoices() => checkedPositions.Clear();
 
-        public void SetSelection(int position) => SelectedItemPosition = position;
+        public void SetSelection(int position)
+        {
+        }
 
-        public void SmoothScrollToPosition(int position) => SelectedItemPosition = position;
+        public void SmoothScrollToPosition(int position)
+        {
+        }
 
         /// <summary>
         /// Remakes the rows from the adapter, as a redraw of the list does.

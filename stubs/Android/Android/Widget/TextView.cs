@@ -61,8 +61,6 @@ namespace Android.Widget
         {
         }
 
-        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
-
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
@@ -76,14 +74,6 @@ namespace Android.Widget
             set => SetText(value, BufferType.Normal);
         }
 
-        public ICharSequence TextFormatted
-        {
-            get => buffer;
-            set => SetText(value, BufferType.Normal);
-        }
-
-        public IEditable EditableText => buffer;
-
         public string Hint { get; set; }
 
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
@@ -92,30 +82,16 @@ namespace Android.Widget
 
         public ColorStateList TextColors { get; private set; }
 
-        public int CurrentTextColor => TextColors.DefaultColor;
-
         public Typeface Typeface { get; set; }
-
-        public TypefaceStyle TypefaceStyle { get; private set; } = TypefaceStyle.Normal;
-
-        public float TextSize { get; set; } = 14f;
-
-        public int SelectionStart { get; private set; }
-
-        public int SelectionEnd => SelectionStart;
 
         public void SetTextColor(Color color) => TextColors = ColorStateList.ValueOf(color);
 
         public void SetTextColor(ColorStateList colors) => TextColors = colors ?? throw new NullPointerException();
 
-        public void SetTypeface(Typeface typeface, TypefaceStyle style)
-        {
-            Typeface = typeface;
-            TypefaceStyle = style;
-        }
+        public void SetTypeface(Typeface typeface, TypefaceStyle style) => Typeface = typeface;
 
         /// <summary>
-        /// Applies the text colour, style and size of a TextAppearance style resource.
+        /// Applies the text colour of a TextAppearance style resource.
         /// </summary>
         public void SetTextAppearance(int resId)
         {
@@ -124,22 +100,6 @@ namespace Android.Widget
             {
                 SetTextColor(new Color(Android.Content.Res.Resources.ParseColor(color)));
             }
-
-            if (items.TryGetValue("android:textStyle", out var style) && style != null)
-            {
-                TypefaceStyle = style switch
-                {
-                    "bold" => TypefaceStyle.Bold,
-                    "italic" => TypefaceStyle.Italic,
-                    "bold|italic" => TypefaceStyle.BoldItalic,
-                    _ => TypefaceStyle.Normal
-                };
-            }
-
-            if (items.TryGetValue("android:textSize", out var size) && size != null)
-            {
-                TextSize = Context.Resources.ParseDimension(size);
-            }
         }
 
         public IInputFilter[] GetFilters() => filters;
@@ -147,8 +107,6 @@ namespace Android.Widget
         public void SetFilters(IInputFilter[] value) => filters = value ?? new IInputFilter[0];
 
         public void SetText(string text, BufferType type) => SetText(new Java.Lang.String(text ?? string.Empty), type);
-
-        public void SetText(int resid) => SetText(Context.Resources.GetString(resid), BufferType.Normal);
 
         /// <summary>
         /// Replaces the whole text, running the input filters on it and raising the change events.
@@ -165,12 +123,9 @@ namespace Android.Widget
                 }
             }
 
-            var old = buffer.Length();
-            BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(buffer.ToString(), 0, old, text.Length()));
             buffer = new SpannableStringBuilder(text);
-            SelectionStart = buffer.Length();
-            TextChanged?.Invoke(this, new TextChangedEventArgs(buffer.ToString(), 0, old, buffer.Length()));
-            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(buffer));
+            TextChanged?.Invoke(this, new TextChangedEventArgs());
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
         }
 
         /// <summary>
@@ -190,11 +145,9 @@ namespace Android.Widget
                 }
             }
 
-            BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(buffer.ToString(), start, 0, typed.Length()));
             buffer.Append(typed);
-            SelectionStart = buffer.Length();
-            TextChanged?.Invoke(this, new TextChangedEventArgs(buffer.ToString(), start, 0, typed.Length()));
-            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(buffer));
+            TextChanged?.Invoke(this, new TextChangedEventArgs());
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
         }
 
         public void SetSelection(int index)
@@ -203,8 +156,6 @@ namespace Android.Widget
             {
                 throw new IndexOutOfBoundsException($"setSpan ({index} ... {index}) ends beyond length {buffer.Length()}");
             }
-
-            SelectionStart = index;
         }
 
         public enum BufferType

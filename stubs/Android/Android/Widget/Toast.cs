@@ -9,15 +9,12 @@ namespace Android.Widget
     {
         private static readonly List<string> shown = new List<string>();
 
-        private Toast(string text, ToastLength duration)
+        private Toast(string text)
         {
             Text = text;
-            Duration = duration;
         }
 
         public string Text { get; }
-
-        public ToastLength Duration { get; }
 
         /// <summary>
         /// The texts of the toasts shown so far, oldest first.
@@ -33,7 +30,7 @@ namespace Android.Widget
             }
         }
 
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text, duration);
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
 
         public void Show()
         {

@@ -25,8 +25,6 @@ namespace Java.Util
             return new UUID(value);
         }
 
-        public static UUID RandomUUID() => new UUID(Guid.NewGuid());
-
         public override bool Equals(object obj) => obj is UUID other && other.value == value;
 
         public override int GetHashCode() => value.GetHashCode();
@@ -48,8 +46,6 @@ namespace Java.Util
         /// </summary>
         public static Locale Default => new Locale(CultureInfo.CurrentCulture);
 
-        public string Language => culture.TwoLetterISOLanguageName;
-
         /// <summary>
         /// Java's form, language and country joined by an underscore, such as "en_US".
         /// </summary>
@@ -69,48 +65,21 @@ namespace Java.Util
         {
         }
 
-        public int Size() => items.Count;
-
         public bool Add(Java.Lang.Object item)
         {
             items.Add(item);
             return true;
         }
-
-        public Java.Lang.Object Get(int index) => items[index];
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public partial class HashSet : Java.Lang.Object, IEnumerable
+    public partial class HashSet : Java.Lang.Object
     {
-        private readonly List<Java.Lang.Object> items = new List<Java.Lang.Object>();
-
-        public HashSet()
-        {
-        }
-
         protected HashSet(IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
         }
-
-        public int Size() => items.Count;
-
-        public bool Add(Java.Lang.Object item)
-        {
-            if (items.Contains(item))
-            {
-                return false;
-            }
-
-            items.Add(item);
-            return true;
-        }
-
-        public bool Contains(Java.Lang.Object item) => items.Contains(item);
-
-        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     /// <summary>
@@ -143,20 +112,11 @@ namespace Java.Util
             return set;
         }
 
-        public int Size() => items.Count;
-
-        public bool Contains(Java.Lang.Object item) => items.Contains(item);
-
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public partial class Date : Java.Lang.Object
     {
-        public Date()
-            : this(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())
-        {
-        }
-
         public Date(long milliseconds)
         {
             Time = milliseconds;
@@ -178,17 +138,12 @@ namespace Java.Util.Concurrent
 {
     public sealed partial class TimeUnit : Java.Lang.Object
     {
-        private TimeUnit(long millisecondsPerUnit)
+        private TimeUnit()
         {
-            MillisecondsPerUnit = millisecondsPerUnit;
         }
 
-        internal long MillisecondsPerUnit { get; }
+        public static TimeUnit Seconds { get; } = new TimeUnit();
 
-        public static TimeUnit Seconds { get; } = new TimeUnit(1000);
-
-        public static TimeUnit Minutes { get; } = new TimeUnit(60_000);
-
-        public long ToMillis(long duration) => duration * MillisecondsPerUnit;
+        public static TimeUnit Minutes { get; } = new TimeUnit();
     }
 }

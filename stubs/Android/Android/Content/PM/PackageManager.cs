@@ -27,7 +27,7 @@ namespace Android.Content.PM
                 throw new NameNotFoundException(packageName);
             }
 
-            return new PackageInfo(package.PackageName, package.VersionName, package.VersionCode);
+            return new PackageInfo(package.VersionName, package.VersionCode);
         }
 
         public bool HasSystemFeature(string featureName) => false;
@@ -45,14 +45,11 @@ namespace Android.Content.PM
         /// </summary>
         public sealed partial class PackageInfoFlags : Java.Lang.Object
         {
-            private PackageInfoFlags(long value)
+            private PackageInfoFlags()
             {
-                Value = value;
             }
 
-            public long Value { get; }
-
-            public static PackageInfoFlags Of(long value) => new PackageInfoFlags(value);
+            public static PackageInfoFlags Of(long value) => new PackageInfoFlags();
         }
     }
 
@@ -64,14 +61,11 @@ namespace Android.Content.PM
 
     public partial class PackageInfo : Java.Lang.Object
     {
-        internal PackageInfo(string packageName, string versionName, int versionCode)
+        internal PackageInfo(string versionName, int versionCode)
         {
-            PackageName = packageName;
             VersionName = versionName;
             VersionCode = versionCode;
         }
-
-        public string PackageName { get; }
 
         public string VersionName { get; }
 

@@ -85,14 +85,10 @@ namespace Android.Content.Res
             return byName.TryGetValue((defType, name), out var id) ? id : 0;
         }
 
-        public string GetResourceEntryName(int id) => Entry(id).name;
-
         /// <summary>
         /// The name of one of the app's view ids, or null when the id is none of them.
         /// </summary>
         internal string GetIdName(int id) => byId.TryGetValue(id, out var entry) && entry.type == "id" ? entry.name : null;
-
-        public string GetResourceTypeName(int id) => Entry(id).type;
 
         internal (string type, string name) Entry(int id) =>
             byId.TryGetValue(id, out var entry) ? entry : throw new NotFoundException($"Resource ID #0x{id:x}");
@@ -160,19 +156,7 @@ namespace Android.Content.Res
             return reference.Length == 2 && byName.TryGetValue((reference[0], reference[1].Replace('.', '_')), out var id) ? id : 0;
         }
 
-        public string GetString(int id) => UnescapeString(Resolve(Value(id).Value));
-
-        public string GetString(int id, params object[] formatArgs) => string.Format(CultureInfo.CurrentCulture, GetString(id), formatArgs);
-
-        public string[] GetStringArray(int id) => Value(id).Elements("item").Select(e => UnescapeString(Resolve(e.Value))).ToArray();
-
-        public int GetInteger(int id) => int.Parse(Resolve(Value(id).Value), CultureInfo.InvariantCulture);
-
-        public bool GetBoolean(int id) => Resolve(Value(id).Value) == "true";
-
         public int GetColor(int id, Theme theme) => ParseColor(Resolve(Value(id).Value));
-
-        public ColorStateList GetColorStateList(int id, Theme theme) => ColorStateList.ValueOf(new Color(GetColor(id, theme)));
 
         public float GetDimension(int id) => ParseDimension(Resolve(Value(id).Value));
 
@@ -182,8 +166,6 @@ namespace Android.Content.Res
             var pixels = (int)(size + 0.5f);
             return pixels == 0 && size > 0 ? 1 : pixels;
         }
-
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
         /// <summary>
         /// The items of a style, its parents' first, so that the style's own items win.
@@ -259,21 +241,6 @@ namespace Android.Content.Res
             };
         }
 
-        private static string UnescapeString(string text)
-        {
-            if (text == null)
-            {
-                return null;
-            }
-
-            if (text.Length >= 2 && text.StartsWith("\"") && text.EndsWith("\""))
-            {
-                text = text.Substring(1, text.Length - 2);
-            }
-
-            return text.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\@", "@").Replace("\\\\", "\\");
-        }
-
         public partial class Theme : Java.Lang.Object
         {
         }
@@ -312,44 +279,28 @@ namespace Android.Content.Res
 
             return File.OpenRead(path);
         }
-
-        public string[] List(string path)
-        {
-            var folder = System.IO.Path.Combine(Folder, path);
-            return System.IO.Directory.Exists(folder)
-                ? System.IO.Directory.GetFileSystemEntries(folder).Select(System.IO.Path.GetFileName).ToArray()
-                : new string[0];
-        }
     }
 
     public partial class ColorStateList : Java.Lang.Object
     {
-        private ColorStateList(int defaultColor)
+        private ColorStateList()
         {
-            DefaultColor = defaultColor;
         }
 
-        public int DefaultColor { get; }
-
-        public static ColorStateList ValueOf(Color color) => new ColorStateList(color.ToArgb());
-
-        public int GetColorForState(int[] stateSet, int defaultColor) => DefaultColor;
+        public static ColorStateList ValueOf(Color color) => new ColorStateList();
     }
 }
 
 namespace Android.Util
 {
     /// <summary>
-    /// Stand-in for Android.Util.DisplayMetrics: the host reports a 1080 x 1920 screen at 420 dpi.
+    /// Stand-in for Android.Util.DisplayMetrics: the host reports a screen 1080 pixels wide at 420 dpi.
     /// </summary>
     public partial class DisplayMetrics : Java.Lang.Object
     {
         public int WidthPixels { get; set; } = 1080;
-        public int HeightPixels { get; set; } = 1920;
         public float Density { get; set; } = 2.625f;
         public float ScaledDensity { get; set; } = 2.625f;
-        public int DensityDpi { get; set; } = 420;
         public float Xdpi { get; set; } = 420f;
-        public float Ydpi { get; set; } = 420f;
     }
 }
