@@ -38,6 +38,20 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.PasswordEntry, new MobileViewConfig(ShowFragment<PasswordEntryFragment>, null) },
             { MobileViews.HardwareScanSimulator, new MobileViewConfig(ShowFragment<HardwareScanSimulatorFragment>, null) },
             { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
+
+            // A. Deliveries, orders and receipts
+
+            // B. Trucks, trips, branch transfers and inventory
+
+            // C. Fills, lots, labels, measurements and vendor receipts
+
+            // D. Maintenance, audits, analysis, materials and dynamic forms
+
+            // E. Entering, scanning and looking up assets
+
+            // F. Choosing holders, locations, products and codes
+
+            // G. Settings, sync, support and printers
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
