@@ -1,11 +1,13 @@
 // Stand-in for the Android host's part in starting the app, as a console program: it creates
 // TelviNixApp through the handle constructor that the Android runtime uses, binds it (OnCreate),
 // starts the launcher activity, then passes the user's input from standard input to the screen and
-// prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name>,
-// back, quit.
+// prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name> [n]
+// (row n of a list, item n of a drop-down), scan <text> (the device's scanner, see DataWedge), menu
+// <title>, dialog <button text>, back, wait (lets background work and timers run), quit.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
+using TelviNix.Mobile.UI.Droid.Host;
 
 var app = new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 ActivityThread.BindApplication(app);
@@ -16,7 +18,7 @@ Console.Write(ActivityThread.DescribeScreen());
 string line;
 while ((line = Console.ReadLine()) != null)
 {
-    var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+    var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0)
     {
         continue;
@@ -28,18 +30,25 @@ while ((line = Console.ReadLine()) != null)
         break;
     }
 
+    var rest = words.Length > 1 ? words[1] : string.Empty;
+    var arguments = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
     try
     {
-        var reached = words switch
+        var missed = words[0] switch
         {
-            ["type", var name, .. var text] => ActivityThread.TypeText(name, text.FirstOrDefault() ?? string.Empty),
-            ["tap", var name] => ActivityThread.Tap(name),
-            ["back"] => Back(),
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name>, back, quit"),
+            "type" when arguments.Length > 0 => ActivityThread.TypeText(arguments[0], arguments.ElementAtOrDefault(1) ?? string.Empty) ? null : $"no enabled text field {arguments[0]}",
+            "tap" when arguments.Length == 1 => ActivityThread.Tap(arguments[0]) ? null : $"no enabled view {arguments[0]}",
+            "tap" when arguments.Length == 2 && int.TryParse(arguments[1], out var row) => ActivityThread.Tap(arguments[0], row) ? null : $"no row {row} of {arguments[0]} to tap",
+            "scan" when rest.Length > 0 => DataWedge.Scan(rest) ? null : "no receiver took the scan",
+            "menu" when rest.Length > 0 => ActivityThread.SelectMenuItem(rest) ? null : $"no enabled menu item {rest}",
+            "dialog" when rest.Length > 0 => ActivityThread.PressDialogButton(rest) ? null : $"no button {rest} in a dialog",
+            "back" => Run(ActivityThread.Back),
+            "wait" => Run(ActivityThread.Wait),
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, back, wait, quit"),
         };
-        if (!reached)
+        if (missed != null)
         {
-            Console.WriteLine($"  (no enabled view {words[1]} on the screen)");
+            Console.WriteLine($"  ({missed} on the screen)");
         }
     }
     catch (Exception ex)
@@ -51,10 +60,10 @@ while ((line = Console.ReadLine()) != null)
     Console.Write(ActivityThread.DescribeScreen());
 }
 
-static bool Back()
+static string Run(Action action)
 {
-    ActivityThread.Back();
-    return true;
+    action();
+    return null;
 }
 
 // Runs the app until it waits on the user; what the app throws on its main thread is printed.

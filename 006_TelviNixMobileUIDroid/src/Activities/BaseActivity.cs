@@ -34,6 +34,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         private readonly List<Func<Task>> networkDisconnectSubscribers = new List<Func<Task>>();
         private readonly List<BroadcastReceiver> scanReceivers = new List<BroadcastReceiver>();
         private bool initialized;
+        private bool receivingScans;
+        private BarcodeHardwareScanAcceptance acceptBarcodeHardwareScans;
         private AlertDialog progressDialog;
         private int progressCount;
         private IBluetoothProvider bluetoothProvider;
@@ -144,7 +146,23 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public Func<string, TagType, Task> HardwareScanReceived { protected get; set; }
 
-        public BarcodeHardwareScanAcceptance AcceptBarcodeHardwareScans { get; set; }
+        /// <summary>
+        /// The controller sets it as it initializes, after the resume registered the scan receivers:
+        /// they are registered again for what the screen now accepts.
+        /// </summary>
+        public BarcodeHardwareScanAcceptance AcceptBarcodeHardwareScans
+        {
+            get => acceptBarcodeHardwareScans;
+            set
+            {
+                acceptBarcodeHardwareScans = value;
+                if (receivingScans)
+                {
+                    UnregisterHardwareScanReceivers();
+                    RegisterHardwareScanReceivers();
+                }
+            }
+        }
 
         public RfidScanAcceptance AcceptRfidScans { get; set; }
 
@@ -410,6 +428,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         private void RegisterHardwareScanReceivers()
         {
+            receivingScans = true;
             var registration = new DataWedgeScanReceiverRegistrationService();
             var zebra = registration.RegisterZebraDataWedgeScanReceiver(this, AcceptBarcodeHardwareScans, OnHardwareScan);
             var generic = registration.RegisterGenericDataWedgeScanReceiver(this, AcceptBarcodeHardwareScans, OnHardwareScan);
@@ -436,6 +455,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
 
             scanReceivers.Clear();
+            receivingScans = false;
         }
 
         #region Voice entry

@@ -7,15 +7,26 @@ namespace AndroidX.AppCompat.App
     {
         private ActionBar actionBar;
 
-        public ActionBar SupportActionBar => actionBar ??= new ActionBar();
+        public ActionBar SupportActionBar => actionBar ??= new ActionBar(this);
     }
 
     /// <summary>
-    /// The bar at the top of the screen, with its title; the host draws no bar.
+    /// The bar at the top of the screen, with its title (the activity's); the host draws no bar.
     /// </summary>
     public partial class ActionBar : Java.Lang.Object
     {
-        public string Title { get; set; }
+        private readonly Android.App.Activity activity;
+
+        internal ActionBar(Android.App.Activity activity)
+        {
+            this.activity = activity;
+        }
+
+        public string Title
+        {
+            get => activity.Title;
+            set => activity.Title = value;
+        }
 
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
         {

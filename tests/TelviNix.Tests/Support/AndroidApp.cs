@@ -3,6 +3,7 @@ using Android.App;
 using Android.Runtime;
 using ServiceStack.Text;
 using TelviNix.Mobile.UI.Droid;
+using TelviNix.Mobile.UI.Droid.Host;
 using Xunit;
 
 namespace TelviNix.Tests.Support;
@@ -18,7 +19,8 @@ public class AndroidAppCollection : ICollectionFixture<AndroidApp>
 }
 
 /// <summary>
-/// The app started as stubs/AndroidHost starts it: TelviNixApp through its handle constructor, bound
+/// The app started and driven as stubs/AndroidHost starts and drives it, with the host's commands as
+/// methods: TelviNixApp through its handle constructor, bound
 /// by the Android host stand-in (OnCreate), with its data in a temporary folder (the host makes it the
 /// process's home, so that the app's documents folder, where AndroidFileSystem keeps the databases,
 /// lies in it). The host's main thread is a thread of
@@ -64,7 +66,35 @@ public sealed class AndroidApp : IDisposable
     /// </summary>
     public bool Tap(string idName) => Run(() => ActivityThread.Tap(idName));
 
+    /// <summary>
+    /// Taps row n (from 1, as Screen numbers them) of the shown list with this id name, or picks item
+    /// n of the drop-down that the view opens; false when there is no such row or it takes no tap.
+    /// </summary>
+    public bool Tap(string idName, int row) => Run(() => ActivityThread.Tap(idName, row));
+
+    /// <summary>
+    /// Scans the text with the device's scanner (the DataWedge broadcast of stubs/AndroidHost); false
+    /// when no receiver of the app takes it.
+    /// </summary>
+    public bool Scan(string text) => Run(() => DataWedge.Scan(text));
+
+    /// <summary>
+    /// Picks the shown, enabled item with this title of the screen's options menu or of a menu that a
+    /// view shows (the home screen's drawer); false when there is none or a dialog covers the screen.
+    /// </summary>
+    public bool Menu(string title) => Run(() => ActivityThread.SelectMenuItem(title));
+
+    /// <summary>
+    /// Presses the button or picks the item with this text in the top dialog; false when it has none.
+    /// </summary>
+    public bool Dialog(string text) => Run(() => ActivityThread.PressDialogButton(text));
+
     public void Back() => Run(ActivityThread.Back);
+
+    /// <summary>
+    /// Lets the app's background work and timers run until it waits on the user again.
+    /// </summary>
+    public void Wait() => Run(ActivityThread.Wait);
 
     /// <summary>
     /// Ends the app as the system ends its process (its dialogs and screens close) and starts it
@@ -74,7 +104,7 @@ public sealed class AndroidApp : IDisposable
     {
         Run(() =>
         {
-            foreach (var dialog in Dialog.Showing.Reverse())
+            foreach (var dialog in Android.App.Dialog.Showing.Reverse())
             {
                 dialog.Cancel();
             }
@@ -88,7 +118,8 @@ public sealed class AndroidApp : IDisposable
     }
 
     /// <summary>
-    /// What the screen shows: the current activity, its views' texts, dialogs and new toasts.
+    /// What the screen shows (ActivityThread.DescribeScreen): the current activity and its title, its
+    /// menu, its views' texts, lists' numbered rows, dialogs with their buttons and items, new toasts.
     /// </summary>
     public string Screen => Run(ActivityThread.DescribeScreen);
 

@@ -1,7 +1,9 @@
 // Stand-in for the user's side of the Android host: the launcher that starts the app, the touch
-// screen and keyboard that reach a view (found by its id name, as in R.id), and the screen itself,
-// read back as text (the shown views' texts, dialogs and new toasts). A host program or a test drives
-// the app with these after BindApplication.
+// screen and keyboard that reach a view (found by its id name, as in R.id), a list's row, a menu item
+// or a dialog's button, and the screen itself, read back as text (its title and menu, the shown views'
+// texts, lists' numbered rows, dialogs and new toasts). A host program or a test drives the app with
+// these after BindApplication.
+using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using Android.Content;
@@ -45,6 +47,12 @@ namespace Android.App
             }
             while (Dialog.Showing.LastOrDefault() is { } top && IsProgress(top) && SystemClock.UptimeMillis() < until);
         }
+
+        /// <summary>
+        /// Lets the app's background work and timers (a search that waits for typing to pause, a
+        /// retry) run until it waits on the user again.
+        /// </summary>
+        public static void Wait() => RunUntilSettled(idleMillis: 2000);
 
         private static bool IsProgress(Dialog dialog) =>
             !dialog.Cancelable && dialog.ContentView == null && dialog is AlertDialog alert && alert.Buttons.Count == 0 && alert.Items == null;
@@ -97,6 +105,80 @@ namespace Android.App
         }
 
         /// <summary>
+        /// Taps row n (from 1, as DescribeScreen numbers them) of a list, a recycler view or the rows
+        /// that a screen makes in code. Another view is tapped, and item n of the list that it opens
+        /// (a drop-down) is picked. False when no enabled view of that name is shown, or it has no such
+        /// row, or the row takes no tap.
+        /// </summary>
+        public static bool Tap(string idName, int row)
+        {
+            var view = FindViewByIdName(idName);
+            var position = row - 1;
+            if (view == null || !view.Enabled || position < 0)
+            {
+                return false;
+            }
+
+            if (view is IRowsView list)
+            {
+                return list.TapRow(position);
+            }
+
+            if (IsRowGroup(view))
+            {
+                var child = ((ViewGroup)view).GetChildAt(position);
+                return child != null && child.Visibility == ViewStates.Visible && child.Enabled && child.PerformClick();
+            }
+
+            var before = Dialog.Showing.LastOrDefault();
+            view.PerformClick();
+            RunUntilSettled();
+            return Dialog.Showing.LastOrDefault() is AlertDialog { Items: { } items } opened && opened != before
+                && position < items.Count && opened.Press(items[position]);
+        }
+
+        /// <summary>
+        /// Picks the shown, enabled menu item with this title: of the screen's options menu, or of a
+        /// menu that a view shows (a drawer's). A dialog over the screen keeps its menus from the
+        /// user. False when there is no such item.
+        /// </summary>
+        public static bool SelectMenuItem(string title)
+        {
+            if (CurrentActivity == null || Dialog.Showing.Count > 0)
+            {
+                return false;
+            }
+
+            var items = ShownMenus(CurrentActivity).SelectMany(m => m.Items.Where(i => i.Visible).Select(i => (menu: m, item: i))).ToList();
+            var (menu, item) = items.FirstOrDefault(i => i.item.Title == title);
+            (menu, item) = item == null ? items.FirstOrDefault(i => string.Equals(i.item.Title, title, StringComparison.OrdinalIgnoreCase)) : (menu, item);
+            return item != null && menu.Select(item);
+        }
+
+        /// <summary>
+        /// Presses the button (or picks the item) with this text in the top dialog: an alert's button
+        /// or list item, or a shown, enabled button of its content view. False when it has none.
+        /// </summary>
+        public static bool PressDialogButton(string text)
+        {
+            var dialog = Dialog.Showing.LastOrDefault();
+            if (dialog is AlertDialog alert && alert.Press(text))
+            {
+                return true;
+            }
+
+            var buttons = new List<TextView>();
+            if (dialog?.ContentView != null)
+            {
+                CollectShown(dialog.ContentView, buttons);
+            }
+
+            var button = buttons.FirstOrDefault(b => b.Enabled && b.Text == text)
+                ?? buttons.FirstOrDefault(b => b.Enabled && string.Equals(b.Text, text, StringComparison.OrdinalIgnoreCase));
+            return button != null && button.PerformClick();
+        }
+
+        /// <summary>
         /// The back key: it cancels the top dialog, or else goes to the current screen.
         /// </summary>
         public static void Back()
@@ -113,16 +195,20 @@ namespace Android.App
         }
 
         /// <summary>
-        /// What the screen shows, one line each: the current activity, the texts of its shown views
-        /// (with their id names), the dialogs over it, and the toasts shown since the last call.
+        /// What the screen shows, one line each: the current activity with its title, its options
+        /// menu, the texts of its shown views (with their id names), each list's numbered rows, the
+        /// dialogs over it with their buttons and numbered items, and the toasts shown since the last
+        /// call.
         /// </summary>
         public static string DescribeScreen()
         {
             var text = new StringBuilder();
-            text.AppendLine("== " + (CurrentActivity?.GetType().Name ?? "(no screen)"));
-            if (CurrentActivity != null)
+            var activity = CurrentActivity;
+            text.AppendLine("== " + (activity == null ? "(no screen)" : activity.GetType().Name + (string.IsNullOrEmpty(activity.Title) ? string.Empty : ": " + activity.Title)));
+            if (activity != null)
             {
-                DescribeViews(CurrentActivity.Window.DecorView, text);
+                DescribeMenu("  menu:", activity.OptionsMenu as Menu, text);
+                DescribeViews(activity.Window.DecorView, text);
             }
 
             foreach (var dialog in Dialog.Showing)
@@ -130,8 +216,12 @@ namespace Android.App
                 var alert = dialog as AlertDialog;
                 var parts = new[] { dialog.Title, alert?.Message }.Where(p => !string.IsNullOrEmpty(p));
                 text.AppendLine("  dialog: " + string.Join(": ", parts)
-                    + (alert == null ? string.Empty : string.Concat(alert.Buttons.Values.Select(b => " [" + b + "]")))
-                    + (alert?.Items == null ? string.Empty : " {" + string.Join(" | ", alert.Items) + "}"));
+                    + (alert == null ? string.Empty : string.Concat(alert.Buttons.Values.Select(b => " [" + b + "]"))));
+                for (var i = 0; i < (alert?.Items?.Count ?? 0); i++)
+                {
+                    text.AppendLine($"    {i + 1}. {alert.Items[i]}");
+                }
+
                 if (dialog.ContentView != null)
                 {
                     DescribeViews(dialog.ContentView, text);
@@ -155,17 +245,32 @@ namespace Android.App
                 return;
             }
 
+            var name = view.Id == View.NoId ? null : Resources.Instance.GetIdName(view.Id);
             if (view is TextView textView)
             {
-                var shown = textView.Text.Length > 0 || textView.Hint == null ? textView.Text : "(" + textView.Hint + ")";
-                var name = view.Id == View.NoId ? null : Resources.Instance.GetIdName(view.Id);
+                var shown = Shown(textView);
                 if (shown.Length > 0 || name != null)
                 {
                     text.AppendLine("  " + (name == null ? string.Empty : "[" + name + "] ") + shown + (view.Enabled ? string.Empty : " (disabled)"));
                 }
             }
 
-            if (view is ViewGroup group)
+            DescribeMenu("  [" + name + "] menu:", (view as IMenuView)?.Menu, text);
+            var list = view as IRowsView;
+            if (list != null || IsRowGroup(view))
+            {
+                var rows = list?.Rows ?? Enumerable.Range(0, ((ViewGroup)view).ChildCount).Select(((ViewGroup)view).GetChildAt).ToList();
+                text.AppendLine("  [" + name + "]" + (rows.Count == 0 ? " (no rows)" : string.Empty));
+                for (var i = 0; i < rows.Count; i++)
+                {
+                    var texts = new List<TextView>();
+                    CollectShown(rows[i], texts);
+                    var shown = string.Join(" | ", texts.Select(t => Shown(t).ReplaceLineEndings(" | ")).Where(t => t.Length > 0))
+                        + (list?.IsRowChecked(i) == true ? " (checked)" : string.Empty) + (rows[i].Enabled ? string.Empty : " (disabled)");
+                    text.AppendLine($"    {i + 1}. " + shown.TrimStart());
+                }
+            }
+            else if (view is ViewGroup group)
             {
                 for (var i = 0; i < group.ChildCount; i++)
                 {
@@ -173,6 +278,57 @@ namespace Android.App
                 }
             }
         }
+
+        private static string Shown(TextView view) => view.Text.Length > 0 || view.Hint == null ? view.Text : "(" + view.Hint + ")";
+
+        /// <summary>
+        /// One line with a menu's shown items, as [title], when it has any.
+        /// </summary>
+        private static void DescribeMenu(string label, Menu menu, StringBuilder text)
+        {
+            var items = menu?.Items.Where(i => i.Visible).ToList();
+            if (items?.Count > 0)
+            {
+                text.AppendLine(label + string.Concat(items.Select(i => " [" + i.Title + (i.Enabled ? string.Empty : " (disabled)") + "]")));
+            }
+        }
+
+        private static IEnumerable<Menu> ShownMenus(Activity activity)
+        {
+            var views = new List<View>();
+            CollectShown(activity.Window.DecorView, views);
+            return new[] { activity.OptionsMenu as Menu }.Concat(views.OfType<IMenuView>().Select(v => v.Menu)).Where(m => m != null);
+        }
+
+        /// <summary>
+        /// The shown views of type T in the tree, in order.
+        /// </summary>
+        private static void CollectShown<T>(View view, List<T> found)
+            where T : View
+        {
+            if (view.Visibility != ViewStates.Visible)
+            {
+                return;
+            }
+
+            if (view is T match)
+            {
+                found.Add(match);
+            }
+
+            for (var i = 0; i < ((view as ViewGroup)?.ChildCount ?? 0); i++)
+            {
+                CollectShown(((ViewGroup)view).GetChildAt(i), found);
+            }
+        }
+
+        /// <summary>
+        /// Rows that a screen makes in code: a named view group that holds only text views (buttons
+        /// among them) without ids, such as the home screen's actions.
+        /// </summary>
+        private static bool IsRowGroup(View view) =>
+            view is ViewGroup group and not IRowsView && view.Id != View.NoId && Resources.Instance.GetIdName(view.Id) != null && group.ChildCount > 0
+            && Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt).All(c => c is TextView && c.Id == View.NoId);
 
         private static bool IsShown(View view)
         {

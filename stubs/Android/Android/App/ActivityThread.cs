@@ -230,9 +230,10 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Delivers the intent on the main thread to every registered receiver whose filter matches.
+        /// Delivers the intent on the main thread to every registered receiver whose filter matches;
+        /// returns how many match.
         /// </summary>
-        internal static void SendBroadcast(Intent intent)
+        public static int SendBroadcast(Intent intent)
         {
             List<(Context owner, BroadcastReceiver receiver, IntentFilter filter)> matching;
             lock (Receivers)
@@ -244,6 +245,8 @@ namespace Android.App
             {
                 Post(() => receiver.OnReceive(owner, new Intent(intent)));
             }
+
+            return matching.Count;
         }
 
         private sealed class ActivityRecord

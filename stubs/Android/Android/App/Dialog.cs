@@ -1,6 +1,6 @@
 // Stand-in for Android.App.Dialog and AlertDialog: windows over the current screen. Nothing is drawn;
 // a shown dialog is kept in Dialog.Showing (newest last) with its title, message, buttons, list items
-// and content view.
+// and content view. A press of an alert's button or item runs its handler, then closes the alert.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Views;
@@ -95,8 +95,10 @@ namespace Android.App
     public partial class AlertDialog : Dialog
     {
         private readonly Dictionary<DialogButtonType, string> buttons = new Dictionary<DialogButtonType, string>();
+        private readonly Dictionary<DialogButtonType, EventHandler<DialogClickEventArgs>> buttonHandlers = new Dictionary<DialogButtonType, EventHandler<DialogClickEventArgs>>();
 
         private string[] items;
+        private EventHandler<DialogClickEventArgs> itemsHandler;
 
         protected AlertDialog(Context context)
             : base(context)
@@ -108,6 +110,28 @@ namespace Android.App
         public IReadOnlyList<string> Items => items;
 
         public IReadOnlyDictionary<DialogButtonType, string> Buttons => buttons;
+
+        /// <summary>
+        /// Presses the button with this text, or else the list item with it (the same text first, else
+        /// in any case), as a tap does: its handler runs and the alert closes. False when the alert
+        /// shows neither.
+        /// </summary>
+        internal bool Press(string text) => Press(text, StringComparison.Ordinal) || Press(text, StringComparison.OrdinalIgnoreCase);
+
+        private bool Press(string text, StringComparison comparison)
+        {
+            var button = buttons.Where(b => string.Equals(b.Value, text, comparison)).Select(b => (DialogButtonType?)b.Key).FirstOrDefault();
+            var item = items == null ? -1 : Array.FindIndex(items, i => string.Equals(i, text, comparison));
+            if (button == null && item < 0)
+            {
+                return false;
+            }
+
+            var handler = button == null ? itemsHandler : buttonHandlers.GetValueOrDefault(button.Value);
+            handler?.Invoke(this, new DialogClickEventArgs(button == null ? item : (int)button.Value));
+            Dismiss();
+            return true;
+        }
 
         public partial class Builder : Java.Lang.Object
         {
@@ -139,18 +163,21 @@ namespace Android.App
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.buttons[DialogButtonType.Positive] = text;
+                dialog.buttonHandlers[DialogButtonType.Positive] = handler;
                 return this;
             }
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.buttons[DialogButtonType.Negative] = text;
+                dialog.buttonHandlers[DialogButtonType.Negative] = handler;
                 return this;
             }
 
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.items = items;
+                dialog.itemsHandler = handler;
                 return this;
             }
 

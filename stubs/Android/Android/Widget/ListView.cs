@@ -2,7 +2,8 @@
 // which here also carries the members of Android's IAdapter).
 // On the host a list makes a row view for every item of its adapter (there is no screen to limit it
 // to the visible rows), reusing the previous row view at the same position as a device recycles rows,
-// and remakes them when the adapter reports a change.
+// and remakes them when the adapter reports a change. Lists are IRowsViews: the host prints their rows
+// numbered and taps them by number.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Database;
@@ -11,6 +12,22 @@ using Android.Views;
 
 namespace Android.Widget
 {
+    /// <summary>
+    /// A view that shows an adapter's items as rows (a list, a recycler view), for the host to print
+    /// and tap by position.
+    /// </summary>
+    internal interface IRowsView
+    {
+        IReadOnlyList<View> Rows { get; }
+
+        bool IsRowChecked(int position);
+
+        /// <summary>
+        /// Taps the row as a user does; false when the view or the row takes no tap.
+        /// </summary>
+        bool TapRow(int position);
+    }
+
     public partial interface IListAdapter
     {
         int Count { get; }
@@ -84,7 +101,7 @@ namespace Android.Widget
         }
     }
 
-    public partial class ListView : AdapterView
+    public partial class ListView : AdapterView, IRowsView
     {
         private readonly HashSet<int> checkedPositions = new HashSet<int>();
         private readonly Observer observer;
@@ -163,6 +180,21 @@ namespace Android.Widget
         /// Remakes the rows from the adapter, as a redraw of the list does.
         /// </summary>
         public void InvalidateViews() => LayoutRows();
+
+        IReadOnlyList<View> IRowsView.Rows => Enumerable.Range(0, ChildCount).Select(GetChildAt).ToList();
+
+        bool IRowsView.IsRowChecked(int position) => IsItemChecked(position);
+
+        bool IRowsView.TapRow(int position)
+        {
+            if (!Enabled || adapter == null || position < 0 || position >= Math.Min(adapter.Count, ChildCount) || !adapter.IsEnabled(position))
+            {
+                return false;
+            }
+
+            PerformItemClick(GetChildAt(position), position, adapter.GetItemId(position));
+            return true;
+        }
 
         public override bool PerformItemClick(View view, int position, long id)
         {
