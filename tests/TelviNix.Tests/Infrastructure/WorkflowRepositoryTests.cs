@@ -3,7 +3,10 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.Models.Constants;
+using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Droid.Infrastructure;
 using TelviNix.Tests.Support;
 using Xunit;
 
@@ -54,6 +57,53 @@ public class WorkflowRepositoryTests(AppHost host)
         Assert.Equal(new[] { MobileViews.EnterAssets }, action.WorkflowSteps.Select(s => s.View));
         Assert.Equal(2, action.DataVersion);
         Assert.Equal("1.0", action.AppVersionOnCreate);
+    }
+
+    [Fact]
+    public void The_bundled_workflows_make_every_mobile_action_on_its_first_step_and_every_started_secondary_workflow()
+    {
+        using var reader = new StreamReader(Android.App.Application.Context.Assets.Open("WorkflowConfig.json"));
+        var configured = reader.ReadToEnd().DeserializeToObject<List<ActionConfig>>();
+        var made = new List<ActionConfig>();
+        void Make(int actionId, ActionSubType? subType = null)
+        {
+            var action = ActionFactory.Create(new MobileAction { TId = actionId, Name = "Action " + actionId }, new NoOpGeolocationService(), subType);
+            var config = configured.Single(c => c.ActionId == actionId && c.SubType == action.SubType);
+            Assert.Equal(config.ActionType, action.GetType().AssemblyQualifiedName!.Split(", Version")[0]);
+            Assert.Equal(config.Steps.FirstOrDefault(), action.WorkflowSteps.FirstOrDefault()?.View ?? default);
+            made.Add(config);
+        }
+
+        foreach (var deviceConfig in new[]
+        {
+            new DeviceConfig(),
+            new DeviceConfig
+            {
+                HandoffSequence = 1, TruckLoadType = TruckLoadTypes.Online, VendorReceiveType = VendorReceiveTypes.GeneratedProductCode,
+                ReclassifyAssetActionMode = ReclassifyAssetActionModes.ConnectedGenerateProductCodes, AddNewModeTAMobile7 = TAMobile7AddNewModes.GenericWithLookup,
+                ReplaceBarcodeActionMode = ReplaceBarcodeActionModes.Online, FillActionTAMobile7 = TAMobile7FillActions.RackFill,
+                CustomerAuditMode = CustomerAuditModes.Online, UseDetailedContainerActions = true, PrintLotLabelsActionMode = LotLabelPrintingMode.AllLotLabels
+            },
+            new DeviceConfig { IsPaperlessDeliveryFeatureEnabled = true, TruckLoadType = TruckLoadTypes.OnlineWithTripNumber, VendorReceiveType = VendorReceiveTypes.NormalWithOnlineLookup },
+            new DeviceConfig { TruckLoadType = TruckLoadTypes.OnlineWithTripNumber, UseUnloadTruckReconciliation = true }
+        })
+        {
+            host.Reset(deviceConfig);
+            host.SignIn();
+            Assert.IsType<AndroidWorkflowRepository>(IoC.Resolve<IWorkflowRepository>());
+            configured.Select(c => c.ActionId).Distinct().ToList().ForEach(id => Make(id));
+        }
+
+        Make(MobileActionId.DeliverHardGoodsAction, ActionSubType.SimplePodDelivery);
+        Make(49, ActionSubType.MaintenanceWithKeyFields);
+        Assert.Equal(configured.Count, made.Distinct().Count());
+
+        SecondaryWorkflowType[] notStarted = [SecondaryWorkflowType.DeliveryAddLineItem, SecondaryWorkflowType.DeliveryEnterQuantity,
+            SecondaryWorkflowType.DeliveryComplaint, SecondaryWorkflowType.DeliveryServiceItemEntry];
+        foreach (var type in Enum.GetValues<SecondaryWorkflowType>().Except(notStarted))
+        {
+            Assert.NotEmpty(IoC.Resolve<IWorkflowRepository>().GetSecondaryWorkflow(type).Views);
+        }
     }
 
     [Fact]
