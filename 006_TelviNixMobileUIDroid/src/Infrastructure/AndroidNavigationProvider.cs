@@ -40,6 +40,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
 
             // A. Deliveries, orders and receipts
+            { MobileViews.DeliveryScan, new MobileViewConfig(DeliveryScanActivity.Open, null) },
+            { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
+            { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
 
