@@ -1,6 +1,7 @@
 // Stand-in for the Android host's part in starting the app, as a console program: it creates
-// TelviNixApp through the handle constructor that the Android runtime uses, binds it (OnCreate),
-// starts the launcher activity, then passes the user's input from standard input to the screen and
+// TelviNixApp through the handle constructor that the Android runtime uses, binds it (OnCreate) with
+// its data in the folder given as the first argument (as a freshly installed app; else in the user's
+// local application data), starts the launcher activity, then passes the user's input from standard input to the screen and
 // prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name> [n]
 // (row n of a list, item n of a drop-down), scan <text> (the device's scanner, see DataWedge), menu
 // <title>, dialog <button text>, back, wait (lets background work and timers run), quit.
@@ -10,7 +11,7 @@ using TelviNix.Mobile.UI.Droid;
 using TelviNix.Mobile.UI.Droid.Host;
 
 var app = new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
-ActivityThread.BindApplication(app);
+ActivityThread.BindApplication(app, args.FirstOrDefault());
 ActivityThread.StartLauncherActivity();
 Settle();
 Console.Write(ActivityThread.DescribeScreen());
