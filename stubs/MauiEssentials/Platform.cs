@@ -1,12 +1,13 @@
 // Stand-in for the Android part of MAUI Essentials' Platform class (Init, CurrentActivity, AppContext),
 // which the net10.0 Microsoft.Maui.Essentials package lacks; it reads them from the Android host, and
-// Init installs the host's SecureStorage (AppDataSecureStorage).
+// Init installs the host's SecureStorage (AppDataSecureStorage) and display (AndroidDeviceDisplay).
 // The extension sits in the global namespace, so that calls written with the full name
 // (Microsoft.Maui.ApplicationModel.Platform.Init) find it without a using.
 using System.Reflection;
 using Android.App;
 using Android.Content;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
 
     public static partial class PlatformAndroidExtensions
@@ -33,6 +34,8 @@ using Microsoft.Maui.Storage;
 
                 typeof(SecureStorage).GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic)
                     .Invoke(null, new object[] { new AppDataSecureStorage() });
+                typeof(DeviceDisplay).GetMethod("SetCurrent", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { new AndroidDeviceDisplay() });
             }
         }
     }

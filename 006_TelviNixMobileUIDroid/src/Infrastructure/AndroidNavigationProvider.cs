@@ -43,6 +43,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.DeliveryScan, new MobileViewConfig(DeliveryScanActivity.Open, null) },
             { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
             { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },
+            { MobileViews.CollectSignature, new MobileViewConfig(null, typeof(CollectSignatureActivity)) },
+            { MobileViews.PublishReceipt, new MobileViewConfig(null, typeof(PublishReceiptActivity)) },
+            { MobileViews.PublishEmailReceipt, new MobileViewConfig(null, typeof(PublishEmailReceiptActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
 

@@ -1,5 +1,6 @@
 // Stand-in of CommunityToolkit.Maui (not served here): the members that the parts call, on Microsoft.Maui.Controls.
-// It holds the lines that the app adds and reads back, and renders them to a PNG; there is no touch input here.
+// It holds the lines that the app adds and reads back, and renders them to a PNG; the platform view that hosts it
+// hands each line drawn by touch to OnDrawingLineCompleted.
 using System.Collections.ObjectModel;
 using System.IO.Compression;
 using CommunityToolkit.Maui.Core;
@@ -25,6 +26,25 @@ public class DrawingView : View
     public float LineWidth { get; set; } = 5;
 
     public event EventHandler<DrawingLineCompletedEventArgs> DrawingLineCompleted;
+
+    /// <summary>
+    /// A line drawn to its end: it joins the lines (alone, unless multi-line mode is on), then
+    /// DrawingLineCompleted is raised; ShouldClearOnFinish clears the lines afterwards.
+    /// </summary>
+    public void OnDrawingLineCompleted(DrawingLine lastDrawingLine)
+    {
+        if (!IsMultiLineModeEnabled)
+        {
+            Lines.Clear();
+        }
+
+        Lines.Add(lastDrawingLine);
+        DrawingLineCompleted?.Invoke(this, new DrawingLineCompletedEventArgs(lastDrawingLine));
+        if (ShouldClearOnFinish)
+        {
+            Lines.Clear();
+        }
+    }
 
     /// <summary>
     /// Renders the lines as a PNG of the given size in pixels on the background colour. The lines' bounds are scaled,

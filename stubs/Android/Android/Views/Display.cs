@@ -1,5 +1,6 @@
 // Stand-in for Android.Views.Choreographer, TextureView and MotionEvent, which the binding parts name,
-// and for the soft keyboard's InputMethodManager. The host draws no frames and shows no keyboard.
+// and for the soft keyboard's InputMethodManager. The host draws no frames and shows no keyboard; a
+// touch is a MotionEvent that the host makes (Obtain) and hands to a view's OnTouchEvent.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -34,10 +35,32 @@ namespace Android.Views
 
     public sealed partial class MotionEvent : Java.Lang.Object
     {
+        private float x;
+        private float y;
+
         internal MotionEvent(IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
         }
+
+        public MotionEventActions Action { get; private set; }
+
+        /// <summary>
+        /// A touch at (x, y) in the view's pixels.
+        /// </summary>
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) =>
+            new MotionEvent(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { Action = action, x = x, y = y };
+
+        public float GetX() => x;
+
+        public float GetY() => y;
+    }
+
+    public enum MotionEventActions
+    {
+        Down = 0,
+        Up = 1,
+        Move = 2,
     }
 }
 

@@ -299,6 +299,7 @@ namespace Android.Util
     public partial class DisplayMetrics : Java.Lang.Object
     {
         public int WidthPixels { get; set; } = 1080;
+        public int HeightPixels { get; set; } = 2340;
         public float Density { get; set; } = 2.625f;
         public float ScaledDensity { get; set; } = 2.625f;
         public float Xdpi { get; set; } = 420f;
