@@ -11,7 +11,7 @@ using TelviNix.Mobile.UI.Droid.Extensions;
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
-    /// The delivery's step where its items are entered (the DeliveryScan step): the ship and return
+    /// The delivery's step where its items are entered: the ship and return
     /// totals, the scan mode for the hardware scanner, and the ways in: camera scan, key in, products,
     /// add new; the entered items are reviewed from here.
     /// </summary>

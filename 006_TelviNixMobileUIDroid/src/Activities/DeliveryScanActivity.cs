@@ -1,16 +1,12 @@
 using Android.App;
-using Android.Content;
 using Android.OS;
 using Android.Widget;
 using TelviNix.Mobile.Enums;
-using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
-using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Droid.Extensions;
-using TelviNix.Mobile.UI.Droid.Infrastructure;
 
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
@@ -25,23 +21,6 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         private Action<ShipReturnMode> setEntryMode;
         private Func<Task> keyIn;
         private Action activateTorch;
-
-        /// <summary>
-        /// The DeliveryScan view: opened as a step of the delivery (without items) it is the delivery
-        /// list; opened by the list with its entered items it is the camera scan.
-        /// </summary>
-        public static void Open(BaseActivity parent, MobileViews view, IControllerOptions options, object key)
-        {
-            var intent = new Intent(parent, typeof(DeliveryListActivity));
-            intent.PutExtra(NavigationData.Key, (string)key);
-            if (NavigationData.For(intent).Data != null)
-            {
-                intent = new Intent(parent, typeof(DeliveryScanActivity));
-                intent.PutExtra(NavigationData.Key, (string)key);
-            }
-
-            parent.StartActivity(intent);
-        }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

@@ -40,7 +40,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
 
             // A. Deliveries, orders and receipts
-            { MobileViews.DeliveryScan, new MobileViewConfig(DeliveryScanActivity.Open, null) },
+            { MobileViews.SelectOrder, new MobileViewConfig(null, typeof(SelectOrderActivity)) },
+            { MobileViews.DeliveryList, new MobileViewConfig(null, typeof(DeliveryListActivity)) },
+            { MobileViews.DeliveryConfirm, new MobileViewConfig(null, typeof(DeliveryConfirmActivity)) },
+            { MobileViews.DeliveryScan, new MobileViewConfig(null, typeof(DeliveryScanActivity)) },
             { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
             { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },
             { MobileViews.CollectSignature, new MobileViewConfig(null, typeof(CollectSignatureActivity)) },

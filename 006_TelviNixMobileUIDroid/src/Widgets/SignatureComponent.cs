@@ -6,20 +6,23 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Droid.Activities;
 
 namespace TelviNix.Mobile.UI.Droid.Widgets
 {
     /// <summary>
-    /// A signature box: it shows the prompt until signed. Tapping it opens the signature screen,
-    /// which stores the signature in the form field with SignatureFormFieldId.
+    /// A signature box: it shows the prompt until signed. Tapping it, while it can be signed, opens
+    /// the signature screen, which stores the signature in the form field with SignatureFormFieldId,
+    /// or else on the current action.
     /// </summary>
-    public class SignatureComponent : LinearLayout
+    public class SignatureComponent : LinearLayout, ISignatureComponentAdapter
     {
         private readonly BaseActivity activity;
         private string promptText;
         private SignatureData signatureData;
+        private bool canSign = true;
 
         public SignatureComponent(Context context) : this(context, null)
         {
@@ -51,12 +54,27 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
             }
         }
 
-        public int SignatureFormFieldId { get; set; }
+        public int? SignatureFormFieldId { get; set; }
+
+        public bool CanSign
+        {
+            set => canSign = value;
+        }
+
+        public string SignersName { private get; set; }
+
+        public Action<byte[]> OnSignatureAdded { get; set; }
 
         private async Task CollectSignature()
         {
+            if (!canSign)
+            {
+                return;
+            }
+
             var result = await IoC.Resolve<INavigationProvider>().ShowModalAsync<SignatureData>(activity, MobileViews.CollectSignature, new CollectSignatureOptions
             {
+                SignersName = SignersName,
                 SignatureData = signatureData,
                 SignatureFormFieldId = SignatureFormFieldId
             });
@@ -64,6 +82,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
             if (result != null)
             {
                 SignatureData = result;
+                OnSignatureAdded?.Invoke(result.Bytes);
             }
         }
 
