@@ -3,7 +3,8 @@
 // starts the launcher activity, then passes the user's input from standard input to the screen and
 // prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name> [n]
 // (row n of a list, item n of a drop-down), scan <text> (the device's scanner, see DataWedge), menu
-// <title>, dialog <button text>, back, wait (lets background work and timers run), quit.
+// <title>, dialog <button text>, sign <id_name> (a stroke on a signature pad), back, wait (lets
+// background work and timers run), quit.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
@@ -42,9 +43,10 @@ while ((line = Console.ReadLine()) != null)
             "scan" when rest.Length > 0 => DataWedge.Scan(rest) ? null : "no receiver took the scan",
             "menu" when rest.Length > 0 => ActivityThread.SelectMenuItem(rest) ? null : $"no enabled menu item {rest}",
             "dialog" when rest.Length > 0 => ActivityThread.PressDialogButton(rest) ? null : $"no button {rest} in a dialog",
+            "sign" when arguments.Length == 1 => ActivityThread.Sign(arguments[0]) ? null : $"no enabled view {arguments[0]}",
             "back" => Run(ActivityThread.Back),
             "wait" => Run(ActivityThread.Wait),
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, back, wait, quit"),
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, back, wait, quit"),
         };
         if (missed != null)
         {

@@ -1,21 +1,35 @@
-using CommunityToolkit.Maui.Views;
-using Microsoft.Maui.Graphics;
-using TelviNix.Mobile.UI.Controls;
+using Android.App;
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Tests.Support;
 using Xunit;
 using Xunit.Abstractions;
 namespace TelviNix.Tests.Scratch;
-public class ScratchTests(ITestOutputHelper output)
+[Collection(AndroidAppCollection.Name)]
+public class ScratchTests(AndroidApp app, ITestOutputHelper output)
 {
+    private static IPreferencesManager Preferences => IoC.Resolve<IPreferencesManager>();
     [Fact]
-    public void Layout()
+    public void Sign()
     {
-        var c = new SignatureControl();
-        var dv = (DrawingView)c.FindByName("SignatureDrawingView");
-        output.WriteLine($"found {dv != null}");
-        c.Layout(new Rect(0, 0, 400, 200));
-        output.WriteLine($"after Layout {c.Width}x{c.Height} dv {dv?.Width}x{dv?.Height}");
-        ((Microsoft.Maui.IView)c).Measure(400, 200);
-        ((Microsoft.Maui.IView)c).Arrange(new Rect(0, 0, 400, 200));
-        output.WriteLine($"after Arrange {c.Width}x{c.Height} dv {dv?.Width}x{dv?.Height}");
+        InstalledDatabases.Install(app.DocumentsDirectory);
+        Preferences.SetAppVersionForLastReferenceDatabaseSyncAsync(Preferences.AppVersion).Wait();
+        Preferences.SetAppVersionForLastLiveDatabaseSyncAsync(Preferences.AppVersion).Wait();
+        Preferences.InstallFlag = Guid.Empty.ToString();
+        Preferences.AuthenticationSession = new AuthenticationSession { UserId = 7, Token = "t1", UserType = UserType.ClientUser, DefaultLocationTId = 3, Expiration = DateTime.UtcNow.AddHours(1) };
+        app.Restart();
+        app.StartLauncher();
+        output.WriteLine(app.Screen);
+        Task<SignatureData> result = null;
+        app.Run(() => result = IoC.Resolve<INavigationProvider>().ShowModalAsync<SignatureData>((IAdapter)ActivityThread.CurrentActivity, MobileViews.CollectSignature, new CollectSignatureOptions { SignersName = "Ann" }));
+        output.WriteLine(app.Screen);
+        output.WriteLine("sign " + app.Sign("collect_signature_pad"));
+        output.WriteLine(app.Screen);
+        output.WriteLine("done " + app.Menu("Done"));
+        output.WriteLine(app.Screen);
+        output.WriteLine($"result {result.IsCompleted} {result.Result?.Bytes?.Length} {result.Result?.Lines?.Count}");
     }
 }

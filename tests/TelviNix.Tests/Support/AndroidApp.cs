@@ -89,6 +89,11 @@ public sealed class AndroidApp : IDisposable
     /// </summary>
     public bool Dialog(string text) => Run(() => ActivityThread.PressDialogButton(text));
 
+    /// <summary>
+    /// Draws a stroke on the shown signature pad with this id name; false when there is none.
+    /// </summary>
+    public bool Sign(string idName) => Run(() => ActivityThread.Sign(idName));
+
     public void Back() => Run(ActivityThread.Back);
 
     /// <summary>

@@ -179,6 +179,28 @@ namespace Android.App
         }
 
         /// <summary>
+        /// Draws one stroke across a view, as a finger signs on a pad: a touch down, moves and a touch
+        /// up, in the view's pixels. False when no enabled view of that name is shown.
+        /// </summary>
+        public static bool Sign(string idName)
+        {
+            var view = FindViewByIdName(idName);
+            if (view == null || !view.Enabled)
+            {
+                return false;
+            }
+
+            var points = new[] { (40f, 300f), (120f, 120f), (200f, 320f), (280f, 140f), (360f, 300f) };
+            for (var i = 0; i < points.Length; i++)
+            {
+                var action = i == 0 ? MotionEventActions.Down : i == points.Length - 1 ? MotionEventActions.Up : MotionEventActions.Move;
+                view.OnTouchEvent(MotionEvent.Obtain(0, i, action, points[i].Item1, points[i].Item2, 0));
+            }
+
+            return true;
+        }
+
+        /// <summary>
         /// The back key: it cancels the top dialog, or else goes to the current screen.
         /// </summary>
         public static void Back()
