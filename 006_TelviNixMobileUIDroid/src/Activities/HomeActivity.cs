@@ -12,7 +12,8 @@ using TelviNix.Mobile.UI.ViewModels;
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
-    /// The home screen: pages of actions to start, a sync button and a warning line.
+    /// The home screen: pages of actions to start, a sync button and a warning line, with the drawer
+    /// (HomeDrawerFragment) beside them.
     /// </summary>
     [Activity]
     public class HomeActivity : BaseActivity, IHomeAdapter
@@ -25,6 +26,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             SetContentView(Resource.Layout.home);
             FindViewById<Button>(Resource.Id.home_sync_button).Click += (_, _) => SyncFromHome?.Invoke();
             HomeController.Create(this);
+            SupportFragmentManager.BeginTransaction().Add(Resource.Id.home_drawer, new HomeDrawerFragment(), "drawer").Commit();
         }
 
         private ViewPager2 ActionPager => FindViewById<ViewPager2>(Resource.Id.home_action_pager);

@@ -52,6 +52,19 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // F. Choosing holders, locations, products and codes
 
             // G. Settings, sync, support and printers
+            { MobileViews.ActionSync, new MobileViewConfig(ShowFragment<ActionSyncFragment>, null) },
+            { MobileViews.UnsyncedRecords, new MobileViewConfig(null, typeof(UnsyncedRecordsActivity)) },
+            { MobileViews.AppSettings, new MobileViewConfig(null, typeof(SettingsActivity)) },
+            { MobileViews.ConfigureLabelPrinter, new MobileViewConfig(null, typeof(ConfigureLabelPrinterActivity)) },
+            { MobileViews.ConfigureReceiptPrinter, new MobileViewConfig(null, typeof(ConfigureReceiptPrinterActivity)) },
+            { MobileViews.CollectTcpDeviceAddress, new MobileViewConfig(ShowFragment<CollectTcpDeviceInfoFragment>, null) },
+            { MobileViews.ScanPrinters, new MobileViewConfig(ShowFragment<DiscoverBluetoothDevicesFragment>, null) },
+            { MobileViews.SelectPrinter, new MobileViewConfig(null, typeof(SelectBluetoothDeviceActivity)) },
+            { MobileViews.UserSettings, new MobileViewConfig(null, typeof(UserSettingsActivity)) },
+            { MobileViews.DataWedgeSettings, new MobileViewConfig(null, typeof(DataWedgeSettingsActivity)) },
+            { MobileViews.RfidSettings, new MobileViewConfig(null, typeof(RfidSettingsActivity)) },
+            { MobileViews.CommitLog, new MobileViewConfig(null, typeof(CommitLogActivity)) },
+            { MobileViews.SendToSupport, new MobileViewConfig(ShowFragment<SendToSupportFragment>, null) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =

@@ -23,13 +23,16 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
         {
             var inflater = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
             inflater.Inflate(Resource.Layout.searchable_row_component, this, true);
-            FindViewById<LinearLayout>(Resource.Id.searchable_row).Click += async (_, _) =>
+            EventHandler clicked = async (_, _) =>
             {
                 if (!disabled && rowClicked != null)
                 {
                     await rowClicked();
                 }
             };
+            FindViewById<LinearLayout>(Resource.Id.searchable_row).Click += clicked;
+            // A screen with several rows has each tapped by the row's own id.
+            Click += clicked;
         }
 
         public string Label

@@ -164,8 +164,16 @@ namespace AndroidX.Fragment.App
         {
         }
 
+        /// <summary>
+        /// A dialog fragment added into a container of the screen shows its view there, with no dialog.
+        /// </summary>
         internal override void PlaceView()
         {
+            if (View?.Parent != null)
+            {
+                return;
+            }
+
             Dialog = OnCreateDialog(null);
             if (View != null && View.Parent == null)
             {
@@ -275,6 +283,12 @@ namespace AndroidX.Fragment.App
                 return this;
             }
 
+            public override FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
+            {
+                operations.Add(() => manager.Add(fragment, containerViewId, tag));
+                return this;
+            }
+
             public override FragmentTransaction Remove(Fragment fragment)
             {
                 operations.Add(() => manager.Remove(fragment));
@@ -293,6 +307,8 @@ namespace AndroidX.Fragment.App
     public abstract partial class FragmentTransaction : Java.Lang.Object
     {
         public abstract FragmentTransaction Add(Fragment fragment, string tag);
+
+        public abstract FragmentTransaction Add(int containerViewId, Fragment fragment, string tag);
 
         public abstract FragmentTransaction Remove(Fragment fragment);
 

@@ -39,6 +39,11 @@ namespace Android.App
         public bool IsDestroyed { get; private set; }
 
         /// <summary>
+        /// The screen's title, as its action bar shows it.
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
         /// The options menu that OnCreateOptionsMenu filled, or null when none was made.
         /// </summary>
         public IMenu OptionsMenu { get; private set; }
@@ -235,11 +240,8 @@ namespace Android.App
 
         private void CreateOptionsMenu()
         {
-            var menu = new Menu();
-            if (OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu))
-            {
-                OptionsMenu = menu;
-            }
+            var menu = new Menu(OnOptionsItemSelected);
+            OptionsMenu = OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu) ? menu : null;
         }
     }
 

@@ -1,5 +1,7 @@
 // Stand-in for Android's options menu (IMenu, IMenuItem, MenuInflater): items read from the app's
-// res/menu XML, each with its id and title. The host draws no menu.
+// res/menu XML, each with its id, title and visible and enabled state. The host draws no menu; a
+// user's pick of an item goes to the menu's owner (the activity's OnOptionsItemSelected, or the
+// listener of a view that shows a menu of its own, such as a navigation drawer: an IMenuView).
 using System.Collections.Generic;
 using System.Xml.Linq;
 using Android.Content;
@@ -20,9 +22,34 @@ namespace Android.Views
         IMenuItem SetEnabled(bool enabled);
     }
 
+    /// <summary>
+    /// A view that shows a menu of its own (a navigation drawer's): the host prints its items and
+    /// picks them as it does the options menu's.
+    /// </summary>
+    internal interface IMenuView
+    {
+        Menu Menu { get; }
+    }
+
     internal sealed class Menu : Java.Lang.Object, IMenu
     {
         private readonly List<IMenuItem> items = new List<IMenuItem>();
+        private readonly Func<IMenuItem, bool> itemSelected;
+
+        /// <summary>
+        /// itemSelected is the owner's handler of a picked item.
+        /// </summary>
+        public Menu(Func<IMenuItem, bool> itemSelected)
+        {
+            this.itemSelected = itemSelected;
+        }
+
+        public IReadOnlyList<MenuItem> Items => items.Cast<MenuItem>().ToList();
+
+        /// <summary>
+        /// Picks the item as a tap does: a hidden or disabled item takes no tap.
+        /// </summary>
+        public bool Select(MenuItem item) => item.Visible && item.Enabled && items.Contains(item) && itemSelected(item);
 
         public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id);
 
@@ -46,9 +73,21 @@ namespace Android.Views
 
         public string Title { get; set; }
 
-        public IMenuItem SetVisible(bool visible) => this;
+        public bool Visible { get; private set; } = true;
 
-        public IMenuItem SetEnabled(bool enabled) => this;
+        public bool Enabled { get; private set; } = true;
+
+        public IMenuItem SetVisible(bool visible)
+        {
+            Visible = visible;
+            return this;
+        }
+
+        public IMenuItem SetEnabled(bool enabled)
+        {
+            Enabled = enabled;
+            return this;
+        }
     }
 
     public partial class MenuInflater : Java.Lang.Object
