@@ -48,6 +48,14 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // D. Maintenance, audits, analysis, materials and dynamic forms
 
             // E. Entering, scanning and looking up assets
+            { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
+            { MobileViews.ScanAsset, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
+            { MobileViews.ScanSelection, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
+            { MobileViews.SimpleScanAssets, new MobileViewConfig(null, typeof(SimpleScanAssetsActivity)) },
+            { MobileViews.ManualAssetEntry, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
+            { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
+            { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
+            { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
 
             // F. Choosing holders, locations, products and codes
 
