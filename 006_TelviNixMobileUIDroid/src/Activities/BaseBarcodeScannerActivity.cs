@@ -25,7 +25,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             FindViewById<Button>(Resource.Id.scan_done).Click += async (_, _) => await OnDone();
             var cancel = FindViewById<Button>(Resource.Id.scan_cancel);
             cancel.Text = LocalizableStrings.ButtonCancel;
-            cancel.Click += async (_, _) => await OnCancel();
+            cancel.Click += (_, _) => OnCancel();
             FindViewById<Button>(Resource.Id.scan_torch).Click += (_, _) => activateTorch?.Invoke();
             CreateController();
 

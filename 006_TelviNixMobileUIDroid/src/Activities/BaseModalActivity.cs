@@ -1,5 +1,6 @@
 using Android.OS;
 using Android.Views;
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Droid.Infrastructure;
@@ -7,29 +8,28 @@ using TelviNix.Mobile.UI.Droid.Infrastructure;
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
-    /// Base of the full screens shown as modals (ShowModal): Done sits in the options menu while the
-    /// controller gives it a handler, back cancels, and the result goes to whoever opened the screen.
+    /// Base of the full screens shown as a modal over the screen that opened them: Done sits in the
+    /// options menu, back cancels, and the result goes back to the opener through the screen's
+    /// navigation data.
     /// </summary>
     public abstract class BaseModalActivity : BaseActivity, IModalAdapter
     {
         private bool enableDone = true;
+        private Action done;
+        private Func<Task> doneAsync;
 
-        /// <summary>
-        /// What the screen was opened with.
-        /// </summary>
         protected NavigationData Navigation => NavigationData.For(Intent);
 
         protected T GetOptions<T>()
             where T : class, IControllerOptions => Navigation.GetOptions<T>();
+
+        protected T GetData<T>() => Navigation.GetData<T>();
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetupActionBar(true);
         }
-
-        private Action done;
-        private Func<Task> doneAsync;
 
         public Action Done
         {
@@ -64,32 +64,60 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
         }
 
-        public virtual string ViewTitle
+        public string ViewTitle
         {
             set => SupportActionBar.Title = value;
         }
 
-        /// <summary>
-        /// Runs the controller's Done handlers, when Done is enabled.
-        /// </summary>
-        protected async Task OnDone()
+        public override bool OnCreateOptionsMenu(IMenu menu)
         {
-            if (!enableDone)
-            {
-                return;
-            }
-
-            Done?.Invoke();
-            if (DoneAsync != null)
-            {
-                await DoneAsync();
-            }
+            MenuInflater.Inflate(Resource.Menu.modal, menu);
+            var item = menu.FindItem(Resource.Id.action_done);
+            item.SetVisible(DoneInMenu && (Done != null || DoneAsync != null));
+            item.SetEnabled(enableDone);
+            return base.OnCreateOptionsMenu(menu);
         }
 
         /// <summary>
-        /// The controller's Cancel handlers, or else the screen closes without a result.
+        /// False where the layout holds its own Done button.
         /// </summary>
-        protected async Task OnCancel()
+        protected virtual bool DoneInMenu => true;
+
+        /// <summary>
+        /// Done of a button of the layout: the controller's Done handlers, when Done is enabled.
+        /// </summary>
+        protected Task OnDone()
+        {
+            if (!enableDone)
+            {
+                return Task.CompletedTask;
+            }
+
+            Done?.Invoke();
+            return DoneAsync.SafeInvokeAsync();
+        }
+
+        /// <summary>
+        /// Cancel of a button of the layout, as back.
+        /// </summary>
+        protected void OnCancel() => OnBackPressed();
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId == Resource.Id.action_done && enableDone)
+            {
+                Done?.Invoke();
+                DoneAsync.SafeInvokeAsync();
+                return true;
+            }
+
+            return base.OnOptionsItemSelected(item);
+        }
+
+        /// <summary>
+        /// Back runs the controller's cancel; without one the screen closes with no result.
+        /// </summary>
+        public override async void OnBackPressed()
         {
             if (Cancel == null && CancelAsync == null)
             {
@@ -98,42 +126,10 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
 
             Cancel?.Invoke();
-            if (CancelAsync != null)
-            {
-                await CancelAsync();
-            }
+            await CancelAsync.SafeInvokeAsync();
         }
 
-        /// <summary>
-        /// False where the layout holds its own Done button.
-        /// </summary>
-        protected virtual bool DoneInMenu => true;
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            if (DoneInMenu && (Done != null || DoneAsync != null))
-            {
-                MenuInflater.Inflate(Resource.Menu.modal, menu);
-                menu.FindItem(Resource.Id.action_done).SetEnabled(enableDone);
-            }
-
-            return base.OnCreateOptionsMenu(menu);
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Resource.Id.action_done)
-            {
-                _ = OnDone();
-                return true;
-            }
-
-            return base.OnOptionsItemSelected(item);
-        }
-
-        public override async void OnBackPressed() => await OnCancel();
-
-        public void SuccessAndDismiss(object returnValue)
+        public virtual void SuccessAndDismiss(object returnValue)
         {
             Navigation.SetResult(returnValue);
             Finish();
