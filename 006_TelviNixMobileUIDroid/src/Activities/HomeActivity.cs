@@ -2,6 +2,7 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using AndroidX.ViewPager2.Widget;
+using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
@@ -24,7 +25,33 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.home);
             FindViewById<Button>(Resource.Id.home_sync_button).Click += (_, _) => SyncFromHome?.Invoke();
+            InitializeAsync = SyncThenInitializeAsync;
+        }
+
+        /// <summary>
+        /// The home screen lists the actions of the reference database: when the databases are missing or out of
+        /// date they are updated first (on the first start after signing in, this installs them). Without them the
+        /// user goes back to the login screen.
+        /// </summary>
+        private async Task SyncThenInitializeAsync()
+        {
+            var databaseManager = IoC.Resolve<IDatabaseManager>();
+            if (databaseManager.ShouldUpdate())
+            {
+                var synced = new TaskCompletionSource<object>();
+                DialogResultCallback = result => synced.TrySetResult(result);
+                new DatabaseSyncFragment().Show(SupportFragmentManager, nameof(DatabaseSyncFragment));
+                await synced.Task;
+            }
+
+            if (!databaseManager.DatabasesInstalled)
+            {
+                await NavigationProvider.Logout();
+                return;
+            }
+
             HomeController.Create(this);
+            await InitializeAsync();
         }
 
         private ViewPager2 ActionPager => FindViewById<ViewPager2>(Resource.Id.home_action_pager);

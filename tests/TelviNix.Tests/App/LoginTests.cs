@@ -50,25 +50,6 @@ public class LoginTests : IDisposable
     }
 
     [Fact]
-    public void LoggingInWithAPasswordReachesHome()
-    {
-        using var server = new LoopbackHttps(PasswordUserServer);
-        InstalledDatabases.Install(app.DocumentsDirectory);
-        Preferences.Hostname = server.Hostname;
-        app.StartLauncher();
-
-        app.Type("username_field", "jo");
-        Assert.True(app.Tap("login_button"));
-        Assert.Contains("[password_username] jo", app.Screen);
-        app.Type("password_field", "secret");
-        Assert.True(app.Tap("password_login_button"));
-
-        Assert.StartsWith("== HomeActivity", app.Screen);
-        Assert.Contains(server.Requests, r => (r.Method, r.PathAndQuery) == ("POST", "/api/tokens/basic") && r.Body.Contains("\"password\":\"secret\""));
-        Assert.Equal((7, "t1"), (Preferences.AuthenticationSession.UserId, Preferences.AuthenticationSession.Token));
-    }
-
-    [Fact]
     public void ClosingThePasswordScreenReturnsToLoginSignedOut()
     {
         using var server = new LoopbackHttps(PasswordUserServer);

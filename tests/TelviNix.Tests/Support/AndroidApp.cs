@@ -12,7 +12,7 @@ namespace TelviNix.Tests.Support;
 /// process-wide).
 /// </summary>
 [CollectionDefinition(Name, DisableParallelization = true)]
-public class AndroidAppCollection : ICollectionFixture<AndroidApp>
+public class AndroidAppCollection : ICollectionFixture<AndroidApp>, ICollectionFixture<AppServer>
 {
     public const string Name = "Android app";
 }

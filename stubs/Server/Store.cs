@@ -1,0 +1,186 @@
+// Stand-in of the app's server: its store. It starts as a copy of seed.json and is kept in <data>/store.json after
+// each change. Where the app has a table for a kind of data, the store holds rows of that table (004's
+// Data/Tables classes); what only the server knows (users, trips, lots, records ...) has classes of its own here.
+using System.Runtime.Serialization;
+using ServiceStack.Text;
+using TelviNix.Mobile.Data.Tables;
+using TelviNix.Mobile.Data.Tables.Reference;
+using TelviNix.Mobile.Models;
+using UserType = TelviNix.RestApi.Interface.Models.UserType;
+using MaintenanceOrderTable = TelviNix.Mobile.Data.Tables.Live.MaintenanceOrderTable;
+using ProductCodeTable = TelviNix.Mobile.Data.Tables.Live.ProductCodeTable;
+using ServiceProductCodeTable = TelviNix.Mobile.Data.Tables.Live.ServiceProductCodeTable;
+
+namespace TelviNix.Server;
+
+public sealed class Store
+{
+    private string file;
+
+    // What only the server knows.
+    public List<User> Users { get; set; } = new();
+    public List<Session> Sessions { get; set; } = new();
+    public DeviceConfig DeviceConfig { get; set; } = new();
+    public List<MobileActionEntry> MobileActions { get; set; } = new();
+    public List<Trip> Trips { get; set; } = new();
+    public List<Lot> Lots { get; set; } = new();
+    public List<Record> Records { get; set; } = new();
+    public List<AssetEvent> History { get; set; } = new();
+
+    /// <summary>The next id given to something the server creates (an asset, a record, an order ...).</summary>
+    public int NextId { get; set; } = 100000;
+
+    // Rows of the app's own tables.
+    public List<LocationTable> Locations { get; set; } = new();
+    public List<DeliveryRouteTable> DeliveryRoutes { get; set; } = new();
+    public List<HolderTable> Holders { get; set; } = new();
+    public List<AddressTable> Addresses { get; set; } = new();
+    public List<AssetCategoryTable> AssetCategories { get; set; } = new();
+    public List<AssetGroupTable> AssetGroups { get; set; } = new();
+    public List<AssetTypeTable> AssetTypes { get; set; } = new();
+    public List<AssetFamilyTable> AssetFamilies { get; set; } = new();
+    public List<ProductCodeTable> ProductCodes { get; set; } = new();
+    public List<HardGoodProductCodeTable> HardGoodProductCodes { get; set; } = new();
+    public List<ServiceProductCodeTable> ServiceProductCodes { get; set; } = new();
+    public List<OwnershipTable> Ownerships { get; set; } = new();
+    public List<UseStateTable> UseStates { get; set; } = new();
+    public List<UnitOfMeasureTable> UnitOfMeasures { get; set; } = new();
+    public List<OrderItemOwnerFlagTable> OrderItemOwnerFlags { get; set; } = new();
+    public List<CustomAssetInfoTypeTable> CustomAssetInfoTypes { get; set; } = new();
+    public List<RackTable> Racks { get; set; } = new();
+    public List<LocaleTable> Locales { get; set; } = new();
+    public List<AssetTable> Assets { get; set; } = new();
+    public List<OrderTable> Orders { get; set; } = new();
+    public List<OrderItemTable> OrderItems { get; set; } = new();
+    public List<OrderHardGoodItemTable> OrderHardGoodItems { get; set; } = new();
+    public List<MaintenanceOrderTable> MaintenanceOrders { get; set; } = new();
+    public List<CustomInfoTable> CustomInfo { get; set; } = new();
+
+    /// <summary>Reads the seed and keeps the store in the data folder.</summary>
+    public static Store Load(string seed, string dataDirectory)
+    {
+        var store = JsonSerializer.DeserializeFromString<Store>(File.ReadAllText(seed));
+
+        // Orders and work orders without a planned date are planned for the day the server starts.
+        foreach (var order in store.Orders.Where(o => string.IsNullOrEmpty(o.PlannedDeliveryDate)))
+        {
+            order.PlannedDeliveryDate = DateTime.Today.ToString("yyyy-MM-dd");
+        }
+
+        foreach (var order in store.MaintenanceOrders.Where(o => o.PlannedMaintenanceDate == null))
+        {
+            order.PlannedMaintenanceDate = DateTime.Today;
+        }
+
+        store.file = Path.Combine(dataDirectory, "store.json");
+        store.Save();
+        return store;
+    }
+
+    public void Save() => File.WriteAllText(file, JsonSerializer.SerializeToString(this));
+
+    public int NewId() => NextId++;
+}
+
+/// <summary>A user who signs in with a password, with the details that /users/current reads.</summary>
+public sealed class User
+{
+    public int Id { get; set; }
+    public string UserName { get; set; }
+    public string Password { get; set; }
+    public string FirstName { get; set; }
+    public string LastName { get; set; }
+    public string AccountingUserId { get; set; }
+    public UserType Type { get; set; }
+    public int? DefaultLocationId { get; set; }
+    public bool IsTruckDriver { get; set; }
+    public int? InventoryLocationId { get; set; }
+    public int? DeliveryRouteId { get; set; }
+    public List<int> MobileRoleIds { get; set; } = new();
+}
+
+/// <summary>A token handed out at sign-in; LogoutToken expires it.</summary>
+public sealed class Session
+{
+    public string Token { get; set; }
+    public string LogoutToken { get; set; }
+    public int UserId { get; set; }
+    public DateTime Expires { get; set; }
+}
+
+/// <summary>An action of the home screen (the Actions table of the reference database).</summary>
+public sealed class MobileActionEntry
+{
+    public int TId { get; set; }
+    public string Name { get; set; }
+    public bool CanSaveWithNoAssets { get; set; }
+    public bool IsSavedWithNoAssets { get; set; }
+    public bool SupportsContainers { get; set; }
+    public string AdditionalScreens { get; set; }
+    public int? TransferActionId { get; set; }
+    public string GenericConfigJson { get; set; }
+    public string AllowedStatusesForLookup { get; set; }
+}
+
+/// <summary>
+/// A trip of a branch: the truck that makes it, what was picked for it (its orders are the Orders of the trip
+/// number), whether it was loaded and whether its sort was closed.
+/// </summary>
+public sealed class Trip
+{
+    public string TripNumber { get; set; }
+    public int LocationId { get; set; }
+    public int TruckId { get; set; }
+    public bool IsLoaded { get; set; }
+    public bool IsSortClosed { get; set; }
+    public List<int> PickedAssetIds { get; set; } = new();
+    public List<PickedItem> PickedNotScanned { get; set; } = new();
+    public List<PickedItem> PickedHardGoods { get; set; } = new();
+}
+
+public sealed class PickedItem
+{
+    public int ProductCodeId { get; set; }
+    public decimal Quantity { get; set; }
+    public string LotNumber { get; set; }
+}
+
+/// <summary>A product lot (what a fill draws from) or a fill ramp lot, open or closed, and whether a fill used it.</summary>
+public sealed class Lot
+{
+    public string LotNumber { get; set; }
+    public int LocationId { get; set; }
+    public int? ProductCodeId { get; set; }
+    public int? RackId { get; set; }
+    public bool IsRampLot { get; set; }
+    public bool IsOpen { get; set; } = true;
+    public bool InUse { get; set; }
+    public DateTime? ExpirationDate { get; set; }
+    public List<int> AssetIds { get; set; } = new();
+}
+
+/// <summary>A request that the app posted, kept as it came (its type and JSON).</summary>
+public sealed class Record
+{
+    public int Id { get; set; }
+    public string Type { get; set; }
+    public int UserId { get; set; }
+    public DateTime Received { get; set; }
+    public string Json { get; set; }
+
+    [IgnoreDataMember]
+    public object Request { get; set; }
+}
+
+/// <summary>One line of an asset's history: a record that moved it.</summary>
+public sealed class AssetEvent
+{
+    public int AssetId { get; set; }
+    public int RecordId { get; set; }
+    public int ActionId { get; set; }
+    public string ActionName { get; set; }
+    public DateTime Date { get; set; }
+    public int? LocationId { get; set; }
+    public int? HolderId { get; set; }
+    public string Invoice { get; set; }
+}
