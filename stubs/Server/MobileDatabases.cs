@@ -12,8 +12,6 @@ namespace TelviNix.Server;
 
 internal static class MobileDatabases
 {
-    private const int ActionsPerPage = 9;
-
     private static readonly Type[] Tables = typeof(HolderTable).Assembly.GetTypes()
         .Where(t => t.Namespace?.StartsWith("TelviNix.Mobile.Data.Tables", StringComparison.Ordinal) == true && t.GetCustomAttribute<TableAttribute>() != null)
         .ToArray();
@@ -29,8 +27,8 @@ internal static class MobileDatabases
     ];
 
     /// <summary>
-    /// The reference data: the device config, the user's details, the home screen's actions on pages, and every
-    /// table row of the store.
+    /// The reference data: the device config, the user's details, the actions (those shown on home on one page), and
+    /// every table row of the store.
     /// </summary>
     public static byte[] Reference(Store store, User user, int locationId) => Build(store, locationId, connection =>
     {
@@ -62,17 +60,13 @@ internal static class MobileDatabases
             GenericConfigJson = a.GenericConfigJson,
             AllowedStatusesForLookup = a.AllowedStatusesForLookup
         }));
-        for (var page = 0; page * ActionsPerPage < actions.Count; page++)
-        {
-            connection.Insert(new ActionPageTable { Id = page + 1, PageNumber = page + 1, LocalizedName = $"Actions {page + 1}" });
-        }
-
-        connection.InsertAll(actions.Select((a, index) => new ActionPageItemTable
+        connection.Insert(new ActionPageTable { Id = 1, PageNumber = 1, LocalizedName = "Actions" });
+        connection.InsertAll(actions.Where(a => a.ShownOnHome).Select((a, index) => new ActionPageItemTable
         {
             Id = index + 1,
-            PageId = index / ActionsPerPage + 1,
+            PageId = 1,
             ActionId = a.TId,
-            PagePosition = index % ActionsPerPage
+            PagePosition = index
         }));
     });
 

@@ -108,11 +108,15 @@ public sealed class Session
     public DateTime Expires { get; set; }
 }
 
-/// <summary>An action of the home screen (the Actions table of the reference database).</summary>
+/// <summary>
+/// An action (the Actions table of the reference database), one for each action id of the app's WorkflowConfig.json;
+/// the home screen lists those shown on home, in this order.
+/// </summary>
 public sealed class MobileActionEntry
 {
     public int TId { get; set; }
     public string Name { get; set; }
+    public bool ShownOnHome { get; set; } = true;
     public bool CanSaveWithNoAssets { get; set; }
     public bool IsSavedWithNoAssets { get; set; }
     public bool SupportsContainers { get; set; }

@@ -40,6 +40,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
 
             // A. Deliveries, orders and receipts
+            { MobileViews.DeliveryScan, new MobileViewConfig(DeliveryScanActivity.Open, null) },
+            { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
+            { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
 
@@ -48,6 +51,14 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // D. Maintenance, audits, analysis, materials and dynamic forms
 
             // E. Entering, scanning and looking up assets
+            { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
+            { MobileViews.ScanAsset, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
+            { MobileViews.ScanSelection, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
+            { MobileViews.SimpleScanAssets, new MobileViewConfig(null, typeof(SimpleScanAssetsActivity)) },
+            { MobileViews.ManualAssetEntry, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
+            { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
+            { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
+            { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
 
             // F. Choosing holders, locations, products and codes
 
