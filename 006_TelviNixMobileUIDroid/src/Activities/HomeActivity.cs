@@ -13,7 +13,8 @@ using TelviNix.Mobile.UI.ViewModels;
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
-    /// The home screen: pages of actions to start, a sync button and a warning line.
+    /// The home screen: pages of actions to start, a sync button and a warning line, with the drawer
+    /// (HomeDrawerFragment) beside them.
     /// </summary>
     [Activity]
     public class HomeActivity : BaseActivity, IHomeAdapter
@@ -51,6 +52,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
 
             HomeController.Create(this);
+            SupportFragmentManager.BeginTransaction().Add(Resource.Id.home_drawer, new HomeDrawerFragment(), "drawer").Commit();
             await InitializeAsync();
         }
 
