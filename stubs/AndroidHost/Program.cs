@@ -63,6 +63,9 @@ while ((line = Console.ReadLine()) != null)
     Console.Write(ActivityThread.DescribeScreen());
 }
 
+// The system ends the app's process, whatever of its work still runs.
+Environment.Exit(0);
+
 static string Run(Action action)
 {
     action();

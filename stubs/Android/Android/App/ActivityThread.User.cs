@@ -54,8 +54,17 @@ namespace Android.App
         /// </summary>
         public static void Wait() => RunUntilSettled(idleMillis: 2000);
 
-        private static bool IsProgress(Dialog dialog) =>
-            !dialog.Cancelable && dialog.ContentView == null && dialog is AlertDialog alert && alert.Buttons.Count == 0 && alert.Items == null;
+        private static bool IsProgress(Dialog dialog)
+        {
+            var fields = new List<TextView>();
+            if (dialog.ContentView != null)
+            {
+                CollectShown(dialog.ContentView, fields);
+            }
+
+            return !dialog.Cancelable && !(dialog is AlertDialog alert && (alert.Buttons.Count > 0 || alert.Items != null))
+                && !fields.Any(f => f is Button or EditText);
+        }
 
         /// <summary>
         /// The shown view with this id name: in the top dialog first, then on the current screen; null
@@ -287,7 +296,7 @@ namespace Android.App
                 {
                     var texts = new List<TextView>();
                     CollectShown(rows[i], texts);
-                    var shown = string.Join(" | ", texts.Select(t => Shown(t).ReplaceLineEndings(" | ")).Where(t => t.Length > 0))
+                    var shown = string.Join(" | ", texts.Select(Shown).Where(t => t.Length > 0))
                         + (list?.IsRowChecked(i) == true ? " (checked)" : string.Empty) + (rows[i].Enabled ? string.Empty : " (disabled)");
                     text.AppendLine($"    {i + 1}. " + shown.TrimStart());
                 }
@@ -301,7 +310,10 @@ namespace Android.App
             }
         }
 
-        private static string Shown(TextView view) => view.Text.Length > 0 || view.Hint == null ? view.Text : "(" + view.Hint + ")";
+        /// <summary>
+        /// The text on one line (its lines joined with " | "), or the hint in brackets when it is empty.
+        /// </summary>
+        private static string Shown(TextView view) => (view.Text.Length > 0 || view.Hint == null ? view.Text : "(" + view.Hint + ")").ReplaceLineEndings(" | ");
 
         /// <summary>
         /// One line with a menu's shown items, as [title], when it has any.
