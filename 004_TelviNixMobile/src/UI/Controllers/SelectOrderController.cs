@@ -464,7 +464,8 @@ namespace TelviNix.Mobile.UI.Controllers
 
         protected override void BeforeNext()
         {
-            var truck = truckRepository.GetTruck(preferencesManager.AuthenticationSession.InventoryLocation.TId);
+            var inventoryLocation = preferencesManager.AuthenticationSession.InventoryLocation;
+            var truck = inventoryLocation == null ? null : truckRepository.GetTruck(inventoryLocation.TId);
             Action.SetActionData(ActionDataType.Truck, truck);
         }
 

@@ -74,15 +74,17 @@ namespace Android.App
 
             if ((intent.Flags & ActivityFlags.ClearTop) != 0 && Stack.Any(r => r.Activity.GetType() == type))
             {
-                // Closes every screen above the existing one, which then gets the new intent.
+                // Closes every screen above the existing one (none of them comes back to the front on
+                // the way), which then gets the new intent and is resumed.
                 while (CurrentActivity.GetType() != type)
                 {
-                    FinishNow(Stack[^1]);
+                    FinishNow(Stack[^1], resumeNext: false);
                 }
 
                 var existing = CurrentActivity;
                 existing.Intent = intent;
                 existing.PerformNewIntent(intent);
+                ResumeTop();
                 return;
             }
 
@@ -125,7 +127,7 @@ namespace Android.App
             }
         });
 
-        private static void FinishNow(ActivityRecord record)
+        private static void FinishNow(ActivityRecord record, bool resumeNext = true)
         {
             var activity = record.Activity;
             var wasTop = CurrentActivity == activity;
@@ -142,17 +144,9 @@ namespace Android.App
                 record.Caller.PerformActivityResult(record.RequestCode, Result.Canceled, null);
             }
 
-            var next = CurrentActivity;
-            if (wasTop && next != null && next.State != Activity.Lifecycle.Resumed)
+            if (wasTop && resumeNext)
             {
-                if (next.State == Activity.Lifecycle.Stopped)
-                {
-                    next.PerformStart();
-                    Application?.Dispatch(c => c.OnActivityStarted(next));
-                }
-
-                next.PerformResume();
-                Application?.Dispatch(c => c.OnActivityResumed(next));
+                ResumeTop();
             }
 
             if (activity.State is Activity.Lifecycle.Paused or Activity.Lifecycle.Started)
@@ -168,6 +162,25 @@ namespace Android.App
             }
 
             Receivers.RemoveAll(r => r.owner == activity);
+        }
+
+        /// <summary>
+        /// The screen on top comes to the front again.
+        /// </summary>
+        private static void ResumeTop()
+        {
+            var next = CurrentActivity;
+            if (next != null && next.State != Activity.Lifecycle.Resumed)
+            {
+                if (next.State == Activity.Lifecycle.Stopped)
+                {
+                    next.PerformStart();
+                    Application?.Dispatch(c => c.OnActivityStarted(next));
+                }
+
+                next.PerformResume();
+                Application?.Dispatch(c => c.OnActivityResumed(next));
+            }
         }
 
         /// <summary>
