@@ -59,6 +59,13 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
+            { MobileViews.CollectBarcodeAndSerial, new MobileViewConfig(null, typeof(CollectBarcodeAndSerialActivity)) },
+            { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },
+            { MobileViews.EnterKeyFields, new MobileViewConfig(null, typeof(EnterKeyFieldsActivity)) },
+            { MobileViews.AssetDetails, new MobileViewConfig(AssetDetailsActivity.Open, null) },
+            { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
+            { MobileViews.ManualAssetEntryChooseAsset, new MobileViewConfig(null, typeof(ManualAssetEntryChooseAssetActivity)) },
+            { MobileViews.ManualAssetEntryEnterKeyFields, new MobileViewConfig(null, typeof(ManualAssetEntryEnterKeyFieldsActivity)) },
 
             // F. Choosing holders, locations, products and codes
 
