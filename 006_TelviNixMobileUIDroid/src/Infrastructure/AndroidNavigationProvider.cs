@@ -69,6 +69,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },
             { MobileViews.EnterKeyFields, new MobileViewConfig(null, typeof(EnterKeyFieldsActivity)) },
             { MobileViews.AssetDetails, new MobileViewConfig(AssetDetailsActivity.Open, null) },
+            { MobileViews.AddNewEnterCustomAssetInfo, new MobileViewConfig(null, typeof(AddNewEnterCustomAssetInfoActivity)) },
             { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
             { MobileViews.ManualAssetEntryChooseAsset, new MobileViewConfig(null, typeof(ManualAssetEntryChooseAssetActivity)) },
             { MobileViews.ManualAssetEntryEnterKeyFields, new MobileViewConfig(null, typeof(ManualAssetEntryEnterKeyFieldsActivity)) },
