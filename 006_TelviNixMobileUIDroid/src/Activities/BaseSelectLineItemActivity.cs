@@ -15,6 +15,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     {
         private List<OrderLineItem> lineItems = new List<OrderLineItem>();
         private bool showComments;
+        private bool showPrices;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -45,6 +46,15 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             set
             {
                 showComments = value;
+                ShowLineItems();
+            }
+        }
+
+        public bool ShowPrices
+        {
+            set
+            {
+                showPrices = value;
                 ShowLineItems();
             }
         }
@@ -80,7 +90,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         private void ShowLineItems()
         {
-            var rows = lineItems.Select(l => showComments && l.Description.HasValue() ? $"{l.DisplayName}\n{l.Description}" : l.DisplayName).ToList();
+            var rows = lineItems.Select(l => (showComments && l.Description.HasValue() ? $"{l.DisplayName}\n{l.Description}" : l.DisplayName)
+                + (showPrices && l.EffectiveUnitPrice.HasValue ? $" ({l.EffectiveUnitPrice:N2})" : string.Empty)).ToList();
             LineItemList.Adapter = new StringAdapter(this, rows);
         }
     }

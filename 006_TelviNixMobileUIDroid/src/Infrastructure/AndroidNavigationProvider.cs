@@ -5,6 +5,7 @@ using AndroidX.Fragment.App;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
@@ -42,6 +43,17 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // A. Deliveries, orders and receipts
 
             // B. Trucks, trips, branch transfers and inventory
+            { MobileViews.LoadTruckReviewItems, new MobileViewConfig(null, typeof(LoadTruckReviewItemsActivity)) },
+            { MobileViews.ReviewEnteredItems, new MobileViewConfig(null, typeof(ReviewEnteredItemsActivity)) },
+            { MobileViews.BranchTransferSendReviewItems, new MobileViewConfig(null, typeof(BranchTransferSendReviewItemsActivity)) },
+            { MobileViews.SortTripReviewItems, new MobileViewConfig(null, typeof(SortTripReviewItemsActivity)) },
+            { MobileViews.SelectProductForLoad, new MobileViewConfig(null, typeof(SelectProductForLoadActivity)) },
+            { MobileViews.SelectLineItem, new MobileViewConfig(null, typeof(SelectLineItemActivity)) },
+            { MobileViews.SelectUnitOfMeasure, new MobileViewConfig(null, typeof(SelectItemActivity<UnitOfMeasure>)) },
+            { MobileViews.TruckLoadInventoryDetails, new MobileViewConfig(null, typeof(TruckLoadInventoryDetailsActivity)) },
+            { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
+            { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
+            { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
 

@@ -6,6 +6,7 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Droid.Activities;
 
@@ -15,11 +16,13 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
     /// A signature box: it shows the prompt until signed. Tapping it opens the signature screen,
     /// which stores the signature in the form field with SignatureFormFieldId.
     /// </summary>
-    public class SignatureComponent : LinearLayout
+    public class SignatureComponent : LinearLayout, ISignatureComponentAdapter
     {
         private readonly BaseActivity activity;
         private string promptText;
         private SignatureData signatureData;
+        private bool canSign = true;
+        private string signersName;
 
         public SignatureComponent(Context context) : this(context, null)
         {
@@ -53,17 +56,36 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
 
         public int SignatureFormFieldId { get; set; }
 
+        /// <summary>
+        /// While false, tapping the box opens no signature screen.
+        /// </summary>
+        public bool CanSign { set => canSign = value; }
+
+        public string SignersName { set => signersName = value; }
+
+        /// <summary>
+        /// Told the signature's bytes each time one is collected.
+        /// </summary>
+        public Action<byte[]> OnSignatureAdded { get; set; }
+
         private async Task CollectSignature()
         {
+            if (!canSign)
+            {
+                return;
+            }
+
             var result = await IoC.Resolve<INavigationProvider>().ShowModalAsync<SignatureData>(activity, MobileViews.CollectSignature, new CollectSignatureOptions
             {
                 SignatureData = signatureData,
+                SignersName = signersName,
                 SignatureFormFieldId = SignatureFormFieldId
             });
 
             if (result != null)
             {
                 SignatureData = result;
+                OnSignatureAdded?.Invoke(result.Bytes);
             }
         }
 
