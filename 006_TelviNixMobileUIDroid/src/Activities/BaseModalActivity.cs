@@ -1,17 +1,29 @@
 using Android.OS;
 using Android.Views;
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Droid.Infrastructure;
 
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
-    /// Base of the full screens shown modally (ShowModal): Done sits in the options menu, back
-    /// cancels, and the result goes to the screen that opened it.
+    /// Base of the full screens shown as a modal over the screen that opened them: Done sits in the
+    /// options menu, back cancels, and the result goes back to the opener through the screen's
+    /// navigation data.
     /// </summary>
     public abstract class BaseModalActivity : BaseActivity, IModalAdapter
     {
         private bool enableDone = true;
+        private Action done;
+        private Func<Task> doneAsync;
+
+        protected NavigationData Navigation => NavigationData.For(Intent);
+
+        protected T GetOptions<T>()
+            where T : class, IControllerOptions => Navigation.GetOptions<T>();
+
+        protected T GetData<T>() => Navigation.GetData<T>();
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -19,20 +31,25 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             SetupActionBar(true);
         }
 
-        /// <summary>
-        /// The options the navigation provider passed to this screen.
-        /// </summary>
-        protected T GetOptions<T>()
-            where T : class, Controllers.Options.IControllerOptions => NavigationData.For(Intent).GetOptions<T>();
+        public Action Done
+        {
+            protected get => done;
+            set
+            {
+                done = value;
+                InvalidateOptionsMenu();
+            }
+        }
 
-        /// <summary>
-        /// The data the navigation provider passed to this screen.
-        /// </summary>
-        protected T GetData<T>() => NavigationData.For(Intent).GetData<T>();
-
-        public Action Done { protected get; set; }
-
-        public Func<Task> DoneAsync { protected get; set; }
+        public Func<Task> DoneAsync
+        {
+            protected get => doneAsync;
+            set
+            {
+                doneAsync = value;
+                InvalidateOptionsMenu();
+            }
+        }
 
         public Action Cancel { protected get; set; }
 
@@ -55,7 +72,9 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             MenuInflater.Inflate(Resource.Menu.modal, menu);
-            menu.FindItem(Resource.Id.action_done).SetEnabled(enableDone);
+            var item = menu.FindItem(Resource.Id.action_done);
+            item.SetVisible(Done != null || DoneAsync != null);
+            item.SetEnabled(enableDone);
             return base.OnCreateOptionsMenu(menu);
         }
 
@@ -64,35 +83,37 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             if (item.ItemId == Resource.Id.action_done && enableDone)
             {
                 Done?.Invoke();
-                DoneAsync?.Invoke();
+                DoneAsync.SafeInvokeAsync();
                 return true;
             }
 
             return base.OnOptionsItemSelected(item);
         }
 
-        public override void OnBackPressed()
+        /// <summary>
+        /// Back runs the controller's cancel; without one the screen closes with no result.
+        /// </summary>
+        public override async void OnBackPressed()
         {
-            if (Cancel != null || CancelAsync != null)
-            {
-                Cancel?.Invoke();
-                CancelAsync?.Invoke();
-            }
-            else
+            if (Cancel == null && CancelAsync == null)
             {
                 CancelAndDismiss();
+                return;
             }
+
+            Cancel?.Invoke();
+            await CancelAsync.SafeInvokeAsync();
         }
 
-        public void SuccessAndDismiss(object returnValue)
+        public virtual void SuccessAndDismiss(object returnValue)
         {
-            NavigationData.For(Intent).SetResult(returnValue);
+            Navigation.SetResult(returnValue);
             Finish();
         }
 
         public void CancelAndDismiss()
         {
-            NavigationData.For(Intent).SetResult(null);
+            Navigation.SetResult(null);
             Finish();
         }
     }
