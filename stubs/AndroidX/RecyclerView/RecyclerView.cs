@@ -1,18 +1,21 @@
-// Stand-in for AndroidX.RecyclerView.Widget: RecyclerView, its Adapter and ViewHolder (the bases of the
-// app's recycler adapters and of ViewPager2's adapter) and LinearLayoutManager. On the host a recycler
-// view makes a holder for every item of its adapter (there is no screen to limit it to the visible
-// rows), binds it and shows its item view as a child; it makes them again when the adapter reports a
-// change.
+// Stand-in for AndroidX.RecyclerView.Widget: the RecyclerView, its Adapter and ViewHolder (the bases of
+// the app's recycler adapters and of ViewPager2's adapter) and LinearLayoutManager. As a ListView on
+// the host, a RecyclerView with a layout manager makes a row for every item of its adapter (a view
+// holder, reused at the same position while its view type stays), remakes them when the adapter
+// reports a change, and lets the host print and tap its rows by number.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 
 namespace AndroidX.RecyclerView.Widget
 {
-    public partial class RecyclerView : ViewGroup
+    public partial class RecyclerView : ViewGroup, IRowsView
     {
+        private readonly List<ViewHolder> holders = new List<ViewHolder>();
         private Adapter adapter;
+        private LayoutManager layoutManager;
 
         public RecyclerView(Context context)
             : base(context)
@@ -24,6 +27,8 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
+        public Adapter GetAdapter() => adapter;
+
         public void SetAdapter(Adapter value)
         {
             adapter?.Views.Remove(this);
@@ -32,25 +37,48 @@ namespace AndroidX.RecyclerView.Widget
             LayoutRows();
         }
 
-        public Adapter GetAdapter() => adapter;
-
-        public void SetLayoutManager(LayoutManager layout)
+        public void SetLayoutManager(LayoutManager value)
         {
+            layoutManager = value;
+            LayoutRows();
         }
 
+        IReadOnlyList<View> IRowsView.Rows => holders.Select(h => h.ItemView).ToList();
+
+        bool IRowsView.IsRowChecked(int position) => holders[position].ItemView.Selected;
+
+        bool IRowsView.TapRow(int position) =>
+            Enabled && position >= 0 && position < holders.Count && holders[position].ItemView.Enabled && holders[position].ItemView.PerformClick();
+
+        /// <summary>
+        /// Binds a row for every item, as a device does for the rows it scrolls into view.
+        /// </summary>
         private void LayoutRows()
         {
             RemoveAllViews();
-            for (var position = 0; position < (adapter?.ItemCount ?? 0); position++)
+            var old = holders.ToList();
+            holders.Clear();
+            if (adapter == null || layoutManager == null)
             {
-                var holder = adapter.OnCreateViewHolder(this, adapter.GetItemViewType(position));
+                return;
+            }
+
+            for (var position = 0; position < adapter.ItemCount; position++)
+            {
+                var viewType = adapter.GetItemViewType(position);
+                var holder = position < old.Count && old[position].ItemViewType == viewType ? old[position] : adapter.OnCreateViewHolder(this, viewType);
+                holder.ItemViewType = viewType;
                 adapter.OnBindViewHolder(holder, position);
+                holders.Add(holder);
                 AddView(holder.ItemView);
             }
         }
 
         public abstract partial class Adapter : Java.Lang.Object
         {
+            /// <summary>
+            /// The recycler views that show this adapter.
+            /// </summary>
             internal List<RecyclerView> Views { get; } = new List<RecyclerView>();
 
             public abstract int ItemCount { get; }
@@ -63,7 +91,7 @@ namespace AndroidX.RecyclerView.Widget
 
             public virtual long GetItemId(int position) => -1;
 
-            public void NotifyDataSetChanged() => Views.ForEach(v => v.LayoutRows());
+            public void NotifyDataSetChanged() => Views.ToList().ForEach(v => v.LayoutRows());
 
             public void NotifyItemChanged(int position) => NotifyDataSetChanged();
 
@@ -82,6 +110,8 @@ namespace AndroidX.RecyclerView.Widget
             }
 
             public View ItemView { get; }
+
+            public int ItemViewType { get; internal set; }
         }
 
         public abstract partial class LayoutManager : Java.Lang.Object
@@ -89,6 +119,9 @@ namespace AndroidX.RecyclerView.Widget
         }
     }
 
+    /// <summary>
+    /// Lays the rows out in one column; the host draws nothing, so it only lets the rows be made.
+    /// </summary>
     public partial class LinearLayoutManager : RecyclerView.LayoutManager
     {
         public LinearLayoutManager(Context context)
