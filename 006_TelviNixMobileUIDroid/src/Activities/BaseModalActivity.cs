@@ -73,10 +73,34 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         {
             MenuInflater.Inflate(Resource.Menu.modal, menu);
             var item = menu.FindItem(Resource.Id.action_done);
-            item.SetVisible(Done != null || DoneAsync != null);
+            item.SetVisible(DoneInMenu && (Done != null || DoneAsync != null));
             item.SetEnabled(enableDone);
             return base.OnCreateOptionsMenu(menu);
         }
+
+        /// <summary>
+        /// False where the layout holds its own Done button.
+        /// </summary>
+        protected virtual bool DoneInMenu => true;
+
+        /// <summary>
+        /// Done of a button of the layout: the controller's Done handlers, when Done is enabled.
+        /// </summary>
+        protected Task OnDone()
+        {
+            if (!enableDone)
+            {
+                return Task.CompletedTask;
+            }
+
+            Done?.Invoke();
+            return DoneAsync.SafeInvokeAsync();
+        }
+
+        /// <summary>
+        /// Cancel of a button of the layout, as back.
+        /// </summary>
+        protected void OnCancel() => OnBackPressed();
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
