@@ -13,8 +13,9 @@ using TelviNix.Mobile.UI.Droid.Activities;
 namespace TelviNix.Mobile.UI.Droid.Widgets
 {
     /// <summary>
-    /// A signature box: it shows the prompt until signed. Tapping it opens the signature screen,
-    /// which stores the signature in the form field with SignatureFormFieldId.
+    /// A signature box: it shows the prompt until signed. Tapping it, while it can be signed, opens
+    /// the signature screen, which stores the signature in the form field with SignatureFormFieldId,
+    /// or else on the current action.
     /// </summary>
     public class SignatureComponent : LinearLayout, ISignatureComponentAdapter
     {
@@ -22,7 +23,6 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
         private string promptText;
         private SignatureData signatureData;
         private bool canSign = true;
-        private string signersName;
 
         public SignatureComponent(Context context) : this(context, null)
         {
@@ -54,18 +54,15 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
             }
         }
 
-        public int SignatureFormFieldId { get; set; }
+        public int? SignatureFormFieldId { get; set; }
 
-        /// <summary>
-        /// While false, tapping the box opens no signature screen.
-        /// </summary>
-        public bool CanSign { set => canSign = value; }
+        public bool CanSign
+        {
+            set => canSign = value;
+        }
 
-        public string SignersName { set => signersName = value; }
+        public string SignersName { private get; set; }
 
-        /// <summary>
-        /// Told the signature's bytes each time one is collected.
-        /// </summary>
         public Action<byte[]> OnSignatureAdded { get; set; }
 
         private async Task CollectSignature()
@@ -77,8 +74,8 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
 
             var result = await IoC.Resolve<INavigationProvider>().ShowModalAsync<SignatureData>(activity, MobileViews.CollectSignature, new CollectSignatureOptions
             {
+                SignersName = SignersName,
                 SignatureData = signatureData,
-                SignersName = signersName,
                 SignatureFormFieldId = SignatureFormFieldId
             });
 
