@@ -50,6 +50,18 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // E. Entering, scanning and looking up assets
 
             // F. Choosing holders, locations, products and codes
+            { MobileViews.SearchableList, new MobileViewConfig(null, typeof(SearchableListActivity)) },
+            { MobileViews.SelectHolder, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectFotHolder, new MobileViewConfig(null, typeof(SelectFotHolderActivity)) },
+            { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
+            { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
+            { MobileViews.SelectLocation, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
+            { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
+            { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
+            { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },
+            { MobileViews.SecondarySelectProductCode, new MobileViewConfig(null, typeof(SelectProductActivity)) },
+            { MobileViews.SelectReasonCode, new MobileViewConfig(null, typeof(SelectReasonCodeActivity)) },
+            { MobileViews.SelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
 
             // G. Settings, sync, support and printers
         };
@@ -209,6 +221,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
             var entry = Open(parent, workflow.CurrentView, options, data, workflow);
             Workflows.Add((workflow, entry, new List<Activity>()));
+            AppData.CurrentSecondaryWorkflow = workflow;
 
             var result = await entry.Result;
             return result is TResult typed ? typed : default;
@@ -224,6 +237,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             if (workflow.entry != null)
             {
                 Workflows.Remove(workflow);
+                AppData.CurrentSecondaryWorkflow = null;
                 workflow.entry.SetResult(result);
                 foreach (var screen in workflow.screens)
                 {

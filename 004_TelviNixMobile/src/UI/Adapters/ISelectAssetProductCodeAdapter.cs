@@ -6,4 +6,5 @@ namespace TelviNix.Mobile.UI.Adapters;
 public interface ISelectAssetProductCodeAdapter : ISecondaryWorkflowAdapter
 {
     ISearchableListComponentAdapter SearchableListComponent { get; }
+    void SetNextLabelToDone();
 }

@@ -3,19 +3,18 @@ namespace TelviNix.Mobile.UI.Controllers
     using System;
     using System.Linq;
     using System.Threading.Tasks;
-    using Models;
+    using TelviNix.Mobile.Models;
     using Infrastructure;
     using Extensions;
     using Localization;
     using Data.Repositories.Reference;
     using UI.Adapters;
     using Enums;
-    using Behaviors;
     using Services;
     using Options;
     using Core.Specifications;
 
-    public class AssetClassificationSelectProductCodeController : BaseSecondaryWorkflowController<IAssetClassificationSelectProductCodeAdapter, AssetClassificationSelectProductCodeController>
+    public class AssetClassificationSelectProductCodeController : BaseSecondaryWorkflowController<ISelectAssetProductCodeAdapter, AssetClassificationSelectProductCodeController>
     {
         private readonly OrderItemOwnerFlagRepository orderItemOwnerFlagRepository;
         private readonly DeviceConfig deviceConfig;
@@ -25,7 +24,7 @@ namespace TelviNix.Mobile.UI.Controllers
         private AssetClassificationOptions options;
         private bool clientOnlyHasOneOwnerFlag;
 
-        public AssetClassificationSelectProductCodeController(IAssetClassificationSelectProductCodeAdapter adapter)
+        public AssetClassificationSelectProductCodeController(ISelectAssetProductCodeAdapter adapter)
             : base(adapter)
         {
             orderItemOwnerFlagRepository = IoC.Resolve<OrderItemOwnerFlagRepository>();
@@ -33,11 +32,11 @@ namespace TelviNix.Mobile.UI.Controllers
             isNotBulkTankSpecification = IoC.Resolve<IsNotBulkTankSpecification>();
         }
 
-        protected override async void Initialize()
+        protected override async Task InitializeAsync()
         {
             Adapter.AcceptBarcodeHardwareScans = BarcodeHardwareScanAcceptance.WhenPreferred;
 
-            base.Initialize();
+            await base.InitializeAsync();
 
             options = Workflow.GetData<AssetClassificationOptions>(Workflow.WorkflowOptionsKey);
 
@@ -45,7 +44,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             // When the owner needs no picking and only returns are possible, this screen is the
             // last one, so the button reads Done.
-            if (OwnerFlagIsAlreadyKnown && options.ReturnsOnly)
+            if (OwnerFlagIsAlreadyKnown && options is DeliveryAssetClassificationOptions { ReturnsOnly: true })
             {
                 Adapter.SetNextLabelToDone();
             }
@@ -56,7 +55,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             // Passing the stored product code id lets the list preselect a code chosen earlier in
             // the workflow.
-            await searchableListComponent.Initialize(ItemSelected, productCodeIdToFind: ProductCode?.Id);
+            await searchableListComponent.Initialize(ItemSelected, selectedItemId: ProductCode?.Id);
         }
 
         private void InitializeOwnerFlag()
@@ -93,9 +92,9 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void ItemSelected(SearchItem item)
         {
-            // Search items carry either a bare ProductCode or a tuple whose first item is the
-            // ProductCode.
-            var productCode = item?.RawObject is ValueTuple<ProductCode, string> tuple ? tuple.Item1 : item?.RawObject?.CastAs<ProductCode>();
+            // Search items carry a product, or a (product, description) pair; the code is the
+            // product's.
+            var productCode = item?.RawObjectAsProductCode;
             // Checked before storing, but the code is stored even when it is not allowed, so
             // Continue alone blocks it.
             Adapter.CanContinue = IsSelectedProductCodeAllowed(productCode);
@@ -120,7 +119,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 return true;
             }
 
-            if (options.DisallowBulkTanks)
+            if (options is DeliveryAssetClassificationOptions { DisallowBulkTanks: true })
             {
                 Adapter.ShowToast(satisfiedBy.ErrorMessage);
                 return false;
