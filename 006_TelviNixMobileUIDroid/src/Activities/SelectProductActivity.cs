@@ -1,5 +1,4 @@
 using Android.App;
-using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 
@@ -11,13 +10,6 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 		protected override void OnCreate(Android.OS.Bundle bundle)
 		{
 			base.OnCreate(bundle);
-			// Adding a new asset picks its product code alone.
-			if (Workflow.WorkflowType == SecondaryWorkflowType.SecondaryAddNew)
-			{
-				SecondarySelectProductCodeController.Create(this);
-				return;
-			}
-
 			// Same as the maintenance picker, but driven by the general product controller.
 			SelectProductController.Create((ISelectProductAdapter)this);
 		}

@@ -55,6 +55,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // F. Choosing holders, locations, products and codes
             { MobileViews.SearchableList, new MobileViewConfig(null, typeof(SearchableListActivity)) },
             { MobileViews.SelectHolder, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectPrimaryHolderForCustomerAudit, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
             { MobileViews.SelectFotHolder, new MobileViewConfig(null, typeof(SelectFotHolderActivity)) },
             { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
             { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
@@ -62,9 +63,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
             { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
             { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },
-            { MobileViews.SecondarySelectProductCode, new MobileViewConfig(null, typeof(SelectProductActivity)) },
+            { MobileViews.SecondarySelectProductCode, new MobileViewConfig(null, typeof(SecondarySelectProductCodeActivity)) },
+            { MobileViews.SelectProduct, new MobileViewConfig(null, typeof(SelectProductActivity)) },
             { MobileViews.SelectReasonCode, new MobileViewConfig(null, typeof(SelectReasonCodeActivity)) },
             { MobileViews.SelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
+            { MobileViews.LocateSelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
 
             // G. Settings, sync, support and printers
         };

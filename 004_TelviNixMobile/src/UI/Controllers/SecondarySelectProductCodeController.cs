@@ -10,10 +10,10 @@ namespace TelviNix.Mobile.UI.Controllers;
 /// The product code step of adding a new asset in a secondary workflow: the chosen code is kept in
 /// the workflow's ProductCode data, which the later steps and the result read.
 /// </summary>
-public class SecondarySelectProductCodeController(ISelectProductAdapter adapter)
-    : BaseSecondaryWorkflowController<ISelectProductAdapter, SecondarySelectProductCodeController>(adapter)
+public class SecondarySelectProductCodeController(ISecondarySearchableListAdapter adapter)
+    : BaseSecondaryWorkflowController<ISecondarySearchableListAdapter, SecondarySelectProductCodeController>(adapter)
 {
-    private SelectOwnerFlagAndProductComponentController component;
+    private SearchableListComponentController searchableListComponent;
 
     private ProductCode ProductCode
     {
@@ -26,13 +26,13 @@ public class SecondarySelectProductCodeController(ISelectProductAdapter adapter)
         Adapter.AcceptBarcodeHardwareScans = BarcodeHardwareScanAcceptance.WhenPreferred;
         await base.InitializeAsync();
 
-        var options = new SelectOwnerFlagAndProductCodeOptions { ProductSearchOptions = SearchOptions.ActiveProductCodes(AppData.CurrentAction?.ActionId) };
-        component = new SelectOwnerFlagAndProductComponentController(Adapter.SelectOwnerFlagAndProductComponent, Adapter, options, ProductSelected, null);
-        await component.Initialize();
+        var options = SearchOptions.ActiveProductCodes(AppData.CurrentAction?.ActionId);
+        searchableListComponent = new SearchableListComponentController(Adapter.SearchableListComponent, Adapter, options);
+        await searchableListComponent.Initialize(ItemSelected, selectedItemId: ProductCode?.Id);
         Adapter.CanContinue = ValidateNext();
     }
 
-    private void ProductSelected(SearchItem item)
+    private void ItemSelected(SearchItem item)
     {
         ProductCode = item?.RawObjectAsProductCode;
         Adapter.CanContinue = ValidateNext();
@@ -40,7 +40,7 @@ public class SecondarySelectProductCodeController(ISelectProductAdapter adapter)
 
     protected override async Task HardwareScanReceived(string value, TagType tagType)
     {
-        await component.HardwareScanReceived(value, tagType);
+        await searchableListComponent.HardwareScanReceived(value, tagType);
     }
 
     protected override bool ValidateNext() => ProductCode?.IsValid == true;
