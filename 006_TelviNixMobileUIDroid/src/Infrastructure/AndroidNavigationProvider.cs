@@ -40,9 +40,15 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ExecutePrintJob, new MobileViewConfig(ShowFragment<ExecutePrintJobFragment>, null) },
 
             // A. Deliveries, orders and receipts
-            { MobileViews.DeliveryScan, new MobileViewConfig(DeliveryScanActivity.Open, null) },
+            { MobileViews.SelectOrder, new MobileViewConfig(null, typeof(SelectOrderActivity)) },
+            { MobileViews.DeliveryList, new MobileViewConfig(null, typeof(DeliveryListActivity)) },
+            { MobileViews.DeliveryConfirm, new MobileViewConfig(null, typeof(DeliveryConfirmActivity)) },
+            { MobileViews.DeliveryScan, new MobileViewConfig(null, typeof(DeliveryScanActivity)) },
             { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
             { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },
+            { MobileViews.CollectSignature, new MobileViewConfig(null, typeof(CollectSignatureActivity)) },
+            { MobileViews.PublishReceipt, new MobileViewConfig(null, typeof(PublishReceiptActivity)) },
+            { MobileViews.PublishEmailReceipt, new MobileViewConfig(null, typeof(PublishEmailReceiptActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
 
@@ -78,6 +84,19 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.LocateSelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
 
             // G. Settings, sync, support and printers
+            { MobileViews.ActionSync, new MobileViewConfig(ShowFragment<ActionSyncFragment>, null) },
+            { MobileViews.UnsyncedRecords, new MobileViewConfig(null, typeof(UnsyncedRecordsActivity)) },
+            { MobileViews.AppSettings, new MobileViewConfig(null, typeof(SettingsActivity)) },
+            { MobileViews.ConfigureLabelPrinter, new MobileViewConfig(null, typeof(ConfigureLabelPrinterActivity)) },
+            { MobileViews.ConfigureReceiptPrinter, new MobileViewConfig(null, typeof(ConfigureReceiptPrinterActivity)) },
+            { MobileViews.CollectTcpDeviceAddress, new MobileViewConfig(ShowFragment<CollectTcpDeviceInfoFragment>, null) },
+            { MobileViews.ScanPrinters, new MobileViewConfig(ShowFragment<DiscoverBluetoothDevicesFragment>, null) },
+            { MobileViews.SelectPrinter, new MobileViewConfig(null, typeof(SelectBluetoothDeviceActivity)) },
+            { MobileViews.UserSettings, new MobileViewConfig(null, typeof(UserSettingsActivity)) },
+            { MobileViews.DataWedgeSettings, new MobileViewConfig(null, typeof(DataWedgeSettingsActivity)) },
+            { MobileViews.RfidSettings, new MobileViewConfig(null, typeof(RfidSettingsActivity)) },
+            { MobileViews.CommitLog, new MobileViewConfig(null, typeof(CommitLogActivity)) },
+            { MobileViews.SendToSupport, new MobileViewConfig(ShowFragment<SendToSupportFragment>, null) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
