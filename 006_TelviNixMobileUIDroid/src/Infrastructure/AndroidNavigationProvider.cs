@@ -5,6 +5,7 @@ using AndroidX.Fragment.App;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
@@ -51,6 +52,17 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.PublishEmailReceipt, new MobileViewConfig(null, typeof(PublishEmailReceiptActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
+            { MobileViews.LoadTruckReviewItems, new MobileViewConfig(null, typeof(LoadTruckReviewItemsActivity)) },
+            { MobileViews.ReviewEnteredItems, new MobileViewConfig(null, typeof(ReviewEnteredItemsActivity)) },
+            { MobileViews.BranchTransferSendReviewItems, new MobileViewConfig(null, typeof(BranchTransferSendReviewItemsActivity)) },
+            { MobileViews.SortTripReviewItems, new MobileViewConfig(null, typeof(SortTripReviewItemsActivity)) },
+            { MobileViews.SelectProductForLoad, new MobileViewConfig(null, typeof(SelectProductForLoadActivity)) },
+            { MobileViews.SelectLineItem, new MobileViewConfig(null, typeof(SelectLineItemActivity)) },
+            { MobileViews.SelectUnitOfMeasure, new MobileViewConfig(null, typeof(SelectItemActivity<UnitOfMeasure>)) },
+            { MobileViews.TruckLoadInventoryDetails, new MobileViewConfig(null, typeof(TruckLoadInventoryDetailsActivity)) },
+            { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
+            { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
+            { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
 
@@ -65,8 +77,31 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
+            { MobileViews.CollectBarcodeAndSerial, new MobileViewConfig(null, typeof(CollectBarcodeAndSerialActivity)) },
+            { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },
+            { MobileViews.EnterKeyFields, new MobileViewConfig(null, typeof(EnterKeyFieldsActivity)) },
+            { MobileViews.AssetDetails, new MobileViewConfig(AssetDetailsActivity.Open, null) },
+            { MobileViews.AddNewEnterCustomAssetInfo, new MobileViewConfig(null, typeof(AddNewEnterCustomAssetInfoActivity)) },
+            { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
+            { MobileViews.ManualAssetEntryChooseAsset, new MobileViewConfig(null, typeof(ManualAssetEntryChooseAssetActivity)) },
+            { MobileViews.ManualAssetEntryEnterKeyFields, new MobileViewConfig(null, typeof(ManualAssetEntryEnterKeyFieldsActivity)) },
 
             // F. Choosing holders, locations, products and codes
+            { MobileViews.SearchableList, new MobileViewConfig(null, typeof(SearchableListActivity)) },
+            { MobileViews.SelectHolder, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectPrimaryHolderForCustomerAudit, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectFotHolder, new MobileViewConfig(null, typeof(SelectFotHolderActivity)) },
+            { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
+            { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
+            { MobileViews.SelectLocation, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
+            { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
+            { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
+            { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },
+            { MobileViews.SecondarySelectProductCode, new MobileViewConfig(null, typeof(SecondarySelectProductCodeActivity)) },
+            { MobileViews.SelectProduct, new MobileViewConfig(null, typeof(SelectProductActivity)) },
+            { MobileViews.SelectReasonCode, new MobileViewConfig(null, typeof(SelectReasonCodeActivity)) },
+            { MobileViews.SelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
+            { MobileViews.LocateSelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
 
             // G. Settings, sync, support and printers
             { MobileViews.ActionSync, new MobileViewConfig(ShowFragment<ActionSyncFragment>, null) },
@@ -239,6 +274,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
             var entry = Open(parent, workflow.CurrentView, options, data, workflow);
             Workflows.Add((workflow, entry, new List<Activity>()));
+            AppData.CurrentSecondaryWorkflow = workflow;
 
             var result = await entry.Result;
             return result is TResult typed ? typed : default;
@@ -254,6 +290,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             if (workflow.entry != null)
             {
                 Workflows.Remove(workflow);
+                AppData.CurrentSecondaryWorkflow = null;
                 workflow.entry.SetResult(result);
                 foreach (var screen in workflow.screens)
                 {
