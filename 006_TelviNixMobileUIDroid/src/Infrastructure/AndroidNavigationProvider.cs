@@ -47,6 +47,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // B. Trucks, trips, branch transfers and inventory
 
             // C. Fills, lots, labels, measurements and vendor receipts
+            { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
+            { MobileViews.SelectWorkOrder, new MobileViewConfig(null, typeof(SelectWorkOrderActivity)) },
+            { MobileViews.CollectMeasurement, new MobileViewConfig(ShowFragment<CollectMeasurementFragment>, null) },
+            { MobileViews.FillConfirmation, new MobileViewConfig(null, typeof(FillConfirmationActivity)) },
+            { MobileViews.SetExpirationDate, new MobileViewConfig(ShowFragment<SetExpirationDateFragment>, null) },
+            { MobileViews.VendorReceiveConfirmation, new MobileViewConfig(null, typeof(VendorReceiveConfirmationActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
 

@@ -23,13 +23,17 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
         {
             var inflater = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
             inflater.Inflate(Resource.Layout.searchable_row_component, this, true);
-            FindViewById<LinearLayout>(Resource.Id.searchable_row).Click += async (_, _) =>
+            EventHandler clicked = async (_, _) =>
             {
                 if (!disabled && rowClicked != null)
                 {
                     await rowClicked();
                 }
             };
+
+            // A tap on the component (as the screen names it) is a tap on its row.
+            FindViewById<LinearLayout>(Resource.Id.searchable_row).Click += clicked;
+            Click += clicked;
         }
 
         public string Label

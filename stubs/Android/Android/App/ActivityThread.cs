@@ -74,10 +74,11 @@ namespace Android.App
 
             if ((intent.Flags & ActivityFlags.ClearTop) != 0 && Stack.Any(r => r.Activity.GetType() == type))
             {
-                // Closes every screen above the existing one, which then gets the new intent.
+                // Closes every screen above the existing one, which then gets the new intent; the
+                // screens between them close without showing again.
                 while (CurrentActivity.GetType() != type)
                 {
-                    FinishNow(Stack[^1]);
+                    FinishNow(Stack[^1], resumeNext: Stack[^2].Activity.GetType() == type);
                 }
 
                 var existing = CurrentActivity;
@@ -125,7 +126,7 @@ namespace Android.App
             }
         });
 
-        private static void FinishNow(ActivityRecord record)
+        private static void FinishNow(ActivityRecord record, bool resumeNext = true)
         {
             var activity = record.Activity;
             var wasTop = CurrentActivity == activity;
@@ -143,7 +144,7 @@ namespace Android.App
             }
 
             var next = CurrentActivity;
-            if (wasTop && next != null && next.State != Activity.Lifecycle.Resumed)
+            if (wasTop && resumeNext && next != null && next.State != Activity.Lifecycle.Resumed)
             {
                 if (next.State == Activity.Lifecycle.Stopped)
                 {
