@@ -2,6 +2,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
@@ -22,12 +23,16 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            view.FindViewById<Button>(Resource.Id.collect_measurement_done).Click += async (_, _) =>
+            var done = view.FindViewById<Button>(Resource.Id.collect_measurement_done);
+            done.Text = LocalizableStrings.Ok;
+            done.Click += async (_, _) =>
             {
                 Done?.Invoke();
                 await DoneAsync.SafeInvokeAsync();
             };
-            view.FindViewById<Button>(Resource.Id.collect_measurement_cancel).Click += async (_, _) =>
+            var cancel = view.FindViewById<Button>(Resource.Id.collect_measurement_cancel);
+            cancel.Text = LocalizableStrings.ButtonCancel;
+            cancel.Click += async (_, _) =>
             {
                 Cancel?.Invoke();
                 await CancelAsync.SafeInvokeAsync();

@@ -27,8 +27,13 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.enter_assets);
             SetupActionBar(true);
-            EnterAssetsController.Create(this);
+            CreateController();
         }
+
+        /// <summary>
+        /// Screens of the same layout for another step's controller create theirs instead.
+        /// </summary>
+        protected virtual void CreateController() => EnterAssetsController.Create(this);
 
         private EnterAssetsComponent Component => FindViewById<EnterAssetsComponent>(Resource.Id.enter_assets_component);
 

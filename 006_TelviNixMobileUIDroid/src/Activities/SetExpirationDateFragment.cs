@@ -2,6 +2,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
@@ -21,8 +22,12 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            view.FindViewById<Button>(Resource.Id.expiration_date_done).Click += (_, _) => Done?.Invoke();
-            view.FindViewById<Button>(Resource.Id.expiration_date_cancel).Click += (_, _) => Cancel?.Invoke();
+            var done = view.FindViewById<Button>(Resource.Id.expiration_date_done);
+            done.Text = LocalizableStrings.Ok;
+            done.Click += (_, _) => Done?.Invoke();
+            var cancel = view.FindViewById<Button>(Resource.Id.expiration_date_cancel);
+            cancel.Text = LocalizableStrings.ButtonCancel;
+            cancel.Click += (_, _) => Cancel?.Invoke();
             SetExpirationDateController.Create(this, GetOptions<SetExpirationDateOptions>() ?? new SetExpirationDateOptions());
         }
 

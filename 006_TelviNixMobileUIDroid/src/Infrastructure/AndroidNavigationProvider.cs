@@ -53,6 +53,18 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.FillConfirmation, new MobileViewConfig(null, typeof(FillConfirmationActivity)) },
             { MobileViews.SetExpirationDate, new MobileViewConfig(ShowFragment<SetExpirationDateFragment>, null) },
             { MobileViews.VendorReceiveConfirmation, new MobileViewConfig(null, typeof(VendorReceiveConfirmationActivity)) },
+            { MobileViews.VendorReceiveEnterAssetsOnline, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsOnlineActivity)) },
+            { MobileViews.VendorReceiveEnterAssetsAndGenerateProductCode, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsAndGenerateProductCodeActivity)) },
+            { MobileViews.IdentifyLot, new MobileViewConfig(null, typeof(IdentifyLotActivity)) },
+            { MobileViews.PrintLotLabels, new MobileViewConfig(null, typeof(PrintLotLabelsActivity)) },
+            { MobileViews.SelectLotLabelReprintReason, new MobileViewConfig(null, typeof(SelectLotLabelReprintReasonActivity)) },
+            { MobileViews.IdentifyFillRecord, new MobileViewConfig(null, typeof(IdentifyFillRecordActivity)) },
+            { MobileViews.PrintAllLotLabels, new MobileViewConfig(null, typeof(PrintAllLotLabelsActivity)) },
+            { MobileViews.ViewZpl, new MobileViewConfig(null, typeof(ViewZplActivity)) },
+            { MobileViews.SelectProductLot, new MobileViewConfig(null, typeof(SelectProductLotActivity)) },
+            { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
+            { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
+            { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
 

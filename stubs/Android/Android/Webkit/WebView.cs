@@ -17,6 +17,17 @@ namespace Android.Webkit
             : base(context, attrs)
         {
         }
+
+        public void SetWebViewClient(WebViewClient client)
+        {
+        }
+
+        /// <summary>
+        /// Loads the page that the URL answers to the posted data; the host loads none.
+        /// </summary>
+        public void PostUrl(string url, byte[] postData)
+        {
+        }
     }
 
     public partial class WebViewClient : Java.Lang.Object

@@ -46,7 +46,7 @@ public class SetExpirationDateAssetEntryProcessor : IAssetEntryProcessor
 		adapter.PlaySound(Sound.SelectionNeeded);
 		vibrationProvider.VibrateSelectionNeeded();
 		ExpirationDateResult expirationDateResult = await navigationProvider.ShowModalAsync<ExpirationDateResult>(adapter, MobileViews.SetExpirationDate, SetExpirationDateOptions.From(assetEntry.ExpDate), null, false);
-		if (!expirationDateResult.WasUpdated)
+		if (expirationDateResult?.WasUpdated != true)
 		{
 			return false;
 		}

@@ -158,6 +158,8 @@ namespace Android.Content.Res
 
         public int GetColor(int id, Theme theme) => ParseColor(Resolve(Value(id).Value));
 
+        public string GetString(int id) => Resolve(Value(id).Value);
+
         public float GetDimension(int id) => ParseDimension(Resolve(Value(id).Value));
 
         public int GetDimensionPixelSize(int id)
