@@ -30,9 +30,8 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
                     await rowClicked();
                 }
             };
-
-            // A tap on the component (as the screen names it) is a tap on its row.
             FindViewById<LinearLayout>(Resource.Id.searchable_row).Click += clicked;
+            // A screen with several rows has each tapped by the row's own id.
             Click += clicked;
         }
 
