@@ -74,16 +74,17 @@ namespace Android.App
 
             if ((intent.Flags & ActivityFlags.ClearTop) != 0 && Stack.Any(r => r.Activity.GetType() == type))
             {
-                // Closes every screen above the existing one, which then gets the new intent; the
-                // screens between them close without showing again.
+                // Closes every screen above the existing one (none of them comes back to the front on
+                // the way), which then gets the new intent and is resumed.
                 while (CurrentActivity.GetType() != type)
                 {
-                    FinishNow(Stack[^1], resumeNext: Stack[^2].Activity.GetType() == type);
+                    FinishNow(Stack[^1], resumeNext: false);
                 }
 
                 var existing = CurrentActivity;
                 existing.Intent = intent;
                 existing.PerformNewIntent(intent);
+                ResumeTop();
                 return;
             }
 
@@ -143,17 +144,9 @@ namespace Android.App
                 record.Caller.PerformActivityResult(record.RequestCode, Result.Canceled, null);
             }
 
-            var next = CurrentActivity;
-            if (wasTop && resumeNext && next != null && next.State != Activity.Lifecycle.Resumed)
+            if (wasTop && resumeNext)
             {
-                if (next.State == Activity.Lifecycle.Stopped)
-                {
-                    next.PerformStart();
-                    Application?.Dispatch(c => c.OnActivityStarted(next));
-                }
-
-                next.PerformResume();
-                Application?.Dispatch(c => c.OnActivityResumed(next));
+                ResumeTop();
             }
 
             if (activity.State is Activity.Lifecycle.Paused or Activity.Lifecycle.Started)
@@ -169,6 +162,25 @@ namespace Android.App
             }
 
             Receivers.RemoveAll(r => r.owner == activity);
+        }
+
+        /// <summary>
+        /// The screen on top comes to the front again.
+        /// </summary>
+        private static void ResumeTop()
+        {
+            var next = CurrentActivity;
+            if (next != null && next.State != Activity.Lifecycle.Resumed)
+            {
+                if (next.State == Activity.Lifecycle.Stopped)
+                {
+                    next.PerformStart();
+                    Application?.Dispatch(c => c.OnActivityStarted(next));
+                }
+
+                next.PerformResume();
+                Application?.Dispatch(c => c.OnActivityResumed(next));
+            }
         }
 
         /// <summary>
