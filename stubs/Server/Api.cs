@@ -4,8 +4,11 @@
 using System.Security.Cryptography;
 using Microsoft.AspNetCore.Http;
 using ServiceStack.Text;
+using TelviNix.Mobile.Data.Tables;
+using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.RestApi.Interface.Models.References;
+using ProductCodeTable = TelviNix.Mobile.Data.Tables.Live.ProductCodeTable;
 
 namespace TelviNix.Server;
 
@@ -137,7 +140,25 @@ public sealed partial class Api
 
     private LocationReference LocationReference(int id)
     {
-        var location = Store.Locations.FirstOrDefault(l => l.Id == id);
+        var location = Location(id);
         return new LocationReference { TId = id, MId = location?.Str, Name = location?.Name };
+    }
+
+    internal static ApiException NotFound(string what, object key) => new(404, "NotFound", $"No {what} {key}.");
+
+    internal HolderTable Holder(int id) => id > 0 ? Store.Holders.FirstOrDefault(h => h.Id == id) : null;
+
+    internal LocationTable Location(int id) => Store.Locations.FirstOrDefault(l => l.Id == id);
+
+    internal ProductCodeTable ProductCode(int id) => Store.ProductCodes.FirstOrDefault(p => p.Id == id);
+
+    internal AssetTable Asset(int id) => Store.Assets.FirstOrDefault(a => a.Id == id) ?? throw NotFound("asset", id);
+
+    internal string Action(int id) => Store.MobileActions.FirstOrDefault(a => a.TId == id)?.Name;
+
+    internal ProductCodeReference ProductCodeReference(int id)
+    {
+        var productCode = ProductCode(id);
+        return new ProductCodeReference { TId = id, MId = productCode?.Name, Name = productCode?.Description };
     }
 }

@@ -26,6 +26,7 @@ public sealed class Store
     public List<Lot> Lots { get; set; } = new();
     public List<Record> Records { get; set; } = new();
     public List<AssetEvent> History { get; set; } = new();
+    public List<AssetDetail> AssetDetails { get; set; } = new();
 
     /// <summary>The next id given to something the server creates (an asset, a record, an order ...).</summary>
     public int NextId { get; set; } = 100000;
@@ -47,6 +48,9 @@ public sealed class Store
     public List<UnitOfMeasureTable> UnitOfMeasures { get; set; } = new();
     public List<OrderItemOwnerFlagTable> OrderItemOwnerFlags { get; set; } = new();
     public List<CustomAssetInfoTypeTable> CustomAssetInfoTypes { get; set; } = new();
+    public List<CustomAssetInfoOptionTable> CustomAssetInfoOptions { get; set; } = new();
+    public List<ActionToCustomAssetInfoOptionsTable> ActionToCustomAssetInfoOptions { get; set; } = new();
+    public List<CustomInfoTypeTable> CustomInfoTypes { get; set; } = new();
     public List<RackTable> Racks { get; set; } = new();
     public List<LocaleTable> Locales { get; set; } = new();
     public List<AssetTable> Assets { get; set; } = new();
@@ -176,6 +180,27 @@ public sealed class Record
     public object Request { get; set; }
 }
 
+/// <summary>What the server knows of an asset beyond its row in the app's Assets table.</summary>
+public sealed class AssetDetail
+{
+    public int AssetId { get; set; }
+    public string ReservedForOrderNumber { get; set; }
+    public List<string> Notes { get; set; } = new();
+    public List<string> Alerts { get; set; } = new();
+
+    /// <summary>Custom asset property values by property type id.</summary>
+    public Dictionary<int, string> Properties { get; set; } = new();
+
+    public bool IsContainer { get; set; }
+
+    /// <summary>The container asset that holds this asset.</summary>
+    public int? ContainerAssetId { get; set; }
+
+    public bool HasBeenFilled { get; set; }
+
+    public DateTime Since { get; set; } = DateTime.UtcNow;
+}
+
 /// <summary>One line of an asset's history: a record that moved it.</summary>
 public sealed class AssetEvent
 {
@@ -186,5 +211,7 @@ public sealed class AssetEvent
     public DateTime Date { get; set; }
     public int? LocationId { get; set; }
     public int? HolderId { get; set; }
+    public int? OriginLocationId { get; set; }
+    public int? OriginHolderId { get; set; }
     public string Invoice { get; set; }
 }
