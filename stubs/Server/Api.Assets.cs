@@ -29,11 +29,11 @@ public sealed partial class Api
 
     /// <summary>A pack's assets are those its container holds.</summary>
     public AssetQueryResult Handle(AssetsByTagForUnmakePack request) =>
-        Query(AssetsByTag(request.Tag).Where(a => Detail(a).IsContainer), true);
+        Query(AssetsByTag(request.Tag).Where(a => Container(a) != null), true);
 
     /// <summary>An asset may join a pack of the product code when it is not in a container already.</summary>
     public AssetQueryResult Handle(AssetsByTagForAddToPack request) =>
-        Query(AssetsByTag(request.Tag).Where(a => Detail(a).ContainerAssetId == null && a.ProductCodeId != request.PackProductCodeId), false);
+        Query(AssetsByTag(request.Tag).Where(a => ParentContainer(a) == null && a.ProductCodeId != request.PackProductCodeId), false);
 
     public AssetsByTagPreviouslyUsedValidationResult Handle(AssetsByTagPreviouslyUsedValidation request) =>
         new() { PreviouslyUsed = AssetsByTag(request.Tag).Any() };
@@ -206,8 +206,8 @@ public sealed partial class Api
         var holder = Holder(asset.HolderId);
         var owner = Holder(asset.OwnerHolderId ?? 0);
         var ownership = Store.Ownerships.FirstOrDefault(o => o.Id == asset.OwnershipId);
-        var children = Store.AssetDetails.Where(d => d.ContainerAssetId == asset.Id).Select(d => Store.Assets.First(a => a.Id == d.AssetId)).ToList();
-        var container = detail.ContainerAssetId.HasValue ? Store.Assets.FirstOrDefault(a => a.Id == detail.ContainerAssetId) : null;
+        var containerRow = Container(asset);
+        var parent = ParentContainer(asset);
         return new AssetResult
         {
             TId = asset.Id,
@@ -217,8 +217,8 @@ public sealed partial class Api
             UseStateTId = asset.UseStateId,
             UseState = Store.UseStates.FirstOrDefault(u => u.Id == asset.UseStateId)?.ClientGivenName,
             HasNeverBeenFilled = !detail.HasBeenFilled,
-            IsContainer = detail.IsContainer,
-            ContainerTId = detail.IsContainer ? asset.Id : null,
+            IsContainer = containerRow != null,
+            ContainerTId = containerRow?.Id,
             ProductCode = ProductCodeReference(asset.ProductCodeId),
             AssetType = assetType == null ? null : new AssetTypeReference { TId = assetType.Id, MId = assetType.Name, Name = assetType.Name },
             AssetGroup = group == null ? null : new AssetGroupReference { TId = group.Id, MId = group.Name },
@@ -246,8 +246,17 @@ public sealed partial class Api
                 Name = Store.CustomAssetInfoTypes.FirstOrDefault(t => t.Id == p.Key)?.Name,
                 Value = p.Value
             }).ToList(),
-            ChildItems = withChildren && detail.IsContainer ? new AssetResultChildItems { Assets = children.Select(c => AssetResult(c, false)).ToList() } : null,
-            ParentContainerAsset = container == null ? null : new AssetResultParentContainer { TId = container.Id, Tag = container.TrackNum, SerialNumber = container.CrossRef }
+            ChildItems = withChildren && containerRow != null
+                ? new AssetResultChildItems
+                {
+                    Assets = ContainedAssets(containerRow).Select(c => AssetResult(c, false)).ToList(),
+                    NotScannedAssets = Store.ContainerNonHolderNSAssets.Where(n => n.ContainerId == containerRow.Id)
+                        .Select(n => new AssetResultChildItemWithQuantity { ProductCodeTId = n.ProductCodeId, ProductCodeName = ProductCode(n.ProductCodeId)?.Name, Quantity = n.OriginalQuantity - n.DeliveredQuantity }).ToList(),
+                    HardGoods = ContainerState(containerRow).HardGoods
+                        .Select(h => new AssetResultChildHardGood { ProductCodeTId = h.ProductCodeId, ProductCodeName = HardGoodName(h.ProductCodeId), Quantity = h.Quantity }).ToList()
+                }
+                : null,
+            ParentContainerAsset = parent == null ? null : new AssetResultParentContainer { TId = parent.Id, Tag = parent.TrackNum, SerialNumber = parent.CrossRef }
         };
     }
 

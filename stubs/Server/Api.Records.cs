@@ -25,7 +25,8 @@ public sealed partial class Api
         [typeof(CreateReplaceBarcodeRecord)] = 10033, [typeof(CreateRemoveLotRecord)] = 10032, [typeof(CreateReserveRecord)] = 10034,
         [typeof(CreateSortAssetsRecord)] = 10041, [typeof(CreateCondemnAssetsRecord)] = 10019, [typeof(CreateCustomerAuditRecord)] = 10021,
         [typeof(MoveAssetsByFOTRequest)] = 10027, [typeof(CreateLocateRecordByTId)] = 10025, [typeof(CreateComplaintRecord)] = 118,
-        [typeof(CreateVendorReceiveRecord)] = 10044, [typeof(CreateSendMultipleAssetsToMaintenanceRecord)] = 102, [typeof(CreateAnalysisRecord)] = 10016
+        [typeof(CreateVendorReceiveRecord)] = 10044, [typeof(CreateSendMultipleAssetsToMaintenanceRecord)] = 102, [typeof(CreateAnalysisRecord)] = 10016,
+        [typeof(TruckLoad)] = 55, [typeof(TruckUnload)] = 56
     };
 
     /// <summary>Ships to the customer, returns to the truck (or the branch the delivery left from); the order is delivered.</summary>
@@ -72,6 +73,12 @@ public sealed partial class Api
         foreach (var container in request.Containers)
         {
             Detail(Asset(container.AssetId)).HasBeenFilled = true;
+        }
+
+        foreach (var filled in request.WorkOrders)
+        {
+            var workOrder = Store.WorkOrders.FirstOrDefault(w => w.OrderNumber == filled.WorkOrderNumber) ?? throw NotFound("work order", filled.WorkOrderNumber);
+            workOrder.FilledQuantity += (request.Assets?.Tagged ?? []).Select(FindAsset).Count(a => filled.ProductCodeTId == null || a.ProductCodeId == filled.ProductCodeTId);
         }
 
         return Response<RecordResponse>(record);
@@ -271,7 +278,7 @@ public sealed partial class Api
             RecordId = record,
             ActionId = action,
             ActionName = Action(action),
-            Date = (request as IRecordCreationRequest)?.UserEntryEndDate ?? DateTime.UtcNow,
+            Date = (request as IRecordCreationRequest)?.UserEntryEndDate is { } end && end != default ? end : DateTime.UtcNow,
             LocationId = holder == null ? locationId : null,
             HolderId = holder?.Id,
             OriginLocationId = asset.HolderId > 0 ? null : asset.LocationId,
@@ -322,7 +329,10 @@ public sealed partial class Api
             asset.OwnershipId = entered.Ownership?.TId ?? asset.OwnershipId;
             asset.OwnerHolderId = entered.OwnerHolderId ?? asset.OwnerHolderId;
             SetProperties(asset, entered.CustomProperties);
-            Detail(asset).IsContainer |= container;
+            if (container && Container(asset) == null)
+            {
+                Store.Containers.Add(new ContainerTable { Id = Store.NewId(), AssetId = asset.Id });
+            }
             if (entered.OldAssetTIdToMerge is { } old && old != asset.Id)
             {
                 Store.Assets.RemoveAll(a => a.Id == old);

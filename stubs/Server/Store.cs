@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using ServiceStack.Text;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
+using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Models;
 using UserType = TelviNix.RestApi.Interface.Models.UserType;
 using MaintenanceOrderTable = TelviNix.Mobile.Data.Tables.Live.MaintenanceOrderTable;
@@ -17,13 +18,25 @@ public sealed class Store
 {
     private string file;
 
+    /// <summary>The data folder, where the store and the uploaded photos are kept.</summary>
+    [IgnoreDataMember]
+    public string DataDirectory => Path.GetDirectoryName(file);
+
     // What only the server knows.
     public List<User> Users { get; set; } = new();
     public List<Session> Sessions { get; set; } = new();
     public DeviceConfig DeviceConfig { get; set; } = new();
     public List<MobileActionEntry> MobileActions { get; set; } = new();
     public List<Trip> Trips { get; set; } = new();
+    public List<BranchTransfer> BranchTransfers { get; set; } = new();
+    public List<TruckLoadEntry> TruckLoads { get; set; } = new();
+    public List<string> PendingOrderNumbers { get; set; } = new();
     public List<Lot> Lots { get; set; } = new();
+    public List<RackState> RackStates { get; set; } = new();
+    public List<ContainerState> ContainerStates { get; set; } = new();
+    public List<FulfilledItem> Fulfilled { get; set; } = new();
+    public List<GuideNumber> GuideNumbers { get; set; } = new();
+    public List<WorkOrder> WorkOrders { get; set; } = new();
     public List<Record> Records { get; set; } = new();
     public List<AssetEvent> History { get; set; } = new();
     public List<AssetDetail> AssetDetails { get; set; } = new();
@@ -59,6 +72,11 @@ public sealed class Store
     public List<OrderHardGoodItemTable> OrderHardGoodItems { get; set; } = new();
     public List<MaintenanceOrderTable> MaintenanceOrders { get; set; } = new();
     public List<CustomInfoTable> CustomInfo { get; set; } = new();
+    public List<ContainerTable> Containers { get; set; } = new();
+    public List<ContainerAssetTable> ContainerAssets { get; set; } = new();
+    public List<ContainerNonHolderNSAssetTable> ContainerNonHolderNSAssets { get; set; } = new();
+    public List<MaterialCodesTable> MaterialCodes { get; set; } = new();
+    public List<RecordCorrelationTable> RecordCorrelations { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)
@@ -136,6 +154,7 @@ public sealed class MobileActionEntry
 /// </summary>
 public sealed class Trip
 {
+    public int Id { get; set; }
     public string TripNumber { get; set; }
     public int LocationId { get; set; }
     public int TruckId { get; set; }
@@ -146,6 +165,43 @@ public sealed class Trip
     public List<PickedItem> PickedHardGoods { get; set; } = new();
 }
 
+/// <summary>
+/// A transfer of products from one branch to another on a trip: what it asks for, what was loaded for it, whether
+/// it was sent and received.
+/// </summary>
+public sealed class BranchTransfer
+{
+    public int Id { get; set; }
+    public string OrderNumber { get; set; }
+    public string TripNumber { get; set; }
+    public int FromLocationId { get; set; }
+    public int ToLocationId { get; set; }
+    public List<PickedItem> Items { get; set; } = new();
+    public List<PickedItem> HardGoods { get; set; } = new();
+    public List<int> AssetIds { get; set; } = new();
+    public List<PickedItem> LoadedNotScanned { get; set; } = new();
+    public List<PickedItem> LoadedHardGoods { get; set; } = new();
+    public bool Sent { get; set; }
+    public bool Received { get; set; }
+}
+
+/// <summary>A load, unload or amendment of a truck: the assets, not scanned products and hard goods it counted.</summary>
+public sealed class TruckLoadEntry
+{
+    public int RecordId { get; set; }
+    public int TruckId { get; set; }
+    public int LocationId { get; set; }
+    public int UserId { get; set; }
+    public DateTime Date { get; set; }
+    public string TripNumber { get; set; }
+    public bool IsUnload { get; set; }
+    public bool IsAmend { get; set; }
+    public List<int> AssetIds { get; set; } = new();
+    public List<PickedItem> NotScanned { get; set; } = new();
+    public List<PickedItem> HardGoods { get; set; } = new();
+}
+
+/// <summary>A quantity of a product code (or hard good), by lot when it has one.</summary>
 public sealed class PickedItem
 {
     public int ProductCodeId { get; set; }
@@ -153,18 +209,89 @@ public sealed class PickedItem
     public string LotNumber { get; set; }
 }
 
-/// <summary>A product lot (what a fill draws from) or a fill ramp lot, open or closed, and whether a fill used it.</summary>
+/// <summary>
+/// A product lot, or a fill ramp lot opened on a rack under a product lot: open or closed, whether a fill used it
+/// (and for which assets), and how many of its labels were printed.
+/// </summary>
 public sealed class Lot
 {
+    public int Id { get; set; }
     public string LotNumber { get; set; }
+    public string ParentLotNumber { get; set; }
     public int LocationId { get; set; }
     public int? ProductCodeId { get; set; }
+    public int? AssetFamilyId { get; set; }
     public int? RackId { get; set; }
     public bool IsRampLot { get; set; }
     public bool IsOpen { get; set; } = true;
     public bool InUse { get; set; }
     public DateTime? ExpirationDate { get; set; }
+    public string CreatedBy { get; set; }
+    public DateTime Created { get; set; } = DateTime.UtcNow;
+    public int PrintedLabels { get; set; }
     public List<int> AssetIds { get; set; } = new();
+}
+
+/// <summary>A container being sorted: the hard goods put in it, and the materials recorded for it by action.</summary>
+public sealed class ContainerState
+{
+    public int ContainerId { get; set; }
+    public int? SortActionId { get; set; }
+    public List<PickedItem> HardGoods { get; set; } = new();
+    public List<ContainerMaterialEntry> Materials { get; set; } = new();
+}
+
+public sealed class ContainerMaterialEntry
+{
+    public int ActionId { get; set; }
+    public int MaterialCodeId { get; set; }
+    public string LotNumber { get; set; }
+}
+
+/// <summary>A service item or hard good that a maintenance record fulfilled on a work order.</summary>
+public sealed class FulfilledItem
+{
+    public string OrderNumber { get; set; }
+    public int? ServiceProductCodeId { get; set; }
+    public int? HardGoodProductCodeId { get; set; }
+    public int? OwnerFlagId { get; set; }
+    public decimal? LineNumber { get; set; }
+    public decimal Quantity { get; set; }
+}
+
+/// <summary>The electronic guide number issued for the returns of an order.</summary>
+public sealed class GuideNumber
+{
+    public string TripNumber { get; set; }
+    public string OrderNumber { get; set; }
+    public string Number { get; set; }
+}
+
+/// <summary>Who has a fill rack reserved, and the fill paused on it.</summary>
+public sealed class RackState
+{
+    public int RackId { get; set; }
+    public string Rack { get; set; }
+    public int? ReservedByUserId { get; set; }
+    public int? AssetFamilyId { get; set; }
+    public string PausedFillData { get; set; }
+    public int? PausedByUserId { get; set; }
+    public DateTime? PauseTime { get; set; }
+}
+
+/// <summary>A fill work order of a location: how many of a product code to fill, and how many fills have filled.</summary>
+public sealed class WorkOrder
+{
+    public int Id { get; set; }
+    public string OrderNumber { get; set; }
+    public int LocationId { get; set; }
+    public int ProductCodeId { get; set; }
+    public int? AssetFamilyId { get; set; }
+    public int OrderedQuantity { get; set; }
+    public int FilledQuantity { get; set; }
+    public int Priority { get; set; }
+    public string LotNumber { get; set; }
+    public string PlannedFulfillmentDate { get; set; }
 }
 
 /// <summary>A request that the app posted, kept as it came (its type and JSON).</summary>
@@ -175,9 +302,6 @@ public sealed class Record
     public int UserId { get; set; }
     public DateTime Received { get; set; }
     public string Json { get; set; }
-
-    [IgnoreDataMember]
-    public object Request { get; set; }
 }
 
 /// <summary>What the server knows of an asset beyond its row in the app's Assets table.</summary>
@@ -190,11 +314,6 @@ public sealed class AssetDetail
 
     /// <summary>Custom asset property values by property type id.</summary>
     public Dictionary<int, string> Properties { get; set; } = new();
-
-    public bool IsContainer { get; set; }
-
-    /// <summary>The container asset that holds this asset.</summary>
-    public int? ContainerAssetId { get; set; }
 
     public bool HasBeenFilled { get; set; }
 
