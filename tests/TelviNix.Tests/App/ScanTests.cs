@@ -3,6 +3,10 @@ using Android.Content;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.UI.Controllers.Search;
 using TelviNix.Mobile.UI.Droid.Activities;
 using TelviNix.Mobile.UI.Droid.Receivers;
 using TelviNix.Tests.Support;
@@ -17,10 +21,12 @@ namespace TelviNix.Tests.App;
 public class ScanTests : IDisposable
 {
     private readonly AndroidApp app;
+    private readonly AppServer server;
 
-    public ScanTests(AndroidApp app)
+    public ScanTests(AndroidApp app, AppServer server)
     {
         this.app = app;
+        this.server = server;
     }
 
     private static IPreferencesManager Preferences => IoC.Resolve<IPreferencesManager>();
@@ -28,6 +34,8 @@ public class ScanTests : IDisposable
     public void Dispose()
     {
         Preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
+        Preferences.PreferredScanMethod = null;
+        Preferences.AuthenticationSession = null;
     }
 
     /// <summary>
@@ -64,5 +72,25 @@ public class ScanTests : IDisposable
 
         Assert.Equal(received, arrived);
         Assert.Equal(preferredAfter, Preferences.BarcodeHardwareScannerType);
+    }
+
+    /// <summary>
+    /// A screen's controller says which scans it accepts as it initializes, after the screen resumed: the device's
+    /// scan reaches a screen that takes them when the app prefers the scanner (here it selects the scanned code).
+    /// </summary>
+    [Fact]
+    public void TheDevicesScanReachesAScreenThatTakesScansWhenPreferred()
+    {
+        app.SignIn(server);
+        Preferences.PreferredScanMethod = "hardware";
+        Preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+        var home = (BaseActivity)ActivityThread.CurrentActivity;
+        app.Run(() => IoC.Resolve<INavigationProvider>().ShowModalAsync<SelectItemResult<ProductCode>>(
+            home, MobileViews.SelectItem, SearchOptions.FromProductCodeSearchType(ProductSearchTypes.AllProductCodes)));
+
+        Assert.True(app.Scan("AR50"));
+
+        Assert.Contains("1. AR50 | Argon 50 l", app.Screen);
+        Assert.Contains("menu: [Done]", app.Screen);
     }
 }
