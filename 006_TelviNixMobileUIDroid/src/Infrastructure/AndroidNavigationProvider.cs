@@ -96,6 +96,19 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SendToSupport, new MobileViewConfig(ShowFragment<SendToSupportFragment>, null) },
         };
 
+        /// <summary>
+        /// Steps that several actions share whose screen is the current action's own (the screen that
+        /// implements the adapter its controller for that step expects), by action type.
+        /// </summary>
+        private static readonly Dictionary<(MobileViews View, Type Action), Type> ActionScreens = new Dictionary<(MobileViews, Type), Type>
+        {
+            // B. Trucks, trips, branch transfers and inventory
+            { (MobileViews.EnterAssets, typeof(LoadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+        };
+
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
             new List<(SecondaryWorkflow, NavigationData, List<Activity>)>();
 
@@ -130,7 +143,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 return entry;
             }
 
-            var activityType = config?.ActivityType ?? SelectItemActivityFor(to, resultType)
+            var activityType = ActionScreens.GetValueOrDefault((to, AppData.CurrentAction?.GetType())) ?? config?.ActivityType ?? SelectItemActivityFor(to, resultType)
                 ?? throw new InvalidOperationException($"The app has no screen for {to}.");
             var intent = new Intent(activity, activityType);
             intent.PutExtra(NavigationData.Key, key);

@@ -33,6 +33,9 @@ namespace TelviNix.Mobile.UI.Actions
             // The location always starts as the default location of the signed-in session. Derived
             // actions can overwrite it later.
             SetActionData(ActionDataType.Location, locationRepository.GetLocation(sessionManager.AuthenticationSession.DefaultLocationTId));
+            // The truck starts as the one the home drawer shows (the inventory location, else the
+            // session's truck).
+            Truck ??= sessionManager.AuthenticationSession.InventoryLocation?.ConvertToTruck() ?? sessionManager.AuthenticationSession.Truck;
         }
 
         #endregion
