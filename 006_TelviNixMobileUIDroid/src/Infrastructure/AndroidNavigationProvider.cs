@@ -63,6 +63,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
             { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
             { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.SortTripItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.LoadTruckSelectTrip, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.UnloadTripTruckSelectTruck, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
+            { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
+            { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
 
