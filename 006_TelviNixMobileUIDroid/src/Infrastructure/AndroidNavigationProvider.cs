@@ -83,8 +83,31 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
+            { MobileViews.CollectBarcodeAndSerial, new MobileViewConfig(null, typeof(CollectBarcodeAndSerialActivity)) },
+            { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },
+            { MobileViews.EnterKeyFields, new MobileViewConfig(null, typeof(EnterKeyFieldsActivity)) },
+            { MobileViews.AssetDetails, new MobileViewConfig(AssetDetailsActivity.Open, null) },
+            { MobileViews.AddNewEnterCustomAssetInfo, new MobileViewConfig(null, typeof(AddNewEnterCustomAssetInfoActivity)) },
+            { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
+            { MobileViews.ManualAssetEntryChooseAsset, new MobileViewConfig(null, typeof(ManualAssetEntryChooseAssetActivity)) },
+            { MobileViews.ManualAssetEntryEnterKeyFields, new MobileViewConfig(null, typeof(ManualAssetEntryEnterKeyFieldsActivity)) },
 
             // F. Choosing holders, locations, products and codes
+            { MobileViews.SearchableList, new MobileViewConfig(null, typeof(SearchableListActivity)) },
+            { MobileViews.SelectHolder, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectPrimaryHolderForCustomerAudit, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectFotHolder, new MobileViewConfig(null, typeof(SelectFotHolderActivity)) },
+            { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
+            { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
+            { MobileViews.SelectLocation, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
+            { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
+            { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
+            { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },
+            { MobileViews.SecondarySelectProductCode, new MobileViewConfig(null, typeof(SecondarySelectProductCodeActivity)) },
+            { MobileViews.SelectProduct, new MobileViewConfig(null, typeof(SelectProductActivity)) },
+            { MobileViews.SelectReasonCode, new MobileViewConfig(null, typeof(SelectReasonCodeActivity)) },
+            { MobileViews.SelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
+            { MobileViews.LocateSelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
 
             // G. Settings, sync, support and printers
             { MobileViews.ActionSync, new MobileViewConfig(ShowFragment<ActionSyncFragment>, null) },
@@ -270,6 +293,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
             var entry = Open(parent, workflow.CurrentView, options, data, workflow);
             Workflows.Add((workflow, entry, new List<Activity>()));
+            AppData.CurrentSecondaryWorkflow = workflow;
 
             var result = await entry.Result;
             return result is TResult typed ? typed : default;
@@ -285,6 +309,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             if (workflow.entry != null)
             {
                 Workflows.Remove(workflow);
+                AppData.CurrentSecondaryWorkflow = null;
                 workflow.entry.SetResult(result);
                 foreach (var screen in workflow.screens)
                 {
