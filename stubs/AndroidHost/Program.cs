@@ -3,11 +3,17 @@
 // starts the launcher activity, then passes the user's input from standard input to the screen and
 // prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name> [n]
 // (row n of a list, item n of a drop-down), scan <text> (the device's scanner, see DataWedge), menu
-// <title>, dialog <button text>, back, wait (lets background work and timers run), quit.
+// <title>, dialog <button text>, back, wait (lets background work and timers run), sleep <minutes>
+// (the device left alone: due alarms and background work run), push <JSON object> (a push message
+// with that data), notification <action> (an action of a notification showing), quit.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
 using TelviNix.Mobile.UI.Droid.Host;
+
+// A label printer on the network, for the label printer settings (its address is entered there).
+using var labelPrinter = new TelviNix.Devices.NetworkPrinterStandIn();
+Console.WriteLine($"label printer at {labelPrinter.IpAddress} port {labelPrinter.Port}");
 
 var app = new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 ActivityThread.BindApplication(app);
@@ -44,7 +50,10 @@ while ((line = Console.ReadLine()) != null)
             "dialog" when rest.Length > 0 => ActivityThread.PressDialogButton(rest) ? null : $"no button {rest} in a dialog",
             "back" => Run(ActivityThread.Back),
             "wait" => Run(ActivityThread.Wait),
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, back, wait, quit"),
+            "sleep" when int.TryParse(rest, out var minutes) => Run(() => ActivityThread.PassTime(TimeSpan.FromMinutes(minutes))),
+            "push" when rest.Length > 0 => Firebase.Messaging.FirebaseMessaging.Deliver(System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(rest)) ? null : "no messaging service",
+            "notification" when rest.Length > 0 => ActivityThread.PressNotificationAction(rest) ? null : $"no notification action {rest}",
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, back, wait, sleep <minutes>, push <JSON object>, notification <action>, quit"),
         };
         if (missed != null)
         {

@@ -1,7 +1,9 @@
 // Stand-in for Firebase (Xamarin.Firebase.Messaging). Firebase needs Google Play services, which the
 // host lacks: the app initialises, but asking for a messaging token fails as on a device without Play
-// services, and no message ever arrives.
+// services. A push message that the host delivers (FirebaseMessaging.Deliver) reaches the app's
+// messaging service as Firebase hands it on.
 using System.Collections.Generic;
+using Android.App;
 using Android.Content;
 using Android.Gms.Tasks;
 using Task = Android.Gms.Tasks.Task;
@@ -33,10 +35,34 @@ namespace Firebase.Messaging
         public Task GetToken() => new CompletedTask(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
 
         public Task DeleteToken() => new CompletedTask(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
+
+        /// <summary>
+        /// A push message with this data arrives: the app's messaging service (the one whose intent
+        /// filter takes com.google.firebase.MESSAGING_EVENT) is started and handed it off the main
+        /// thread. False when the app has no such service.
+        /// </summary>
+        public static bool Deliver(IDictionary<string, string> data)
+        {
+            var service = ActivityThread.Application.GetType().Assembly.GetTypes().FirstOrDefault(t => typeof(FirebaseMessagingService).IsAssignableFrom(t)
+                && t.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>().Any(f => f.Actions.Contains("com.google.firebase.MESSAGING_EVENT")));
+            if (service == null)
+            {
+                return false;
+            }
+
+            ActivityThread.RunInBackground(() =>
+            {
+                var instance = (FirebaseMessagingService)Activator.CreateInstance(service);
+                instance.OnCreate();
+                instance.OnMessageReceived(new RemoteMessage(new Dictionary<string, string>(data)));
+                instance.OnDestroy();
+            });
+            return true;
+        }
     }
 
     /// <summary>
-    /// Base of the service that receives push messages; the host delivers none.
+    /// Base of the service that receives push messages.
     /// </summary>
     public abstract partial class FirebaseMessagingService : Android.App.Service
     {

@@ -11,6 +11,8 @@ namespace AndroidX.Core.App
     {
         public partial class Builder : Java.Lang.Object
         {
+            private readonly Notification notification = new Notification();
+
             public Builder(Context context, string channelId)
             {
             }
@@ -29,15 +31,27 @@ namespace AndroidX.Core.App
 
             public Builder SetTicker(string tickerText) => this;
 
-            public Builder SetContentTitle(string title) => this;
+            public Builder SetContentTitle(string title)
+            {
+                notification.Title = title;
+                return this;
+            }
 
-            public Builder SetContentText(string text) => this;
+            public Builder SetContentText(string text)
+            {
+                notification.Text = text;
+                return this;
+            }
 
             public Builder SetContentIntent(PendingIntent intent) => this;
 
-            public Builder AddAction(int icon, string title, PendingIntent intent) => this;
+            public Builder AddAction(int icon, string title, PendingIntent intent)
+            {
+                notification.Actions.Add((title, intent));
+                return this;
+            }
 
-            public Notification Build() => new Notification();
+            public Notification Build() => notification;
         }
     }
 
@@ -55,7 +69,7 @@ namespace AndroidX.Core.App
         public static void EnqueueWork(Context context, Java.Lang.Class cls, int jobId, Intent work)
         {
             var service = (JobIntentService)Activator.CreateInstance(cls.ManagedType);
-            System.Threading.Tasks.Task.Run(() =>
+            ActivityThread.RunInBackground(() =>
             {
                 service.OnCreate();
                 service.OnHandleWork(work);

@@ -1,6 +1,10 @@
-// Stand-in for AndroidX.Work: WorkManager takes the unique periodic work the app enqueues, but the
-// host runs no background jobs. Worker and its result types are the base of the app's workers.
+// Stand-in for AndroidX.Work: WorkManager keeps the unique periodic work the app enqueues and runs
+// it when it comes due on the device's clock (ActivityThread.PassTime): a new worker of the request's
+// type does its work on a background thread. Worker and its result types are the base of the app's
+// workers.
+using Android.App;
 using Android.Content;
+using Android.OS;
 using Android.Runtime;
 using Java.Util.Concurrent;
 
@@ -16,10 +20,24 @@ namespace AndroidX.Work
 
         public static WorkManager GetInstance(Context context) => instance ??= new WorkManager();
 
-        public Operation EnqueueUniquePeriodicWork(string uniqueWorkName, ExistingPeriodicWorkPolicy existingPeriodicWorkPolicy, PeriodicWorkRequest periodicWork) =>
-            new Operation();
+        /// <summary>
+        /// Replaces the work of that name (the app's policy here is Update).
+        /// </summary>
+        public Operation EnqueueUniquePeriodicWork(string uniqueWorkName, ExistingPeriodicWorkPolicy existingPeriodicWorkPolicy, PeriodicWorkRequest periodicWork)
+        {
+            ActivityThread.Schedule(Key(uniqueWorkName), SystemClock.ElapsedRealtime() + periodicWork.InitialDelayMillis, periodicWork.IntervalMillis,
+                () => ActivityThread.RunInBackground(() =>
+                    ((Worker)Activator.CreateInstance(periodicWork.WorkerType, Android.App.Application.Context, new WorkerParameters())).DoWork()));
+            return new Operation();
+        }
 
-        public Operation CancelUniqueWork(string uniqueWorkName) => new Operation();
+        public Operation CancelUniqueWork(string uniqueWorkName)
+        {
+            ActivityThread.Unschedule(Key(uniqueWorkName));
+            return new Operation();
+        }
+
+        private static string Key(string uniqueWorkName) => "work:" + uniqueWorkName;
     }
 
     /// <summary>
@@ -48,18 +66,36 @@ namespace AndroidX.Work
         {
         }
 
+        internal Type WorkerType { get; private set; }
+
+        internal long IntervalMillis { get; private set; }
+
+        internal long InitialDelayMillis { get; private set; }
+
         public sealed partial class Builder : Java.Lang.Object
         {
+            private readonly PeriodicWorkRequest request = new PeriodicWorkRequest();
+
             private Builder()
             {
             }
 
             public static Builder From<TWorker>(long repeatInterval, TimeUnit repeatIntervalTimeUnit)
-                where TWorker : ListenableWorker => new Builder();
+                where TWorker : ListenableWorker
+            {
+                var builder = new Builder();
+                builder.request.WorkerType = typeof(TWorker);
+                builder.request.IntervalMillis = repeatIntervalTimeUnit.ToMillis(repeatInterval);
+                return builder;
+            }
 
-            public Builder SetInitialDelay(long duration, TimeUnit timeUnit) => this;
+            public Builder SetInitialDelay(long duration, TimeUnit timeUnit)
+            {
+                request.InitialDelayMillis = timeUnit.ToMillis(duration);
+                return this;
+            }
 
-            public WorkRequest Build() => new PeriodicWorkRequest();
+            public WorkRequest Build() => request;
         }
     }
 

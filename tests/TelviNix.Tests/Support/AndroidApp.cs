@@ -97,6 +97,21 @@ public sealed class AndroidApp : IDisposable
     public void Wait() => Run(ActivityThread.Wait);
 
     /// <summary>
+    /// Leaves the device alone for this long: the alarms and background work that come due run.
+    /// </summary>
+    public void Sleep(TimeSpan time) => Run(() => ActivityThread.PassTime(time));
+
+    /// <summary>
+    /// A push message with this data arrives.
+    /// </summary>
+    public bool Push(IDictionary<string, string> data) => Run(() => Firebase.Messaging.FirebaseMessaging.Deliver(data));
+
+    /// <summary>
+    /// Presses an action of a notification showing.
+    /// </summary>
+    public bool Notification(string action) => Run(() => ActivityThread.PressNotificationAction(action));
+
+    /// <summary>
     /// Ends the app as the system ends its process (its dialogs and screens close) and starts it
     /// again on the same data: a new TelviNixApp is bound.
     /// </summary>

@@ -1,8 +1,8 @@
 // Stand-in for the user's side of the Android host: the launcher that starts the app, the touch
 // screen and keyboard that reach a view (found by its id name, as in R.id), a list's row, a menu item
 // or a dialog's button, and the screen itself, read back as text (its title and menu, the shown views'
-// texts, lists' numbered rows, dialogs and new toasts). A host program or a test drives the app with
-// these after BindApplication.
+// texts, lists' numbered rows, dialogs, the notifications showing and new toasts). A host program or
+// a test drives the app with these after BindApplication.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -45,7 +45,7 @@ namespace Android.App
             {
                 Looper.MainLooper.RunUntilIdle(idleMillis);
             }
-            while (Dialog.Showing.LastOrDefault() is { } top && IsProgress(top) && SystemClock.UptimeMillis() < until);
+            while ((BackgroundWorkRunning || Dialog.Showing.LastOrDefault() is { } top && IsProgress(top)) && SystemClock.UptimeMillis() < until);
         }
 
         /// <summary>
@@ -179,6 +179,16 @@ namespace Android.App
         }
 
         /// <summary>
+        /// Presses the action with this title of a notification showing. False when none has it.
+        /// </summary>
+        public static bool PressNotificationAction(string title)
+        {
+            var action = NotificationManager.Notifications.SelectMany(n => n.Actions).FirstOrDefault(a => string.Equals(a.Title, title, StringComparison.OrdinalIgnoreCase));
+            action.Intent?.Send();
+            return action.Intent != null;
+        }
+
+        /// <summary>
         /// The back key: it cancels the top dialog, or else goes to the current screen.
         /// </summary>
         public static void Back()
@@ -226,6 +236,11 @@ namespace Android.App
                 {
                     DescribeViews(dialog.ContentView, text);
                 }
+            }
+
+            foreach (var notification in NotificationManager.Notifications)
+            {
+                text.AppendLine("  notification: " + notification.Title + ": " + notification.Text + string.Concat(notification.Actions.Select(a => " [" + a.Title + "]")));
             }
 
             var toasts = Toast.Shown;

@@ -235,6 +235,15 @@ namespace Android.App
         /// </summary>
         public static int SendBroadcast(Intent intent)
         {
+            // An intent for a receiver class of the app (as the manifest declares it) goes to a new
+            // instance of that receiver.
+            if (intent.ComponentType != null && typeof(BroadcastReceiver).IsAssignableFrom(intent.ComponentType))
+            {
+                var declared = (BroadcastReceiver)Activator.CreateInstance(intent.ComponentType);
+                Post(() => declared.OnReceive(Application, new Intent(intent)));
+                return 1;
+            }
+
             List<(Context owner, BroadcastReceiver receiver, IntentFilter filter)> matching;
             lock (Receivers)
             {

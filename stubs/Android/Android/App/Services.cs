@@ -1,6 +1,8 @@
 // Stand-in for the Android system services the app posts work to: AlarmManager, PendingIntent,
-// NotificationManager, NotificationChannel and Service. The host has no alarm clock and no
-// notification shade: alarms never fire and notifications are shown nowhere.
+// NotificationManager, NotificationChannel and Service. An alarm sends its PendingIntent when its time
+// comes on the device's clock (ActivityThread.PassTime); the notifications showing are kept, and the
+// host prints them with their actions, which the user can press.
+using System.Collections.Generic;
 using Android.Content;
 using Android.OS;
 
@@ -8,13 +10,14 @@ namespace Android.App
 {
     public partial class AlarmManager : Java.Lang.Object
     {
-        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation)
-        {
-        }
+        /// <summary>
+        /// The alarm goes off at triggerAtMillis of SystemClock.ElapsedRealtime, then every interval;
+        /// it replaces an alarm set with an equal PendingIntent.
+        /// </summary>
+        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) =>
+            ActivityThread.Schedule(operation, triggerAtMillis, intervalMillis, operation.Send);
 
-        public void Cancel(PendingIntent operation)
-        {
-        }
+        public void Cancel(PendingIntent operation) => ActivityThread.Unschedule(operation);
     }
 
     public enum AlarmType
@@ -30,27 +33,80 @@ namespace Android.App
     }
 
     /// <summary>
-    /// An intent to be sent later for the app.
+    /// An intent to be sent later for the app: it starts an activity or is broadcast. Two are equal
+    /// when they do the same with the same request code and an intent for the same action and
+    /// component, as the system compares them.
     /// </summary>
     public sealed partial class PendingIntent : Java.Lang.Object
     {
-        private PendingIntent()
+        private readonly bool broadcast;
+        private readonly int requestCode;
+        private readonly Intent intent;
+
+        private PendingIntent(bool broadcast, int requestCode, Intent intent)
         {
+            this.broadcast = broadcast;
+            this.requestCode = requestCode;
+            this.intent = new Intent(intent);
         }
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(false, requestCode, intent);
 
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(true, requestCode, intent);
+
+        public void Send()
+        {
+            if (broadcast)
+            {
+                ActivityThread.SendBroadcast(intent);
+            }
+            else
+            {
+                Post(() => Application.Context.StartActivity(new Intent(intent)));
+            }
+        }
+
+        private static void Post(Action action) => ActivityThread.Post(action);
+
+        public override bool Equals(object obj) => obj is PendingIntent other && other.broadcast == broadcast && other.requestCode == requestCode
+            && other.intent.Action == intent.Action && other.intent.ComponentType == intent.ComponentType;
+
+        public override int GetHashCode() => HashCode.Combine(broadcast, requestCode, intent.Action, intent.ComponentType);
     }
 
     public partial class NotificationManager : Java.Lang.Object
     {
+        private static readonly Dictionary<int, Notification> Showing = new Dictionary<int, Notification>();
+
+        /// <summary>
+        /// The notifications showing, in the order they were posted.
+        /// </summary>
+        internal static IReadOnlyList<Notification> Notifications
+        {
+            get
+            {
+                lock (Showing)
+                {
+                    return Showing.Values.ToList();
+                }
+            }
+        }
+
         public void Notify(int id, Notification notification)
         {
+            lock (Showing)
+            {
+                Showing.Remove(id);
+                Showing[id] = notification;
+            }
         }
 
         public void Cancel(int id)
         {
+            lock (Showing)
+            {
+                Showing.Remove(id);
+            }
         }
 
         public void CreateNotificationChannel(NotificationChannel channel)
@@ -73,10 +129,15 @@ namespace Android.App
     }
 
     /// <summary>
-    /// A notification, as NotificationCompat.Builder made it.
+    /// A notification, as NotificationCompat.Builder made it: its title, text and actions.
     /// </summary>
     public partial class Notification : Java.Lang.Object
     {
+        internal string Title { get; set; }
+
+        internal string Text { get; set; }
+
+        internal List<(string Title, PendingIntent Intent)> Actions { get; } = new List<(string, PendingIntent)>();
     }
 
     /// <summary>

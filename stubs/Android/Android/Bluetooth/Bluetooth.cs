@@ -1,6 +1,7 @@
-// Stand-in for Android.Bluetooth. The host has a Bluetooth adapter that is switched off and finds no
-// devices: discovery does not start, a remote device can be named by address but a socket to it fails
-// to connect, and a GATT connection never reports a state change.
+// Stand-in for Android.Bluetooth. The host's Bluetooth adapter is switched on, with one device in
+// range: a printer (BluetoothPrinterStandIn), which discovery finds and which keeps the bytes sent to
+// it. A socket to any other address fails to connect, and a GATT connection never reports a state
+// change.
 using System.Collections.Generic;
 using System.IO;
 using Android.Content;
@@ -19,16 +20,29 @@ namespace Android.Bluetooth
         public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
         public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
 
-        public bool IsEnabled => false;
+        public bool IsEnabled => true;
 
-        public bool IsDiscovering => false;
+        public bool IsDiscovering { get; private set; }
 
         /// <summary>
-        /// Discovery needs the adapter switched on, so it does not start.
+        /// Broadcasts that discovery started, that the printer in range was found, and that it
+        /// finished.
         /// </summary>
-        public bool StartDiscovery() => false;
+        public bool StartDiscovery()
+        {
+            IsDiscovering = true;
+            Android.App.ActivityThread.SendBroadcast(new Intent(ActionDiscoveryStarted));
+            Android.App.ActivityThread.SendBroadcast(new Intent(BluetoothDevice.ActionFound).PutExtra(BluetoothDevice.ExtraDevice, new BluetoothDevice(BluetoothPrinterStandIn.Address)));
+            Android.App.ActivityThread.SendBroadcast(new Intent(ActionDiscoveryFinished));
+            return true;
+        }
 
-        public bool CancelDiscovery() => false;
+        public bool CancelDiscovery()
+        {
+            var wasDiscovering = IsDiscovering;
+            IsDiscovering = false;
+            return wasDiscovering;
+        }
 
         public Android.Bluetooth.LE.BluetoothLeScanner BluetoothLeScanner => null;
 
@@ -64,11 +78,11 @@ namespace Android.Bluetooth
         public string Address { get; }
 
         /// <summary>
-        /// Null: the device was never seen, so it has reported no name.
+        /// The printer's name; null for another device, which was never seen and reported none.
         /// </summary>
-        public string Name => null;
+        public string Name => Address == BluetoothPrinterStandIn.Address ? BluetoothPrinterStandIn.Name : null;
 
-        public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket();
+        public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(Address);
 
         /// <summary>
         /// Returns the connection object; the device is out of reach, so it never connects.
@@ -78,22 +92,49 @@ namespace Android.Bluetooth
 
     public partial class BluetoothSocket : Java.Lang.Object
     {
-        internal BluetoothSocket()
+        private readonly string address;
+
+        internal BluetoothSocket(string address)
         {
+            this.address = address;
         }
 
         public bool IsConnected { get; private set; }
 
-        public Stream InputStream => throw new Java.IO.IOException("socket not connected");
+        /// <summary>
+        /// The printer sends nothing back.
+        /// </summary>
+        public Stream InputStream => IsConnected ? Stream.Null : throw new Java.IO.IOException("socket not connected");
 
-        public Stream OutputStream => throw new Java.IO.IOException("socket not connected");
+        public Stream OutputStream => IsConnected ? BluetoothPrinterStandIn.Input : throw new Java.IO.IOException("socket not connected");
 
         /// <summary>
-        /// The adapter is off and the device out of reach, so the connection fails as on a device.
+        /// Connects to the printer in range; any other device is out of reach, so the connection
+        /// fails as on a device.
         /// </summary>
-        public void Connect() => throw new Java.IO.IOException("read failed, socket might closed or timeout, read ret: -1");
+        public void Connect() => IsConnected = address == BluetoothPrinterStandIn.Address
+            ? true
+            : throw new Java.IO.IOException("read failed, socket might closed or timeout, read ret: -1");
 
         public void Close() => IsConnected = false;
+    }
+
+    /// <summary>
+    /// The printer in the host's Bluetooth range: it keeps every byte sent to it.
+    /// </summary>
+    public static partial class BluetoothPrinterStandIn
+    {
+        public const string Name = "Printer";
+        public const string Address = "00:11:22:33:44:55";
+
+        private static readonly MemoryStream Paper = new MemoryStream();
+
+        internal static Stream Input => Paper;
+
+        /// <summary>
+        /// The bytes received so far.
+        /// </summary>
+        public static byte[] Received => Paper.ToArray();
     }
 
     public partial class BluetoothGatt : Java.Lang.Object

@@ -123,6 +123,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
         public Intent PutExtra(string name, Java.IO.ISerializable value) => Put(name, value);
+        public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 
         public string GetStringExtra(string name) => extras?.GetValue(name) as string;
         public int GetIntExtra(string name, int defaultValue) => extras?.GetValue(name) is int value ? value : defaultValue;

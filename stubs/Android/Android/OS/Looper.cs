@@ -156,9 +156,15 @@ namespace Android.OS
     public static partial class SystemClock
     {
         private static readonly System.Diagnostics.Stopwatch Clock = System.Diagnostics.Stopwatch.StartNew();
+        private static long passed;
 
         public static long UptimeMillis() => Clock.ElapsedMilliseconds;
 
-        public static long ElapsedRealtime() => System.Environment.TickCount64;
+        /// <summary>
+        /// Time since boot, including the time the host let pass (ActivityThread.PassTime).
+        /// </summary>
+        public static long ElapsedRealtime() => System.Environment.TickCount64 + Interlocked.Read(ref passed);
+
+        internal static void Pass(long millis) => Interlocked.Add(ref passed, millis);
     }
 }

@@ -138,12 +138,17 @@ namespace Java.Util.Concurrent
 {
     public sealed partial class TimeUnit : Java.Lang.Object
     {
-        private TimeUnit()
+        private readonly long millis;
+
+        private TimeUnit(long millis)
         {
+            this.millis = millis;
         }
 
-        public static TimeUnit Seconds { get; } = new TimeUnit();
+        public static TimeUnit Seconds { get; } = new TimeUnit(1000);
 
-        public static TimeUnit Minutes { get; } = new TimeUnit();
+        public static TimeUnit Minutes { get; } = new TimeUnit(60 * 1000);
+
+        public long ToMillis(long duration) => duration * millis;
     }
 }
