@@ -13,7 +13,7 @@ namespace TelviNix.Tests.Support;
 /// process-wide).
 /// </summary>
 [CollectionDefinition(Name, DisableParallelization = true)]
-public class AndroidAppCollection : ICollectionFixture<AndroidApp>
+public class AndroidAppCollection : ICollectionFixture<AndroidApp>, ICollectionFixture<AppServer>
 {
     public const string Name = "Android app";
 }
@@ -88,6 +88,11 @@ public sealed class AndroidApp : IDisposable
     /// Presses the button or picks the item with this text in the top dialog; false when it has none.
     /// </summary>
     public bool Dialog(string text) => Run(() => ActivityThread.PressDialogButton(text));
+
+    /// <summary>
+    /// Draws a stroke on the shown signature pad with this id name; false when there is none.
+    /// </summary>
+    public bool Sign(string idName) => Run(() => ActivityThread.Sign(idName));
 
     public void Back() => Run(ActivityThread.Back);
 
