@@ -3,7 +3,8 @@
 // starts the launcher activity, then passes the user's input from standard input to the screen and
 // prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name> [n]
 // (row n of a list, item n of a drop-down), scan <text> (the device's scanner, see DataWedge), menu
-// <title>, dialog <button text>, sign <id_name> (a stroke on a signature pad), back, wait (lets
+// <title>, dialog <button text>, sign <id_name> (a stroke on a signature pad), longpress (a long press
+// on the screen's background, which opens the debug menu in secret mode), back, wait (lets
 // background work and timers run), sleep <minutes> (the device left alone: due alarms and background
 // work run), push <JSON object> (a push message with that data), notification <action> (an action of
 // a notification showing), quit.
@@ -50,12 +51,13 @@ while ((line = Console.ReadLine()) != null)
             "menu" when rest.Length > 0 => ActivityThread.SelectMenuItem(rest) ? null : $"no enabled menu item {rest}",
             "dialog" when rest.Length > 0 => ActivityThread.PressDialogButton(rest) ? null : $"no button {rest} in a dialog",
             "sign" when arguments.Length == 1 => ActivityThread.Sign(arguments[0]) ? null : $"no enabled view {arguments[0]}",
+            "longpress" => ActivityThread.LongPress() ? null : "no long press taken",
             "back" => Run(ActivityThread.Back),
             "wait" => Run(ActivityThread.Wait),
             "sleep" when int.TryParse(rest, out var minutes) => Run(() => ActivityThread.PassTime(TimeSpan.FromMinutes(minutes))),
             "push" when rest.Length > 0 => Firebase.Messaging.FirebaseMessaging.Deliver(System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(rest)) ? null : "no messaging service",
             "notification" when rest.Length > 0 => ActivityThread.PressNotificationAction(rest) ? null : $"no notification action {rest}",
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, back, wait, sleep <minutes>, push <JSON object>, notification <action>, quit"),
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, longpress, back, wait, sleep <minutes>, push <JSON object>, notification <action>, quit"),
         };
         if (missed != null)
         {

@@ -65,6 +65,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             PreferencesManager = IoC.Resolve<IPreferencesManager>();
             NavigationProvider = IoC.Resolve<INavigationProvider>();
             ActivityValid = true;
+            // A long press on the screen opens the controller's debug menu.
+            Window.DecorView.LongClick += (_, _) => OnLongPress?.Invoke();
         }
 
         /// <summary>

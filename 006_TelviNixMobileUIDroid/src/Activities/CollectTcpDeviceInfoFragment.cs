@@ -1,6 +1,7 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
@@ -23,7 +24,9 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             var options = GetOptions<CollectTcpDeviceInfoOptions>() ?? new CollectTcpDeviceInfoOptions();
             ViewTitle = options.Title;
             view.FindViewById<Button>(Resource.Id.tcp_device_done).Click += (_, _) => Done?.Invoke();
-            view.FindViewById<Button>(Resource.Id.tcp_device_cancel).Click += (_, _) => Cancel?.Invoke();
+            var cancel = view.FindViewById<Button>(Resource.Id.tcp_device_cancel);
+            cancel.Text = LocalizableStrings.Cancel;
+            cancel.Click += (_, _) => Cancel?.Invoke();
             CollectTcpDeviceInfoController.Create(this, options);
         }
 

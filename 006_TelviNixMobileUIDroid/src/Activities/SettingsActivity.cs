@@ -165,7 +165,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         /// <summary>
         /// The options' texts in a list; picking one hands its value on.
         /// </summary>
-        public void ShowListPrompt(string title, (string value, string display)[] options, Action<string> onItemSelected)
+        public void ShowListPrompt(string title, (string display, string value)[] options, Action<string> onItemSelected)
         {
             new AlertDialog.Builder(this)
                 .SetTitle(title)

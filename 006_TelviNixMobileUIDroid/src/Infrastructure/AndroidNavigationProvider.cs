@@ -215,18 +215,18 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         }
 
         /// <summary>
-        /// Signs out: every screen closes and the login screen opens.
+        /// Signs out: the session ends on the device (SessionManager), every screen closes and the
+        /// login screen opens.
         /// </summary>
-        public Task Logout(IControllerOptions options = null)
+        public async Task Logout(IControllerOptions options = null)
         {
+            await IoC.Resolve<SessionManager>().Logout();
             var activity = ActivityThread.CurrentActivity;
             Open((IAdapter)activity, MobileViews.Login, options, null, null);
             foreach (var screen in ActivityThread.Activities.Where(a => a != activity))
             {
                 screen.Finish();
             }
-
-            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Devices;
 
 #nullable enable
 namespace TelviNix.Mobile.UI.Droid.Infrastructure;
@@ -19,6 +20,13 @@ public class AndroidPermissionService : IPermissionService
 
     public PermissionStatus CheckBluetoothScanPermissionStatus()
     {
+        // An unknown device type skips the platform permission check and counts as granted, as
+        // GeolocationService does.
+        if (DeviceInfo.DeviceType == DeviceType.Unknown)
+        {
+            return PermissionStatus.Granted;
+        }
+
         // Below API 31 Bluetooth scanning is gated by location permission, so that is what gets
         // checked.
         if (!OperatingSystem.IsAndroidVersionAtLeast(31))

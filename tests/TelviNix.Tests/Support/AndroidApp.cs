@@ -102,6 +102,11 @@ public sealed class AndroidApp : IDisposable
     public void Wait() => Run(ActivityThread.Wait);
 
     /// <summary>
+    /// A long press on the screen's background; false when the screen takes none.
+    /// </summary>
+    public bool LongPress() => Run(ActivityThread.LongPress);
+
+    /// <summary>
     /// Leaves the device alone for this long: the alarms and background work that come due run.
     /// </summary>
     public void Sleep(TimeSpan time) => Run(() => ActivityThread.PassTime(time));

@@ -201,6 +201,11 @@ namespace Android.App
         }
 
         /// <summary>
+        /// A long press on the screen's background. False when it takes none.
+        /// </summary>
+        public static bool LongPress() => CurrentActivity?.Window.DecorView.PerformLongClick() == true;
+
+        /// <summary>
         /// Presses the action with this title of a notification showing. False when none has it.
         /// </summary>
         public static bool PressNotificationAction(string title)

@@ -138,6 +138,16 @@ namespace Android.Views
             return handlers != null;
         }
 
+        /// <summary>
+        /// Raises LongClick as a long press on the view does; returns whether a handler took it.
+        /// </summary>
+        public virtual bool PerformLongClick()
+        {
+            var args = new LongClickEventArgs(true);
+            LongClick?.Invoke(this, args);
+            return LongClick != null && args.Handled;
+        }
+
         public virtual bool HasFocus => focused;
 
         public bool RequestFocus()
