@@ -5,6 +5,7 @@ using AndroidX.Fragment.App;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
@@ -51,8 +52,37 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.PublishEmailReceipt, new MobileViewConfig(null, typeof(PublishEmailReceiptActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
+            { MobileViews.LoadTruckReviewItems, new MobileViewConfig(null, typeof(LoadTruckReviewItemsActivity)) },
+            { MobileViews.ReviewEnteredItems, new MobileViewConfig(null, typeof(ReviewEnteredItemsActivity)) },
+            { MobileViews.BranchTransferSendReviewItems, new MobileViewConfig(null, typeof(BranchTransferSendReviewItemsActivity)) },
+            { MobileViews.SortTripReviewItems, new MobileViewConfig(null, typeof(SortTripReviewItemsActivity)) },
+            { MobileViews.SelectProductForLoad, new MobileViewConfig(null, typeof(SelectProductForLoadActivity)) },
+            { MobileViews.SelectLineItem, new MobileViewConfig(null, typeof(SelectLineItemActivity)) },
+            { MobileViews.SelectUnitOfMeasure, new MobileViewConfig(null, typeof(SelectItemActivity<UnitOfMeasure>)) },
+            { MobileViews.TruckLoadInventoryDetails, new MobileViewConfig(null, typeof(TruckLoadInventoryDetailsActivity)) },
+            { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
+            { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
+            { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
+            { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
+            { MobileViews.SelectWorkOrder, new MobileViewConfig(null, typeof(SelectWorkOrderActivity)) },
+            { MobileViews.CollectMeasurement, new MobileViewConfig(ShowFragment<CollectMeasurementFragment>, null) },
+            { MobileViews.FillConfirmation, new MobileViewConfig(null, typeof(FillConfirmationActivity)) },
+            { MobileViews.SetExpirationDate, new MobileViewConfig(ShowFragment<SetExpirationDateFragment>, null) },
+            { MobileViews.VendorReceiveConfirmation, new MobileViewConfig(null, typeof(VendorReceiveConfirmationActivity)) },
+            { MobileViews.VendorReceiveEnterAssetsOnline, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsOnlineActivity)) },
+            { MobileViews.VendorReceiveEnterAssetsAndGenerateProductCode, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsAndGenerateProductCodeActivity)) },
+            { MobileViews.IdentifyLot, new MobileViewConfig(null, typeof(IdentifyLotActivity)) },
+            { MobileViews.PrintLotLabels, new MobileViewConfig(null, typeof(PrintLotLabelsActivity)) },
+            { MobileViews.SelectLotLabelReprintReason, new MobileViewConfig(null, typeof(SelectLotLabelReprintReasonActivity)) },
+            { MobileViews.IdentifyFillRecord, new MobileViewConfig(null, typeof(IdentifyFillRecordActivity)) },
+            { MobileViews.PrintAllLotLabels, new MobileViewConfig(null, typeof(PrintAllLotLabelsActivity)) },
+            { MobileViews.ViewZpl, new MobileViewConfig(null, typeof(ViewZplActivity)) },
+            { MobileViews.SelectProductLot, new MobileViewConfig(null, typeof(SelectProductLotActivity)) },
+            { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
+            { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
+            { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
 
@@ -65,8 +95,31 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
+            { MobileViews.CollectBarcodeAndSerial, new MobileViewConfig(null, typeof(CollectBarcodeAndSerialActivity)) },
+            { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },
+            { MobileViews.EnterKeyFields, new MobileViewConfig(null, typeof(EnterKeyFieldsActivity)) },
+            { MobileViews.AssetDetails, new MobileViewConfig(AssetDetailsActivity.Open, null) },
+            { MobileViews.AddNewEnterCustomAssetInfo, new MobileViewConfig(null, typeof(AddNewEnterCustomAssetInfoActivity)) },
+            { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
+            { MobileViews.ManualAssetEntryChooseAsset, new MobileViewConfig(null, typeof(ManualAssetEntryChooseAssetActivity)) },
+            { MobileViews.ManualAssetEntryEnterKeyFields, new MobileViewConfig(null, typeof(ManualAssetEntryEnterKeyFieldsActivity)) },
 
             // F. Choosing holders, locations, products and codes
+            { MobileViews.SearchableList, new MobileViewConfig(null, typeof(SearchableListActivity)) },
+            { MobileViews.SelectHolder, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectPrimaryHolderForCustomerAudit, new MobileViewConfig(null, typeof(SelectHolderActivity)) },
+            { MobileViews.SelectFotHolder, new MobileViewConfig(null, typeof(SelectFotHolderActivity)) },
+            { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
+            { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
+            { MobileViews.SelectLocation, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
+            { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
+            { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
+            { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },
+            { MobileViews.SecondarySelectProductCode, new MobileViewConfig(null, typeof(SecondarySelectProductCodeActivity)) },
+            { MobileViews.SelectProduct, new MobileViewConfig(null, typeof(SelectProductActivity)) },
+            { MobileViews.SelectReasonCode, new MobileViewConfig(null, typeof(SelectReasonCodeActivity)) },
+            { MobileViews.SelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
+            { MobileViews.LocateSelectUseState, new MobileViewConfig(null, typeof(SelectUseStateActivity)) },
 
             // G. Settings, sync, support and printers
             { MobileViews.ActionSync, new MobileViewConfig(ShowFragment<ActionSyncFragment>, null) },
@@ -239,6 +292,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
             var entry = Open(parent, workflow.CurrentView, options, data, workflow);
             Workflows.Add((workflow, entry, new List<Activity>()));
+            AppData.CurrentSecondaryWorkflow = workflow;
 
             var result = await entry.Result;
             return result is TResult typed ? typed : default;
@@ -254,6 +308,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             if (workflow.entry != null)
             {
                 Workflows.Remove(workflow);
+                AppData.CurrentSecondaryWorkflow = null;
                 workflow.entry.SetResult(result);
                 foreach (var screen in workflow.screens)
                 {
