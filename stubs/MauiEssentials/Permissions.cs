@@ -1,7 +1,7 @@
 // Stand-in for the Android implementation of MAUI Essentials' Permissions, which the net10.0
 // Microsoft.Maui.Essentials package lacks (there every check throws): a permission's status is the
 // Android host's for the runtime permissions that it needs, and the host grants none of them (it has no
-// location, microphone or Bluetooth, and no system dialog to ask the user with); one that needs no
+// location or microphone, and no system dialog to ask the user with); one that needs no
 // runtime permission is granted, as on Android. The parts that check permissions (004, 006) compile this
 // file, so that it takes the place of the package's class there; this project leaves it out.
 namespace Microsoft.Maui.ApplicationModel
