@@ -15,12 +15,10 @@ namespace TelviNix.Server;
 public sealed partial class Api
 {
     private static readonly TimeSpan TokenLifetime = TimeSpan.FromHours(12);
-    private readonly string hostname;
 
-    public Api(Store store, string hostname)
+    public Api(Store store)
     {
         Store = store;
-        this.hostname = hostname;
     }
 
     public Store Store { get; }

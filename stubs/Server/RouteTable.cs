@@ -74,10 +74,12 @@ internal sealed class RouteTable
 
             await Write(context.Response, 200, result);
         }
-        catch (Exception ex) when ((ex as TargetInvocationException)?.InnerException is ApiException || ex is ApiException)
+        catch (Exception ex)
         {
-            var error = ex as ApiException ?? (ApiException)ex.InnerException;
-            await Write(context.Response, error.Status, new ErrorResponse { ResponseStatus = new ResponseStatus { ErrorCode = error.Code, Message = error.Message } });
+            // A refusal has its own status and code; anything else is the server's fault, with its message.
+            var error = (ex as TargetInvocationException)?.InnerException ?? ex;
+            var refusal = error as ApiException ?? new ApiException(500, error.GetType().Name, error.Message);
+            await Write(context.Response, refusal.Status, new ErrorResponse { ResponseStatus = new ResponseStatus { ErrorCode = refusal.Code, Message = refusal.Message } });
         }
     }
 

@@ -9,6 +9,8 @@ using System.Security.Cryptography.X509Certificates;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace TelviNix.Server;
@@ -61,9 +63,10 @@ public sealed class TelviNixServer : IDisposable
         var certificate = CreateCertificate();
         File.WriteAllText(Path.Combine(dataDirectory, "localhost.crt"), certificate.ExportCertificatePem());
 
-        var api = new Api(Store.Load(Path.Combine(ProjectDirectory, "seed.json"), dataDirectory), $"localhost:{port}");
+        var api = new Api(Store.Load(Path.Combine(ProjectDirectory, "seed.json"), dataDirectory));
         var builder = WebApplication.CreateSlimBuilder();
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
+        builder.Services.AddSingleton<IHostLifetime, ProcessLifetime>();
         builder.WebHost.ConfigureKestrel(kestrel => kestrel.ListenLocalhost(port, listen => listen.UseHttps(certificate)));
         var app = builder.Build();
         var routes = new RouteTable(api);
@@ -76,6 +79,17 @@ public sealed class TelviNixServer : IDisposable
     {
         app.StopAsync().GetAwaiter().GetResult();
         ((IDisposable)app).Dispose();
+    }
+
+    /// <summary>
+    /// The host takes no signals of the process (the console program stops on them, a test process ends as it
+    /// would): it runs from Start to Dispose.
+    /// </summary>
+    private sealed class ProcessLifetime : IHostLifetime
+    {
+        public Task WaitForStartAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+        public Task StopAsync(CancellationToken cancellationToken) => Task.CompletedTask;
     }
 
     private static int FreePort()
