@@ -2,7 +2,6 @@
 // app's own schema (every table class of 004's Data/Tables, and the tables that its repositories' SQL reads without
 // a class), built from the store for the servicing location.
 using System.Reflection;
-using ServiceStack.Text;
 using SQLite;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
@@ -33,7 +32,7 @@ internal static class MobileDatabases
     /// </summary>
     public static byte[] Reference(Store store, User user, int locationId) => Build(store, locationId, connection =>
     {
-        connection.Insert(new ConfigTable { Key = "deviceConfig", Json = JsonSerializer.SerializeToString(store.DeviceConfig) });
+        connection.Insert(new ConfigTable { Key = "deviceConfig", Json = store.DeviceConfig.ToJson() });
         connection.Insert(new ConfigTable
         {
             Key = "userDetails",
@@ -44,7 +43,7 @@ internal static class MobileDatabases
                 InventoryLocationId = user.InventoryLocationId,
                 DeliveryRouteId = user.DeliveryRouteId,
                 MobileRoleIds = user.MobileRoleIds,
-                AppAbbrev = store.DeviceConfig["AppAbbrev"]
+                AppAbbrev = store.DeviceConfig.AppAbbrev
             }.ToJson()
         });
 

@@ -6,6 +6,7 @@ using ServiceStack.Text;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Data.Tables.Live;
+using TelviNix.Mobile.Models;
 using UserType = TelviNix.RestApi.Interface.Models.UserType;
 
 namespace TelviNix.Server;
@@ -21,8 +22,8 @@ public sealed class Store
     // What only the server knows.
     public List<User> Users { get; set; } = new();
     public List<Session> Sessions { get; set; } = new();
-    /// <summary>The device config (004's DeviceConfig) as the seed gives it; the app fills in what it leaves out.</summary>
-    public JsonObject DeviceConfig { get; set; } = new();
+    /// <summary>The device config (004's class; tests may change it before the app syncs).</summary>
+    public DeviceConfig DeviceConfig { get; set; } = new();
     public List<MobileActionEntry> MobileActions { get; set; } = new();
     public List<Trip> Trips { get; set; } = new();
     public List<BranchTransfer> BranchTransfers { get; set; } = new();
