@@ -50,6 +50,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.CollectSignature, new MobileViewConfig(null, typeof(CollectSignatureActivity)) },
             { MobileViews.PublishReceipt, new MobileViewConfig(null, typeof(PublishReceiptActivity)) },
             { MobileViews.PublishEmailReceipt, new MobileViewConfig(null, typeof(PublishEmailReceiptActivity)) },
+            { MobileViews.DeliveryEnterOrderInfo, new MobileViewConfig(null, typeof(DeliveryEnterOrderInfoActivity)) },
+            { MobileViews.ChooseShipOrReturn, new MobileViewConfig(ShowFragment<ChooseShipOrReturnFragment>, null) },
+            { MobileViews.ChooseTransferOrReturn, new MobileViewConfig(ShowFragment<ChooseTransferOrReturnFragment>, null) },
+            { MobileViews.OrderNotes, new MobileViewConfig(ShowFragment<OrderNotesFragment>, null) },
+            { MobileViews.ViewNotes, new MobileViewConfig(ShowFragment<ViewNotesFragment>, null) },
 
             // B. Trucks, trips, branch transfers and inventory
             { MobileViews.LoadTruckReviewItems, new MobileViewConfig(null, typeof(LoadTruckReviewItemsActivity)) },
