@@ -90,6 +90,15 @@ public sealed class AndroidApp : IDisposable
     public bool Dialog(string text) => Run(() => ActivityThread.PressDialogButton(text));
 
     /// <summary>
+    /// Taps the home screen's action with this name; false when the home screen lists none.
+    /// </summary>
+    public bool TapAction(string name)
+    {
+        var row = Screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.EndsWith(". " + name, StringComparison.Ordinal));
+        return row != null && Tap("home_action_page_actions", int.Parse(row[..row.IndexOf('.')]));
+    }
+
+    /// <summary>
     /// Draws a stroke on the shown signature pad with this id name; false when there is none.
     /// </summary>
     public bool Sign(string idName) => Run(() => ActivityThread.Sign(idName));
