@@ -12,8 +12,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Job: the driver delivers to a customer, scanning the fulls shipped and the empties taken back on
-/// the delivery list (ship or return mode), and saves the delivery.
+/// The delivery list's rules (the job itself: Screens/DeliveryTests): a delivery synced at once, and a
+/// cylinder scanned again in the same or the other mode.
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class DeliveryTests
@@ -35,25 +35,6 @@ public class DeliveryTests
         _ = new DeliveryListController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;
-    }
-
-    [Fact]
-    public async Task ShippedAndReturnedCylindersAreSavedWithTheDelivery()
-    {
-        var action = app.Start<DeliveryAction>(3, ActionSubType.StandardDelivery, MobileViews.DeliveryScan);
-        action.Holder = new Holder { TId = 40, MId = "C40", Name = "Acme" };
-        var screen = await OpenDeliveryList(action);
-
-        await screen.Run("HardwareScanReceived", "a1", TagType.Barcode);
-        await screen.Run("Return");
-        await screen.Run("HardwareScanReceived", "B2", TagType.Barcode);
-        await screen.Run("Next");
-
-        var record = Assert.Single(app.QueuedRecords);
-        Assert.Equal("A1", Assert.Single(record.Assets, a => a.IsShip).Tag.Value);
-        Assert.Equal("B2", Assert.Single(record.Assets, a => a.IsReturn).Tag.Value);
-        Assert.Equal(40, AppHost.Restore<DeliveryAction>(record).Holder.TId);
-        Assert.True(app.Navigation.Called(nameof(INavigationProvider.FinishAction)));
     }
 
     [Theory]
