@@ -1,17 +1,25 @@
 // Stand-in for the Android host's part in starting the app, as a console program: it creates
-// TelviNixApp through the handle constructor that the Android runtime uses, binds it (OnCreate),
-// starts the launcher activity, then passes the user's input from standard input to the screen and
+// TelviNixApp through the handle constructor that the Android runtime uses, binds it (OnCreate) with
+// its data in the folder given as the first argument (as a freshly installed app; else in the user's
+// local application data), starts the launcher activity, then passes the user's input from standard input to the screen and
 // prints what the screen shows after each line. Commands: type <id_name> <text>, tap <id_name> [n]
 // (row n of a list, item n of a drop-down), scan <text> (the device's scanner, see DataWedge), menu
-// <title>, dialog <button text>, sign <id_name> (a stroke on a signature pad), back, wait (lets
-// background work and timers run), quit.
+// <title>, dialog <button text>, sign <id_name> (a stroke on a signature pad), longpress (a long press
+// on the screen's background, which opens the debug menu in secret mode), back, wait (lets
+// background work and timers run), sleep <minutes> (the device left alone: due alarms and background
+// work run), push <JSON object> (a push message with that data), notification <action> (an action of
+// a notification showing), quit.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
 using TelviNix.Mobile.UI.Droid.Host;
 
+// A label printer on the network, for the label printer settings (its address is entered there).
+using var labelPrinter = new TelviNix.Devices.NetworkPrinterStandIn();
+Console.WriteLine($"label printer at {labelPrinter.IpAddress} port {labelPrinter.Port}");
+
 var app = new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
-ActivityThread.BindApplication(app);
+ActivityThread.BindApplication(app, args.FirstOrDefault());
 ActivityThread.StartLauncherActivity();
 Settle();
 Console.Write(ActivityThread.DescribeScreen());
@@ -44,9 +52,13 @@ while ((line = Console.ReadLine()) != null)
             "menu" when rest.Length > 0 => ActivityThread.SelectMenuItem(rest) ? null : $"no enabled menu item {rest}",
             "dialog" when rest.Length > 0 => ActivityThread.PressDialogButton(rest) ? null : $"no button {rest} in a dialog",
             "sign" when arguments.Length == 1 => ActivityThread.Sign(arguments[0]) ? null : $"no enabled view {arguments[0]}",
+            "longpress" => ActivityThread.LongPress() ? null : "no long press taken",
             "back" => Run(ActivityThread.Back),
             "wait" => Run(ActivityThread.Wait),
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, back, wait, quit"),
+            "sleep" when int.TryParse(rest, out var minutes) => Run(() => ActivityThread.PassTime(TimeSpan.FromMinutes(minutes))),
+            "push" when rest.Length > 0 => Firebase.Messaging.FirebaseMessaging.Deliver(System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(rest)) ? null : "no messaging service",
+            "notification" when rest.Length > 0 => ActivityThread.PressNotificationAction(rest) ? null : $"no notification action {rest}",
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, longpress, back, wait, sleep <minutes>, push <JSON object>, notification <action>, quit"),
         };
         if (missed != null)
         {
@@ -61,6 +73,9 @@ while ((line = Console.ReadLine()) != null)
     Settle();
     Console.Write(ActivityThread.DescribeScreen());
 }
+
+// The system ends the app's process, whatever of its work still runs.
+Environment.Exit(0);
 
 static string Run(Action action)
 {

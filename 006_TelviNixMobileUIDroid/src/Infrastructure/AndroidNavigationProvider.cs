@@ -87,8 +87,32 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
             { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
             { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.SortTripItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.LoadTruckSelectTrip, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.UnloadTripTruckSelectTruck, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
+            { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
+            { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
+            { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
+            { MobileViews.SelectWorkOrder, new MobileViewConfig(null, typeof(SelectWorkOrderActivity)) },
+            { MobileViews.CollectMeasurement, new MobileViewConfig(ShowFragment<CollectMeasurementFragment>, null) },
+            { MobileViews.FillConfirmation, new MobileViewConfig(null, typeof(FillConfirmationActivity)) },
+            { MobileViews.SetExpirationDate, new MobileViewConfig(ShowFragment<SetExpirationDateFragment>, null) },
+            { MobileViews.VendorReceiveConfirmation, new MobileViewConfig(null, typeof(VendorReceiveConfirmationActivity)) },
+            { MobileViews.VendorReceiveEnterAssetsOnline, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsOnlineActivity)) },
+            { MobileViews.VendorReceiveEnterAssetsAndGenerateProductCode, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsAndGenerateProductCodeActivity)) },
+            { MobileViews.IdentifyLot, new MobileViewConfig(null, typeof(IdentifyLotActivity)) },
+            { MobileViews.PrintLotLabels, new MobileViewConfig(null, typeof(PrintLotLabelsActivity)) },
+            { MobileViews.SelectLotLabelReprintReason, new MobileViewConfig(null, typeof(SelectLotLabelReprintReasonActivity)) },
+            { MobileViews.IdentifyFillRecord, new MobileViewConfig(null, typeof(IdentifyFillRecordActivity)) },
+            { MobileViews.PrintAllLotLabels, new MobileViewConfig(null, typeof(PrintAllLotLabelsActivity)) },
+            { MobileViews.ViewZpl, new MobileViewConfig(null, typeof(ViewZplActivity)) },
+            { MobileViews.SelectProductLot, new MobileViewConfig(null, typeof(SelectProductLotActivity)) },
+            { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
+            { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
+            { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
 
@@ -143,6 +167,19 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SendToSupport, new MobileViewConfig(ShowFragment<SendToSupportFragment>, null) },
         };
 
+        /// <summary>
+        /// Steps that several actions share whose screen is the current action's own (the screen that
+        /// implements the adapter its controller for that step expects), by action type.
+        /// </summary>
+        private static readonly Dictionary<(MobileViews View, Type Action), Type> ActionScreens = new Dictionary<(MobileViews, Type), Type>
+        {
+            // B. Trucks, trips, branch transfers and inventory
+            { (MobileViews.EnterAssets, typeof(LoadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+        };
+
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
             new List<(SecondaryWorkflow, NavigationData, List<Activity>)>();
 
@@ -177,7 +214,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 return entry;
             }
 
-            var activityType = config?.ActivityType ?? SelectItemActivityFor(to, resultType)
+            var activityType = ActionScreens.GetValueOrDefault((to, AppData.CurrentAction?.GetType())) ?? config?.ActivityType ?? SelectItemActivityFor(to, resultType)
                 ?? throw new InvalidOperationException($"The app has no screen for {to}.");
             var intent = new Intent(activity, activityType);
             intent.PutExtra(NavigationData.Key, key);
@@ -274,18 +311,18 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         }
 
         /// <summary>
-        /// Signs out: every screen closes and the login screen opens.
+        /// Signs out: the session ends on the device (SessionManager), every screen closes and the
+        /// login screen opens.
         /// </summary>
-        public Task Logout(IControllerOptions options = null)
+        public async Task Logout(IControllerOptions options = null)
         {
+            await IoC.Resolve<SessionManager>().Logout();
             var activity = ActivityThread.CurrentActivity;
             Open((IAdapter)activity, MobileViews.Login, options, null, null);
             foreach (var screen in ActivityThread.Activities.Where(a => a != activity))
             {
                 screen.Finish();
             }
-
-            return Task.CompletedTask;
         }
 
         /// <summary>

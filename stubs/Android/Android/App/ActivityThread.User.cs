@@ -1,8 +1,8 @@
 // Stand-in for the user's side of the Android host: the launcher that starts the app, the touch
 // screen and keyboard that reach a view (found by its id name, as in R.id), a list's row, a menu item
 // or a dialog's button, and the screen itself, read back as text (its title and menu, the shown views'
-// texts, lists' numbered rows, dialogs and new toasts). A host program or a test drives the app with
-// these after BindApplication.
+// texts, lists' numbered rows, dialogs, the notifications showing and new toasts). A host program or
+// a test drives the app with these after BindApplication.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -45,7 +45,7 @@ namespace Android.App
             {
                 Looper.MainLooper.RunUntilIdle(idleMillis);
             }
-            while (Dialog.Showing.LastOrDefault() is { } top && IsProgress(top) && SystemClock.UptimeMillis() < until);
+            while ((BackgroundWorkRunning || Dialog.Showing.LastOrDefault() is { } top && IsProgress(top)) && SystemClock.UptimeMillis() < until);
         }
 
         /// <summary>
@@ -54,8 +54,17 @@ namespace Android.App
         /// </summary>
         public static void Wait() => RunUntilSettled(idleMillis: 2000);
 
-        private static bool IsProgress(Dialog dialog) =>
-            !dialog.Cancelable && dialog.ContentView == null && dialog is AlertDialog alert && alert.Buttons.Count == 0 && alert.Items == null;
+        private static bool IsProgress(Dialog dialog)
+        {
+            var fields = new List<TextView>();
+            if (dialog.ContentView != null)
+            {
+                CollectShown(dialog.ContentView, fields);
+            }
+
+            return !dialog.Cancelable && !(dialog is AlertDialog alert && (alert.Buttons.Count > 0 || alert.Items != null))
+                && !fields.Any(f => f is Button or EditText);
+        }
 
         /// <summary>
         /// The shown view with this id name: in the top dialog first, then on the current screen; null
@@ -201,6 +210,21 @@ namespace Android.App
         }
 
         /// <summary>
+        /// A long press on the screen's background. False when it takes none.
+        /// </summary>
+        public static bool LongPress() => CurrentActivity?.Window.DecorView.PerformLongClick() == true;
+
+        /// <summary>
+        /// Presses the action with this title of a notification showing. False when none has it.
+        /// </summary>
+        public static bool PressNotificationAction(string title)
+        {
+            var action = NotificationManager.Notifications.SelectMany(n => n.Actions).FirstOrDefault(a => string.Equals(a.Title, title, StringComparison.OrdinalIgnoreCase));
+            action.Intent?.Send();
+            return action.Intent != null;
+        }
+
+        /// <summary>
         /// The back key: it cancels the top dialog, or else goes to the current screen.
         /// </summary>
         public static void Back()
@@ -250,6 +274,11 @@ namespace Android.App
                 }
             }
 
+            foreach (var notification in NotificationManager.Notifications)
+            {
+                text.AppendLine("  notification: " + notification.Title + ": " + notification.Text + string.Concat(notification.Actions.Select(a => " [" + a.Title + "]")));
+            }
+
             var toasts = Toast.Shown;
             foreach (var toast in toasts.Skip(toastsDescribed))
             {
@@ -287,7 +316,7 @@ namespace Android.App
                 {
                     var texts = new List<TextView>();
                     CollectShown(rows[i], texts);
-                    var shown = string.Join(" | ", texts.Select(t => Shown(t).ReplaceLineEndings(" | ")).Where(t => t.Length > 0))
+                    var shown = string.Join(" | ", texts.Select(Shown).Where(t => t.Length > 0))
                         + (list?.IsRowChecked(i) == true ? " (checked)" : string.Empty) + (rows[i].Enabled ? string.Empty : " (disabled)");
                     text.AppendLine($"    {i + 1}. " + shown.TrimStart());
                 }
@@ -301,7 +330,10 @@ namespace Android.App
             }
         }
 
-        private static string Shown(TextView view) => view.Text.Length > 0 || view.Hint == null ? view.Text : "(" + view.Hint + ")";
+        /// <summary>
+        /// The text on one line (its lines joined with " | "), or the hint in brackets when it is empty.
+        /// </summary>
+        private static string Shown(TextView view) => (view.Text.Length > 0 || view.Hint == null ? view.Text : "(" + view.Hint + ")").ReplaceLineEndings(" | ");
 
         /// <summary>
         /// One line with a menu's shown items, as [title], when it has any.
