@@ -10,7 +10,6 @@ using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.Extensions;
 using Microsoft.Maui.ApplicationModel;
-using Microsoft.Maui.Devices;
 
 namespace TelviNix.Mobile.Infrastructure
 {
@@ -435,7 +434,7 @@ namespace TelviNix.Mobile.Infrastructure
             AppData.ClearLastActionResult();
             if (!action.IsGeolocationDisabled)
             {
-                var locationStatus = DeviceInfo.DeviceType == DeviceType.Unknown ? PermissionStatus.Unknown : await Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
+                var locationStatus = await Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
                 // Geolocation is started unless the permission status is Disabled, so statuses
                 // like Denied or Unknown still try to start it.
                 if (locationStatus != PermissionStatus.Disabled)
