@@ -52,29 +52,9 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
             set => activity.RunOnUiThread(() => FindViewById<TextView>(Resource.Id.collect_warning).SetTextAndVisibility(value));
         }
 
-        /// <summary>
-        /// Typed text becomes a manually entered tag; a value set by the controller is shown.
-        /// </summary>
         public Input<ScannedItem> TagInput
         {
-            set
-            {
-                var updating = false;
-                TagText.Text = value.Value.TagValueOrDefault();
-                value.SetTextOnView = item => activity.RunOnUiThread(() =>
-                {
-                    updating = true;
-                    TagText.Text = item.TagValueOrDefault();
-                    updating = false;
-                });
-                TagText.TextChanged += (_, _) =>
-                {
-                    if (!updating)
-                    {
-                        value.AfterValueChanged(ScannedItem.WithTag(TagText.Text));
-                    }
-                };
-            }
+            set => activity.BindInput(TagText, value);
         }
 
         public string TagPlaceholder
