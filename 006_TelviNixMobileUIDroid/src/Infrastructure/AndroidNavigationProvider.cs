@@ -63,6 +63,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
             { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
             { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.SortTripItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.LoadTruckSelectTrip, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.UnloadTripTruckSelectTruck, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
+            { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
+            { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
@@ -143,6 +149,19 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SendToSupport, new MobileViewConfig(ShowFragment<SendToSupportFragment>, null) },
         };
 
+        /// <summary>
+        /// Steps that several actions share whose screen is the current action's own (the screen that
+        /// implements the adapter its controller for that step expects), by action type.
+        /// </summary>
+        private static readonly Dictionary<(MobileViews View, Type Action), Type> ActionScreens = new Dictionary<(MobileViews, Type), Type>
+        {
+            // B. Trucks, trips, branch transfers and inventory
+            { (MobileViews.EnterAssets, typeof(LoadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+        };
+
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
             new List<(SecondaryWorkflow, NavigationData, List<Activity>)>();
 
@@ -177,7 +196,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 return entry;
             }
 
-            var activityType = config?.ActivityType ?? SelectItemActivityFor(to, resultType)
+            var activityType = ActionScreens.GetValueOrDefault((to, AppData.CurrentAction?.GetType())) ?? config?.ActivityType ?? SelectItemActivityFor(to, resultType)
                 ?? throw new InvalidOperationException($"The app has no screen for {to}.");
             var intent = new Intent(activity, activityType);
             intent.PutExtra(NavigationData.Key, key);
