@@ -8,7 +8,7 @@
 // on the screen's background, which opens the debug menu in secret mode), back, wait (lets
 // background work and timers run), sleep <minutes> (the device left alone: due alarms and background
 // work run), push <JSON object> (a push message with that data), notification <action> (an action of
-// a notification showing), quit.
+// a notification showing), network off|on (the device's network goes or comes back), quit.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
@@ -57,8 +57,9 @@ while ((line = Console.ReadLine()) != null)
             "wait" => Run(ActivityThread.Wait),
             "sleep" when int.TryParse(rest, out var minutes) => Run(() => ActivityThread.PassTime(TimeSpan.FromMinutes(minutes))),
             "push" when rest.Length > 0 => Firebase.Messaging.FirebaseMessaging.Deliver(System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(rest)) ? null : "no messaging service",
+            "network" when rest is "off" or "on" => Run(() => ActivityThread.SetNetworkAvailable(rest == "on")),
             "notification" when rest.Length > 0 => ActivityThread.PressNotificationAction(rest) ? null : $"no notification action {rest}",
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, longpress, back, wait, sleep <minutes>, push <JSON object>, notification <action>, quit"),
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, longpress, back, wait, sleep <minutes>, push <JSON object>, notification <action>, network off|on, quit"),
         };
         if (missed != null)
         {

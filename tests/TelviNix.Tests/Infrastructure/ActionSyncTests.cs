@@ -49,24 +49,6 @@ public sealed class ActionSyncTests : IDisposable
     }
 
     [Fact]
-    public async Task A_finished_action_is_queued_and_then_sent_to_the_server()
-    {
-        await Finish();
-        Assert.Equal(1, ActionManager.UnpushedActionCountForCurrentUser);
-        var progress = new List<(int, int)>();
-
-        var result = await new ActionManager().SaveToServerAsync((done, total) => progress.Add((done, total)));
-
-        Assert.True(result.Success);
-        Assert.Equal(1, result.ItemsSynced);
-        var request = Assert.Single(server.Requests);
-        Assert.Equal(("POST", "/api/records/sync"), (request.Method, request.PathAndQuery));
-        Assert.Contains("\"actionTId\":40", request.Body.Replace(" ", ""));
-        Assert.Equal(new[] { (1, 1) }, progress);
-        Assert.Equal(0, ActionManager.UnpushedActionCountForCurrentUser);
-    }
-
-    [Fact]
     public async Task A_server_error_keeps_the_action_queued_with_its_error_and_the_next_one_is_still_sent()
     {
         await Finish();

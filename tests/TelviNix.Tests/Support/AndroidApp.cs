@@ -112,6 +112,11 @@ public sealed class AndroidApp : IDisposable
     public void Sleep(TimeSpan time) => Run(() => ActivityThread.PassTime(time));
 
     /// <summary>
+    /// The device's network goes (false) or comes back (true).
+    /// </summary>
+    public void Network(bool available) => Run(() => ActivityThread.SetNetworkAvailable(available));
+
+    /// <summary>
     /// A push message with this data arrives.
     /// </summary>
     public bool Push(IDictionary<string, string> data) => Run(() => Firebase.Messaging.FirebaseMessaging.Deliver(data));

@@ -1,11 +1,13 @@
 // Stand-in for the system's part in the app's background work: alarms (AlarmManager) and periodic
 // work (WorkManager) wait for their time on the device's clock, which runs with real time; PassTime
 // moves the clock on, as if the device were left alone for that long, and starts what has come due.
+// The host also takes the device's network away and gives it back.
 // Work the system starts in the background (a job, a worker, a push message) runs on a thread of its
 // own; the host counts it as the app being busy, and what it throws reaches the main thread.
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using Android.Content;
 using Android.OS;
 
 namespace Android.App
@@ -58,6 +60,20 @@ namespace Android.App
             }
 
             due.ForEach(t => t.Run());
+        }
+
+        /// <summary>
+        /// Takes the device off the network, or brings it back: the app's network callbacks hear of it
+        /// and the connectivity change is broadcast.
+        /// </summary>
+        public static void SetNetworkAvailable(bool available)
+        {
+            var connectivity = (Android.Net.ConnectivityManager)GetSystemService(Application, Context.ConnectivityService);
+            Post(() =>
+            {
+                connectivity.SetAvailable(available);
+                SendBroadcast(new Intent(Android.Net.ConnectivityManager.ConnectivityAction));
+            });
         }
 
         /// <summary>

@@ -243,8 +243,8 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Delivers the intent on the main thread to every registered receiver whose filter matches;
-        /// returns how many match.
+        /// Delivers the intent on the main thread to every registered receiver whose filter matches,
+        /// and to the receivers that the app declares for its action; returns how many take it.
         /// </summary>
         public static int SendBroadcast(Intent intent)
         {
@@ -257,10 +257,16 @@ namespace Android.App
                 return 1;
             }
 
+            // The app's receivers that its manifest declares for the action take it too.
+            var declaredReceivers = Application.GetType().Assembly.GetTypes()
+                .Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && t.GetCustomAttributes(typeof(BroadcastReceiverAttribute), false).Length > 0
+                    && t.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)))
+                .Select(t => ((Context)Application, (BroadcastReceiver)Activator.CreateInstance(t), (IntentFilter)null));
+
             List<(Context owner, BroadcastReceiver receiver, IntentFilter filter)> matching;
             lock (Receivers)
             {
-                matching = Receivers.Where(r => r.filter.Matches(intent)).ToList();
+                matching = Receivers.Where(r => r.filter.Matches(intent)).Concat(declaredReceivers).ToList();
             }
 
             foreach (var (owner, receiver, _) in matching)

@@ -1,6 +1,8 @@
 // Stand-in for Android.Net: Uri, and a ConnectivityManager that reports the host machine's own network
 // (an interface that is up and not loopback means an active network with Internet). Network callbacks
-// are kept when registered; the host raises no network changes by itself.
+// are kept when registered. The host can take the device's network away and give it back
+// (ActivityThread.SetNetworkAvailable): the callbacks hear of it and the connectivity change is
+// broadcast.
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 
@@ -26,9 +28,35 @@ namespace Android.Net
 
         private readonly List<NetworkCallback> callbacks = new List<NetworkCallback>();
 
-        private static NetworkInterface ActiveInterface =>
+        /// <summary>
+        /// False while the host keeps the device off the network.
+        /// </summary>
+        internal static bool Available { get; private set; } = true;
+
+        private static NetworkInterface ActiveInterface => !Available ? null :
             NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(i =>
                 i.OperationalStatus == OperationalStatus.Up && i.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+
+        /// <summary>
+        /// The device's network goes or comes back: each callback hears of it.
+        /// </summary>
+        internal void SetAvailable(bool available)
+        {
+            var network = ActiveNetwork;
+            Available = available;
+            network ??= ActiveNetwork;
+            foreach (var callback in callbacks.ToList())
+            {
+                if (available)
+                {
+                    callback.OnAvailable(network);
+                }
+                else
+                {
+                    callback.OnLost(network);
+                }
+            }
+        }
 
         /// <summary>
         /// The host's first working network interface, or null when it has none.
@@ -38,7 +66,7 @@ namespace Android.Net
         public NetworkInfo ActiveNetworkInfo => ActiveInterface != null ? new NetworkInfo(NetworkInfo.State.Connected) : null;
 
         public NetworkCapabilities GetNetworkCapabilities(Network network) =>
-            network != null && NetworkInterface.GetAllNetworkInterfaces().Any(i => i.Name == network.Name && i.OperationalStatus == OperationalStatus.Up)
+            network != null && Available && NetworkInterface.GetAllNetworkInterfaces().Any(i => i.Name == network.Name && i.OperationalStatus == OperationalStatus.Up)
                 ? new NetworkCapabilities(NetCapability.Internet)
                 : null;
 
