@@ -1,0 +1,130 @@
+using System.Text.RegularExpressions;
+using TelviNix.Mobile;
+using TelviNix.Mobile.Data.Tables;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.Screens;
+
+/// <summary>
+/// Jobs that choose a location, use state, customer, product code or ownership on the way (group F's
+/// screens), from the action on the home screen to what the server keeps once the record is synced. Each
+/// test has a server of its own, as the records change its assets.
+/// </summary>
+[Collection(AndroidAppCollection.Name)]
+public class ChoosingTests(AndroidApp app) : IDisposable
+{
+    private readonly AppServer server = new();
+
+    public void Dispose()
+    {
+        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        server.Dispose();
+    }
+
+    /// <summary>Signs in, with the device's DataWedge scanner as the preferred way to scan.</summary>
+    private void SignIn()
+    {
+        app.SignIn(server);
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.PreferredScanMethod = "hardware";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+    }
+
+    /// <summary>Taps the home screen's action with this name.</summary>
+    private void Start(string action) =>
+        Assert.True(app.Tap("home_action_page_actions", Row(app.Screen, action)));
+
+    /// <summary>The number of the shown row with this text.</summary>
+    private static int Row(string screen, string text) =>
+        int.Parse(Regex.Match(screen, $@"^\s+(\d+)\. {Regex.Escape(text)}( \(checked\))?$", RegexOptions.Multiline).Groups[1].Value);
+
+    /// <summary>Taps the shown row with this text of the list.</summary>
+    private void Choose(string list, string text) => Assert.True(app.Tap(list, Row(app.Screen, text)));
+
+    private void Next() => Assert.True(app.Tap("bottom_action_bar_right"));
+
+    private void ScanAssets(params string[] tags) => Assert.All(tags, tag => Assert.True(app.Scan(tag)));
+
+    /// <summary>Saves the action on its last step and sends the record with the drawer's Sync.</summary>
+    private void SaveAndSync()
+    {
+        Next();
+        Assert.True(app.Menu("Sync"));
+        app.Wait();
+    }
+
+    private AssetTable Asset(string tag) => server.Api.Store.Assets.Single(a => a.TrackNum == tag);
+
+    [Fact]
+    public void LocatingMovesTheScannedCylindersToTheChosenLocationAndUseState()
+    {
+        SignIn();
+        Start("Locate");
+        Assert.Contains("1. Main Branch (checked)", app.Screen);
+        Choose("searchable_list_items", "North Branch");
+        Next();
+        Choose("use_state_list", "Full");
+        Next();
+        ScanAssets("A1", "C3");
+        SaveAndSync();
+
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal((3, 1), (a.LocationId, a.UseStateId)));
+    }
+
+    [Fact]
+    public void AGenericActionRecordsTheCustomerLocationProductCodeOwnershipAndUseStateOfItsScreens()
+    {
+        SignIn();
+        Start("Cylinder Check");
+        Assert.True(app.Scan("C99"));
+        Assert.Contains("toast: " + LocalizableStrings.InvalidCustomerErrorMessage, app.Screen);
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        Assert.True(app.Scan("C41"));
+        Next();
+        Choose("searchable_list_items", "North Branch");
+        Next();
+        Choose("searchable_list_items", "AR50 | Argon 50 l | Cylinders : Industrial gases : Cylinder 50 l");
+        Next();
+        Choose("searchable_list_items", "Customer");
+        Next();
+        Choose("use_state_list", "Full");
+        Next();
+        ScanAssets("A1", "C3");
+        SaveAndSync();
+
+        Assert.Equal(41, Assert.Single(server.Api.Received<CreateRecordSync>()).Customer.TId);
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal((5, 2, 1, 3), (a.ProductCodeId, a.OwnershipId, a.UseStateId, a.LocationId)));
+    }
+
+    [Fact]
+    public void MovingAssetsLeavesThemWithTheChosenCustomer()
+    {
+        SignIn();
+        Start("Move Assets");
+        Choose("searchable_list_items", "C42 - Cole Brewery");
+        Next();
+        ScanAssets("B2");
+        SaveAndSync();
+
+        Assert.Equal(42, Asset("B2").HolderId);
+    }
+
+    [Fact]
+    public void ReclassifyingGivesTheScannedCylindersTheChosenProductCode()
+    {
+        SignIn();
+        Start("Reclassify");
+        Assert.True(app.Type("searchable_list_search", "AR"));
+        app.Wait();
+        Choose("searchable_list_items", "AR50 | Argon 50 l | Cylinders : Industrial gases : Cylinder 50 l");
+        Next();
+        ScanAssets("A1");
+        SaveAndSync();
+
+        Assert.Equal(5, Asset("A1").ProductCodeId);
+    }
+}
