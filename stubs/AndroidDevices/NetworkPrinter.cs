@@ -1,5 +1,5 @@
 // Stand-in for a label printer on the network (a Zebra printer taking ZPL over TCP): it listens on this
-// machine's loopback address, at a free port, and keeps every byte sent to it.
+// machine's loopback address, at the given port (a free one by default), and keeps every byte sent to it.
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -9,11 +9,12 @@ namespace TelviNix.Devices
 {
     public sealed class NetworkPrinterStandIn : IDisposable
     {
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly TcpListener listener;
         private readonly MemoryStream paper = new MemoryStream();
 
-        public NetworkPrinterStandIn()
+        public NetworkPrinterStandIn(int port = 0)
         {
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             _ = AcceptAsync();
         }

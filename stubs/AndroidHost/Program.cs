@@ -14,8 +14,21 @@ using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
 using TelviNix.Mobile.UI.Droid.Host;
 
-// A label printer on the network, for the label printer settings (its address is entered there).
-using var labelPrinter = new TelviNix.Devices.NetworkPrinterStandIn();
+// A label printer on the network, for the label printer settings (its address is entered there): at
+// the port that network printers take raw print jobs on, when it is free.
+TelviNix.Devices.NetworkPrinterStandIn NewLabelPrinter()
+{
+    try
+    {
+        return new TelviNix.Devices.NetworkPrinterStandIn(9100);
+    }
+    catch (System.Net.Sockets.SocketException)
+    {
+        return new TelviNix.Devices.NetworkPrinterStandIn();
+    }
+}
+
+using var labelPrinter = NewLabelPrinter();
 Console.WriteLine($"label printer at {labelPrinter.IpAddress} port {labelPrinter.Port}");
 
 var app = new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);

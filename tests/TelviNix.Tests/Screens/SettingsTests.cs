@@ -1,5 +1,6 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
 using TelviNix.Tests.Support;
 using Xunit;
 
@@ -7,7 +8,8 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs of the settings (the drawer's Settings, or the login screen's): font size, Wi-Fi for photo
-/// uploads, the server to sign in to, the DataWedge intent that scans arrive by, and the commit log.
+/// uploads, the server to sign in to, the DataWedge intent that scans arrive by, the RFID reader, and
+/// the commit log; and of the user settings: the working location.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class SettingsTests(AndroidApp app, AppServer server) : IDisposable
@@ -20,6 +22,9 @@ public class SettingsTests(AndroidApp app, AppServer server) : IDisposable
         Preferences.FontSize = "normal";
         Preferences.SetSecretModeEnabledAsync(false).Wait();
         Preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
+        Preferences.RfidHardwareScannerType = RfidHardwareScannerType.None;
+        Preferences.SetHasBarcodeHardwareScannerAsync(false).Wait();
+        Preferences.PreferredScanMethod = "camera";
     }
 
     [Fact]
@@ -84,6 +89,40 @@ public class SettingsTests(AndroidApp app, AppServer server) : IDisposable
 
         Assert.Equal(("com.example.scan", "scan_data"), (Preferences.DataWedgeIntentName, Preferences.DateWedgeIntentDataKey));
         Assert.Contains("[drawer_inventory_location] Drawer truck: Truck 1", app.Screen);
+    }
+
+    [Fact]
+    public void AWorkingLocationPickedInTheUserSettingsReachesTheServer()
+    {
+        using var ownServer = new AppServer();
+        app.SignIn(ownServer);
+        app.Menu("User settings");
+
+        Assert.True(app.Tap("user_settings_working_location"));
+        Assert.Contains("2. North Branch", app.Screen);
+        app.Tap("searchable_list_items", 2);
+        Assert.True(app.Menu("Done"));
+
+        Assert.Contains("[drawer_working_location] Drawer location: North Branch", app.Screen);
+        Assert.Equal(3, ownServer.Api.Store.Users.Single(u => u.UserName == "jo").DefaultLocationId);
+    }
+
+    [Fact]
+    public void TheRfidReaderTypeMakesHardwareTheScanMethod()
+    {
+        using var rfidServer = new AppServer();
+        rfidServer.Api.Store.DeviceConfig.EnableRfidScanningOnTAMobile7 = true;
+        app.SignIn(rfidServer);
+        app.Menu("Settings");
+
+        app.Tap("settings_rfid");
+        app.Tap("rfid_hardware_type");
+        Assert.Contains("3. RFID HID", app.Screen);
+        app.Tap("searchable_list_items", 3);
+        Assert.Contains($"[rfid_instructions] {LocalizableStrings.TapToSelectRfidDevice}", app.Screen);
+        app.Menu("Done");
+
+        Assert.Equal((RfidHardwareScannerType.GenericHid, "hardware"), (Preferences.RfidHardwareScannerType, Preferences.PreferredScanMethod));
     }
 
     [Fact]
