@@ -1,4 +1,6 @@
+using TelviNix.Mobile;
 using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -17,6 +19,7 @@ public class AssetSearchTests(AndroidApp app, AppServer server)
     public void AScannedAssetShowsItsDetailsAndAnUnknownBarcodeIsNotFound()
     {
         app.SignIn(server);
+        IoC.Resolve<IPreferencesManager>().PreferredScanMethod = "camera";
         Assert.True(app.Tap("home_action_page_actions", 25));
         Assert.StartsWith("== ScanAssetsActivity", app.Screen);
 
