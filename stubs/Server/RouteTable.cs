@@ -1,5 +1,5 @@
 // Stand-in of the app's server: finds the request type of each call by the [Route] attributes of 004's request
-// types (or /json/reply/{Name} for a type without one, as the app's client sends it), fills it from the path, the
+// types (and /json/reply/{Name}, where the app's client sends a type without one, or one whose route it can't fill), fills it from the path, the
 // query, the JSON body or the form, checks the token and answers with the Api method that takes that type.
 using System.Reflection;
 using System.Text;
@@ -37,10 +37,9 @@ internal sealed class RouteTable
                 routes.Add((route.Verbs?.ToUpperInvariant(), new Regex($"^{pattern}$", RegexOptions.IgnoreCase), type, literals));
             }
 
-            if (attributes.Count == 0)
-            {
-                routes.Add((null, new Regex($"^/json/reply/{type.Name}$", RegexOptions.IgnoreCase), type, 3));
-            }
+            // Every request type also answers at /json/reply/{Name}, where the client sends one whose routes' variables
+            // it can't all fill.
+            routes.Add((null, new Regex($"^/json/reply/{type.Name}$", RegexOptions.IgnoreCase), type, 3));
         }
 
         routes.Sort((a, b) => b.Literals.CompareTo(a.Literals));

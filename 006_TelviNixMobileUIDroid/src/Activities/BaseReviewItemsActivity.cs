@@ -66,6 +66,21 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
         }
 
+        /// <summary>
+        /// Back leaves the review as Done does, with what is left entered.
+        /// </summary>
+        public override void OnBackPressed()
+        {
+            if (Done != null)
+            {
+                Done();
+            }
+            else
+            {
+                base.OnBackPressed();
+            }
+        }
+
         public void DeselectAllItems() => adapter.DeselectAll();
 
         public void SelectItems(Func<IEnteredItem, bool> shouldSelect, bool deselectOthers = false) => adapter.Select(shouldSelect, deselectOthers);

@@ -11,8 +11,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Jobs: the driver loads cylinders onto the truck (each one checked with the server), and unloads
-/// the truck against what the server expects back from the trip.
+/// Job: the driver unloads the truck against what the server expects back from the trip (the
+/// screens' job tests are in Screens/TruckTests).
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class TruckTests
@@ -25,31 +25,6 @@ public class TruckTests
         app.SignedIn();
         app.ProductCode(3, "OX20");
         app.Asset(11, "A1", 3);
-    }
-
-    [Fact]
-    public async Task LoadedCylindersAreCheckedOnlineAndTheLoadIsSentForTheTruckAndBranch()
-    {
-        using var server = new LoopbackHttps(r => (200, r.Method == "GET"
-            ? """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","productCode":{"tId":3,"mId":"OX20"}}]}"""
-            : "{}"));
-        app.Preferences.Hostname = server.Hostname;
-        var action = app.Start<LoadTruckAction>(55, ActionSubType.LoadTruckOnline, MobileViews.EnterAssets);
-        action.Truck = new Truck { TId = 9, Name = "T9" };
-        action.PreferImmediateSync = true;
-        var screen = HostDouble<ILoadTruckEnterAssetsAdapter>.Create().With("Action", action);
-        _ = new LoadTruckEnterAssetsController(screen.Instance);
-        await screen.Run("InitializeAsync");
-
-        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
-        await screen.Run("Next");
-
-        Assert.Equal("/api/actions/55/assets/tags/A1", server.Requests[0].PathAndQuery.Split('?')[0]);
-        var load = server.Requests[1];
-        Assert.Equal("/api/trucks/9/load", load.PathAndQuery);
-        Assert.Contains("\"locationTId\":3", load.Body);
-        Assert.Contains("\"value\":\"A1\"", load.Body);
-        Assert.Empty(app.QueuedRecords);
     }
 
     [Fact]

@@ -1,0 +1,92 @@
+using System.Text.RegularExpressions;
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.Screens;
+
+/// <summary>
+/// Jobs: the driver loads cylinders onto the truck chosen in the home drawer and unloads them at the branch, each
+/// scan checked with the server, through the real screens; the sync brings the record to the server (one of its own
+/// for each test), which then keeps the cylinders on the truck, or back at the branch.
+/// </summary>
+[Collection(AndroidAppCollection.Name)]
+public class TruckTests(AndroidApp app) : IDisposable
+{
+    private readonly AppServer server = new();
+
+    public void Dispose()
+    {
+        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        server.Dispose();
+    }
+
+    [Fact]
+    public void ScannedCylindersLoadedOntoTheDrawersTruckAreOnTheTruckAfterTheSync()
+    {
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Load Truck");
+        app.Scan("A1");
+        app.Scan("NOPE");
+        var unknown = app.Screen;
+        app.Scan("C3");
+        app.Tap("load_items_review");
+        var review = app.Screen;
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("toast: " + LocalizableStrings.AssetLookupAssetNotFoundMessage, unknown);
+        Assert.Contains("A1 | Oxygen 20 l", review);
+        Assert.Contains("C3 | Argon 50 l", review);
+        var load = Assert.Single(server.Api.Received<TruckLoad>());
+        Assert.Equal((2, 1), (load.TruckTId, load.LocationTId));
+        Assert.Equal(["A1", "C3"], load.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal(2, server.Api.Store.Assets.Single(a => a.TrackNum == "C3").LocationId);
+    }
+
+    [Fact]
+    public void CylindersUnloadedFromTheTruckAreBackAtTheBranchAfterTheSync()
+    {
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Unload Truck");
+        var expected = app.Screen;
+        app.Scan("E5");
+        app.Tap("load_items_review");
+        app.Back();
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("1. OX20 | 1 | 0", expected);
+        var unload = Assert.Single(server.Api.Received<TruckUnload>());
+        Assert.Equal((2, 1), (unload.TruckTId, unload.LocationTId));
+        Assert.Equal(1, server.Api.Store.Assets.Single(a => a.TrackNum == "E5").LocationId);
+    }
+}
+
+/// <summary>
+/// The start of the truck jobs: the driver "jo" signed in, scanning with the device's scanner and with the first
+/// truck chosen in the home drawer; an action opened from the home screen's list by its name.
+/// </summary>
+public static class TruckScreens
+{
+    public static void SignInAsDriver(this AndroidApp app, AppServer server)
+    {
+        app.SignIn(server);
+        // As the app's barcode scan check leaves them after a scan with the device's DataWedge scanner.
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.PreferredScanMethod = PreferredScanMethods.Hardware;
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+        app.Tap("drawer_inventory_location");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
+    }
+
+    public static void OpenAction(this AndroidApp app, string name) =>
+        app.Tap("home_action_page_actions", int.Parse(Regex.Match(app.Screen, $@"(\d+)\. {name}\r?\n").Groups[1].Value));
+}
