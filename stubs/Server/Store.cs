@@ -8,9 +8,6 @@ using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Data.Tables.Live;
 using TelviNix.Mobile.Models;
 using UserType = TelviNix.RestApi.Interface.Models.UserType;
-using MaintenanceOrderTable = TelviNix.Mobile.Data.Tables.Live.MaintenanceOrderTable;
-using ProductCodeTable = TelviNix.Mobile.Data.Tables.Live.ProductCodeTable;
-using ServiceProductCodeTable = TelviNix.Mobile.Data.Tables.Live.ServiceProductCodeTable;
 
 namespace TelviNix.Server;
 
@@ -25,6 +22,7 @@ public sealed class Store
     // What only the server knows.
     public List<User> Users { get; set; } = new();
     public List<Session> Sessions { get; set; } = new();
+    /// <summary>The device config (004's class; tests may change it before the app syncs).</summary>
     public DeviceConfig DeviceConfig { get; set; } = new();
     public List<MobileActionEntry> MobileActions { get; set; } = new();
     public List<Trip> Trips { get; set; } = new();
