@@ -17,10 +17,9 @@ namespace TelviNix.Tests.Screens;
 public class TruckTests(AndroidApp app) : IDisposable
 {
     private readonly AppServer server = new();
-
     public void Dispose()
     {
-        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        app.SignOutAsDriver();
         server.Dispose();
     }
 
@@ -85,6 +84,14 @@ public static class TruckScreens
         app.Tap("drawer_inventory_location");
         app.Tap("searchable_list_items", 1);
         app.Menu("Done");
+    }
+
+    /// <summary>The tests after these start with no session and the app's default (camera) scanning.</summary>
+    public static void SignOutAsDriver(this AndroidApp app)
+    {
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.AuthenticationSession = null;
+        (preferences.PreferredScanMethod, preferences.BarcodeHardwareScannerType) = (PreferredScanMethods.Camera, default);
     }
 
     public static void OpenAction(this AndroidApp app, string name) =>
