@@ -65,6 +65,7 @@ public sealed class Store
     public List<ActionToCustomAssetInfoOptionsTable> ActionToCustomAssetInfoOptions { get; set; } = new();
     public List<CustomInfoTypeTable> CustomInfoTypes { get; set; } = new();
     public List<RackTable> Racks { get; set; } = new();
+    public List<RackAssetFamilyTable> RackAssetFamilies { get; set; } = new();
     public List<LocaleTable> Locales { get; set; } = new();
     public List<AssetTable> Assets { get; set; } = new();
     public List<OrderTable> Orders { get; set; } = new();

@@ -25,7 +25,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
     /// Base of every screen: runs the controller's lifecycle hooks (initialize on the first resume,
-    /// refresh on later ones, pause, destroy), shows dialogs, toasts and progress, and turns hardware
+    /// refresh on every resume, pause, destroy), shows dialogs, toasts and progress, and turns hardware
     /// scans (DataWedge broadcasts, keyboard-style scanners) into HardwareScanReceived calls.
     /// </summary>
     public abstract class BaseActivity : AppCompatActivity, IAdapter, ReaderDevice.IReaderDeviceListener, ReaderDevice.IOnConnectionCompletedListener
@@ -92,10 +92,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
                 await AfterInitializeAsync.SafeInvokeAsync();
                 FinishPerformanceMonitoring?.Invoke(GetType().Name);
             }
-            else
-            {
-                await RefreshAsync.SafeInvokeAsync();
-            }
+
+            await RefreshAsync.SafeInvokeAsync();
         }
 
         protected override async void OnPause()

@@ -48,10 +48,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
                 await InitializeAsync.SafeInvokeAsync();
                 await AfterInitializeAsync.SafeInvokeAsync();
             }
-            else
-            {
-                await RefreshAsync.SafeInvokeAsync();
-            }
+
+            await RefreshAsync.SafeInvokeAsync();
         }
 
         public override async void OnPause()

@@ -50,7 +50,7 @@ public class ActionsService : BaseService
                 Tagged = action.Assets.Select(ae => new VendorReceiveEnteredAsset
                 {
                     Tag = ConvertToTag(ae.Tag),
-                    ProductCode = new ProductCodeExistsRequest {TId = config.VendorReceiveType != VendorReceiveTypes.GeneratedProductCode ? action.ProductCode.Id : ae.ProductCode.Id},
+                    ProductCode = config.VendorReceiveType != VendorReceiveTypes.GeneratedProductCode ? new ProductCodeExistsRequest {TId = action.ProductCode.Id} : ae.ProductCode.NullOr(pc => new ProductCodeExistsRequest {TId = pc.Id}),
                     SerialNumber = ae.SerialNumber,
                     ExpirationDate = action.ExpirationDate?.ToString("yyyy-MM-dd"),
                     Volume = ae.Volume.NullOr(v => new AssetVolumeEntry { Value = (double)ae.Volume!.Value }),

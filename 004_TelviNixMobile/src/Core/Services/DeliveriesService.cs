@@ -604,11 +604,7 @@ namespace TelviNix.Mobile.Core.Services
 						LotNumber = ae.LotNumber,
 					}).ToList(),
 				},
-				OrderNumberScannable = new ScannableValue
-				{
-					Value = action.GetActionData<ScannedItem>(ActionDataType.OrderNumber).TagValueOrDefault(),
-					EntryMethod = this.ConvertToEntryMethod(action.GetActionData<ScannedItem>(ActionDataType.OrderNumber).Tag.EntryMethod)
-				},
+				OrderNumberScannable = this.GetOrderNumberScannable(action),
 				PONumber = new ScannableValue
 				{
 					Value = action.GetActionData<string>(ActionDataType.PurchaseOrder),
