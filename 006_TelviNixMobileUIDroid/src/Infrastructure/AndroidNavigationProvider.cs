@@ -50,6 +50,30 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.CollectSignature, new MobileViewConfig(null, typeof(CollectSignatureActivity)) },
             { MobileViews.PublishReceipt, new MobileViewConfig(null, typeof(PublishReceiptActivity)) },
             { MobileViews.PublishEmailReceipt, new MobileViewConfig(null, typeof(PublishEmailReceiptActivity)) },
+            { MobileViews.DeliveryEnterOrderInfo, new MobileViewConfig(null, typeof(DeliveryEnterOrderInfoActivity)) },
+            { MobileViews.SelectAssetProductCodeForDelivery, new MobileViewConfig(null, typeof(SelectAssetProductCodeForDeliveryActivity)) },
+            { MobileViews.DeliveryClassificationDetails, new MobileViewConfig(null, typeof(DeliveryClassificationDetailsActivity)) },
+            { MobileViews.SelectNsHgProductCodeForDelivery, new MobileViewConfig(null, typeof(SelectNsHgProductCodeForDeliveryActivity)) },
+            { MobileViews.SelectOrderItemDetails, new MobileViewConfig(null, typeof(SelectOrderItemDetailsActivity)) },
+            { MobileViews.DeliveryEnterQuantity, new MobileViewConfig(null, typeof(DeliveryEnterQuantityActivity)) },
+            { MobileViews.EnterNotScannedVolume, new MobileViewConfig(null, typeof(EnterNotScannedVolumeActivity)) },
+            { MobileViews.EnterDeliveryServiceItemDetails, new MobileViewConfig(null, typeof(EnterDeliveryServiceItemDetailsActivity)) },
+            { MobileViews.SelectCurrency, new MobileViewConfig(null, typeof(SelectItemActivity<CurrencyOption>)) },
+            { MobileViews.SelectDeliveries, new MobileViewConfig(null, typeof(SelectDeliveriesActivity)) },
+            { MobileViews.SelectUnsignedRecords, new MobileViewConfig(null, typeof(SelectDeliveriesActivity)) },
+            { MobileViews.PrintMultipleReceipts, new MobileViewConfig(null, typeof(PrintMultipleReceiptsActivity)) },
+            { MobileViews.ReviewStandardDelivery, new MobileViewConfig(null, typeof(ReviewStandardDeliveryActivity)) },
+            { MobileViews.SelectRecentPayments, new MobileViewConfig(null, typeof(SelectRecentPaymentsActivity)) },
+            { MobileViews.ReviewPaymentTotals, new MobileViewConfig(null, typeof(ReviewPaymentTotalsActivity)) },
+            { MobileViews.ReserveAssetsSelectOrder, new MobileViewConfig(null, typeof(ReserveAssetsSelectOrderActivity)) },
+            { MobileViews.CreateOrderSelectType, new MobileViewConfig(null, typeof(CreateOrderSelectTypeActivity)) },
+            { MobileViews.ConfirmActionTransfer, new MobileViewConfig(null, typeof(ConfirmActionTransferActivity)) },
+            { MobileViews.CollectBulkDeliveryDetails, new MobileViewConfig(null, typeof(CollectBulkDeliveryDetailsActivity)) },
+            { MobileViews.CollectBulkDeliveryDetailsView, new MobileViewConfig(null, typeof(CollectBulkDeliveryDetailsActivity)) },
+            { MobileViews.ChooseShipOrReturn, new MobileViewConfig(ShowFragment<ChooseShipOrReturnFragment>, null) },
+            { MobileViews.ChooseTransferOrReturn, new MobileViewConfig(ShowFragment<ChooseTransferOrReturnFragment>, null) },
+            { MobileViews.OrderNotes, new MobileViewConfig(ShowFragment<OrderNotesFragment>, null) },
+            { MobileViews.ViewNotes, new MobileViewConfig(ShowFragment<ViewNotesFragment>, null) },
 
             // B. Trucks, trips, branch transfers and inventory
             { MobileViews.LoadTruckReviewItems, new MobileViewConfig(null, typeof(LoadTruckReviewItemsActivity)) },
@@ -63,6 +87,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AmendTruckInventory, new MobileViewConfig(ShowFragment<AmendTruckInventoryFragment>, null) },
             { MobileViews.PublishTruckManifest, new MobileViewConfig(null, typeof(PublishTruckManifestActivity)) },
             { MobileViews.BranchTransferItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.SortTripItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
+            { MobileViews.LoadTruckSelectTrip, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.UnloadTripTruckSelectTruck, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
+            { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
+            { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
@@ -95,11 +125,17 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
+            { MobileViews.ScanItems, new MobileViewConfig(null, typeof(ScanItemsActivity)) },
             { MobileViews.CollectBarcodeAndSerial, new MobileViewConfig(null, typeof(CollectBarcodeAndSerialActivity)) },
             { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },
             { MobileViews.EnterKeyFields, new MobileViewConfig(null, typeof(EnterKeyFieldsActivity)) },
             { MobileViews.AssetDetails, new MobileViewConfig(AssetDetailsActivity.Open, null) },
             { MobileViews.AddNewEnterCustomAssetInfo, new MobileViewConfig(null, typeof(AddNewEnterCustomAssetInfoActivity)) },
+            { MobileViews.EditValves, new MobileViewConfig(null, typeof(EditValvesActivity)) },
+            { MobileViews.CollectValveDetails, new MobileViewConfig(null, typeof(CollectValveDetailsActivity)) },
+            { MobileViews.CollectBulkTankInfo, new MobileViewConfig(null, typeof(CollectBulkTankInfoActivity)) },
+            { MobileViews.ReplaceBarcodeEnterAsset, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterAssetActivity)) },
+            { MobileViews.ReplaceBarcodeEnterNewBarcode, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterNewBarcodeActivity)) },
             { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
             { MobileViews.ManualAssetEntryChooseAsset, new MobileViewConfig(null, typeof(ManualAssetEntryChooseAssetActivity)) },
             { MobileViews.ManualAssetEntryEnterKeyFields, new MobileViewConfig(null, typeof(ManualAssetEntryEnterKeyFieldsActivity)) },
@@ -137,6 +173,19 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SendToSupport, new MobileViewConfig(ShowFragment<SendToSupportFragment>, null) },
         };
 
+        /// <summary>
+        /// Steps that several actions share whose screen is the current action's own (the screen that
+        /// implements the adapter its controller for that step expects), by action type.
+        /// </summary>
+        private static readonly Dictionary<(MobileViews View, Type Action), Type> ActionScreens = new Dictionary<(MobileViews, Type), Type>
+        {
+            // B. Trucks, trips, branch transfers and inventory
+            { (MobileViews.EnterAssets, typeof(LoadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+        };
+
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
             new List<(SecondaryWorkflow, NavigationData, List<Activity>)>();
 
@@ -171,7 +220,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 return entry;
             }
 
-            var activityType = config?.ActivityType ?? SelectItemActivityFor(to, resultType)
+            var activityType = ActionScreens.GetValueOrDefault((to, AppData.CurrentAction?.GetType())) ?? config?.ActivityType ?? SelectItemActivityFor(to, resultType)
                 ?? throw new InvalidOperationException($"The app has no screen for {to}.");
             var intent = new Intent(activity, activityType);
             intent.PutExtra(NavigationData.Key, key);
@@ -268,18 +317,18 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         }
 
         /// <summary>
-        /// Signs out: every screen closes and the login screen opens.
+        /// Signs out: the session ends on the device (SessionManager), every screen closes and the
+        /// login screen opens.
         /// </summary>
-        public Task Logout(IControllerOptions options = null)
+        public async Task Logout(IControllerOptions options = null)
         {
+            await IoC.Resolve<SessionManager>().Logout();
             var activity = ActivityThread.CurrentActivity;
             Open((IAdapter)activity, MobileViews.Login, options, null, null);
             foreach (var screen in ActivityThread.Activities.Where(a => a != activity))
             {
                 screen.Finish();
             }
-
-            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -90,6 +90,15 @@ public sealed class AndroidApp : IDisposable
     public bool Dialog(string text) => Run(() => ActivityThread.PressDialogButton(text));
 
     /// <summary>
+    /// Taps the home screen's action with this name; false when the home screen lists none.
+    /// </summary>
+    public bool TapAction(string name)
+    {
+        var row = Screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.EndsWith(". " + name, StringComparison.Ordinal));
+        return row != null && Tap("home_action_page_actions", int.Parse(row[..row.IndexOf('.')]));
+    }
+
+    /// <summary>
     /// Draws a stroke on the shown signature pad with this id name; false when there is none.
     /// </summary>
     public bool Sign(string idName) => Run(() => ActivityThread.Sign(idName));
@@ -100,6 +109,26 @@ public sealed class AndroidApp : IDisposable
     /// Lets the app's background work and timers run until it waits on the user again.
     /// </summary>
     public void Wait() => Run(ActivityThread.Wait);
+
+    /// <summary>
+    /// A long press on the screen's background; false when the screen takes none.
+    /// </summary>
+    public bool LongPress() => Run(ActivityThread.LongPress);
+
+    /// <summary>
+    /// Leaves the device alone for this long: the alarms and background work that come due run.
+    /// </summary>
+    public void Sleep(TimeSpan time) => Run(() => ActivityThread.PassTime(time));
+
+    /// <summary>
+    /// A push message with this data arrives.
+    /// </summary>
+    public bool Push(IDictionary<string, string> data) => Run(() => Firebase.Messaging.FirebaseMessaging.Deliver(data));
+
+    /// <summary>
+    /// Presses an action of a notification showing.
+    /// </summary>
+    public bool Notification(string action) => Run(() => ActivityThread.PressNotificationAction(action));
 
     /// <summary>
     /// Ends the app as the system ends its process (its dialogs and screens close) and starts it
