@@ -1,5 +1,4 @@
 using TelviNix.Mobile;
-using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
@@ -13,14 +12,12 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Jobs: the filler fills cylinders for a chosen product code and lot (normal fill), or fills a
-/// rack of an asset family, each cylinder looked up on the server (rack fill).
+/// The rack fill's lookup of each cylinder on the server when the server cannot answer or does not
+/// find it once (the fills themselves are tested through the screens, Screens/FillTests).
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class FillTests
 {
-    private const string FoundA1 = """{"totalRows":1,"rows":[{"tId":11,"tag":"A1","productCode":{"tId":3,"mId":"OX20"}}]}""";
-
     private readonly AppHost app;
 
     public FillTests(AppHost app)
@@ -37,39 +34,6 @@ public class FillTests
         _ = new EnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;
-    }
-
-    [Fact]
-    public async Task CylindersFilledForTheChosenProductAndLotAreSaved()
-    {
-        var action = app.Start<FillAction>(2, ActionSubType.NormalFill, MobileViews.EnterAssets);
-        action.SetActionData(ActionDataType.ProductCode, IoC.Resolve<ProductCodeRepository>().Get(3));
-        action.LotNumber = ScannedItem.WithTag("LOT7");
-        var screen = await OpenEnterAssets(action);
-
-        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
-        await screen.Run("Next");
-
-        var fill = AppHost.Restore<FillAction>(Assert.Single(app.QueuedRecords));
-        Assert.Equal(11, Assert.Single(fill.Assets).AssetId);
-        Assert.Equal("LOT7", fill.LotNumber.Tag.Value);
-        Assert.Equal("OX20", fill.GetActionData(ActionDataType.ProductCode).Name);
-    }
-
-    [Fact]
-    public async Task ARackFillLooksEachCylinderUpOnTheServerForTheRackAndFamily()
-    {
-        using var server = new LoopbackHttps(_ => (200, FoundA1));
-        app.Preferences.Hostname = server.Hostname;
-        var screen = await OpenEnterAssets(StartRackFill());
-
-        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
-        await screen.Run("Next");
-
-        Assert.Contains("/actions/2/assets/tags/A1", Assert.Single(server.Requests).PathAndQuery);
-        var fill = AppHost.Restore<FillAction>(Assert.Single(app.QueuedRecords));
-        Assert.Equal(11, Assert.Single(fill.Assets).AssetId);
-        Assert.Equal(4, fill.Rack.Id);
     }
 
     [Theory]

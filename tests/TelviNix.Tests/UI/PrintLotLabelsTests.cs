@@ -13,8 +13,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Job: the filler prints the labels of a filled lot on the label printer; once printed, the
-/// printing is recorded on the server and the action ends.
+/// Printing a lot's labels when the print may have failed, or when a reprint has no reason yet (the
+/// printing itself is tested through the screens, Screens/LotTests).
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class PrintLotLabelsTests : IDisposable
@@ -55,21 +55,6 @@ public class PrintLotLabelsTests : IDisposable
         LabelType = LotLabelType.Lot, TotalAssetQuantity = 2, PrintedQuantity = printedBefore, PrintQuantity = print, ReprintQuantity = reprint,
         LabelData = new LotLabelData { ProductCodeId = 3, LotNumber = "L-100", ProductCodeName = "OX20", ProductDescription = "Oxygen" }
     };
-
-    [Fact]
-    public async Task TheLotsLabelsArePrintedAndThePrintingIsRecorded()
-    {
-        var screen = await OpenLabels(PrintResult.Success, LotLabels(print: 2));
-
-        await screen.Run("PrintLotLabels");
-
-        Assert.Equal(["^XA^FDLot: L-100^FS^FD1 of 2^FS^XZ", "^XA^FDLot: L-100^FS^FD2 of 2^FS^XZ"], printed.Select(j => j.StringData));
-        var record = Assert.Single(server.Requests);
-        Assert.Equal("POST", record.Method);
-        Assert.Contains("\"rampLot\":\"L-100\"", record.Body);
-        Assert.Contains("\"printQuantity\":2", record.Body);
-        Assert.True(app.Navigation.Called(nameof(INavigationProvider.FinishAction)));
-    }
 
     [Theory]
     [InlineData(PrintResult.UnableToConnect, 1, nameof(LocalizableStrings.UnableToConnectToPrinterMessage))]

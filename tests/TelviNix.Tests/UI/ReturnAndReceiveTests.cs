@@ -1,5 +1,4 @@
 using TelviNix.Mobile;
-using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
@@ -12,8 +11,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Jobs: the driver takes cylinders back from a customer (return assets), and the warehouse
-/// receives cylinders from a vendor for a product, purchase order and lot (vendor receive).
+/// Job: the driver takes cylinders back from a customer (return assets); the vendor receipt is
+/// tested through the screens (Screens/VendorReceiveTests).
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class ReturnAndReceiveTests
@@ -53,22 +52,5 @@ public class ReturnAndReceiveTests
         var record = AppHost.Restore<ReturnAssetsAction>(Assert.Single(app.QueuedRecords));
         Assert.True(Assert.Single(record.Assets).IsReturn);
         Assert.Equal(40, record.Holder.TId);
-    }
-
-    [Fact]
-    public async Task CylindersReceivedFromAVendorAreSavedWithTheProductPurchaseOrderAndLot()
-    {
-        var action = app.Start<VendorReceiveAction>(40, ActionSubType.VendorReceiveNormal, MobileViews.VendorReceiveEnterAssetsOnline);
-        action.ProductCode = IoC.Resolve<ProductCodeRepository>().Get(3);
-        action.PurchaseOrder = "PO-9";
-        action.LotNumber = ScannedItem.WithTag("LOT7");
-        var screen = HostDouble<IVendorReceiveEnterAssetsOnlineAdapter>.Create().With("Action", action);
-        _ = new VendorReceiveEnterAssetsOnlineController(screen.Instance);
-
-        await Scan(screen, "A1");
-
-        var record = AppHost.Restore<VendorReceiveAction>(Assert.Single(app.QueuedRecords));
-        Assert.Equal(11, Assert.Single(record.Assets).AssetId);
-        Assert.Equal(("OX20", "PO-9", "LOT7"), (record.ProductCode.Name, record.PurchaseOrder, record.LotNumber.Tag.Value));
     }
 }

@@ -1,0 +1,106 @@
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.Screens;
+
+/// <summary>
+/// Jobs: the filler fills cylinders (a normal fill, where a cylinder scanned twice counts once, or a rack fill for a rack, an asset family and a work order,
+/// with the lot the server makes), and fills a customer's cylinders, from the home screen through the real
+/// screens to the record that the server keeps once it is synced.
+/// </summary>
+[Collection(AndroidAppCollection.Name)]
+public class FillTests(AndroidApp app) : IDisposable
+{
+    private readonly AppServer server = new();
+
+    public void Dispose()
+    {
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.AuthenticationSession = null;
+        preferences.PreferredScanMethod = "camera";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
+        server.Dispose();
+    }
+
+    /// <summary>Signs in and starts the action, with the device's DataWedge scanner as the way to scan.</summary>
+    private void Start(string action)
+    {
+        app.SignIn(server);
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.PreferredScanMethod = "hardware";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+        Assert.True(app.TapAction(action));
+    }
+
+    private void Next() => Assert.True(app.Tap("bottom_action_bar_right"));
+
+    private void SaveAndSync()
+    {
+        Next();
+        app.Tap("home_sync_button");
+        app.Wait();
+    }
+
+    [Fact]
+    public void FilledCylindersReachTheServerEachOnce()
+    {
+        Start("Fill");
+        app.Scan("A1");
+        app.Scan("E5");
+        app.Scan("A1");
+        Assert.Contains("[enter_assets_count] 2", app.Screen);
+        Next();
+        Assert.Contains("1. Summary assets filled | 2", app.Screen);
+        SaveAndSync();
+
+        var fill = Assert.Single(server.Api.Received<Fill>());
+        Assert.Equal(["11 A1", "15 E5"], fill.Assets.Tagged.Select(a => $"{a.TId} {a.Tag.Value}"));
+        Assert.Null(fill.Rack);
+    }
+
+    [Fact]
+    public void ARackFillTakesTheServersLotForTheRackAssetFamilyAndWorkOrder()
+    {
+        server.Api.Store.DeviceConfig.FillActionTAMobile7 = TAMobile7FillActions.RackFill;
+        server.Api.Store.DeviceConfig.UseWorkOrders = true;
+        Start("Fill");
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Tap("rack_info_rack");
+        app.Tap("rack_info_asset_family");
+        Next();
+        Assert.Contains("1. FWO800 | OX20 | 0 / 5", app.Screen);
+        app.Tap("work_order_list", 1);
+        Next();
+        app.Scan("A1");
+        app.Scan("J10");
+        Next();
+        Assert.Contains("2. Lot number | L1001-1", app.Screen);
+        SaveAndSync();
+
+        var fill = Assert.Single(server.Api.Received<Fill>());
+        Assert.Equal((1, 1), (fill.Rack.TId, fill.AssetFamily.TId));
+        Assert.Equal(["A1 L1001-1", "J10 L1001-1"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.LotNumber}"));
+        Assert.Equal("FWO800", Assert.Single(fill.WorkOrders).WorkOrderNumber);
+    }
+
+    [Fact]
+    public void CylindersFilledForACustomerReachTheServerShippedToThem()
+    {
+        Start("Fill For Customer");
+        app.Tap("searchable_list_items", 1);
+        Next();
+        app.Scan("A1");
+        app.Scan("E5");
+        Next();
+        Next();
+        SaveAndSync();
+
+        var fill = Assert.Single(server.Api.Received<FillForCustomer>());
+        Assert.Equal(40, fill.Customer.TId);
+        Assert.Equal(["A1 Delivered", "E5 Delivered"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+    }
+}

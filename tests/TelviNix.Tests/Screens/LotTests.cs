@@ -1,0 +1,163 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.Screens;
+
+/// <summary>
+/// Jobs: the filler closes a product lot, and prints a lot's labels (chosen by a scanned cylinder, so many of
+/// each) or all the labels of a cylinder's fill, on the label printer whose address is entered on the way,
+/// from the home screen through the real screens to what the printer and the server receive.
+/// </summary>
+[Collection(AndroidAppCollection.Name)]
+public class LotTests(AndroidApp app) : IDisposable
+{
+    private const string LabelTemplate = "^XA^FD{LotNumberWithLabel}^FS^FD{Counter}^FS^XZ";
+
+    private readonly AppServer server = new();
+    private readonly LabelPrinter printer = new();
+
+    public void Dispose()
+    {
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.AuthenticationSession = null;
+        preferences.PreferredScanMethod = "camera";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
+        preferences.SetLabelPrinterAsync(null).Wait();
+        printer.Dispose();
+        server.Dispose();
+    }
+
+    /// <summary>Signs in and starts the action, with the device's DataWedge scanner as the way to scan.</summary>
+    private void Start(string action)
+    {
+        app.SignIn(server);
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.PreferredScanMethod = "hardware";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+        Assert.True(app.TapAction(action));
+    }
+
+    private void Next() => Assert.True(app.Tap("bottom_action_bar_right"));
+
+    /// <summary>Prints, giving the label printer's address when the app asks for it.</summary>
+    private void Print()
+    {
+        app.Tap("print_labels_print");
+        app.Type("tcp_device_ip_address", "127.0.0.1");
+        app.Type("tcp_device_port", printer.Port.ToString());
+        app.Tap("tcp_device_done");
+        app.Wait();
+    }
+
+    [Fact]
+    public void AClosedProductLotIsClosedOnTheServer()
+    {
+        Start("Close Product Lot");
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Tap("product_lot_list", 2);
+        Next();
+        Assert.Contains("[product_lot_number] Lot number: L1001", app.Screen);
+        Next();
+
+        Assert.Equal([false, true], server.Api.Store.Lots.Where(l => l.LotNumber is "L1001" or "L1002").OrderBy(l => l.LotNumber).Select(l => l.IsOpen));
+    }
+
+    [Fact]
+    public void TheChosenNumberOfALotsLabelsIsPrintedAndRecorded()
+    {
+        server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
+        server.Api.Store.Lots.Single(l => l.LotNumber == "L1001").AssetIds.AddRange([11, 20]);
+        Start("Print Lot Labels");
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Scan("A1");
+        Next();
+        Assert.Contains("[print_labels_print] Print (disabled)", app.Screen);
+        app.Tap("IncrementPrintQuantity");
+        app.Tap("IncrementPrintQuantity");
+        Print();
+
+        Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 2^FS^XZ^XA^FDLot: L1001^FS^FD2 of 2^FS^XZ", printer.Received);
+        var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
+        Assert.Equal(("L1001", 2), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
+    }
+
+    [Fact]
+    public void AllTheLabelsOfACylindersFillArePrinted()
+    {
+        server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
+        server.Api.Store.DeviceConfig.PrintLotLabelsActionMode = LotLabelPrintingMode.AllLotLabels;
+        Start("Fill");
+        app.Scan("A1");
+        app.Scan("J10");
+        Next();
+        Next();
+        app.Tap("home_sync_button");
+        app.Wait();
+        Assert.True(app.TapAction("Print Lot Labels"));
+        app.Scan("A1");
+        Assert.Contains("OX20: 2", app.Screen);
+        Next();
+        Print();
+
+        Assert.Equal(2, printer.Received.Split("^XA^FDLot: L1001^FS").Length - 1);
+        Assert.Equal(2, Assert.Single(Assert.Single(server.Api.Received<LotPrintedRequest>()).PrintedProducts).PrintQuantity);
+    }
+
+    /// <summary>
+    /// A label printer on this machine's loopback: it keeps what each connection sends.
+    /// </summary>
+    private sealed class LabelPrinter : IDisposable
+    {
+        private readonly TcpListener listener = new(IPAddress.Loopback, 0);
+        private readonly StringBuilder received = new();
+        private int closed;
+
+        public LabelPrinter()
+        {
+            listener.Start();
+            _ = Task.Run(async () =>
+            {
+                while (true)
+                {
+                    using var connection = await listener.AcceptTcpClientAsync();
+                    var text = await new StreamReader(connection.GetStream()).ReadToEndAsync();
+                    lock (received)
+                    {
+                        received.Append(text);
+                    }
+
+                    Interlocked.Increment(ref closed);
+                }
+            });
+        }
+
+        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        /// <summary>What was sent once the last connection closed (waiting for one for up to 10 seconds).</summary>
+        public string Received
+        {
+            get
+            {
+                var until = DateTime.UtcNow.AddSeconds(10);
+                while (closed == 0 && DateTime.UtcNow < until)
+                {
+                    Thread.Sleep(50);
+                }
+
+                lock (received)
+                {
+                    return received.ToString();
+                }
+            }
+        }
+
+        public void Dispose() => listener.Stop();
+    }
+}
