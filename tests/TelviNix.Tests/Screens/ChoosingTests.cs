@@ -1,8 +1,12 @@
 using System.Text.RegularExpressions;
+using Android.App;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Data.Tables;
+using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.UI.Adapters;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -19,8 +23,18 @@ public class ChoosingTests(AndroidApp app) : IDisposable
 {
     private readonly AppServer server = new();
 
+    /// <summary>
+    /// Signs out; an action that a test leaves open is cancelled, so that the next start doesn't recover it.
+    /// </summary>
     public void Dispose()
     {
+        app.Run(() =>
+        {
+            if (ActivityThread.CurrentActivity is IActionAdapter { Action: not null } screen)
+            {
+                WorkflowNavigation.CancelAction(screen);
+            }
+        });
         IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
         server.Dispose();
     }
@@ -126,5 +140,54 @@ public class ChoosingTests(AndroidApp app) : IDisposable
         SaveAndSync();
 
         Assert.Equal(5, Asset("A1").ProductCodeId);
+    }
+
+    [Fact]
+    public void AddingABulkTankOwnedByACustomerAsksForTheOwnerAndTheCustomerItStandsAt()
+    {
+        server.Api.Store.AssetTypes.Add(new AssetTypeTable { Id = 5, Name = "Bulk tank", AssetGroupId = 2, IsBulkTank = true });
+        server.Api.Store.ProductCodes.Add(new TelviNix.Mobile.Data.Tables.Live.ProductCodeTable { Id = 9, Name = "LOX3000", Description = "Liquid oxygen tank 3000 l", AssetTypeId = 5 });
+        SignIn();
+        Start("Add Bulk Tank");
+        Assert.True(app.Type("collect_serial_value", "BT-1"));
+        Next();
+        Assert.True(app.Tap("BtnNewAsset"));
+        Assert.Contains("1. LOX3000 | Liquid oxygen tank 3000 l | Cryogenics : Liquid gases : Bulk tank (checked)", app.Screen);
+        Next();
+        Choose("searchable_list_items", "Customer");
+        Next();
+        Choose("searchable_list_items", "C40 - Acme Welding");
+        Next();
+        Assert.True(app.Tap("searchable_row"));
+        Choose("searchable_list_items", "C41 - Bay Hospital");
+
+        Assert.Contains("[searchable_row_value] C41 - Bay Hospital", app.Screen);
+        Next();
+        var review = app.Screen;
+        Assert.Contains("[review_owned_by_holder] Acme Welding", review);
+        Assert.Contains("1. Customer: Bay Hospital", review);
+    }
+
+    [Fact]
+    public void AnUnknownCylinderUnloadedFromATruckIsClassifiedWithTheChosenProductCode()
+    {
+        var config = server.Api.Store.DeviceConfig;
+        config.TruckLoadType = TruckLoadTypes.OnlineWithTripNumber;
+        config.UseUnloadTruckReconciliation = true;
+        config.EnableNSAssetsOnSort = true;
+        config.MaxNSUserCanEnterAtATime = 5;
+        SignIn();
+        Start("Unload Truck");
+        Assert.True(app.Tap("searchable_row"));
+        Choose("searchable_list_items", "TRIP1");
+        Next();
+        Assert.True(app.Scan("ZZ77"));
+        Assert.StartsWith("== SelectAssetProductCodeActivity", app.Screen);
+        Choose("searchable_list_items", "AR50 | Argon 50 l | Cylinders : Industrial gases : Cylinder 50 l");
+        Assert.True(app.Menu("Done"));
+
+        var screen = app.Screen;
+        Assert.StartsWith("== LoadItemsEnterAssetsActivity", screen);
+        Assert.Contains("AR50 | 0 | 1", screen);
     }
 }
