@@ -150,13 +150,9 @@ public sealed partial class Api
         };
     }
 
-    /// <summary>How many days the product code's lots at the location have left.</summary>
-    public ProductCodeExpirationResult Handle(ProductCodeExpiration request)
-    {
-        var expiration = Store.Lots.Where(l => l.ProductCodeId == request.TId && (request.Location == null || l.LocationId == request.Location.TId) && l.ExpirationDate != null)
-            .Select(l => l.ExpirationDate).Min();
-        return new() { Success = true, DaysToExpire = expiration.HasValue ? (expiration.Value.Date - DateTime.Today).Days : null };
-    }
+    /// <summary>How long a fill of the product code keeps (no expiry when the store gives none).</summary>
+    public ProductCodeExpirationResult Handle(ProductCodeExpiration request) =>
+        new() { Success = true, DaysToExpire = Store.ShelfLifeDays.TryGetValue(request.TId, out var days) ? days : null };
 
     private IEnumerable<AssetTable> AssetsByTag(string tag) =>
         Store.Assets.Where(a => tag != null && tag.Equals(a.TrackNum, StringComparison.OrdinalIgnoreCase));

@@ -363,7 +363,7 @@ public sealed partial class Api
     {
         var productCode = ProductCode(productCodeId ?? asset.ProductCodeId);
         SetProductCode(asset, productCode?.IsEmpty == true ? Store.ProductCodes.FirstOrDefault(p => p.EmptyProductCodeId == productCode.Id)?.Id : productCode?.Id);
-        asset.UseStateId = Store.UseStates.FirstOrDefault(u => !u.IsEmpty)?.Id ?? asset.UseStateId;
+        asset.UseStateId = Store.UseStates.Any(u => u.Id == (int)LocateUseState.ReadyForUse) ? (int)LocateUseState.ReadyForUse : asset.UseStateId;
         asset.LotNumber = lotNumber ?? asset.LotNumber;
         asset.Volume = volume ?? asset.Volume;
         asset.ExpDate = expirationDate ?? asset.ExpDate;

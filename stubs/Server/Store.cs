@@ -35,6 +35,9 @@ public sealed class Store
     public List<FulfilledItem> Fulfilled { get; set; } = new();
     public List<GuideNumber> GuideNumbers { get; set; } = new();
     public List<WorkOrder> WorkOrders { get; set; } = new();
+
+    /// <summary>The days that a fill of a product code keeps, by product code id.</summary>
+    public Dictionary<int, int> ShelfLifeDays { get; set; } = new();
     public List<Record> Records { get; set; } = new();
     public List<AssetEvent> History { get; set; } = new();
     public List<AssetDetail> AssetDetails { get; set; } = new();
