@@ -61,6 +61,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectCurrency, new MobileViewConfig(null, typeof(SelectItemActivity<CurrencyOption>)) },
             { MobileViews.SelectDeliveries, new MobileViewConfig(null, typeof(SelectDeliveriesActivity)) },
             { MobileViews.SelectUnsignedRecords, new MobileViewConfig(null, typeof(SelectDeliveriesActivity)) },
+            { MobileViews.ConfirmUnsignedRecords, new MobileViewConfig(null, typeof(ConfirmUnsignedRecordsActivity)) },
             { MobileViews.PrintMultipleReceipts, new MobileViewConfig(null, typeof(PrintMultipleReceiptsActivity)) },
             { MobileViews.ReviewStandardDelivery, new MobileViewConfig(null, typeof(ReviewStandardDeliveryActivity)) },
             { MobileViews.SelectRecentPayments, new MobileViewConfig(null, typeof(SelectRecentPaymentsActivity)) },

@@ -194,5 +194,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         SelectLotLabelReprintReason,
         SelectMaintenanceProduct,
         SelectProduct,
+
+        // The step of signing several unsigned deliveries at once, that only its adapter names.
+        ConfirmUnsignedRecords,
     }
 }
