@@ -271,7 +271,7 @@ namespace TelviNix.Mobile.UI.Controllers
       Action.OrderId = selectedOrder?.Id;
       Action.OrderNumber = selectedOrder?.OrderNumber;
       Action.OrderDeliveryCount = selectedOrder?.OrderQuantity;
-      Action.OrderProductCodeIds = selectedOrder?.LineItems.Select(li => li.ProductCode.Id).ToList();
+      Action.OrderProductCodeIds = selectedOrder?.LineItems.Where(li => li.IsAssetLineItem).Select(li => li.ProductCode.Id).ToList();
     }
 
     private void EnableDisableTrip()
