@@ -1,5 +1,6 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
@@ -8,10 +9,10 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Job: the driver delivers to a customer from the home screen through the real screens: scans the full
-/// cylinder shipped and the empty taken back, chooses the trip's order, takes the customer's name and
-/// signature, e-mails the receipt, and syncs; the server keeps the delivery and the cylinder is then held by
-/// the customer.
+/// Jobs of a delivery, from the home screen through the real screens to what the server keeps: the driver
+/// delivers to a customer (scans the full cylinder shipped and the empty taken back, chooses the trip's order,
+/// takes the customer's name and signature, e-mails the receipt); a delivery signed later is signed with others
+/// at once; a recent delivery is looked at again.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -24,31 +25,54 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         server.Dispose();
     }
 
-    [Fact]
-    public void AStandardDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
+    /// <summary>
+    /// Signs in and delivers A1 (with B2 taken back, when asked) on the trip's first order, up to the handover
+    /// (where the signature is required, or else may be given later).
+    /// </summary>
+    private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
     {
-        server.Api.Store.DeviceConfig.HandoffSignatureFeature = FeatureTristateOptions.Required;
-        server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
+        server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature;
         app.SignIn(server);
-
         Assert.True(app.TapAction("Deliver"));
         app.Scan("A1");
-        app.Tap("delivery_scan_return");
-        app.Scan("B2");
+        if (takeBack)
+        {
+            app.Tap("delivery_scan_return");
+            app.Scan("B2");
+        }
+
         app.Menu("Done");
-        Assert.Contains("[delivery_list_return_total] Return: 1", app.Screen);
         app.Tap("bottom_action_bar_right");
         app.Tap("select_order_orders", 1);
         app.Tap("bottom_action_bar_right");
-        app.Type("delivery_confirm_signers_name", "Ann Smith");
+    }
+
+    private void Sign(string nameField, string name)
+    {
+        app.Type(nameField, name);
         app.Tap("signature_text");
         app.Sign("collect_signature_pad");
         app.Menu("Done");
+    }
+
+    private void Sync()
+    {
+        app.Tap("home_sync_button");
+        app.Wait();
+    }
+
+    [Fact]
+    public void AStandardDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
+    {
+        server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
+        DeliverToAcme(takeBack: true);
+        app.Type("delivery_confirm_signers_name", "Ann Smith");
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        Sign("delivery_confirm_signers_name", "Ann Smith");
         app.Tap("bottom_action_bar_right");
         app.Type("publish_receipt_additional_email", "ann@acme.example");
         app.Tap("bottom_action_bar_right");
-        app.Tap("home_sync_button");
-        app.Wait();
+        Sync();
 
         var delivery = Assert.Single(server.Api.Received<Delivery>());
         Assert.Equal((40, "ORD500"), (delivery.Customer.TId, delivery.OrderNumberScannable.Value));
@@ -57,5 +81,49 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.NotEmpty(delivery.Signature.Image);
         Assert.Equal("ann@acme.example", delivery.ReceiptEmailAddress);
         Assert.Equal(40, server.Api.Store.Assets.Single(a => a.TrackNum == "A1").HolderId);
+    }
+
+    [Fact]
+    public void ADeliverySignedLaterIsSignedWithTheOthersAndOnlyThenReachesTheServer()
+    {
+        DeliverToAcme(takeBack: false, FeatureTristateOptions.Optional);
+        app.Tap("delivery_confirm_sign_later");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+        Assert.True(app.Dialog(LocalizableStrings.Continue));
+        app.Wait();
+        Assert.Empty(server.Api.Received<Delivery>());
+
+        Assert.True(app.TapAction("Sign Multiple Records"));
+        app.Tap("select_deliveries_list", 1);
+        app.Tap("bottom_action_bar_right");
+        Sign("unsigned_records_signers_name", "Bob Jones");
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var delivery = Assert.Single(server.Api.Received<Delivery>());
+        Assert.Equal(("ORD500", "Bob Jones"), (delivery.OrderNumberScannable.Value, delivery.Signature.SignersName));
+        Assert.NotEmpty(delivery.Signature.Image);
+    }
+
+    [Fact]
+    public void ARecentDeliveryIsLookedAtAgain()
+    {
+        DeliverToAcme(takeBack: true);
+        Sign("delivery_confirm_signers_name", "Ann Smith");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+
+        Assert.True(app.TapAction("Recent Deliveries"));
+        app.Tap("select_deliveries_list", 1);
+        app.Tap("bottom_action_bar_right");
+
+        var screen = app.Screen;
+        Assert.StartsWith("== ReviewStandardDeliveryActivity", screen);
+        Assert.Contains("ORD500", screen);
+        Assert.Contains($"[review_delivery_return] {LocalizableStrings.ModeReturn}: 1", screen);
+        app.Tap("bottom_action_bar_right");
+        Assert.StartsWith("== HomeActivity", app.Screen);
     }
 }

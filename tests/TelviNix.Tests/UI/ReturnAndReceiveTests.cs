@@ -12,8 +12,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Jobs: the driver takes cylinders back from a customer (return assets), and the warehouse
-/// receives cylinders from a vendor for a product, purchase order and lot (vendor receive).
+/// Job: the warehouse receives cylinders from a vendor for a product, purchase order and lot
+/// (vendor receive). Taking cylinders back from a customer: Screens/ReturnAndOrderTests.
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class ReturnAndReceiveTests
@@ -38,21 +38,6 @@ public class ReturnAndReceiveTests
         }
 
         await screen.Run("Next");
-    }
-
-    [Fact]
-    public async Task CylindersTakenBackFromACustomerAreSavedAsReturns()
-    {
-        var action = app.Start<ReturnAssetsAction>(4, ActionSubType.NotApplicable, MobileViews.EnterAssets);
-        action.Holder = new Holder { TId = 40, MId = "C40", Name = "Acme" };
-        var screen = HostDouble<IEnterAssetsAdapter>.Create().With("Action", action);
-        _ = new EnterAssetsController(screen.Instance);
-
-        await Scan(screen, "B2");
-
-        var record = AppHost.Restore<ReturnAssetsAction>(Assert.Single(app.QueuedRecords));
-        Assert.True(Assert.Single(record.Assets).IsReturn);
-        Assert.Equal(40, record.Holder.TId);
     }
 
     [Fact]

@@ -1,0 +1,86 @@
+using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.RestApi.Interface.Assets;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.Screens;
+
+/// <summary>
+/// Jobs around a customer's orders, from the home screen through the real screens to what the server keeps:
+/// cylinders taken back from a customer, cylinders reserved for an order of a trip, an order created for a
+/// customer.
+/// </summary>
+[Collection(AndroidAppCollection.Name)]
+public class ReturnAndOrderTests(AndroidApp app) : IDisposable
+{
+    private readonly AppServer server = new();
+
+    public void Dispose()
+    {
+        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        server.Dispose();
+    }
+
+    private void Sync()
+    {
+        app.Tap("home_sync_button");
+        app.Wait();
+    }
+
+    [Fact]
+    public void ACylinderTakenBackFromTheCustomerIsAtTheBranchAgain()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Return Assets"));
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("B2");
+        app.Tap("scan_done");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var returned = Assert.Single(Assert.Single(server.Api.Received<Delivery>()).Assets.Tagged);
+        Assert.Equal(("B2", "Returned"), (returned.Tag.Value, returned.Direction.ToString()));
+        var asset = server.Api.Store.Assets.Single(a => a.TrackNum == "B2");
+        Assert.Equal((0, 1), (asset.HolderId, asset.LocationId));
+    }
+
+    [Fact]
+    public void ACylinderIsReservedForTheOrderOfATrip()
+    {
+        server.Api.Store.DeviceConfig.ReserveOrderShowLineItems = true;
+        app.SignIn(server);
+        Assert.True(app.TapAction("Reserve Assets"));
+        app.Tap("reserve_trip");
+        app.Tap("searchable_list_items", 2);
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        app.Tap("reserve_orders", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("A1");
+        app.Tap("scan_done");
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateReserveRecord>());
+        Assert.Equal(("ORD500", "A1"), (record.OrderNumber, Assert.Single(record.Assets.Tagged).Tag.Value));
+    }
+
+    [Fact]
+    public void AnOrderIsCreatedForACustomer()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Create Order"));
+        app.Tap("select_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var order = Assert.Single(server.Api.Received<NewPendingOrder>());
+        Assert.Equal(40, order.Customer.TId);
+    }
+}
