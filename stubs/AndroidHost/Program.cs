@@ -8,14 +8,27 @@
 // on the screen's background, which opens the debug menu in secret mode), back, wait (lets
 // background work and timers run), sleep <minutes> (the device left alone: due alarms and background
 // work run), push <JSON object> (a push message with that data), notification <action> (an action of
-// a notification showing), quit.
+// a notification showing), network off|on (the device's network goes or comes back), quit.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
 using TelviNix.Mobile.UI.Droid.Host;
 
-// A label printer on the network, for the label printer settings (its address is entered there).
-using var labelPrinter = new TelviNix.Devices.NetworkPrinterStandIn();
+// A label printer on the network, for the label printer settings (its address is entered there): at
+// the port that network printers take raw print jobs on, when it is free.
+TelviNix.Devices.NetworkPrinterStandIn NewLabelPrinter()
+{
+    try
+    {
+        return new TelviNix.Devices.NetworkPrinterStandIn(9100);
+    }
+    catch (System.Net.Sockets.SocketException)
+    {
+        return new TelviNix.Devices.NetworkPrinterStandIn();
+    }
+}
+
+using var labelPrinter = NewLabelPrinter();
 Console.WriteLine($"label printer at {labelPrinter.IpAddress} port {labelPrinter.Port}");
 
 var app = new TelviNixApp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -57,8 +70,9 @@ while ((line = Console.ReadLine()) != null)
             "wait" => Run(ActivityThread.Wait),
             "sleep" when int.TryParse(rest, out var minutes) => Run(() => ActivityThread.PassTime(TimeSpan.FromMinutes(minutes))),
             "push" when rest.Length > 0 => Firebase.Messaging.FirebaseMessaging.Deliver(System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(rest)) ? null : "no messaging service",
+            "network" when rest is "off" or "on" => Run(() => ActivityThread.SetNetworkAvailable(rest == "on")),
             "notification" when rest.Length > 0 => ActivityThread.PressNotificationAction(rest) ? null : $"no notification action {rest}",
-            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, longpress, back, wait, sleep <minutes>, push <JSON object>, notification <action>, quit"),
+            _ => throw new ArgumentException("commands: type <id_name> <text>, tap <id_name> [n], scan <text>, menu <title>, dialog <button text>, sign <id_name>, longpress, back, wait, sleep <minutes>, push <JSON object>, notification <action>, network off|on, quit"),
         };
         if (missed != null)
         {
