@@ -26,13 +26,16 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     }
 
     /// <summary>
-    /// Signs in and delivers A1 (with B2 taken back, when asked) on the trip's first order, up to the handover
-    /// (where the signature is required, or else may be given later).
+    /// Signs in, chooses the truck in the drawer and delivers A1 (with B2 taken back, when asked) on the trip's
+    /// first order, up to the handover (where the signature is required, or else may be given later).
     /// </summary>
     private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
     {
         server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature;
         app.SignIn(server);
+        app.Tap("drawer_inventory_location");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
         Assert.True(app.TapAction("Deliver"));
         app.Scan("A1");
         if (takeBack)

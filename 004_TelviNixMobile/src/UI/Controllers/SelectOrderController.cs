@@ -464,8 +464,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         protected override void BeforeNext()
         {
-            var inventoryLocation = preferencesManager.AuthenticationSession.InventoryLocation;
-            var truck = inventoryLocation == null ? null : truckRepository.GetTruck(inventoryLocation.TId);
+            var truck = truckRepository.GetTruck(preferencesManager.AuthenticationSession.InventoryLocation.TId);
             Action.SetActionData(ActionDataType.Truck, truck);
         }
 
