@@ -128,6 +128,22 @@ public class ChoosingTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
+    public void SettingVolumesByFotKeepsTheVolumeEnteredForEachScannedCylinder()
+    {
+        SignIn();
+        Start("Set Volume");
+        Choose("searchable_list_items", "C40 - Acme Welding");
+        Next();
+        ScanAssets("B2");
+        Assert.Contains("[collect_measurement_context] Enter volume for asset: B2 | OX20", app.Screen);
+        Assert.True(app.Type("measurement_value", "12.5"));
+        Assert.True(app.Tap("collect_measurement_done"));
+        SaveAndSync();
+
+        Assert.Equal(12.5m, Asset("B2").Volume);
+    }
+
+    [Fact]
     public void ReclassifyingGivesTheScannedCylindersTheChosenProductCode()
     {
         SignIn();

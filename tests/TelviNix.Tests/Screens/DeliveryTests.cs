@@ -1,4 +1,5 @@
 using TelviNix.Mobile;
+using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
@@ -10,9 +11,10 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs of a delivery, from the home screen through the real screens to what the server keeps: the driver
-/// delivers to a customer (scans the full cylinder shipped and the empty taken back, chooses the trip's order,
-/// takes the customer's name and signature, e-mails the receipt); a delivery signed later is signed with others
-/// at once; a recent delivery is looked at again.
+/// delivers to a customer (scans the full cylinder shipped and the empty taken back first, as the seed's handoff
+/// sequence asks, chooses the trip's order, takes the customer's name and signature, e-mails the receipt); a
+/// paperless delivery chooses the order first; a delivery signed later is signed with others at once; a recent
+/// delivery is looked at again; recent payments are handed in.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -32,7 +34,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
     {
         server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature;
-        app.SignIn(server);
+        SignIn();
         app.Tap("drawer_inventory_location");
         app.Tap("searchable_list_items", 1);
         app.Menu("Done");
@@ -50,6 +52,13 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
     }
 
+    /// <summary>Signs in; the app opens its camera scan screen on a delivery's empty list (no hardware scanner preferred).</summary>
+    private void SignIn()
+    {
+        app.SignIn(server);
+        IoC.Resolve<IPreferencesManager>().PreferredScanMethod = PreferredScanMethods.Camera;
+    }
+
     private void Sign(string nameField, string name)
     {
         app.Type(nameField, name);
@@ -65,7 +74,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void AStandardDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
+    public void AScanAssetsFirstDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
     {
         server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
         DeliverToAcme(takeBack: true);
@@ -78,12 +87,39 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Sync();
 
         var delivery = Assert.Single(server.Api.Received<Delivery>());
-        Assert.Equal((40, "ORD500"), (delivery.Customer.TId, delivery.OrderNumberScannable.Value));
+        Assert.Equal((40, "ORD500", 2), (delivery.Customer.TId, delivery.OrderNumberScannable.Value, delivery.Truck.TId));
         Assert.Equal(["A1 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
         Assert.Equal("Ann Smith", delivery.Signature.SignersName);
         Assert.NotEmpty(delivery.Signature.Image);
         Assert.Equal("ann@acme.example", delivery.ReceiptEmailAddress);
         Assert.Equal(40, server.Api.Store.Assets.Single(a => a.TrackNum == "A1").HolderId);
+    }
+
+    [Fact]
+    public void APaperlessDeliveryGoesOutFromTheLocationChosenInTheUserSettings()
+    {
+        server.Api.Store.DeviceConfig.IsPaperlessDeliveryFeatureEnabled = true;
+        SignIn();
+        app.Menu("User settings");
+        app.Tap("user_settings_inventory_location");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
+        Assert.True(app.TapAction("Deliver"));
+        Assert.Contains("[select_order_location] Location: Main Branch", app.Screen);
+        app.Tap("select_order_orders", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("A1");
+        app.Tap("delivery_scan_return");
+        app.Scan("B2");
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var delivery = Assert.Single(server.Api.Received<Delivery>());
+        Assert.Equal("ORD500", delivery.OrderNumberScannable.Value);
+        Assert.Equal(["A1 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
     }
 
     [Fact]
@@ -128,5 +164,33 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Contains($"[review_delivery_return] {LocalizableStrings.ModeReturn}: 1", screen);
         app.Tap("bottom_action_bar_right");
         Assert.StartsWith("== HomeActivity", app.Screen);
+    }
+
+    /// <summary>
+    /// No screen enters a payment on a delivery (IEnterPaymentsAdapter has no controller), so the payment is put
+    /// in the device's cache of completed payments, as a delivery with a payment leaves it.
+    /// </summary>
+    [Fact]
+    public void RecentPaymentsAreHandedInWithTheirTotals()
+    {
+        server.Api.Store.DeviceConfig.HoursToStoreCompletedPayments = 24;
+        SignIn();
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        IoC.Resolve<CompletedPaymentsCache>().Add(new CompletedPayment
+        {
+            PaymentMethod = PaymentMethod.Cash, MonetaryAmount = new MonetaryAmount { Value = 25m }, OrderNumber = "ORD500", HolderName = "Acme",
+            UserId = preferences.AuthenticationSession.UserId, BaseServerUrl = preferences.ServerConfig.BaseUrl, Finished = DateTime.UtcNow,
+        });
+
+        Assert.True(app.TapAction("Recent Payments"));
+        app.Tap("select_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("[payment_totals_cash_total] Cash total: 25.00", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        Assert.Equal(25, Assert.Single(server.Api.Received<CreateRecentPaymentsRecord>()).CashTotal);
+        Assert.Empty(IoC.Resolve<CompletedPaymentsCache>().Load());
     }
 }
