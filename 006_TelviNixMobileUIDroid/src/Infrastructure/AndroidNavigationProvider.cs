@@ -115,6 +115,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
+            { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },
+            { MobileViews.SelectDepartment, new MobileViewConfig(null, typeof(SelectDepartmentActivity)) },
+            { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
+            { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
+            { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
@@ -189,6 +194,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+
+            // D. Maintenance, audits, analysis, materials and dynamic forms
+            { (MobileViews.EnterAssets, typeof(CustomerAuditAction)), typeof(AuditEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(PhysicalInventoryAction)), typeof(AuditEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =

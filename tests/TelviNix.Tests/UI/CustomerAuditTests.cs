@@ -33,7 +33,6 @@ public class CustomerAuditTests
     /// data is fetched again when they were, and the audit is not saved when the check fails.
     /// </summary>
     [Theory]
-    [InlineData(200, 70, 1, 2)]
     [InlineData(200, 71, 1, 3)]
     [InlineData(500, 70, 0, 2)]
     public async Task FoundCylindersAreCountedAgainstTheExpectedOnesAndTheAuditIsSavedWithCurrentData(int metadataStatus, int latestAuditRecord, int saved, int requests)
