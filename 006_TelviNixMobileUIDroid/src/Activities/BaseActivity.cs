@@ -290,9 +290,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             var completion = new TaskCompletionSource<bool>();
             RunOnUiThread(() =>
             {
-                var dialog = new AlertDialog.Builder(this)
-                    .SetTitle(title ?? LocalizableStrings.Error)
-                    .SetMessage(message)
+                var dialog = ErrorMessage(new AlertDialog.Builder(this).SetTitle(title ?? LocalizableStrings.Error), message)
                     .SetPositiveButton(LocalizableStrings.Ok, (_, _) => completion.TrySetResult(true))
                     .Create();
                 dialog.DismissEvent += (_, _) => completion.TrySetResult(true);
@@ -300,6 +298,11 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             });
             return completion.Task;
         }
+
+        /// <summary>
+        /// Puts the error message into its dialog.
+        /// </summary>
+        protected virtual AlertDialog.Builder ErrorMessage(AlertDialog.Builder dialog, string message) => dialog.SetMessage(message);
 
         /// <summary>
         /// True for the positive button; the negative button or closing the dialog gives false.

@@ -39,6 +39,17 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             LoginController.Create(this, NavigationData.For(Intent).GetOptions<LoginOptions>());
         }
 
+        /// <summary>
+        /// The login's error messages may hold links (the app shows them on this screen): a tapped link
+        /// opens as TAClickableSpan routes it.
+        /// </summary>
+        protected override AlertDialog.Builder ErrorMessage(AlertDialog.Builder dialog, string message)
+        {
+            var messageView = new TextView(this);
+            TAClickableSpan.ProcessClickableItem(message, messageView, this);
+            return dialog.SetView(messageView);
+        }
+
         private EditText UsernameField => FindViewById<EditText>(Resource.Id.username_field);
 
         private Button LoginButton => FindViewById<Button>(Resource.Id.login_button);

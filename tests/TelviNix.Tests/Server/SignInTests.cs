@@ -32,6 +32,6 @@ public class SignInTests(AndroidApp app, AppServer server) : IDisposable
 
         var screen = app.Screen;
         Assert.StartsWith("== LoginActivity", screen);
-        Assert.Contains($"dialog: {LocalizableStrings.LoginErrorTitle}: {LocalizableStrings.LoginErrorMessage_CanShowHyperlinks}", screen);
+        Assert.Contains($"dialog: {LocalizableStrings.LoginErrorTitle} [{LocalizableStrings.Ok}]\n  {LocalizableStrings.LoginErrorMessage_CanShowHyperlinks}", screen);
     }
 }

@@ -154,6 +154,12 @@ namespace Android.App
                 return this;
             }
 
+            public Builder SetView(View view)
+            {
+                dialog.SetContentView(view);
+                return this;
+            }
+
             public Builder SetCancelable(bool cancelable)
             {
                 dialog.SetCancelable(cancelable);
