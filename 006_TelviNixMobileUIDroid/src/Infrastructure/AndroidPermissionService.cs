@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using Microsoft.Maui.ApplicationModel;
-using Microsoft.Maui.Devices;
 
 #nullable enable
 namespace TelviNix.Mobile.UI.Droid.Infrastructure;
@@ -20,13 +19,6 @@ public class AndroidPermissionService : IPermissionService
 
     public PermissionStatus CheckBluetoothScanPermissionStatus()
     {
-        // An unknown device type skips the platform permission check and counts as granted, as
-        // GeolocationService does.
-        if (DeviceInfo.DeviceType == DeviceType.Unknown)
-        {
-            return PermissionStatus.Granted;
-        }
-
         // Below API 31 Bluetooth scanning is gated by location permission, so that is what gets
         // checked.
         if (!OperatingSystem.IsAndroidVersionAtLeast(31))
@@ -124,7 +116,7 @@ public class AndroidPermissionService : IPermissionService
 /// </summary>
 public class BluetoothScanPermission : Permissions.BasePlatformPermission
 {
-    public virtual (string androidPermission, bool isRuntime)[] RequiredPermissions
+    public override (string androidPermission, bool isRuntime)[] RequiredPermissions
     {
         get
         {
@@ -143,7 +135,7 @@ public class BluetoothScanPermission : Permissions.BasePlatformPermission
 /// </summary>
 public class PostNotificationPermission : Permissions.BasePlatformPermission
 {
-    public virtual (string androidPermission, bool isRuntime)[] RequiredPermissions
+    public override (string androidPermission, bool isRuntime)[] RequiredPermissions
     {
         get
         {
