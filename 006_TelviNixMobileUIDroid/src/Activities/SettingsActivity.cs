@@ -163,13 +163,14 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         }
 
         /// <summary>
-        /// The options' texts in a list; picking one hands its value on.
+        /// The options' texts in a list; picking one hands its value on. The pairs come from GetListOptionsFor,
+        /// which puts the display name first and the stored value second.
         /// </summary>
-        public void ShowListPrompt(string title, (string display, string value)[] options, Action<string> onItemSelected)
+        public void ShowListPrompt(string title, (string value, string display)[] options, Action<string> onItemSelected)
         {
             new AlertDialog.Builder(this)
                 .SetTitle(title)
-                .SetItems(options.Select(o => o.display).ToArray(), (_, args) => onItemSelected(options[args.Which].value))
+                .SetItems(options.Select(o => o.Item1).ToArray(), (_, args) => onItemSelected(options[args.Which].Item2))
                 .Show();
         }
 

@@ -39,7 +39,7 @@ namespace TelviNix.Mobile.UI.Adapters
 		/// Each option pairs a stored value with its display text; the callback receives the value,
 		/// not the display text.
 		/// </summary>
-		void ShowListPrompt(string title, (string display, string value)[] options, Action<string> onItemSelected);
+		void ShowListPrompt(string title, (string value, string display)[] options, Action<string> onItemSelected);
 		/// <summary>
 		/// Lets the view re-apply the font size after it changes.
 		/// </summary>
