@@ -79,6 +79,9 @@ public sealed class Store
     public List<ContainerNonHolderNSAssetTable> ContainerNonHolderNSAssets { get; set; } = new();
     public List<MaterialCodesTable> MaterialCodes { get; set; } = new();
     public List<RecordCorrelationTable> RecordCorrelations { get; set; } = new();
+    public List<PostFillAnalyteTypesTable> PostFillAnalyteTypes { get; set; } = new();
+    public List<PostFillAnalyteTypeRulesTable> PostFillAnalyteTypeRules { get; set; } = new();
+    public List<PostFillAnalyteTypeRuleAnalytesTable> PostFillAnalyteTypeRuleAnalytes { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)

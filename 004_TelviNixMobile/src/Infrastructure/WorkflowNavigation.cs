@@ -164,6 +164,7 @@ namespace TelviNix.Mobile.Infrastructure
             if (action is AnalyzeAction analyzeAction)
             {
                 analyzeAction.SelectedAnalysisMethod = request.SelectedAnalysisMethod;
+                analyzeAction.LotNumber = request.LotNumber;
             }
 
             if (request.DynamicFormFields.HasItems())

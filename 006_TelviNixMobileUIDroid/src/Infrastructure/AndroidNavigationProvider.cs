@@ -121,6 +121,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
             { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
             { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
+            { MobileViews.AnalysisLotNumberAndMethod, new MobileViewConfig(null, typeof(AnalysisLotNumberAndMethodActivity)) },
+            { MobileViews.AnalysisSummary, new MobileViewConfig(null, typeof(AnalysisSummaryActivity)) },
+            { MobileViews.AnalysisDetails, new MobileViewConfig(null, typeof(AnalysisDetailsActivity)) },
+            { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },

@@ -197,5 +197,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // The step of signing several unsigned deliveries at once, that only its adapter names.
         ConfirmUnsignedRecords,
+
+        // The analysis's lot number and method step, that only its adapter names.
+        AnalysisLotNumberAndMethod,
     }
 }

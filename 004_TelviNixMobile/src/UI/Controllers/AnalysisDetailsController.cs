@@ -44,7 +44,6 @@ public class AnalysisDetailsController(
         Adapter.OnPassFailCheckChanged = isChecked =>
         {
             analysisEntry.AnalyteResult = isChecked ? Mobile.Models.AnalyteResult.Pass : Mobile.Models.AnalyteResult.Fail;
-            ResetPassFail();
         };
         Adapter.OnValidateAnalytePressed = deviceConfig.EnableAnalyteValidation ? ValidateAnalyte : () => { };
         Adapter.ViewTitle = Localization.LocalizableStrings.Analysis;
