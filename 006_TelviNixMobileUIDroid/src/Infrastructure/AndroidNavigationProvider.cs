@@ -94,6 +94,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
             { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
             { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
+            { MobileViews.SelectAmendItemDetails, new MobileViewConfig(null, typeof(SelectAmendItemDetailsActivity)) },
+            { MobileViews.AmendInventoryEnterQuantity, new MobileViewConfig(null, typeof(AmendInventoryEnterQuantityActivity)) },
+            { MobileViews.SelectProductQuantity, new MobileViewConfig(null, typeof(SelectProductQuantityActivity)) },
+            { MobileViews.PhysicalInventoryDetails, new MobileViewConfig(null, typeof(PhysicalInventoryDetailsActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },

@@ -9,7 +9,8 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: the driver loads cylinders onto the truck chosen in the home drawer and unloads them at the branch, each
+/// Jobs: the driver loads cylinders onto the truck chosen in the home drawer, amends the truck's inventory, and
+/// unloads them at the branch, each
 /// scan checked with the server, through the real screens; the sync brings the record to the server (one of its own
 /// for each test), which then keeps the cylinders on the truck, or back at the branch.
 /// </summary>
@@ -65,6 +66,35 @@ public class TruckTests(AndroidApp app) : IDisposable
         var unload = Assert.Single(server.Api.Received<TruckUnload>());
         Assert.Equal((2, 1), (unload.TruckTId, unload.LocationTId));
         Assert.Equal(1, server.Api.Store.Assets.Single(a => a.TrackNum == "E5").LocationId);
+    }
+
+    [Fact]
+    public void TwoCylindersAddedToTheTrucksInventoryReachTheServerAsAnAmendment()
+    {
+        app.SignInAsDriver(server);
+        app.OpenAction("Load Truck");
+        app.Scan("C3");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        app.OpenAction("Truck Load Inventory");
+        app.Tap("truck_inventory_add");
+        var choosing = app.Screen;
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Next");
+        app.Tap("amend_increment");
+        app.Tap("amend_increment");
+        app.Type("amend_reason", "two found");
+        app.Menu("Done");
+        var inventory = app.Screen;
+        app.Tap("bottom_action_bar_left");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("menu: [Next (disabled)]", choosing);
+        Assert.Contains("1. AR50 | 3", inventory);
+        var amend = Assert.Single(server.Api.Received<AmendTruckLoad>());
+        Assert.Equal((2, "two found"), (amend.TruckTId, amend.RecordNote));
+        Assert.Equal((5, 2), (Assert.Single(amend.NotScannedAssets).ProductCodeTId, amend.NotScannedAssets[0].Quantity));
     }
 }
 

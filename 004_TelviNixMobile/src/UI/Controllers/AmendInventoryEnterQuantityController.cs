@@ -81,6 +81,7 @@ namespace TelviNix.Mobile.UI.Controllers
         protected override async Task InitializeAsync()
         {
             await base.InitializeAsync();
+            this.action.AmendStartDate = DateTime.UtcNow;
 
             if (this.isHardGood)
             {
