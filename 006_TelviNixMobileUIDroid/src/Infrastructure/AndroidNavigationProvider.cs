@@ -139,6 +139,13 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AssetAlerts, new MobileViewConfig(null, typeof(AssetAlertsActivity)) },
             { MobileViews.AssetContainerItems, new MobileViewConfig(null, typeof(AssetContainerItemsActivity)) },
             { MobileViews.AssetNotes, new MobileViewConfig(ShowFragment<ViewNotesFragment>, null) },
+            { MobileViews.PhotoGallery, new MobileViewConfig(null, typeof(PhotoGalleryActivity)) },
+            { MobileViews.PhotoGalleryModal, new MobileViewConfig(null, typeof(PhotoGalleryModalActivity)) },
+            { MobileViews.EnterNote, new MobileViewConfig(null, typeof(EnterNoteActivity)) },
+            { MobileViews.SameAsLastAsset, new MobileViewConfig(null, typeof(SameAsLastAssetActivity)) },
+            { MobileViews.BarcodeScanCheck, new MobileViewConfig(null, typeof(BarcodeScanCheckActivity)) },
+            { MobileViews.DomainEntry, new MobileViewConfig(null, typeof(DomainEntryActivity)) },
+            { MobileViews.EnterContainer, new MobileViewConfig(null, typeof(EnterContainerActivity)) },
             { MobileViews.ReplaceBarcodeEnterAsset, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterAssetActivity)) },
             { MobileViews.ReplaceBarcodeEnterNewBarcode, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterNewBarcodeActivity)) },
             { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
@@ -189,6 +196,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+
+            // E. Entering, scanning and looking up assets
+            { (MobileViews.EnterAssets, typeof(SortContainerForDeliveryAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForFillingAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForInterbranchTransferAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForMaintenanceAction)), typeof(SortContainerEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =

@@ -45,7 +45,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure.Graphics
             Directory.CreateDirectory(folder);
             var path = System.IO.Path.Combine(folder, mediaFile.FileName);
 
-            await using var source = await mediaFile.OpenReadAsync();
+            // The photo is read from its file: the camera and gallery hand a file the app may read.
+            await using var source = File.OpenRead(mediaFile.FullPath);
             await using var target = File.Create(path);
             await source.CopyToAsync(target);
             return path;
