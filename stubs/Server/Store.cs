@@ -35,6 +35,9 @@ public sealed class Store
     public List<FulfilledItem> Fulfilled { get; set; } = new();
     public List<GuideNumber> GuideNumbers { get; set; } = new();
     public List<WorkOrder> WorkOrders { get; set; } = new();
+
+    /// <summary>The days that a fill of a product code keeps, by product code id.</summary>
+    public Dictionary<int, int> ShelfLifeDays { get; set; } = new();
     public List<Record> Records { get; set; } = new();
     public List<AssetEvent> History { get; set; } = new();
     public List<AssetDetail> AssetDetails { get; set; } = new();
@@ -63,6 +66,7 @@ public sealed class Store
     public List<ActionToCustomAssetInfoOptionsTable> ActionToCustomAssetInfoOptions { get; set; } = new();
     public List<CustomInfoTypeTable> CustomInfoTypes { get; set; } = new();
     public List<RackTable> Racks { get; set; } = new();
+    public List<RackAssetFamilyTable> RackAssetFamilies { get; set; } = new();
     public List<LocaleTable> Locales { get; set; } = new();
     public List<AssetTable> Assets { get; set; } = new();
     public List<OrderTable> Orders { get; set; } = new();
