@@ -94,6 +94,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
             { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
             { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
+            { MobileViews.SelectAmendItemDetails, new MobileViewConfig(null, typeof(SelectAmendItemDetailsActivity)) },
+            { MobileViews.AmendInventoryEnterQuantity, new MobileViewConfig(null, typeof(AmendInventoryEnterQuantityActivity)) },
+            { MobileViews.SelectProductQuantity, new MobileViewConfig(null, typeof(SelectProductQuantityActivity)) },
+            { MobileViews.PhysicalInventoryDetails, new MobileViewConfig(null, typeof(PhysicalInventoryDetailsActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
@@ -121,6 +125,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
             { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
             { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
+            { MobileViews.AnalysisLotNumberAndMethod, new MobileViewConfig(null, typeof(AnalysisLotNumberAndMethodActivity)) },
+            { MobileViews.AnalysisSummary, new MobileViewConfig(null, typeof(AnalysisSummaryActivity)) },
+            { MobileViews.AnalysisDetails, new MobileViewConfig(null, typeof(AnalysisDetailsActivity)) },
+            { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
@@ -145,6 +153,13 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AssetAlerts, new MobileViewConfig(null, typeof(AssetAlertsActivity)) },
             { MobileViews.AssetContainerItems, new MobileViewConfig(null, typeof(AssetContainerItemsActivity)) },
             { MobileViews.AssetNotes, new MobileViewConfig(ShowFragment<ViewNotesFragment>, null) },
+            { MobileViews.PhotoGallery, new MobileViewConfig(null, typeof(PhotoGalleryActivity)) },
+            { MobileViews.PhotoGalleryModal, new MobileViewConfig(null, typeof(PhotoGalleryModalActivity)) },
+            { MobileViews.EnterNote, new MobileViewConfig(null, typeof(EnterNoteActivity)) },
+            { MobileViews.SameAsLastAsset, new MobileViewConfig(null, typeof(SameAsLastAssetActivity)) },
+            { MobileViews.BarcodeScanCheck, new MobileViewConfig(null, typeof(BarcodeScanCheckActivity)) },
+            { MobileViews.DomainEntry, new MobileViewConfig(null, typeof(DomainEntryActivity)) },
+            { MobileViews.EnterContainer, new MobileViewConfig(null, typeof(EnterContainerActivity)) },
             { MobileViews.ReplaceBarcodeEnterAsset, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterAssetActivity)) },
             { MobileViews.ReplaceBarcodeEnterNewBarcode, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterNewBarcodeActivity)) },
             { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
@@ -199,6 +214,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { (MobileViews.EnterAssets, typeof(CustomerAuditAction)), typeof(AuditEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(PhysicalInventoryAction)), typeof(AuditEnterAssetsActivity) },
+
+            // E. Entering, scanning and looking up assets
+            { (MobileViews.EnterAssets, typeof(SortContainerForDeliveryAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForFillingAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForInterbranchTransferAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForMaintenanceAction)), typeof(SortContainerEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
