@@ -55,6 +55,7 @@ public sealed class Store
     public List<AssetTypeTable> AssetTypes { get; set; } = new();
     public List<AssetFamilyTable> AssetFamilies { get; set; } = new();
     public List<ProductCodeTable> ProductCodes { get; set; } = new();
+    public List<ProductCodeForContainerTable> ProductCodesForContainers { get; set; } = new();
     public List<HardGoodProductCodeTable> HardGoodProductCodes { get; set; } = new();
     public List<ServiceProductCodeTable> ServiceProductCodes { get; set; } = new();
     public List<OwnershipTable> Ownerships { get; set; } = new();

@@ -15,9 +15,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Jobs: a new cylinder is registered with its barcode, serial number and product (add new), and
-/// a bundle is made with the number of cylinders it holds (make bundle); on the review screen the
-/// barcode is checked with the server before the record is saved.
+/// Job: a bundle is made with the number of cylinders it holds (make bundle); a new cylinder
+/// (add new) goes through the screens in Screens/AddAssetTests.
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class AddNewTests
@@ -38,31 +37,6 @@ public class AddNewTests
         action.CurrentTag = ScannedItem.WithTag("N5", EntryMethod.Scanned);
         action.CurrentSerialNumber = "sn 5";
         return action;
-    }
-
-    [Theory]
-    [InlineData("""{"totalRows":0,"rows":[]}""", 1, null)]
-    [InlineData("""{"totalRows":1,"rows":[{"tId":77,"tag":"N5"}]}""", 0, nameof(LocalizableStrings.BarcodeAlreadyUsed))]
-    public async Task ANewCylinderIsSavedWithItsBarcodeUnlessTheServerAlreadyHasTheBarcode(string found, int saved, string message)
-    {
-        using var server = new LoopbackHttps(_ => (200, found));
-        app.Preferences.Hostname = server.Hostname;
-        var action = Start<AddNewAction>(1, ActionSubType.AddNewWithoutLookup);
-        var screen = HostDouble<IAssetDetailsReviewAdapter>.Create().With("Action", action);
-        _ = new AssetDetailsReviewController(screen.Instance);
-        await screen.Run("InitializeAsync");
-
-        Assert.True(screen.Get<bool>("CanContinue"));
-        await screen.Run("Next");
-
-        Assert.Equal("/api/actions/1/assets/tags/N5", Assert.Single(server.Requests).PathAndQuery.Split('?')[0]);
-        Assert.Equal(saved, app.QueuedRecords.Count);
-        Assert.Equal(message == null ? [] : [(string)typeof(LocalizableStrings).GetProperty(message)!.GetValue(null)], screen.Messages);
-        if (saved == 1)
-        {
-            var asset = AppHost.Restore<AddNewAction>(app.QueuedRecords[0]).PrimaryAsset;
-            Assert.Equal(("N5", "SN5", "OX20"), (asset.Tag.Value, asset.SerialNumber, asset.ProductCode.Name));
-        }
     }
 
     [Fact]
