@@ -94,6 +94,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
             { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
             { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
+            { MobileViews.SelectAmendItemDetails, new MobileViewConfig(null, typeof(SelectAmendItemDetailsActivity)) },
+            { MobileViews.AmendInventoryEnterQuantity, new MobileViewConfig(null, typeof(AmendInventoryEnterQuantityActivity)) },
+            { MobileViews.SelectProductQuantity, new MobileViewConfig(null, typeof(SelectProductQuantityActivity)) },
+            { MobileViews.PhysicalInventoryDetails, new MobileViewConfig(null, typeof(PhysicalInventoryDetailsActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
@@ -121,6 +125,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
             { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
             { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
+            { MobileViews.AnalysisLotNumberAndMethod, new MobileViewConfig(null, typeof(AnalysisLotNumberAndMethodActivity)) },
+            { MobileViews.AnalysisSummary, new MobileViewConfig(null, typeof(AnalysisSummaryActivity)) },
+            { MobileViews.AnalysisDetails, new MobileViewConfig(null, typeof(AnalysisDetailsActivity)) },
+            { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
