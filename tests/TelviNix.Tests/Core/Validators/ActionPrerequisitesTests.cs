@@ -1,5 +1,7 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Core.Validators;
+using TelviNix.Mobile.Data.Tables.Reference;
+using TelviNix.Mobile.Extensions.Domain;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Tests.Support;
@@ -46,5 +48,34 @@ public class ActionPrerequisitesTests
         host.Configure(new DeviceConfig());
 
         Assert.True(new ActionPrerequisitesValidator().ValidatePrerequisitesFor(new MobileAction { TId = 145 }, null).IsValid);
+    }
+
+    /// <summary>
+    /// A delivery (action 6) starts without a location unless it is paperless; a paperless one needs the location it
+    /// goes out from, with the delivery counter (317) and sales point (316) that the device config requires of it.
+    /// </summary>
+    [Theory]
+    [InlineData(false, false, "317", null, true, null)]
+    [InlineData(true, false, "", null, false, "not met")]
+    [InlineData(true, true, "317,316", "12", false, "Required POD delivery fields missing: Sales point identifier")]
+    [InlineData(true, true, "317", "x", false, "Required POD delivery fields missing: Delivery counter")]
+    [InlineData(true, true, "317,316", "12", true, null, "001")]
+    public void Delivery_PaperlessNeedsItsLocationWithTheRequiredCounterAndSalesPoint(bool paperless, bool hasLocation, string required, string counter, bool allowed, string message, string salesPoint = null)
+    {
+        host.Configure(new DeviceConfig { IsPaperlessDeliveryFeatureEnabled = paperless, CustomInfoTypesRequiredForPodDelivery = required });
+        host.Reference(c =>
+        {
+            c.InsertOrReplace(new ConfigTable { Key = "userDetails", Json = new UserDetails { IsTruckDriver = true }.ToJson() });
+            c.InsertAll(new[] { (317, counter), (316, salesPoint) }.Where(i => i.Item2 != null)
+                .Select(i => new CustomInfoTable { Id = i.Item1, ItemId = 5, TypeId = i.Item1, Value = i.Item2 }));
+        });
+        var session = host.SignIn();
+        session.InventoryLocation = hasLocation ? new Location { TId = 5, Name = "Truck 5", Type = LocationType.Truck } : null;
+        host.Preferences.AuthenticationSession = session;
+
+        var result = new ActionPrerequisitesValidator().ValidatePrerequisitesFor(new MobileAction { TId = 6 }, null);
+
+        Assert.Equal(allowed, result.IsValid);
+        Assert.Contains(message ?? "", result.ErrorMessage ?? "");
     }
 }
