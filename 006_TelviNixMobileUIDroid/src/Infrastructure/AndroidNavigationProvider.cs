@@ -114,6 +114,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
             { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
+            { MobileViews.EnterLotNumberForSort, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
+            { MobileViews.EnterLotNumberForSortContainer, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
 

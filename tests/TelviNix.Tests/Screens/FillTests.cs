@@ -1,6 +1,7 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -9,7 +10,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the filler fills cylinders (a normal fill, where a cylinder scanned twice counts once, or a rack fill for a rack, an asset family and a work order,
-/// with the lot the server makes), and fills a customer's cylinders, from the home screen through the real
+/// with the lot the server makes), fills a customer's cylinders and sorts cylinders with the next lot, from the home screen through the real
 /// screens to the record that the server keeps once it is synced.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -102,5 +103,26 @@ public class FillTests(AndroidApp app) : IDisposable
         var fill = Assert.Single(server.Api.Received<FillForCustomer>());
         Assert.Equal(40, fill.Customer.TId);
         Assert.Equal(["A1 Delivered", "E5 Delivered"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+    }
+
+    [Fact]
+    public void ASortKeepsTheNextLotAndProductCodeScannedAsOneBarcodeForTheFill()
+    {
+        server.Api.Store.DeviceConfig.LotCollectedDuringSort = true;
+        server.Api.Store.DeviceConfig.LotNumberWithProductCodeFormatForSort = "^(?<lot_number>L\\d+)/(?<product_code>.+)$";
+        Start("Sort Assets");
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Scan("L2001/XX9");
+        Assert.Contains("toast: Product code lot number combination not found", app.Screen);
+        app.Scan("L2001/AR50");
+        Assert.Contains("[sort_product_code] AR50", app.Screen);
+        Next();
+        app.Scan("A1");
+        app.Scan("E5");
+        SaveAndSync();
+
+        var sort = Assert.Single(server.Api.Received<CreateSortAssetsRecord>());
+        Assert.Equal(["1148 L2001", "1149 AR50"], sort.CustomProperties.Select(p => $"{p.TId} {p.Value}"));
+        Assert.Equal(["A1", "E5"], sort.Assets.Tagged.Select(a => a.Tag.Value));
     }
 }
