@@ -116,6 +116,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
             { MobileViews.EnterLotNumberForSort, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
             { MobileViews.EnterLotNumberForSortContainer, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
+            { MobileViews.EnterLotNumber, new MobileViewConfig(null, typeof(EnterLotNumberActivity)) },
+            { MobileViews.CollectLotNumber, new MobileViewConfig(ShowFragment<CollectLotNumberFragment>, null) },
+            { MobileViews.EnterProductCodeLotNumbers, new MobileViewConfig(null, typeof(EnterProductCodeLotNumbersActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
 

@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using System.Text;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
@@ -11,7 +12,7 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: the filler closes a product lot, and prints a lot's labels (chosen by a scanned cylinder, so many of
+/// Jobs: the filler closes a product lot, records a lot number on a generic action, and prints a lot's labels (chosen by a scanned cylinder, so many of
 /// each) or all the labels of a cylinder's fill, on the label printer whose address is entered on the way,
 /// from the home screen through the real screens to what the printer and the server receive.
 /// </summary>
@@ -86,6 +87,28 @@ public class LotTests(AndroidApp app) : IDisposable
         Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 2^FS^XZ^XA^FDLot: L1001^FS^FD2 of 2^FS^XZ", printer.Received);
         var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
         Assert.Equal(("L1001", 2), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
+    }
+
+    [Fact]
+    public void AGenericActionStampsItsRequiredLotNumberAndExpirationDateOnTheCylinders()
+    {
+        var leakTest = server.Api.Store.MobileActions.Single(a => a.TId == 50000);
+        leakTest.AdditionalScreens = "LotNumbers(required)";
+        leakTest.GenericConfigJson = """{"LotNumberFormat": "^L\\d{4}$", "CollectExpirationDate": true}""";
+        Start("Leak Test");
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Type("lot_number_value", "X1");
+        Assert.Contains("[lot_number_warning] " + LocalizableStrings.InvalidLotNumberErrorMessage, app.Screen);
+        app.Type("lot_number_value", "L2002");
+        app.Type("lot_expiration_date", new DateTime(2030, 5, 1).ToShortDateString());
+        Next();
+        app.Scan("A1");
+        app.Scan("E5");
+        Next();
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        Assert.All(server.Api.Store.Assets.Where(a => a.TrackNum is "A1" or "E5"), a => Assert.Equal(("L2002", "2030-05-01"), (a.LotNumber, a.ExpDate)));
     }
 
     [Fact]
