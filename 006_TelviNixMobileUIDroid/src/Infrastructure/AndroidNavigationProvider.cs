@@ -94,6 +94,10 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
             { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
             { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },
+            { MobileViews.SelectAmendItemDetails, new MobileViewConfig(null, typeof(SelectAmendItemDetailsActivity)) },
+            { MobileViews.AmendInventoryEnterQuantity, new MobileViewConfig(null, typeof(AmendInventoryEnterQuantityActivity)) },
+            { MobileViews.SelectProductQuantity, new MobileViewConfig(null, typeof(SelectProductQuantityActivity)) },
+            { MobileViews.PhysicalInventoryDetails, new MobileViewConfig(null, typeof(PhysicalInventoryDetailsActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
@@ -150,6 +154,13 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AssetAlerts, new MobileViewConfig(null, typeof(AssetAlertsActivity)) },
             { MobileViews.AssetContainerItems, new MobileViewConfig(null, typeof(AssetContainerItemsActivity)) },
             { MobileViews.AssetNotes, new MobileViewConfig(ShowFragment<ViewNotesFragment>, null) },
+            { MobileViews.PhotoGallery, new MobileViewConfig(null, typeof(PhotoGalleryActivity)) },
+            { MobileViews.PhotoGalleryModal, new MobileViewConfig(null, typeof(PhotoGalleryModalActivity)) },
+            { MobileViews.EnterNote, new MobileViewConfig(null, typeof(EnterNoteActivity)) },
+            { MobileViews.SameAsLastAsset, new MobileViewConfig(null, typeof(SameAsLastAssetActivity)) },
+            { MobileViews.BarcodeScanCheck, new MobileViewConfig(null, typeof(BarcodeScanCheckActivity)) },
+            { MobileViews.DomainEntry, new MobileViewConfig(null, typeof(DomainEntryActivity)) },
+            { MobileViews.EnterContainer, new MobileViewConfig(null, typeof(EnterContainerActivity)) },
             { MobileViews.ReplaceBarcodeEnterAsset, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterAssetActivity)) },
             { MobileViews.ReplaceBarcodeEnterNewBarcode, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterNewBarcodeActivity)) },
             { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },
@@ -204,6 +215,12 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { (MobileViews.EnterAssets, typeof(CustomerAuditAction)), typeof(AuditEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(PhysicalInventoryAction)), typeof(AuditEnterAssetsActivity) },
+
+            // E. Entering, scanning and looking up assets
+            { (MobileViews.EnterAssets, typeof(SortContainerForDeliveryAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForFillingAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForInterbranchTransferAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(SortContainerForMaintenanceAction)), typeof(SortContainerEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
