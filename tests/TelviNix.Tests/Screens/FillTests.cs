@@ -1,4 +1,5 @@
 using TelviNix.Mobile;
+using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.RestApi.Interface.Assets;
@@ -10,7 +11,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the filler fills cylinders (a normal fill, where a cylinder scanned twice counts once, or a rack fill for a rack, an asset family and a work order,
-/// with the lot the server makes), fills a customer's cylinders and sorts cylinders with the next lot, from the home screen through the real
+/// with the lot the server makes, and with each cylinder's volume where the family is filled by volume), fills a customer's cylinders and sorts cylinders with the next lot, from the home screen through the real
 /// screens to the record that the server keeps once it is synced.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -86,6 +87,30 @@ public class FillTests(AndroidApp app) : IDisposable
         Assert.Equal((1, 1), (fill.Rack.TId, fill.AssetFamily.TId));
         Assert.Equal(["A1 L1001-1", "J10 L1001-1"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.LotNumber}"));
         Assert.Equal("FWO800", Assert.Single(fill.WorkOrders).WorkOrderNumber);
+    }
+
+    [Fact]
+    public void ARackFillOfAFamilyFilledByVolumeTakesEachCylindersVolume()
+    {
+        server.Api.Store.DeviceConfig.FillActionTAMobile7 = TAMobile7FillActions.RackFill;
+        server.Api.Store.CustomInfo.Add(new CustomInfoTable { Id = 900, ItemId = 1, TypeId = 150, Value = "Variable Volume" });
+        Start("Fill");
+        app.Tap("rack_info_rack");
+        app.Tap("rack_info_asset_family");
+        Next();
+        Next();
+        app.Scan("A1");
+        Assert.Contains("[collect_measurement_done] Ok (disabled)", app.Screen);
+        app.Type("measurement_value", "18.5");
+        app.Tap("collect_measurement_done");
+        app.Scan("J10");
+        app.Type("measurement_value", "19.5");
+        app.Tap("collect_measurement_done");
+        Next();
+        SaveAndSync();
+
+        var fill = Assert.Single(server.Api.Received<Fill>());
+        Assert.Equal(["A1 18.5", "J10 19.5"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Volume?.Value}"));
     }
 
     [Fact]
