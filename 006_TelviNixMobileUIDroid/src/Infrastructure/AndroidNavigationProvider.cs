@@ -115,6 +115,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
+            { MobileViews.SelectMaintenanceType, new MobileViewConfig(null, typeof(SelectMaintenanceTypeActivity)) },
+            { MobileViews.MaintenanceConfirmation, new MobileViewConfig(null, typeof(MaintenanceConfirmationActivity)) },
+            { MobileViews.MaintenanceIntakeDetails, new MobileViewConfig(null, typeof(MaintenanceIntakeDetailsActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
@@ -189,6 +192,9 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { (MobileViews.EnterAssets, typeof(UnloadTruckAction)), typeof(LoadItemsEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(BranchTransferSendAction)), typeof(LoadItemsEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
+
+            // D. Maintenance, audits, analysis, materials and dynamic forms
+            { (MobileViews.EnterAssets, typeof(StandardMaintenanceAction)), typeof(MaintenanceEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
