@@ -118,6 +118,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectMaintenanceType, new MobileViewConfig(null, typeof(SelectMaintenanceTypeActivity)) },
             { MobileViews.MaintenanceConfirmation, new MobileViewConfig(null, typeof(MaintenanceConfirmationActivity)) },
             { MobileViews.MaintenanceIntakeDetails, new MobileViewConfig(null, typeof(MaintenanceIntakeDetailsActivity)) },
+            { MobileViews.MaintenanceWorkOrderSelectTripOrder, new MobileViewConfig(null, typeof(MaintenanceWorkOrderSelectTripOrderActivity)) },
+            { MobileViews.MaintenanceWorkOrderConfirm, new MobileViewConfig(null, typeof(MaintenanceWorkOrderConfirmActivity)) },
+            { MobileViews.SelectMaintenanceProduct, new MobileViewConfig(null, typeof(SelectMaintenanceProductActivity)) },
+            { MobileViews.AddNewMaintenanceServiceItem, new MobileViewConfig(null, typeof(AddNewMaintenanceServiceItemActivity)) },
+            { MobileViews.EditMaintenanceServiceItem, new MobileViewConfig(null, typeof(EditMaintenanceServiceItemActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
@@ -195,6 +200,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { (MobileViews.EnterAssets, typeof(StandardMaintenanceAction)), typeof(MaintenanceEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(MaintenanceWorkOrderAction)), typeof(MaintenanceWorkOrderEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =

@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -81,5 +82,96 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Equal(40, record.Customer.TId);
         Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal(40, a.HolderId));
+    }
+
+    [Fact]
+    public void MaintenanceIntakeTakesTheScannedCylinderInFromTheCustomer()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Maintenance Intake"));
+        Assert.True(app.Tap("collect_tag_scan"), app.Screen);
+        Assert.True(app.Scan("A1"), app.Screen);
+        Next();
+        Assert.True(app.Tap("lstChoices", 1), app.Screen);
+        Next();
+        Assert.Contains("[bottom_action_bar_right] Save (disabled)", app.Screen);
+        Assert.True(app.Tap("maintenance_intake_customer"));
+        Choose("searchable_list_items", "C41 - Bay Hospital");
+        Assert.True(app.Type("maintenance_intake_notes", "Valve leaks"));
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateAssetIntakeRecord>());
+        Assert.Equal((41, "Valve leaks", "A1"), (record.Customer.TId, record.Notes, record.Assets.Tagged.Single().Tag.Value));
+        Assert.Equal(1, Asset("A1").LocationId);
+    }
+
+    /// <summary>Chooses the work order WO600 by scanning its number on the work order's first step.</summary>
+    private void OpenWorkOrder()
+    {
+        Assert.True(app.TapAction("Maintenance Work Order"));
+        Assert.True(app.Tap("trip_order_scan"), app.Screen);
+        Assert.True(app.Scan("WO600"), app.Screen);
+        Assert.Contains("1. WO600 Acme Welding (checked)", app.Screen);
+        Next();
+    }
+
+    [Fact]
+    public void AWorkOrderKeepsTheCylindersServicedForItsNewServiceItem()
+    {
+        SignIn();
+        OpenWorkOrder();
+        Assert.True(app.Menu("Add service item"), app.Screen);
+        Choose("searchable_list_items", "HYDRO | Hydrostatic test");
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Tap("service_item_scan"), app.Screen);
+        // C3 holds argon, the order oxygen: the technician leaves it out.
+        ScanAssets("A1", "C3");
+        Assert.True(app.Dialog("Cancel"), app.Screen);
+        ScanAssets("E5");
+        Assert.True(app.Tap("scan_done"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("1. HYDRO  0  2", app.Screen);
+        Next();
+        Assert.Contains("Maintenance order number: WO600", app.Screen);
+        Next();
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal("WO600", record.OrderNumberScannable.Value);
+        Assert.Equal(["A1", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal((30, 2), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity)).Single());
+        Assert.True(server.Api.Store.MaintenanceOrders.Single().IsInProgress);
+    }
+
+    [Fact]
+    public void CompletingAWorkOrderClosesItOnTheServer()
+    {
+        SignIn();
+        OpenWorkOrder();
+        Assert.True(app.Menu("Complete order"), app.Screen);
+        Assert.True(app.Dialog("Yes"), app.Screen);
+        Assert.Contains("== HomeActivity", app.Screen);
+        Sync();
+
+        Assert.Equal("WO600", Assert.Single(server.Api.Received<CreateCompleteMaintenanceRecord>()).OrderNumberScannable.Value);
+        Assert.True(server.Api.Store.MaintenanceOrders.Single().IsOrderCompleted);
+    }
+
+    [Fact]
+    public void CondemningJunksTheScannedCylindersAndTakesNoUnknownTag()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Condemn Assets"));
+        ScanAssets("A1", "C3", "NOPE");
+        Assert.Contains("2. C3 (Return)", app.Screen);
+        Assert.DoesNotContain("NOPE", app.Screen);
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateCondemnAssetsRecord>());
+        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal(3, a.Status));
     }
 }

@@ -12,8 +12,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Job: the technician works a maintenance work order: picks a service line of the order (as the
-/// server reports it), scans the cylinders serviced for it, and saves the record.
+/// A maintenance work order's service line (as the server reports it) takes a cylinder of another
+/// product than the order's only when the technician confirms it (the screens' job test cancels one).
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class MaintenanceWorkOrderTests : IDisposable
@@ -51,25 +51,8 @@ public class MaintenanceWorkOrderTests : IDisposable
         return (action, screen);
     }
 
-    [Fact]
-    public async Task CylindersScannedForAServiceLineAreSavedWithTheWorkOrder()
-    {
-        var (_, screen) = await OpenWorkOrder();
-
-        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
-        await screen.Run("Next");
-
-        Assert.Equal("/api/maintenanceorders/W1/status", server.Requests[0].PathAndQuery.Split('?')[0]);
-        var record = AppHost.Restore<MaintenanceWorkOrderAction>(Assert.Single(app.QueuedRecords));
-        var service = Assert.Single(record.MaintenanceServiceItems);
-        Assert.Equal(8, service.ServiceProductCode.Id);
-        Assert.Equal(11, Assert.Single(service.Assets).AssetId);
-        Assert.Equal("W1", record.Order.OrderNumber);
-    }
-
     [Theory]
     [InlineData(true, 1)]
-    [InlineData(false, 0)]
     public async Task ACylinderOfAnotherProductThanTheOrdersIsTakenOnlyWhenConfirmed(bool confirm, int taken)
     {
         var (action, screen) = await OpenWorkOrder(orderProductCodeId: 4);

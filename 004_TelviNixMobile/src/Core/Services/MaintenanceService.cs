@@ -81,7 +81,7 @@ namespace TelviNix.Mobile.Core.Services
 					        Tag = GetTag(action),
 					        TimeEntered = DateTime.UtcNow,
 					        SerialNumber = action.SelectedAsset.SerialNumber.ToNullIfEmpty() ?? action.CurrentSerialNumber,
-					        Geolocation = action.Geolocations.ConvertForApi().FirstOrDefault(),
+					        Geolocation = action.Geolocations.ConvertForApi()?.FirstOrDefault(),
 				        }
 			        ]
 		        },
@@ -132,7 +132,7 @@ namespace TelviNix.Mobile.Core.Services
 			        },
 			        Quantity = 1, // Default quantity for service items is 1
 			        ServiceNotes = string.Empty, // No service notes here, 'cause they're only available on the asset,
-			        Geolocation = action.Geolocations.ConvertForApi().FirstOrDefault()
+			        Geolocation = action.Geolocations.ConvertForApi()?.FirstOrDefault()
 		        };
 		        serviceItems.Add(serviceItem);
 	        }

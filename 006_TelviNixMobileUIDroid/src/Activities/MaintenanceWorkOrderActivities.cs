@@ -1,0 +1,245 @@
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using TelviNix.Mobile.Enums;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Droid.Extensions;
+using TelviNix.Mobile.UI.Droid.Widgets;
+
+namespace TelviNix.Mobile.UI.Droid.Activities
+{
+    /// <summary>
+    /// The work order's first step: a trip and one of its maintenance orders, or an order scanned
+    /// or entered by hand (the menu's Enter order).
+    /// </summary>
+    [Activity]
+    public class MaintenanceWorkOrderSelectTripOrderActivity : BaseSelectTripOrderActivity<MaintenanceOrder>, IMaintenanceWorkOrderSelectTripOrderAdapter
+    {
+        private Func<Task> manuallyEnterOrder;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            MaintenanceWorkOrderSelectTripOrderController.Create(this);
+        }
+
+        public Func<Task> ManuallyEnterOrder
+        {
+            set
+            {
+                manuallyEnterOrder = value;
+                InvalidateOptionsMenu();
+            }
+        }
+
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            if (manuallyEnterOrder != null)
+            {
+                menu.Add(0, Resource.String.work_order_enter_order, 0, Resources.GetString(Resource.String.work_order_enter_order));
+            }
+
+            return base.OnCreateOptionsMenu(menu);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId != Resource.String.work_order_enter_order)
+            {
+                return base.OnOptionsItemSelected(item);
+            }
+
+            _ = manuallyEnterOrder.SafeInvokeAsync();
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// The work order's enter-assets step: the order's lines, scanning and keying in the assets
+    /// serviced for the selected service lines, and the menu's service items, hard goods, notes,
+    /// photos and completing the order.
+    /// </summary>
+    [Activity]
+    public class MaintenanceWorkOrderEnterAssetsActivity : BaseActionActivity, IMaintenanceWorkOrderEnterAssetsAdapter
+    {
+        /// <summary>The menu's items by their title's string id, in the order they show.</summary>
+        private readonly Dictionary<int, Func<Task>> menuItems = new Dictionary<int, Func<Task>>();
+        private Func<Task> scan;
+        private Func<Task> keyIn;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.maintenance_work_order_enter_assets);
+            SetupActionBar(true);
+            FindViewById<Button>(Resource.Id.work_order_scan).Click += async (_, _) => await scan.SafeInvokeAsync();
+            FindViewById<Button>(Resource.Id.work_order_key_in).Click += async (_, _) => await keyIn.SafeInvokeAsync();
+            MaintenanceWorkOrderEnterAssetsController.Create(this);
+        }
+
+        private void SetMenuItem(int title, Func<Task> run)
+        {
+            menuItems[title] = run;
+            InvalidateOptionsMenu();
+        }
+
+        public IMaintenanceWorkOrderAssetGridComponentAdapter AssetGridComponent => FindViewById<MaintenanceWorkOrderAssetGridComponent>(Resource.Id.work_order_grid);
+
+        public Func<Task> AddServiceLineItem { set => SetMenuItem(Resource.String.work_order_add_service_item, value); }
+
+        public Func<Task> AddHardGoodLineItem { set => SetMenuItem(Resource.String.work_order_add_hard_good, value); }
+
+        public Func<Task> AddNote { set => SetMenuItem(Resource.String.work_order_add_note, value); }
+
+        public Func<Task> ViewOrderNotes { set => SetMenuItem(Resource.String.work_order_order_notes, value); }
+
+        public Func<Task> AddNewAsset { set => SetMenuItem(Resource.String.work_order_add_new_asset, value); }
+
+        public Func<Task> OpenPhotoGallery { set => SetMenuItem(Resource.String.work_order_photos, value); }
+
+        public Func<Task> CompleteOrder { set => SetMenuItem(Resource.String.work_order_complete_order, value); }
+
+        public Func<Task> KeyIn
+        {
+            set
+            {
+                keyIn = value;
+                FindViewById(Resource.Id.work_order_key_in).SetVisibility(value != null);
+            }
+        }
+
+        public Func<Task> Scan
+        {
+            set
+            {
+                scan = value;
+                FindViewById(Resource.Id.work_order_scan).SetVisibility(value != null);
+            }
+        }
+
+        public string LastAddedAssetIdentifier { set => FindViewById<TextView>(Resource.Id.work_order_last_added).SetTextAndVisibility(value); }
+
+        public string WarningMessage { set => FindViewById<TextView>(Resource.Id.work_order_warning).SetTextAndVisibility(value); }
+
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            foreach (var (title, run) in menuItems)
+            {
+                if (run != null)
+                {
+                    menu.Add(0, title, 0, Resources.GetString(title));
+                }
+            }
+
+            return base.OnCreateOptionsMenu(menu);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (menuItems.GetValueOrDefault(item.ItemId) is not { } run)
+            {
+                return base.OnOptionsItemSelected(item);
+            }
+
+            _ = run();
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// The work order's confirmation: the customer and order, the lines with what was done, and the
+    /// signer's name and signature where the device config asks for them.
+    /// </summary>
+    [Activity]
+    public class MaintenanceWorkOrderConfirmActivity : BaseActionActivity, IMaintenanceWorkOrderConfirmAdapter, IOrderReviewSummaryComponentAdapter
+    {
+        private Func<Task> completeOrder;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.maintenance_work_order_confirm);
+            SetupActionBar(true);
+            FindViewById<EditText>(Resource.Id.work_order_confirm_signers_name).Hint = LocalizableStrings.SignerName;
+            MaintenanceWorkOrderConfirmController.Create(this);
+        }
+
+        public bool ShowSignatureControls { set => FindViewById(Resource.Id.work_order_confirm_signature).SetVisibility(value); }
+
+        public bool ShowSignerNameRequired { set => FindViewById(Resource.Id.work_order_confirm_signers_name_required).SetVisibility(value); }
+
+        public Input<string> SignersName { set => BindInput(FindViewById<EditText>(Resource.Id.work_order_confirm_signers_name), value); }
+
+        public ISignatureComponentAdapter SignatureComponent => FindViewById<SignatureComponent>(Resource.Id.work_order_confirm_signature_box);
+
+        public IOrderReviewSummaryComponentAdapter SummaryComponent => this;
+
+        public IMaintenanceWorkOrderAssetGridComponentAdapter AssetGridComponent => FindViewById<MaintenanceWorkOrderAssetGridComponent>(Resource.Id.work_order_grid);
+
+        /// <summary>The menu's Complete order: saves the work and completes the order.</summary>
+        public Func<Task> CompleteOrder
+        {
+            set
+            {
+                completeOrder = value;
+                InvalidateOptionsMenu();
+            }
+        }
+
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            if (completeOrder != null)
+            {
+                menu.Add(0, Resource.String.work_order_complete_order, 0, Resources.GetString(Resource.String.work_order_complete_order));
+            }
+
+            return base.OnCreateOptionsMenu(menu);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId != Resource.String.work_order_complete_order)
+            {
+                return base.OnOptionsItemSelected(item);
+            }
+
+            _ = completeOrder.SafeInvokeAsync();
+            return true;
+        }
+
+        public string HolderFullName
+        {
+            set => FindViewById<TextView>(Resource.Id.work_order_confirm_customer).Text = $"{LocalizableStrings.LabelCustomer}: {value}";
+        }
+
+        public string OrderNumber
+        {
+            set => FindViewById<TextView>(Resource.Id.work_order_confirm_order).Text = $"{LocalizableStrings.LabelMaintenanceOrderNumber}: {value}";
+        }
+
+        public bool ShowCustomer { set => FindViewById(Resource.Id.work_order_confirm_customer).SetVisibility(value); }
+    }
+
+    /// <summary>
+    /// A service line of the work order opened from its grid: its resolution code, notes and the
+    /// assets serviced for it (scanned, keyed in, or deleted from the list).
+    /// </summary>
+    [Activity]
+    public class EditMaintenanceServiceItemActivity : BaseSecondaryWorkflowActivity, IEditMaintenanceServiceItemAdapter
+    {
+        public IEditMaintenanceServiceItemComponentAdapter EditMaintenanceServiceItemComponent => FindViewById<EditMaintenanceServiceItemComponent>(Resource.Id.editMaintenanceServiceItemComponent);
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_add_new_maintenance_service_item);
+            AcceptBarcodeHardwareScans = BarcodeHardwareScanAcceptance.WhenPreferred;
+            EditMaintenanceServiceItemController.Create(this);
+        }
+    }
+}
