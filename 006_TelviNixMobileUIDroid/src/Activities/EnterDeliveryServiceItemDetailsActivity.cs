@@ -29,8 +29,10 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             scan.Click += async (_, _) => await scanSerialNumber.SafeInvokeAsync();
             FindViewById<EditText>(Resource.Id.service_item_serial_number).Hint = LocalizableStrings.PlaceholderSerialNumber;
             FindViewById<EditText>(Resource.Id.service_item_notes).Hint = LocalizableStrings.LabelNotes;
-            EnterDeliveryServiceItemDetailsController.Create(this);
+            CreateController();
         }
+
+        protected virtual void CreateController() => EnterDeliveryServiceItemDetailsController.Create(this);
 
         public string ItemName
         {

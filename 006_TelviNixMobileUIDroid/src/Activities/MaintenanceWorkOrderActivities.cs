@@ -1,5 +1,6 @@
 using Android.App;
 using Android.OS;
+using Android.Text;
 using Android.Views;
 using Android.Widget;
 using TelviNix.Mobile.Enums;
@@ -8,6 +9,10 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Controllers.Models;
+using TelviNix.Mobile.UI.Droid.Adapters;
+using TelviNix.Mobile.UI.Droid.Infrastructure;
+using TelviNix.Mobile.UI.ViewModels;
 using TelviNix.Mobile.UI.Droid.Extensions;
 using TelviNix.Mobile.UI.Droid.Widgets;
 
@@ -241,5 +246,162 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             AcceptBarcodeHardwareScans = BarcodeHardwareScanAcceptance.WhenPreferred;
             EditMaintenanceServiceItemController.Create(this);
         }
+    }
+
+    /// <summary>
+    /// The custom asset info that the work order's service items ask of all their assets.
+    /// </summary>
+    [Activity]
+    public class MaintenanceEnterCustomAssetInfoActivity : BaseActionActivity, IMaintenanceEnterCustomAssetInfoAdapter
+    {
+        private CustomAssetInfoFieldRenderer renderer;
+
+        private LinearLayout Fields => FindViewById<LinearLayout>(Resource.Id.maintenance_custom_asset_info_fields);
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.maintenance_enter_custom_asset_info);
+            SetupActionBar(true);
+            renderer = new CustomAssetInfoFieldRenderer(this, Fields);
+            MaintenanceEnterCustomAssetInfoController.Create(this);
+        }
+
+        public IEnumerable<CustomAssetInfoField> CustomAssetInfoFields
+        {
+            set
+            {
+                Fields.RemoveAllViews();
+                foreach (var customAssetInfoField in value)
+                {
+                    renderer.Render(customAssetInfoField);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A work order's hard good line: the quantity used (typed or counted up and down) and notes.
+    /// </summary>
+    [Activity]
+    public class MaintenanceWorkOrderEnterQuantityActivity : BaseSecondaryWorkflowActivity, IMaintenanceWorkOrderEnterQuantityAdapter
+    {
+        private Action increment;
+        private Action decrement;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.maintenance_work_order_enter_quantity);
+            FindViewById<EditText>(Resource.Id.work_order_quantity_notes).Hint = LocalizableStrings.LabelNotes;
+            FindViewById<Button>(Resource.Id.work_order_quantity_increment).Click += (_, _) => increment?.Invoke();
+            FindViewById<Button>(Resource.Id.work_order_quantity_decrement).Click += (_, _) => decrement?.Invoke();
+            MaintenanceWorkOrderEnterQuantityController.Create(this);
+        }
+
+        private void SetText(int id, string text) => FindViewById<TextView>(id).SetTextAndVisibility(text);
+
+        public string WarningMessage { set => SetText(Resource.Id.work_order_quantity_warning, value); }
+
+        public string ItemName { set => SetText(Resource.Id.work_order_quantity_item_name, value); }
+
+        public string ItemDescription { set => SetText(Resource.Id.work_order_quantity_item_description, value); }
+
+        public Input<string> Notes { set => BindInput(FindViewById<EditText>(Resource.Id.work_order_quantity_notes), value); }
+
+        public string ItemComments { set => SetText(Resource.Id.work_order_quantity_item_comments, value); }
+
+        public string BillingCode { set => SetText(Resource.Id.work_order_quantity_billing_code, value); }
+
+        public int MaxShipLength
+        {
+            set => FindViewById<EditText>(Resource.Id.work_order_quantity_actual).SetFilters(new IInputFilter[] { new InputFilterLengthFilter(value) });
+        }
+
+        public string OrderedShipQuantity { set => SetText(Resource.Id.work_order_quantity_ordered, value); }
+
+        public Input<string> ActualShipQuantity { set => BindInput(FindViewById<EditText>(Resource.Id.work_order_quantity_actual), value); }
+
+        public Action IncrementShip { set => increment = value; }
+
+        public Action DecrementShip { set => decrement = value; }
+
+        public bool ShowPrimary { set => FindViewById(Resource.Id.work_order_quantity_primary).SetVisibility(value); }
+
+        public bool EnablePrimary
+        {
+            set
+            {
+                FindViewById(Resource.Id.work_order_quantity_actual).Enabled = value;
+                FindViewById(Resource.Id.work_order_quantity_increment).Enabled = value;
+                FindViewById(Resource.Id.work_order_quantity_decrement).Enabled = value;
+            }
+        }
+
+        public string Instruction { set => SetText(Resource.Id.work_order_quantity_instruction, value); }
+    }
+
+    /// <summary>
+    /// A work order entered by hand (the work order's Enter order): customer, work order number,
+    /// trip, purchase order and notes; Done hands it to the work order.
+    /// </summary>
+    [Activity]
+    public class MaintenanceEnterOrderInfoActivity : BaseModalActivity, IMaintenanceEnterOrderInfoAdapter
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.maintenance_enter_order_info);
+            MaintenanceEnterOrderInfoController.Create(this, GetData<MaintenanceWorkOrderInfo>());
+        }
+
+        public IMaintenanceOrderInfoComponentAdapter MaintenanceInfoComponent => FindViewById<MaintenanceOrderInfoComponent>(Resource.Id.maintenance_enter_order_info);
+    }
+
+    /// <summary>
+    /// The fill work orders by priority, for the product code chosen in the search row.
+    /// </summary>
+    [Activity]
+    public class ReviewWorkOrderPrioritiesActivity : BaseActionActivity, IReviewWorkOrderPrioritiesAdapter
+    {
+        private Func<Task> refreshWorkOrders;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.review_work_order_priorities);
+            SetupActionBar(true);
+            FindViewById<Button>(Resource.Id.work_order_priorities_refresh).Click += async (_, _) => await refreshWorkOrders.SafeInvokeAsync();
+            ReviewWorkOrderPrioritiesController.Create(this);
+        }
+
+        public ISearchableRowComponentAdapter ProductCodeSearch => FindViewById<SearchableRowComponent>(Resource.Id.work_order_priorities_product_code);
+
+        public List<WorkOrderInfo> WorkOrders
+        {
+            set => FindViewById<ListView>(Resource.Id.work_order_priorities_list).Adapter = new StringAdapter(this, (value ?? []).Select(w =>
+                string.Join(" | ", new[] { w.WorkOrderNumber, w.ProductCodeName, $"{w.FilledQuantity} / {w.OrderedQuantity}", w.LotNumber }.Where(t => t.HasValue()))).ToList());
+        }
+
+        public bool ShowControls
+        {
+            set
+            {
+                FindViewById(Resource.Id.work_order_priorities_product_code).SetVisibility(value);
+                FindViewById(Resource.Id.work_order_priorities_refresh).SetVisibility(value);
+            }
+        }
+
+        public Func<Task> RefreshWorkOrders { set => refreshWorkOrders = value; }
+    }
+
+    /// <summary>
+    /// A service item's details (resolution code, serial number, notes) where a step names the
+    /// plain EnterServiceItemDetails view: the delivery's service item screen with its controller.
+    /// </summary>
+    [Activity]
+    public class EnterServiceItemDetailsActivity : EnterDeliveryServiceItemDetailsActivity, IEnterServiceItemDetailsAdapter
+    {
+        protected override void CreateController() => EnterServiceItemDetailsController.Create(this);
     }
 }

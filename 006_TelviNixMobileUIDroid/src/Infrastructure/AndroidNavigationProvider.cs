@@ -124,6 +124,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectMaintenanceProduct, new MobileViewConfig(null, typeof(SelectMaintenanceProductActivity)) },
             { MobileViews.AddNewMaintenanceServiceItem, new MobileViewConfig(null, typeof(AddNewMaintenanceServiceItemActivity)) },
             { MobileViews.EditMaintenanceServiceItem, new MobileViewConfig(null, typeof(EditMaintenanceServiceItemActivity)) },
+            { MobileViews.MaintenanceEnterCustomAssetInfo, new MobileViewConfig(null, typeof(MaintenanceEnterCustomAssetInfoActivity)) },
+            { MobileViews.MaintenanceWorkOrderEnterQuantity, new MobileViewConfig(null, typeof(MaintenanceWorkOrderEnterQuantityActivity)) },
+            { MobileViews.MaintenanceEnterOrderInfo, new MobileViewConfig(null, typeof(MaintenanceEnterOrderInfoActivity)) },
+            { MobileViews.ReviewWorkOrderPriorities, new MobileViewConfig(null, typeof(ReviewWorkOrderPrioritiesActivity)) },
+            { MobileViews.EnterServiceItemDetails, new MobileViewConfig(null, typeof(EnterServiceItemDetailsActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },

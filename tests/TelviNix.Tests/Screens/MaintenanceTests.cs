@@ -174,4 +174,26 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal(3, a.Status));
     }
+
+    [Fact]
+    public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAtTheBranch()
+    {
+        server.Api.Store.DeviceConfig.EnableMaintenanceKeyFieldVerification = true;
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        Assert.True(app.Menu("Item enter key fields"), app.Screen);
+        Assert.True(app.Tap("collect_tag_scan"), app.Screen);
+        Assert.True(app.Scan("A1"), app.Screen);
+        Next();
+        Next();
+        Assert.Contains("2. Location | Main Branch", app.Screen);
+        Next();
+        // The saved record hands the asset on to action 4, which the server's actions don't have.
+        Assert.True(app.Dialog("Ok"), app.Screen);
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal((1, "A1"), (record.Location.TId, record.Assets.Tagged.Single().Tag.Value));
+        Assert.Null(record.Customer);
+    }
 }

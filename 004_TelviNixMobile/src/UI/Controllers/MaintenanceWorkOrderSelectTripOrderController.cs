@@ -52,6 +52,7 @@ public class MaintenanceWorkOrderSelectTripOrderController : BaseSelectTripOrder
     protected override async Task InitializeAsync()
     {
         await base.InitializeAsync();
+        Adapter.ManuallyEnterOrder = ManuallyEnterOrder;
     }
 
     protected override ScanItemType TripScanItemType { get; } = ScanItemType.MaintenanceWorkOrderTrip;
