@@ -129,6 +129,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.MaintenanceEnterOrderInfo, new MobileViewConfig(null, typeof(MaintenanceEnterOrderInfoActivity)) },
             { MobileViews.ReviewWorkOrderPriorities, new MobileViewConfig(null, typeof(ReviewWorkOrderPrioritiesActivity)) },
             { MobileViews.EnterServiceItemDetails, new MobileViewConfig(null, typeof(EnterServiceItemDetailsActivity)) },
+            { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },
+            { MobileViews.SelectDepartment, new MobileViewConfig(null, typeof(SelectDepartmentActivity)) },
+            { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
+            { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
+            { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
@@ -207,6 +212,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { (MobileViews.EnterAssets, typeof(StandardMaintenanceAction)), typeof(MaintenanceEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(MaintenanceWorkOrderAction)), typeof(MaintenanceWorkOrderEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(CustomerAuditAction)), typeof(AuditEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(PhysicalInventoryAction)), typeof(AuditEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =
