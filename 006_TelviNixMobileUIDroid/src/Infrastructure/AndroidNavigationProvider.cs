@@ -118,8 +118,26 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
             { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
+            { MobileViews.EnterLotNumberForSort, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
+            { MobileViews.EnterLotNumberForSortContainer, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
+            { MobileViews.EnterLotNumber, new MobileViewConfig(null, typeof(EnterLotNumberActivity)) },
+            { MobileViews.CollectLotNumber, new MobileViewConfig(ShowFragment<CollectLotNumberFragment>, null) },
+            { MobileViews.EnterProductCodeLotNumbers, new MobileViewConfig(null, typeof(EnterProductCodeLotNumbersActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
+            { MobileViews.SelectMaintenanceType, new MobileViewConfig(null, typeof(SelectMaintenanceTypeActivity)) },
+            { MobileViews.MaintenanceConfirmation, new MobileViewConfig(null, typeof(MaintenanceConfirmationActivity)) },
+            { MobileViews.MaintenanceIntakeDetails, new MobileViewConfig(null, typeof(MaintenanceIntakeDetailsActivity)) },
+            { MobileViews.MaintenanceWorkOrderSelectTripOrder, new MobileViewConfig(null, typeof(MaintenanceWorkOrderSelectTripOrderActivity)) },
+            { MobileViews.MaintenanceWorkOrderConfirm, new MobileViewConfig(null, typeof(MaintenanceWorkOrderConfirmActivity)) },
+            { MobileViews.SelectMaintenanceProduct, new MobileViewConfig(null, typeof(SelectMaintenanceProductActivity)) },
+            { MobileViews.AddNewMaintenanceServiceItem, new MobileViewConfig(null, typeof(AddNewMaintenanceServiceItemActivity)) },
+            { MobileViews.EditMaintenanceServiceItem, new MobileViewConfig(null, typeof(EditMaintenanceServiceItemActivity)) },
+            { MobileViews.MaintenanceEnterCustomAssetInfo, new MobileViewConfig(null, typeof(MaintenanceEnterCustomAssetInfoActivity)) },
+            { MobileViews.MaintenanceWorkOrderEnterQuantity, new MobileViewConfig(null, typeof(MaintenanceWorkOrderEnterQuantityActivity)) },
+            { MobileViews.MaintenanceEnterOrderInfo, new MobileViewConfig(null, typeof(MaintenanceEnterOrderInfoActivity)) },
+            { MobileViews.ReviewWorkOrderPriorities, new MobileViewConfig(null, typeof(ReviewWorkOrderPrioritiesActivity)) },
+            { MobileViews.EnterServiceItemDetails, new MobileViewConfig(null, typeof(EnterServiceItemDetailsActivity)) },
             { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },
             { MobileViews.SelectDepartment, new MobileViewConfig(null, typeof(SelectDepartmentActivity)) },
             { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
@@ -212,6 +230,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { (MobileViews.EnterAssets, typeof(SortTripAction)), typeof(LoadItemsEnterAssetsActivity) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
+            { (MobileViews.EnterAssets, typeof(StandardMaintenanceAction)), typeof(MaintenanceEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(MaintenanceWorkOrderAction)), typeof(MaintenanceWorkOrderEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(CustomerAuditAction)), typeof(AuditEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(PhysicalInventoryAction)), typeof(AuditEnterAssetsActivity) },
 

@@ -1,6 +1,8 @@
 using TelviNix.Mobile;
+using TelviNix.Mobile.Data.Tables.Reference;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -9,7 +11,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the filler fills cylinders (a normal fill, where a cylinder scanned twice counts once, or a rack fill for a rack, an asset family and a work order,
-/// with the lot the server makes), and fills a customer's cylinders, from the home screen through the real
+/// with the lot the server makes, and with each cylinder's volume where the family is filled by volume), fills a customer's cylinders and sorts cylinders with the next lot, from the home screen through the real
 /// screens to the record that the server keeps once it is synced.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -88,6 +90,30 @@ public class FillTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
+    public void ARackFillOfAFamilyFilledByVolumeTakesEachCylindersVolume()
+    {
+        server.Api.Store.DeviceConfig.FillActionTAMobile7 = TAMobile7FillActions.RackFill;
+        server.Api.Store.CustomInfo.Add(new CustomInfoTable { Id = 900, ItemId = 1, TypeId = 150, Value = "Variable Volume" });
+        Start("Fill");
+        app.Tap("rack_info_rack");
+        app.Tap("rack_info_asset_family");
+        Next();
+        Next();
+        app.Scan("A1");
+        Assert.Contains("[collect_measurement_done] Ok (disabled)", app.Screen);
+        app.Type("measurement_value", "18.5");
+        app.Tap("collect_measurement_done");
+        app.Scan("J10");
+        app.Type("measurement_value", "19.5");
+        app.Tap("collect_measurement_done");
+        Next();
+        SaveAndSync();
+
+        var fill = Assert.Single(server.Api.Received<Fill>());
+        Assert.Equal(["A1 18.5", "J10 19.5"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Volume?.Value}"));
+    }
+
+    [Fact]
     public void CylindersFilledForACustomerReachTheServerShippedToThem()
     {
         Start("Fill For Customer");
@@ -102,5 +128,26 @@ public class FillTests(AndroidApp app) : IDisposable
         var fill = Assert.Single(server.Api.Received<FillForCustomer>());
         Assert.Equal(40, fill.Customer.TId);
         Assert.Equal(["A1 Delivered", "E5 Delivered"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+    }
+
+    [Fact]
+    public void ASortKeepsTheNextLotAndProductCodeScannedAsOneBarcodeForTheFill()
+    {
+        server.Api.Store.DeviceConfig.LotCollectedDuringSort = true;
+        server.Api.Store.DeviceConfig.LotNumberWithProductCodeFormatForSort = "^(?<lot_number>L\\d+)/(?<product_code>.+)$";
+        Start("Sort Assets");
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Scan("L2001/XX9");
+        Assert.Contains("toast: Product code lot number combination not found", app.Screen);
+        app.Scan("L2001/AR50");
+        Assert.Contains("[sort_product_code] AR50", app.Screen);
+        Next();
+        app.Scan("A1");
+        app.Scan("E5");
+        SaveAndSync();
+
+        var sort = Assert.Single(server.Api.Received<CreateSortAssetsRecord>());
+        Assert.Equal(["1148 L2001", "1149 AR50"], sort.CustomProperties.Select(p => $"{p.TId} {p.Value}"));
+        Assert.Equal(["A1", "E5"], sort.Assets.Tagged.Select(a => a.Tag.Value));
     }
 }
