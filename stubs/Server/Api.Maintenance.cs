@@ -94,11 +94,11 @@ public sealed partial class Api
         return Response<RecordSyncResponse>(record);
     }
 
-    /// <summary>The assets that the location should have (of the use state and family asked for).</summary>
+    /// <summary>The assets that the location should have (of the use state and family asked for), none found yet.</summary>
     public QueryResult<PhysicalInventoryAuditAsset> Handle(PhysicalInventoryAuditRequest request) =>
         Rows<QueryResult<PhysicalInventoryAuditAsset>, PhysicalInventoryAuditAsset>(Store.Assets
             .Where(a => a.HolderId == 0 && a.LocationId == request.LocationTId && (request.UseStateTId is null or 0 || a.UseStateId == request.UseStateTId))
-            .Select(a => new PhysicalInventoryAuditAsset { AssetId = a.Id, TrackNum = a.TrackNum, CrossRef = a.CrossRef, ProductCode = ProductCodeReference(a.ProductCodeId), Expected = true, Quantity = 1 }));
+            .Select(a => new PhysicalInventoryAuditAsset { AssetId = a.Id, TrackNum = a.TrackNum, CrossRef = a.CrossRef, ProductCode = ProductCodeReference(a.ProductCodeId), Expected = true, Quantity = 0 }));
 
     public AssetQueryResult Handle(ValidateAssetByTagForPhysicalInventory request) => Query(AssetsByTag(request.Tag), request.IncludeContainerChildren);
 

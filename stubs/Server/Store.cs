@@ -79,6 +79,7 @@ public sealed class Store
     public List<ContainerNonHolderNSAssetTable> ContainerNonHolderNSAssets { get; set; } = new();
     public List<MaterialCodesTable> MaterialCodes { get; set; } = new();
     public List<RecordCorrelationTable> RecordCorrelations { get; set; } = new();
+    public List<TelviNix.Mobile.Data.Tables.Reference.DifferenceReasonCodeTable> DifferenceReasonCodes { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)

@@ -10,9 +10,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Job: the branch loads a transfer order for another branch: each cylinder scanned is added to the
-/// order's load on the server, the order's lines show what is loaded against what is ordered, and
-/// the transfer is saved.
+/// The branch loads a transfer order for another branch: a cylinder that the server refuses to add to the order's
+/// load (the job's test through the screens is Screens/BranchTransferTests).
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class BranchTransferTests
@@ -56,21 +55,6 @@ public class BranchTransferTests
 
     private static LoadLineItem Line(HostDouble<IBranchTransferEnterAssetsAdapter> screen) =>
         Assert.Single(screen.Component<ILoadItemsGridComponentAdapter>("LoadItemsGridComponent").Get<IEnumerable<LoadLineItem>>("LineItems"));
-
-    [Fact]
-    public async Task CylindersLoadedOnTheServerCountAgainstTheOrderAndTheTransferIsSaved()
-    {
-        using var server = Server(200, """{"assetTId":11,"tag":"A1","serialNumber":"SN11","productCode":{"tId":3,"mId":"OX20"}}""");
-        var screen = await OpenLoad();
-        Assert.False(screen.Get<bool>("CanContinue"));
-
-        await screen.Run("HardwareScanReceived", "A1", TagType.Barcode);
-        await screen.Run("Next");
-
-        Assert.Equal(("POST", "/api/branchtransfers/send/BT1/assets"), (server.Requests[1].Method, server.Requests[1].PathAndQuery));
-        Assert.Equal((2m, 1m), (Line(screen).OrderedQuantity, Line(screen).ActualQuantity));
-        Assert.Equal("BT1", AppHost.Restore<BranchTransferSendAction>(Assert.Single(app.QueuedRecords)).Order.OrderNumber);
-    }
 
     [Fact]
     public async Task ACylinderTheServerRefusesIsNotLoadedAndTheServersReasonIsShown()

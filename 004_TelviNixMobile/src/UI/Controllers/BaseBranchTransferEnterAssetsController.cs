@@ -130,6 +130,7 @@ namespace TelviNix.Mobile.UI.Controllers
             if (lineItems != null)
             {
                 LineItems = lineItems;
+                Action.HasNonMatchingLines = (await Action.GetNonMatchingLines(Adapter, LineItems)).HasItems();
 
                 var actualTotal = LineItems.Sum(li => li.ActualQuantity);
                 Adapter.LoadItemsGridComponent.LineItems = LineItems;
