@@ -82,6 +82,11 @@ public sealed class Store
     public List<PostFillAnalyteTypesTable> PostFillAnalyteTypes { get; set; } = new();
     public List<PostFillAnalyteTypeRulesTable> PostFillAnalyteTypeRules { get; set; } = new();
     public List<PostFillAnalyteTypeRuleAnalytesTable> PostFillAnalyteTypeRuleAnalytes { get; set; } = new();
+    public List<FormTable> Forms { get; set; } = new();
+    public List<FormSetTable> FormSets { get; set; } = new();
+    public List<FormSetRuleTable> FormSetRules { get; set; } = new();
+    public List<FormSetSequenceTable> FormSetSequence { get; set; } = new();
+    public List<FormFieldTable> FormFields { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)

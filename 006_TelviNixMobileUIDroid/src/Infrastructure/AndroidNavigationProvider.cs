@@ -129,6 +129,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AnalysisSummary, new MobileViewConfig(null, typeof(AnalysisSummaryActivity)) },
             { MobileViews.AnalysisDetails, new MobileViewConfig(null, typeof(AnalysisDetailsActivity)) },
             { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
+            { MobileViews.DynamicForm, new MobileViewConfig(null, typeof(DynamicFormActivity)) },
+            { MobileViews.EnterRecordCorrelationId, new MobileViewConfig(null, typeof(EnterRecordCorrelationIdActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
