@@ -252,6 +252,151 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     }
 
     /// <summary>
+    /// A physical inventory line's assets, found or missing (a tab each): found assets of this audit
+    /// can be selected and removed, and the line's not scanned quantity edited.
+    /// </summary>
+    [Activity]
+    public class ReviewAuditLineItemAssetsActivity : BaseModalActivity, IReviewAuditLineItemAssetsAdapter, IEditNotScannedQuantityComponentAdapter
+    {
+        private readonly List<AuditLineItemUniqueAsset> selected = new List<AuditLineItemUniqueAsset>();
+        private Action foundAssetsSelected;
+        private Action missingAssetsSelected;
+        private Action onSelectionChanged;
+        private Action increment;
+        private Action decrement;
+        private bool allowsSelection;
+        private AuditLineItemAssetAdapter listAdapter;
+
+        private ContextMenuComponent ContextMenu => FindViewById<ContextMenuComponent>(Resource.Id.review_audit_assets_context_menu);
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.review_audit_assets);
+            FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list).SetLayoutManager(new LinearLayoutManager(this));
+            FindViewById<Button>(Resource.Id.review_audit_assets_found).Click += (_, _) => foundAssetsSelected?.Invoke();
+            FindViewById<Button>(Resource.Id.review_audit_assets_missing).Click += (_, _) => missingAssetsSelected?.Invoke();
+            FindViewById<Button>(Resource.Id.review_audit_assets_not_scanned_more).Click += (_, _) => increment?.Invoke();
+            FindViewById<Button>(Resource.Id.review_audit_assets_not_scanned_less).Click += (_, _) => decrement?.Invoke();
+            ContextMenu.Hide();
+
+            ReviewAuditLineItemAssetsController.Create(this, GetData<ProductCode>());
+        }
+
+        private TextView Text(int id) => FindViewById<TextView>(id);
+
+        public string ItemName { set => Text(Resource.Id.review_audit_assets_item).Text = value; }
+
+        public string ExpectedQuantity { set => Text(Resource.Id.review_audit_assets_expected).Text = $"{LocalizableStrings.LabelExpected}: {value}"; }
+
+        public string TotalQuantityFound { set => Text(Resource.Id.review_audit_assets_found_quantity).Text = value; }
+
+        public string FoundAssetsNote { set => Text(Resource.Id.review_audit_assets_found_note).SetTextAndVisibility(value); }
+
+        public string MissingAssetsQuantity { set => Text(Resource.Id.review_audit_assets_missing_quantity).Text = value; }
+
+        public Func<Task> DeleteClicked { set => ContextMenu.DeleteClicked = value; }
+
+        public Action CancelClicked { set => ContextMenu.CancelClicked = value; }
+
+        public List<AuditLineItemUniqueAsset> LineItemUniqueAssets
+        {
+            set
+            {
+                selected.Clear();
+                listAdapter = new AuditLineItemAssetAdapter(value.Cast<IAuditLineItemAsset>().ToList())
+                {
+                    OnClick = (asset, row) =>
+                    {
+                        if (!allowsSelection || asset is not AuditLineItemUniqueAsset unique)
+                        {
+                            return;
+                        }
+
+                        row.IsSelected = !row.IsSelected;
+                        if (row.IsSelected)
+                        {
+                            selected.Add(unique);
+                        }
+                        else
+                        {
+                            selected.Remove(unique);
+                        }
+
+                        onSelectionChanged?.Invoke();
+                    }
+                };
+                FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list).SetAdapter(listAdapter);
+            }
+        }
+
+        public List<AuditLineItemUniqueAsset> SelectedUniques => selected.ToList();
+
+        public bool AllowsSelection { set => allowsSelection = value; }
+
+        public Action OnSelectionChanged { set => onSelectionChanged = value; }
+
+        public string NoAssetsMessage { set => Text(Resource.Id.review_audit_assets_no_assets).SetTextAndVisibility(value); }
+
+        /// <summary>
+        /// The Found tab is the one selected as the screen opens.
+        /// </summary>
+        public Action FoundAssetsSelected
+        {
+            set
+            {
+                foundAssetsSelected = value;
+                value?.Invoke();
+            }
+        }
+
+        public Action MissingAssetsSelected { set => missingAssetsSelected = value; }
+
+        public void DeselectAllAssets()
+        {
+            selected.Clear();
+            listAdapter?.DeselectAll();
+        }
+
+        public bool ShowContextMenu
+        {
+            set
+            {
+                if (value)
+                {
+                    ContextMenu.Show();
+                }
+                else
+                {
+                    ContextMenu.Hide();
+                }
+            }
+        }
+
+        public string SurpriseFindAlert { set => Text(Resource.Id.review_audit_assets_surprise_find).SetTextAndVisibility(value); }
+
+        public bool ShowUniqueAssetsOnlyNote { set => Text(Resource.Id.review_audit_assets_unique_only).SetVisibility(value); }
+
+        public bool AllowNotScannedAssetEntry { set => FindViewById(Resource.Id.review_audit_assets_not_scanned).SetVisibility(value); }
+
+        public IEditNotScannedQuantityComponentAdapter EditNotScannedQuantityComponent => this;
+
+        public string MissingNotScannedAssetDetails { set => Text(Resource.Id.review_audit_assets_missing_not_scanned).SetTextAndVisibility(value); }
+
+        public bool ShowUnexpectedNotScannedIcon { set => FindViewById(Resource.Id.review_audit_assets_not_scanned_alert).SetVisibility(value); }
+
+        public int NsQuantityMaxLength { set => FindViewById<EditText>(Resource.Id.review_audit_assets_not_scanned_quantity).SetFilters([new Android.Text.InputFilterLengthFilter(value)]); }
+
+        public Input<string> NotScannedQuantity { set => BindInput(FindViewById<EditText>(Resource.Id.review_audit_assets_not_scanned_quantity), value); }
+
+        public Action IncrementNotScannedQuantity { set => increment = value; }
+
+        public Action DecrementNotScannedQuantity { set => decrement = value; }
+
+        public bool ShowAlertIcon { set => FindViewById(Resource.Id.review_audit_assets_not_scanned_alert).SetVisibility(value); }
+    }
+
+    /// <summary>
     /// The departments of the customer that the audit covers: added one at a time (online), the rows
     /// ticked removed together.
     /// </summary>

@@ -122,6 +122,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },
             { MobileViews.SelectDepartment, new MobileViewConfig(null, typeof(SelectDepartmentActivity)) },
+            { MobileViews.ReviewAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewAuditLineItemAssetsActivity)) },
             { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
             { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
             { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
@@ -131,6 +132,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
             { MobileViews.DynamicForm, new MobileViewConfig(null, typeof(DynamicFormActivity)) },
             { MobileViews.EnterRecordCorrelationId, new MobileViewConfig(null, typeof(EnterRecordCorrelationIdActivity)) },
+            { MobileViews.SecondaryEnterCustomAssetInfo, new MobileViewConfig(null, typeof(SecondaryMaintenanceEnterCustomAssetInfoActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },

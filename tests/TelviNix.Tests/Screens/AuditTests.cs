@@ -22,7 +22,10 @@ public class AuditTests(AndroidApp app) : IDisposable
 
     public void Dispose()
     {
-        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.AuthenticationSession = null;
+        preferences.PreferredScanMethod = "camera";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
         server.Dispose();
     }
 

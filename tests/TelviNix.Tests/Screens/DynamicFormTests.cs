@@ -21,7 +21,10 @@ public class DynamicFormTests(AndroidApp app) : IDisposable
 
     public void Dispose()
     {
-        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.AuthenticationSession = null;
+        preferences.PreferredScanMethod = "camera";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
         server.Dispose();
     }
 
