@@ -132,6 +132,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
             { MobileViews.DynamicForm, new MobileViewConfig(null, typeof(DynamicFormActivity)) },
             { MobileViews.EnterRecordCorrelationId, new MobileViewConfig(null, typeof(EnterRecordCorrelationIdActivity)) },
+            { MobileViews.RecordMaterials, new MobileViewConfig(null, typeof(RecordMaterialsActivity)) },
+            { MobileViews.EnterRecordMaterialDetails, new MobileViewConfig(null, typeof(EnterRecordMaterialDetailsActivity)) },
             { MobileViews.SecondaryEnterCustomAssetInfo, new MobileViewConfig(null, typeof(SecondaryMaintenanceEnterCustomAssetInfoActivity)) },
 
             // E. Entering, scanning and looking up assets
