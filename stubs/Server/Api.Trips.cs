@@ -443,6 +443,12 @@ public sealed partial class Api
             Move(FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber), record, request, request.Location?.TId ?? transfer.ToLocationId, null, 10018);
         }
 
+        // The assets loaded on the send arrive with the transfer.
+        foreach (var asset in transfer.AssetIds.Select(Asset).Where(a => a.LocationId != (request.Location?.TId ?? transfer.ToLocationId)))
+        {
+            Move(asset, record, request, request.Location?.TId ?? transfer.ToLocationId, null, 10018);
+        }
+
         transfer.Received = true;
         return null;
     }
