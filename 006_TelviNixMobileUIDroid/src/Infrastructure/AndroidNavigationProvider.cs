@@ -114,6 +114,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
             { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
+            { MobileViews.SelectLot, new MobileViewConfig(null, typeof(SelectLotActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },

@@ -11,8 +11,8 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: the filler closes a product lot, and prints a lot's labels (chosen by a scanned cylinder, so many of
-/// each) or all the labels of a cylinder's fill, on the label printer whose address is entered on the way,
+/// Jobs: the filler closes a product lot, and prints a lot's labels (chosen by a scanned cylinder or from the list, so many
+/// of each) or all the labels of a cylinder's fill, on the label printer whose address is entered on the way,
 /// from the home screen through the real screens to what the printer and the server receive.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -86,6 +86,28 @@ public class LotTests(AndroidApp app) : IDisposable
         Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 2^FS^XZ^XA^FDLot: L1001^FS^FD2 of 2^FS^XZ", printer.Received);
         var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
         Assert.Equal(("L1001", 2), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
+    }
+
+    [Fact]
+    public void ALotChosenFromTheListHasItsLabelsPrinted()
+    {
+        server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
+        server.Api.Store.DeviceConfig.EnableNonHolderNSAssetsDuringFill = true;
+        var (older, newer) = (server.Api.Store.Lots.Single(l => l.LotNumber == "L1001"), server.Api.Store.Lots.Single(l => l.LotNumber == "L1002"));
+        (older.InUse, older.Created, newer.InUse) = (true, DateTime.UtcNow.AddHours(-2), true);
+        older.AssetIds.AddRange([11, 20]);
+        newer.AssetIds.Add(13);
+        Start("Print Lot Labels");
+        Next();
+        Assert.Contains("Next (disabled)", app.Screen);
+        app.Tap("select_lot_list", 2);
+        Next();
+        app.Tap("IncrementPrintQuantity");
+        Print();
+
+        Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 1^FS^XZ", printer.Received);
+        var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
+        Assert.Equal(("L1001", 1), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
     }
 
     [Fact]

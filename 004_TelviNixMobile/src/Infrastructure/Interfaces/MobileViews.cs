@@ -197,5 +197,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // The step of signing several unsigned deliveries at once, that only its adapter names.
         ConfirmUnsignedRecords,
+
+        // The lot label printing's step of choosing the lot from a filtered list, that only its controller names.
+        SelectLot,
     }
 }

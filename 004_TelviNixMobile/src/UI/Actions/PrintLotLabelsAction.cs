@@ -153,6 +153,12 @@ public class PrintLotLabelsAction : BaseAction, IRackInfoAction
     #endregion
 
     /// <summary>
+    /// The lot list is passed when the identify step found the lot from a scanned asset.
+    /// </summary>
+    public override bool CanNavigateTo(WorkflowStep step) =>
+        (step.View != MobileViews.SelectLot || LotSelectionMethod != LotSelectionMethods.FromAssetScan) && base.CanNavigateTo(step);
+
+    /// <summary>
     /// Cancelling asks first once a lot has been chosen, since the selection would be lost.
     /// </summary>
     public override async Task<bool> ValidateCancel(IActionAdapter adapter)
