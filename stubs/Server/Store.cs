@@ -80,6 +80,7 @@ public sealed class Store
     public List<ContainerNonHolderNSAssetTable> ContainerNonHolderNSAssets { get; set; } = new();
     public List<MaterialCodesTable> MaterialCodes { get; set; } = new();
     public List<RecordCorrelationTable> RecordCorrelations { get; set; } = new();
+    public List<TelviNix.Mobile.Data.Tables.Reference.DifferenceReasonCodeTable> DifferenceReasonCodes { get; set; } = new();
     public List<PostFillAnalyteTypesTable> PostFillAnalyteTypes { get; set; } = new();
     public List<PostFillAnalyteTypeRulesTable> PostFillAnalyteTypeRules { get; set; } = new();
     public List<PostFillAnalyteTypeRuleAnalytesTable> PostFillAnalyteTypeRuleAnalytes { get; set; } = new();
