@@ -141,6 +141,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterServiceItemDetails, new MobileViewConfig(null, typeof(EnterServiceItemDetailsActivity)) },
             { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },
             { MobileViews.SelectDepartment, new MobileViewConfig(null, typeof(SelectDepartmentActivity)) },
+            { MobileViews.ReviewAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewAuditLineItemAssetsActivity)) },
             { MobileViews.ReviewCustomerAuditLineItemAssets, new MobileViewConfig(null, typeof(ReviewCustomerAuditLineItemAssetsActivity)) },
             { MobileViews.CustomerAuditEnterName, new MobileViewConfig(null, typeof(CustomerAuditEnterNameActivity)) },
             { MobileViews.CustomerAuditCollectSignature, new MobileViewConfig(null, typeof(CustomerAuditCollectSignatureActivity)) },
@@ -148,6 +149,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.AnalysisSummary, new MobileViewConfig(null, typeof(AnalysisSummaryActivity)) },
             { MobileViews.AnalysisDetails, new MobileViewConfig(null, typeof(AnalysisDetailsActivity)) },
             { MobileViews.AnalysisSignature, new MobileViewConfig(null, typeof(AnalysisSignatureActivity)) },
+            { MobileViews.DynamicForm, new MobileViewConfig(null, typeof(DynamicFormActivity)) },
+            { MobileViews.EnterRecordCorrelationId, new MobileViewConfig(null, typeof(EnterRecordCorrelationIdActivity)) },
+            { MobileViews.RecordMaterials, new MobileViewConfig(null, typeof(RecordMaterialsActivity)) },
+            { MobileViews.EnterRecordMaterialDetails, new MobileViewConfig(null, typeof(EnterRecordMaterialDetailsActivity)) },
+            { MobileViews.SecondaryEnterCustomAssetInfo, new MobileViewConfig(null, typeof(SecondaryMaintenanceEnterCustomAssetInfoActivity)) },
 
             // E. Entering, scanning and looking up assets
             { MobileViews.ScanAssets, new MobileViewConfig(null, typeof(ScanAssetsActivity)) },
