@@ -9,8 +9,8 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: the driver loads cylinders onto the truck chosen in the home drawer, amends the truck's inventory, and
-/// unloads them at the branch, each
+/// Jobs: the driver loads cylinders onto the truck chosen in the home drawer, amends the truck's inventory and prints
+/// its manifest, and unloads them at the branch, each
 /// scan checked with the server, through the real screens; the sync brings the record to the server (one of its own
 /// for each test), which then keeps the cylinders on the truck, or back at the branch.
 /// </summary>
@@ -95,6 +95,29 @@ public class TruckTests(AndroidApp app) : IDisposable
         var amend = Assert.Single(server.Api.Received<AmendTruckLoad>());
         Assert.Equal((2, "two found"), (amend.TruckTId, amend.RecordNote));
         Assert.Equal((5, 2), (Assert.Single(amend.NotScannedAssets).ProductCodeTId, amend.NotScannedAssets[0].Quantity));
+    }
+
+    [Fact]
+    public void TheTrucksManifestSignedByTheDriverReachesTheServer()
+    {
+        app.SignInAsDriver(server);
+        app.OpenAction("Load Truck");
+        app.Scan("C3");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        app.OpenAction("Truck Load Inventory");
+        app.Tap("truck_inventory_print");
+        app.Type("manifest_signers_name", "Jo Driver");
+        var manifest = app.Screen;
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_left");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("[manifest_signers_name] Jo Driver", manifest);
+        var print = Assert.Single(server.Api.Received<PrintTruckLoadManifest>());
+        Assert.Equal((2, "<html><body>Truck manifest</body></html>"), (print.TruckTId, print.FormattedPrintContent));
+        Assert.Equal((5, 1), (Assert.Single(print.NotScannedAssets).ProductCodeTId, print.NotScannedAssets[0].Quantity));
     }
 }
 
