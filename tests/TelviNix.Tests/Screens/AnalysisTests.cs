@@ -10,7 +10,8 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Job: the lab analyses a filled cylinder from the home screen through the real screens: keys in the lot, scans
 /// the cylinder, tests the analyte that the post-fill rule of its product code requires (the analysis is not saved
-/// while it is untested), signs, and syncs; the server keeps the analysis with its result and signature.
+/// while it is untested), signs, saves and goes on to analyse another cylinder of the lot (the next analysis starts with
+/// the lot), and syncs; the server keeps the analysis with its result and signature.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class AnalysisTests(AndroidApp app) : IDisposable
@@ -57,7 +58,9 @@ public class AnalysisTests(AndroidApp app) : IDisposable
         Assert.True(app.Tap("signature_text"));
         Assert.True(app.Sign("collect_signature_pad"));
         Assert.True(app.Menu("Done"));
-        Next();
+        Assert.True(app.Tap("analysis_signature_save_add_more"));
+        Assert.Contains("[analysis_lot_number] L1001", app.Screen);
+        app.Back();
         Assert.True(app.Tap("home_sync_button"));
         app.Wait();
 
