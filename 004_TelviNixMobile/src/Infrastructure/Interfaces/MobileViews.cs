@@ -200,5 +200,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // The analysis's lot number and method step, that only its adapter names.
         AnalysisLotNumberAndMethod,
+
+        // The lot label printing's step of choosing the lot from a filtered list, that only its controller names.
+        SelectLot,
     }
 }
