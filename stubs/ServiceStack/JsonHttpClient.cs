@@ -1,6 +1,8 @@
 // Stand-in of ServiceStack.HttpClient (not served here): a client on HttpClient that posts a request DTO with
 // files as multipart form data to the DTO's [Route].
+using System.Net;
 using System.Net.Http.Headers;
+using System.Net.Security;
 
 namespace ServiceStack;
 
@@ -16,10 +18,17 @@ public class JsonHttpClient
         this.baseUrl = baseUrl?.TrimEnd('/');
     }
 
-    /// <summary>The HttpClient that sends the requests (its Timeout may be set before the first one).</summary>
+    /// <summary>
+    /// The HttpClient that sends the requests (its Timeout may be set before the first one). It checks the server's
+    /// certificate with the process's ServicePointManager callback, as JsonServiceClient's HttpWebRequest does.
+    /// </summary>
     public HttpClient GetHttpClient()
     {
-        return this.httpClient ??= new HttpClient();
+        return this.httpClient ??= new HttpClient(new HttpClientHandler
+        {
+            ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) =>
+                ServicePointManager.ServerCertificateValidationCallback?.Invoke(message, certificate, chain, errors) ?? errors == SslPolicyErrors.None
+        });
     }
 
     public void AddHeader(string name, string value)

@@ -160,6 +160,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.BarcodeScanCheck, new MobileViewConfig(null, typeof(BarcodeScanCheckActivity)) },
             { MobileViews.DomainEntry, new MobileViewConfig(null, typeof(DomainEntryActivity)) },
             { MobileViews.EnterContainer, new MobileViewConfig(null, typeof(EnterContainerActivity)) },
+            { MobileViews.SelectCustomAssetInfoTypeOption, new MobileViewConfig(null, typeof(SelectCustomAssetInfoTypeOptionActivity)) },
+            { MobileViews.SecondaryAddNewCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(SecondaryAddNewCollectBarcodeAndSerialActivity)) },
             { MobileViews.ReplaceBarcodeEnterAsset, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterAssetActivity)) },
             { MobileViews.ReplaceBarcodeEnterNewBarcode, new MobileViewConfig(null, typeof(ReplaceBarcodeEnterNewBarcodeActivity)) },
             { MobileViews.ManualAssetEntryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(ManualAssetEntryCollectBarcodeAndSerialActivity)) },

@@ -2,6 +2,7 @@ using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.RestApi.Interface.Assets;
+using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
 
@@ -10,8 +11,8 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Jobs of adding assets, from the home screen through the real screens to the record that the server keeps: a new
 /// cylinder (its serial number first, its product and ownership, the new barcode on the review, which the server
-/// must not know yet), an existing cylinder found by its barcode and edited (the generic add-new with lookup), and
-/// a temporary asset registered.
+/// must not know yet), an existing cylinder found by its barcode and edited (the generic add-new with lookup),
+/// a temporary asset registered, and a container with its key fields (its serial number, then its scanned barcode).
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class AddAssetTests(AndroidApp app) : IDisposable
@@ -94,5 +95,26 @@ public class AddAssetTests(AndroidApp app) : IDisposable
         var asset = Assert.Single(Assert.Single(server.Api.Received<CreateRegisterTemporaryAssetRecord>()).Assets.Tagged);
         Assert.Equal(("T100", "SN7", 3), (asset.Tag.Value, asset.SerialNumber, asset.ProductCode.TId));
         Assert.Empty(server.Api.Received<AddNewAssets>());
+    }
+
+    [Fact]
+    public void AContainerWithItsKeyFieldsReachesTheServer()
+    {
+        server.Api.Store.DeviceConfig.UseDetailedContainerActions = true;
+        app.SignIn(server);
+        Assert.True(app.TapAction("Add Container"));
+        app.Type("collect_serial_value", "SP1");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("BtnNewAsset");
+        Assert.Contains("1. PAL12", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("review_tag_scan");
+        app.Scan("K1");
+        SaveAndSync();
+
+        var container = Assert.Single(Assert.Single(server.Api.Received<AddNewContainers>()).Containers.Tagged);
+        Assert.Equal(("K1", "SP1", 8), (container.Tag.Value, container.SerialNumber, container.ProductCode.TId));
     }
 }
