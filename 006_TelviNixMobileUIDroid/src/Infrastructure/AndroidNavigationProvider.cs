@@ -242,6 +242,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { (MobileViews.EnterAssets, typeof(SortContainerForFillingAction)), typeof(SortContainerEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(SortContainerForInterbranchTransferAction)), typeof(SortContainerEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(SortContainerForMaintenanceAction)), typeof(SortContainerEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(AddContainerAction)), typeof(AddNewEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =

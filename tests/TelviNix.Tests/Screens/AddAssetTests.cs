@@ -12,7 +12,8 @@ namespace TelviNix.Tests.Screens;
 /// Jobs of adding assets, from the home screen through the real screens to the record that the server keeps: a new
 /// cylinder (its serial number first, its product and ownership, the new barcode on the review, which the server
 /// must not know yet), an existing cylinder found by its barcode and edited (the generic add-new with lookup),
-/// a temporary asset registered, and a container with its key fields (its serial number, then its scanned barcode).
+/// a temporary asset registered, a container with its key fields (its serial number, then its scanned barcode), and
+/// containers without key fields, added one by one (a barcode in use is refused).
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class AddAssetTests(AndroidApp app) : IDisposable
@@ -116,5 +117,27 @@ public class AddAssetTests(AndroidApp app) : IDisposable
 
         var container = Assert.Single(Assert.Single(server.Api.Received<AddNewContainers>()).Containers.Tagged);
         Assert.Equal(("K1", "SP1", 8), (container.Tag.Value, container.SerialNumber, container.ProductCode.TId));
+    }
+
+    [Fact]
+    public void ContainersAddedOneByOneReachTheServerAndABarcodeInUseIsNotAdded()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Add Container"));
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        foreach (var tag in new[] { "K1", "A1", "K2" })
+        {
+            app.Tap("add_new_tag_scan");
+            app.Scan(tag);
+            app.Tap("add_new_add");
+        }
+
+        Assert.Contains("[add_new_count] 2", app.Screen);
+        SaveAndSync();
+
+        var containers = Assert.Single(server.Api.Received<AddNewContainers>()).Containers.Tagged;
+        Assert.Equal(["K1 8 1", "K2 8 1"], containers.Select(c => $"{c.Tag.Value} {c.ProductCode.TId} {c.Ownership.TId}").Order());
     }
 }

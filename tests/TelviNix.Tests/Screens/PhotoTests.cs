@@ -6,7 +6,7 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Job: the photos of a delivery are uploaded: the driver takes two photos on the delivery's list, deletes one, and
+/// Job: the photos of a delivery are uploaded: the driver (on the truck chosen in the drawer) takes two photos on the delivery's list, deletes one, and
 /// the other reaches the server when the records are synced (the photo upload that the delivery leaves behind).
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -25,6 +25,10 @@ public class PhotoTests(AndroidApp app) : IDisposable
     {
         server.Api.Store.DeviceConfig.PhotoCaptureEnabled = true;
         app.SignIn(server);
+        IoC.Resolve<IPreferencesManager>().PreferredScanMethod = PreferredScanMethods.Camera;
+        app.Tap("drawer_inventory_location");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
         Assert.True(app.TapAction("Deliver"));
         app.Scan("A1");
         app.Menu("Done");
