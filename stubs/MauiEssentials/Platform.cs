@@ -1,6 +1,6 @@
 // Stand-in for the Android part of MAUI Essentials' Platform class (Init, CurrentActivity, AppContext),
 // which the net10.0 Microsoft.Maui.Essentials package lacks; it reads them from the Android host, and
-// Init installs the host's SecureStorage (AppDataSecureStorage), display (AndroidDeviceDisplay) and camera (AndroidMediaPicker).
+// Init installs the host's SecureStorage (AppDataSecureStorage), display (AndroidDeviceDisplay), device (AndroidDeviceInfo) and camera (AndroidMediaPicker).
 // The extension sits in the global namespace, so that calls written with the full name
 // (Microsoft.Maui.ApplicationModel.Platform.Init) find it without a using.
 using System.Reflection;
@@ -37,6 +37,8 @@ using Microsoft.Maui.Storage;
                     .Invoke(null, new object[] { new AppDataSecureStorage() });
                 typeof(DeviceDisplay).GetMethod("SetCurrent", BindingFlags.Static | BindingFlags.NonPublic)
                     .Invoke(null, new object[] { new AndroidDeviceDisplay() });
+                typeof(DeviceInfo).GetMethod("SetCurrent", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { new AndroidDeviceInfo() });
                 typeof(MediaPicker).GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic)
                     .Invoke(null, new object[] { new AndroidMediaPicker() });
             }

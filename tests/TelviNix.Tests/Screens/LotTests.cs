@@ -12,7 +12,7 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: the filler closes a product lot, records a lot number on a generic action, and prints a lot's labels (chosen by a scanned cylinder, so many of
+/// Jobs: the filler closes a product lot, records a lot number on a generic action, previews a lot label and prints a lot's labels (chosen by a scanned cylinder, so many of
 /// each) or all the labels of a cylinder's fill, on the label printer whose address is entered on the way,
 /// from the home screen through the real screens to what the printer and the server receive.
 /// </summary>
@@ -31,6 +31,7 @@ public class LotTests(AndroidApp app) : IDisposable
         preferences.PreferredScanMethod = "camera";
         preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
         preferences.SetLabelPrinterAsync(null).Wait();
+        preferences.SetSecretModeEnabledAsync(false).Wait();
         printer.Dispose();
         server.Dispose();
     }
@@ -87,6 +88,21 @@ public class LotTests(AndroidApp app) : IDisposable
         Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 2^FS^XZ^XA^FDLot: L1001^FS^FD2 of 2^FS^XZ", printer.Received);
         var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
         Assert.Equal(("L1001", 2), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
+    }
+
+    [Fact]
+    public void TheLabelPreviewShowsTheLotLabelAboutToBePrinted()
+    {
+        server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
+        server.Api.Store.Lots.Single(l => l.LotNumber == "L1001").AssetIds.Add(11);
+        Start("Print Lot Labels");
+        IoC.Resolve<IPreferencesManager>().SetSecretModeEnabledAsync(true).Wait();
+        app.Scan("A1");
+        Next();
+        app.Tap("IncrementPrintQuantity");
+        Assert.True(app.LongPress());
+        Assert.True(app.Dialog(LocalizableStrings.PreviewSampleLabels));
+        Assert.StartsWith("== ViewZplActivity: " + LocalizableStrings.PreviewSampleLabels, app.Screen);
     }
 
     [Fact]
