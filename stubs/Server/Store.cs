@@ -55,6 +55,7 @@ public sealed class Store
     public List<AssetTypeTable> AssetTypes { get; set; } = new();
     public List<AssetFamilyTable> AssetFamilies { get; set; } = new();
     public List<ProductCodeTable> ProductCodes { get; set; } = new();
+    public List<ProductCodeForContainerTable> ProductCodesForContainers { get; set; } = new();
     public List<HardGoodProductCodeTable> HardGoodProductCodes { get; set; } = new();
     public List<ServiceProductCodeTable> ServiceProductCodes { get; set; } = new();
     public List<OwnershipTable> Ownerships { get; set; } = new();
@@ -79,6 +80,9 @@ public sealed class Store
     public List<ContainerNonHolderNSAssetTable> ContainerNonHolderNSAssets { get; set; } = new();
     public List<MaterialCodesTable> MaterialCodes { get; set; } = new();
     public List<RecordCorrelationTable> RecordCorrelations { get; set; } = new();
+    public List<PostFillAnalyteTypesTable> PostFillAnalyteTypes { get; set; } = new();
+    public List<PostFillAnalyteTypeRulesTable> PostFillAnalyteTypeRules { get; set; } = new();
+    public List<PostFillAnalyteTypeRuleAnalytesTable> PostFillAnalyteTypeRuleAnalytes { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)
