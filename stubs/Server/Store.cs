@@ -75,6 +75,7 @@ public sealed class Store
     public List<OrderHardGoodItemTable> OrderHardGoodItems { get; set; } = new();
     public List<MaintenanceOrderTable> MaintenanceOrders { get; set; } = new();
     public List<CustomInfoTable> CustomInfo { get; set; } = new();
+    public List<FormFieldTable> FormFields { get; set; } = new();
     public List<ContainerTable> Containers { get; set; } = new();
     public List<ContainerAssetTable> ContainerAssets { get; set; } = new();
     public List<ContainerNonHolderNSAssetTable> ContainerNonHolderNSAssets { get; set; } = new();

@@ -12,7 +12,7 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: the filler closes a product lot, records a lot number on a generic action, previews a lot label and prints a lot's labels (chosen by a scanned cylinder, so many of
+/// Jobs: the filler closes a product lot, records a lot number on a generic action, previews a lot label, reprints a lot's labels with a reason and prints a lot's labels (chosen by a scanned cylinder, so many of
 /// each) or all the labels of a cylinder's fill, on the label printer whose address is entered on the way,
 /// from the home screen through the real screens to what the printer and the server receive.
 /// </summary>
@@ -88,6 +88,29 @@ public class LotTests(AndroidApp app) : IDisposable
         Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 2^FS^XZ^XA^FDLot: L1001^FS^FD2 of 2^FS^XZ", printer.Received);
         var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
         Assert.Equal(("L1001", 2), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
+    }
+
+    [Fact]
+    public void AReprintOfALotsLabelsIsRecordedWithItsReason()
+    {
+        server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
+        var lot = server.Api.Store.Lots.Single(l => l.LotNumber == "L1001");
+        lot.AssetIds.AddRange([11, 20]);
+        lot.PrintedLabels = 2;
+        Start("Print Lot Labels");
+        app.Scan("A1");
+        Next();
+        app.Tap("IncrementReprintQuantity");
+        app.Tap("ReprintReason");
+        app.Tap("searchable_list_items", 2);
+        app.Menu("Next");
+        app.Type("enter_text_value", "Smudged in the rain");
+        app.Menu("Done");
+        Print();
+
+        Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 1^FS^XZ", printer.Received);
+        var reprinted = Assert.Single(Assert.Single(server.Api.Received<LotReprintedRequest>()).PrintedProducts);
+        Assert.Equal((1, "Other", "Smudged in the rain"), (reprinted.PrintQuantity, reprinted.Reason, reprinted.OtherReason));
     }
 
     [Fact]
