@@ -118,6 +118,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ReviewProductLotDetails, new MobileViewConfig(null, typeof(ReviewProductLotDetailsActivity)) },
             { MobileViews.EnterLotQuantity, new MobileViewConfig(null, typeof(EnterLotQuantityActivity)) },
             { MobileViews.ConfirmOverCapacity, new MobileViewConfig(null, typeof(ConfirmOverCapacityActivity)) },
+            { MobileViews.EnterLotNumberForSort, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
+            { MobileViews.EnterLotNumberForSortContainer, new MobileViewConfig(null, typeof(EnterLotNumberForSortActivity)) },
+            { MobileViews.EnterLotNumber, new MobileViewConfig(null, typeof(EnterLotNumberActivity)) },
+            { MobileViews.CollectLotNumber, new MobileViewConfig(ShowFragment<CollectLotNumberFragment>, null) },
+            { MobileViews.EnterProductCodeLotNumbers, new MobileViewConfig(null, typeof(EnterProductCodeLotNumbersActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { MobileViews.SelectMaintenanceType, new MobileViewConfig(null, typeof(SelectMaintenanceTypeActivity)) },
