@@ -123,6 +123,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterLotNumber, new MobileViewConfig(null, typeof(EnterLotNumberActivity)) },
             { MobileViews.CollectLotNumber, new MobileViewConfig(ShowFragment<CollectLotNumberFragment>, null) },
             { MobileViews.EnterProductCodeLotNumbers, new MobileViewConfig(null, typeof(EnterProductCodeLotNumbersActivity)) },
+            { MobileViews.SelectLot, new MobileViewConfig(null, typeof(SelectLotActivity)) },
 
             // D. Maintenance, audits, analysis, materials and dynamic forms
             { MobileViews.SelectMaintenanceType, new MobileViewConfig(null, typeof(SelectMaintenanceTypeActivity)) },
