@@ -13,9 +13,12 @@ public sealed partial class Api
 {
     private const int Maintenance = 49;
 
+    /// <summary>The sub-action of unmaking a pack: the pack's assets leave it.</summary>
+    private const int UnmakePack = 20;
+
     /// <summary>
     /// Maintenance on the assets (a new product code, properties), at the location or the customer; on a work
-    /// order, the service items and hard goods it fulfilled are counted.
+    /// order, the service items and hard goods it fulfilled are counted; an unmade pack is emptied.
     /// </summary>
     public RecordSyncResponse Handle(CreateMaintenanceRecord request)
     {
@@ -27,6 +30,10 @@ public sealed partial class Api
             SetProductCode(asset, entered.NewProductCodeTId);
             SetProperties(asset, entered.CustomProperties);
             Move(asset, record, request, customer == null ? request.Location?.TId ?? asset.LocationId : 0, customer?.Id, Maintenance);
+            if (request.SubActions?.Any(s => s.TId == UnmakePack) == true && Container(asset) is { } pack)
+            {
+                Empty(pack);
+            }
         }
 
         var orderNumber = request.AutoAssignOrderNumber ? $"M{record}" : request.OrderNumberScannable?.Value;
