@@ -1,0 +1,199 @@
+using System.Text.RegularExpressions;
+using TelviNix.Mobile;
+using TelviNix.Mobile.Data.Tables;
+using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.RestApi.Interface.Assets;
+using TelviNix.RestApi.Interface.Models;
+using TelviNix.Tests.Support;
+using Xunit;
+
+namespace TelviNix.Tests.Screens;
+
+/// <summary>
+/// Maintenance jobs (group D's screens): standard maintenance in house or at a customer, with key
+/// fields, intake, work orders with their service items, sending to maintenance and condemning, from
+/// the action on the home screen to what the server keeps once the record is synced. Each test has a
+/// server of its own, as the records change its assets.
+/// </summary>
+[Collection(AndroidAppCollection.Name)]
+public class MaintenanceTests(AndroidApp app) : IDisposable
+{
+    private readonly AppServer server = new();
+
+    public void Dispose()
+    {
+        IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        server.Dispose();
+    }
+
+    /// <summary>Signs in, with the device's DataWedge scanner as the preferred way to scan.</summary>
+    private void SignIn()
+    {
+        app.SignIn(server);
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        preferences.PreferredScanMethod = "hardware";
+        preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+    }
+
+    /// <summary>The number of the shown row with this text.</summary>
+    private static int Row(string screen, string text) =>
+        int.Parse(Regex.Match(screen, $@"^\s+(\d+)\. {Regex.Escape(text)}( \(checked\))?$", RegexOptions.Multiline).Groups[1].Value);
+
+    /// <summary>Taps the shown row with this text of the list.</summary>
+    private void Choose(string list, string text) => Assert.True(app.Tap(list, Row(app.Screen, text)), app.Screen);
+
+    private void Next() => Assert.True(app.Tap("bottom_action_bar_right"), app.Screen);
+
+    private void ScanAssets(params string[] tags)
+    {
+        foreach (var tag in tags)
+        {
+            Assert.True(app.Scan(tag), app.Screen);
+        }
+    }
+
+    /// <summary>Sends the records kept on the device with the drawer's Sync.</summary>
+    private void Sync()
+    {
+        Assert.True(app.Menu("Sync"), app.Screen);
+        app.Wait();
+    }
+
+    private AssetTable Asset(string tag) => server.Api.Store.Assets.Single(a => a.TrackNum == tag);
+
+    [Fact]
+    public void MaintenanceAtACustomerLeavesTheScannedCylindersWithTheCustomer()
+    {
+        server.Api.Store.DeviceConfig.MaintenanceEnableAtCustomer = true;
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        Choose("maintenance_type_list", "Customer");
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        Assert.True(app.Tap("maintenance_type_customer"));
+        Choose("searchable_list_items", "C40 - Acme Welding");
+        Next();
+        ScanAssets("A1", "C3");
+        Next();
+        Assert.Contains("Acme Welding", app.Screen);
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal(40, record.Customer.TId);
+        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal(40, a.HolderId));
+    }
+
+    [Fact]
+    public void MaintenanceIntakeTakesTheScannedCylinderInFromTheCustomer()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Maintenance Intake"));
+        Assert.True(app.Tap("collect_tag_scan"), app.Screen);
+        Assert.True(app.Scan("A1"), app.Screen);
+        Next();
+        Assert.True(app.Tap("lstChoices", 1), app.Screen);
+        Next();
+        Assert.Contains("[bottom_action_bar_right] Save (disabled)", app.Screen);
+        Assert.True(app.Tap("maintenance_intake_customer"));
+        Choose("searchable_list_items", "C41 - Bay Hospital");
+        Assert.True(app.Type("maintenance_intake_notes", "Valve leaks"));
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateAssetIntakeRecord>());
+        Assert.Equal((41, "Valve leaks", "A1"), (record.Customer.TId, record.Notes, record.Assets.Tagged.Single().Tag.Value));
+        Assert.Equal(1, Asset("A1").LocationId);
+    }
+
+    /// <summary>Chooses the work order WO600 by scanning its number on the work order's first step.</summary>
+    private void OpenWorkOrder()
+    {
+        Assert.True(app.TapAction("Maintenance Work Order"));
+        Assert.True(app.Tap("trip_order_scan"), app.Screen);
+        Assert.True(app.Scan("WO600"), app.Screen);
+        Assert.Contains("1. WO600 Acme Welding (checked)", app.Screen);
+        Next();
+    }
+
+    [Fact]
+    public void AWorkOrderKeepsTheCylindersServicedForItsNewServiceItem()
+    {
+        SignIn();
+        OpenWorkOrder();
+        Assert.True(app.Menu("Add service item"), app.Screen);
+        Choose("searchable_list_items", "HYDRO | Hydrostatic test");
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Tap("service_item_scan"), app.Screen);
+        // C3 holds argon, the order oxygen: the technician leaves it out.
+        ScanAssets("A1", "C3");
+        Assert.True(app.Dialog("Cancel"), app.Screen);
+        ScanAssets("E5");
+        Assert.True(app.Tap("scan_done"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("1. HYDRO  0  2", app.Screen);
+        Next();
+        Assert.Contains("Maintenance order number: WO600", app.Screen);
+        Next();
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal("WO600", record.OrderNumberScannable.Value);
+        Assert.Equal(["A1", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal((30, 2), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity)).Single());
+        Assert.True(server.Api.Store.MaintenanceOrders.Single().IsInProgress);
+    }
+
+    [Fact]
+    public void CompletingAWorkOrderClosesItOnTheServer()
+    {
+        SignIn();
+        OpenWorkOrder();
+        Assert.True(app.Menu("Complete order"), app.Screen);
+        Assert.True(app.Dialog("Yes"), app.Screen);
+        Assert.Contains("== HomeActivity", app.Screen);
+        Sync();
+
+        Assert.Equal("WO600", Assert.Single(server.Api.Received<CreateCompleteMaintenanceRecord>()).OrderNumberScannable.Value);
+        Assert.True(server.Api.Store.MaintenanceOrders.Single().IsOrderCompleted);
+    }
+
+    [Fact]
+    public void CondemningJunksTheScannedCylindersAndTakesNoUnknownTag()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Condemn Assets"));
+        ScanAssets("A1", "C3", "NOPE");
+        Assert.Contains("2. C3 (Return)", app.Screen);
+        Assert.DoesNotContain("NOPE", app.Screen);
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateCondemnAssetsRecord>());
+        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal(3, a.Status));
+    }
+
+    [Fact]
+    public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAtTheBranch()
+    {
+        server.Api.Store.DeviceConfig.EnableMaintenanceKeyFieldVerification = true;
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        Assert.True(app.Menu("Item enter key fields"), app.Screen);
+        Assert.True(app.Tap("collect_tag_scan"), app.Screen);
+        Assert.True(app.Scan("A1"), app.Screen);
+        Next();
+        Next();
+        Assert.Contains("2. Location | Main Branch", app.Screen);
+        Next();
+        // The saved record hands the asset on to action 4, which the server's actions don't have.
+        Assert.True(app.Dialog("Ok"), app.Screen);
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal((1, "A1"), (record.Location.TId, record.Assets.Tagged.Single().Tag.Value));
+        Assert.Null(record.Customer);
+    }
+}
