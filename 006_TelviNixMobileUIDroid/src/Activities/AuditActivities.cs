@@ -137,79 +137,41 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     }
 
     /// <summary>
-    /// A customer audit line's assets, found or missing (a tab each); found assets of this audit can
-    /// be selected and removed.
+    /// The review_audit_assets screen that both audits' line reviews share: the line, its Found and
+    /// Missing tabs, the list and the context menu that removes selected found assets.
     /// </summary>
-    [Activity]
-    public class ReviewCustomerAuditLineItemAssetsActivity : BaseModalActivity, IReviewCustomerAuditLineItemAssetsAdapter
+    public abstract class ReviewAuditAssetsActivityBase : BaseModalActivity
     {
-        private Action<ICustomerAuditLineItemAsset, ISelectable> onRowClick;
         private Action foundAssetsSelected;
         private Action missingAssetsSelected;
-        private CustomerAuditLineItemAssetAdapter listAdapter;
 
-        private ContextMenuComponent ContextMenu => FindViewById<ContextMenuComponent>(Resource.Id.review_audit_assets_context_menu);
+        protected ContextMenuComponent ContextMenu => FindViewById<ContextMenuComponent>(Resource.Id.review_audit_assets_context_menu);
+
+        protected RecyclerView AssetList => FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list);
+
+        protected TextView Text(int id) => FindViewById<TextView>(id);
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.review_audit_assets);
-            FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list).SetLayoutManager(new LinearLayoutManager(this));
+            AssetList.SetLayoutManager(new LinearLayoutManager(this));
             FindViewById<Button>(Resource.Id.review_audit_assets_found).Click += (_, _) => foundAssetsSelected?.Invoke();
             FindViewById<Button>(Resource.Id.review_audit_assets_missing).Click += (_, _) => missingAssetsSelected?.Invoke();
             ContextMenu.Hide();
-
-            ReviewCustomerAuditLineItemAssetsController.Create(this, GetData<ProductCode>());
         }
 
-        public string ItemName
-        {
-            set => FindViewById<TextView>(Resource.Id.review_audit_assets_item).Text = value;
-        }
+        public string ItemName { set => Text(Resource.Id.review_audit_assets_item).Text = value; }
 
-        public string ExpectedQuantity
-        {
-            set => FindViewById<TextView>(Resource.Id.review_audit_assets_expected).Text = $"{LocalizableStrings.LabelExpected}: {value}";
-        }
+        public string ExpectedQuantity { set => Text(Resource.Id.review_audit_assets_expected).Text = $"{LocalizableStrings.LabelExpected}: {value}"; }
 
-        public string FoundAssetsQuantity
-        {
-            set => FindViewById<TextView>(Resource.Id.review_audit_assets_found_quantity).Text = value;
-        }
+        public string FoundAssetsNote { set => Text(Resource.Id.review_audit_assets_found_note).SetTextAndVisibility(value); }
 
-        public string FoundAssetsNote
-        {
-            set => FindViewById<TextView>(Resource.Id.review_audit_assets_found_note).SetTextAndVisibility(value);
-        }
+        public string MissingAssetsQuantity { set => Text(Resource.Id.review_audit_assets_missing_quantity).Text = value; }
 
-        public string MissingAssetsQuantity
-        {
-            set => FindViewById<TextView>(Resource.Id.review_audit_assets_missing_quantity).Text = value;
-        }
+        public Func<Task> DeleteClicked { set => ContextMenu.DeleteClicked = value; }
 
-        public Action<ICustomerAuditLineItemAsset, ISelectable> OnRowClick
-        {
-            set => onRowClick = value;
-        }
-
-        public Func<Task> DeleteClicked
-        {
-            set => ContextMenu.DeleteClicked = value;
-        }
-
-        public Action CancelClicked
-        {
-            set => ContextMenu.CancelClicked = value;
-        }
-
-        public List<ICustomerAuditLineItemAsset> LineItemAssetsToDisplay
-        {
-            set
-            {
-                listAdapter = new CustomerAuditLineItemAssetAdapter(value) { OnClick = (asset, row) => onRowClick?.Invoke(asset, row) };
-                FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list).SetAdapter(listAdapter);
-            }
-        }
+        public Action CancelClicked { set => ContextMenu.CancelClicked = value; }
 
         /// <summary>
         /// The Found tab is the one selected as the screen opens.
@@ -223,12 +185,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
         }
 
-        public Action MissingAssetsSelected
-        {
-            set => missingAssetsSelected = value;
-        }
-
-        public void DeselectAllAssets() => listAdapter?.DeselectAll();
+        public Action MissingAssetsSelected { set => missingAssetsSelected = value; }
 
         public bool ShowContextMenu
         {
@@ -244,10 +201,42 @@ namespace TelviNix.Mobile.UI.Droid.Activities
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// A customer audit line's assets, found or missing (a tab each); found assets of this audit can
+    /// be selected and removed.
+    /// </summary>
+    [Activity]
+    public class ReviewCustomerAuditLineItemAssetsActivity : ReviewAuditAssetsActivityBase, IReviewCustomerAuditLineItemAssetsAdapter
+    {
+        private Action<ICustomerAuditLineItemAsset, ISelectable> onRowClick;
+        private CustomerAuditLineItemAssetAdapter listAdapter;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            ReviewCustomerAuditLineItemAssetsController.Create(this, GetData<ProductCode>());
+        }
+
+        public string FoundAssetsQuantity { set => Text(Resource.Id.review_audit_assets_found_quantity).Text = value; }
+
+        public Action<ICustomerAuditLineItemAsset, ISelectable> OnRowClick { set => onRowClick = value; }
+
+        public List<ICustomerAuditLineItemAsset> LineItemAssetsToDisplay
+        {
+            set
+            {
+                listAdapter = new CustomerAuditLineItemAssetAdapter(value) { OnClick = (asset, row) => onRowClick?.Invoke(asset, row) };
+                AssetList.SetAdapter(listAdapter);
+            }
+        }
+
+        public void DeselectAllAssets() => listAdapter?.DeselectAll();
 
         public bool ShowSurpriseFindNote
         {
-            set => FindViewById<TextView>(Resource.Id.review_audit_assets_surprise_find).SetTextAndVisibility(value ? LocalizableStrings.SurpriseFindOrUnexpectedNotScannedIndicatorNote : null);
+            set => Text(Resource.Id.review_audit_assets_surprise_find).SetTextAndVisibility(value ? LocalizableStrings.SurpriseFindOrUnexpectedNotScannedIndicatorNote : null);
         }
     }
 
@@ -256,48 +245,24 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     /// can be selected and removed, and the line's not scanned quantity edited.
     /// </summary>
     [Activity]
-    public class ReviewAuditLineItemAssetsActivity : BaseModalActivity, IReviewAuditLineItemAssetsAdapter, IEditNotScannedQuantityComponentAdapter
+    public class ReviewAuditLineItemAssetsActivity : ReviewAuditAssetsActivityBase, IReviewAuditLineItemAssetsAdapter, IEditNotScannedQuantityComponentAdapter
     {
         private readonly List<AuditLineItemUniqueAsset> selected = new List<AuditLineItemUniqueAsset>();
-        private Action foundAssetsSelected;
-        private Action missingAssetsSelected;
         private Action onSelectionChanged;
         private Action increment;
         private Action decrement;
         private bool allowsSelection;
         private AuditLineItemAssetAdapter listAdapter;
 
-        private ContextMenuComponent ContextMenu => FindViewById<ContextMenuComponent>(Resource.Id.review_audit_assets_context_menu);
-
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.review_audit_assets);
-            FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list).SetLayoutManager(new LinearLayoutManager(this));
-            FindViewById<Button>(Resource.Id.review_audit_assets_found).Click += (_, _) => foundAssetsSelected?.Invoke();
-            FindViewById<Button>(Resource.Id.review_audit_assets_missing).Click += (_, _) => missingAssetsSelected?.Invoke();
             FindViewById<Button>(Resource.Id.review_audit_assets_not_scanned_more).Click += (_, _) => increment?.Invoke();
             FindViewById<Button>(Resource.Id.review_audit_assets_not_scanned_less).Click += (_, _) => decrement?.Invoke();
-            ContextMenu.Hide();
-
             ReviewAuditLineItemAssetsController.Create(this, GetData<ProductCode>());
         }
 
-        private TextView Text(int id) => FindViewById<TextView>(id);
-
-        public string ItemName { set => Text(Resource.Id.review_audit_assets_item).Text = value; }
-
-        public string ExpectedQuantity { set => Text(Resource.Id.review_audit_assets_expected).Text = $"{LocalizableStrings.LabelExpected}: {value}"; }
-
         public string TotalQuantityFound { set => Text(Resource.Id.review_audit_assets_found_quantity).Text = value; }
-
-        public string FoundAssetsNote { set => Text(Resource.Id.review_audit_assets_found_note).SetTextAndVisibility(value); }
-
-        public string MissingAssetsQuantity { set => Text(Resource.Id.review_audit_assets_missing_quantity).Text = value; }
-
-        public Func<Task> DeleteClicked { set => ContextMenu.DeleteClicked = value; }
-
-        public Action CancelClicked { set => ContextMenu.CancelClicked = value; }
 
         public List<AuditLineItemUniqueAsset> LineItemUniqueAssets
         {
@@ -326,7 +291,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
                         onSelectionChanged?.Invoke();
                     }
                 };
-                FindViewById<RecyclerView>(Resource.Id.review_audit_assets_list).SetAdapter(listAdapter);
+                AssetList.SetAdapter(listAdapter);
             }
         }
 
@@ -338,39 +303,10 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public string NoAssetsMessage { set => Text(Resource.Id.review_audit_assets_no_assets).SetTextAndVisibility(value); }
 
-        /// <summary>
-        /// The Found tab is the one selected as the screen opens.
-        /// </summary>
-        public Action FoundAssetsSelected
-        {
-            set
-            {
-                foundAssetsSelected = value;
-                value?.Invoke();
-            }
-        }
-
-        public Action MissingAssetsSelected { set => missingAssetsSelected = value; }
-
         public void DeselectAllAssets()
         {
             selected.Clear();
             listAdapter?.DeselectAll();
-        }
-
-        public bool ShowContextMenu
-        {
-            set
-            {
-                if (value)
-                {
-                    ContextMenu.Show();
-                }
-                else
-                {
-                    ContextMenu.Hide();
-                }
-            }
         }
 
         public string SurpriseFindAlert { set => Text(Resource.Id.review_audit_assets_surprise_find).SetTextAndVisibility(value); }
