@@ -11,7 +11,8 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the filler fills cylinders (a normal fill, where a cylinder scanned twice counts once, or a rack fill for a rack, an asset family and a work order,
-/// with the lot the server makes, and with each cylinder's volume where the family is filled by volume), fills a customer's cylinders and sorts cylinders with the next lot, from the home screen through the real
+/// with the lot the server makes, and with each cylinder's volume where the family is filled by volume), fills a customer's cylinders, sorts cylinders with the next lot and
+/// confirms the filled cylinders that a container's capacity leaves out of the sort they are handed to, from the home screen through the real
 /// screens to the record that the server keeps once it is synced.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -149,5 +150,35 @@ public class FillTests(AndroidApp app) : IDisposable
         var sort = Assert.Single(server.Api.Received<CreateSortAssetsRecord>());
         Assert.Equal(["1148 L2001", "1149 AR50"], sort.CustomProperties.Select(p => $"{p.TId} {p.Value}"));
         Assert.Equal(["A1", "E5"], sort.Assets.Tagged.Select(a => a.Tag.Value));
+    }
+
+    [Fact]
+    public void CylindersFilledAndSortedIntoAContainerOverItsCapacityAreConfirmedAndLeftOut()
+    {
+        server.Api.Store.MobileActions.Single(a => a.TId == 24).TransferActionId = 10042;
+        server.Api.Store.CustomInfo.Add(new CustomInfoTable { Id = 901, ItemId = 8, TypeId = 275, Value = "1" });
+        Start("Fill");
+        app.Scan("A1");
+        app.Scan("E5");
+        Next();
+        Next();
+        app.Tap("transfer_save_and_transfer");
+        app.Dialog("Yes");
+        app.Tap("enter_container_scan");
+        app.Scan("P9");
+        Next();
+        Assert.Contains("[enter_assets_count] 1 of 1", app.Screen);
+        Next();
+        Assert.Contains("1. A1\n    2. E5", app.Screen);
+        app.Tap("over_capacity_save_and_exit");
+        Assert.Contains("dialog: Confirm save and exit: Confirm save and exit over capacity [Yes] [No]", app.Screen);
+        app.Dialog("Yes");
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        Assert.Equal(["A1", "E5"], Assert.Single(server.Api.Received<Fill>()).Assets.Tagged.Select(a => a.Tag.Value));
+        var closed = Assert.Single(server.Api.Received<CloseContainerRequest>());
+        Assert.Equal((10042, "P9"), (closed.ActionTId, closed.ContainerTag));
+        Assert.Equal([20], server.Api.Store.ContainerAssets.Where(r => r.ContainerId == 900 && !r.IsRemoved).Select(r => r.AssetId));
     }
 }
