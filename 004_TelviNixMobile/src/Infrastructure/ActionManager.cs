@@ -84,6 +84,25 @@ namespace TelviNix.Mobile.Infrastructure
         }
 
         /// <summary>
+        /// Sends on, as timed out, the signed-in user's deferred actions (deliveries to be signed later) that were
+        /// finished the device config's MinutesToWaitBeforeSyncingDeferredRecords ago or longer, so that they are
+        /// pushed with the queued ones; with a wait under one minute they stay until the user releases them.
+        /// </summary>
+        public async Task ReleaseTimedOutDeferredActionsAsync()
+        {
+            var session = PreferencesManager.AuthenticationSession;
+            var deviceConfig = session == null ? null : IoC.Resolve<IDeviceConfigManager>().Current;
+            if (deviceConfig == null || deviceConfig.ClientRequiresUserInputToReleaseDeferredRecords)
+                return;
+
+            var serverConfig = PreferencesManager.ServerConfig;
+            var timedOut = DeferredActionCache.GetByUser(session.UserId, serverConfig.BaseUrl)
+                .Where(s => (DateTime.UtcNow - s.Finished).TotalMinutes >= deviceConfig.MinutesToWaitBeforeSyncingDeferredRecords).ToList();
+            foreach (var state in timedOut)
+                await ActionFactory.Create(state).ReleaseDeferred(session, serverConfig, timedOut: true);
+        }
+
+        /// <summary>
         /// Keeps the action, the step it is on and the entries not yet added to it, so it can be
         /// resumed after a crash; each save replaces the previous one.
         /// </summary>

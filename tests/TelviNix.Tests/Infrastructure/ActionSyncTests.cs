@@ -3,6 +3,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
+using TelviNix.Mobile.UI.Controllers;
 using TelviNix.Tests.Support;
 using Xunit;
 
@@ -16,7 +17,8 @@ namespace TelviNix.Tests.Infrastructure;
 public sealed class ActionSyncTests : IDisposable
 {
     private const string Workflows = """
-        [ { "ActionId": 40, "ActionType": "TelviNix.Mobile.UI.Actions.SimpleAction, 004_TelviNixMobile", "SubType": "NotApplicable", "Steps": [ "EnterAssets" ] } ]
+        [ { "ActionId": 40, "ActionType": "TelviNix.Mobile.UI.Actions.SimpleAction, 004_TelviNixMobile", "SubType": "NotApplicable", "Steps": [ "EnterAssets" ] },
+          { "ActionId": 6, "ActionType": "TelviNix.Mobile.UI.Actions.DeliveryAction, 004_TelviNixMobile", "SubType": "StandardDelivery", "Steps": [ "DeliveryList" ] } ]
         """;
 
     private const string ExpiredToken = """{ "responseStatus": { "errorCode": "ExpiredToken", "message": "Token expired" } }""";
@@ -144,6 +146,29 @@ public sealed class ActionSyncTests : IDisposable
         await action.Store(session, host.Preferences.ServerConfig);
 
         Assert.Empty(IoC.Resolve<CrashRecoveryCache>().Load());
+    }
+
+    [Theory]
+    [InlineData(5, new[] { "/api/deliveries" }, 1)]
+    [InlineData(0, new string[0], 2)]
+    public async Task A_delivery_to_be_signed_later_is_pushed_unsigned_once_it_waited_the_device_configs_minutes(int minutes, string[] sent, int stillDeferred)
+    {
+        host.Configure(new DeviceConfig { MinutesToWaitBeforeSyncingDeferredRecords = minutes });
+        var deferred = IoC.Resolve<DeferredActionCache>();
+        foreach (var finished in new[] { DateTime.UtcNow.AddMinutes(-6), DateTime.UtcNow })
+        {
+            deferred.Add(new ActionState
+            {
+                MobileAction = new MobileAction { TId = 6 }, SubType = ActionSubType.StandardDelivery, UserId = session.UserId, ServerConfig = host.Preferences.ServerConfig, Finished = finished,
+                DataObjects = new() { ["BaseDeliveryAction_SignLater"] = true }
+            });
+        }
+
+        await new BackgroundSaveController().PushToServer(false);
+
+        Assert.Equal(sent, server.Requests.Select(r => r.PathAndQuery));
+        Assert.Equal(stillDeferred, deferred.Load().Count());
+        Assert.Empty(Queue.Load());
     }
 
     [Theory]

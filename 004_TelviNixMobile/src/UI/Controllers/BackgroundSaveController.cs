@@ -33,6 +33,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		public async Task PushToServer (bool scheduleAlarmOnFailure)
 		{
+			await new ActionManager ().ReleaseTimedOutDeferredActionsAsync ();
 			var unpushedActionCount = ActionManager.UnpushedActionCountForCurrentUser;
 			logger.Verbose ($"Pre-push unpushed action count: {unpushedActionCount}");
 			// Nothing pending, so drop any scheduled retry and the persistent unpushed notice.
