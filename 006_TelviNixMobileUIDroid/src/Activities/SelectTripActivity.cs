@@ -10,7 +10,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 {
     /// <summary>
     /// Choosing the trip of a truck action from the server's trips: the trip to load
-    /// (LoadTruckSelectTrip), or the truck and then its trip to unload (UnloadTripTruckSelectTruck).
+    /// (LoadTruckSelectTrip), the trip to sort (SortTripSelectTrip), or the truck and then its trip to unload (UnloadTripTruckSelectTruck).
     /// </summary>
     [Activity]
     public class SelectTripActivity : BaseActionActivity, ISelectTripAdapter, IUnloadTripTruckSelectTruckAdapter
@@ -28,6 +28,10 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             {
                 FindViewById<SearchableRowComponent>(Resource.Id.select_trip_truck).SetVisibility(true);
                 UnloadTripTruckSelectTruckController.Create(this);
+            }
+            else if (Action is Actions.SortTripAction)
+            {
+                SortTripSelectTripController.Create(this);
             }
             else
             {

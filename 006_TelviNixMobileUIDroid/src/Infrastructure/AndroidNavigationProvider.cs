@@ -91,6 +91,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SortTripItemsNotMatching, new MobileViewConfig(null, typeof(BranchTransferItemsNotMatchingActivity)) },
             { MobileViews.LoadTruckSelectTrip, new MobileViewConfig(null, typeof(SelectTripActivity)) },
             { MobileViews.UnloadTripTruckSelectTruck, new MobileViewConfig(null, typeof(SelectTripActivity)) },
+            { MobileViews.SortTripSelectTrip, new MobileViewConfig(null, typeof(SelectTripActivity)) },
             { MobileViews.LoadTruckTripLineItems, new MobileViewConfig(null, typeof(LoadTruckTripLineItemsActivity)) },
             { MobileViews.TruckLoadInventorySummary, new MobileViewConfig(null, typeof(TruckLoadInventorySummaryActivity)) },
             { MobileViews.BranchTransferSelectTripOrder, new MobileViewConfig(null, typeof(BranchTransferSelectTripOrderActivity)) },

@@ -10,7 +10,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the driver loads cylinders onto the truck chosen in the home drawer, amends the truck's inventory and prints
-/// its manifest, and unloads them at the branch, each
+/// its manifest, and unloads them at the branch; the branch sorts a trip chosen from its trips, each
 /// scan checked with the server, through the real screens; the sync brings the record to the server (one of its own
 /// for each test), which then keeps the cylinders on the truck, or back at the branch.
 /// </summary>
@@ -66,6 +66,41 @@ public class TruckTests(AndroidApp app) : IDisposable
         var unload = Assert.Single(server.Api.Received<TruckUnload>());
         Assert.Equal((2, 1), (unload.TruckTId, unload.LocationTId));
         Assert.Equal(1, server.Api.Store.Assets.Single(a => a.TrackNum == "E5").LocationId);
+    }
+
+    [Fact]
+    public void ATripSortedShortOfItsOrdersIsClosedOnTheServerWithTheReasonOfEachShortLine()
+    {
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Sort Trip");
+        var trips = app.Screen;
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("A1");
+        app.Scan("F6");
+        var notOrdered = app.Screen;
+        app.Dialog(LocalizableStrings.Ok);
+        app.Scan("C3");
+        app.Tap("load_items_review");
+        var review = app.Screen;
+        app.Back();
+        app.Tap("bottom_action_bar_right");
+        var notMatching = app.Screen;
+        app.Tap("load_items_list", 1);
+        app.Tap("reason_code_list", 1);
+        app.Tap("load_items_list", 2);
+        app.Tap("reason_code_list", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("1. TRIP1 | Truck 1", trips);
+        Assert.Contains(LocalizableStrings.CantAddToSortTripNoMatchingProductCode, notOrdered);
+        Assert.Contains("2. A1 | OX20\n    3. C3 | AR50", review.ReplaceLineEndings("\n"));
+        Assert.Contains("1. OX20 | 2 | 1\n    2. REG | 1 | 0", notMatching.ReplaceLineEndings("\n"));
+        var sort = Assert.Single(server.Api.Received<CreateSortTripRecord>());
+        Assert.Equal(("TRIP1", 1), (sort.TripNumber, sort.LocationTId));
+        Assert.Equal([(3, 3, null), (3, null, 20)], sort.DifferenceReasonCodes.Select(r => (r.ReasonCodeTId, r.ProductCodeTId, r.HardGoodProductCodeTId)));
     }
 
     [Fact]

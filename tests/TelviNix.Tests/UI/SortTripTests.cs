@@ -11,8 +11,8 @@ using Xunit;
 namespace TelviNix.Tests.UI;
 
 /// <summary>
-/// Job: the warehouse sorts (picks) a trip; where the picked quantity of a product differs from the
-/// trip's orders, a difference reason code is chosen before the sort is saved.
+/// Rules of the sort trip's lines that don't match (the job itself: TruckTests): a product marked as
+/// needing no reason may be short-picked without one.
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class SortTripTests : IDisposable
@@ -42,26 +42,6 @@ public class SortTripTests : IDisposable
         _ = new SortTripItemsNotMatchingController(screen.Instance);
         await screen.Run("InitializeAsync");
         return (action, screen);
-    }
-
-    [Fact]
-    public async Task AShortPickNeedsAReasonCodeWhichIsSavedWithTheSort()
-    {
-        var shortPick = new DifferenceReasonCode { Id = 5, Code = "SHORT", Type = DifferenceReasonCodeType.SortTrip };
-        app.Navigation.On(nameof(INavigationProvider.ShowModalAsync), _ => Task.FromResult(shortPick));
-        var (_, screen) = await OpenItemsNotMatching();
-        var grid = screen.Component<ILoadItemsGridComponentAdapter>("LoadItemsGridComponent");
-        var line = Assert.Single(grid.Get<IEnumerable<LoadLineItem>>("LineItems"));
-        Assert.Equal((2m, 1m), (line.OrderedQuantity, line.ActualQuantity));
-        Assert.False(screen.Get<bool>("CanContinue"));
-
-        await grid.Run("LineItemSelected", line);
-        await screen.Run("Next");
-
-        Assert.True(screen.Get<bool>("CanContinue"));
-        var sort = AppHost.Restore<SortTripAction>(Assert.Single(app.QueuedRecords));
-        Assert.Equal("SHORT", sort.GetReasonCode(new ProductCode { Id = 3 }).Code);
-        Assert.Equal("T100", sort.TripNumber);
     }
 
     [Theory]

@@ -175,6 +175,7 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         SelectRecentPayments,
         SelectWorkOrder,
         SortTripItemsNotMatching,
+        SortTripSelectTrip,
         TruckLoadInventorySummary,
         UnloadTripTruckSelectTruck,
         VendorReceiveConfirmation,
