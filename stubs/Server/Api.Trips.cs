@@ -52,7 +52,10 @@ public sealed partial class Api
         };
     }
 
-    /// <summary>What was picked for the trip against what its orders ask for.</summary>
+    /// <summary>
+    /// What was picked for the trip against what its orders ask for; the trip is closed once its orders are delivered
+    /// (a closed sort is what a load of the trip follows).
+    /// </summary>
     public SortedTripDetails Handle(SortedTripDetailsRequest request)
     {
         var trip = Trip(request.TripNumber);
@@ -60,7 +63,7 @@ public sealed partial class Api
         var picked = trip.PickedAssetIds.Select(Asset).ToList();
         return new SortedTripDetails
         {
-            IsClosed = trip.IsSortClosed,
+            IsClosed = orders.Count > 0 && Store.Orders.Where(o => orders.Contains(o.Id)).All(o => o.IsOrderDelivered),
             Assets = picked.Select(a => new SortedTripAsset
             {
                 TId = a.Id,

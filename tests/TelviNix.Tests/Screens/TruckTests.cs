@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -66,6 +67,29 @@ public class TruckTests(AndroidApp app) : IDisposable
         var unload = Assert.Single(server.Api.Received<TruckUnload>());
         Assert.Equal((2, 1), (unload.TruckTId, unload.LocationTId));
         Assert.Equal(1, server.Api.Store.Assets.Single(a => a.TrackNum == "E5").LocationId);
+    }
+
+    [Fact]
+    public void ATripSortedAtTheBranchIsLoadedOntoItsTruckByItsTripNumber()
+    {
+        server.Api.Store.DeviceConfig.TruckLoadType = TruckLoadTypes.OnlineWithTripNumber;
+        var assets = server.Api.Store.Assets;
+        var trip = server.Api.Store.Trips.Single(t => t.TripNumber == "TRIP1");
+        (trip.PickedAssetIds, trip.IsSortClosed) = ([assets.Single(a => a.TrackNum == "A1").Id, assets.Single(a => a.TrackNum == "C3").Id], true);
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Load Truck");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        var lines = app.Screen;
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("1. AR50 | 1 | 1\n    2. OX20 | 2 | 1\n    3. REG | 1 | 0", lines.ReplaceLineEndings("\n"));
+        var load = Assert.Single(server.Api.Received<TruckLoad>());
+        Assert.Equal(2, load.TruckTId);
+        Assert.Equal(trip.PickedAssetIds, load.Assets.Tagged.Select(a => a.TId ?? 0));
+        Assert.Equal([2, 2], assets.Where(a => trip.PickedAssetIds.Contains(a.Id)).Select(a => a.LocationId));
     }
 
     [Fact]
