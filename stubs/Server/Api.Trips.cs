@@ -277,13 +277,13 @@ public sealed partial class Api
         return null;
     }
 
-    /// <summary>The assets come off the truck at the location.</summary>
+    /// <summary>The assets come off the truck at the location (an unknown one, which the app lets the driver unload, is new there).</summary>
     public TAResponse Handle(TruckUnload request)
     {
         var record = Keep(request);
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            Move(FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber), record, request, request.LocationTId, null);
+            Move(FindAsset(entered) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber), record, request, request.LocationTId, null);
         }
 
         var unload = Load(record, request.TruckTId, request.LocationTId, request.Assets, request.HardGoods?.Select(h => (h.ProductCodeTId, h.Quantity, h.LotNumber)));

@@ -11,7 +11,8 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the driver loads cylinders onto the truck chosen in the home drawer, amends the truck's inventory and prints
-/// its manifest, and unloads them at the branch; the branch sorts a trip chosen from its trips, each
+/// its manifest, and unloads them at the branch (by trip, an unknown one classified); the branch sorts a trip chosen from
+/// its trips, which is then loaded by its number, each
 /// scan checked with the server, through the real screens; the sync brings the record to the server (one of its own
 /// for each test), which then keeps the cylinders on the truck, or back at the branch.
 /// </summary>
@@ -90,6 +91,31 @@ public class TruckTests(AndroidApp app) : IDisposable
         Assert.Equal(2, load.TruckTId);
         Assert.Equal(trip.PickedAssetIds, load.Assets.Tagged.Select(a => a.TId ?? 0));
         Assert.Equal([2, 2], assets.Where(a => trip.PickedAssetIds.Contains(a.Id)).Select(a => a.LocationId));
+    }
+
+    [Fact]
+    public void AnUnknownCylinderUnloadedFromATripIsClassifiedAndReachesTheBranchWithTheOthers()
+    {
+        server.Api.Store.DeviceConfig.TruckLoadType = TruckLoadTypes.OnlineWithTripNumber;
+        server.Api.Store.DeviceConfig.UseUnloadTruckReconciliation = true;
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Unload Truck");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("E5");
+        app.Scan("ZZ9");
+        var classify = app.Screen;
+        app.Tap("same_as_last_yes");
+        var reconciled = app.Screen;
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("[same_as_last_current_asset] ZZ9", classify);
+        Assert.Contains("1. OX20 | 1 | 2", reconciled);
+        var unload = Assert.Single(server.Api.Received<TruckUnload>());
+        Assert.Equal(["E5", "ZZ9"], unload.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal([1, 1], server.Api.Store.Assets.Where(a => a.TrackNum is "E5" or "ZZ9").Select(a => a.LocationId));
     }
 
     [Fact]
