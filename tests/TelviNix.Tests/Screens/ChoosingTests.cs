@@ -86,7 +86,8 @@ public class ChoosingTests(AndroidApp app) : IDisposable
         ScanAssets("A1", "C3");
         SaveAndSync();
 
-        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal((3, 1), (a.LocationId, a.UseStateId)));
+        Assert.Equal(LocateUseState.ReadyForUse, Assert.Single(server.Api.Received<CreateLocateRecordByTId>()).UseState);
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal((3, 2), (a.LocationId, a.UseStateId)));
     }
 
     [Fact]
@@ -111,7 +112,7 @@ public class ChoosingTests(AndroidApp app) : IDisposable
         SaveAndSync();
 
         Assert.Equal(41, Assert.Single(server.Api.Received<CreateRecordSync>()).Customer.TId);
-        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal((5, 2, 1, 3), (a.ProductCodeId, a.OwnershipId, a.UseStateId, a.LocationId)));
+        Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal((5, 2, 2, 3), (a.ProductCodeId, a.OwnershipId, a.UseStateId, a.LocationId)));
     }
 
     [Fact]

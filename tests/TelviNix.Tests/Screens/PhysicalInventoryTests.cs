@@ -29,7 +29,7 @@ public class PhysicalInventoryTests(AndroidApp app) : IDisposable
         app.Tap("searchable_list_items", 1);
         var typeOnly = app.Screen;
         app.Tap("physical_inventory_use_state");
-        app.Tap("searchable_list_items", 1);
+        app.Tap("searchable_list_items", 2);
         app.Tap("bottom_action_bar_right");
         var expected = app.Screen;
         app.Scan("A1");
@@ -43,7 +43,7 @@ public class PhysicalInventoryTests(AndroidApp app) : IDisposable
         Assert.Contains("1. AR50 | Argon 50 l | 1", counted);
         Assert.Contains("3. OX20 | Oxygen 20 l | 1", counted);
         var audit = Assert.Single(server.Api.Received<CreatePhysicalInventoryAuditRecord>());
-        Assert.Equal((1, 1), (audit.LocationTId, audit.UseStateTId));
+        Assert.Equal((1, 2), (audit.LocationTId, audit.UseStateTId));
         Assert.Equal(["A1", "C3"], audit.Assets.Tagged.Select(a => a.Tag.Value));
     }
 }
