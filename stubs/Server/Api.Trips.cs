@@ -52,7 +52,10 @@ public sealed partial class Api
         };
     }
 
-    /// <summary>What was picked for the trip against what its orders ask for.</summary>
+    /// <summary>
+    /// What was picked for the trip against what its orders ask for; the trip is closed once its orders are delivered
+    /// (a closed sort is what a load of the trip follows).
+    /// </summary>
     public SortedTripDetails Handle(SortedTripDetailsRequest request)
     {
         var trip = Trip(request.TripNumber);
@@ -60,7 +63,7 @@ public sealed partial class Api
         var picked = trip.PickedAssetIds.Select(Asset).ToList();
         return new SortedTripDetails
         {
-            IsClosed = trip.IsSortClosed,
+            IsClosed = orders.Count > 0 && Store.Orders.Where(o => orders.Contains(o.Id)).All(o => o.IsOrderDelivered),
             Assets = picked.Select(a => new SortedTripAsset
             {
                 TId = a.Id,
@@ -274,13 +277,13 @@ public sealed partial class Api
         return null;
     }
 
-    /// <summary>The assets come off the truck at the location.</summary>
+    /// <summary>The assets come off the truck at the location (an unknown one, which the app lets the driver unload, is new there).</summary>
     public TAResponse Handle(TruckUnload request)
     {
         var record = Keep(request);
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            Move(FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber), record, request, request.LocationTId, null);
+            Move(FindAsset(entered) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber), record, request, request.LocationTId, null);
         }
 
         var unload = Load(record, request.TruckTId, request.LocationTId, request.Assets, request.HardGoods?.Select(h => (h.ProductCodeTId, h.Quantity, h.LotNumber)));
