@@ -5,6 +5,7 @@ using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -14,7 +15,7 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Jobs: the filler closes a product lot, records a lot number on a generic action, previews a lot label, reprints a lot's labels with a
 /// reason and prints a lot's labels (chosen by a scanned cylinder or from the list, so many of each) or all the labels of a cylinder's
-/// fill, on the label printer whose address is entered on the way,
+/// fill, on the label printer whose address is entered on the way, and removes cylinders from their lot with a reason,
 /// from the home screen through the real screens to what the printer and the server receive.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -193,6 +194,29 @@ public class LotTests(AndroidApp app) : IDisposable
 
         Assert.Equal(2, printer.Received.Split("^XA^FDLot: L1001^FS").Length - 1);
         Assert.Equal(2, Assert.Single(Assert.Single(server.Api.Received<LotPrintedRequest>()).PrintedProducts).PrintQuantity);
+    }
+
+    [Fact]
+    public void CylindersRemovedFromTheirLotLeaveItOnTheServerWithTheReasonAndAnUnknownTagIsRefused()
+    {
+        server.Api.Store.DeviceConfig.EnableAssetLookupOnTAMobile7 = true;
+        server.Api.Store.Assets.Single(a => a.TrackNum == "J10").LotNumber = "L1001";
+        Start("Remove From Lot");
+        app.Tap("custom_asset_info_option_reason");
+        app.Tap("searchable_list_items", 2);
+        Next();
+        Assert.True(app.Dialog(LocalizableStrings.Yes));
+        app.Scan("A1");
+        app.Scan("ZZ9");
+        app.Scan("J10");
+        Assert.Contains("[enter_assets_count] 2", app.Screen);
+        Next();
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        Assert.All(server.Api.Store.Assets.Where(a => a.TrackNum is "A1" or "J10"), a => Assert.Null(a.LotNumber));
+        var reason = Assert.Single(Assert.Single(server.Api.Received<CreateRemoveLotRecord>()).DynamicFormEntries);
+        Assert.Equal((5000077, "4"), (reason.FieldTId, reason.Value.Text));
     }
 
     /// <summary>
