@@ -1,5 +1,6 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -7,9 +8,10 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Job: a pallet is sorted for delivery, from the home screen through the real screens: the pallet's barcode, then
+/// Jobs: a pallet is sorted for delivery (or maintenance, or an interbranch transfer), from the home screen through the real screens: the pallet's barcode, then
 /// the cylinders put in it, each one sent to the server as it is scanned (a barcode the server doesn't know stays
-/// out), and the pallet closed on the server when saved.
+/// out), and the pallet closed on the server when saved; sorted for filling with its next lot, materials and work
+/// order priorities; and sorted for a simple delivery, its earlier contents removed, as one record.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class SortContainerTests(AndroidApp app) : IDisposable
@@ -22,11 +24,14 @@ public class SortContainerTests(AndroidApp app) : IDisposable
         server.Dispose();
     }
 
-    [Fact]
-    public void TheCylindersSortedIntoAPalletAreInItOnTheServerAndThePalletIsClosed()
+    [Theory]
+    [InlineData("Sort Container For Delivery", 88)]
+    [InlineData("Sort Container For Maintenance", 31)]
+    [InlineData("Sort Container For Interbranch Transfer", 10043)]
+    public void TheCylindersSortedIntoAPalletAreInItOnTheServerAndThePalletIsClosed(string action, int actionId)
     {
         app.SignIn(server);
-        Assert.True(app.TapAction("Sort Container For Delivery"));
+        Assert.True(app.TapAction(action));
         app.Tap("enter_container_scan");
         app.Scan("P9");
         Assert.Contains("[enter_container_tag] P9", app.Screen);
@@ -44,6 +49,57 @@ public class SortContainerTests(AndroidApp app) : IDisposable
         var held = server.Api.Store.ContainerAssets.Where(r => r.ContainerId == 900 && !r.IsRemoved).Select(r => r.AssetId);
         Assert.Equal([11, 13, 20], held.Order());
         var closed = Assert.Single(server.Api.Received<CloseContainerRequest>());
-        Assert.Equal((88, "P9"), (closed.ActionTId, closed.ContainerTag));
+        Assert.Equal((actionId, "P9"), (closed.ActionTId, closed.ContainerTag));
+    }
+
+    [Fact]
+    public void APalletSortedForFillingIsClosedWithItsNextLotAndMaterials()
+    {
+        (server.Api.Store.DeviceConfig.LotCollectedDuringSort, server.Api.Store.DeviceConfig.SortForFillRecordMaterials, server.Api.Store.DeviceConfig.UseWorkOrders) = (true, true, true);
+        app.SignIn(server);
+        var preferences = IoC.Resolve<IPreferencesManager>();
+        (preferences.PreferredScanMethod, preferences.BarcodeHardwareScannerType) = ("hardware", BarcodeHardwareScannerType.ZebraDataWedge);
+        Assert.True(app.TapAction("Sort Container For Filling"));
+        app.Type("sort_lot_number", "L3003");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("enter_container_scan");
+        app.Scan("P9");
+        app.Tap("bottom_action_bar_right");
+        app.Scan("A1");
+        app.Tap("bottom_action_bar_right");
+        app.Scan("SEAL");
+        app.Type("material_details_lot_number", "LS7");
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("1. FWO800 | OX20", app.Screen);
+        Assert.True(app.Tap("bottom_action_bar_right"));
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        var closed = Assert.Single(server.Api.Received<CloseContainerRequest>());
+        Assert.Equal((1, "LS7"), (Assert.Single(closed.Materials).MaterialCodeId, closed.Materials[0].LotNumber));
+        Assert.Equal((1148, "L3003"), (closed.CustomAssetInfoForContainedAssets[0].TId, closed.CustomAssetInfoForContainedAssets[0].Value));
+    }
+
+    [Fact]
+    public void APalletSortedForASimpleDeliveryHoldsOnlyTheCylindersScannedAfterItsContentsWereRemoved()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Simple Sort Container For Delivery"));
+        app.Tap("enter_container_scan");
+        app.Scan("P9");
+        Assert.True(app.Dialog(LocalizableStrings.RemoveItems));
+        app.Tap("bottom_action_bar_right");
+        app.Tap("enter_assets_scan");
+        app.Scan("A1");
+        app.Scan("C3");
+        app.Tap("scan_done");
+        Assert.True(app.Tap("bottom_action_bar_right"));
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        Assert.Single(server.Api.Received<SortContainerRecordSaveRequest>());
+        var held = server.Api.Store.ContainerAssets.Where(r => r.ContainerId == 900 && !r.IsRemoved).Select(r => r.AssetId);
+        Assert.Equal([11, 13], held.Order());
     }
 }
