@@ -48,10 +48,12 @@ public class AddAssetTests(AndroidApp app) : IDisposable
         app.Wait();
     }
 
-    [Fact]
-    public void ANewCylinderReachesTheServerUnderABarcodeTheServerDoesNotKnowYet()
+    [Theory]
+    [InlineData("Add New With Lookup")]
+    [InlineData("Add New")]
+    public void ANewCylinderReachesTheServerUnderABarcodeTheServerDoesNotKnowYet(string action)
     {
-        EnterNewCylinder("Add New With Lookup", "SN5");
+        EnterNewCylinder(action, "SN5");
         app.Type("review_tag_value", "A1");
         app.Tap("bottom_action_bar_right");
         Assert.Contains("Barcode already used", app.Screen);
