@@ -57,17 +57,17 @@ public class SortContainerTests(AndroidApp app) : IDisposable
     {
         (server.Api.Store.DeviceConfig.LotCollectedDuringSort, server.Api.Store.DeviceConfig.SortForFillRecordMaterials, server.Api.Store.DeviceConfig.UseWorkOrders) = (true, true, true);
         app.SignIn(server);
-        var preferences = IoC.Resolve<IPreferencesManager>();
-        (preferences.PreferredScanMethod, preferences.BarcodeHardwareScannerType) = ("hardware", BarcodeHardwareScannerType.ZebraDataWedge);
         Assert.True(app.TapAction("Sort Container For Filling"));
         app.Type("sort_lot_number", "L3003");
         app.Tap("bottom_action_bar_right");
         app.Tap("enter_container_scan");
         app.Scan("P9");
         app.Tap("bottom_action_bar_right");
+        app.Tap("enter_assets_scan");
         app.Scan("A1");
+        app.Tap("scan_done");
         app.Tap("bottom_action_bar_right");
-        app.Scan("SEAL");
+        app.Tap("record_materials_add");
         app.Type("material_details_lot_number", "LS7");
         app.Menu("Done");
         app.Tap("bottom_action_bar_right");

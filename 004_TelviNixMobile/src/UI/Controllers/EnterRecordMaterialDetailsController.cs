@@ -1,6 +1,7 @@
 using TelviNix.Mobile.Core.Specifications;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
@@ -30,6 +31,19 @@ public class EnterRecordMaterialDetailsController : BaseSecondaryWorkflowControl
     protected override async Task InitializeAsync()
     {
         await base.InitializeAsync();
+
+        // Adding a material (the AddMaterial workflow) starts with choosing it from the material codes; no choice ends the workflow.
+        if (Workflow.WorkflowType == SecondaryWorkflowType.AddMaterial)
+        {
+            var picked = await IoC.Resolve<INavigationProvider>().ShowModalAsync<ISearchResult>(Adapter, MobileViews.SearchableList, SearchOptions.Materials) as SearchItem;
+            if (picked?.RawObject is not MaterialCode chosen)
+            {
+                IoC.Resolve<INavigationProvider>().FinishSecondaryWorkflow(Adapter, null);
+                return;
+            }
+
+            options.SelectedMaterial = chosen;
+        }
 
         var material = options.SelectedMaterial;
         var recorded = options.Lines?.FirstOrDefault(l => l.MaterialCodeId == material.Id);
