@@ -176,7 +176,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAtTheBranch()
+    public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAndHandsItToUpdateAsset()
     {
         server.Api.Store.DeviceConfig.EnableMaintenanceKeyFieldVerification = true;
         SignIn();
@@ -188,12 +188,19 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Next();
         Assert.Contains("2. Location | Main Branch", app.Screen);
         Next();
-        // The saved record hands the asset on to action 4, which the server's actions don't have.
-        Assert.True(app.Dialog("Ok"), app.Screen);
+        // The saved record hands the cylinder on to Update Asset (action 4), which finds it by its tag.
+        Assert.Contains("== ChooseAssetActivity: Update Asset", app.Screen);
+        for (var step = 0; step < 5; step++)
+        {
+            Next();
+        }
+
         Sync();
 
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal((1, "A1"), (record.Location.TId, record.Assets.Tagged.Single().Tag.Value));
         Assert.Null(record.Customer);
+        var update = Assert.Single(Assert.Single(server.Api.Received<AddNewAssets>()).Assets.Tagged);
+        Assert.Equal((11, "A1", "S-A1"), (update.TId.Value, update.Tag.Value, update.SerialNumber));
     }
 }

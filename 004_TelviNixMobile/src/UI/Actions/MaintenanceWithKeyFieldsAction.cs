@@ -68,6 +68,8 @@ namespace TelviNix.Mobile.UI.Actions
                 {
                     ActionId = 4,
                     Assets = new List<AssetEntry>() { entry },
+                    CurrentTag = ScannedItem.WithTag(entry.Tag?.Value),
+                    SerialNumber = entry.SerialNumber,
                     StartingView = MobileViews.ChooseAsset
                 };
                 // The request is stored under this key so the transfer-out step can pick it up and
