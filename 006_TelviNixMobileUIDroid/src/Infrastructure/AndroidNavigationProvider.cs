@@ -327,7 +327,11 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         public void StartAction(IHomeAdapter home, WorkflowStep startingStep, BaseAction action)
         {
             AppData.CurrentAction = action;
-            Open(home, startingStep.View, null, null, null);
+            // A dynamic form that comes first needs its form passed along, as WorkflowNavigation's GoTo passes it.
+            var options = startingStep.IsDynamicForm
+                ? new DynamicFormOptions { ReferenceView = startingStep.ReferenceView, Form = startingStep.DynamicForm, DisplayIndex = startingStep.DynamicForm.DisplayIndex }
+                : null;
+            Open(home, startingStep.View, options, null, null);
         }
 
         /// <summary>

@@ -176,6 +176,26 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
+    public void SendingToMaintenanceAsksTheReasonFirstAndSendsTheScannedCylinders()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Send To Maintenance"));
+        Assert.Contains("== DynamicFormActivity: Maintenance reason", app.Screen);
+        Next();
+        Assert.Contains("Dynamic field required: Reason", app.Screen);
+        Assert.True(app.Type("text_box_value", "Valve leaks"));
+        Next();
+        ScanAssets("A1", "NOPE", "C3");
+        Assert.Contains("[enter_assets_count] 2", app.Screen);
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateSendMultipleAssetsToMaintenanceRecord>());
+        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal("Valve leaks", Assert.Single(record.DynamicFormEntries).Value.Text);
+    }
+
+    [Fact]
     public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAndHandsItToUpdateAsset()
     {
         server.Api.Store.DeviceConfig.EnableMaintenanceKeyFieldVerification = true;
