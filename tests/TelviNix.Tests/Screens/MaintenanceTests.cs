@@ -3,6 +3,7 @@ using TelviNix.Mobile;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.RestApi.Interface.Assets;
+using TelviNix.RestApi.Interface.Common;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -117,8 +118,9 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void AWorkOrderKeepsTheCylindersServicedForItsNewServiceItem()
+    public void AWorkOrderKeepsTheCylindersServicedForItsNewServiceItemAndTheHardGoodsUsed()
     {
+        server.Api.Store.DeviceConfig.IsHardGoodsEnabled = true;
         SignIn();
         OpenWorkOrder();
         Assert.True(app.Menu("Add service item"), app.Screen);
@@ -132,6 +134,16 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.True(app.Tap("scan_done"), app.Screen);
         Assert.True(app.Menu("Done"), app.Screen);
         Assert.Contains("1. HYDRO  0  2", app.Screen);
+        // The service item's row opens it again, for its notes.
+        Assert.True(app.Tap("work_order_lines", 1), app.Screen);
+        Assert.True(app.Type("service_item_notes", "Passed"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.True(app.Menu("Add hard good"), app.Screen);
+        Choose("searchable_list_items", "GLOVES | Cryogenic gloves");
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Tap("work_order_quantity_increment"), app.Screen);
+        Assert.True(app.Tap("work_order_quantity_increment"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
         Next();
         Assert.Contains("Maintenance order number: WO600", app.Screen);
         Next();
@@ -141,8 +153,38 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal("WO600", record.OrderNumberScannable.Value);
         Assert.Equal(["A1", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
-        Assert.Equal((30, 2), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity)).Single());
+        Assert.Equal((30, 2, "Passed"), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity, s.ServiceNotes)).Single());
+        Assert.Equal((21, 2), record.HardGoods.Select(h => (h.ProductCode.TId, (int)h.Quantity)).Single());
         Assert.True(server.Api.Store.MaintenanceOrders.Single().IsInProgress);
+    }
+
+    [Fact]
+    public void AWorkOrderEnteredByHandIsKeptUnderItsNumber()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Maintenance Work Order"));
+        Assert.True(app.Menu("Enter order"), app.Screen);
+        Assert.True(app.Tap("delivery_info_customer"), app.Screen);
+        Assert.True(app.Type("searchable_list_search", "C41"), app.Screen);
+        app.Wait();
+        Assert.True(app.Type("delivery_info_order_number", "WO777"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("1. WO777 Bay Hospital (checked)", app.Screen);
+        Next();
+        Assert.True(app.Menu("Add service item"), app.Screen);
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Tap("service_item_scan"), app.Screen);
+        ScanAssets("A1");
+        Assert.True(app.Tap("scan_done"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Next();
+        Next();
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal(("WO777", ValueEntryMethod.Manual), (record.OrderNumberScannable.Value, record.OrderNumberScannable.EntryMethod));
+        Assert.Equal("A1", record.Assets.Tagged.Single().Tag.Value);
     }
 
     [Fact]
