@@ -45,13 +45,20 @@ public class SortingAndSimpleActionTests(AndroidApp app) : IDisposable
     [Fact]
     public void SortedAssetsReachTheServerAtTheWorkingLocationAndAnUnknownTagOrAContainerIsNotTaken()
     {
+        server.Api.Store.DeviceConfig.UseWorkOrders = true;
         Start("Sort Assets");
         app.Scan("A1");
         app.Scan("ZZ9");
         Assert.Contains("toast: " + LocalizableStrings.AssetLookupAssetNotFoundMessage, app.Screen);
         app.Scan("P9");
         app.Scan("E5");
-        SaveAndSync();
+        Assert.True(app.Tap("scan_done"));
+        Assert.True(app.Tap("bottom_action_bar_right"));
+        // With work orders in use, their priorities show before the sort is saved.
+        Assert.Contains("1. FWO800 | OX20 | 0 / 5", app.Screen);
+        Assert.True(app.Tap("bottom_action_bar_right"));
+        app.Tap("home_sync_button");
+        app.Wait();
 
         var sorted = Assert.Single(server.Api.Received<CreateSortAssetsRecord>());
         Assert.Equal(["A1", "E5"], sorted.Assets.Tagged.Select(a => a.Tag.Value));
