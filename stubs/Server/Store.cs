@@ -63,6 +63,7 @@ public sealed class Store
     public List<UnitOfMeasureTable> UnitOfMeasures { get; set; } = new();
     public List<OrderItemOwnerFlagTable> OrderItemOwnerFlags { get; set; } = new();
     public List<CustomAssetInfoTypeTable> CustomAssetInfoTypes { get; set; } = new();
+    public List<SubActionCustomAssetInfoTypesTable> SubActionCustomAssetInfoTypes { get; set; } = new();
     public List<CustomAssetInfoOptionTable> CustomAssetInfoOptions { get; set; } = new();
     public List<ActionToCustomAssetInfoOptionsTable> ActionToCustomAssetInfoOptions { get; set; } = new();
     public List<CustomInfoTypeTable> CustomInfoTypes { get; set; } = new();

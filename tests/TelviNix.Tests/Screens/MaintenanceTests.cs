@@ -159,7 +159,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void AWorkOrderEnteredByHandIsKeptUnderItsNumber()
+    public void AWorkOrderEnteredByHandIsKeptUnderItsNumberWithTheCustomInfoItsServiceAsks()
     {
         SignIn();
         Assert.True(app.TapAction("Maintenance Work Order"));
@@ -172,11 +172,16 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Contains("1. WO777 Bay Hospital (checked)", app.Screen);
         Next();
         Assert.True(app.Menu("Add service item"), app.Screen);
+        Choose("searchable_list_items", "VALVE | Valve replacement");
         Assert.True(app.Menu("Next"), app.Screen);
         Assert.True(app.Tap("service_item_scan"), app.Screen);
         ScanAssets("A1");
         Assert.True(app.Tap("scan_done"), app.Screen);
         Assert.True(app.Menu("Done"), app.Screen);
+        Next();
+        // The valve replacement's sub-action asks the valve type of all its cylinders.
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        Assert.True(app.Type("KeyFieldText", "Brass"), app.Screen);
         Next();
         Next();
         Next();
@@ -184,7 +189,8 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
 
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal(("WO777", ValueEntryMethod.Manual), (record.OrderNumberScannable.Value, record.OrderNumberScannable.EntryMethod));
-        Assert.Equal("A1", record.Assets.Tagged.Single().Tag.Value);
+        var asset = record.Assets.Tagged.Single();
+        Assert.Equal(("A1", 10, "Brass"), (asset.Tag.Value, asset.CustomProperties.Single().TId, asset.CustomProperties.Single().Value));
     }
 
     [Fact]
