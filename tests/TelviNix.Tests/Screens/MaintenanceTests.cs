@@ -175,11 +175,13 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Choose("searchable_list_items", "VALVE | Valve replacement");
         Assert.True(app.Menu("Next"), app.Screen);
         Assert.True(app.Tap("service_item_scan"), app.Screen);
+        // Its sub-action asks each scanned cylinder's valve torque, and all its cylinders' valve type.
         ScanAssets("A1");
+        Assert.True(app.Type("KeyFieldText", "25"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
         Assert.True(app.Tap("scan_done"), app.Screen);
         Assert.True(app.Menu("Done"), app.Screen);
         Next();
-        // The valve replacement's sub-action asks the valve type of all its cylinders.
         Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
         Assert.True(app.Type("KeyFieldText", "Brass"), app.Screen);
         Next();
@@ -190,7 +192,8 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal(("WO777", ValueEntryMethod.Manual), (record.OrderNumberScannable.Value, record.OrderNumberScannable.EntryMethod));
         var asset = record.Assets.Tagged.Single();
-        Assert.Equal(("A1", 10, "Brass"), (asset.Tag.Value, asset.CustomProperties.Single().TId, asset.CustomProperties.Single().Value));
+        Assert.Equal("A1", asset.Tag.Value);
+        Assert.Equal([(10, "Brass"), (11, "25")], asset.CustomProperties.Select(p => (p.TId, p.Value)).OrderBy(p => p.TId));
     }
 
     [Fact]
