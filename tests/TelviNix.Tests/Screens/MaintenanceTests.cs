@@ -3,6 +3,7 @@ using TelviNix.Mobile;
 using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.RestApi.Interface.Assets;
+using TelviNix.RestApi.Interface.Common;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -117,8 +118,9 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void AWorkOrderKeepsTheCylindersServicedForItsNewServiceItem()
+    public void AWorkOrderKeepsTheCylindersServicedForItsNewServiceItemAndTheHardGoodsUsed()
     {
+        server.Api.Store.DeviceConfig.IsHardGoodsEnabled = true;
         SignIn();
         OpenWorkOrder();
         Assert.True(app.Menu("Add service item"), app.Screen);
@@ -132,6 +134,16 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.True(app.Tap("scan_done"), app.Screen);
         Assert.True(app.Menu("Done"), app.Screen);
         Assert.Contains("1. HYDRO  0  2", app.Screen);
+        // The service item's row opens it again, for its notes.
+        Assert.True(app.Tap("work_order_lines", 1), app.Screen);
+        Assert.True(app.Type("service_item_notes", "Passed"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.True(app.Menu("Add hard good"), app.Screen);
+        Choose("searchable_list_items", "GLOVES | Cryogenic gloves");
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Tap("work_order_quantity_increment"), app.Screen);
+        Assert.True(app.Tap("work_order_quantity_increment"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
         Next();
         Assert.Contains("Maintenance order number: WO600", app.Screen);
         Next();
@@ -141,8 +153,47 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal("WO600", record.OrderNumberScannable.Value);
         Assert.Equal(["A1", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
-        Assert.Equal((30, 2), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity)).Single());
+        Assert.Equal((30, 2, "Passed"), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity, s.ServiceNotes)).Single());
+        Assert.Equal((21, 2), record.HardGoods.Select(h => (h.ProductCode.TId, (int)h.Quantity)).Single());
         Assert.True(server.Api.Store.MaintenanceOrders.Single().IsInProgress);
+    }
+
+    [Fact]
+    public void AWorkOrderEnteredByHandIsKeptUnderItsNumberWithTheCustomInfoItsServiceAsks()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Maintenance Work Order"));
+        Assert.True(app.Menu("Enter order"), app.Screen);
+        Assert.True(app.Tap("delivery_info_customer"), app.Screen);
+        Assert.True(app.Type("searchable_list_search", "C41"), app.Screen);
+        app.Wait();
+        Assert.True(app.Type("delivery_info_order_number", "WO777"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("1. WO777 Bay Hospital (checked)", app.Screen);
+        Next();
+        Assert.True(app.Menu("Add service item"), app.Screen);
+        Choose("searchable_list_items", "VALVE | Valve replacement");
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Tap("service_item_scan"), app.Screen);
+        // Its sub-action asks each scanned cylinder's valve torque, and all its cylinders' valve type.
+        ScanAssets("A1");
+        Assert.True(app.Type("KeyFieldText", "25"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.True(app.Tap("scan_done"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Next();
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        Assert.True(app.Type("KeyFieldText", "Brass"), app.Screen);
+        Next();
+        Next();
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal(("WO777", ValueEntryMethod.Manual), (record.OrderNumberScannable.Value, record.OrderNumberScannable.EntryMethod));
+        var asset = record.Assets.Tagged.Single();
+        Assert.Equal("A1", asset.Tag.Value);
+        Assert.Equal([(10, "Brass"), (11, "25")], asset.CustomProperties.Select(p => (p.TId, p.Value)).OrderBy(p => p.TId));
     }
 
     [Fact]
@@ -176,7 +227,27 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAtTheBranch()
+    public void SendingToMaintenanceAsksTheReasonFirstAndSendsTheScannedCylinders()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Send To Maintenance"));
+        Assert.Contains("== DynamicFormActivity: Maintenance reason", app.Screen);
+        Next();
+        Assert.Contains("Dynamic field required: Reason", app.Screen);
+        Assert.True(app.Type("text_box_value", "Valve leaks"));
+        Next();
+        ScanAssets("A1", "NOPE", "C3");
+        Assert.Contains("[enter_assets_count] 2", app.Screen);
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateSendMultipleAssetsToMaintenanceRecord>());
+        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal("Valve leaks", Assert.Single(record.DynamicFormEntries).Value.Text);
+    }
+
+    [Fact]
+    public void MaintenanceInHouseByKeyFieldsServicesTheScannedCylinderAndHandsItToUpdateAsset()
     {
         server.Api.Store.DeviceConfig.EnableMaintenanceKeyFieldVerification = true;
         SignIn();
@@ -188,12 +259,19 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Next();
         Assert.Contains("2. Location | Main Branch", app.Screen);
         Next();
-        // The saved record hands the asset on to action 4, which the server's actions don't have.
-        Assert.True(app.Dialog("Ok"), app.Screen);
+        // The saved record hands the cylinder on to Update Asset (action 4), which finds it by its tag.
+        Assert.Contains("== ChooseAssetActivity: Update Asset", app.Screen);
+        for (var step = 0; step < 5; step++)
+        {
+            Next();
+        }
+
         Sync();
 
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal((1, "A1"), (record.Location.TId, record.Assets.Tagged.Single().Tag.Value));
         Assert.Null(record.Customer);
+        var update = Assert.Single(Assert.Single(server.Api.Received<AddNewAssets>()).Assets.Tagged);
+        Assert.Equal((11, "A1", "S-A1"), (update.TId.Value, update.Tag.Value, update.SerialNumber));
     }
 }
