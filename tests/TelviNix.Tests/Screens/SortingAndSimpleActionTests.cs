@@ -10,7 +10,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: sorting assets (each one looked up on the server; an unknown tag and a container are not taken) and a
-/// simple action that the server configures (Inspect), from the home screen through the camera scan and the
+/// simple action that the server configures (Inspect) or a generic one (Leak Test), from the home screen through the camera scan and the
 /// entered assets to the record that the server keeps once synced: the assets are then at the working location.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -70,5 +70,18 @@ public class SortingAndSimpleActionTests(AndroidApp app) : IDisposable
         Assert.Equal((10039, 1), (record.ActionTId, record.LocationTId));
         Assert.Equal(["A1", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.Equal(1, server.Api.Store.Assets.Single(a => a.TrackNum == "E5").LocationId);
+    }
+
+    [Fact]
+    public void ALeakTestReachesTheServerWithItsAssets()
+    {
+        Start("Leak Test");
+        app.Scan("A1");
+        app.Scan("C3");
+        SaveAndSync();
+
+        var record = Assert.Single(server.Api.Received<CreateRecordSync>());
+        Assert.Equal((50000, 1), (record.ActionTId, record.LocationTId));
+        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
     }
 }

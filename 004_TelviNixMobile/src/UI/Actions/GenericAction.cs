@@ -83,7 +83,7 @@ namespace TelviNix.Mobile.UI.Actions
                 SimpleScanAssetsOptions = SimpleScanAssetsOptions.From(GenericConfig)
             },
             Rows = GetEnterAssetsValueRows(),
-            ScanAssetsView = GenericConfig?.UseSimpleScanAssetsScreen ?? false? MobileViews.SimpleScanAssets : MobileViews.EnterAssets
+            ScanAssetsView = GenericConfig?.UseSimpleScanAssetsScreen ?? false? MobileViews.SimpleScanAssets : MobileViews.ScanAssets
         };
         
         /// <summary>
