@@ -252,7 +252,11 @@ public sealed partial class Api
                         .Select(h => new AssetResultChildHardGood { ProductCodeTId = h.ProductCodeId, ProductCodeName = HardGoodName(h.ProductCodeId), Quantity = h.Quantity }).ToList()
                 }
                 : null,
-            ParentContainerAsset = parent == null ? null : new AssetResultParentContainer { TId = parent.Id, Tag = parent.TrackNum, SerialNumber = parent.CrossRef }
+            ParentContainerAsset = parent == null ? null : new AssetResultParentContainer { TId = parent.Id, Tag = parent.TrackNum, SerialNumber = parent.CrossRef },
+            MissingPropertyFieldIds = Store.RequiredAssetProperties.Where(r => r.ProductCodeId == asset.ProductCodeId)
+                .Select(r => Store.FormFields.First(f => f.Id == r.FormFieldId))
+                .Where(f => !detail.Properties.ContainsKey(ServiceStack.Text.JsonSerializer.DeserializeFromString<TelviNix.Mobile.Models.FormFieldConfig>(f.Configuration).CustomAssetInfoTypeId))
+                .Select(f => f.Id).ToList()
         };
     }
 

@@ -17,7 +17,7 @@ public sealed partial class Api
     private const int UnmakePack = 20;
 
     /// <summary>
-    /// Maintenance on the assets (a new product code, properties), at the location or the customer; on a work
+    /// Maintenance on the assets (a new product code, properties, also those of the form entries), at the location or the customer; on a work
     /// order, the service items and hard goods it fulfilled are counted; an unmade pack is emptied.
     /// </summary>
     public RecordSyncResponse Handle(CreateMaintenanceRecord request)
@@ -29,6 +29,8 @@ public sealed partial class Api
             var asset = FindAsset(entered.TId, entered.Tag?.Value, entered.SerialNumber) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
             SetProductCode(asset, entered.NewProductCodeTId);
             SetProperties(asset, entered.CustomProperties);
+            SetProperties(asset, (request.DynamicFormEntries ?? []).Where(e => e.FieldInfo?.CustomAssetInfoTypeTId > 0)
+                .Select(e => new CustomAssetProperty { TId = e.FieldInfo.CustomAssetInfoTypeTId.Value, Value = e.Value?.Text }));
             Move(asset, record, request, customer == null ? request.Location?.TId ?? asset.LocationId : 0, customer?.Id, Maintenance);
             if (request.SubActions?.Any(s => s.TId == UnmakePack) == true && Container(asset) is { } pack)
             {

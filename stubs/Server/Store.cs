@@ -35,6 +35,7 @@ public sealed class Store
     public List<FulfilledItem> Fulfilled { get; set; } = new();
     public List<GuideNumber> GuideNumbers { get; set; } = new();
     public List<WorkOrder> WorkOrders { get; set; } = new();
+    public List<RequiredAssetProperty> RequiredAssetProperties { get; set; } = new();
 
     /// <summary>The days that a fill of a product code keeps, by product code id.</summary>
     public Dictionary<int, int> ShelfLifeDays { get; set; } = new();
@@ -330,6 +331,16 @@ public sealed class AssetDetail
     public bool HasBeenFilled { get; set; }
 
     public DateTime Since { get; set; } = DateTime.UtcNow;
+}
+
+/// <summary>
+/// A property that the assets of a product code must have, by the form field that collects it (whose configuration
+/// names the property type): the lookups list it among an asset's missing properties while the asset has no value.
+/// </summary>
+public sealed class RequiredAssetProperty
+{
+    public int ProductCodeId { get; set; }
+    public int FormFieldId { get; set; }
 }
 
 /// <summary>One line of an asset's history: a record that moved it.</summary>

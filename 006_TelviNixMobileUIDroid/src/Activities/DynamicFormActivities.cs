@@ -17,54 +17,24 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     /// A dynamic form step: the form's fields, each drawn by its renderer (DynamicFormRendererFactory).
     /// </summary>
     [Activity(WindowSoftInputMode = SoftInput.StateHidden)]
-    public class DynamicFormActivity : BaseActionActivity, IDynamicFormAdapter, IDynamicFormComponentAdapter
+    public class DynamicFormActivity : BaseActionActivity, IDynamicFormAdapter
     {
-        private readonly Dictionary<View, Action<string>> hardwareScans = new Dictionary<View, Action<string>>();
+        private DynamicFormComponent dynamicFormComponent;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.dynamic_form);
             SetupActionBar(true);
+            dynamicFormComponent = new DynamicFormComponent(this, VoiceEnabledControlMap);
             DynamicFormController.Create(this, NavigationData.For(Intent).GetOptions<DynamicFormOptions>());
         }
 
-        public IDynamicFormComponentAdapter DynamicFormComponent => this;
+        public IDynamicFormComponentAdapter DynamicFormComponent => dynamicFormComponent;
 
         public string ViewTitle
         {
             set => SupportActionBar.Title = value;
-        }
-
-        public void Render(IEnumerable<DynamicFormField> dynamicFormFields, bool isVoiceEntryEnabled)
-        {
-            var root = FindViewById<LinearLayout>(Resource.Id.dynamic_form_fields);
-            root.RemoveAllViews();
-            hardwareScans.Clear();
-            VoiceEnabledControlMap.Clear();
-            var parameters = new RenderParameters(this, root, hardwareScans, isVoiceEntryEnabled, VoiceEnabledControlMap, this);
-            var factory = new DynamicFormRendererFactory();
-            foreach (var field in dynamicFormFields)
-            {
-                factory.GetRendererFor(field).Render(field, parameters);
-            }
-
-            InitializeVoiceEntry(isVoiceEntryEnabled);
-        }
-
-        public string WarningMessage
-        {
-            set => RunOnUiThread(() => FindViewById<TextView>(Resource.Id.dynamic_form_warning).SetTextAndVisibility(value));
-        }
-
-        /// <summary>
-        /// A scan goes to the focused field that takes scans, else to the first one.
-        /// </summary>
-        public void HandleHardwareScan(string value)
-        {
-            var focused = CurrentFocus;
-            var handler = focused != null && hardwareScans.TryGetValue(focused, out var scan) ? scan : hardwareScans.Values.FirstOrDefault();
-            handler?.Invoke(value);
         }
     }
 

@@ -33,6 +33,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.DeliverySelectNotScannedLineItem, new MobileViewConfig(null, typeof(SelectNotScannedLineItemActivity)) },
             { MobileViews.EnterReprintReasonDetails, new MobileViewConfig(null, typeof(EnterReprintReasonDetailsActivity)) },
             { MobileViews.SecondaryMaintenanceEnterCustomAssetInfo, new MobileViewConfig(null, typeof(SecondaryMaintenanceEnterCustomAssetInfoActivity)) },
+            { MobileViews.CollectMissingProperties, new MobileViewConfig(null, typeof(CollectMissingPropertiesActivity)) },
             { MobileViews.SecondarySelectOwnedByHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
             { MobileViews.SelectProductCodeForAsset, new MobileViewConfig(null, typeof(SelectProductCodeForAssetActivity)) },
             { MobileViews.EnterText, new MobileViewConfig(ShowFragment<EnterTextFragment>, null) },

@@ -196,4 +196,24 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Equal((1, "A1"), (record.Location.TId, record.Assets.Tagged.Single().Tag.Value));
         Assert.Null(record.Customer);
     }
+
+    [Fact]
+    public void ADewarLackingItsValveTypeHasItCollectedAndKeptOnTheServer()
+    {
+        server.Api.Store.DeviceConfig.EnableAssetLookupOnTAMobile7 = true;
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        ScanAssets("F6");
+        Assert.Contains("== CollectMissingPropertiesActivity", app.Screen);
+        Assert.Contains("menu: [Done (disabled)]", app.Screen);
+        Assert.True(app.Type("text_box_value", "CGA 295"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Next();
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal("CGA 295", Assert.Single(record.DynamicFormEntries, e => e.FieldTId == 7201).Value.Text);
+        Assert.Equal("CGA 295", server.Api.Store.AssetDetails.Single(d => d.AssetId == 16).Properties[160]);
+    }
 }
