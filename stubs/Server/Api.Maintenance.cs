@@ -29,8 +29,7 @@ public sealed partial class Api
             var asset = FindAsset(entered.TId, entered.Tag?.Value, entered.SerialNumber) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
             SetProductCode(asset, entered.NewProductCodeTId);
             SetProperties(asset, entered.CustomProperties);
-            SetProperties(asset, (request.DynamicFormEntries ?? []).Where(e => e.FieldInfo?.CustomAssetInfoTypeTId > 0)
-                .Select(e => new CustomAssetProperty { TId = e.FieldInfo.CustomAssetInfoTypeTId.Value, Value = e.Value?.Text }));
+            SetProperties(asset, FormProperties(request.DynamicFormEntries));
             Move(asset, record, request, customer == null ? request.Location?.TId ?? asset.LocationId : 0, customer?.Id, Maintenance);
             if (request.SubActions?.Any(s => s.TId == UnmakePack) == true && Container(asset) is { } pack)
             {

@@ -134,16 +134,38 @@ public sealed partial class Api
         return null;
     }
 
-    /// <summary>A bundle or a pack is a new container asset.</summary>
+    /// <summary>A bundle or a pack is a new container asset; a bundle keeps the properties of its form entries (its quantity).</summary>
     public object Handle(MakeBundle request)
     {
-        AddNew(request, request.Assets, false, null, container: true);
+        foreach (var bundle in AddNew(request, request.Assets, false, null, container: true).Assets.Rows)
+        {
+            SetProperties(FindAsset(bundle.TId, null, null), FormProperties(request.DynamicFormEntries));
+        }
+
         return null;
     }
 
+    /// <summary>A pack is a container asset (the one with a pack quantity) that holds the assets packed with it.</summary>
     public object Handle(Pack request)
     {
-        AddNew(request, request.Assets, false, null, container: true);
+        AddNew(request, request.Assets, false, null);
+        var entered = request.Assets?.Tagged ?? [];
+        var pack = entered.FirstOrDefault(a => a.CustomProperties?.Any(p => p.TId == 9) == true);
+        if (pack != null)
+        {
+            var packAsset = FindAsset(pack);
+            var container = Container(packAsset) ?? new ContainerTable { Id = Store.NewId(), AssetId = packAsset.Id };
+            if (!Store.Containers.Contains(container))
+            {
+                Store.Containers.Add(container);
+            }
+
+            foreach (var packed in entered.Where(a => a != pack))
+            {
+                PutInContainer(container, FindAsset(packed));
+            }
+        }
+
         return null;
     }
 
@@ -397,6 +419,10 @@ public sealed partial class Api
             Detail(asset).Properties[property.TId] = property.Value;
         }
     }
+
+    /// <summary>The asset properties that the form entries collected.</summary>
+    private static IEnumerable<CustomAssetProperty> FormProperties(IEnumerable<DynamicFormEntry> entries) =>
+        (entries ?? []).Where(e => e.FieldInfo?.CustomAssetInfoTypeTId > 0).Select(e => new CustomAssetProperty { TId = e.FieldInfo.CustomAssetInfoTypeTId.Value, Value = e.Value?.Text });
 
     /// <summary>The customer of the request: by id, else by number (a number keyed in that is new makes a new customer).</summary>
     private HolderTable Customer(IResourceIdAlternatives customer)

@@ -1,6 +1,9 @@
 using TelviNix.Mobile;
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -41,5 +44,67 @@ public class BundleTests(AndroidApp app) : IDisposable
         Assert.Equal(20, Assert.Single(record.SubActions).TId);
         Assert.Equal(["P9", "J10"], record.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.DoesNotContain(server.Api.Store.ContainerAssets, r => r.AssetId == 20 && !r.IsRemoved);
+    }
+
+    [Fact]
+    public void ANewBundleWithItsQuantityIsKeptOnTheServer()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Make Bundle"));
+        app.Type("collect_serial_value", "SB1");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 4);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("[dynamic_form_warning] " + LocalizableStrings.DynamicFieldRequiredMessage.FormatUsing("Bundle quantity"), app.Screen);
+        app.Type("text_box_value", "2");
+        app.Tap("bottom_action_bar_right");
+        app.Type("review_tag_value", "BN1");
+        Assert.Contains("[review_lot_number] 2", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        var bundle = Assert.Single(Assert.Single(server.Api.Received<MakeBundle>()).Assets.Tagged);
+        Assert.Equal(("BN1", "SB1", 3), (bundle.Tag.Value, bundle.SerialNumber, bundle.ProductCode.TId));
+        var asset = server.Api.Store.Assets.Single(a => a.TrackNum == "BN1");
+        Assert.Equal("2", server.Api.Store.AssetDetails.Single(d => d.AssetId == asset.Id).Properties[322]);
+    }
+
+    [Fact]
+    public void ABundlePackedWithTwoCylindersHoldsThemOnTheServer()
+    {
+        server.Api.Store.DeviceConfig.AddNewModeTAMobile7 = TAMobile7AddNewModes.GenericWithLookup;
+        server.Api.Store.DeviceConfig.EnableAssetLookupOnTAMobile7 = true;
+        app.SignIn(server);
+        IoC.Resolve<IPreferencesManager>().PreferredScanMethod = "camera";
+        Assert.True(app.TapAction("Pack"));
+        app.Type("collect_tag_value", "K11");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Type("key_fields_serial", "S-K11");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Scan("A1");
+        app.Scan("C3");
+        Assert.Contains("toast: " + LocalizableStrings.FullPackedAssetMustHaveTheSameProductCode.FormatUsing("Empty"), app.Screen);
+        app.Scan("E5");
+        app.Tap("scan_done");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("[dropdown_value] 2", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        var pack = Assert.Single(server.Api.Received<Pack>());
+        Assert.Equal(["A1", "E5", "K11"], pack.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal("2", server.Api.Store.AssetDetails.Single(d => d.AssetId == 21).Properties[9]);
+        var container = server.Api.Store.Containers.Single(c => c.AssetId == 21).Id;
+        Assert.Equal([11, 15], server.Api.Store.ContainerAssets.Where(r => r.ContainerId == container && !r.IsRemoved).Select(r => r.AssetId));
     }
 }
