@@ -157,8 +157,9 @@ public sealed partial class Api
     private IEnumerable<AssetTable> AssetsByTag(string tag) =>
         Store.Assets.Where(a => tag != null && tag.Equals(a.TrackNum, StringComparison.OrdinalIgnoreCase));
 
+    /// <summary>The app strips "-" from the serial numbers that it sends (ScrubAsSerialNumber); the store's keep theirs.</summary>
     private IEnumerable<AssetTable> AssetsBySerial(string serial) =>
-        Store.Assets.Where(a => serial != null && serial.Equals(a.CrossRef, StringComparison.OrdinalIgnoreCase));
+        Store.Assets.Where(a => serial != null && serial.Replace("-", "").Equals(a.CrossRef?.Replace("-", ""), StringComparison.OrdinalIgnoreCase));
 
     private IEnumerable<AssetTable> Narrow(IEnumerable<AssetTable> assets, List<CustomProperty> keyFields, ProductCodeReference productCode, AssetFamilyReference family)
     {

@@ -10,7 +10,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: sorting assets (each one looked up on the server; an unknown tag and a container are not taken) and a
-/// simple action that the server configures (Inspect) or a generic one (Leak Test), from the home screen through the camera scan and the
+/// simple action that the server configures (Inspect) or a generic one (Leak Test, a cylinder keyed in by its serial number), from the home screen through the camera scan and the
 /// entered assets to the record that the server keeps once synced: the assets are then at the working location.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -73,15 +73,20 @@ public class SortingAndSimpleActionTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void ALeakTestReachesTheServerWithItsAssets()
+    public void ALeakTestOfACylinderKeyedInByItsSerialNumberReachesTheServer()
     {
         Start("Leak Test");
-        app.Scan("A1");
+        app.Tap("scan_key_in");
+        app.Tap("manual_entry_toggle");
+        app.Type("manual_entry_value", "S-A1");
+        app.Tap("manual_entry_add");
+        app.Menu("Done");
         app.Scan("C3");
         SaveAndSync();
 
         var record = Assert.Single(server.Api.Received<CreateRecordSync>());
         Assert.Equal((50000, 1), (record.ActionTId, record.LocationTId));
-        Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal(["SA1", "S-C3"], record.Assets.Tagged.Select(a => a.SerialNumber));
+        Assert.Equal([11, 13], server.Api.Store.History.Where(h => h.ActionId == 50000).Select(h => h.AssetId));
     }
 }
