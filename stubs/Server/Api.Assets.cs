@@ -157,8 +157,9 @@ public sealed partial class Api
     private IEnumerable<AssetTable> AssetsByTag(string tag) =>
         Store.Assets.Where(a => tag != null && tag.Equals(a.TrackNum, StringComparison.OrdinalIgnoreCase));
 
+    /// <summary>The app strips "-" from the serial numbers that it sends (ScrubAsSerialNumber); the store's keep theirs.</summary>
     private IEnumerable<AssetTable> AssetsBySerial(string serial) =>
-        Store.Assets.Where(a => serial != null && serial.Equals(a.CrossRef, StringComparison.OrdinalIgnoreCase));
+        Store.Assets.Where(a => serial != null && serial.Replace("-", "").Equals(a.CrossRef?.Replace("-", ""), StringComparison.OrdinalIgnoreCase));
 
     private IEnumerable<AssetTable> Narrow(IEnumerable<AssetTable> assets, List<CustomProperty> keyFields, ProductCodeReference productCode, AssetFamilyReference family)
     {
@@ -252,7 +253,11 @@ public sealed partial class Api
                         .Select(h => new AssetResultChildHardGood { ProductCodeTId = h.ProductCodeId, ProductCodeName = HardGoodName(h.ProductCodeId), Quantity = h.Quantity }).ToList()
                 }
                 : null,
-            ParentContainerAsset = parent == null ? null : new AssetResultParentContainer { TId = parent.Id, Tag = parent.TrackNum, SerialNumber = parent.CrossRef }
+            ParentContainerAsset = parent == null ? null : new AssetResultParentContainer { TId = parent.Id, Tag = parent.TrackNum, SerialNumber = parent.CrossRef },
+            MissingPropertyFieldIds = Store.RequiredAssetProperties.Where(r => r.ProductCodeId == asset.ProductCodeId)
+                .Select(r => Store.FormFields.First(f => f.Id == r.FormFieldId))
+                .Where(f => !detail.Properties.ContainsKey(ServiceStack.Text.JsonSerializer.DeserializeFromString<TelviNix.Mobile.Models.FormFieldConfig>(f.Configuration).CustomAssetInfoTypeId))
+                .Select(f => f.Id).ToList()
         };
     }
 

@@ -274,4 +274,24 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         var update = Assert.Single(Assert.Single(server.Api.Received<AddNewAssets>()).Assets.Tagged);
         Assert.Equal((11, "A1", "S-A1"), (update.TId.Value, update.Tag.Value, update.SerialNumber));
     }
+
+    [Fact]
+    public void ADewarLackingItsValveTypeHasItCollectedAndKeptOnTheServer()
+    {
+        server.Api.Store.DeviceConfig.EnableAssetLookupOnTAMobile7 = true;
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        ScanAssets("F6");
+        Assert.Contains("== CollectMissingPropertiesActivity", app.Screen);
+        Assert.Contains("menu: [Done (disabled)]", app.Screen);
+        Assert.True(app.Type("text_box_value", "CGA 295"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Next();
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal("CGA 295", Assert.Single(record.DynamicFormEntries, e => e.FieldTId == 7201).Value.Text);
+        Assert.Equal("CGA 295", server.Api.Store.AssetDetails.Single(d => d.AssetId == 16).Properties[160]);
+    }
 }
