@@ -91,7 +91,7 @@ public class BundleTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
         app.Scan("A1");
         app.Scan("C3");
-        Assert.Contains("toast: " + LocalizableStrings.FullPackedAssetMustHaveTheSameProductCode.FormatUsing("Empty"), app.Screen);
+        Assert.Contains("toast: " + LocalizableStrings.FullPackedAssetMustHaveTheSameProductCode.FormatUsing("Full"), app.Screen);
         app.Scan("E5");
         app.Tap("scan_done");
         app.Tap("bottom_action_bar_right");

@@ -8,10 +8,10 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs: a pallet is sorted for delivery (or maintenance, or an interbranch transfer), from the home screen through the real screens: the pallet's barcode, then
+/// Jobs: a pallet is sorted for delivery (or an interbranch transfer), from the home screen through the real screens: the pallet's barcode, then
 /// the cylinders put in it, each one sent to the server as it is scanned (a barcode the server doesn't know stays
 /// out), and the pallet closed on the server when saved; sorted for filling with its next lot, materials and work
-/// order priorities; and sorted for a simple delivery, its earlier contents removed, as one record.
+/// order priorities; for maintenance, each cylinder sent to maintenance with its reason; and sorted for a simple delivery, its earlier contents removed, as one record.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class SortContainerTests(AndroidApp app) : IDisposable
@@ -26,7 +26,6 @@ public class SortContainerTests(AndroidApp app) : IDisposable
 
     [Theory]
     [InlineData("Sort Container For Delivery", 88)]
-    [InlineData("Sort Container For Maintenance", 31)]
     [InlineData("Sort Container For Interbranch Transfer", 10043)]
     public void TheCylindersSortedIntoAPalletAreInItOnTheServerAndThePalletIsClosed(string action, int actionId)
     {
@@ -50,6 +49,36 @@ public class SortContainerTests(AndroidApp app) : IDisposable
         Assert.Equal([11, 13, 20], held.Order());
         var closed = Assert.Single(server.Api.Received<CloseContainerRequest>());
         Assert.Equal((actionId, "P9"), (closed.ActionTId, closed.ContainerTag));
+    }
+
+    [Fact]
+    public void EachCylinderSortedIntoAPalletForMaintenanceIsSentToMaintenanceWithItsReason()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Sort Container For Maintenance"));
+        app.Tap("enter_container_scan");
+        app.Scan("P9");
+        app.Tap("bottom_action_bar_right");
+        foreach (var (tag, reason) in new[] { ("A1", "Dented"), ("C3", "Leaks") })
+        {
+            app.Tap("enter_assets_scan");
+            app.Scan(tag);
+            Assert.True(app.Type("text_box_value", reason), app.Screen);
+            app.Tap("bottom_action_bar_right");
+        }
+
+        Assert.Contains("[enter_assets_count] 3", app.Screen);
+        Assert.True(app.Tap("bottom_action_bar_right"));
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        var sent = server.Api.Received<CreateSendMultipleAssetsToMaintenanceRecord>().ToList();
+        Assert.Equal(["A1", "C3"], sent.Select(r => Assert.Single(r.Assets.Tagged).Tag.Value));
+        Assert.Equal(["Dented", "Leaks"], sent.Select(r => Assert.Single(r.DynamicFormEntries).Value.Text));
+        var held = server.Api.Store.ContainerAssets.Where(r => r.ContainerId == 900 && !r.IsRemoved).Select(r => r.AssetId);
+        Assert.Equal([11, 13, 20], held.Order());
+        var closed = Assert.Single(server.Api.Received<CloseContainerRequest>());
+        Assert.Equal((31, "P9"), (closed.ActionTId, closed.ContainerTag));
     }
 
     [Fact]
