@@ -7,6 +7,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -160,16 +161,14 @@ public class ChoosingTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void AddingABulkTankOwnedByACustomerAsksForTheOwnerAndTheCustomerItStandsAt()
+    public void ABulkTankOwnedByACustomerIsAddedAtTheCustomerItStandsAtWithItsCapacity()
     {
-        server.Api.Store.AssetTypes.Add(new AssetTypeTable { Id = 5, Name = "Bulk tank", AssetGroupId = 2, IsBulkTank = true });
-        server.Api.Store.ProductCodes.Add(new TelviNix.Mobile.Data.Tables.Live.ProductCodeTable { Id = 9, Name = "LOX3000", Description = "Liquid oxygen tank 3000 l", AssetTypeId = 5 });
         SignIn();
         Start("Add Bulk Tank");
         Assert.True(app.Type("collect_serial_value", "BT-1"));
         Next();
         Assert.True(app.Tap("BtnNewAsset"));
-        Assert.Contains("1. LOX3000 | Liquid oxygen tank 3000 l | Cryogenics : Liquid gases : Bulk tank (checked)", app.Screen);
+        Assert.Contains("1. TANK3000 | Liquid oxygen tank 3000 l | Cryogenics : Liquid gases : Bulk tank (checked)", app.Screen);
         Next();
         Choose("searchable_list_items", "Customer");
         Next();
@@ -177,12 +176,17 @@ public class ChoosingTests(AndroidApp app) : IDisposable
         Next();
         Assert.True(app.Tap("searchable_row"));
         Choose("searchable_list_items", "C41 - Bay Hospital");
-
-        Assert.Contains("[searchable_row_value] C41 - Bay Hospital", app.Screen);
+        Assert.True(app.Type("measurement_value", "3000"));
         Next();
         var review = app.Screen;
         Assert.Contains("[review_owned_by_holder] Acme Welding", review);
-        Assert.Contains("1. Customer: Bay Hospital", review);
+        Assert.True(app.Scan("T77"));
+        SaveAndSync();
+
+        var tank = Assert.Single(Assert.Single(server.Api.Received<AddNewBulkTanks>()).Assets.Tagged);
+        Assert.Equal(("T77", "BT1", 9, 40), (tank.Tag.Value, tank.SerialNumber, tank.ProductCode.TId, tank.OwnerHolderId));
+        Assert.Equal((13, "3000"), tank.CustomProperties.Select(p => (p.TId, p.Value)).Single());
+        Assert.Equal(41, Asset("T77").HolderId);
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System.Text;
+using Android.Bluetooth;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
@@ -12,9 +14,10 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Jobs of a delivery, from the home screen through the real screens to what the server keeps: the driver
 /// delivers to a customer (scans the full cylinder shipped and the empty taken back first, as the seed's handoff
-/// sequence asks, chooses the trip's order, takes the customer's name and signature, e-mails the receipt); a
-/// paperless delivery chooses the order first; a delivery signed later is signed with others at once; a recent
-/// delivery is looked at again; recent payments are handed in.
+/// sequence asks, chooses the trip's order, takes the customer's name and signature, prints the receipt on the
+/// Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the order first; a delivery
+/// signed later is signed with others at once and their receipts printed; a recent delivery is looked at again;
+/// recent payments are handed in.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -24,20 +27,32 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     public void Dispose()
     {
         IoC.Resolve<IPreferencesManager>().AuthenticationSession = null;
+        IoC.Resolve<IPreferencesManager>().SetReceiptPrinterAsync(null).Wait();
         server.Dispose();
     }
 
     /// <summary>
-    /// Signs in, chooses the truck in the drawer and delivers A1 (with B2 taken back, when asked) on the trip's
-    /// first order, up to the handover (where the signature is required, or else may be given later).
+    /// Signs in, chooses the truck and the Bluetooth printer in range (a Zebra) in the drawer and delivers A1 (with B2
+    /// taken back, when asked) on the trip's first order, up to the handover (where the seed's signature may be given
+    /// later, unless the test requires it).
     /// </summary>
-    private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
+    private void DeliverToAcme(bool takeBack, FeatureTristateOptions? signature = null)
     {
-        server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature;
+        if (signature.HasValue)
+        {
+            server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature.Value;
+        }
+
         SignIn();
         app.Tap("drawer_inventory_location");
         app.Tap("searchable_list_items", 1);
         app.Menu("Done");
+        app.Menu("Receipt printer");
+        app.Tap("layoutPrimary");
+        app.Menu("Done");
+        app.Tap("searchable_list_items", 2);
+        app.Menu("Done");
+        app.Back();
         Assert.True(app.TapAction("Deliver"));
         app.Scan("A1");
         if (takeBack)
@@ -67,6 +82,14 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Menu("Done");
     }
 
+    /// <summary>Taps the print button; returns what the Bluetooth printer received.</summary>
+    private string Print(string button)
+    {
+        var printed = BluetoothPrinterStandIn.Received.Length;
+        Assert.True(app.Tap(button));
+        return Encoding.ASCII.GetString(BluetoothPrinterStandIn.Received[printed..]);
+    }
+
     private void Sync()
     {
         app.Tap("home_sync_button");
@@ -77,11 +100,13 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     public void AScanAssetsFirstDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
     {
         server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
-        DeliverToAcme(takeBack: true);
+        DeliverToAcme(takeBack: true, FeatureTristateOptions.Required);
         app.Type("delivery_confirm_signers_name", "Ann Smith");
         Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
         Sign("delivery_confirm_signers_name", "Ann Smith");
         app.Tap("bottom_action_bar_right");
+        var receipt = Print("publish_receipt_print");
+        Assert.All(new[] { "Acme Welding", "A1      OX20", "B2      OX20", "Signer name: Ann Smith" }, text => Assert.Contains(text, receipt));
         app.Type("publish_receipt_additional_email", "ann@acme.example");
         app.Tap("bottom_action_bar_right");
         Sync();
@@ -92,6 +117,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Equal("Ann Smith", delivery.Signature.SignersName);
         Assert.NotEmpty(delivery.Signature.Image);
         Assert.Equal("ann@acme.example", delivery.ReceiptEmailAddress);
+        Assert.Contains("A1      OX20", delivery.FormattedPrintContent);
         Assert.Equal(40, server.Api.Store.Assets.Single(a => a.TrackNum == "A1").HolderId);
     }
 
@@ -125,9 +151,10 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     [Fact]
     public void ADeliverySignedLaterIsSignedWithTheOthersAndOnlyThenReachesTheServer()
     {
-        DeliverToAcme(takeBack: false, FeatureTristateOptions.Optional);
+        DeliverToAcme(takeBack: false);
         app.Tap("delivery_confirm_sign_later");
         app.Tap("bottom_action_bar_right");
+        Assert.Contains($"[publish_receipt_print] {LocalizableStrings.PrintReceiptButton} (disabled)", app.Screen);
         app.Tap("bottom_action_bar_right");
         app.Tap("home_sync_button");
         Assert.True(app.Dialog(LocalizableStrings.Continue));
@@ -138,6 +165,8 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Tap("select_deliveries_list", 1);
         app.Tap("bottom_action_bar_right");
         Sign("unsigned_records_signers_name", "Bob Jones");
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("A1      OX20", Print("print_receipts_print"));
         app.Tap("bottom_action_bar_right");
         Sync();
 
@@ -173,7 +202,6 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     [Fact]
     public void RecentPaymentsAreHandedInWithTheirTotals()
     {
-        server.Api.Store.DeviceConfig.HoursToStoreCompletedPayments = 24;
         SignIn();
         var preferences = IoC.Resolve<IPreferencesManager>();
         IoC.Resolve<CompletedPaymentsCache>().Add(new CompletedPayment

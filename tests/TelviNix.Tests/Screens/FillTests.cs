@@ -169,6 +169,10 @@ public class FillTests(AndroidApp app) : IDisposable
         Next();
         Assert.Contains("[enter_assets_count] 1 of 1", app.Screen);
         Next();
+        app.Tap("record_materials_add");
+        app.Type("material_details_lot_number", "LS2");
+        app.Menu("Done");
+        Next();
         Assert.Contains("1. A1\n    2. E5", app.Screen);
         app.Tap("over_capacity_save_and_exit");
         Assert.Contains("dialog: Confirm save and exit: Confirm save and exit over capacity [Yes] [No]", app.Screen);

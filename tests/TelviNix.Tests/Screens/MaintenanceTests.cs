@@ -107,12 +107,11 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Equal(1, Asset("A1").LocationId);
     }
 
-    /// <summary>Chooses the work order WO600 by scanning its number on the work order's first step.</summary>
+    /// <summary>Takes the work order WO600, which the work order's first step lists (and chooses) as the one of the seed's trip.</summary>
     private void OpenWorkOrder()
     {
         Assert.True(app.TapAction("Maintenance Work Order"));
-        Assert.True(app.Tap("trip_order_scan"), app.Screen);
-        Assert.True(app.Scan("WO600"), app.Screen);
+        Assert.Contains("[searchable_row_value] TRIP1", app.Screen);
         Assert.Contains("1. WO600 Acme Welding (checked)", app.Screen);
         Next();
     }

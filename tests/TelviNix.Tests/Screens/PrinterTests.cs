@@ -52,8 +52,6 @@ public class PrinterTests(AndroidApp app) : IDisposable
     [Fact]
     public void AReceiptPrinterFoundNearbyPrintsTheTestReceipt()
     {
-        server.Api.Store.DeviceConfig.EnableSmartphoneDeliveryReceiptPrinting = true;
-        server.Api.Store.DeviceConfig.PrintingCustomerAuditReceiptTemplate = "{HEAD}{HOLDERSTR|0|20|L}{CR|1}{/HEAD}{BODY}{SIGNERNAME|0|20|L}{CR|1}{/BODY}";
         app.SignIn(server);
         app.Menu("Receipt printer");
 

@@ -9,9 +9,9 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Job: the filler records the materials used on a sorted container from the home screen through the real screens:
-/// scans the container, picks the material that its sort put in, enters the quantity used, and
-/// syncs; the server keeps the materials recorded on the container.
+/// Job: the filler sorts a container for filling with its material, then records the materials used on it from the
+/// home screen through the real screens: scans the container, picks the material that its sort put in, enters the
+/// quantity used, and syncs; the server keeps the materials recorded on the container.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class RecordMaterialsTests(AndroidApp app) : IDisposable
@@ -32,11 +32,22 @@ public class RecordMaterialsTests(AndroidApp app) : IDisposable
     [Fact]
     public void TheMaterialsUsedOnAContainerReachTheServer()
     {
-        server.Api.Store.ContainerStates.Add(new ContainerState { ContainerId = 900, SortActionId = 10042, Materials = [new ContainerMaterialEntry { ActionId = 10042, MaterialCodeId = 1, LotNumber = "LS1" }] });
         app.SignIn(server);
         var preferences = IoC.Resolve<IPreferencesManager>();
         preferences.PreferredScanMethod = "hardware";
         preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.ZebraDataWedge;
+        Assert.True(app.TapAction("Sort Container For Filling"));
+        Assert.True(app.Tap("enter_container_scan"));
+        Assert.True(app.Scan("P9"));
+        Next();
+        Assert.True(app.Scan("A1"));
+        Next();
+        Assert.True(app.Tap("record_materials_add"));
+        Assert.True(app.Type("material_details_lot_number", "LS1"));
+        Assert.True(app.Menu("Done"));
+        Next();
+        Assert.True(app.Tap("home_sync_button"));
+        app.Wait();
 
         Assert.True(app.TapAction("Record Materials"));
         Assert.True(app.Tap("enter_container_scan"));

@@ -50,9 +50,8 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void ACylinderIsReservedForTheOrderOfATrip()
+    public void TheCylindersOfTheOrdersProductAreReservedForTheOrderOfATrip()
     {
-        server.Api.Store.DeviceConfig.ReserveOrderShowLineItems = true;
         app.SignIn(server);
         Assert.True(app.TapAction("Reserve Assets"));
         app.Tap("reserve_trip");
@@ -61,12 +60,16 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         app.Tap("reserve_orders", 1);
         app.Tap("bottom_action_bar_right");
         app.Scan("A1");
+        app.Scan("C3");
+        Assert.True(app.Dialog("Ok"));
+        app.Scan("J10");
         app.Tap("scan_done");
         app.Tap("bottom_action_bar_right");
         Sync();
 
         var record = Assert.Single(server.Api.Received<CreateReserveRecord>());
-        Assert.Equal(("ORD500", "A1"), (record.OrderNumber, Assert.Single(record.Assets.Tagged).Tag.Value));
+        Assert.Equal(("ORD500", "A1 J10"), (record.OrderNumber, string.Join(" ", record.Assets.Tagged.Select(a => a.Tag.Value))));
+        Assert.Equal("ORD500", server.Api.Store.AssetDetails.Single(d => d.AssetId == 20).ReservedForOrderNumber);
     }
 
     [Fact]

@@ -84,7 +84,7 @@ public class SortContainerTests(AndroidApp app) : IDisposable
     [Fact]
     public void APalletSortedForFillingIsClosedWithItsNextLotAndMaterials()
     {
-        (server.Api.Store.DeviceConfig.LotCollectedDuringSort, server.Api.Store.DeviceConfig.SortForFillRecordMaterials, server.Api.Store.DeviceConfig.UseWorkOrders) = (true, true, true);
+        (server.Api.Store.DeviceConfig.LotCollectedDuringSort, server.Api.Store.DeviceConfig.UseWorkOrders) = (true, true);
         app.SignIn(server);
         Assert.True(app.TapAction("Sort Container For Filling"));
         app.Type("sort_lot_number", "L3003");
