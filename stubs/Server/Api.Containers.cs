@@ -135,7 +135,7 @@ public sealed partial class Api
         Empty(container);
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            var asset = FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
+            var asset = FindAsset(entered) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber);
             PutInContainer(container, asset);
             Move(asset, record, request, request.Location?.TId ?? asset.LocationId, null, SortActions.GetValueOrDefault(request.SortType));
         }

@@ -175,7 +175,7 @@ public sealed partial class Api
             CreatedDate = l.Created,
             AssetFamilyTId = l.AssetFamilyId,
             RackTId = l.RackId,
-            AssetQuantity = l.AssetIds.Count,
+            AssetQuantity = LotAssets(l).Count(),
             PrintedLabelQuantity = l.PrintedLabels
         }).ToList()
     };
@@ -268,7 +268,7 @@ public sealed partial class Api
 
     private LotLabelsResult LotLabels(Lot lot)
     {
-        var assets = lot.AssetIds.Distinct().Select(Asset).ToList();
+        var assets = LotAssets(lot).ToList();
         var family = Store.AssetFamilies.FirstOrDefault(f => f.Id == lot.AssetFamilyId);
         var labels = assets.GroupBy(a => a.ProductCodeId).Select(g => new PrintableLabel
         {
@@ -316,6 +316,9 @@ public sealed partial class Api
         Lot(lotNumber, create: false).PrintedLabels += products?.Sum(p => p.PrintQuantity) ?? 0;
         return null;
     }
+
+    /// <summary>The lot's assets: those that carry its lot number.</summary>
+    private IEnumerable<AssetTable> LotAssets(Lot lot) => Store.Assets.Where(a => a.LotNumber == lot.LotNumber);
 
     private string UserName(int userId) => Store.Users.FirstOrDefault(u => u.Id == userId) is { } user ? $"{user.FirstName} {user.LastName}" : null;
 }

@@ -26,7 +26,7 @@ public sealed partial class Api
         var customer = request.Customer == null ? null : Customer(new CustomerRequest { TId = request.Customer.TId, MId = request.Customer.MId?.Value });
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            var asset = FindAsset(entered.TId, entered.Tag?.Value, entered.SerialNumber) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
+            var asset = FindAsset(entered.TId, entered.Tag?.Value, entered.SerialNumber) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber);
             SetProductCode(asset, entered.NewProductCodeTId);
             SetProperties(asset, entered.CustomProperties);
             SetProperties(asset, FormProperties(request.DynamicFormEntries));

@@ -1,6 +1,8 @@
 // Stand-in of the app's server: the records that the app posts (deliveries, fills, asset records, audits ...). Each
 // is kept as it came, and what it means is applied to the store: a delivered asset is then held by the customer, a
 // returned one is back at the truck or branch, a filled one is full and its lot in use, an added one exists ...
+// A tag (or serial number) that the store does not know stays on the record: where the record places its assets,
+// it is a new asset there; elsewhere nothing else changes for it.
 using System.Reflection;
 using ServiceStack.Text;
 using TelviNix.Mobile.Data.Tables;
@@ -36,7 +38,7 @@ public sealed partial class Api
         var customer = Customer(request.Customer);
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            var asset = FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
+            var asset = FindAsset(entered) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber);
             SetProductCode(asset, entered.ProductCode?.TId);
             asset.LotNumber = entered.LotNumber ?? asset.LotNumber;
             Detail(asset).ReservedForOrderNumber = null;
@@ -65,7 +67,7 @@ public sealed partial class Api
         var record = Keep(request);
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            var asset = FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
+            var asset = FindAsset(entered) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber);
             Filled(asset, entered.ProductCode?.TId, entered.LotNumber, entered.Volume?.Value, entered.ExpirationDate);
             Move(asset, record, request, request.Location?.TId ?? asset.LocationId, null);
         }
@@ -91,7 +93,7 @@ public sealed partial class Api
         var customer = Customer(request.Customer);
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            var asset = FindAsset(entered) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
+            var asset = FindAsset(entered) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber);
             Filled(asset, entered.ProductCode?.TId, entered.LotNumber, entered.Volume > 0 ? entered.Volume : null, null);
             Move(asset, record, request, 0, customer?.Id);
         }
@@ -109,7 +111,7 @@ public sealed partial class Api
         var customer = request.Customer == null ? null : Customer(new CustomerRequest { TId = request.Customer.TId, MId = request.Customer.MId?.Value });
         foreach (var entered in request.Assets?.Tagged ?? [])
         {
-            var asset = FindAsset(entered.TId, entered.Tag?.Value, entered.SerialNumber) ?? throw NotFound("asset", entered.Tag?.Value ?? entered.SerialNumber);
+            var asset = FindAsset(entered.TId, entered.Tag?.Value, entered.SerialNumber) ?? NewAsset(entered.Tag?.Value, entered.SerialNumber);
             SetProductCode(asset, request.ProductCodeTId);
             asset.UseStateId = request.UseStateTId > 0 ? request.UseStateTId : asset.UseStateId;
             asset.OwnershipId = request.OwnershipTId > 0 ? request.OwnershipTId : asset.OwnershipId;
@@ -181,13 +183,17 @@ public sealed partial class Api
         {
             Move(asset, record, request, request.Location.TId, null);
         }
-    });
+    }, place: request.SetAssetLocations && request.Location != null);
 
     public object Handle(CreateReplaceBarcodeRecord request)
     {
         Keep(request);
-        var asset = (request.Asset == null ? null : FindAsset(request.Asset)) ?? FindAsset(null, request.OldTag, null) ?? throw NotFound("asset", request.OldTag);
-        asset.TrackNum = request.NewTag;
+        var asset = (request.Asset == null ? null : FindAsset(request.Asset)) ?? FindAsset(null, request.OldTag, null);
+        if (asset != null)
+        {
+            asset.TrackNum = request.NewTag;
+        }
+
         return null;
     }
 
@@ -196,7 +202,7 @@ public sealed partial class Api
     public object Handle(CreateReserveRecord request) => Each(request, request.Assets?.Tagged, (asset, _, _) => Detail(asset).ReservedForOrderNumber = request.OrderNumber);
 
     public object Handle(CreateSortAssetsRecord request) =>
-        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, request.Location?.TId ?? asset.LocationId, null));
+        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, request.Location?.TId ?? asset.LocationId, null), place: true);
 
     public object Handle(CreateCondemnAssetsRecord request) => Each(request, request.Assets?.Tagged, (asset, _, _) => asset.Status = Junk);
 
@@ -204,13 +210,13 @@ public sealed partial class Api
     public RecordSyncResponse Handle(CreateCustomerAuditRecord request)
     {
         var holderId = request.AuditHolderIds?.Count == 1 ? request.AuditHolderIds[0] : request.ParentHolderId;
-        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, 0, holderId));
+        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, 0, holderId), place: true);
         return Response<RecordSyncResponse>(Store.Records[^1].Id);
     }
 
     public RecordSyncResponse Handle(MoveAssetsByFOTRequest request)
     {
-        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, 0, request.CustomerTId));
+        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, 0, request.CustomerTId), place: true);
         return Response<RecordSyncResponse>(Store.Records[^1].Id);
     }
 
@@ -221,7 +227,7 @@ public sealed partial class Api
         {
             asset.UseStateId = request.UseState != LocateUseState.NoChange ? (int)request.UseState : asset.UseStateId;
             Move(asset, record, request, request.LocationTId, null);
-        });
+        }, place: true);
         return Response<RecordSyncResponse>(Store.Records[^1].Id);
     }
 
@@ -255,7 +261,7 @@ public sealed partial class Api
     /// <summary>The assets go to the location for maintenance.</summary>
     public RecordSyncResponse Handle(CreateSendMultipleAssetsToMaintenanceRecord request)
     {
-        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, request.Location?.TId ?? asset.LocationId, null));
+        Each(request, request.Assets?.Tagged, (asset, _, record) => Move(asset, record, request, request.Location?.TId ?? asset.LocationId, null), place: true);
         return Response<RecordSyncResponse>(Store.Records[^1].Id);
     }
 
@@ -317,14 +323,17 @@ public sealed partial class Api
         asset.HolderStr = holder?.HolderStr;
     }
 
-    /// <summary>Keeps the record and applies the change to each of its assets.</summary>
-    private object Each<TEntered>(object request, IEnumerable<TEntered> entered, Action<AssetTable, TEntered, int> change)
+    /// <summary>Keeps the record and applies the change to each of its assets (an unknown one is new, where the record places it).</summary>
+    private object Each<TEntered>(object request, IEnumerable<TEntered> entered, Action<AssetTable, TEntered, int> change, bool place = false)
     {
         var record = Keep(request);
         foreach (var item in entered ?? [])
         {
             var (id, tag, serial) = Identity(item);
-            change(FindAsset(id, tag, serial) ?? throw NotFound("asset", tag ?? serial), item, record);
+            if ((FindAsset(id, tag, serial) ?? (place ? NewAsset(tag, serial) : null)) is { } asset)
+            {
+                change(asset, item, record);
+            }
         }
 
         return null;
@@ -400,7 +409,6 @@ public sealed partial class Api
             }
 
             lot.InUse = true;
-            lot.AssetIds.Add(asset.Id);
         }
     }
 

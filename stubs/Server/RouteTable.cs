@@ -64,7 +64,18 @@ internal sealed class RouteTable
             lock (api.Store)
             {
                 api.User = Anonymous.Contains(match.Request) ? null : api.Authenticate(context.Request.Headers["X-Token"]);
-                result = handler.Invoke(api, [request]);
+                // A refused request changes nothing: the store goes back to what it was before it.
+                var before = verb == "GET" ? null : JsonSerializer.SerializeToString(api.Store);
+                try
+                {
+                    result = handler.Invoke(api, [request]);
+                }
+                catch when (before != null)
+                {
+                    api.Store.Restore(before);
+                    throw;
+                }
+
                 if (verb != "GET")
                 {
                     api.Store.Save();

@@ -115,6 +115,16 @@ public sealed class Store
 
     public void Save() => File.WriteAllText(file, JsonSerializer.SerializeToString(this));
 
+    /// <summary>Puts the store back as the JSON of an earlier state of it holds it.</summary>
+    public void Restore(string json)
+    {
+        var earlier = JsonSerializer.DeserializeFromString<Store>(json);
+        foreach (var property in typeof(Store).GetProperties().Where(p => p.CanWrite))
+        {
+            property.SetValue(this, property.GetValue(earlier));
+        }
+    }
+
     public int NewId() => NextId++;
 }
 
@@ -225,7 +235,7 @@ public sealed class PickedItem
 
 /// <summary>
 /// A product lot, or a fill ramp lot opened on a rack under a product lot: open or closed, whether a fill used it
-/// (and for which assets), and how many of its labels were printed.
+/// (its assets are those that carry its lot number), and how many of its labels were printed.
 /// </summary>
 public sealed class Lot
 {
@@ -243,7 +253,6 @@ public sealed class Lot
     public string CreatedBy { get; set; }
     public DateTime Created { get; set; } = DateTime.UtcNow;
     public int PrintedLabels { get; set; }
-    public List<int> AssetIds { get; set; } = new();
 }
 
 /// <summary>A container being sorted: the hard goods put in it, and the materials recorded for it by action.</summary>

@@ -28,10 +28,10 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     }
 
     /// <summary>
-    /// Signs in, chooses the truck in the drawer and delivers A1 (with B2 taken back, when asked) on the trip's
+    /// Signs in, chooses the truck in the drawer and delivers A1 (with the cylinders taken back) on the trip's
     /// first order, up to the handover (where the signature is required, or else may be given later).
     /// </summary>
-    private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
+    private void DeliverToAcme(string[] takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
     {
         server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature;
         SignIn();
@@ -40,10 +40,14 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Menu("Done");
         Assert.True(app.TapAction("Deliver"));
         app.Scan("A1");
-        if (takeBack)
+        if (takeBack.Length > 0)
         {
             app.Tap("delivery_scan_return");
-            app.Scan("B2");
+        }
+
+        foreach (var tag in takeBack)
+        {
+            app.Scan(tag);
         }
 
         app.Menu("Done");
@@ -73,11 +77,12 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Wait();
     }
 
+    /// <summary>ZZ7, which the server does not know, is taken back too: it is a new cylinder on the truck, and the record is sent once.</summary>
     [Fact]
     public void AScanAssetsFirstDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
     {
         server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
-        DeliverToAcme(takeBack: true);
+        DeliverToAcme(["B2", "ZZ7"]);
         app.Type("delivery_confirm_signers_name", "Ann Smith");
         Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
         Sign("delivery_confirm_signers_name", "Ann Smith");
@@ -85,14 +90,30 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Type("publish_receipt_additional_email", "ann@acme.example");
         app.Tap("bottom_action_bar_right");
         Sync();
+        Sync();
 
         var delivery = Assert.Single(server.Api.Received<Delivery>());
         Assert.Equal((40, "ORD500", 2), (delivery.Customer.TId, delivery.OrderNumberScannable.Value, delivery.Truck.TId));
-        Assert.Equal(["A1 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+        Assert.Equal(["A1 Delivered", "B2 Returned", "ZZ7 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
         Assert.Equal("Ann Smith", delivery.Signature.SignersName);
         Assert.NotEmpty(delivery.Signature.Image);
         Assert.Equal("ann@acme.example", delivery.ReceiptEmailAddress);
         Assert.Equal(40, server.Api.Store.Assets.Single(a => a.TrackNum == "A1").HolderId);
+        Assert.Equal([2, 2], server.Api.Store.Assets.Where(a => a.TrackNum is "B2" or "ZZ7").Select(a => a.LocationId));
+    }
+
+    /// <summary>The customer is gone from the server before the sync: it refuses the delivery, and keeps nothing of it.</summary>
+    [Fact]
+    public void ADeliveryTheServerRefusesChangesNothingThere()
+    {
+        DeliverToAcme(["B2"]);
+        Sign("delivery_confirm_signers_name", "Ann Smith");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        server.Api.Store.Holders.RemoveAll(h => h.Id == 40);
+        Sync();
+
+        Assert.Empty(server.Api.Received<Delivery>());
     }
 
     [Fact]
@@ -125,7 +146,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     [Fact]
     public void ADeliverySignedLaterIsSignedWithTheOthersAndOnlyThenReachesTheServer()
     {
-        DeliverToAcme(takeBack: false, FeatureTristateOptions.Optional);
+        DeliverToAcme([], FeatureTristateOptions.Optional);
         app.Tap("delivery_confirm_sign_later");
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
@@ -149,7 +170,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     [Fact]
     public void ARecentDeliveryIsLookedAtAgain()
     {
-        DeliverToAcme(takeBack: true);
+        DeliverToAcme(["B2"]);
         Sign("delivery_confirm_signers_name", "Ann Smith");
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");

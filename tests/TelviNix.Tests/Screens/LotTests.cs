@@ -73,11 +73,10 @@ public class LotTests(AndroidApp app) : IDisposable
         Assert.Equal([false, true], server.Api.Store.Lots.Where(l => l.LotNumber is "L1001" or "L1002").OrderBy(l => l.LotNumber).Select(l => l.IsOpen));
     }
 
+    /// <summary>On the seed as shipped: A1 is the one cylinder that carries the lot number L1001.</summary>
     [Fact]
     public void TheChosenNumberOfALotsLabelsIsPrintedAndRecorded()
     {
-        server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
-        server.Api.Store.Lots.Single(l => l.LotNumber == "L1001").AssetIds.AddRange([11, 20]);
         Start("Print Lot Labels");
         Assert.Contains("Next (disabled)", app.Screen);
         app.Scan("A1");
@@ -87,18 +86,16 @@ public class LotTests(AndroidApp app) : IDisposable
         app.Tap("IncrementPrintQuantity");
         Print();
 
-        Assert.Contains("^XA^FDLot: L1001^FS^FD1 of 2^FS^XZ^XA^FDLot: L1001^FS^FD2 of 2^FS^XZ", printer.Received);
+        Assert.Contains("^XA^FO30,30^A0N,40^FDOX20^FS^FO30,80^A0N,30^FDLot: L1001^FS^XZ", printer.Received);
         var printed = Assert.Single(server.Api.Received<LotPrintedRequest>());
-        Assert.Equal(("L1001", 2), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
+        Assert.Equal(("L1001", 1), (printed.RampLot, Assert.Single(printed.PrintedProducts).PrintQuantity));
     }
 
     [Fact]
     public void AReprintOfALotsLabelsIsRecordedWithItsReason()
     {
         server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
-        var lot = server.Api.Store.Lots.Single(l => l.LotNumber == "L1001");
-        lot.AssetIds.AddRange([11, 20]);
-        lot.PrintedLabels = 2;
+        server.Api.Store.Lots.Single(l => l.LotNumber == "L1001").PrintedLabels = 2;
         Start("Print Lot Labels");
         app.Scan("A1");
         Next();
@@ -119,7 +116,6 @@ public class LotTests(AndroidApp app) : IDisposable
     public void TheLabelPreviewShowsTheLotLabelAboutToBePrinted()
     {
         server.Api.Store.DeviceConfig.LotLabelZPL = LabelTemplate;
-        server.Api.Store.Lots.Single(l => l.LotNumber == "L1001").AssetIds.Add(11);
         Start("Print Lot Labels");
         IoC.Resolve<IPreferencesManager>().SetSecretModeEnabledAsync(true).Wait();
         app.Scan("A1");
@@ -159,8 +155,7 @@ public class LotTests(AndroidApp app) : IDisposable
         server.Api.Store.DeviceConfig.EnableNonHolderNSAssetsDuringFill = true;
         var (older, newer) = (server.Api.Store.Lots.Single(l => l.LotNumber == "L1001"), server.Api.Store.Lots.Single(l => l.LotNumber == "L1002"));
         (older.InUse, older.Created, newer.InUse) = (true, DateTime.UtcNow.AddHours(-2), true);
-        older.AssetIds.AddRange([11, 20]);
-        newer.AssetIds.Add(13);
+        server.Api.Store.Assets.Single(a => a.TrackNum == "C3").LotNumber = newer.LotNumber;
         Start("Print Lot Labels");
         Next();
         Assert.Contains("Next (disabled)", app.Screen);
