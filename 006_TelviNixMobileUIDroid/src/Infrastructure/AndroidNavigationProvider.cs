@@ -203,6 +203,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
             { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
             { MobileViews.SelectLocation, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
+            { MobileViews.SelectLocationOrHolder, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
             { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
             { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
             { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },

@@ -12,9 +12,9 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Jobs of a delivery, from the home screen through the real screens to what the server keeps: the driver
 /// delivers to a customer (scans the full cylinder shipped and the empty taken back first, as the seed's handoff
-/// sequence asks, chooses the trip's order, takes the customer's name and signature, e-mails the receipt); a
-/// paperless delivery chooses the order first; a delivery signed later is signed with others at once; a recent
-/// delivery is looked at again; recent payments are handed in.
+/// sequence asks, adds regulators by product, chooses the trip's order, takes the customer's name and signature,
+/// e-mails the receipt); a paperless delivery chooses the order first; a delivery signed later is signed with
+/// others at once; a recent delivery is looked at again; recent payments are handed in.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -31,7 +31,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     /// Signs in, chooses the truck in the drawer and delivers A1 (with B2 taken back, when asked) on the trip's
     /// first order, up to the handover (where the signature is required, or else may be given later).
     /// </summary>
-    private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required)
+    private void DeliverToAcme(bool takeBack, FeatureTristateOptions signature = FeatureTristateOptions.Required, bool addRegulators = false)
     {
         server.Api.Store.DeviceConfig.HandoffSignatureFeature = signature;
         SignIn();
@@ -47,6 +47,15 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         }
 
         app.Menu("Done");
+        if (addRegulators)
+        {
+            app.Tap("delivery_list_add_product");
+            app.Tap("searchable_list_items", 2);
+            app.Menu("Next");
+            app.Type("quantity_value", "3");
+            app.Menu("Done");
+        }
+
         app.Tap("bottom_action_bar_right");
         app.Tap("select_order_orders", 1);
         app.Tap("bottom_action_bar_right");
@@ -77,7 +86,8 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     public void AScanAssetsFirstDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
     {
         server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
-        DeliverToAcme(takeBack: true);
+        DeliverToAcme(takeBack: true, addRegulators: true);
+        Assert.Contains("[delivery_confirm_ship] Ship: 4", app.Screen);
         app.Type("delivery_confirm_signers_name", "Ann Smith");
         Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
         Sign("delivery_confirm_signers_name", "Ann Smith");
@@ -89,6 +99,8 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         var delivery = Assert.Single(server.Api.Received<Delivery>());
         Assert.Equal((40, "ORD500", 2), (delivery.Customer.TId, delivery.OrderNumberScannable.Value, delivery.Truck.TId));
         Assert.Equal(["A1 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+        var regulators = Assert.Single(delivery.HardGoods);
+        Assert.Equal(("REG", 3m), (regulators.ProductCode.MId, regulators.Quantity));
         Assert.Equal("Ann Smith", delivery.Signature.SignersName);
         Assert.NotEmpty(delivery.Signature.Image);
         Assert.Equal("ann@acme.example", delivery.ReceiptEmailAddress);

@@ -9,8 +9,8 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs around a customer's orders, from the home screen through the real screens to what the server keeps:
-/// cylinders taken back from a customer, cylinders reserved for an order of a trip, an order created for a
-/// customer.
+/// cylinders taken back from a customer, cylinders reserved for an order of a trip, orders created for a
+/// customer and for another branch.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class ReturnAndOrderTests(AndroidApp app) : IDisposable
@@ -69,18 +69,29 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         Assert.Equal(("ORD500", "A1"), (record.OrderNumber, Assert.Single(record.Assets.Tagged).Tag.Value));
     }
 
+    /// <summary>
+    /// A delivery order goes to a customer, a branch transfer order to another branch: one list offers the branch
+    /// locations, then the customers.
+    /// </summary>
     [Fact]
-    public void AnOrderIsCreatedForACustomer()
+    public void OrdersAreCreatedForACustomerAndForAnotherBranch()
     {
         app.SignIn(server);
         Assert.True(app.TapAction("Create Order"));
         app.Tap("select_list_items", 1);
         app.Tap("bottom_action_bar_right");
-        app.Tap("searchable_list_items", 1);
+        app.Tap("searchable_list_items", 3);
+        app.Tap("bottom_action_bar_right");
+        Assert.True(app.TapAction("Create Order"));
+        app.Tap("select_list_items", 2);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 2);
         app.Tap("bottom_action_bar_right");
         Sync();
 
-        var order = Assert.Single(server.Api.Received<NewPendingOrder>());
-        Assert.Equal(40, order.Customer.TId);
+        var orders = server.Api.Received<NewPendingOrder>();
+        Assert.Equal(40, orders.Single(o => o.OrderType == PendingOrderType.Delivery).Customer.TId);
+        var transfer = orders.Single(o => o.OrderType == PendingOrderType.Pickup);
+        Assert.Equal((3, null), (transfer.DestinationLocation.TId, transfer.Customer));
     }
 }
