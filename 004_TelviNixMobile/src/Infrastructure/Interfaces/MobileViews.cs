@@ -205,8 +205,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The lot label printing's step of choosing the lot from a filtered list, that only its controller names.
         SelectLot,
 
-        // The order creation's step of choosing the customer or the branch location the order goes to, that only its
-        // controller names.
+        // The order creation's step of choosing the customer or the branch location the order goes to
+        // (SelectLocationOrHolderController).
         SelectLocationOrHolder,
     }
 }
