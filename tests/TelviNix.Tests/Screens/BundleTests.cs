@@ -75,6 +75,40 @@ public class BundleTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
+    public void ANewPackOfTwoEmptyCylindersIsKeptOnTheServer()
+    {
+        app.SignIn(server);
+        IoC.Resolve<IPreferencesManager>().PreferredScanMethod = "camera";
+        Assert.True(app.TapAction("Pack"));
+        app.Type("collect_serial_value", "SPK1");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 6);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        app.Type("review_tag_value", "PK1");
+        app.Tap("dropdown_value", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("D4");
+        Assert.Contains("[scan_count] 1 of 2", app.Screen);
+        app.Scan("A1");
+        Assert.Contains("toast: " + LocalizableStrings.PackedAssetMustHaveCompatibleUseStates.FormatUsing("Empty"), app.Screen);
+        app.Scan("H8");
+        Assert.Contains("[enter_assets_count] 2", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+        app.Wait();
+
+        var pack = Assert.Single(server.Api.Received<Pack>());
+        Assert.Equal(["D4", "H8", "PK1"], pack.Assets.Tagged.Select(a => a.Tag.Value));
+        var asset = server.Api.Store.Assets.Single(a => a.TrackNum == "PK1");
+        Assert.Equal("2", server.Api.Store.AssetDetails.Single(d => d.AssetId == asset.Id).Properties[9]);
+        var container = server.Api.Store.Containers.Single(c => c.AssetId == asset.Id).Id;
+        Assert.Equal([14, 18], server.Api.Store.ContainerAssets.Where(r => r.ContainerId == container && !r.IsRemoved).Select(r => r.AssetId));
+    }
+
+    [Fact]
     public void ABundlePackedWithTwoCylindersHoldsThemOnTheServer()
     {
         server.Api.Store.DeviceConfig.AddNewModeTAMobile7 = TAMobile7AddNewModes.GenericWithLookup;
@@ -89,14 +123,13 @@ public class BundleTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("[dropdown_value] 2", app.Screen);
+        app.Tap("bottom_action_bar_right");
         app.Scan("A1");
         app.Scan("C3");
         Assert.Contains("toast: " + LocalizableStrings.FullPackedAssetMustHaveTheSameProductCode.FormatUsing("Full"), app.Screen);
         app.Scan("E5");
-        app.Tap("scan_done");
-        app.Tap("bottom_action_bar_right");
-        app.Tap("bottom_action_bar_right");
-        Assert.Contains("[dropdown_value] 2", app.Screen);
         app.Tap("bottom_action_bar_right");
         app.Tap("home_sync_button");
         app.Wait();
