@@ -59,14 +59,19 @@ public class TruckTests(AndroidApp app) : IDisposable
         app.OpenAction("Unload Truck");
         var expected = app.Screen;
         app.Scan("E5");
+        app.Scan("ZZ8");
+        app.Scan("A1");
+        var counted = app.Screen;
         app.Tap("load_items_review");
         app.Back();
         app.Tap("bottom_action_bar_right");
         app.Tap("home_sync_button");
 
         Assert.Contains("1. OX20 | 1 | 0", expected);
+        Assert.Contains("1. OX20 | 1 | 2", counted);
         var unload = Assert.Single(server.Api.Received<TruckUnload>());
         Assert.Equal((2, 1), (unload.TruckTId, unload.LocationTId));
+        Assert.Equal(["E5", "ZZ8", "A1"], unload.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.Equal(1, server.Api.Store.Assets.Single(a => a.TrackNum == "E5").LocationId);
     }
 

@@ -188,7 +188,8 @@ public class UnloadTruckEnterAssetsController : BaseActionController<IUnloadTruc
         List<LoadLineItem> lineItems = GetLineItems();
 
         // Add the serialized asset entries received from the hardware scanner that match a expected product code.
-        foreach (AssetEntry asset in Action.Assets)
+        // Entries without a product code (unknown tags) are left off the lines, since they cannot form one.
+        foreach (AssetEntry asset in Action.Assets.Where(a => a.ProductCode != null))
         {
             // SingleOrDefault throws if two lines share this product code id, so each expected
             // product code must appear only once.
