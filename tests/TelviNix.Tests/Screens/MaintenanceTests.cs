@@ -146,6 +146,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.True(app.Menu("Done"), app.Screen);
         Next();
         Assert.Contains("Maintenance order number: WO600", app.Screen);
+        Assert.Contains("HYDRO  0  2", app.Screen);
         Next();
         Next();
         Sync();
@@ -190,7 +191,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Sync();
 
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
-        Assert.Equal(("WO777", ValueEntryMethod.Manual), (record.OrderNumberScannable.Value, record.OrderNumberScannable.EntryMethod));
+        Assert.Equal(("WO777", ValueEntryMethod.Manual, 41), (record.OrderNumberScannable.Value, record.OrderNumberScannable.EntryMethod, record.Customer?.TId));
         var asset = record.Assets.Tagged.Single();
         Assert.Equal("A1", asset.Tag.Value);
         Assert.Equal([(10, "Brass"), (11, "25")], asset.CustomProperties.Select(p => (p.TId, p.Value)).OrderBy(p => p.TId));

@@ -140,6 +140,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 Order = new MaintenanceOrder()
                 {
+                    DocumentType = DocumentTypes.MaintenanceAtCustomer,
                     HolderId = selectedHolder.TId,
                     HolderStr = selectedHolder.MId,
                     HolderName = selectedHolder.Name,

@@ -34,8 +34,8 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                 i.SerialNumber= matchingServiceProducts.FirstOrDefault()?.SerialNumber;
             });
 
-            // Entries with no matching service-item line become new lines with quantity 1,
-            // appended after the existing lines.
+            // Entries with no matching service-item line become new lines whose quantity counts
+            // their assets, as above, appended after the existing lines.
             var newItems = serviceItems
                 .Where(si => items.None(i =>
                    { 
@@ -51,7 +51,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                 .Select(si => new OrderLineItem
                 {
                     ServiceProductCode = si.ServiceProductCode,
-                    ActualServiceItemQuantity = 1,
+                    ActualServiceItemQuantity = si.Assets.Count,
                     LineNumber = si.LineNumber,
                     ResolutionCode = si.ResolutionCode,
                     SerialNumber = si.SerialNumber,
