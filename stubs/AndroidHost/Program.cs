@@ -8,7 +8,8 @@
 // on the screen's background, which opens the debug menu in secret mode), back, wait (lets
 // background work and timers run), sleep <minutes> (the device left alone: due alarms and background
 // work run), push <JSON object> (a push message with that data), notification <action> (an action of
-// a notification showing), network off|on (the device's network goes or comes back), quit.
+// a notification showing), network off|on (the device's network goes or comes back), quit. While a
+// dialog shows, it alone takes the input: a line that targets the screen under it is refused, and said so.
 using Android.App;
 using Android.Runtime;
 using TelviNix.Mobile.UI.Droid;
@@ -76,7 +77,14 @@ while ((line = Console.ReadLine()) != null)
         };
         if (missed != null)
         {
-            Console.WriteLine($"  ({missed} on the screen)");
+            // A line that targets the screen under a dialog: the dialog takes the input until it closes.
+            var under = words[0] switch
+            {
+                "type" or "tap" or "sign" => ActivityThread.IsUnderDialog(arguments[0]) ? arguments[0] : null,
+                "menu" or "longpress" => ActivityThread.IsUnderDialog() ? "the screen" : null,
+                _ => null,
+            };
+            Console.WriteLine(under != null ? $"  ({under} is under a dialog, which takes the input until it closes)" : $"  ({missed} on the screen)");
         }
     }
     catch (Exception ex)

@@ -57,6 +57,12 @@ public class LoginTests : IDisposable
         app.StartLauncher();
         app.Type("username_field", "jo");
         app.Tap("login_button");
+        Assert.Contains("[password_cancel_button] Cancel", app.Screen);
+        // Forgot password opens the server's page in the device's browser, over the password step.
+        Assert.True(app.Tap("password_forgot_button"));
+        Assert.Contains($"browser: https://{server.Hostname}/pwd.aspx", app.Screen);
+        app.Back();
+        Assert.Contains("[password_username] jo", app.Screen);
 
         app.Back();
 

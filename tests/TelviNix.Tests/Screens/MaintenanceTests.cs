@@ -254,6 +254,12 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.True(app.TapAction("Maintenance"));
         Assert.True(app.Menu("Item enter key fields"), app.Screen);
         Assert.True(app.Tap("collect_tag_scan"), app.Screen);
+        // An unknown tag: the dialog that says so takes the input, and Previous under it gets none.
+        Assert.True(app.Scan("ZZ9"), app.Screen);
+        Next();
+        Assert.False(app.Tap("bottom_action_bar_left"));
+        Assert.True(app.Dialog("Ok"), app.Screen);
+        Assert.True(app.Tap("collect_tag_scan"), app.Screen);
         Assert.True(app.Scan("A1"), app.Screen);
         Next();
         Next();

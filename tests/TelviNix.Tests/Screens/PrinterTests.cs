@@ -3,6 +3,7 @@ using Android.Bluetooth;
 using TelviNix.Devices;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Infrastructure.Printing;
 using TelviNix.Mobile.Localization;
 using TelviNix.Tests.Support;
 using Xunit;
@@ -66,6 +67,18 @@ public class PrinterTests(AndroidApp app) : IDisposable
         Assert.True(app.Tap("printer_test"));
 
         Assert.Equal(BluetoothPrinterStandIn.Address, Preferences.ReceiptPrinter.Address);
+        Assert.Contains($"toast: {LocalizableStrings.PrintJobCompletedMessage}", app.Screen);
+        Assert.Contains(LocalizableStrings.PrinterTestMessage, Encoding.ASCII.GetString(BluetoothPrinterStandIn.Received[printed..]));
+
+        // The same printer as the Toshiba type: the app asks whether it is ready first, and whether it issued the page.
+        app.Tap("layoutPrimary");
+        app.Menu("Done");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
+        printed = BluetoothPrinterStandIn.Received.Length;
+        Assert.True(app.Tap("printer_test"));
+
+        Assert.Equal(PrinterLanguage.Toshiba, Preferences.ReceiptPrinter.PrinterLanguage);
         Assert.Contains($"toast: {LocalizableStrings.PrintJobCompletedMessage}", app.Screen);
         Assert.Contains(LocalizableStrings.PrinterTestMessage, Encoding.ASCII.GetString(BluetoothPrinterStandIn.Received[printed..]));
     }

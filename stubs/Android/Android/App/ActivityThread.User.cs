@@ -1,8 +1,9 @@
 // Stand-in for the user's side of the Android host: the launcher that starts the app, the touch
 // screen and keyboard that reach a view (found by its id name, as in R.id), a list's row, a menu item
-// or a dialog's button, and the screen itself, read back as text (its title and menu, the shown views'
-// texts, lists' numbered rows, dialogs, the notifications showing and new toasts). A host program or
-// a test drives the app with these after BindApplication.
+// or a dialog's button (while a dialog shows, it alone takes the input), and the screen itself, read
+// back as text (its title and menu, the shown views' texts, lists' numbered rows, dialogs, the
+// notifications showing and new toasts). A host program or a test drives the app with these after
+// BindApplication.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -45,7 +46,7 @@ namespace Android.App
             {
                 Looper.MainLooper.RunUntilIdle(idleMillis);
             }
-            while ((BackgroundWorkRunning || Dialog.Showing.LastOrDefault() is { } top && IsProgress(top)) && SystemClock.UptimeMillis() < until);
+            while ((BackgroundWorkRunning || ShownDialogs.LastOrDefault() is { } top && IsProgress(top)) && SystemClock.UptimeMillis() < until);
         }
 
         /// <summary>
@@ -67,19 +68,39 @@ namespace Android.App
         }
 
         /// <summary>
-        /// The shown view with this id name: in the top dialog first, then on the current screen; null
-        /// when none is shown.
+        /// The dialogs on screen, oldest first: those over the current screen (a dialog of a screen that
+        /// another covers is hidden with it).
+        /// </summary>
+        private static List<Dialog> ShownDialogs => Dialog.Showing.Where(d => d.Context is not Activity owner || owner == CurrentActivity).ToList();
+
+        /// <summary>
+        /// The shown view with this id name: in the top dialog when one is shown (as on Android, a dialog
+        /// takes the input: the screen and the dialogs under it get none until it closes), else on the
+        /// current screen; null when none is shown.
         /// </summary>
         public static View FindViewByIdName(string idName)
         {
-            var id = Resources.Instance.GetIdentifier(idName, "id", Package.PackageName);
-            if (id == 0)
-            {
-                return null;
-            }
+            var top = ShownDialogs.LastOrDefault();
+            return FindShown(idName, top == null ? CurrentActivity?.Window.DecorView : top.ContentView);
+        }
 
-            var roots = Dialog.Showing.Reverse().Select(d => d.ContentView).Append(CurrentActivity?.Window.DecorView);
-            return roots.Where(r => r != null).Select(r => r.FindViewById(id)).FirstOrDefault(v => v != null && IsShown(v));
+        /// <summary>
+        /// True when a dialog takes the input and what the line targets is under it: the view with this id
+        /// name (shown on the screen or in a dialog under the top one), or the screen itself when none is
+        /// named (its menus, a long press).
+        /// </summary>
+        public static bool IsUnderDialog(string idName = null)
+        {
+            var dialogs = ShownDialogs;
+            return dialogs.Count > 0 && (idName == null || FindViewByIdName(idName) == null
+                && dialogs.SkipLast(1).Select(d => d.ContentView).Append(CurrentActivity?.Window.DecorView).Any(r => FindShown(idName, r) != null));
+        }
+
+        private static View FindShown(string idName, View root)
+        {
+            var id = Resources.Instance.GetIdentifier(idName, "id", Package.PackageName);
+            var view = id == 0 ? null : root?.FindViewById(id);
+            return view != null && IsShown(view) ? view : null;
         }
 
         /// <summary>
@@ -139,10 +160,10 @@ namespace Android.App
                 return child != null && child.Visibility == ViewStates.Visible && child.Enabled && child.PerformClick();
             }
 
-            var before = Dialog.Showing.LastOrDefault();
+            var before = ShownDialogs.LastOrDefault();
             view.PerformClick();
             RunUntilSettled();
-            return Dialog.Showing.LastOrDefault() is AlertDialog { Items: { } items } opened && opened != before
+            return ShownDialogs.LastOrDefault() is AlertDialog { Items: { } items } opened && opened != before
                 && position < items.Count && opened.Press(items[position]);
         }
 
@@ -153,7 +174,7 @@ namespace Android.App
         /// </summary>
         public static bool SelectMenuItem(string title)
         {
-            if (CurrentActivity == null || Dialog.Showing.Count > 0)
+            if (CurrentActivity == null || IsUnderDialog())
             {
                 return false;
             }
@@ -170,7 +191,7 @@ namespace Android.App
         /// </summary>
         public static bool PressDialogButton(string text)
         {
-            var dialog = Dialog.Showing.LastOrDefault();
+            var dialog = ShownDialogs.LastOrDefault();
             if (dialog is AlertDialog alert && alert.Press(text))
             {
                 return true;
@@ -210,9 +231,9 @@ namespace Android.App
         }
 
         /// <summary>
-        /// A long press on the screen's background. False when it takes none.
+        /// A long press on the screen's background. False when it takes none, or a dialog covers it.
         /// </summary>
-        public static bool LongPress() => CurrentActivity?.Window.DecorView.PerformLongClick() == true;
+        public static bool LongPress() => !IsUnderDialog() && CurrentActivity?.Window.DecorView.PerformLongClick() == true;
 
         /// <summary>
         /// Presses the action with this title of a notification showing. False when none has it.
@@ -229,7 +250,7 @@ namespace Android.App
         /// </summary>
         public static void Back()
         {
-            var dialog = Dialog.Showing.LastOrDefault();
+            var dialog = ShownDialogs.LastOrDefault();
             if (dialog != null)
             {
                 dialog.Cancel();
@@ -257,7 +278,7 @@ namespace Android.App
                 DescribeViews(activity.Window.DecorView, text);
             }
 
-            foreach (var dialog in Dialog.Showing)
+            foreach (var dialog in ShownDialogs)
             {
                 var alert = dialog as AlertDialog;
                 var parts = new[] { dialog.Title, alert?.Message }.Where(p => !string.IsNullOrEmpty(p));

@@ -1,6 +1,7 @@
 // Stand-in for the Android host's process side (the part of the OS that Mono.Android hides): it binds
 // the Application, keeps the activity back stack and runs each activity's lifecycle on the main thread,
-// hands out system services, and delivers broadcasts to registered receivers. A host program drives it:
+// hands out system services, delivers broadcasts to registered receivers, and opens the device's own
+// apps (DeviceApps.cs) for an intent that no activity of the app takes. A host program drives it:
 // BindApplication, StartActivity with an Intent, then Looper.MainLooper.RunUntilIdle.
 using System.Collections.Generic;
 using System.IO;
@@ -57,11 +58,16 @@ namespace Android.App
             application.OnCreate();
         }
 
+        /// <summary>
+        /// The app that hears of the activity's lifecycle: none for the device's own apps.
+        /// </summary>
+        private static Application CallbacksOf(Activity activity) => activity is DeviceAppActivity ? null : Application;
+
         internal static void Post(Action action) => Looper.MainLooper.Enqueue(action);
 
         internal static void StartActivity(Context from, Intent intent, Activity caller, int requestCode)
         {
-            var type = intent.ComponentType
+            var type = intent.ComponentType ?? DeviceAppActivity.For(intent)
                 ?? throw new ActivityNotFoundException($"No Activity found to handle {intent}");
 
             // Like the OS, the start is checked at once and carried out later on the main thread.
@@ -91,7 +97,7 @@ namespace Android.App
             if (previous != null && previous.State == Activity.Lifecycle.Resumed)
             {
                 previous.PerformPause();
-                Application?.Dispatch(c => c.OnActivityPaused(previous));
+                CallbacksOf(previous)?.Dispatch(c => c.OnActivityPaused(previous));
             }
 
             var activity = (Activity)Activator.CreateInstance(type);
@@ -100,21 +106,21 @@ namespace Android.App
             Stack.Add(record);
 
             activity.PerformCreate(null);
-            Application?.Dispatch(c => c.OnActivityCreated(activity, null));
+            CallbacksOf(activity)?.Dispatch(c => c.OnActivityCreated(activity, null));
             if (activity.IsFinishing)
             {
                 return;
             }
 
             activity.PerformStart();
-            Application?.Dispatch(c => c.OnActivityStarted(activity));
+            CallbacksOf(activity)?.Dispatch(c => c.OnActivityStarted(activity));
             activity.PerformResume();
-            Application?.Dispatch(c => c.OnActivityResumed(activity));
+            CallbacksOf(activity)?.Dispatch(c => c.OnActivityResumed(activity));
 
             if (previous != null && previous.State == Activity.Lifecycle.Paused)
             {
                 previous.PerformStop();
-                Application?.Dispatch(c => c.OnActivityStopped(previous));
+                CallbacksOf(previous)?.Dispatch(c => c.OnActivityStopped(previous));
             }
         }
 
@@ -134,7 +140,7 @@ namespace Android.App
             if (activity.State == Activity.Lifecycle.Resumed)
             {
                 activity.PerformPause();
-                Application?.Dispatch(c => c.OnActivityPaused(activity));
+                CallbacksOf(activity)?.Dispatch(c => c.OnActivityPaused(activity));
             }
 
             Stack.Remove(record);
@@ -152,13 +158,13 @@ namespace Android.App
             if (activity.State is Activity.Lifecycle.Paused or Activity.Lifecycle.Started)
             {
                 activity.PerformStop();
-                Application?.Dispatch(c => c.OnActivityStopped(activity));
+                CallbacksOf(activity)?.Dispatch(c => c.OnActivityStopped(activity));
             }
 
             if (activity.State != Activity.Lifecycle.Destroyed)
             {
                 activity.PerformDestroy();
-                Application?.Dispatch(c => c.OnActivityDestroyed(activity));
+                CallbacksOf(activity)?.Dispatch(c => c.OnActivityDestroyed(activity));
             }
 
             Receivers.RemoveAll(r => r.owner == activity);
@@ -175,11 +181,11 @@ namespace Android.App
                 if (next.State == Activity.Lifecycle.Stopped)
                 {
                     next.PerformStart();
-                    Application?.Dispatch(c => c.OnActivityStarted(next));
+                    CallbacksOf(next)?.Dispatch(c => c.OnActivityStarted(next));
                 }
 
                 next.PerformResume();
-                Application?.Dispatch(c => c.OnActivityResumed(next));
+                CallbacksOf(next)?.Dispatch(c => c.OnActivityResumed(next));
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for Android.Bluetooth. The host's Bluetooth adapter is switched on, with one device in
-// range: a printer (BluetoothPrinterStandIn), which discovery finds and which keeps the bytes sent to
-// it. A socket to any other address fails to connect, and a GATT connection never reports a state
-// change.
+// range: a printer (BluetoothPrinterStandIn), which discovery finds, which keeps the bytes sent to
+// it and which answers a Toshiba (TPCL) printer's status requests as a ready printer. A socket to any
+// other address fails to connect, and a GATT connection never reports a state change.
 using System.Collections.Generic;
 using System.IO;
 using Android.Content;
@@ -102,9 +102,9 @@ namespace Android.Bluetooth
         public bool IsConnected { get; private set; }
 
         /// <summary>
-        /// The printer sends nothing back.
+        /// What the printer sends back.
         /// </summary>
-        public Stream InputStream => IsConnected ? Stream.Null : throw new Java.IO.IOException("socket not connected");
+        public Stream InputStream => IsConnected ? BluetoothPrinterStandIn.Output : throw new Java.IO.IOException("socket not connected");
 
         public Stream OutputStream => IsConnected ? BluetoothPrinterStandIn.Input : throw new Java.IO.IOException("socket not connected");
 
@@ -120,21 +120,90 @@ namespace Android.Bluetooth
     }
 
     /// <summary>
-    /// The printer in the host's Bluetooth range: it keeps every byte sent to it.
+    /// The printer in the host's Bluetooth range: it keeps every byte sent to it, and answers as a
+    /// ready Toshiba printer does, in the status form that the app reads (TpclPrinterWriter): a
+    /// status request ({FM|}) with "&lt;?" and the status "00" (ready), a page issued ({XS;...|}) with
+    /// STX ESC and the status "40" (issued).
     /// </summary>
     public static partial class BluetoothPrinterStandIn
     {
         public const string Name = "Printer";
         public const string Address = "00:11:22:33:44:55";
 
-        private static readonly MemoryStream Paper = new MemoryStream();
+        private static readonly MemoryStream Paper = new Feed();
+        private static readonly Replies Answers = new Replies();
+        private static int read;
 
         internal static Stream Input => Paper;
+
+        internal static Stream Output => Answers;
 
         /// <summary>
         /// The bytes received so far.
         /// </summary>
         public static byte[] Received => Paper.ToArray();
+
+        /// <summary>
+        /// Answers each command completed since the last one answered.
+        /// </summary>
+        private static void Answer()
+        {
+            var text = System.Text.Encoding.Latin1.GetString(Paper.GetBuffer(), read, (int)Paper.Length - read);
+            var done = 0;
+            for (int start, end; (start = text.IndexOf('{', done)) >= 0 && (end = text.IndexOf("|}", start, StringComparison.Ordinal)) >= 0; done = end + 2)
+            {
+                var command = text[start..(end + 2)];
+                if (command == "{FM|}")
+                {
+                    Answers.Send("<?00");
+                }
+                else if (command.StartsWith("{XS;", StringComparison.Ordinal))
+                {
+                    Answers.Send("\u0002\u001b40");
+                }
+            }
+
+            // A command not yet complete is read again once the rest of it has come.
+            var open = text.IndexOf('{', done);
+            read += open < 0 ? text.Length : open;
+        }
+
+        /// <summary>
+        /// The bytes sent to the printer, each command answered as it completes.
+        /// </summary>
+        private sealed class Feed : MemoryStream
+        {
+            public override void Write(byte[] buffer, int offset, int count)
+            {
+                lock (Paper)
+                {
+                    base.Write(buffer, offset, count);
+                    Answer();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The printer's answers, read in the order it sent them.
+        /// </summary>
+        private sealed class Replies : MemoryStream
+        {
+            public void Send(string reply)
+            {
+                var at = Position;
+                Seek(0, SeekOrigin.End);
+                Write(System.Text.Encoding.ASCII.GetBytes(reply));
+                Position = at;
+            }
+
+            public override int Read(byte[] buffer, int offset, int count)
+            {
+                lock (Paper)
+                {
+                    return base.Read(buffer, offset, count);
+                }
+            }
+        }
     }
 
     public partial class BluetoothGatt : Java.Lang.Object

@@ -1,6 +1,7 @@
 // Stand-in for Android.Content.Res.Resources, AssetManager and ColorStateList. Resources are read the
 // way a device reads them from the APK: ids from the R.txt that aapt wrote at build time, values from
-// res/values/*.xml, layouts and menus from res/layout and res/menu, assets from assets/, all in the
+// res/values/*.xml, layouts and menus from res/layout and res/menu, assets from assets/, the framework's
+// strings from framework-strings.txt (dumped by aapt from the framework's framework-res.apk), all in the
 // android/ folder that the build copies beside the program (ActivityThread.AppDirectory).
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,10 +20,12 @@ namespace Android.Content.Res
         private readonly Dictionary<(string type, string name), int> byName = new Dictionary<(string, string), int>();
         private readonly Dictionary<(string type, string name), XElement> values = new Dictionary<(string, string), XElement>();
         private readonly string resDirectory;
+        private readonly Lazy<Dictionary<string, string>> frameworkStrings;
 
         private Resources(string appDirectory)
         {
             resDirectory = System.IO.Path.Combine(appDirectory, "res");
+            frameworkStrings = new Lazy<Dictionary<string, string>>(() => LoadFrameworkStrings(System.IO.Path.Combine(appDirectory, "framework-strings.txt")));
             var symbols = System.IO.Path.Combine(appDirectory, "R.txt");
             if (File.Exists(symbols))
             {
@@ -117,8 +120,18 @@ namespace Android.Content.Res
         }
 
         /// <summary>
-        /// Resolves a value written in a resource file: "@type/name" references are followed,
-        /// "?attr" and framework references give null, anything else is the literal text.
+        /// The framework's strings by name, from lines of a name and its value in quotes (escaped as aapt
+        /// writes it); none when the file is missing.
+        /// </summary>
+        private static Dictionary<string, string> LoadFrameworkStrings(string path) => !File.Exists(path)
+            ? new Dictionary<string, string>()
+            : File.ReadLines(path).Select(l => l.Split(' ', 2)).Where(p => p.Length == 2 && p[1].Length >= 2)
+                .ToDictionary(p => p[0], p => System.Text.RegularExpressions.Regex.Unescape(p[1][1..^1]));
+
+        /// <summary>
+        /// Resolves a value written in a resource file: "@type/name" references are followed (the
+        /// framework's strings too), "?attr" and other framework references give null, anything else is
+        /// the literal text.
         /// </summary>
         internal string Resolve(string text)
         {
@@ -129,7 +142,7 @@ namespace Android.Content.Res
 
             if (text.StartsWith("@android:"))
             {
-                return null;
+                return text.StartsWith("@android:string/") ? frameworkStrings.Value.GetValueOrDefault(text["@android:string/".Length..]) : null;
             }
 
             var reference = text.TrimStart('@', '+').Split('/');
