@@ -311,9 +311,14 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             return typeof(AndroidNavigationProvider).Assembly.GetTypes().FirstOrDefault(t => t.BaseType == general) ?? general;
         }
 
+        /// <summary>
+        /// Hands on to the next screen: the one that handed on (the splash or login screen) closes, so
+        /// back does not return to it.
+        /// </summary>
         public void GoTo(IAdapter from, MobileViews to, IControllerOptions options = null, object data = null)
         {
             Open(from, to, options, data, null);
+            ActivityOf(from).Finish();
         }
 
         public void GoToSecondaryView(ISecondaryWorkflowAdapter from, MobileViews to, IControllerOptions options = null, object data = null)

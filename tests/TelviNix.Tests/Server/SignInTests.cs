@@ -23,6 +23,10 @@ public class SignInTests(AndroidApp app, AppServer server) : IDisposable
         var screen = app.Screen;
         Assert.StartsWith("== HomeActivity", screen);
         Assert.Contains("Deliver", screen);
+
+        // The splash and login screens closed as they handed on: back from home leaves the app.
+        app.Back();
+        Assert.StartsWith("== (no screen)", app.Screen);
     }
 
     [Fact]
