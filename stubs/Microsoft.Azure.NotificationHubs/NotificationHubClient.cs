@@ -15,7 +15,12 @@ namespace Microsoft.Azure.NotificationHubs
     {
         private const string ApiVersion = "2015-01";
         private static readonly TimeSpan TokenLifetime = TimeSpan.FromMinutes(20);
-        private static readonly HttpClient Http = new HttpClient();
+        // The hub's certificate is checked with the process's ServicePointManager callback, as the app's server's is.
+        private static readonly HttpClient Http = new HttpClient(new HttpClientHandler
+        {
+            ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) =>
+                System.Net.ServicePointManager.ServerCertificateValidationCallback?.Invoke(message, certificate, chain, errors) ?? errors == System.Net.Security.SslPolicyErrors.None
+        });
         private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions
         {
             DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull
@@ -27,7 +32,8 @@ namespace Microsoft.Azure.NotificationHubs
 
         /// <summary>
         /// The connection string holds "Endpoint=sb://NAMESPACE.servicebus.windows.net/;
-        /// SharedAccessKeyName=...;SharedAccessKey=...".
+        /// SharedAccessKeyName=...;SharedAccessKey=..."; the hub is reached over HTTPS at the endpoint's
+        /// host (and port, where it names one).
         /// </summary>
         public NotificationHubClient(string connectionString, string notificationHubPath)
         {
@@ -47,7 +53,7 @@ namespace Microsoft.Azure.NotificationHubs
                 throw new ArgumentException("A hub name is needed.", nameof(notificationHubPath));
             }
 
-            var builder = new UriBuilder(endpoint) { Scheme = Uri.UriSchemeHttps, Port = -1 };
+            var builder = new UriBuilder(endpoint) { Scheme = Uri.UriSchemeHttps };
             builder.Path = builder.Path.TrimEnd('/') + "/" + notificationHubPath;
             this.hubUri = builder.Uri;
         }

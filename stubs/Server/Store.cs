@@ -42,6 +42,8 @@ public sealed class Store
     public List<Record> Records { get; set; } = new();
     public List<AssetEvent> History { get; set; } = new();
     public List<AssetDetail> AssetDetails { get; set; } = new();
+    /// <summary>The devices registered on the notification hub (see NotificationHub).</summary>
+    public List<HubInstallation> Installations { get; set; } = new();
 
     /// <summary>The next id given to something the server creates (an asset, a record, an order ...).</summary>
     public int NextId { get; set; } = 100000;

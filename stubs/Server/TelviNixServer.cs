@@ -70,7 +70,10 @@ public sealed class TelviNixServer : IDisposable
         builder.WebHost.ConfigureKestrel(kestrel => kestrel.ListenLocalhost(port, listen => listen.UseHttps(certificate)));
         var app = builder.Build();
         var routes = new RouteTable(api);
+        var hub = new NotificationHub(api.Store, $"localhost:{port}");
+        app.Use(hub.HandSettings);
         app.Map("/api/{**path}", (HttpContext context) => routes.Serve(context));
+        app.MapMethods($"/{NotificationHub.Name}/installations/{{id}}", ["PUT", "GET", "DELETE"], hub.Serve);
         app.StartAsync().GetAwaiter().GetResult();
         return new TelviNixServer(app, port, certificate, dataDirectory, api);
     }

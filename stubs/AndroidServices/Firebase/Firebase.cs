@@ -1,7 +1,7 @@
-// Stand-in for Firebase (Xamarin.Firebase.Messaging). Firebase needs Google Play services, which the
-// host lacks: the app initialises, but asking for a messaging token fails as on a device without Play
-// services. A push message that the host delivers (FirebaseMessaging.Deliver) reaches the app's
-// messaging service as Firebase hands it on.
+// Stand-in for Firebase (Xamarin.Firebase.Messaging): the app initialises, and asking for a messaging
+// token gives this app's registration token, made on the first ask and kept until it is deleted. A push
+// message that the host delivers (FirebaseMessaging.Deliver) reaches the app's messaging service as
+// Firebase hands it on.
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -32,9 +32,15 @@ namespace Firebase.Messaging
 
         public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
 
-        public Task GetToken() => new CompletedTask(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
+        private string token;
 
-        public Task DeleteToken() => new CompletedTask(new Java.IO.IOException("SERVICE_NOT_AVAILABLE"));
+        public Task GetToken() => new CompletedTask(new Java.Lang.String(token ??= Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(33))));
+
+        public Task DeleteToken()
+        {
+            token = null;
+            return new CompletedTask((Java.Lang.Object)null);
+        }
 
         /// <summary>
         /// A push message with this data arrives: the app's messaging service (the one whose intent

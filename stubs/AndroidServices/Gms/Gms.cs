@@ -1,5 +1,5 @@
-// Stand-in for Google Play services (Android.Gms): the host has no Play services, so
-// GoogleApiAvailability reports them missing; Android.Gms.Tasks.Task is the completion of a Play
+// Stand-in for Google Play services (Android.Gms): the host has Play services, so
+// GoogleApiAvailability reports them available; Android.Gms.Tasks.Task is the completion of a Play
 // services call, which carries its result or its failure to the listeners added to it.
 using Android.Content;
 
@@ -9,7 +9,7 @@ namespace Android.Gms.Common
     {
         public static GoogleApiAvailability Instance { get; } = new GoogleApiAvailability();
 
-        public int IsGooglePlayServicesAvailable(Context context) => ConnectionResult.ServiceMissing;
+        public int IsGooglePlayServicesAvailable(Context context) => ConnectionResult.Success;
     }
 
     public partial class ConnectionResult : Java.Lang.Object
@@ -38,20 +38,26 @@ namespace Android.Gms.Tasks
     }
 
     /// <summary>
-    /// A call that has already failed; each listener added is told at once.
+    /// A call that has already ended, with its result or its failure; each listener added is told at once.
     /// </summary>
     internal sealed class CompletedTask : Task
     {
         private readonly Java.Lang.Exception exception;
+        private readonly Java.Lang.Object result;
 
         public CompletedTask(Java.Lang.Exception exception)
         {
             this.exception = exception;
         }
 
-        public override bool IsSuccessful => false;
+        public CompletedTask(Java.Lang.Object result)
+        {
+            this.result = result;
+        }
 
-        public override Java.Lang.Object Result => throw exception;
+        public override bool IsSuccessful => exception == null;
+
+        public override Java.Lang.Object Result => exception == null ? result : throw exception;
 
         public override Java.Lang.Exception Exception => exception;
 

@@ -7,9 +7,10 @@ using Xunit;
 namespace TelviNix.Tests.Screens;
 
 /// <summary>
-/// Jobs of the push messages that reach the device (FirebaseReceiveMessagingService): a pushed order is
-/// kept and shown as a notification, which its dismiss action takes away (NotificationReceiver); a
-/// pickup request brings the home screen's live data up to date.
+/// Jobs of push notifications: signed in, the device registers with the notification hub whose settings
+/// the server hands out; of the push messages that reach the device (FirebaseReceiveMessagingService): a
+/// pushed order is kept and shown as a notification, which its dismiss action takes away
+/// (NotificationReceiver); a pickup request brings the home screen's live data up to date.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class PushNotificationTests(AndroidApp app, AppServer server) : IDisposable
@@ -20,6 +21,25 @@ public class PushNotificationTests(AndroidApp app, AppServer server) : IDisposab
     {
         Preferences.AuthenticationSession = null;
         Preferences.PushedOrder = null;
+        Preferences.SetSecretModeEnabledAsync(false).Wait();
+    }
+
+    [Fact]
+    public void SignedInTheDeviceIsRegisteredWithTheNotificationHub()
+    {
+        app.SignIn(server);
+        app.Menu("Settings");
+        for (var tap = 0; tap < 10; tap++)
+        {
+            app.Tap("settings_version");
+        }
+
+        app.LongPress();
+        app.Dialog("Show Push Notification Installation ID");
+
+        var installation = server.Api.Store.Installations.Single(i => i.InstallationId == Preferences.AzureNotificationHubInstallationId);
+        Assert.Contains($"dialog: Push Notification Installation ID: {installation.InstallationId} [", app.Screen);
+        Assert.Contains($"UserId:{server.Api.Store.Users.Single(u => u.UserName == "jo").Id}", installation.Tags);
     }
 
     [Fact]

@@ -80,6 +80,27 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             UpdateView();
+
+            await RegisterForPushNotifications();
+        }
+
+        /// <summary>
+        /// Once the databases have brought the notification hub's settings, the device registers with the hub
+        /// (again after the settings change), and its tags name the signed-in user.
+        /// </summary>
+        private async Task RegisterForPushNotifications()
+        {
+            if (appData.Get<bool>(AppDataKeys.PushNotificationsRegistered))
+            {
+                return;
+            }
+
+            var pushService = IoC.Resolve<IPushNotificationRegistrationService>();
+            await pushService.RegisterDevice(async () =>
+            {
+                appData.Set(AppDataKeys.PushNotificationsRegistered, true);
+                await pushService.RegisterTags(BasePushNotificationRegistrationService.BuildTag(KnownTagPrefixes.UserId, AuthenticationSession?.UserId.ToString()));
+            });
         }
 
         protected override async Task OnNetworkConnected()
