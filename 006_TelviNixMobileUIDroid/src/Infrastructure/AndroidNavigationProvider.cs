@@ -402,7 +402,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             await IoC.Resolve<SessionManager>().Logout();
             var activity = ActivityThread.CurrentActivity;
             Open((IAdapter)activity, MobileViews.Login, options, null, null);
-            foreach (var screen in ActivityThread.Activities.Where(a => a != activity))
+            foreach (var screen in ActivityThread.Activities)
             {
                 screen.Finish();
             }

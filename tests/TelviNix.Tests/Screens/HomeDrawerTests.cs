@@ -75,5 +75,9 @@ public class HomeDrawerTests(AndroidApp app) : IDisposable
 
         Assert.StartsWith("== LoginActivity", app.Screen);
         Assert.Null(Preferences.AuthenticationSession);
+
+        // No screen of the session stays under login: back leaves the app.
+        app.Back();
+        Assert.StartsWith("== (no screen)", app.Screen);
     }
 }
