@@ -203,6 +203,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectOwnerHolder, new MobileViewConfig(null, typeof(SelectOwnedByHolderActivity)) },
             { MobileViews.SelectOwnership, new MobileViewConfig(null, typeof(SelectOwnershipActivity)) },
             { MobileViews.SelectLocation, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
+            { MobileViews.SelectLocationOrHolder, new MobileViewConfig(null, typeof(SelectLocationActivity)) },
             { MobileViews.SelectProductCode, new MobileViewConfig(null, typeof(SelectProductCodeActivity)) },
             { MobileViews.SelectAssetProductCode, new MobileViewConfig(null, typeof(SelectAssetProductCodeActivity)) },
             { MobileViews.SecondarySelectAssetFamily, new MobileViewConfig(null, typeof(SecondarySelectAssetFamilyActivity)) },
@@ -311,9 +312,14 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             return typeof(AndroidNavigationProvider).Assembly.GetTypes().FirstOrDefault(t => t.BaseType == general) ?? general;
         }
 
+        /// <summary>
+        /// Hands on to the next screen: the one that handed on (the splash or login screen) closes, so
+        /// back does not return to it.
+        /// </summary>
         public void GoTo(IAdapter from, MobileViews to, IControllerOptions options = null, object data = null)
         {
             Open(from, to, options, data, null);
+            ActivityOf(from).Finish();
         }
 
         public void GoToSecondaryView(ISecondaryWorkflowAdapter from, MobileViews to, IControllerOptions options = null, object data = null)
@@ -397,7 +403,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             await IoC.Resolve<SessionManager>().Logout();
             var activity = ActivityThread.CurrentActivity;
             Open((IAdapter)activity, MobileViews.Login, options, null, null);
-            foreach (var screen in ActivityThread.Activities.Where(a => a != activity))
+            foreach (var screen in ActivityThread.Activities)
             {
                 screen.Finish();
             }

@@ -14,10 +14,10 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Jobs of a delivery, from the home screen through the real screens to what the server keeps: the driver
 /// delivers to a customer (scans the full cylinder shipped and the empty taken back first, as the seed's handoff
-/// sequence asks, chooses the trip's order, takes the customer's name and signature, prints the receipt on the
-/// Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the order first; a delivery
-/// signed later is signed with others at once and their receipts printed; a recent delivery is looked at again;
-/// recent payments are handed in.
+/// sequence asks, adds regulators by product, chooses the trip's order, takes the customer's name and signature,
+/// prints the receipt on the Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the
+/// order first; a delivery signed later is signed with others at once and their receipts printed; a recent delivery is
+/// looked at again; recent payments are handed in.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -32,11 +32,11 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     }
 
     /// <summary>
-    /// Signs in, chooses the truck and the Bluetooth printer in range (a Zebra) in the drawer and delivers A1 (with B2
-    /// taken back, when asked) on the trip's first order, up to the handover (where the seed's signature may be given
+    /// Signs in, chooses the truck and the Bluetooth printer in range (a Zebra) in the drawer and delivers A1 (with the
+    /// cylinders taken back) on the trip's first order, up to the handover (where the seed's signature may be given
     /// later, unless the test requires it).
     /// </summary>
-    private void DeliverToAcme(bool takeBack, FeatureTristateOptions? signature = null)
+    private void DeliverToAcme(string[] takeBack, FeatureTristateOptions? signature = null, bool addRegulators = false)
     {
         if (signature.HasValue)
         {
@@ -55,13 +55,26 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Back();
         Assert.True(app.TapAction("Deliver"));
         app.Scan("A1");
-        if (takeBack)
+        if (takeBack.Length > 0)
         {
             app.Tap("delivery_scan_return");
-            app.Scan("B2");
+        }
+
+        foreach (var tag in takeBack)
+        {
+            app.Scan(tag);
         }
 
         app.Menu("Done");
+        if (addRegulators)
+        {
+            app.Tap("delivery_list_add_product");
+            app.Tap("searchable_list_items", 2);
+            app.Menu("Next");
+            app.Type("quantity_value", "3");
+            app.Menu("Done");
+        }
+
         app.Tap("bottom_action_bar_right");
         app.Tap("select_order_orders", 1);
         app.Tap("bottom_action_bar_right");
@@ -96,11 +109,13 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Wait();
     }
 
+    /// <summary>ZZ7, which the server does not know, is taken back too: it is a new cylinder on the truck, and the record is sent once.</summary>
     [Fact]
     public void AScanAssetsFirstDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
     {
         server.Api.Store.DeviceConfig.AllowEmailingDeliveryReceiptCopies = true;
-        DeliverToAcme(takeBack: true, FeatureTristateOptions.Required);
+        DeliverToAcme(["B2", "ZZ7"], FeatureTristateOptions.Required, addRegulators: true);
+        Assert.Contains("[delivery_confirm_ship] Ship: 4", app.Screen);
         app.Type("delivery_confirm_signers_name", "Ann Smith");
         Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
         Sign("delivery_confirm_signers_name", "Ann Smith");
@@ -110,15 +125,33 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Type("publish_receipt_additional_email", "ann@acme.example");
         app.Tap("bottom_action_bar_right");
         Sync();
+        Sync();
 
         var delivery = Assert.Single(server.Api.Received<Delivery>());
         Assert.Equal((40, "ORD500", 2), (delivery.Customer.TId, delivery.OrderNumberScannable.Value, delivery.Truck.TId));
-        Assert.Equal(["A1 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+        Assert.Equal(["A1 Delivered", "B2 Returned", "ZZ7 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+        var regulators = Assert.Single(delivery.HardGoods);
+        Assert.Equal(("REG", 3m), (regulators.ProductCode.MId, regulators.Quantity));
         Assert.Equal("Ann Smith", delivery.Signature.SignersName);
         Assert.NotEmpty(delivery.Signature.Image);
         Assert.Equal("ann@acme.example", delivery.ReceiptEmailAddress);
         Assert.Contains("A1      OX20", delivery.FormattedPrintContent);
         Assert.Equal(40, server.Api.Store.Assets.Single(a => a.TrackNum == "A1").HolderId);
+        Assert.Equal([2, 2], server.Api.Store.Assets.Where(a => a.TrackNum is "B2" or "ZZ7").Select(a => a.LocationId));
+    }
+
+    /// <summary>The customer is gone from the server before the sync: it refuses the delivery, and keeps nothing of it.</summary>
+    [Fact]
+    public void ADeliveryTheServerRefusesChangesNothingThere()
+    {
+        DeliverToAcme(["B2"]);
+        Sign("delivery_confirm_signers_name", "Ann Smith");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        server.Api.Store.Holders.RemoveAll(h => h.Id == 40);
+        Sync();
+
+        Assert.Empty(server.Api.Received<Delivery>());
     }
 
     [Fact]
@@ -151,7 +184,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     [Fact]
     public void ADeliverySignedLaterIsSignedWithTheOthersAndOnlyThenReachesTheServer()
     {
-        DeliverToAcme(takeBack: false);
+        DeliverToAcme([]);
         app.Tap("delivery_confirm_sign_later");
         app.Tap("bottom_action_bar_right");
         Assert.Contains($"[publish_receipt_print] {LocalizableStrings.PrintReceiptButton} (disabled)", app.Screen);
@@ -178,7 +211,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     [Fact]
     public void ARecentDeliveryIsLookedAtAgain()
     {
-        DeliverToAcme(takeBack: true);
+        DeliverToAcme(["B2"]);
         Sign("delivery_confirm_signers_name", "Ann Smith");
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
