@@ -109,7 +109,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Wait();
     }
 
-    /// <summary>ZZ7, which the server does not know, is taken back too: it is a new cylinder on the truck, and the record is sent once.</summary>
+    /// <summary>ZZ7, which the server does not know, is taken back too: its receipt lists it (with no product code), it is a new cylinder on the truck, and the record is sent once.</summary>
     [Fact]
     public void AScanAssetsFirstDeliveryReachesTheServerAndLeavesTheCylinderWithTheCustomer()
     {
@@ -121,7 +121,7 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Sign("delivery_confirm_signers_name", "Ann Smith");
         app.Tap("bottom_action_bar_right");
         var receipt = Print("publish_receipt_print");
-        Assert.All(new[] { "Acme Welding", "A1      OX20", "B2      OX20", "Signer name: Ann Smith" }, text => Assert.Contains(text, receipt));
+        Assert.All(new[] { "Acme Welding", "A1      OX20", "B2      OX20", "ZZ7", "Signer name: Ann Smith" }, text => Assert.Contains(text, receipt));
         app.Type("publish_receipt_additional_email", "ann@acme.example");
         app.Tap("bottom_action_bar_right");
         Sync();

@@ -439,9 +439,9 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 				// code name.
 				return asset is BulkTankEntry bulkTankEntry && bulkTankEntry.ItemNumberForBulkFills.HasValue()
 					? bulkTankEntry.ItemNumberForBulkFills
-					: asset.ProductCode.Name;
+					: asset.ProductCode?.Name;
 			case TemplateTagTypes.AssetProductCodeShortDesc:
-				return asset.ProductCode.ShortDescription;
+				return asset.ProductCode?.ShortDescription;
 			case TemplateTagTypes.AssetLotNumber:
 				// Only shipped not-scanned entries look up lots. With no lots found, the tag falls
 				// through to the action-level value.
