@@ -1016,6 +1016,7 @@ namespace TelviNix.Mobile.Localization {
         public static string ViewTitleScanTrip => ResourceManager.GetString("ViewTitleScanTrip", resourceCulture);
         public static string ViewTitleScanTruck => ResourceManager.GetString("ViewTitleScanTruck", resourceCulture);
         public static string ViewTitleSelectAuditType => ResourceManager.GetString("ViewTitleSelectAuditType", resourceCulture);
+        public static string ViewTitlePaymentDetails => ResourceManager.GetString("ViewTitlePaymentDetails", resourceCulture);
         public static string ViewTitleSelectCurrency => ResourceManager.GetString("ViewTitleSelectCurrency", resourceCulture);
         public static string ViewTitleSelectDepartment => ResourceManager.GetString("ViewTitleSelectDepartment", resourceCulture);
         public static string ViewTitleSelectExisting => ResourceManager.GetString("ViewTitleSelectExisting", resourceCulture);

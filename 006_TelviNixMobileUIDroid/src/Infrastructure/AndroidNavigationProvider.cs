@@ -76,6 +76,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.ChooseTransferOrReturn, new MobileViewConfig(ShowFragment<ChooseTransferOrReturnFragment>, null) },
             { MobileViews.OrderNotes, new MobileViewConfig(ShowFragment<OrderNotesFragment>, null) },
             { MobileViews.ViewNotes, new MobileViewConfig(ShowFragment<ViewNotesFragment>, null) },
+            { MobileViews.EnterPayments, new MobileViewConfig(null, typeof(EnterPaymentsActivity)) },
+            { MobileViews.EnterPaymentDetails, new MobileViewConfig(null, typeof(EnterPaymentDetailsActivity)) },
 
             // B. Trucks, trips, branch transfers and inventory
             { MobileViews.LoadTruckReviewItems, new MobileViewConfig(null, typeof(LoadTruckReviewItemsActivity)) },

@@ -17,7 +17,7 @@ namespace TelviNix.Tests.Screens;
 /// sequence asks, adds regulators by product, chooses the trip's order, takes the customer's name and signature,
 /// prints the receipt on the Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the
 /// order first; a delivery signed later is signed with others at once and their receipts printed; a recent delivery is
-/// looked at again; recent payments are handed in.
+/// looked at again; payments taken with a delivery are handed in.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -33,10 +33,10 @@ public class DeliveryTests(AndroidApp app) : IDisposable
 
     /// <summary>
     /// Signs in, chooses the truck and the Bluetooth printer in range (a Zebra) in the drawer and delivers A1 (with the
-    /// cylinders taken back) on the trip's first order, up to the handover (where the seed's signature may be given
-    /// later, unless the test requires it).
+    /// cylinders taken back) on the trip's first order, takes the payments (none by default), up to the handover (where the
+    /// seed's signature may be given later, unless the test requires it).
     /// </summary>
-    private void DeliverToAcme(string[] takeBack, FeatureTristateOptions? signature = null, bool addRegulators = false)
+    private void DeliverToAcme(string[] takeBack, FeatureTristateOptions? signature = null, bool addRegulators = false, Action takePayments = null)
     {
         if (signature.HasValue)
         {
@@ -78,6 +78,24 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
         app.Tap("select_order_orders", 1);
         app.Tap("bottom_action_bar_right");
+        takePayments?.Invoke();
+        app.Tap("bottom_action_bar_right");
+    }
+
+    /// <summary>Adds a payment of the method (row 1 cash, 2 check) and amount; Done stays disabled on a zero amount.</summary>
+    private void AddPayment(int method, string amount, string checkNumber = null, string notes = null)
+    {
+        app.Tap("enter_payments_add");
+        app.Tap("payment_details_method");
+        app.Tap("searchable_list_items", method);
+        app.Type("unit_price_value", amount);
+        if (checkNumber != null)
+        {
+            app.Type("payment_details_check_number", checkNumber);
+            app.Type("payment_details_notes", notes);
+        }
+
+        app.Menu("Done");
     }
 
     /// <summary>Signs in; the app opens its camera scan screen on a delivery's empty list (no hardware scanner preferred).</summary>
@@ -158,6 +176,8 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     public void APaperlessDeliveryGoesOutFromTheLocationChosenInTheUserSettings()
     {
         server.Api.Store.DeviceConfig.IsPaperlessDeliveryFeatureEnabled = true;
+        // Without payments collected the payments step is passed by.
+        server.Api.Store.DeviceConfig.CollectPaymentsOnTaMobile7 = false;
         SignIn();
         app.Menu("User settings");
         app.Tap("user_settings_inventory_location");
@@ -229,29 +249,52 @@ public class DeliveryTests(AndroidApp app) : IDisposable
     }
 
     /// <summary>
-    /// No screen enters a payment on a delivery (IEnterPaymentsAdapter has no controller), so the payment is put
-    /// in the device's cache of completed payments, as a delivery with a payment leaves it.
+    /// A cash payment and a check (with its number and a note) are taken with the delivery, a third (first with a zero
+    /// amount, which Done refuses) is deleted and the cash one edited: the receipt and the delivery's record carry them,
+    /// and Recent Payments hands them in with their totals by method.
     /// </summary>
     [Fact]
-    public void RecentPaymentsAreHandedInWithTheirTotals()
+    public void PaymentsTakenWithADeliveryReachItsRecordAndAreHandedInWithTheirTotals()
     {
-        SignIn();
-        var preferences = IoC.Resolve<IPreferencesManager>();
-        IoC.Resolve<CompletedPaymentsCache>().Add(new CompletedPayment
+        DeliverToAcme([], takePayments: () =>
         {
-            PaymentMethod = PaymentMethod.Cash, MonetaryAmount = new MonetaryAmount { Value = 25m }, OrderNumber = "ORD500", HolderName = "Acme",
-            UserId = preferences.AuthenticationSession.UserId, BaseServerUrl = preferences.ServerConfig.BaseUrl, Finished = DateTime.UtcNow,
+            AddPayment(1, "25");
+            AddPayment(2, "40", "1042", "For May");
+            AddPayment(1, "0");
+            Assert.Contains("menu: [Done (disabled)]", app.Screen);
+            app.Type("unit_price_value", "5");
+            app.Menu("Done");
+            app.Tap("enter_payments_list", 3);
+            app.Tap("context_menu_delete");
+            app.Tap("enter_payments_list", 1);
+            app.Tap("context_menu_other");
+            app.Type("unit_price_value", "30");
+            app.Menu("Done");
         });
+        Sign("delivery_confirm_signers_name", "Ann Smith");
+        app.Tap("bottom_action_bar_right");
+        var receipt = Print("publish_receipt_print");
+        Assert.All(new[] { "Cash  $30.00", "Check $40.00    1042" }, text => Assert.Contains(text, receipt));
+        Assert.DoesNotContain("$5.00", receipt);
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var payments = Assert.Single(server.Api.Received<Delivery>()).RecordPayments;
+        Assert.Equal(new (PaymentTypes, decimal, string, string, string)[] { (PaymentTypes.Cash, 30, "USD", null, null), (PaymentTypes.Check, 40, "USD", "1042", "For May") },
+            payments.Select(p => (p.PaymentType, p.Amount, p.Currency, p.CheckNumber, p.PaymentNotes)));
 
         Assert.True(app.TapAction("Recent Payments"));
         app.Tap("select_list_items", 1);
+        app.Tap("select_list_items", 2);
         app.Tap("bottom_action_bar_right");
-        Assert.Contains("[payment_totals_cash_total] Cash total: 25.00", app.Screen);
+        Assert.Contains("[payment_totals_cash_total] Cash total: $30.00", app.Screen);
+        Assert.Contains("[payment_totals_check_total] Check total: $40.00", app.Screen);
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
         Sync();
 
-        Assert.Equal(25, Assert.Single(server.Api.Received<CreateRecentPaymentsRecord>()).CashTotal);
+        var handedIn = Assert.Single(server.Api.Received<CreateRecentPaymentsRecord>());
+        Assert.Equal((30m, 40m), (handedIn.CashTotal, handedIn.CheckTotal));
         Assert.Empty(IoC.Resolve<CompletedPaymentsCache>().Load());
     }
 }

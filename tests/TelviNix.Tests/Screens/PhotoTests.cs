@@ -43,6 +43,7 @@ public class PhotoTests(AndroidApp app) : IDisposable
         app.Tap("select_order_orders", 1);
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
         Assert.True(app.Tap("bottom_action_bar_right"));
         app.Tap("home_sync_button");
         app.Wait();

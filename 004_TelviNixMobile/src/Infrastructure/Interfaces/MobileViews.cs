@@ -208,5 +208,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The order creation's step of choosing the customer or the branch location the order goes to
         // (SelectLocationOrHolderController).
         SelectLocationOrHolder,
+
+        // A delivery's payments step (EnterPaymentsController) and the modal of one payment
+        // (EnterPaymentDetailsController).
+        EnterPayments,
+        EnterPaymentDetails,
     }
 }

@@ -349,6 +349,12 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     }
 
     /// <summary>
+    /// The payments step is taken only where the device config collects payments.
+    /// </summary>
+    public override bool CanNavigateTo(WorkflowStep step) =>
+        (!ViewOrReferenceViewIs(step, MobileViews.EnterPayments) || DeviceConfig.CollectPaymentsOnTaMobile7) && base.CanNavigateTo(step);
+
+    /// <summary>
     /// Unit prices the driver changed, applied over the trip prices.
     /// </summary>
     public List<LineItemPriceOverride> LineItemPriceOverrides
