@@ -219,7 +219,8 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
         Sign("unsigned_records_signers_name", "Bob Jones");
         app.Tap("bottom_action_bar_right");
-        Assert.Contains("A1      OX20", Print("print_receipts_print"));
+        var receipt = Print("print_receipts_print");
+        Assert.All(new[] { "A1      OX20", "Signer name: Bob Jones" }, text => Assert.Contains(text, receipt));
         app.Tap("bottom_action_bar_right");
         Sync();
 

@@ -125,8 +125,6 @@ namespace TelviNix.Mobile.UI.Actions
                     // SignLater is cleared before release so each delivery is sent as signed by
                     // this shared signature.
                     d.SignLater = false;
-                    d.SignatureData = SignatureData;
-                    d.SignersName = SignersName;
                     await d.ReleaseDeferred(authenticationSession, serverConfiguration, false);
                 });
         }

@@ -8,7 +8,7 @@ namespace TelviNix.Mobile.UI.Controllers;
 /// <summary>
 /// The customer signs the chosen unsigned deliveries at once: the signer's name and the signature
 /// (which the signature screen keeps on the action), or the deliveries go without a signature. The
-/// deliveries take them when the action completes.
+/// deliveries take them on Next, so the receipts printed after this step carry the signer.
 /// </summary>
 public class ConfirmUnsignedRecordsController : BaseActionController<IConfirmUnsignedRecordsAdapter, SignMultipleRecordsAction, ConfirmUnsignedRecordsController>
 {
@@ -46,6 +46,15 @@ public class ConfirmUnsignedRecordsController : BaseActionController<IConfirmUns
     {
         await base.RefreshAsync();
         Validate();
+    }
+
+    protected override void BeforeNext()
+    {
+        foreach (var delivery in Action.SelectedDeliveries.OfType<DeliveryAction>())
+        {
+            delivery.SignatureData = Action.SignatureData;
+            delivery.SignersName = Action.SignersName;
+        }
     }
 
     private void Validate()
