@@ -67,6 +67,9 @@ public sealed class Store
     public List<OrderItemOwnerFlagTable> OrderItemOwnerFlags { get; set; } = new();
     public List<CustomAssetInfoTypeTable> CustomAssetInfoTypes { get; set; } = new();
     public List<SubActionCustomAssetInfoTypesTable> SubActionCustomAssetInfoTypes { get; set; } = new();
+    public List<SubActionTable> SubActions { get; set; } = new();
+    public List<SubActionGroupTable> SubActionGroups { get; set; } = new();
+    public List<CustomAssetInfoTypeSubActionsTable> CustomAssetInfoTypeSubActions { get; set; } = new();
     public List<CustomAssetInfoOptionTable> CustomAssetInfoOptions { get; set; } = new();
     public List<ActionToCustomAssetInfoOptionsTable> ActionToCustomAssetInfoOptions { get; set; } = new();
     public List<CustomInfoTypeTable> CustomInfoTypes { get; set; } = new();

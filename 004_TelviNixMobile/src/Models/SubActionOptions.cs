@@ -115,10 +115,10 @@ namespace TelviNix.Mobile.Models
         public string ChildOptionSelectionDetails => GetChildOptionGroupDetails();
         /// <summary>
         /// Reads the global current action, so the value changes as selections change and is not
-        /// stored.
+        /// stored. Sub-actions are compared by id, as the selections may be other copies of them.
         /// </summary>
         [JsonIgnore]
-        public bool IsSelected => SubActions.Any(AppData.CurrentAction.SelectedSubActions.Contains);
+        public bool IsSelected => AppData.CurrentAction.SelectedSubActions.IncludesOption(this);
         /// <summary>
         /// A group stands for all its children's sub actions; a single option stands for its own.
         /// </summary>

@@ -139,6 +139,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.MaintenanceEnterCustomAssetInfo, new MobileViewConfig(null, typeof(MaintenanceEnterCustomAssetInfoActivity)) },
             { MobileViews.MaintenanceWorkOrderEnterQuantity, new MobileViewConfig(null, typeof(MaintenanceWorkOrderEnterQuantityActivity)) },
             { MobileViews.MaintenanceEnterOrderInfo, new MobileViewConfig(null, typeof(MaintenanceEnterOrderInfoActivity)) },
+            { MobileViews.SelectSubActions, new MobileViewConfig(null, typeof(SelectSubActionsActivity)) },
+            { MobileViews.EditSubActionGroup, new MobileViewConfig(null, typeof(EditSubActionGroupActivity)) },
             { MobileViews.ReviewWorkOrderPriorities, new MobileViewConfig(null, typeof(ReviewWorkOrderPrioritiesActivity)) },
             { MobileViews.EnterServiceItemDetails, new MobileViewConfig(null, typeof(EnterServiceItemDetailsActivity)) },
             { MobileViews.EditAuditHolders, new MobileViewConfig(null, typeof(EditAuditHoldersActivity)) },

@@ -75,6 +75,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Next();
         ScanAssets("A1", "C3");
         Next();
+        Next();
         Assert.Contains("Acme Welding", app.Screen);
         Next();
         Sync();
@@ -83,6 +84,65 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Equal(40, record.Customer.TId);
         Assert.Equal(["A1", "C3"], record.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.All(new[] { Asset("A1"), Asset("C3") }, a => Assert.Equal(40, a.HolderId));
+    }
+
+    [Fact]
+    public void MaintenanceInHouseRecordsTheSubActionsChosenAfterTheCylinders()
+    {
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        ScanAssets("A1", "C3");
+        Next();
+        Choose("sub_actions_list", "Repaint");
+        Choose("sub_actions_list", "Requalification | Grouped sub action count detail: 0, 2");
+        Choose("sub_action_group_list", "Hydrostatic test");
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("1. Requalification | Grouped sub action count detail: 1, 2 (checked)", app.Screen);
+        // Another cylinder: the sub-actions chosen for the first two are cleared, to be chosen again.
+        Assert.True(app.Tap("bottom_action_bar_left"), app.Screen);
+        ScanAssets("E5");
+        Next();
+        Assert.DoesNotContain("(checked)", app.Screen);
+        Choose("sub_actions_list", "Valve check");
+        Choose("sub_actions_list", "Requalification | Grouped sub action count detail: 0, 2");
+        Choose("sub_action_group_list", "Hydrostatic test");
+        Choose("sub_action_group_list", "Visual inspection");
+        Assert.True(app.Menu("Done"), app.Screen);
+        Next();
+        Assert.Contains("3. Maintenance sub actions | 3", app.Screen);
+        Assert.Contains("6. Visual inspection", app.Screen);
+        Next();
+        Sync();
+
+        var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
+        Assert.Equal(["A1", "C3", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal([41, 43, 44], record.SubActions.Select(s => s.TId).Order());
+    }
+
+    [Fact]
+    public void ASubActionThatEveryCylinderIsFlaggedForStartsChosenAndOneThatSomeAreIsWarnedAbout()
+    {
+        server.Api.Store.DeviceConfig.EnableAssetLookupOnTAMobile7 = true;
+        SignIn();
+        Assert.True(app.TapAction("Maintenance"));
+        // G7 is due for requalification, which calls for the hydrostatic test.
+        ScanAssets("G7");
+        Next();
+        Assert.Contains("1. Requalification | Grouped sub action count detail: 1, 2 (checked)", app.Screen);
+        Assert.True(app.Tap("bottom_action_bar_left"), app.Screen);
+        ScanAssets("A1");
+        Next();
+        Assert.Contains("[sub_actions_warning] Flagged for maintenance note Hydrostatic test", app.Screen);
+        Assert.Contains("1. Requalification | Grouped sub action count detail: 0, 2 | Child actions flagged but not selected 1: 2", app.Screen);
+        Choose("sub_actions_list", "Requalification | Grouped sub action count detail: 0, 2 | Child actions flagged but not selected 1: 2");
+        Choose("sub_action_group_list", "Hydrostatic test | Assets flagged for sub action note 1 2");
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.DoesNotContain("sub_actions_warning", app.Screen);
+        Next();
+        Next();
+        Sync();
+
+        Assert.Equal(43, Assert.Single(Assert.Single(server.Api.Received<CreateMaintenanceRecord>()).SubActions).TId);
     }
 
     [Fact]
@@ -292,6 +352,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Contains("menu: [Done (disabled)]", app.Screen);
         Assert.True(app.Type("text_box_value", "CGA 295"), app.Screen);
         Assert.True(app.Menu("Done"), app.Screen);
+        Next();
         Next();
         Next();
         Sync();

@@ -208,5 +208,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The order creation's step of choosing the customer or the branch location the order goes to
         // (SelectLocationOrHolderController).
         SelectLocationOrHolder,
+
+        // Standard maintenance's step of choosing the sub-actions done (SelectSubActionsController), and the
+        // modal that ticks a group's sub-actions (EditSubActionGroupController).
+        SelectSubActions,
+        EditSubActionGroup,
     }
 }

@@ -31,7 +31,7 @@ public class EditSubActionGroupController : BaseModalController<IEditSubActionGr
         Adapter.Done = Adapter.CancelAndDismiss;
     }
 
-    private static void OptionSelectionChanged( SubActionOption subActionOption )
+    internal static void OptionSelectionChanged( SubActionOption subActionOption )
     {
         var action = AppData.CurrentAction;
         if( ShouldDeselect( subActionOption ) )
