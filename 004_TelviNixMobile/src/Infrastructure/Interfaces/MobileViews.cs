@@ -213,5 +213,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // (EnterPaymentDetailsController).
         EnterPayments,
         EnterPaymentDetails,
+
+        // Standard maintenance's step of choosing the sub-actions done (SelectSubActionsController), and the
+        // modal that ticks a group's sub-actions (EditSubActionGroupController).
+        SelectSubActions,
+        EditSubActionGroup,
     }
 }
