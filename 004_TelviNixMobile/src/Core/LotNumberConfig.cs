@@ -62,9 +62,9 @@ public class LotNumberConfig
                 }
                 else if (vendorReceiveAction.Assets.HasItems())
                 {
-                    // Each distinct product id is checked, and the loop stops at the first product
-                    // that requires a lot number.
-                    foreach (var product in vendorReceiveAction.Assets.Select(a => a.ProductCode).DistinctBy(p => p.Id))
+                    // Each distinct product id is checked (an unknown asset has no product code yet),
+                    // and the loop stops at the first product that requires a lot number.
+                    foreach (var product in vendorReceiveAction.Assets.Select(a => a.ProductCode).DistinctBy(p => p?.Id))
                     {
                         found = IsRequiredByConfig(product, deviceConfig);
                         if (found)

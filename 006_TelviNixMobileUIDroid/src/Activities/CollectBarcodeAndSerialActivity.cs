@@ -56,4 +56,30 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             set => Component.WarningMessage = value;
         }
     }
+
+    /// <summary>
+    /// The barcode and serial number of an asset that is not known yet (SecondaryCollectBarcodeAndSerial, the view of
+    /// CollectUnknownAssetInfo).
+    /// </summary>
+    [Activity]
+    public class SecondaryCollectBarcodeAndSerialActivity : BaseSecondaryWorkflowActivity, ISecondaryCollectBarcodeAndSerialAdapter
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.collect_barcode_and_serial);
+            FindViewById(Resource.Id.bottomActionBar).SetVisibility(false);
+            SecondaryCollectBarcodeAndSerialController.Create(this);
+        }
+
+        private CollectBarcodeAndSerialComponent Component => FindViewById<CollectBarcodeAndSerialComponent>(Resource.Id.collect_barcode_and_serial);
+
+        public ICollectBarcodeAndSerialComponentAdapter CollectBarcodeAndSerialComponent => Component;
+
+        public string WarningMessage
+        {
+            get => Component.WarningMessage;
+            set => Component.WarningMessage = value;
+        }
+    }
 }

@@ -110,6 +110,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.VendorReceiveConfirmation, new MobileViewConfig(null, typeof(VendorReceiveConfirmationActivity)) },
             { MobileViews.VendorReceiveEnterAssetsOnline, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsOnlineActivity)) },
             { MobileViews.VendorReceiveEnterAssetsAndGenerateProductCode, new MobileViewConfig(null, typeof(VendorReceiveEnterAssetsAndGenerateProductCodeActivity)) },
+            { MobileViews.VendorReceiveEnterDetails, new MobileViewConfig(null, typeof(VendorReceiveEnterDetailsActivity)) },
+            { MobileViews.SecondaryCollectBarcodeAndSerial, new MobileViewConfig(null, typeof(SecondaryCollectBarcodeAndSerialActivity)) },
             { MobileViews.IdentifyLot, new MobileViewConfig(null, typeof(IdentifyLotActivity)) },
             { MobileViews.PrintLotLabels, new MobileViewConfig(null, typeof(PrintLotLabelsActivity)) },
             { MobileViews.SelectLotLabelReprintReason, new MobileViewConfig(null, typeof(SelectLotLabelReprintReasonActivity)) },

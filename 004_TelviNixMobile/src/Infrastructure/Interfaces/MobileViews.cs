@@ -208,5 +208,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The order creation's step of choosing the customer or the branch location the order goes to
         // (SelectLocationOrHolderController).
         SelectLocationOrHolder,
+
+        // The vendor receipt's details step (VendorReceiveEnterDetailsController), and the barcode and serial number
+        // of an unknown asset that CollectUnknownAssetInfo collects (SecondaryCollectBarcodeAndSerialController).
+        VendorReceiveEnterDetails,
+        SecondaryCollectBarcodeAndSerial,
     }
 }
