@@ -218,5 +218,9 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // modal that ticks a group's sub-actions (EditSubActionGroupController).
         SelectSubActions,
         EditSubActionGroup,
+        // The vendor receipt's details step (VendorReceiveEnterDetailsController), and the barcode and serial number
+        // of an unknown asset that CollectUnknownAssetInfo collects (SecondaryCollectBarcodeAndSerialController).
+        VendorReceiveEnterDetails,
+        SecondaryCollectBarcodeAndSerial,
     }
 }
