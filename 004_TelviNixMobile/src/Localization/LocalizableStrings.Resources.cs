@@ -161,6 +161,7 @@ namespace TelviNix.Mobile.Localization {
         public static string ButtonPastDay => ResourceManager.GetString("ButtonPastDay", resourceCulture);
         public static string ButtonRemoveWorkOrder => ResourceManager.GetString("ButtonRemoveWorkOrder", resourceCulture);
         public static string ButtonReturn => ResourceManager.GetString("ButtonReturn", resourceCulture);
+        public static string ButtonReturnAll => ResourceManager.GetString("ButtonReturnAll", resourceCulture);
         public static string EnterMultipleBarcodesInstructions => ResourceManager.GetString("EnterMultipleBarcodesInstructions", resourceCulture);
         public static string EnterSignersNameFirst => ResourceManager.GetString("EnterSignersNameFirst", resourceCulture);
         public static string EnterVolumeForAsset => ResourceManager.GetString("EnterVolumeForAsset", resourceCulture);
@@ -290,9 +291,11 @@ namespace TelviNix.Mobile.Localization {
         public static string LabelOwnedByHolder => ResourceManager.GetString("LabelOwnedByHolder", resourceCulture);
         public static string LabelOwnership => ResourceManager.GetString("LabelOwnership", resourceCulture);
         public static string LabelPaymentMethod => ResourceManager.GetString("LabelPaymentMethod", resourceCulture);
+        public static string LabelPlannedDeliveryDate => ResourceManager.GetString("LabelPlannedDeliveryDate", resourceCulture);
         public static string LabelPressure => ResourceManager.GetString("LabelPressure", resourceCulture);
         public static string LabelPrint => ResourceManager.GetString("LabelPrint", resourceCulture);
         public static string LabelPrinter => ResourceManager.GetString("LabelPrinter", resourceCulture);
+        public static string LabelPriority => ResourceManager.GetString("LabelPriority", resourceCulture);
         public static string LabelProduct => ResourceManager.GetString("LabelProduct", resourceCulture);
         public static string LabelProductCode => ResourceManager.GetString("LabelProductCode", resourceCulture);
         public static string LabelProductCodeDescription => ResourceManager.GetString("LabelProductCodeDescription", resourceCulture);
@@ -303,6 +306,7 @@ namespace TelviNix.Mobile.Localization {
         public static string LabelReclassifyingAssets => ResourceManager.GetString("LabelReclassifyingAssets", resourceCulture);
         public static string LabelReprint => ResourceManager.GetString("LabelReprint", resourceCulture);
         public static string LabelReprintReasonDetails => ResourceManager.GetString("LabelReprintReasonDetails", resourceCulture);
+        public static string LabelRequestedDeliverByDate => ResourceManager.GetString("LabelRequestedDeliverByDate", resourceCulture);
         public static string LabelResolutionCode => ResourceManager.GetString("LabelResolutionCode", resourceCulture);
         public static string LabelRoute => ResourceManager.GetString("LabelRoute", resourceCulture);
         public static string LabelScan => ResourceManager.GetString("LabelScan", resourceCulture);
@@ -627,6 +631,7 @@ namespace TelviNix.Mobile.Localization {
         public static string PrintingInProgressX0X1Title => ResourceManager.GetString("PrintingInProgressX0X1Title", resourceCulture);
         public static string PriorityHigh => ResourceManager.GetString("PriorityHigh", resourceCulture);
         public static string PriorityLow => ResourceManager.GetString("PriorityLow", resourceCulture);
+        public static string PriorityNormal => ResourceManager.GetString("PriorityNormal", resourceCulture);
         public static string PriorityUrgent => ResourceManager.GetString("PriorityUrgent", resourceCulture);
         public static string ProcessingTruckInventoryMessage => ResourceManager.GetString("ProcessingTruckInventoryMessage", resourceCulture);
         public static string ProcessingTruckInventoryTitle => ResourceManager.GetString("ProcessingTruckInventoryTitle", resourceCulture);

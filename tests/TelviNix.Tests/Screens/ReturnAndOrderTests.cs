@@ -1,5 +1,6 @@
 using TelviNix.Mobile;
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.Localization;
 using TelviNix.RestApi.Interface.Assets;
 using TelviNix.RestApi.Interface.Models;
 using TelviNix.Tests.Support;
@@ -73,8 +74,9 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
     }
 
     /// <summary>
-    /// A delivery order goes to a customer, a branch transfer order to another branch: one list offers the branch
-    /// locations, then the customers.
+    /// A delivery order goes to a customer with its items: cylinders shipped by the camera scan (the unknown ZZ9 refused)
+    /// and keyed in, one taken back, regulators added by product; Save waits for the purchase order number that the seed
+    /// requires. A branch transfer order goes to another branch with the cylinder the device's scanner reads on its items.
     /// </summary>
     [Fact]
     public void OrdersAreCreatedForACustomerAndForAnotherBranch()
@@ -83,18 +85,89 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         Assert.True(app.TapAction("Create Order"));
         app.Tap("select_list_items", 1);
         app.Tap("bottom_action_bar_right");
-        app.Tap("searchable_list_items", 3);
+        app.Tap("create_order_items_scan");
+        app.Scan("A1");
+        app.Scan("ZZ9");
+        Assert.Contains("[create_order_scan_error] " + LocalizableStrings.AssetLookupAssetNotFoundMessage, app.Screen);
+        app.Tap("create_order_scan_return");
+        app.Scan("B2");
+        app.Menu("Done");
+        app.Tap("create_order_items_key_in");
+        app.Type("create_order_manual_identifier", "J10");
+        app.Tap("create_order_manual_ship");
+        app.Menu("Done");
+        app.Tap("create_order_items_add_product");
+        app.Type("searchable_list_search", "REG");
+        app.Wait();
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Next");
+        app.Type("quantity_value", "2");
+        app.Menu("Done");
         app.Tap("bottom_action_bar_right");
+        app.Tap("create_order_details_destination");
+        app.Tap("searchable_list_items", 1);
+        app.Type("create_order_details_notes", "Back door");
+        Assert.Contains("[bottom_action_bar_right] Save (disabled)", app.Screen);
+        app.Type("create_order_details_purchase_order", "PO-1234");
+        app.Tap("bottom_action_bar_right");
+        IoC.Resolve<IPreferencesManager>().PreferredScanMethod = PreferredScanMethods.Hardware;
         Assert.True(app.TapAction("Create Order"));
         app.Tap("select_list_items", 2);
         app.Tap("bottom_action_bar_right");
-        app.Tap("searchable_list_items", 2);
+        app.Scan("C3");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("create_order_details_destination");
+        app.Tap("searchable_list_items", 1);
+        Assert.Contains("[create_order_details_warning] " + LocalizableStrings.InvalidLocationErrorMessage, app.Screen);
+        app.Tap("create_order_details_destination");
+        app.Type("searchable_list_search", "North");
+        app.Wait();
+        app.Type("create_order_details_purchase_order", "PO-7");
         app.Tap("bottom_action_bar_right");
         Sync();
 
         var orders = server.Api.Received<NewPendingOrder>();
-        Assert.Equal(40, orders.Single(o => o.OrderType == PendingOrderType.Delivery).Customer.TId);
+        var delivery = orders.Single(o => o.OrderType == PendingOrderType.Delivery);
+        Assert.Equal((40, "PO-1234", "Back door"), (delivery.Customer.TId, delivery.PurchaseOrderNumber, delivery.OrderCommentsForDriver));
+        Assert.Equal([(3, 2, 1)], delivery.LineItems.Select(l => (l.ProductCode.TId, l.QuantityToDeliver, l.QuantityToReturn)));
+        Assert.Equal([(20, 2m)], delivery.HardGoods.Select(h => (h.ProductCode.TId, h.QuantityToDeliver)));
         var transfer = orders.Single(o => o.OrderType == PendingOrderType.Pickup);
         Assert.Equal((3, null), (transfer.DestinationLocation.TId, transfer.Customer));
+        Assert.Equal([(5, 1, 0)], transfer.LineItems.Select(l => (l.ProductCode.TId, l.QuantityToDeliver, l.QuantityToReturn)));
+    }
+
+    /// <summary>
+    /// Return all takes back what the customer holds (Acme's B2), and the order goes to that customer: a branch is no
+    /// customer, and another customer is taken only once the returns are removed, which leaves nothing to order.
+    /// </summary>
+    [Fact]
+    public void ReturnAllTakesBackWhatTheCustomerHoldsForThatCustomerOnly()
+    {
+        app.SignIn(server);
+        Assert.True(app.TapAction("Create Order"));
+        app.Tap("select_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("create_order_items_return_all");
+        app.Tap("searchable_list_items", 1);
+        Assert.Contains("1. OX20 | 0 | 1", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("create_order_details_destination");
+        app.Type("searchable_list_search", "North");
+        app.Wait();
+        Assert.Contains("[create_order_details_warning] " + LocalizableStrings.InvalidCustomerErrorMessage, app.Screen);
+        app.Tap("create_order_details_destination");
+        app.Tap("searchable_list_items", 2);
+        Assert.True(app.Dialog(LocalizableStrings.No));
+        Assert.Contains("[searchable_row_value] Acme Welding", app.Screen);
+        app.Tap("create_order_details_destination");
+        app.Tap("searchable_list_items", 2);
+        Assert.True(app.Dialog(LocalizableStrings.Yes));
+        app.Type("create_order_details_purchase_order", "PO-9");
+        Assert.Contains("[searchable_row_value] Bay Hospital", app.Screen);
+        Assert.Contains("[bottom_action_bar_right] Save (disabled)", app.Screen);
+        app.Tap("bottom_action_bar_left");
+        Assert.Contains("[create_order_items_list] (no rows)", app.Screen);
+        app.Tap("bottom_action_bar_left");
+        app.Tap("bottom_action_bar_left");
     }
 }
