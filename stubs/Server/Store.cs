@@ -93,6 +93,7 @@ public sealed class Store
     public List<FormSetRuleTable> FormSetRules { get; set; } = new();
     public List<FormSetSequenceTable> FormSetSequence { get; set; } = new();
     public List<FormFieldTable> FormFields { get; set; } = new();
+    public List<ElectronicGuideNumberTypesTable> ElectronicGuideNumberTypes { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)

@@ -45,6 +45,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectOrder, new MobileViewConfig(null, typeof(SelectOrderActivity)) },
             { MobileViews.DeliveryList, new MobileViewConfig(null, typeof(DeliveryListActivity)) },
             { MobileViews.DeliveryConfirm, new MobileViewConfig(null, typeof(DeliveryConfirmActivity)) },
+            { MobileViews.RequestGuideNumberForReturnedAssets, new MobileViewConfig(null, typeof(RequestGuideNumberForReturnedAssetsActivity)) },
+            { MobileViews.AwaitRequestedGuideNumberResponse, new MobileViewConfig(null, typeof(AwaitRequestedGuideNumberResponseActivity)) },
             { MobileViews.DeliveryScan, new MobileViewConfig(null, typeof(DeliveryScanActivity)) },
             { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
             { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },

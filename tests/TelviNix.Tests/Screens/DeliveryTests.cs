@@ -154,6 +154,32 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Empty(server.Api.Received<Delivery>());
     }
 
+    /// <summary>
+    /// With electronic guide numbers, a guide number is requested for the cylinders taken back (the one that A1's
+    /// shipment does not cover) and awaited before the handover; the driver adds a contingency number too.
+    /// </summary>
+    [Fact]
+    public void TheCylindersTakenBackGetAGuideNumberOnTheReceiptAndTheRecord()
+    {
+        server.Api.Store.DeviceConfig.IsUsingElectronicGuideNumbers = true;
+        DeliverToAcme(["B2", "ZZ7"]);
+        Assert.True(app.Tap("request_guide_number_button"));
+        var number = Assert.Single(server.Api.Store.GuideNumbers).Number;
+        Assert.Contains($"[await_guide_number_result] Return guide number: {number}", app.Screen);
+        app.Tap("await_guide_number_contingency");
+        app.Type("enter_text_value", "C-77");
+        app.Tap("enter_text_done");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        var receipt = Print("publish_receipt_print");
+        Assert.All(new[] { $"Return guide number: {number}", "Contingency number: C-77" }, text => Assert.Contains(text, receipt));
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var entries = Assert.Single(server.Api.Received<Delivery>()).DynamicFormEntries;
+        Assert.Equal([number, "C-77"], new[] { 5000027, 5000028 }.Select(id => entries.Single(e => e.FieldTId == id).Value.Text));
+    }
+
     [Fact]
     public void APaperlessDeliveryGoesOutFromTheLocationChosenInTheUserSettings()
     {

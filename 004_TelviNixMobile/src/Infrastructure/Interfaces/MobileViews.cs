@@ -208,5 +208,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The order creation's step of choosing the customer or the branch location the order goes to
         // (SelectLocationOrHolderController).
         SelectLocationOrHolder,
+
+        // The delivery's steps of requesting a guide number for its returned assets and waiting for it
+        // (RequestGuideNumberForReturnedAssetsController, AwaitRequestedGuideNumberResponseController).
+        RequestGuideNumberForReturnedAssets,
+        AwaitRequestedGuideNumberResponse,
     }
 }

@@ -411,6 +411,23 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     public List<GuideNumberRequest> GuideNumberRequests => GetActionData<List<GuideNumberRequest>>(GuideNumberRequestsStateKey);
 
     /// <summary>
+    /// With electronic guide numbers, a guide number is requested for the returned assets that no
+    /// shipped asset's guide number covers, once for the same assets, and then awaited.
+    /// </summary>
+    public override bool CanNavigateTo(WorkflowStep step)
+    {
+        if (step.View is MobileViews.RequestGuideNumberForReturnedAssets or MobileViews.AwaitRequestedGuideNumberResponse)
+        {
+            var criteria = GuideNumberCriteria.ForDeliveryAction(this);
+            var requested = GuideNumberRequests.Any(request => request.Criteria == criteria);
+            return DeviceConfig.IsUsingElectronicGuideNumbers && criteria.UncoveredAssetCount > 0
+                && requested == (step.View == MobileViews.AwaitRequestedGuideNumberResponse);
+        }
+
+        return base.CanNavigateTo(step);
+    }
+
+    /// <summary>
     /// The guide numbers of the delivery for the receipt: those of the shipped assets, the one for
     /// the returned assets and the contingency number. The guide number types are taken in their
     /// display order for these three kinds.
