@@ -180,6 +180,19 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Equal([number, "C-77"], new[] { 5000027, 5000028 }.Select(id => entries.Single(e => e.FieldTId == id).Value.Text));
     }
 
+    /// <summary>The company's cylinder taken back travels under the guide number of A1 shipped: none is requested.</summary>
+    [Fact]
+    public void NoGuideNumberIsRequestedForACylinderTakenBackThatTheShipmentCovers()
+    {
+        server.Api.Store.DeviceConfig.IsUsingElectronicGuideNumbers = true;
+        DeliverToAcme(["B2"]);
+
+        Assert.StartsWith("== DeliveryConfirmActivity", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Assert.Empty(server.Api.Store.GuideNumbers);
+    }
+
     [Fact]
     public void APaperlessDeliveryGoesOutFromTheLocationChosenInTheUserSettings()
     {

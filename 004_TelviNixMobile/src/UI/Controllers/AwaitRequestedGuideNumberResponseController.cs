@@ -19,8 +19,9 @@ namespace TelviNix.Mobile.UI.Controllers
 	/// Waits for the guide number requested for the delivery's returned assets (the step before,
 	/// RequestGuideNumberForReturnedAssetsController): asks the server on opening and each time the
 	/// screen's timer fires, until it answers. The guide number, or the contingency number that the
-	/// driver enters where the server asks for one (or at any time), is kept in the delivery's form
-	/// fields, which its record and receipt carry; with either the delivery goes on.
+	/// driver enters where the server asks for one (or at any time, as while the server is out of
+	/// reach), is kept in the delivery's form fields, which its record and receipt carry; with either
+	/// the delivery goes on.
 	/// </summary>
 	public class AwaitRequestedGuideNumberResponseController : BaseActionController<IAwaitRequestedGuideNumberResponseAdapter, DeliveryAction, AwaitRequestedGuideNumberResponseController>
 	{
@@ -41,6 +42,11 @@ namespace TelviNix.Mobile.UI.Controllers
 		private string GuideNumber => Action.GetDynamicFormFieldValue(FormFieldIds.ReturnedAssetsElectronicGuideNumber);
 
 		private string ContingencyNumber => Action.GetDynamicFormFieldValue(FormFieldIds.ReturnedAssetsContingencyNumber);
+
+		/// <summary>
+		/// Until the server answers, a guide number kept before is not taken as the answer.
+		/// </summary>
+		private bool Waiting => response?.IsRequestFulfilled != true;
 
 		protected override async Task InitializeAsync()
 		{
@@ -64,27 +70,29 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		private async Task CheckForGuideNumber()
 		{
-			// A guide number kept earlier (the step shown again) or answered already is not asked for again.
-			if (GuideNumber.DoesNotHaveValue() && response?.IsRequestFulfilled != true)
+			// Once answered, the timer's later ticks ask no more. The answer is for the returned assets
+			// as they are now: it replaces a guide number kept for them before they changed.
+			if (Waiting)
 			{
 				var result = await new ElectronicGuideNumbersService().GetGuideNumberRequestResponse(guideNumberCriteria);
 				if (!result.IsInvalid)
 				{
 					response = result.Data;
 					Adapter.LastChecked = DateTime.Now.ToLongTimeString();
-					if (response.GuideNumber.HasValue())
+					if (response.IsRequestFulfilled)
 					{
 						Action.SetDynamicFormFieldAndValue(FormFieldIds.ReturnedAssetsElectronicGuideNumber, response.GuideNumber);
 					}
 				}
 			}
 
-			var waiting = GuideNumber.DoesNotHaveValue() && response?.IsRequestFulfilled != true;
-			Adapter.NextCheck = waiting ? DateTime.Now.Add(PollingInterval).ToLongTimeString() : null;
-			Adapter.Instructions = GuideNumber.HasValue() ? null
-				: waiting ? LocalizableStrings.PleaseWait
-				: response.ResponseType == GuideNumberResponseType.RequestFailed ? LocalizableStrings.InvalidResponseRequestingElectronicGuideNumber
-				: LocalizableStrings.ContingencyNumberNeededInstructions;
+			Adapter.NextCheck = Waiting ? DateTime.Now.Add(PollingInterval).ToLongTimeString() : null;
+			Adapter.Instructions = Waiting ? LocalizableStrings.PleaseWait : response.ResponseType switch
+			{
+				GuideNumberResponseType.RequestFailed => LocalizableStrings.InvalidResponseRequestingElectronicGuideNumber,
+				GuideNumberResponseType.Contingency => LocalizableStrings.ContingencyNumberNeededInstructions,
+				_ => null
+			};
 			ShowResult();
 		}
 
@@ -100,7 +108,8 @@ namespace TelviNix.Mobile.UI.Controllers
 		/// </summary>
 		private void ShowResult()
 		{
-			if (GuideNumber.HasValue())
+			var guideNumberReceived = !Waiting && GuideNumber.HasValue();
+			if (guideNumberReceived)
 			{
 				Adapter.ShowGuideNumberResult(KindName(1), GuideNumber);
 			}
@@ -113,7 +122,7 @@ namespace TelviNix.Mobile.UI.Controllers
 				Adapter.HideGuideNumberResult();
 			}
 
-			Adapter.CanContinue = GuideNumber.HasValue() || ContingencyNumber.HasValue();
+			Adapter.CanContinue = guideNumberReceived || ContingencyNumber.HasValue();
 		}
 
 		private async Task EnterEditContingencyNumber()
