@@ -226,5 +226,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // of an unknown asset that CollectUnknownAssetInfo collects (SecondaryCollectBarcodeAndSerialController).
         VendorReceiveEnterDetails,
         SecondaryCollectBarcodeAndSerial,
+
+        // The delivery's steps of requesting a guide number for its returned assets and waiting for it
+        // (RequestGuideNumberForReturnedAssetsController, AwaitRequestedGuideNumberResponseController).
+        RequestGuideNumberForReturnedAssets,
+        AwaitRequestedGuideNumberResponse,
     }
 }

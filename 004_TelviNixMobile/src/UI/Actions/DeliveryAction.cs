@@ -349,12 +349,6 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     }
 
     /// <summary>
-    /// The payments step is taken only where the device config collects payments.
-    /// </summary>
-    public override bool CanNavigateTo(WorkflowStep step) =>
-        (!ViewOrReferenceViewIs(step, MobileViews.EnterPayments) || DeviceConfig.CollectPaymentsOnTaMobile7) && base.CanNavigateTo(step);
-
-    /// <summary>
     /// Unit prices the driver changed, applied over the trip prices.
     /// </summary>
     public List<LineItemPriceOverride> LineItemPriceOverrides
@@ -415,6 +409,29 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     #region Guide numbers
 
     public List<GuideNumberRequest> GuideNumberRequests => GetActionData<List<GuideNumberRequest>>(GuideNumberRequestsStateKey);
+
+    /// <summary>
+    /// With electronic guide numbers, a guide number is requested for the returned assets that no
+    /// shipped asset's guide number covers, once for the same assets, and then awaited. The payments
+    /// step is taken only where the device config collects payments.
+    /// </summary>
+    public override bool CanNavigateTo(WorkflowStep step)
+    {
+        if (ViewOrReferenceViewIs(step, MobileViews.EnterPayments) && !DeviceConfig.CollectPaymentsOnTaMobile7)
+        {
+            return false;
+        }
+
+        if (step.View is MobileViews.RequestGuideNumberForReturnedAssets or MobileViews.AwaitRequestedGuideNumberResponse)
+        {
+            var criteria = GuideNumberCriteria.ForDeliveryAction(this);
+            var requested = GuideNumberRequests.Any(request => request.Criteria == criteria);
+            return DeviceConfig.IsUsingElectronicGuideNumbers && criteria.UncoveredAssetCount > 0
+                && requested == (step.View == MobileViews.AwaitRequestedGuideNumberResponse);
+        }
+
+        return base.CanNavigateTo(step);
+    }
 
     /// <summary>
     /// The guide numbers of the delivery for the receipt: those of the shipped assets, the one for
