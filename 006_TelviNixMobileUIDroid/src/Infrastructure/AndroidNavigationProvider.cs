@@ -45,6 +45,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectOrder, new MobileViewConfig(null, typeof(SelectOrderActivity)) },
             { MobileViews.DeliveryList, new MobileViewConfig(null, typeof(DeliveryListActivity)) },
             { MobileViews.DeliveryConfirm, new MobileViewConfig(null, typeof(DeliveryConfirmActivity)) },
+            { MobileViews.DeliveryItemsNotMatching, new MobileViewConfig(null, typeof(DeliveryItemsNotMatchingActivity)) },
+            { MobileViews.DeliverySignature, new MobileViewConfig(null, typeof(DeliverySignatureActivity)) },
             { MobileViews.DeliveryScan, new MobileViewConfig(null, typeof(DeliveryScanActivity)) },
             { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
             { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },

@@ -5,19 +5,23 @@ using Android.Widget;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Droid.Extensions;
 
 namespace TelviNix.Mobile.UI.Droid.Widgets
 {
     /// <summary>
     /// A grid of an order's line items: one row per item with its ordered quantity and, when shown,
-    /// the actual quantity delivered.
+    /// the actual quantity delivered (and the returns ordered and taken back, on a line with returns)
+    /// and the line's difference reason. Tapping a row selects its line while editing is enabled.
     /// </summary>
-    public class DeliveryPodAssetGridComponent : LinearLayout
+    public class DeliveryPodAssetGridComponent : LinearLayout, IDeliveryPodAssetGridComponentAdapter
     {
         private List<OrderLineItem> lineItems = new List<OrderLineItem>();
         private bool showActualColumn = true;
+        private bool showReasonCode;
         private string orderedLabel = LocalizableStrings.LabelOrdered;
+        private Func<OrderLineItem, Task> lineItemSelected;
 
         public DeliveryPodAssetGridComponent(Context context) : this(context, null)
         {
@@ -57,14 +61,59 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
             }
         }
 
-        public List<OrderLineItem> LineItems
+        public IEnumerable<OrderLineItem> LineItems
         {
             set
             {
-                lineItems = value ?? new List<OrderLineItem>();
+                lineItems = value?.ToList() ?? new List<OrderLineItem>();
                 ShowRows();
             }
         }
+
+        public Func<OrderLineItem, Task> LineItemSelected { set => lineItemSelected = value; }
+
+        public OrderLineItem SelectedLineItem { get; private set; }
+
+        public void SelectLineItem(int position) => SelectedLineItem = lineItems.ElementAtOrDefault(position);
+
+        public bool ShowReasonCode
+        {
+            set
+            {
+                showReasonCode = value;
+                ShowRows();
+            }
+        }
+
+        public Action<OrderLineItem> SetHardGoodsCompleted { set { } }
+
+        public bool ShowPrices { set { } }
+
+        public bool AlwaysShowPrices { set { } }
+
+        public bool ShowPriceSubtotal { set { } }
+
+        public bool ShowComments { set { } }
+
+        public bool ShowShipTotalQuantities { set { } }
+
+        public bool ShowReturnTotalQuantities { set { } }
+
+        public bool ShowTotalPrices { set { } }
+
+        public string OrderedShipTotal { set { } }
+
+        public string ActualShipTotal { set { } }
+
+        public string OrderedReturnTotal { set { } }
+
+        public string ActualReturnTotal { set { } }
+
+        public string OrderedTotalPrice { set { } }
+
+        public string ActualTotalPrice { set { } }
+
+        public Func<Task> OnPullDownGesture { set { } }
 
         private void ShowRows()
         {
@@ -79,8 +128,18 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
                 {
                     Text = showActualColumn
                         ? $"{item.DisplayName}  {item.OrderedQuantityTotal.Normalize()}  {item.ActualShipQuantityTotal.Normalize()}"
+                          + (item.HasReturns ? $"  {LocalizableStrings.ModeReturn}: {item.OrderedReturnQuantity}  {item.ActualReturnQuantity}" : string.Empty)
+                          + (showReasonCode && item.ReasonCode != null ? $"  {item.ReasonCode.Code}" : string.Empty)
                         : $"{item.DisplayName}  {item.OrderedQuantityTotal.Normalize()}",
                     Enabled = !DisableClickability
+                };
+                row.Click += async (_, _) =>
+                {
+                    if (EditEnabled && lineItemSelected != null)
+                    {
+                        SelectedLineItem = item;
+                        await lineItemSelected(item);
+                    }
                 };
                 rows.AddView(row);
             }

@@ -16,7 +16,8 @@ namespace TelviNix.Tests.Screens;
 /// delivers to a customer (scans the full cylinder shipped and the empty taken back first, as the seed's handoff
 /// sequence asks, adds regulators by product, chooses the trip's order, takes the customer's name and signature,
 /// prints the receipt on the Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the
-/// order first; a delivery signed later is signed with others at once and their receipts printed; a recent delivery is
+/// order first (and gives a reason for each line that differs from the order); the signature given on a screen
+/// after the handover; a delivery signed later is signed with others at once and their receipts printed; a recent delivery is
 /// looked at again; recent payments are handed in.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -154,6 +155,11 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Empty(server.Api.Received<Delivery>());
     }
 
+    /// <summary>
+    /// C3 is of a product the order does not have, and one OX20 less is delivered than ordered (the cylinders are
+    /// not classified onto the order's lines, so they stand on lines of their own): each line that differs from the
+    /// order needs a difference reason before Next, and the record carries them.
+    /// </summary>
     [Fact]
     public void APaperlessDeliveryGoesOutFromTheLocationChosenInTheUserSettings()
     {
@@ -168,9 +174,18 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Tap("select_order_orders", 1);
         app.Tap("bottom_action_bar_right");
         app.Scan("A1");
+        app.Scan("C3");
         app.Tap("delivery_scan_return");
         app.Scan("B2");
         app.Menu("Done");
+        app.Tap("bottom_action_bar_right");
+        foreach (var (row, reason) in new[] { (1, 1), (2, 1), (3, 2), (4, 2) })
+        {
+            Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+            app.Tap("pod_grid_rows", row);
+            app.Tap("reason_code_list", reason);
+        }
+
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
         app.Tap("bottom_action_bar_right");
@@ -178,7 +193,31 @@ public class DeliveryTests(AndroidApp app) : IDisposable
 
         var delivery = Assert.Single(server.Api.Received<Delivery>());
         Assert.Equal("ORD500", delivery.OrderNumberScannable.Value);
-        Assert.Equal(["A1 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+        Assert.Equal(["A1 Delivered", "C3 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
+        Assert.Equal(["5 5", "3 5", "3 4", "20 4"], delivery.DifferenceReasonCodes.Select(r => $"{r.ProductCodeTId ?? r.HardGoodProductCodeTId} {r.ReasonCodeTId}"));
+    }
+
+    /// <summary>
+    /// The device config moves the signature after the handover (where the signature is required): the
+    /// confirmation screen no longer asks it, the signature screen after it refuses Next without a name, and the
+    /// record carries the signer and the signature given there.
+    /// </summary>
+    [Fact]
+    public void ASignatureAfterTheHandoverReachesTheServer()
+    {
+        server.Api.Store.DeviceConfig.SignAfterConfirmationScreen = true;
+        DeliverToAcme([], FeatureTristateOptions.Required);
+        Assert.DoesNotContain("delivery_confirm_signers_name", app.Screen);
+        app.Tap("bottom_action_bar_right");
+        Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
+        Sign("delivery_signature_signers_name", "Ann Smith");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("bottom_action_bar_right");
+        Sync();
+
+        var delivery = Assert.Single(server.Api.Received<Delivery>());
+        Assert.Equal("Ann Smith", delivery.Signature.SignersName);
+        Assert.NotEmpty(delivery.Signature.Image);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using TelviNix.Mobile.Data.Tables;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
@@ -13,7 +14,7 @@ namespace TelviNix.Tests.UI;
 
 /// <summary>
 /// The delivery list's rules (the job itself: Screens/DeliveryTests): a delivery synced at once, and a
-/// cylinder scanned again in the same or the other mode.
+/// cylinder scanned again in the same or the other mode; when the difference reasons are asked.
 /// </summary>
 [Collection(AppHostCollection.Name)]
 public class DeliveryTests
@@ -81,5 +82,24 @@ public class DeliveryTests
             ? LocalizableStrings.SwitchedModeWarningMessage.FormatUsing(asset.DisplayName, LocalizableStrings.ModeReturn)
             : LocalizableStrings.AssetAlreadyAdded.FormatUsing(asset.DisplayName);
         Assert.Equal(expected, Assert.Single(screen.Messages));
+    }
+
+    /// <summary>
+    /// A paperless delivery whose cylinder is on the order's line (as its classification puts it) is asked for
+    /// difference reasons only where they are enabled and the line's quantity differs from the ordered one.
+    /// </summary>
+    [Theory]
+    [InlineData(true, 1, false)]
+    [InlineData(true, 2, true)]
+    [InlineData(false, 2, false)]
+    public void TheDifferenceReasonsAreAskedOnlyWhereEnabledAndALineDiffersFromTheOrder(bool enabled, int ordered, bool asked)
+    {
+        app.Configure(new DeviceConfig { EnableDifferenceReasonCodes = enabled });
+        app.Live(c => c.Insert(new OrderItemTable { Id = 1, OrderId = 500, ProductCodeId = 3, AccountingLineNumber = 1, OrderQuantity = ordered }));
+        var action = app.Start<DeliveryAction>(6, ActionSubType.PodDelivery, MobileViews.DeliveryList, MobileViews.DeliveryItemsNotMatching);
+        action.Order = new Order { Id = 500, OrderNumber = "ORD500" };
+        action.AddAsset(new AssetEntry { ProductCode = new ProductCode { Id = 3, Name = "OX20" }, IsShip = true, LineNumber = 1 });
+
+        Assert.Equal(asked, action.CanNavigateTo(action.WorkflowSteps[1]));
     }
 }

@@ -181,6 +181,21 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     public bool ShowSignatureScreenAfterConfirmation => DeviceConfig.SignAfterConfirmationScreen;
 
     /// <summary>
+    /// The difference reasons are asked where the device config enables them and the delivery
+    /// differs from its order; the signature screen only where it comes after the handover.
+    /// </summary>
+    public override bool CanNavigateTo(WorkflowStep step)
+    {
+        if (ViewOrReferenceViewIs(step, MobileViews.DeliveryItemsNotMatching))
+            return base.CanNavigateTo(step) && DeviceConfig.EnableDifferenceReasonCodes && GetNonMatchingLineItems().Any();
+
+        if (ViewOrReferenceViewIs(step, MobileViews.DeliverySignature))
+            return base.CanNavigateTo(step) && ShowSignatureScreenAfterConfirmation;
+
+        return base.CanNavigateTo(step);
+    }
+
+    /// <summary>
     /// The order already had a part of it delivered by an earlier, paused delivery.
     /// </summary>
     public bool IsCompletingPausedDelivery => Order is { Id: > 0 } &&
@@ -379,6 +394,33 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     {
         ReasonCodes = new List<KeyValuePair<OrderLineItem, DifferenceReasonCode>>();
     }
+
+    /// <summary>
+    /// The lines of the order whose delivered or returned quantities differ from the ordered ones.
+    /// </summary>
+    public IEnumerable<OrderLineItem> GetNonMatchingLineItems() => GetSelectedOrderLineItems()
+        .Where(l => !l.IsOrderedAndActualMatching(DeviceConfig.OrderItemWithNoDeliverQuantityConsideredMatching));
+
+    /// <summary>
+    /// The reason given for a line, found by its product and owner flag (what the record sends of it).
+    /// </summary>
+    public DifferenceReasonCode GetReasonCode(OrderLineItem lineItem) =>
+        ReasonCodes.FirstOrDefault(r => IsSameLine(r.Key, lineItem)).Value;
+
+    /// <summary>
+    /// One reason a line; a later one replaces the earlier.
+    /// </summary>
+    public void AddReasonCode(OrderLineItem lineItem, DifferenceReasonCode reasonCode)
+    {
+        var reasonCodes = ReasonCodes;
+        reasonCodes.RemoveAll(r => IsSameLine(r.Key, lineItem));
+        reasonCodes.Add(new KeyValuePair<OrderLineItem, DifferenceReasonCode>(lineItem, reasonCode));
+        ReasonCodes = reasonCodes;
+    }
+
+    private static bool IsSameLine(OrderLineItem a, OrderLineItem b) =>
+        a.ProductCode?.Id == b.ProductCode?.Id && a.HardGoodProductCode?.Id == b.HardGoodProductCode?.Id &&
+        a.ServiceProductCode?.Id == b.ServiceProductCode?.Id && a.OrderItemOwnerFlag?.Id == b.OrderItemOwnerFlag?.Id;
 
     /// <summary>
     /// Prices of the lines that ship something and have a price.
