@@ -47,6 +47,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.DeliveryConfirm, new MobileViewConfig(null, typeof(DeliveryConfirmActivity)) },
             { MobileViews.RequestGuideNumberForReturnedAssets, new MobileViewConfig(null, typeof(RequestGuideNumberForReturnedAssetsActivity)) },
             { MobileViews.AwaitRequestedGuideNumberResponse, new MobileViewConfig(null, typeof(AwaitRequestedGuideNumberResponseActivity)) },
+            { MobileViews.DeliveryItemsNotMatching, new MobileViewConfig(null, typeof(DeliveryItemsNotMatchingActivity)) },
+            { MobileViews.DeliverySignature, new MobileViewConfig(null, typeof(DeliverySignatureActivity)) },
             { MobileViews.DeliveryScan, new MobileViewConfig(null, typeof(DeliveryScanActivity)) },
             { MobileViews.DeliveryManualAssetEntry, new MobileViewConfig(null, typeof(DeliveryManualAssetEntryActivity)) },
             { MobileViews.DeliveryReviewItems, new MobileViewConfig(null, typeof(DeliveryReviewItemsActivity)) },

@@ -181,6 +181,35 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     public bool ShowSignatureScreenAfterConfirmation => DeviceConfig.SignAfterConfirmationScreen;
 
     /// <summary>
+    /// The difference reasons are asked where the device config enables them and the delivery
+    /// differs from its order; the payments step is taken only where the device config collects
+    /// payments; the signature screen only where it comes after the handover. With electronic guide
+    /// numbers, a guide number is requested for the returned assets that no shipped asset's guide
+    /// number covers, once for the same assets, and then awaited.
+    /// </summary>
+    public override bool CanNavigateTo(WorkflowStep step)
+    {
+        if (ViewOrReferenceViewIs(step, MobileViews.DeliveryItemsNotMatching))
+            return base.CanNavigateTo(step) && DeviceConfig.EnableDifferenceReasonCodes && GetNonMatchingLineItems().Any();
+
+        if (ViewOrReferenceViewIs(step, MobileViews.EnterPayments))
+            return base.CanNavigateTo(step) && DeviceConfig.CollectPaymentsOnTaMobile7;
+
+        if (ViewOrReferenceViewIs(step, MobileViews.DeliverySignature))
+            return base.CanNavigateTo(step) && ShowSignatureScreenAfterConfirmation;
+
+        if (step.View is MobileViews.RequestGuideNumberForReturnedAssets or MobileViews.AwaitRequestedGuideNumberResponse)
+        {
+            var criteria = GuideNumberCriteria.ForDeliveryAction(this);
+            var requested = GuideNumberRequests.Any(request => request.Criteria == criteria);
+            return DeviceConfig.IsUsingElectronicGuideNumbers && criteria.UncoveredAssetCount > 0
+                && requested == (step.View == MobileViews.AwaitRequestedGuideNumberResponse);
+        }
+
+        return base.CanNavigateTo(step);
+    }
+
+    /// <summary>
     /// The order already had a part of it delivered by an earlier, paused delivery.
     /// </summary>
     public bool IsCompletingPausedDelivery => Order is { Id: > 0 } &&
@@ -381,6 +410,33 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     }
 
     /// <summary>
+    /// The lines of the order whose delivered or returned quantities differ from the ordered ones.
+    /// </summary>
+    public IEnumerable<OrderLineItem> GetNonMatchingLineItems() => GetSelectedOrderLineItems()
+        .Where(l => !l.IsOrderedAndActualMatching(DeviceConfig.OrderItemWithNoDeliverQuantityConsideredMatching));
+
+    /// <summary>
+    /// The reason given for a line, found by its product and owner flag (what the record sends of it).
+    /// </summary>
+    public DifferenceReasonCode GetReasonCode(OrderLineItem lineItem) =>
+        ReasonCodes.FirstOrDefault(r => IsSameLine(r.Key, lineItem)).Value;
+
+    /// <summary>
+    /// One reason a line; a later one replaces the earlier.
+    /// </summary>
+    public void AddReasonCode(OrderLineItem lineItem, DifferenceReasonCode reasonCode)
+    {
+        var reasonCodes = ReasonCodes;
+        reasonCodes.RemoveAll(r => IsSameLine(r.Key, lineItem));
+        reasonCodes.Add(new KeyValuePair<OrderLineItem, DifferenceReasonCode>(lineItem, reasonCode));
+        ReasonCodes = reasonCodes;
+    }
+
+    private static bool IsSameLine(OrderLineItem a, OrderLineItem b) =>
+        a.ProductCode?.Id == b.ProductCode?.Id && a.HardGoodProductCode?.Id == b.HardGoodProductCode?.Id &&
+        a.ServiceProductCode?.Id == b.ServiceProductCode?.Id && a.OrderItemOwnerFlag?.Id == b.OrderItemOwnerFlag?.Id;
+
+    /// <summary>
     /// Prices of the lines that ship something and have a price.
     /// </summary>
     private List<DeliveryLineItemPrice> CreateLineItemPrices()
@@ -409,29 +465,6 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
     #region Guide numbers
 
     public List<GuideNumberRequest> GuideNumberRequests => GetActionData<List<GuideNumberRequest>>(GuideNumberRequestsStateKey);
-
-    /// <summary>
-    /// With electronic guide numbers, a guide number is requested for the returned assets that no
-    /// shipped asset's guide number covers, once for the same assets, and then awaited. The payments
-    /// step is taken only where the device config collects payments.
-    /// </summary>
-    public override bool CanNavigateTo(WorkflowStep step)
-    {
-        if (ViewOrReferenceViewIs(step, MobileViews.EnterPayments) && !DeviceConfig.CollectPaymentsOnTaMobile7)
-        {
-            return false;
-        }
-
-        if (step.View is MobileViews.RequestGuideNumberForReturnedAssets or MobileViews.AwaitRequestedGuideNumberResponse)
-        {
-            var criteria = GuideNumberCriteria.ForDeliveryAction(this);
-            var requested = GuideNumberRequests.Any(request => request.Criteria == criteria);
-            return DeviceConfig.IsUsingElectronicGuideNumbers && criteria.UncoveredAssetCount > 0
-                && requested == (step.View == MobileViews.AwaitRequestedGuideNumberResponse);
-        }
-
-        return base.CanNavigateTo(step);
-    }
 
     /// <summary>
     /// The guide numbers of the delivery for the receipt: those of the shipped assets, the one for
