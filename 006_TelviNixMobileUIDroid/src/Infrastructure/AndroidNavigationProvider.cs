@@ -99,6 +99,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectAmendItemDetails, new MobileViewConfig(null, typeof(SelectAmendItemDetailsActivity)) },
             { MobileViews.AmendInventoryEnterQuantity, new MobileViewConfig(null, typeof(AmendInventoryEnterQuantityActivity)) },
             { MobileViews.SelectProductQuantity, new MobileViewConfig(null, typeof(SelectProductQuantityActivity)) },
+            { MobileViews.EnterProductQuantityForLoad, new MobileViewConfig(null, typeof(EnterProductQuantityForLoadActivity)) },
             { MobileViews.PhysicalInventoryDetails, new MobileViewConfig(null, typeof(PhysicalInventoryDetailsActivity)) },
 
             // C. Fills, lots, labels, measurements and vendor receipts

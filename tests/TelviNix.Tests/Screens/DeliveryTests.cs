@@ -69,9 +69,9 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         if (addRegulators)
         {
             app.Tap("delivery_list_add_product");
-            app.Tap("searchable_list_items", 2);
+            app.Tap("searchable_list_items", 8);
             app.Menu("Next");
-            app.Type("quantity_value", "3");
+            app.Type("load_quantity_ship", "3");
             app.Menu("Done");
         }
 

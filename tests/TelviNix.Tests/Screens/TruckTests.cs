@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using TelviNix.Mobile;
+using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
@@ -49,6 +50,49 @@ public class TruckTests(AndroidApp app) : IDisposable
         Assert.Equal((2, 1), (load.TruckTId, load.LocationTId));
         Assert.Equal(["A1", "C3"], load.Assets.Tagged.Select(a => a.Tag.Value));
         Assert.Equal(2, server.Api.Store.Assets.Single(a => a.TrackNum == "C3").LocationId);
+    }
+
+    /// <summary>
+    /// Add product: LN180, which takes lot numbers on load, with 2 of the seed's lot L1003 (12 is more than the
+    /// device's 10 at a time); the scanned A1's line is raised to 3, so 2 more OX20 are loaded without lots.
+    /// </summary>
+    [Fact]
+    public void AProductAddedWithItsLotAndALineRaisedByHandReachTheServerWithTheLoad()
+    {
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Load Truck");
+        app.Scan("A1");
+        app.Tap("load_items_add");
+        app.Tap("searchable_list_items", 3);
+        app.Menu("Next");
+        app.Type("load_quantity_ship", "12");
+        app.Menu("Next");
+        var tooMany = app.Screen;
+        app.Type("load_quantity_ship", "2");
+        app.Menu("Next");
+        app.Type("product_code_lot_number", "L1003");
+        app.Tap("product_code_lot_number_add");
+        app.Menu("Next");
+        app.Tap("AssignedQuantityPlus");
+        app.Tap("AssignedQuantityPlus");
+        app.Menu("Done");
+        app.Tap("load_items_list", 1);
+        app.Tap("load_quantity_ship_increment");
+        app.Tap("load_quantity_ship_increment");
+        var raised = app.Screen;
+        app.Menu("Done");
+        var lines = app.Screen;
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        Assert.Contains("[load_quantity_warning] " + LocalizableStrings.ShipQuantityExceedsMaximumMessageX0.FormatUsing(10), tooMany);
+        Assert.Contains("menu: [Next]", tooMany);
+        Assert.Contains("menu: [Done]", raised);
+        Assert.Contains("1. OX20 | 3\n    2. LN180 | 2", lines.ReplaceLineEndings("\n"));
+        var load = Assert.Single(server.Api.Received<TruckLoad>());
+        Assert.Equal(["A1"], load.Assets.Tagged.Select(a => a.Tag.Value));
+        Assert.Equal([(3, 2, null), (7, 2, "L1003")], load.Assets.NotScanned.Select(n => (n.ProductCodeTId, n.Quantity, n.LotNumber)));
     }
 
     [Fact]

@@ -208,5 +208,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The order creation's step of choosing the customer or the branch location the order goes to
         // (SelectLocationOrHolderController).
         SelectLocationOrHolder,
+
+        // The loads' quantity step (EnterProductQuantityForLoadController).
+        EnterProductQuantityForLoad,
     }
 }

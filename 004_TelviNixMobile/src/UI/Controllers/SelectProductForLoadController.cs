@@ -126,22 +126,6 @@ namespace TelviNix.Mobile.UI.Controllers
         protected override bool ValidateNext() => options.SelectedLineItems.HasItems();
 
         /// <summary>
-        /// The quantity step (SelectProductQuantity) takes the chosen product and its own options from the workflow;
-        /// hard goods get the fixed ceiling of 999999, as on the delivery's quantity step.
-        /// </summary>
-        protected override Task BeforeNextAsync()
-        {
-            var line = options.SelectedLineItems.First();
-            Workflow.SetData(WorkflowData.Product, line.IsAssetLineItem ? new Product(line.ProductCode) : new Product(line.HardGoodProductCode));
-            Workflow.SetData(Workflow.WorkflowOptionsKey, new ProductEntryOptions
-            {
-                EntryMode = options.EntryMode,
-                MaxItemQuantity = line.IsAssetLineItem ? options.MaxNotScannedQuantity : 999999,
-            });
-            return Task.CompletedTask;
-        }
-
-        /// <summary>
         /// Checks run in order and stop at the first refusal, so only one toast is shown.
         /// </summary>
         private bool IsSelectedProductAllowed(ProductCode productCode)
