@@ -233,5 +233,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // (RequestGuideNumberForReturnedAssetsController, AwaitRequestedGuideNumberResponseController).
         RequestGuideNumberForReturnedAssets,
         AwaitRequestedGuideNumberResponse,
+
+        // The loads' quantity step (EnterProductQuantityForLoadController).
+        EnterProductQuantityForLoad,
     }
 }
