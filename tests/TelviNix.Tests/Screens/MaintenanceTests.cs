@@ -213,6 +213,9 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
         Assert.Equal("WO600", record.OrderNumberScannable.Value);
         Assert.Equal(["A1", "E5"], record.Assets.Tagged.Select(a => a.Tag.Value));
+        // WO600 is a maintenance at the customer's: the record names Acme Welding, who then holds the cylinders.
+        Assert.Equal(40, record.Customer?.TId);
+        Assert.All(new[] { Asset("A1"), Asset("E5") }, a => Assert.Equal(40, a.HolderId));
         Assert.Equal((30, 2, "Passed"), record.ServiceItems.Select(s => (s.ProductCode.TId, (int)s.Quantity, s.ServiceNotes)).Single());
         Assert.Equal((21, 2), record.HardGoods.Select(h => (h.ProductCode.TId, (int)h.Quantity)).Single());
         Assert.True(server.Api.Store.MaintenanceOrders.Single().IsInProgress);
