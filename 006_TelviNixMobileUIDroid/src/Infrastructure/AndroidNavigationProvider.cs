@@ -144,6 +144,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.SelectMaintenanceType, new MobileViewConfig(null, typeof(SelectMaintenanceTypeActivity)) },
             { MobileViews.MaintenanceConfirmation, new MobileViewConfig(null, typeof(MaintenanceConfirmationActivity)) },
             { MobileViews.MaintenanceIntakeDetails, new MobileViewConfig(null, typeof(MaintenanceIntakeDetailsActivity)) },
+            { MobileViews.SelectServiceItems, new MobileViewConfig(null, typeof(SelectServiceItemsActivity)) },
             { MobileViews.MaintenanceWorkOrderSelectTripOrder, new MobileViewConfig(null, typeof(MaintenanceWorkOrderSelectTripOrderActivity)) },
             { MobileViews.MaintenanceWorkOrderConfirm, new MobileViewConfig(null, typeof(MaintenanceWorkOrderConfirmActivity)) },
             { MobileViews.SelectMaintenanceProduct, new MobileViewConfig(null, typeof(SelectMaintenanceProductActivity)) },

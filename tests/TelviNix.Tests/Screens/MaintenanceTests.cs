@@ -155,6 +155,15 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Next();
         Assert.True(app.Tap("lstChoices", 1), app.Screen);
         Next();
+        // The service items asked for: one from the search, one scanned by name; the one picked again stays once.
+        Assert.True(app.Tap("service_items_add"), app.Screen);
+        Choose("searchable_list_items", "HYDRO | Hydrostatic test");
+        Assert.True(app.Tap("service_items_scan"), app.Screen);
+        Assert.True(app.Scan("VALVE"), app.Screen);
+        Assert.True(app.Tap("service_items_add"), app.Screen);
+        Choose("searchable_list_items", "HYDRO | Hydrostatic test");
+        Assert.Contains("2. HYDRO | Hydrostatic test", app.Screen);
+        Next();
         Assert.Contains("[bottom_action_bar_right] Save (disabled)", app.Screen);
         Assert.True(app.Tap("maintenance_intake_customer"));
         Choose("searchable_list_items", "C41 - Bay Hospital");
@@ -164,6 +173,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
 
         var record = Assert.Single(server.Api.Received<CreateAssetIntakeRecord>());
         Assert.Equal((41, "Valve leaks", "A1"), (record.Customer.TId, record.Notes, record.Assets.Tagged.Single().Tag.Value));
+        Assert.Equal([30, 31], record.ServiceItems.Select(s => s.ServiceProductCode.TId).Order());
         Assert.Equal(1, Asset("A1").LocationId);
     }
 

@@ -236,5 +236,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // The loads' quantity step (EnterProductQuantityForLoadController).
         EnterProductQuantityForLoad,
+
+        // Maintenance intake's step of choosing the service items asked for (SelectServiceItemsController).
+        SelectServiceItems,
     }
 }
