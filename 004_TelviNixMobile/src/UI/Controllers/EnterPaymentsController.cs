@@ -47,7 +47,7 @@ public class EnterPaymentsController : BaseActionController<IEnterPaymentsAdapte
     {
         var hoursToKeep = deviceConfig.HoursToStoreCompletedPayments;
         if (hoursToKeep < 1) return LocalizableStrings.YourOrganizationDoesNotStoreCompletedPayments;
-        return hoursToKeep == 1 ? LocalizableStrings.YourOrganizationRetainsPaymentsForOneHour : LocalizableStrings.YourOrganizationRetainsPaymentsForX0Hours.FormatUsing(hoursToKeep.ToCultureString());
+        return SelectRecentPaymentsController.RetentionDetails(hoursToKeep);
     }
 
     private void ShowPayments()

@@ -42,11 +42,15 @@ namespace TelviNix.Mobile.UI.Controllers
             // shown, without details.
             if (hoursToKeep < 1) return new (LocalizableStrings.YourOrganizationDoesNotStoreCompletedPayments);
             var message = eligiblePayments.HasItems() ? LocalizableStrings.SelectRecentPayments : LocalizableStrings.ThereAreNoRecentPayments;
-            // One hour has its own wording; other counts are formatted into the message, such as
-            // "24" hours.
-            var details = hoursToKeep == 1 ? LocalizableStrings.YourOrganizationRetainsPaymentsForOneHour : LocalizableStrings.YourOrganizationRetainsPaymentsForX0Hours.FormatUsing(hoursToKeep.ToCultureString());
-            return new(message, details);
+            return new(message, RetentionDetails(hoursToKeep));
         }
+
+        /// <summary>
+        /// How long payments are kept: one hour has its own wording; other counts are formatted into
+        /// the message, such as "24" hours.
+        /// </summary>
+        internal static string RetentionDetails(int hoursToKeep) =>
+            hoursToKeep == 1 ? LocalizableStrings.YourOrganizationRetainsPaymentsForOneHour : LocalizableStrings.YourOrganizationRetainsPaymentsForX0Hours.FormatUsing(hoursToKeep.ToCultureString());
 
         protected override void BeforeNext()
         {
