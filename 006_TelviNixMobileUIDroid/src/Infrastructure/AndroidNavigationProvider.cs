@@ -269,6 +269,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { (MobileViews.EnterAssets, typeof(SortContainerForInterbranchTransferAction)), typeof(SortContainerEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(SortContainerForMaintenanceAction)), typeof(SortContainerEnterAssetsActivity) },
             { (MobileViews.EnterAssets, typeof(AddContainerAction)), typeof(AddNewEnterAssetsActivity) },
+            { (MobileViews.EnterAssets, typeof(ReserveAssetsAction)), typeof(ReserveEnterAssetsActivity) },
         };
 
         private static readonly List<(SecondaryWorkflow workflow, NavigationData entry, List<Activity> screens)> Workflows =

@@ -10,8 +10,8 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs around a customer's orders, from the home screen through the real screens to what the server keeps:
-/// cylinders taken back from a customer, cylinders reserved for an order of a trip, orders created for a
-/// customer and for another branch.
+/// cylinders taken back from a customer, cylinders reserved for an order of a trip (Save and next starts the next
+/// reservation, where the order holds them before a sync), orders created for a customer and for another branch.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class ReturnAndOrderTests(AndroidApp app) : IDisposable
@@ -51,7 +51,7 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
-    public void TheCylindersOfTheOrdersProductAreReservedForTheOrderOfATrip()
+    public void CylindersReservedForTheOrderOfATripShowOnItsNextReservationAndReachTheServer()
     {
         app.SignIn(server);
         Assert.True(app.TapAction("Reserve Assets"));
@@ -65,7 +65,12 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         Assert.True(app.Dialog("Ok"));
         app.Scan("J10");
         app.Tap("scan_done");
+        Assert.True(app.Menu("Save and next"));
+        app.Tap("reserve_orders", 1);
         app.Tap("bottom_action_bar_right");
+        Assert.Matches(@"\[enter_assets_list\]\s+1\. A1 .*\s+2\. J10 ", app.Screen);
+        app.Back();
+        app.Back();
         Sync();
 
         var record = Assert.Single(server.Api.Received<CreateReserveRecord>());

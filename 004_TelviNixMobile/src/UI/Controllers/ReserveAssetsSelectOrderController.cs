@@ -343,7 +343,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
               currentOrder.LineItems?.ForEach(li =>
               {
-                if (!reservedAssetsByProductCode.ContainsKey(li.ProductCode.Id))
+                if (li.ProductCode == null || !reservedAssetsByProductCode.ContainsKey(li.ProductCode.Id))
                 {
                   li.ReservedQuantity = 0;
                 }
@@ -354,7 +354,7 @@ namespace TelviNix.Mobile.UI.Controllers
                   // The excess over the total shipped quantity is added to each item while the
                   // remainder still exceeds that total. In practice it lands on the first item
                   // only, because the remainder shrinks after it.
-                  var maxReserve = currentOrder.LineItems.Where(oli => li.ProductCode.Id == oli.ProductCode.Id).Sum(l => l.OrderedAssetShipQuantity);
+                  var maxReserve = currentOrder.LineItems.Where(oli => li.ProductCode.Id == oli.ProductCode?.Id).Sum(l => l.OrderedAssetShipQuantity);
                   var extraReserved = reserved > maxReserve ? reserved - maxReserve : 0;
                   li.ReservedQuantity += extraReserved;
                   reservedAssetsByProductCode[li.ProductCode.Id] = reservedAssetsByProductCode[li.ProductCode.Id] - li.ReservedQuantity;

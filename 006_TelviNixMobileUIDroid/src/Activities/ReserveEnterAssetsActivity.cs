@@ -1,0 +1,37 @@
+using Android.App;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Droid.Widgets;
+
+namespace TelviNix.Mobile.UI.Droid.Activities
+{
+    /// <summary>
+    /// The assets reserved for the chosen order (EnterAssets of ReserveAssets): the entered assets, with
+    /// Save and next, which saves and starts the next reservation on the same location and trip.
+    /// </summary>
+    [Activity]
+    public class ReserveEnterAssetsActivity : EnterAssetsActivity, IReserveEnterAssetsAdapter
+    {
+        protected override void CreateController() => ReserveEnterAssetsController.Create(this);
+
+        /// <summary>
+        /// Save and next is offered from the options menu.
+        /// </summary>
+        public Func<Task> SaveAndNext
+        {
+            set
+            {
+                var menuItems = FindViewById<EnterAssetsComponent>(Resource.Id.enter_assets_component).MenuItems;
+                menuItems.RemoveAll(item => item.Title == SaveAndNextTitle);
+                if (value != null)
+                {
+                    menuItems.Add((SaveAndNextTitle, value));
+                }
+
+                InvalidateOptionsMenu();
+            }
+        }
+
+        private string SaveAndNextTitle => Resources.GetString(Resource.String.save_and_next);
+    }
+}
