@@ -21,6 +21,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         private Func<Task> scanTag;
         private Func<Task> scanSerialNumber;
         private Func<Task> addAsset;
+        private Action viewDetails;
+        private Action assetCountViewDetails;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -32,6 +34,10 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             var add = FindViewById<Button>(Resource.Id.add_new_add);
             add.Text = LocalizableStrings.Add;
             add.Click += async (_, _) => await addAsset.SafeInvokeAsync();
+            var details = FindViewById<Button>(Resource.Id.add_new_view_details);
+            details.Text = LocalizableStrings.ButtonViewDetails;
+            details.Click += (_, _) => viewDetails?.Invoke();
+            FindViewById<TextView>(Resource.Id.add_new_count).Click += (_, _) => assetCountViewDetails?.Invoke();
             AddNewEnterAssetsController.Create(this);
         }
 
@@ -51,13 +57,13 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public string SerialNumberPlaceholder { set => SerialText.Hint = value; }
 
-        public Action ViewDetails { set { } }
+        public Action ViewDetails { set => viewDetails = value; }
 
         public bool CanAddAsset { set => RunOnUiThread(() => FindViewById<Button>(Resource.Id.add_new_add).Enabled = value); }
 
         public string AssetCount { set => RunOnUiThread(() => FindViewById<TextView>(Resource.Id.add_new_count).Text = value); }
 
-        public Action AssetCountViewDetails { set { } }
+        public Action AssetCountViewDetails { set => assetCountViewDetails = value; }
 
         public Func<Task> AddAsset { set => addAsset = value; }
 

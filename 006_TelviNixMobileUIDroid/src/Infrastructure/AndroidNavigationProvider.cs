@@ -182,6 +182,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             { MobileViews.EnterAssetsManually, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.RfidKeyIn, new MobileViewConfig(null, typeof(ManualAssetEntryActivity)) },
             { MobileViews.EnterAssets, new MobileViewConfig(null, typeof(EnterAssetsActivity)) },
+            { MobileViews.AddNewViewDetails, new MobileViewConfig(null, typeof(AddNewViewDetailsActivity)) },
             { MobileViews.ScanItems, new MobileViewConfig(null, typeof(ScanItemsActivity)) },
             { MobileViews.CollectBarcodeAndSerial, new MobileViewConfig(null, typeof(CollectBarcodeAndSerialActivity)) },
             { MobileViews.ChooseAsset, new MobileViewConfig(null, typeof(ChooseAssetActivity)) },

@@ -13,7 +13,7 @@ namespace TelviNix.Tests.Screens;
 /// cylinder (its serial number first, its product and ownership, the new barcode on the review, which the server
 /// must not know yet), an existing cylinder found by its barcode and edited (the generic add-new with lookup),
 /// a temporary asset registered, a container with its key fields (its serial number, then its scanned barcode), and
-/// containers without key fields, added one by one (a barcode in use is refused).
+/// containers without key fields, added one by one (a barcode in use is refused), one removed in their details.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class AddAssetTests(AndroidApp app) : IDisposable
@@ -129,17 +129,24 @@ public class AddAssetTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
         app.Tap("searchable_list_items", 1);
         app.Tap("bottom_action_bar_right");
-        foreach (var tag in new[] { "K1", "A1", "K2" })
+        foreach (var tag in new[] { "K1", "A1", "K2", "K3" })
         {
             app.Tap("add_new_tag_scan");
             app.Scan(tag);
             app.Tap("add_new_add");
         }
 
+        Assert.True(app.Tap("add_new_count"));
+        Assert.Contains("3. Product code | PAL12 | Pallet of 12 cylinders", app.Screen);
+        app.Tap("add_new_details_list", 9);
+        Assert.Contains("9. K2 (checked)", app.Screen);
+        app.Tap("context_menu_delete");
+        Assert.True(app.Dialog("Remove"));
+        app.Menu("Done");
         Assert.Contains("[add_new_count] 2", app.Screen);
         SaveAndSync();
 
         var containers = Assert.Single(server.Api.Received<AddNewContainers>()).Containers.Tagged;
-        Assert.Equal(["K1 8 1", "K2 8 1"], containers.Select(c => $"{c.Tag.Value} {c.ProductCode.TId} {c.Ownership.TId}").Order());
+        Assert.Equal(["K1 8 1", "K3 8 1"], containers.Select(c => $"{c.Tag.Value} {c.ProductCode.TId} {c.Ownership.TId}").Order());
     }
 }

@@ -239,5 +239,8 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // Maintenance intake's step of choosing the service items asked for (SelectServiceItemsController).
         SelectServiceItems,
+
+        // The items entered by an add-new-item action, with their ownership and product code (AddNewViewDetailsController).
+        AddNewViewDetails,
     }
 }

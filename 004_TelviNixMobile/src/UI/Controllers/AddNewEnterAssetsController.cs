@@ -9,6 +9,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.UI.ViewModels;
 
 namespace TelviNix.Mobile.UI.Controllers;
 
@@ -52,6 +53,8 @@ public class AddNewEnterAssetsController : BaseActionController<IAddNewEnterAsse
         Adapter.SerialNumberPlaceholder = LocalizableStrings.PlaceholderSerialNumber;
         Adapter.AllowManualInputForSerialNumber = ItemAction?.AllowManualInputForSerialNumber ?? false;
         Adapter.AddAsset = AddAsset;
+        Adapter.ViewDetails = () => _ = ViewDetails();
+        Adapter.AssetCountViewDetails = () => _ = ViewDetails();
         Update();
     }
 
@@ -60,6 +63,27 @@ public class AddNewEnterAssetsController : BaseActionController<IAddNewEnterAsse
         Adapter.CanAddAsset = tagInput.Value.TagValueOrDefault().HasValue();
         Adapter.AssetCount = Action.Assets.Count().ToCultureString();
         Adapter.CanContinue = Action.Assets.Any();
+    }
+
+    /// <summary>
+    /// The items entered so far with the ownership and product code chosen before; those removed there are
+    /// removed from the action.
+    /// </summary>
+    private async Task ViewDetails()
+    {
+        var details = new AddNewDetails
+        {
+            Ownership = Action.GetActionData(ActionDataType.Ownership),
+            ProductCode = Action.GetActionData(ActionDataType.ProductCode),
+            Assets = Action.Assets.ToList()
+        };
+        var assets = await navigationProvider.ShowModalAsync<IEnumerable<AssetEntry>>(Adapter, MobileViews.AddNewViewDetails, null, details);
+        if (assets != null)
+        {
+            Action.RemoveAssetsMatching(a => !assets.Contains(a));
+            SaveCrashRecovery();
+            Update();
+        }
     }
 
     private async Task ScanTag()
