@@ -115,6 +115,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // C. Fills, lots, labels, measurements and vendor receipts
             { MobileViews.FillEnterRackInfo, new MobileViewConfig(null, typeof(FillEnterRackInfoActivity)) },
             { MobileViews.SelectWorkOrder, new MobileViewConfig(null, typeof(SelectWorkOrderActivity)) },
+            { MobileViews.FillWithWorkOrderEnterAssets, new MobileViewConfig(null, typeof(FillWithWorkOrderEnterAssetsActivity)) },
+            { MobileViews.ReviewWorkOrderAssets, new MobileViewConfig(null, typeof(ReviewWorkOrderAssetsActivity)) },
             { MobileViews.CollectMeasurement, new MobileViewConfig(ShowFragment<CollectMeasurementFragment>, null) },
             { MobileViews.FillConfirmation, new MobileViewConfig(null, typeof(FillConfirmationActivity)) },
             { MobileViews.SetExpirationDate, new MobileViewConfig(ShowFragment<SetExpirationDateFragment>, null) },

@@ -11,7 +11,7 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the filler fills cylinders (a normal fill, where a cylinder scanned twice counts once, or a rack fill for a rack, an asset family and a work order,
-/// with the lot the server makes, and with each cylinder's volume where the family is filled by volume), fills a customer's cylinders, sorts cylinders with the next lot and
+/// with the lot the server makes, a line per work order and per other product code, where one is removed from its line, and with each cylinder's volume where the family is filled by volume), fills a customer's cylinders, sorts cylinders with the next lot and
 /// confirms the filled cylinders that a container's capacity leaves out of the sort they are handed to, from the home screen through the real
 /// screens to the record that the server keeps once it is synced.
 /// </summary>
@@ -80,14 +80,23 @@ public class FillTests(AndroidApp app) : IDisposable
         Next();
         app.Scan("A1");
         app.Scan("J10");
+        app.Scan("C3");
+        Assert.Contains("1. OX20 | FWO800 | 2 of 5 completed\n    2. AR50 | No work order | 1", app.Screen);
+        app.Tap("fill_work_order_lines", 1);
+        app.Tap("review_work_order_assets_list", 2);
+        app.Tap("context_menu_delete");
+        app.Dialog("Remove");
+        app.Menu("Done");
+        Assert.Contains("1. OX20 | FWO800 | 1 of 5 completed\n    2. AR50 | No work order | 1", app.Screen);
         Next();
         Assert.Contains("2. Lot number | L1001-1", app.Screen);
         SaveAndSync();
 
         var fill = Assert.Single(server.Api.Received<Fill>());
         Assert.Equal((1, 1), (fill.Rack.TId, fill.AssetFamily.TId));
-        Assert.Equal(["A1 L1001-1", "J10 L1001-1"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.LotNumber}"));
-        Assert.Equal("FWO800", Assert.Single(fill.WorkOrders).WorkOrderNumber);
+        Assert.Equal(["J10 3 L1001-1", "C3 5 L1001-1"], fill.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.ProductCode.TId} {a.LotNumber}"));
+        var workOrder = Assert.Single(fill.WorkOrders);
+        Assert.Equal(("FWO800", (int?)3), (workOrder.WorkOrderNumber, workOrder.ProductCodeTId));
     }
 
     [Fact]

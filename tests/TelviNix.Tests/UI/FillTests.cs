@@ -28,10 +28,10 @@ public class FillTests
         app.Asset(11, "A1", 3);
     }
 
-    private static async Task<HostDouble<IEnterAssetsAdapter>> OpenEnterAssets(BaseAction action)
+    private static async Task<HostDouble<IFillWithWorkOrderEnterAssetsAdapter>> OpenEnterAssets(BaseAction action)
     {
-        var screen = HostDouble<IEnterAssetsAdapter>.Create().With("Action", action);
-        _ = new EnterAssetsController(screen.Instance);
+        var screen = HostDouble<IFillWithWorkOrderEnterAssetsAdapter>.Create().With("Action", action);
+        _ = new FillWithWorkOrderEnterAssetsController(screen.Instance);
         await screen.Run("InitializeAsync");
         return screen;
     }
@@ -73,7 +73,7 @@ public class FillTests
 
     private FillAction StartRackFill()
     {
-        var action = app.Start<FillAction>(2, ActionSubType.RackFill, MobileViews.EnterAssets);
+        var action = app.Start<FillAction>(2, ActionSubType.RackFill, MobileViews.FillWithWorkOrderEnterAssets);
         action.Rack = new Rack { Id = 4, Name = "R4" };
         action.AssetFamily = new AssetFamily { Id = 6, Name = "Oxygen" };
         return action;

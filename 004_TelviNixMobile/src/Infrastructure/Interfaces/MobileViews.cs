@@ -239,5 +239,11 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // Maintenance intake's step of choosing the service items asked for (SelectServiceItemsController).
         SelectServiceItems,
+
+        // The rack fill's step of entering assets against the chosen work orders
+        // (FillWithWorkOrderEnterAssetsController), and the modal of one line's assets
+        // (ReviewWorkOrderAssetsController).
+        FillWithWorkOrderEnterAssets,
+        ReviewWorkOrderAssets,
     }
 }

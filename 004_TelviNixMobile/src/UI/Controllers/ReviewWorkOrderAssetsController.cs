@@ -145,9 +145,10 @@ namespace TelviNix.Mobile.UI.Controllers
 
             if (await Adapter.ConfirmAsync(LocalizableStrings.ConfirmItemDeleteTitle, LocalizableStrings.ConfirmItemDeleteMessage, LocalizableStrings.Remove, LocalizableStrings.DontRemove))
             {
-                // Keeps the listed items that were not selected; only AssetEntry items among them
-                // are written back to the action.
-                var newItems = Adapter.EnteredItems.Except(selectedItems).ToList();
+                // Keeps the action's assets that were not selected, those of other lines as well;
+                // a selected container takes its contents with it.
+                var removed = selectedItems.OfType<AssetEntry>().Concat(selectedItems.OfType<ContainerEntry>().SelectMany(c => c.AssetsInContainer));
+                var newItems = CurrentAction.Assets.Except(removed).ToList();
 
                 CurrentAction.SetAssets(newItems.OfType<AssetEntry>());
                 eventTracker.TrackEvent("Remove Entered Items");

@@ -1,0 +1,219 @@
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using TelviNix.Mobile.Extensions;
+using TelviNix.Mobile.Localization;
+using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Droid.Adapters;
+using TelviNix.Mobile.UI.Droid.Extensions;
+using TelviNix.Mobile.UI.Droid.Widgets;
+using TelviNix.Mobile.UI.ViewModels;
+
+namespace TelviNix.Mobile.UI.Droid.Activities
+{
+    /// <summary>
+    /// The rack fill's enter-assets step with work orders: one line per chosen work order (its product
+    /// code and how much of it is filled) and one per product code filled without a work order; a line
+    /// opens its assets.
+    /// </summary>
+    [Activity]
+    public class FillWithWorkOrderEnterAssetsActivity : BaseActionActivity, IFillWithWorkOrderEnterAssetsAdapter, IEnterExpectedAssetsComponentAdapter
+    {
+        private const int ActionMenuItemId = 1;
+        private readonly List<(string Title, Func<Task> Run)> menuItems = new List<(string, Func<Task>)>();
+        private List<IExpectedAssetsLineItem> lineItems = new List<IExpectedAssetsLineItem>();
+        private Func<IExpectedAssetsLineItem, Task> lineItemSelected;
+        private Func<Task> scan;
+        private Func<Task> keyIn;
+
+        private ListView Lines => FindViewById<ListView>(Resource.Id.fill_work_order_lines);
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.fill_work_order_enter_assets);
+            SetupActionBar(true);
+            var scanButton = FindViewById<Button>(Resource.Id.fill_work_order_scan);
+            scanButton.Text = LocalizableStrings.LabelScan;
+            scanButton.Click += async (_, _) => await scan.SafeInvokeAsync();
+            var keyInButton = FindViewById<Button>(Resource.Id.fill_work_order_key_in);
+            keyInButton.Text = LocalizableStrings.MenuItemEnterKeyFields;
+            keyInButton.Click += async (_, _) => await keyIn.SafeInvokeAsync();
+            Lines.ItemClick += async (_, args) => await (lineItemSelected?.Invoke(lineItems[args.Position]) ?? Task.CompletedTask);
+
+            FillWithWorkOrderEnterAssetsController.Create(this);
+        }
+
+        public IEnterExpectedAssetsComponentAdapter EnterExpectedAssetsComponent => this;
+
+        public IEnumerable<IValueRow> SummaryRows
+        {
+            set
+            {
+                var texts = value.Select(row => row is LabelValueRow labelled ? $"{labelled.Label?.Invoke(Action)}: {labelled.Value(Action)}" : row.Value(Action)).ToList();
+                RunOnUiThread(() =>
+                {
+                    var rows = FindViewById<LinearLayout>(Resource.Id.fill_work_order_rows);
+                    rows.RemoveAllViews();
+                    texts.ForEach(text => rows.AddView(new TextView(this) { Text = text }));
+                });
+            }
+        }
+
+        public List<IExpectedAssetsLineItem> LineItems
+        {
+            set
+            {
+                lineItems = value ?? new List<IExpectedAssetsLineItem>();
+                var texts = lineItems.OfType<WorkOrderLineItem>().Select(Describe).ToList();
+                RunOnUiThread(() => Lines.Adapter = new StringAdapter(this, texts));
+            }
+        }
+
+        public Func<IExpectedAssetsLineItem, Task> LineItemSelected
+        {
+            set => lineItemSelected = value;
+        }
+
+        public void AddMenuItem(string title, Func<Task> func)
+        {
+            menuItems.Add((title, func));
+            InvalidateOptionsMenu();
+        }
+
+        public void ScrollToPosition(int position) => RunOnUiThread(() => Lines.SetSelection(position));
+
+        public Func<Task> Scan
+        {
+            set => scan = value;
+        }
+
+        public Func<Task> KeyIn
+        {
+            set => keyIn = value;
+        }
+
+        public string QuantityDescription
+        {
+            set => RunOnUiThread(() => FindViewById<TextView>(Resource.Id.fill_work_order_quantity).Text = value);
+        }
+
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            for (var i = 0; i < menuItems.Count; i++)
+            {
+                menu.Add(0, ActionMenuItemId + i, 0, menuItems[i].Title);
+            }
+
+            return base.OnCreateOptionsMenu(menu);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            var index = item.ItemId - ActionMenuItemId;
+            if (index < 0 || index >= menuItems.Count)
+            {
+                return base.OnOptionsItemSelected(item);
+            }
+
+            _ = menuItems[index].Run();
+            return true;
+        }
+
+        /// <summary>
+        /// A work order's line shows how much of it is filled; a line without one, how many this fill holds.
+        /// </summary>
+        private static string Describe(WorkOrderLineItem lineItem) =>
+            string.Join(" | ", lineItem.ProductCode.Name, lineItem.WorkOrderNumber,
+                lineItem.IsWorkOrderLineItem ? lineItem.TotalQuantitySummary : lineItem.CurrentActionQuantity.ToCultureString());
+    }
+
+    /// <summary>
+    /// The assets of one line of a fill with work orders: the line's product code, what is filled of
+    /// what is ordered, the filled items (selected ones are removed through the context menu) and the
+    /// line's not scanned quantity.
+    /// </summary>
+    [Activity]
+    public class ReviewWorkOrderAssetsActivity : BaseModalActivity, IReviewWorkOrderAssetsAdapter, IEditNotScannedQuantityComponentAdapter
+    {
+        private readonly EnteredItemAdapter listAdapter = new EnteredItemAdapter();
+        private List<IEnteredItem> enteredItems = new List<IEnteredItem>();
+        private Action increment;
+        private Action decrement;
+
+        private TextView Text(int id) => FindViewById<TextView>(id);
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.review_work_order_assets);
+            var list = FindViewById<RecyclerView>(Resource.Id.review_work_order_assets_list);
+            list.SetLayoutManager(new LinearLayoutManager(this));
+            list.SetAdapter(listAdapter);
+            Text(Resource.Id.review_work_order_assets_not_scanned_label).Text = LocalizableStrings.LabelNotScanned;
+            FindViewById<Button>(Resource.Id.review_work_order_assets_not_scanned_more).Click += (_, _) => increment?.Invoke();
+            FindViewById<Button>(Resource.Id.review_work_order_assets_not_scanned_less).Click += (_, _) => decrement?.Invoke();
+
+            ReviewWorkOrderAssetsController.Create(this, GetData<IExpectedAssetsLineItem>());
+        }
+
+        public string WarningMessage { set => Text(Resource.Id.review_work_order_assets_warning).SetTextAndVisibility(value); }
+
+        public bool ShowSummary { set => FindViewById(Resource.Id.review_work_order_assets_summary).SetVisibility(value); }
+
+        public bool IsCompleted { set => FindViewById(Resource.Id.review_work_order_assets_completed).SetVisibility(value); }
+
+        public string FilledQuantity { set => Text(Resource.Id.review_work_order_assets_filled).Text = $"{Resources.GetString(Resource.String.work_order_filled)}: {value}"; }
+
+        public string OrderedQuantity { set => Text(Resource.Id.review_work_order_assets_ordered).Text = $"{LocalizableStrings.LabelOrdered}: {value}"; }
+
+        public string Note { set => Text(Resource.Id.review_work_order_assets_note).SetTextAndVisibility(value); }
+
+        public string ItemName { set => Text(Resource.Id.review_work_order_assets_item).Text = value; }
+
+        public string ItemDescription { set => Text(Resource.Id.review_work_order_assets_description).SetTextAndVisibility(value); }
+
+        public List<IEnteredItem> EnteredItems
+        {
+            get => enteredItems;
+            set
+            {
+                enteredItems = value ?? new List<IEnteredItem>();
+                listAdapter.Update(enteredItems.Select(i => new SectionModel<IEnteredItem> { Model = i }));
+            }
+        }
+
+        public Action OnItemSelected { set => listAdapter.OnSelectionChanged = value; }
+
+        public IEnumerable<IEnteredItem> SelectedItems => listAdapter.SelectedEnteredItems;
+
+        public void DeselectAllAssets() => listAdapter.DeselectAll();
+
+        public IContextMenuComponentAdapter ContextMenu => FindViewById<ContextMenuComponent>(Resource.Id.review_work_order_assets_context_menu);
+
+        public EnteredItemFormatter EnteredItemFormatter
+        {
+            set
+            {
+                listAdapter.Formatter = value;
+                listAdapter.NotifyDataSetChanged();
+            }
+        }
+
+        public IEditNotScannedQuantityComponentAdapter EditNotScannedQuantityComponent => this;
+
+        public int NsQuantityMaxLength { set => FindViewById<EditText>(Resource.Id.review_work_order_assets_not_scanned_quantity).SetFilters([new Android.Text.InputFilterLengthFilter(value)]); }
+
+        public Input<string> NotScannedQuantity { set => BindInput(FindViewById<EditText>(Resource.Id.review_work_order_assets_not_scanned_quantity), value); }
+
+        public Action IncrementNotScannedQuantity { set => increment = value; }
+
+        public Action DecrementNotScannedQuantity { set => decrement = value; }
+
+        public bool ShowAlertIcon { set => FindViewById(Resource.Id.review_work_order_assets_not_scanned_alert).SetVisibility(value); }
+    }
+}
