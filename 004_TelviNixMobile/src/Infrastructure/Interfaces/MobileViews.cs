@@ -242,6 +242,7 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // The items entered by an add-new-item action, with their ownership and product code (AddNewViewDetailsController).
         AddNewViewDetails,
+
         // The rack fill's step of entering assets against the chosen work orders
         // (FillWithWorkOrderEnterAssetsController), and the modal of one line's assets
         // (ReviewWorkOrderAssetsController).
