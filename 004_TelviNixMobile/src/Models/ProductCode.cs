@@ -83,5 +83,13 @@ namespace TelviNix.Mobile.Models
         {
             return Description.ValueOr(ShortDescription);
         }
+
+        /// <summary>
+        /// Copies of one product code (each asset entry carries its own) are the same product code,
+        /// by id: the receipts and the audit lines group assets by their product code.
+        /// </summary>
+        public override bool Equals(object obj) => obj is ProductCode other && Id == other.Id;
+
+        public override int GetHashCode() => Id;
     }
 }

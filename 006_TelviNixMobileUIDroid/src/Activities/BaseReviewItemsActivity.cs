@@ -27,7 +27,13 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             var list = FindViewById<RecyclerView>(Resource.Id.review_items_list);
             list.SetLayoutManager(new LinearLayoutManager(this));
             list.SetAdapter(adapter);
+            adapter.ShowSections = ShowsDirections;
         }
+
+        /// <summary>
+        /// Whether the items stand under headers of their direction (ship or return); a load has none.
+        /// </summary>
+        protected virtual bool ShowsDirections => true;
 
         public IContextMenuComponentAdapter ContextMenuComponent => FindViewById<ContextMenuComponent>(Resource.Id.context_menu);
 

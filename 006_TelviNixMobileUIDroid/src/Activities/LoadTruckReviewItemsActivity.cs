@@ -13,5 +13,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             base.OnCreate(savedInstanceState);
             LoadTruckReviewItemsController.Create(this, GetData<IEnumerable<IEnteredItem>>() ?? []);
         }
+
+        protected override bool ShowsDirections => false;
     }
 }

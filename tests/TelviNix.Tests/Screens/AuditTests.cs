@@ -11,8 +11,9 @@ namespace TelviNix.Tests.Screens;
 /// <summary>
 /// Job: the driver audits the cylinders at a customer from the home screen through the real screens, in the
 /// device's offline or online audit mode: chooses the customer and all its departments, scans what is there (the
-/// cylinder the server expects there and one it does not), looks at the line's assets, names the audit, takes the
-/// customer's name and signature, and syncs; the server keeps the audit and the surprise find is then held by the
+/// cylinder the server expects there and one it does not, both OX20, and the unknown ZZ5), looks at the line's assets,
+/// names the audit, takes the customer's name and signature, prints the receipt (the count of each product code) on the
+/// Bluetooth printer, and syncs; the server keeps the audit with its receipt and the surprise find is then held by the
 /// customer.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
@@ -26,6 +27,7 @@ public class AuditTests(AndroidApp app) : IDisposable
         preferences.AuthenticationSession = null;
         preferences.PreferredScanMethod = "camera";
         preferences.BarcodeHardwareScannerType = BarcodeHardwareScannerType.None;
+        preferences.SetReceiptPrinterAsync(null).Wait();
         server.Dispose();
     }
 
@@ -53,6 +55,7 @@ public class AuditTests(AndroidApp app) : IDisposable
         Next();
         Assert.True(app.Scan("B2"));
         Assert.True(app.Scan("A1"));
+        Assert.True(app.Scan("ZZ5"));
         Assert.Contains("1. OX20 | Oxygen 20 l | 2 | " + LocalizableStrings.NoMissingAssetsMessage, app.Screen);
         Assert.True(app.Tap("audit_enter_assets_lines", 1));
         Assert.Contains("2. B2 | S-B2", app.Screen);
@@ -67,13 +70,17 @@ public class AuditTests(AndroidApp app) : IDisposable
         Assert.True(app.Sign("collect_signature_pad"));
         Assert.True(app.Menu("Done"));
         Next();
+        app.ChooseReceiptPrinter();
+        var receipt = app.Print("publish_receipt_print");
+        Assert.All(new[] { "Acme Welding (C40)", "             1", "OX20         2", "Signer name: Ann Smith" }, row => Assert.Contains($"^FD{row}^FS", receipt));
         Next();
         Assert.True(app.Tap("home_sync_button"));
         app.Wait();
 
         var audit = Assert.Single(server.Api.Received<CreateCustomerAuditRecord>());
         Assert.Equal(("Spring count", 40, true), (audit.AuditName, audit.ParentHolderId, audit.AuditAllDepartments));
-        Assert.Equal(["A1", "B2"], audit.Assets.Tagged.Select(a => a.Tag.Value).Order());
+        Assert.Equal(["A1", "B2", "ZZ5"], audit.Assets.Tagged.Select(a => a.Tag.Value).Order());
+        Assert.Contains("OX20         2", audit.FormattedPrintContent);
         Assert.Equal("Ann Smith", audit.Signature.SignersName);
         Assert.NotEmpty(audit.Signature.Image);
         Assert.Equal(40, server.Api.Store.Assets.Single(a => a.TrackNum == "A1").HolderId);

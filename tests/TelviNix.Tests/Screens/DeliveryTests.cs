@@ -18,7 +18,7 @@ namespace TelviNix.Tests.Screens;
 /// prints the receipt on the Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the
 /// order first (and gives a reason for each line that differs from the order); the signature given on a screen
 /// after the handover; a delivery signed later is signed with others at once and their receipts printed; a recent delivery is
-/// looked at again; payments taken with a delivery are handed in.
+/// looked at again; payments taken with a delivery are handed in, with their receipt printed.
 /// </summary>
 [Collection(AndroidAppCollection.Name)]
 public class DeliveryTests(AndroidApp app) : IDisposable
@@ -368,6 +368,8 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Contains("[payment_totals_cash_total] Cash total: $30.00", app.Screen);
         Assert.Contains("[payment_totals_check_total] Check total: $40.00", app.Screen);
         app.Tap("bottom_action_bar_right");
+        var handedInReceipt = Print("publish_receipt_print");
+        Assert.All(new[] { "Check $40.00    1042", "CASH  $30.00", "CHECK $40.00", "TOTAL $70.00" }, text => Assert.Contains(text, handedInReceipt));
         app.Tap("bottom_action_bar_right");
         Sync();
 

@@ -217,7 +217,6 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Assert.Contains("Maintenance order number: WO600", app.Screen);
         Assert.Contains("HYDRO  0  2", app.Screen);
         Next();
-        Next();
         Sync();
 
         var record = Assert.Single(server.Api.Received<CreateMaintenanceRecord>());
@@ -257,7 +256,6 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         Next();
         Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
         Assert.True(app.Type("KeyFieldText", "Brass"), app.Screen);
-        Next();
         Next();
         Next();
         Sync();

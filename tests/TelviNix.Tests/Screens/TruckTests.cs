@@ -12,7 +12,8 @@ namespace TelviNix.Tests.Screens;
 
 /// <summary>
 /// Jobs: the driver loads cylinders onto the truck chosen in the home drawer, amends the truck's inventory and prints
-/// its manifest, and unloads them at the branch (by trip, an unknown one classified); the branch sorts a trip chosen from
+/// its manifest (on the Bluetooth printer), and unloads them at the branch (by trip, an unknown one classified); the
+/// branch sorts a trip chosen from
 /// its trips, which is then loaded by its number, each
 /// scan checked with the server, through the real screens; the sync brings the record to the server (one of its own
 /// for each test), which then keeps the cylinders on the truck, or back at the branch.
@@ -24,6 +25,7 @@ public class TruckTests(AndroidApp app) : IDisposable
     public void Dispose()
     {
         app.SignOutAsDriver();
+        IoC.Resolve<IPreferencesManager>().SetReceiptPrinterAsync(null).Wait();
         server.Dispose();
     }
 
@@ -46,6 +48,7 @@ public class TruckTests(AndroidApp app) : IDisposable
         Assert.Contains("toast: " + LocalizableStrings.AssetLookupAssetNotFoundMessage, unknown);
         Assert.Contains("A1 | Oxygen 20 l", review);
         Assert.Contains("C3 | Argon 50 l", review);
+        Assert.DoesNotContain(LocalizableStrings.ModeReturn, review);
         var load = Assert.Single(server.Api.Received<TruckLoad>());
         Assert.Equal((2, 1), (load.TruckTId, load.LocationTId));
         Assert.Equal(["A1", "C3"], load.Assets.Tagged.Select(a => a.Tag.Value));
@@ -244,11 +247,14 @@ public class TruckTests(AndroidApp app) : IDisposable
         app.Tap("truck_inventory_print");
         app.Type("manifest_signers_name", "Jo Driver");
         var manifest = app.Screen;
+        app.ChooseReceiptPrinter();
+        var printed = app.Print("manifest_print");
         app.Menu("Done");
         app.Tap("bottom_action_bar_left");
         app.Tap("home_sync_button");
 
         Assert.Contains("[manifest_signers_name] Jo Driver", manifest);
+        Assert.All(new[] { "T1        Jo Driver", "AR50           1   0", "CYLINDERS      1" }, row => Assert.Contains($"^FD{row}^FS", printed));
         var print = Assert.Single(server.Api.Received<PrintTruckLoadManifest>());
         Assert.Equal((2, "<html><body>Truck manifest</body></html>"), (print.TruckTId, print.FormattedPrintContent));
         Assert.Equal((5, 1), (Assert.Single(print.NotScannedAssets).ProductCodeTId, print.NotScannedAssets[0].Quantity));

@@ -68,7 +68,7 @@ public class CreateOrderItemsController : BaseActionController<ICreateOrderItems
 
     /// <summary>
     /// The order type may have changed since the screen was last shown, so whether returns are
-    /// taken is read each time; a branch order ships only.
+    /// taken is read each time; a branch order ships only. The scan mode shows from the start (Ship).
     /// </summary>
     private void UpdateScreen()
     {
@@ -77,10 +77,7 @@ public class CreateOrderItemsController : BaseActionController<ICreateOrderItems
         Adapter.ShowReturnAllButton = ShowReturns && deviceConfig.IsReturnAllSupportedInOrderEntry;
         Adapter.ShowTableHeader = items.Any();
         Adapter.OrderItems = items;
-        if (!ShowReturns)
-        {
-            SetScanMode(ShipReturnMode.Ship);
-        }
+        SetScanMode(ShowReturns ? currentScanMode : ShipReturnMode.Ship);
 
         Adapter.CanContinue = items.Any(i => i.HasAnyQuantity);
     }

@@ -104,9 +104,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.CustomerAudit
             switch (templateTag.TagType)
             {
                 case TemplateTagTypes.PCode:
-                    return productQuantity.ProductCode.Name;
+                    return productQuantity.ProductCode?.Name;
                 case TemplateTagTypes.PDesc:
-                    return productQuantity.ProductCode.GetDescription();
+                    return productQuantity.ProductCode?.GetDescription();
                 case TemplateTagTypes.ItemQuantity:
                     // Invariant culture keeps the quantity from using locale digit grouping or
                     // separators.

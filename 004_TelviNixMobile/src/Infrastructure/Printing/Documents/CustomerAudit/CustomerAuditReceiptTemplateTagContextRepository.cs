@@ -11,15 +11,15 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.CustomerAudit
     public class CustomerAuditReceiptTemplateTagContextRepository
     {
         /// <summary>
-        /// Grouping uses the ProductCode instance's own equality, and the sort by name assumes no
-        /// group has a null key.
+        /// Grouped by product code (one row a product code, by its id); the unknown tags that the
+        /// audit takes with no product code make one row, sorted first.
         /// </summary>
         public static List<IProductCodeQuantity> GetAllAssetQuantities(IActionSupportsThermalPrinting action) =>
             action
                 .AllAssets
                 .GroupBy(ae => ae.ProductCode)
                 .Select(ToProductCodeQuantity)
-                .OrderBy(pq => pq.ProductCode.Name)
+                .OrderBy(pq => pq.ProductCode?.Name)
                 .ToList();
 
         public static List<IProductCodeQuantity> GetNotScannedAssetQuantities(IActionSupportsThermalPrinting action)
