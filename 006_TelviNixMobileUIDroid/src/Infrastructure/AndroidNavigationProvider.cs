@@ -44,6 +44,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             // A. Deliveries, orders and receipts
             { MobileViews.SelectOrder, new MobileViewConfig(null, typeof(SelectOrderActivity)) },
             { MobileViews.DeliveryList, new MobileViewConfig(null, typeof(DeliveryListActivity)) },
+            { MobileViews.DeliveryEnterAssets, new MobileViewConfig(null, typeof(DeliveryEnterAssetsActivity)) },
             { MobileViews.DeliveryConfirm, new MobileViewConfig(null, typeof(DeliveryConfirmActivity)) },
             { MobileViews.RequestGuideNumberForReturnedAssets, new MobileViewConfig(null, typeof(RequestGuideNumberForReturnedAssetsActivity)) },
             { MobileViews.AwaitRequestedGuideNumberResponse, new MobileViewConfig(null, typeof(AwaitRequestedGuideNumberResponseActivity)) },

@@ -212,9 +212,12 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Empty(server.Api.Store.GuideNumbers);
     }
 
-    /// C3 is of a product the order does not have, and one OX20 less is delivered than ordered (the cylinders are
-    /// not classified onto the order's lines, so they stand on lines of their own): each line that differs from the
-    /// order needs a difference reason before Next, and the record carries them.
+    /// <summary>
+    /// The paperless entry step classifies each cylinder as it is scanned: A1 (OX20) goes on line 1 under its
+    /// owner flag, C3 (AR50) fits no line and stands on a line of its own, the unknown ZZ9 is given line 1 (and
+    /// with it OX20) and shipped, and B2, held by the customer, is taken back on line 1. Only the lines that differ
+    /// from the order (C3's and the regulator not delivered) need a difference reason before Next; the record
+    /// carries the line numbers, owner flags and reasons.
     /// </summary>
     [Fact]
     public void APaperlessDeliveryGoesOutFromTheLocationChosenInTheUserSettings()
@@ -233,11 +236,17 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         app.Tap("bottom_action_bar_right");
         app.Scan("A1");
         app.Scan("C3");
-        app.Tap("delivery_scan_return");
+        app.Scan("ZZ9");
+        app.Tap("same_as_last_no");
+        app.Tap("line_item_list", 1);
+        app.Menu("Next");
+        app.Tap("classification_ship");
         app.Scan("B2");
-        app.Menu("Done");
+        app.Tap("scan_done");
+        Assert.Contains("2. 1: OX20  2  2  Return: 1  1", app.Screen);
         app.Tap("bottom_action_bar_right");
-        foreach (var (row, reason) in new[] { (1, 1), (2, 1), (3, 2), (4, 2) })
+        Assert.DoesNotContain("OX20", app.Screen);
+        foreach (var (row, reason) in new[] { (1, 2), (2, 1) })
         {
             Assert.Contains("[bottom_action_bar_right] Next (disabled)", app.Screen);
             app.Tap("pod_grid_rows", row);
@@ -251,8 +260,9 @@ public class DeliveryTests(AndroidApp app) : IDisposable
 
         var delivery = Assert.Single(server.Api.Received<Delivery>());
         Assert.Equal("ORD500", delivery.OrderNumberScannable.Value);
-        Assert.Equal(["A1 Delivered", "C3 Delivered", "B2 Returned"], delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction}"));
-        Assert.Equal(["5 5", "3 5", "3 4", "20 4"], delivery.DifferenceReasonCodes.Select(r => $"{r.ProductCodeTId ?? r.HardGoodProductCodeTId} {r.ReasonCodeTId}"));
+        Assert.Equal(["A1 Delivered 1 R", "C3 Delivered -1 R", "ZZ9 Delivered 1 R", "B2 Returned 1 R"],
+            delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction} {a.LineNumber:0} {a.BillingCode}"));
+        Assert.Equal(["5 4", "20 5"], delivery.DifferenceReasonCodes.Select(r => $"{r.ProductCodeTId ?? r.HardGoodProductCodeTId} {r.ReasonCodeTId}"));
     }
 
     /// <summary>

@@ -239,5 +239,9 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // Maintenance intake's step of choosing the service items asked for (SelectServiceItemsController).
         SelectServiceItems,
+
+        // The paperless delivery's entry step: the order's lines and the assets classified onto them
+        // (DeliveryEnterAssetsController).
+        DeliveryEnterAssets,
     }
 }
