@@ -248,5 +248,9 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // (ReviewWorkOrderAssetsController).
         FillWithWorkOrderEnterAssets,
         ReviewWorkOrderAssets,
+
+        // The paperless delivery's entry step: the order's lines and the assets classified onto them
+        // (DeliveryEnterAssetsController).
+        DeliveryEnterAssets,
     }
 }
