@@ -1,6 +1,7 @@
 // Stand-in of the app's server: the reference and live databases that the device downloads, SQLite files in the
-// app's own schema (every table class of 004's Data/Tables, and the tables that its repositories' SQL reads without
-// a class), built from the store for the servicing location.
+// app's own schema (every table class of 004's Data/Tables, the common carriers' table that 004 keeps beside its
+// repository, and the tables that its repositories' SQL reads without a class), built from the store for the
+// servicing location.
 using System.Reflection;
 using SQLite;
 using TelviNix.Mobile.Data.Tables;
@@ -14,6 +15,7 @@ internal static class MobileDatabases
 {
     private static readonly Type[] Tables = typeof(HolderTable).Assembly.GetTypes()
         .Where(t => t.Namespace?.StartsWith("TelviNix.Mobile.Data.Tables", StringComparison.Ordinal) == true && t.GetCustomAttribute<TableAttribute>() != null)
+        .Append(typeof(TelviNix.Mobile.Data.Repositories.Reference.CommonCarrierTable))
         .ToArray();
 
     private static readonly string[] TablesWithoutClass =

@@ -97,6 +97,9 @@ public sealed class Store
     public List<FormSetSequenceTable> FormSetSequence { get; set; } = new();
     public List<FormFieldTable> FormFields { get; set; } = new();
     public List<ElectronicGuideNumberTypesTable> ElectronicGuideNumberTypes { get; set; } = new();
+    public List<DeliveryServiceReasonCodeTable> DeliveryServiceReasonCodes { get; set; } = new();
+    public List<TripProductPricesTable> TripProductPrices { get; set; } = new();
+    public List<TelviNix.Mobile.Data.Repositories.Reference.CommonCarrierTable> CommonCarriers { get; set; } = new();
 
     /// <summary>Reads the seed and keeps the store in the data folder.</summary>
     public static Store Load(string seed, string dataDirectory)

@@ -239,5 +239,13 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
 
         // Maintenance intake's step of choosing the service items asked for (SelectServiceItemsController).
         SelectServiceItems,
+
+        // The paperless delivery entry step's modals of the order's details and of a common carrier
+        // (OrderDetailsController, EnterCommonCarrierDetailsController), and the steps of its complaint
+        // workflow (DeliveryComplaintEnterAssetsController, DeliveryComplaintSelectReasonController).
+        OrderDetails,
+        EnterCommonCarrierDetails,
+        DeliveryComplaintEnterAssets,
+        DeliveryComplaintSelectReason,
     }
 }

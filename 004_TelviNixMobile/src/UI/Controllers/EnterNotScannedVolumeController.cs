@@ -5,13 +5,15 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Constants;
+using TelviNix.Mobile.UI.Controllers.Models;
 
 namespace TelviNix.Mobile.UI.Controllers;
 
 /// <summary>
 /// Workflow step that takes the volume of each not scanned cylinder that the workflow ships (its
 /// ShipQuantity of its not scanned product code): one line a cylinder, in the product code's unit.
-/// It goes on once every line has a volume; the result is the lines.
+/// It goes on once every line has a volume; the result is the quantities entered before it (the
+/// workflow's ProductEntryResult) with the lines as their volumes.
 /// </summary>
 public class EnterNotScannedVolumeController : BaseSecondaryWorkflowController<IEnterNotScannedVolumeAdapter, EnterNotScannedVolumeController>
 {
@@ -48,5 +50,10 @@ public class EnterNotScannedVolumeController : BaseSecondaryWorkflowController<I
         Adapter.CanContinue = lines.All(l => l.Measurement.Value > 0);
     }
 
-    protected override object GetResult() => lines;
+    protected override object GetResult()
+    {
+        var result = Workflow.GetData<ProductEntryResult>(SecondaryWorkflowDataKeys.ProductEntryResult);
+        result.NotScannedVolumes = lines;
+        return result;
+    }
 }
