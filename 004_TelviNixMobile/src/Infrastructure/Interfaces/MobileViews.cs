@@ -240,6 +240,10 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // Maintenance intake's step of choosing the service items asked for (SelectServiceItemsController).
         SelectServiceItems,
 
+        // The paperless delivery's entry step: the order's lines and the assets classified onto them
+        // (DeliveryEnterAssetsController).
+        DeliveryEnterAssets,
+
         // The paperless delivery entry step's modals of the order's details and of a common carrier
         // (OrderDetailsController, EnterCommonCarrierDetailsController), and the steps of its complaint
         // workflow (DeliveryComplaintEnterAssetsController, DeliveryComplaintSelectReasonController).
