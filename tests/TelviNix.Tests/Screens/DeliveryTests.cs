@@ -16,7 +16,8 @@ namespace TelviNix.Tests.Screens;
 /// delivers to a customer (scans the full cylinder shipped and the empty taken back first, as the seed's handoff
 /// sequence asks, adds regulators by product, chooses the trip's order, takes the customer's name and signature,
 /// prints the receipt on the Bluetooth printer chosen in the drawer and e-mails it); a paperless delivery chooses the
-/// order first (and gives a reason for each line that differs from the order); the signature given on a screen
+/// order first (and gives a reason for each line that differs from the order), and adds lines, a service at its
+/// price, a complaint and the common carrier on its entry step; the signature given on a screen
 /// after the handover; a delivery signed later is signed with others at once and their receipts printed; a recent delivery is
 /// looked at again; payments taken with a delivery are handed in.
 /// </summary>
@@ -97,6 +98,16 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         }
 
         app.Menu("Done");
+    }
+
+    /// <summary>Adds a line to a paperless delivery's order: the product found by its name, with the default billing code.</summary>
+    private void AddLineItem(string product)
+    {
+        app.Menu("Add line item");
+        app.Type("searchable_list_search", product);
+        app.Wait();
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Next");
     }
 
     /// <summary>Signs in; the app opens its camera scan screen on a delivery's empty list (no hardware scanner preferred).</summary>
@@ -263,6 +274,82 @@ public class DeliveryTests(AndroidApp app) : IDisposable
         Assert.Equal(["A1 Delivered 1 R", "C3 Delivered -1 R", "ZZ9 Delivered 1 R", "B2 Returned 1 R"],
             delivery.Assets.Tagged.Select(a => $"{a.Tag.Value} {a.Direction} {a.LineNumber:0} {a.BillingCode}"));
         Assert.Equal(["5 4", "20 5"], delivery.DifferenceReasonCodes.Select(r => $"{r.ProductCodeTId ?? r.HardGoodProductCodeTId} {r.ReasonCodeTId}"));
+    }
+
+    /// <summary>
+    /// On the paperless entry step line 1 takes one OX20 more than the scanned A1 (after more than the not scanned
+    /// limit, which the step refuses), a line of two AR50 and the service HYDRO (at 40.00 instead of its 45.00) are
+    /// added by product, a complaint is registered for the full B2 taken back, the order's details are looked at and
+    /// the common carrier entered: the record carries the not scanned cylinders on their lines, the service item and
+    /// its price, and the carrier; the complaint goes as a record of its own.
+    /// </summary>
+    [Fact]
+    public void APaperlessDeliveryTakesLinesAddedAServiceAtItsPriceAComplaintAndTheCarrier()
+    {
+        server.Api.Store.DeviceConfig.IsPaperlessDeliveryFeatureEnabled = true;
+        SignIn();
+        app.Menu("User settings");
+        app.Tap("user_settings_inventory_location");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
+        Assert.True(app.TapAction("Deliver"));
+        app.Tap("select_order_orders", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("A1");
+        app.Scan("B2");
+        app.Tap("scan_done");
+        app.Tap("pod_grid_rows", 1);
+        app.Type("quantity_ship", "12");
+        app.Menu("Done");
+        Assert.Contains("[quantity_warning]", app.Screen);
+        app.Type("quantity_ship", "2");
+        app.Menu("Done");
+        AddLineItem("AR50");
+        app.Type("quantity_ship", "2");
+        app.Menu("Done");
+        AddLineItem("HYDRO");
+        app.Tap("service_item_resolution_code");
+        app.Tap("searchable_list_items", 1);
+        app.Type("unit_price_value", "40");
+        app.Menu("Done");
+        app.Menu("Complaint (full)");
+        app.Tap("complaint_assets_list", 1);
+        app.Menu("Next");
+        app.Tap("complaint_reasons", 2);
+        app.Menu("Save");
+        app.Menu("Order details");
+        Assert.Contains("[order_details_customer] Customer: Acme Welding", app.Screen);
+        app.Menu("Done");
+        app.Menu("Common carrier");
+        app.Tap("carrier_search");
+        app.Tap("searchable_list_items", 1);
+        app.Type("carrier_tracking_number", "TRK-77");
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_right");
+        foreach (var row in new[] { 1, 2, 3 })
+        {
+            app.Tap("pod_grid_rows", row);
+            app.Tap("reason_code_list", 1);
+        }
+
+        // Past the reasons, the payments, the confirmation and the receipt.
+        for (var step = 0; step < 4; step++)
+        {
+            app.Tap("bottom_action_bar_right");
+        }
+
+        Sync();
+
+        var delivery = Assert.Single(server.Api.Received<Delivery>());
+        Assert.Equal(["3 1 1 R", "5 2 -1 R"], delivery.Assets.NotScanned.Select(ns => $"{ns.ProductCode.TId} {ns.QuantityDelivered} {ns.LineNumber:0} {ns.BillingCode}"));
+        Assert.Equal("30 1", $"{Assert.Single(delivery.ServiceItems).ServiceProductCodeId} {delivery.ServiceItems[0].ResolutionCodeId}");
+        var servicePrice = Assert.Single(delivery.ServiceItemLineItemPrices);
+        Assert.Equal("40 45", $"{servicePrice.UnitPrice:0} {servicePrice.OriginalUnitPrice:0}");
+        Assert.Equal("Fast Freight TRK-77", $"{delivery.CarrierInfo.CarrierName} {delivery.CarrierInfo.CarrierTrackingNumber}");
+        var complaint = Assert.Single(server.Api.Received<CreateComplaintRecord>());
+        Assert.Equal(118, complaint.ComplaintType.TId);
+        Assert.Equal("B2", Assert.Single(complaint.Assets.Tagged).Tag.Value);
+        Assert.Equal("7", Assert.Single(complaint.DynamicFormEntries, e => e.FieldTId == 5000129).Value.Text);
     }
 
     /// <summary>

@@ -321,7 +321,12 @@ public class DeliveryAction : BaseDeliveryAction, ISelectTripOrderAction<Order>,
 
     public int GetSerializedFullReturnQuantity(OrderLineItem lineItem) => ScannedOn(lineItem).Count(a => a.IsReturn && a.IsFullReturn);
 
-    public decimal GetNonScannedShipQuantity(OrderLineItem lineItem) => NotScannedOn(lineItem).Where(ns => ns.IsShip).Sum(ns => ns.Quantity);
+    /// <summary>
+    /// What a line ships without scanning: its not scanned assets, or on a hard good line its hard goods.
+    /// </summary>
+    public decimal GetNonScannedShipQuantity(OrderLineItem lineItem) => lineItem.IsHardGoodsLineItem
+        ? lineItem.ActualHardGoodShipQuantity
+        : NotScannedOn(lineItem).Where(ns => ns.IsShip).Sum(ns => ns.Quantity);
 
     public int GetNonScannedReturnQuantity(OrderLineItem lineItem) => NotScannedOn(lineItem).Where(ns => ns.IsReturn).Sum(ns => ns.Quantity);
 

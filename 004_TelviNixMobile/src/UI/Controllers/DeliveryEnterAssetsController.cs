@@ -83,6 +83,8 @@ public partial class DeliveryEnterAssetsController : BaseActionController<IDeliv
             Adapter.ViewPaymentCollectionComments = ViewPaymentCollectionComments;
         }
 
+        InitializeLineItemsAndMenu();
+
         Adapter.LastAddedAssetIdentifier = null;
         RefreshLineItems();
 
@@ -107,7 +109,9 @@ public partial class DeliveryEnterAssetsController : BaseActionController<IDeliv
     /// </summary>
     private void RefreshLineItems()
     {
-        Adapter.AssetGridComponent.LineItems = Action.GetSelectedOrderLineItems().ToList();
+        var lineItems = Action.GetSelectedOrderLineItems().ToList();
+        Adapter.AssetGridComponent.LineItems = lineItems;
+        Adapter.EnableDeliverAllHardGoods = lineItems.Any(IsHardGoodLineItemWithNothingDelivered);
         Adapter.WarningMessage = Action.HasBulkTankReturns ? LocalizableStrings.HasBulkTankReturnsWarning : null;
         Adapter.ShowTransferringAssetsAlert = Action.IsTransferringAssetsFromRelatedHolders;
         // Continuing needs at least one entered item.
