@@ -252,5 +252,13 @@ namespace TelviNix.Mobile.Infrastructure.Interfaces
         // The paperless delivery's entry step: the order's lines and the assets classified onto them
         // (DeliveryEnterAssetsController).
         DeliveryEnterAssets,
+
+        // The paperless delivery entry step's modals of the order's details and of a common carrier
+        // (OrderDetailsController, EnterCommonCarrierDetailsController), and the steps of its complaint
+        // workflow (DeliveryComplaintEnterAssetsController, DeliveryComplaintSelectReasonController).
+        OrderDetails,
+        EnterCommonCarrierDetails,
+        DeliveryComplaintEnterAssets,
+        DeliveryComplaintSelectReason,
     }
 }
