@@ -72,8 +72,24 @@ internal static class MobileDatabases
         }));
     });
 
-    /// <summary>The live data: every table row of the store, the orders being those delivered from the location.</summary>
-    public static byte[] Live(Store store, int locationId) => Build(store, locationId, _ => { });
+    /// <summary>
+    /// The live data: every table row of the store, the orders being those delivered from the location, with the assets
+    /// reserved for them (OrderAssets).
+    /// </summary>
+    public static byte[] Live(Store store, int locationId) => Build(store, locationId, connection => connection.InsertAll(
+        from detail in store.AssetDetails
+        join order in store.Orders on detail.ReservedForOrderNumber equals order.OrderNumber
+        join asset in store.Assets on detail.AssetId equals asset.Id
+        where order.DeliverFromLocationId == locationId
+        select new OrderAssetsTable
+        {
+            Id = asset.Id,
+            OrderId = order.Id,
+            AssetId = asset.Id,
+            TrackNum = asset.TrackNum,
+            CrossRef = asset.CrossRef,
+            ProductCodeId = asset.ProductCodeId
+        }));
 
     private static byte[] Build(Store store, int locationId, Action<SQLiteConnection> fill)
     {

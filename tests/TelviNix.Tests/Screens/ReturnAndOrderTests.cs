@@ -50,9 +50,11 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         Assert.Equal((0, 1), (asset.HolderId, asset.LocationId));
     }
 
+    /// <summary>After the sync, the paperless delivery of ORD500 lists them as its reserved assets.</summary>
     [Fact]
     public void CylindersReservedForTheOrderOfATripShowOnItsNextReservationAndReachTheServer()
     {
+        server.Api.Store.DeviceConfig.IsPaperlessDeliveryFeatureEnabled = true;
         app.SignIn(server);
         Assert.True(app.TapAction("Reserve Assets"));
         app.Tap("reserve_trip");
@@ -76,6 +78,16 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         var record = Assert.Single(server.Api.Received<CreateReserveRecord>());
         Assert.Equal(("ORD500", "A1 J10"), (record.OrderNumber, string.Join(" ", record.Assets.Tagged.Select(a => a.Tag.Value))));
         Assert.Equal("ORD500", server.Api.Store.AssetDetails.Single(d => d.AssetId == 20).ReservedForOrderNumber);
+        app.Menu("User settings");
+        app.Tap("user_settings_inventory_location");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Done");
+        Assert.True(app.TapAction("Deliver"));
+        app.Tap("select_order_orders", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Tap("scan_done");
+        app.Menu("Reserved assets");
+        Assert.Contains("2. A1 | OX20\n    3. J10 | OX20", app.Screen);
     }
 
     /// <summary>
