@@ -88,6 +88,9 @@ public class ReturnAndOrderTests(AndroidApp app) : IDisposable
         app.Tap("scan_done");
         app.Menu("Reserved assets");
         Assert.Contains("2. A1 | OX20\n    3. J10 | OX20", app.Screen);
+        app.Menu("Done");
+        app.Back();
+        app.Back();
     }
 
     /// <summary>
