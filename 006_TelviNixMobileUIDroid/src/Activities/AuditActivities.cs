@@ -20,27 +20,20 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     /// product code with what was found and what is missing; a line opens its assets.
     /// </summary>
     [Activity]
-    public class AuditEnterAssetsActivity : BaseActionActivity, IBaseAuditEnterAssetsAdapter, IEnterExpectedAssetsComponentAdapter
+    public class AuditEnterAssetsActivity : BaseEnterExpectedAssetsActivity, IBaseAuditEnterAssetsAdapter
     {
-        private const int ActionMenuItemId = 1;
-        private readonly List<(string Title, Func<Task> Run)> menuItems = new List<(string, Func<Task>)>();
-        private Func<IExpectedAssetsLineItem, Task> lineItemSelected;
-        private Func<Task> scan;
-        private Func<Task> keyIn;
+        protected override ListView Lines => FindViewById<ListView>(Resource.Id.audit_enter_assets_lines);
 
-        private ListView Lines => FindViewById<ListView>(Resource.Id.audit_enter_assets_lines);
+        protected override int SummaryRowsId => Resource.Id.audit_enter_assets_rows;
+
+        protected override int QuantityDescriptionId => Resource.Id.audit_enter_assets_quantity;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.audit_enter_assets);
             SetupActionBar(true);
-            var scanButton = FindViewById<Button>(Resource.Id.audit_enter_assets_scan);
-            scanButton.Text = LocalizableStrings.LabelScan;
-            scanButton.Click += async (_, _) => await (scan?.Invoke() ?? Task.CompletedTask);
-            var keyInButton = FindViewById<Button>(Resource.Id.audit_enter_assets_key_in);
-            keyInButton.Text = LocalizableStrings.MenuItemEnterKeyFields;
-            keyInButton.Click += async (_, _) => await (keyIn?.Invoke() ?? Task.CompletedTask);
+            SetupEntryButtons(Resource.Id.audit_enter_assets_scan, Resource.Id.audit_enter_assets_key_in);
             // A row's own layout takes the tap on a device; the list passes a tap on the row to it.
             Lines.ItemClick += (_, args) => Lines.GetChildAt(args.Position)?.FindViewById(Resource.Id.row_audit_results)?.PerformClick();
 
@@ -66,73 +59,9 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public IEnterExpectedAssetsComponentAdapter EnterAssetsByProductComponent => this;
 
-        public IEnumerable<IValueRow> SummaryRows
-        {
-            set
-            {
-                var texts = value.Select(row => row is LabelValueRow labelled ? $"{labelled.Label?.Invoke(Action)}: {labelled.Value(Action)}" : row.Value(Action)).ToList();
-                RunOnUiThread(() =>
-                {
-                    var rows = FindViewById<LinearLayout>(Resource.Id.audit_enter_assets_rows);
-                    rows.RemoveAllViews();
-                    texts.ForEach(text => rows.AddView(new TextView(this) { Text = text }));
-                });
-            }
-        }
-
-        public List<IExpectedAssetsLineItem> LineItems
+        public override List<IExpectedAssetsLineItem> LineItems
         {
             set => RunOnUiThread(() => Lines.Adapter = new AuditLineItemAdapter(this, value.OfType<AuditLineItem>().ToList(), lineItem => lineItemSelected?.Invoke(lineItem) ?? Task.CompletedTask));
-        }
-
-        public Func<IExpectedAssetsLineItem, Task> LineItemSelected
-        {
-            set => lineItemSelected = value;
-        }
-
-        public void AddMenuItem(string title, Func<Task> func)
-        {
-            menuItems.Add((title, func));
-            InvalidateOptionsMenu();
-        }
-
-        public void ScrollToPosition(int position) => RunOnUiThread(() => Lines.SetSelection(position));
-
-        public Func<Task> Scan
-        {
-            set => scan = value;
-        }
-
-        public Func<Task> KeyIn
-        {
-            set => keyIn = value;
-        }
-
-        public string QuantityDescription
-        {
-            set => RunOnUiThread(() => FindViewById<TextView>(Resource.Id.audit_enter_assets_quantity).Text = value);
-        }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            for (var i = 0; i < menuItems.Count; i++)
-            {
-                menu.Add(0, ActionMenuItemId + i, 0, menuItems[i].Title);
-            }
-
-            return base.OnCreateOptionsMenu(menu);
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            var index = item.ItemId - ActionMenuItemId;
-            if (index < 0 || index >= menuItems.Count)
-            {
-                return base.OnOptionsItemSelected(item);
-            }
-
-            _ = menuItems[index].Run();
-            return true;
         }
     }
 

@@ -21,28 +21,22 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     /// opens its assets.
     /// </summary>
     [Activity]
-    public class FillWithWorkOrderEnterAssetsActivity : BaseActionActivity, IFillWithWorkOrderEnterAssetsAdapter, IEnterExpectedAssetsComponentAdapter
+    public class FillWithWorkOrderEnterAssetsActivity : BaseEnterExpectedAssetsActivity, IFillWithWorkOrderEnterAssetsAdapter
     {
-        private const int ActionMenuItemId = 1;
-        private readonly List<(string Title, Func<Task> Run)> menuItems = new List<(string, Func<Task>)>();
         private List<IExpectedAssetsLineItem> lineItems = new List<IExpectedAssetsLineItem>();
-        private Func<IExpectedAssetsLineItem, Task> lineItemSelected;
-        private Func<Task> scan;
-        private Func<Task> keyIn;
 
-        private ListView Lines => FindViewById<ListView>(Resource.Id.fill_work_order_lines);
+        protected override ListView Lines => FindViewById<ListView>(Resource.Id.fill_work_order_lines);
+
+        protected override int SummaryRowsId => Resource.Id.fill_work_order_rows;
+
+        protected override int QuantityDescriptionId => Resource.Id.fill_work_order_quantity;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.fill_work_order_enter_assets);
             SetupActionBar(true);
-            var scanButton = FindViewById<Button>(Resource.Id.fill_work_order_scan);
-            scanButton.Text = LocalizableStrings.LabelScan;
-            scanButton.Click += async (_, _) => await scan.SafeInvokeAsync();
-            var keyInButton = FindViewById<Button>(Resource.Id.fill_work_order_key_in);
-            keyInButton.Text = LocalizableStrings.MenuItemEnterKeyFields;
-            keyInButton.Click += async (_, _) => await keyIn.SafeInvokeAsync();
+            SetupEntryButtons(Resource.Id.fill_work_order_scan, Resource.Id.fill_work_order_key_in);
             Lines.ItemClick += async (_, args) => await (lineItemSelected?.Invoke(lineItems[args.Position]) ?? Task.CompletedTask);
 
             FillWithWorkOrderEnterAssetsController.Create(this);
@@ -50,21 +44,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 
         public IEnterExpectedAssetsComponentAdapter EnterExpectedAssetsComponent => this;
 
-        public IEnumerable<IValueRow> SummaryRows
-        {
-            set
-            {
-                var texts = value.Select(row => row is LabelValueRow labelled ? $"{labelled.Label?.Invoke(Action)}: {labelled.Value(Action)}" : row.Value(Action)).ToList();
-                RunOnUiThread(() =>
-                {
-                    var rows = FindViewById<LinearLayout>(Resource.Id.fill_work_order_rows);
-                    rows.RemoveAllViews();
-                    texts.ForEach(text => rows.AddView(new TextView(this) { Text = text }));
-                });
-            }
-        }
-
-        public List<IExpectedAssetsLineItem> LineItems
+        public override List<IExpectedAssetsLineItem> LineItems
         {
             set
             {
@@ -72,56 +52,6 @@ namespace TelviNix.Mobile.UI.Droid.Activities
                 var texts = lineItems.OfType<WorkOrderLineItem>().Select(Describe).ToList();
                 RunOnUiThread(() => Lines.Adapter = new StringAdapter(this, texts));
             }
-        }
-
-        public Func<IExpectedAssetsLineItem, Task> LineItemSelected
-        {
-            set => lineItemSelected = value;
-        }
-
-        public void AddMenuItem(string title, Func<Task> func)
-        {
-            menuItems.Add((title, func));
-            InvalidateOptionsMenu();
-        }
-
-        public void ScrollToPosition(int position) => RunOnUiThread(() => Lines.SetSelection(position));
-
-        public Func<Task> Scan
-        {
-            set => scan = value;
-        }
-
-        public Func<Task> KeyIn
-        {
-            set => keyIn = value;
-        }
-
-        public string QuantityDescription
-        {
-            set => RunOnUiThread(() => FindViewById<TextView>(Resource.Id.fill_work_order_quantity).Text = value);
-        }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            for (var i = 0; i < menuItems.Count; i++)
-            {
-                menu.Add(0, ActionMenuItemId + i, 0, menuItems[i].Title);
-            }
-
-            return base.OnCreateOptionsMenu(menu);
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            var index = item.ItemId - ActionMenuItemId;
-            if (index < 0 || index >= menuItems.Count)
-            {
-                return base.OnOptionsItemSelected(item);
-            }
-
-            _ = menuItems[index].Run();
-            return true;
         }
 
         /// <summary>
