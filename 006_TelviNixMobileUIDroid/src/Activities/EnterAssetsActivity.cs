@@ -62,6 +62,20 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             }
         }
 
+        /// <summary>
+        /// Offers a step's own action from the options menu under its title, or takes it away (null).
+        /// </summary>
+        protected void SetMenuItem(string title, Func<Task> value)
+        {
+            Component.MenuItems.RemoveAll(item => item.Title == title);
+            if (value != null)
+            {
+                Component.MenuItems.Add((title, value));
+            }
+
+            InvalidateOptionsMenu();
+        }
+
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             for (var i = 0; i < Component.MenuItems.Count; i++)

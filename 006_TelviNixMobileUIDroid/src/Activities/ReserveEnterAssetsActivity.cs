@@ -1,7 +1,6 @@
 using Android.App;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
-using TelviNix.Mobile.UI.Droid.Widgets;
 
 namespace TelviNix.Mobile.UI.Droid.Activities
 {
@@ -19,17 +18,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         /// </summary>
         public Func<Task> SaveAndNext
         {
-            set
-            {
-                var menuItems = FindViewById<EnterAssetsComponent>(Resource.Id.enter_assets_component).MenuItems;
-                menuItems.RemoveAll(item => item.Title == SaveAndNextTitle);
-                if (value != null)
-                {
-                    menuItems.Add((SaveAndNextTitle, value));
-                }
-
-                InvalidateOptionsMenu();
-            }
+            set => SetMenuItem(SaveAndNextTitle, value);
         }
 
         private string SaveAndNextTitle => Resources.GetString(Resource.String.save_and_next);

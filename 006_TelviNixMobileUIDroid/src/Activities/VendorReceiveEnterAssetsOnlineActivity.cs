@@ -21,17 +21,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         /// </summary>
         public Func<Task> SaveAndAddMore
         {
-            set
-            {
-                var menuItems = FindViewById<EnterAssetsComponent>(Resource.Id.enter_assets_component).MenuItems;
-                menuItems.RemoveAll(item => item.Title == SaveAndAddMoreTitle);
-                if (value != null)
-                {
-                    menuItems.Add((SaveAndAddMoreTitle, value));
-                }
-
-                InvalidateOptionsMenu();
-            }
+            set => SetMenuItem(SaveAndAddMoreTitle, value);
         }
 
         public string WarningMessage
