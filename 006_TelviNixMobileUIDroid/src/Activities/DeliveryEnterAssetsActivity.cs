@@ -16,11 +16,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     /// its controller gives it an action).
     /// </summary>
     [Activity]
-    public class DeliveryEnterAssetsActivity : BaseActionActivity, IDeliveryEnterAssetsAdapter
+    public class DeliveryEnterAssetsActivity : BaseOptionsMenuActivity, IDeliveryEnterAssetsAdapter
     {
-        /// <summary>The menu's items by their title's string id, in the order they show.</summary>
-        private readonly Dictionary<int, Func<Task>> menuItems = new Dictionary<int, Func<Task>>();
-        private readonly HashSet<int> disabledMenuItems = new HashSet<int>();
         private Func<Task> scan;
         private Func<Task> keyIn;
         private Action stopDeliveringTransferAssets;
@@ -36,31 +33,11 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             DeliveryEnterAssetsController.Create(this);
         }
 
-        private void SetMenuItem(int title, Func<Task> run)
-        {
-            menuItems[title] = run;
-            InvalidateOptionsMenu();
-        }
-
         private void SetMenuItem(int title, Action run) => SetMenuItem(title, run == null ? null : () =>
         {
             run();
             return Task.CompletedTask;
         });
-
-        private void EnableMenuItem(int title, bool enabled)
-        {
-            if (enabled)
-            {
-                disabledMenuItems.Remove(title);
-            }
-            else
-            {
-                disabledMenuItems.Add(title);
-            }
-
-            InvalidateOptionsMenu();
-        }
 
         public IDeliveryPodAssetGridComponentAdapter AssetGridComponent => FindViewById<DeliveryPodAssetGridComponent>(Resource.Id.delivery_enter_assets_grid);
 
@@ -121,29 +98,5 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         public string LastAddedAssetIdentifier { set => FindViewById<TextView>(Resource.Id.delivery_enter_assets_last_added).SetTextAndVisibility(value); }
 
         public string WarningMessage { set => FindViewById<TextView>(Resource.Id.delivery_enter_assets_warning).SetTextAndVisibility(value); }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            foreach (var (title, run) in menuItems)
-            {
-                if (run != null)
-                {
-                    menu.Add(0, title, 0, Resources.GetString(title)).SetEnabled(!disabledMenuItems.Contains(title));
-                }
-            }
-
-            return base.OnCreateOptionsMenu(menu);
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (menuItems.GetValueOrDefault(item.ItemId) is not { } run)
-            {
-                return base.OnOptionsItemSelected(item);
-            }
-
-            _ = run();
-            return true;
-        }
     }
 }

@@ -70,10 +70,8 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     /// photos and completing the order.
     /// </summary>
     [Activity]
-    public class MaintenanceWorkOrderEnterAssetsActivity : BaseActionActivity, IMaintenanceWorkOrderEnterAssetsAdapter
+    public class MaintenanceWorkOrderEnterAssetsActivity : BaseOptionsMenuActivity, IMaintenanceWorkOrderEnterAssetsAdapter
     {
-        /// <summary>The menu's items by their title's string id, in the order they show.</summary>
-        private readonly Dictionary<int, Func<Task>> menuItems = new Dictionary<int, Func<Task>>();
         private Func<Task> scan;
         private Func<Task> keyIn;
 
@@ -85,12 +83,6 @@ namespace TelviNix.Mobile.UI.Droid.Activities
             FindViewById<Button>(Resource.Id.work_order_scan).Click += async (_, _) => await scan.SafeInvokeAsync();
             FindViewById<Button>(Resource.Id.work_order_key_in).Click += async (_, _) => await keyIn.SafeInvokeAsync();
             MaintenanceWorkOrderEnterAssetsController.Create(this);
-        }
-
-        private void SetMenuItem(int title, Func<Task> run)
-        {
-            menuItems[title] = run;
-            InvalidateOptionsMenu();
         }
 
         public IMaintenanceWorkOrderAssetGridComponentAdapter AssetGridComponent => FindViewById<MaintenanceWorkOrderAssetGridComponent>(Resource.Id.work_order_grid);
@@ -130,30 +122,6 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         public string LastAddedAssetIdentifier { set => FindViewById<TextView>(Resource.Id.work_order_last_added).SetTextAndVisibility(value); }
 
         public string WarningMessage { set => FindViewById<TextView>(Resource.Id.work_order_warning).SetTextAndVisibility(value); }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            foreach (var (title, run) in menuItems)
-            {
-                if (run != null)
-                {
-                    menu.Add(0, title, 0, Resources.GetString(title));
-                }
-            }
-
-            return base.OnCreateOptionsMenu(menu);
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (menuItems.GetValueOrDefault(item.ItemId) is not { } run)
-            {
-                return base.OnOptionsItemSelected(item);
-            }
-
-            _ = run();
-            return true;
-        }
     }
 
     /// <summary>
