@@ -70,7 +70,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
     [Activity]
     public class ReviewWorkOrderAssetsActivity : BaseModalActivity, IReviewWorkOrderAssetsAdapter, IEditNotScannedQuantityComponentAdapter
     {
-        private readonly EnteredItemAdapter listAdapter = new EnteredItemAdapter();
+        private readonly EnteredItemAdapter listAdapter = new EnteredItemAdapter { ShowSections = false };
         private List<IEnteredItem> enteredItems = new List<IEnteredItem>();
         private Action increment;
         private Action decrement;

@@ -23,6 +23,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
         private readonly BaseActivity activity;
         private List<IEnteredItem> enteredItems = new List<IEnteredItem>();
         private EnteredItemFormatter formatter = EnteredItemFormatter.Default;
+        private bool showDirections;
         private Func<Task> scan;
         private Func<Task> keyIn;
         private Action assetSelected;
@@ -75,7 +76,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
                 enteredItems = value ?? new List<IEnteredItem>();
                 var rows = enteredItems.Select(item => new ItemWithDetail
                 {
-                    Item = item.DisplayDirection.HasValue() ? $"{item.DisplayName} ({item.DisplayDirection})" : item.DisplayName,
+                    Item = showDirections && item.DisplayDirection.HasValue() ? $"{item.DisplayName} ({item.DisplayDirection})" : item.DisplayName,
                     Detail = string.Join("\n", new[] { formatter.GetDetail(item) }
                         .Concat(formatter.AdditionalDataFuncs?.Select(f => f(item)) ?? Enumerable.Empty<string>())
                         .Where(d => d.HasValue())),
@@ -106,6 +107,14 @@ namespace TelviNix.Mobile.UI.Droid.Widgets
         public bool ShowTableHeader
         {
             set => activity.RunOnUiThread(() => FindViewById<View>(Resource.Id.enter_assets_header).SetVisibility(value));
+        }
+
+        /// <summary>
+        /// Whether each item shows its direction (ship or return) beside its name.
+        /// </summary>
+        public bool ShowDirections
+        {
+            set => showDirections = value;
         }
 
         public void ShowContextualMenu() => ShowSelectionMenu(true);

@@ -83,7 +83,7 @@ public class FillTests(AndroidApp app) : IDisposable
         app.Scan("C3");
         Assert.Contains("1. OX20 | FWO800 | 2 of 5 completed\n    2. AR50 | No work order | 1", app.Screen);
         app.Tap("fill_work_order_lines", 1);
-        app.Tap("review_work_order_assets_list", 2);
+        app.Tap("review_work_order_assets_list", 1);
         app.Tap("context_menu_delete");
         app.Dialog("Remove");
         app.Menu("Done");

@@ -287,7 +287,7 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
         SignIn();
         Assert.True(app.TapAction("Condemn Assets"));
         ScanAssets("A1", "C3", "NOPE");
-        Assert.Contains("2. C3 (Return)", app.Screen);
+        Assert.Contains("2. C3 | Argon 50 l", app.Screen);
         Assert.DoesNotContain("NOPE", app.Screen);
         Next();
         Sync();

@@ -26,6 +26,8 @@ namespace TelviNix.Mobile.UI.Adapters
 
         bool ShowTableHeader { set; }
 
+        bool ShowDirections { set; }
+
         /// <summary>
         /// Switches between the selection menu and the normal toolbar; ShowToolbar reverses this.
         /// </summary>

@@ -47,6 +47,7 @@ namespace TelviNix.Mobile.UI.Controllers
             Adapter.Scan = Scan;
             Adapter.KeyIn = KeyIn;
             Adapter.AllowManualEntry = ScanOptions.EffectiveKeyInMode != KeyInMode.None;
+            Adapter.ShowDirections = ScanOptions.EntryMode.CanShipAndReturn();
             Adapter.AssetSelected = AssetSelected;
             Adapter.DeleteSelected = DeleteSelected;
             Adapter.CancelEdit = CancelEdit;
