@@ -129,10 +129,33 @@ public sealed partial class Api
 
     public AddNewRecordSyncResponse Handle(CreateRegisterTemporaryAssetRecord request) => AddNew(request, request.Assets, request.SkipSettingAssetLocation, null);
 
-    /// <summary>Bulk tanks are installed at the customer.</summary>
+    /// <summary>
+    /// Bulk tanks are installed at the customer, and are the customer's bulk tanks from then on (with the capacity
+    /// entered, property type 13, and its unit).
+    /// </summary>
     public object Handle(AddNewBulkTanks request)
     {
-        AddNew(request, request.Assets, false, Customer(request.Customer));
+        var customer = Customer(request.Customer);
+        AddNew(request, request.Assets, false, customer);
+        foreach (var entered in request.Assets?.Tagged ?? [])
+        {
+            var asset = FindAsset(entered);
+            var capacity = entered.CustomProperties?.FirstOrDefault(p => p.TId == 13);
+            Store.BulkTanks.RemoveAll(t => t.AssetId == asset.Id);
+            Store.BulkTanks.Add(new BulkTanksTable
+            {
+                Id = Store.NewId(),
+                AssetId = asset.Id,
+                TrackNum = asset.TrackNum,
+                CrossRef = asset.CrossRef,
+                MaxCapacity = int.TryParse(capacity?.Value, out var maxCapacity) ? maxCapacity : 0,
+                MaxCapacityUnitOfMeasure = Store.UnitOfMeasures.FirstOrDefault(u => u.Code == capacity?.UnitOfMeasure)?.Id,
+                HolderStr = customer?.HolderStr,
+                AssetTypeId = ProductCode(asset.ProductCodeId)?.AssetTypeId,
+                ProductCodeId = asset.ProductCodeId
+            });
+        }
+
         return null;
     }
 

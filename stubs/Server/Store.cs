@@ -77,6 +77,7 @@ public sealed class Store
     public List<RackAssetFamilyTable> RackAssetFamilies { get; set; } = new();
     public List<LocaleTable> Locales { get; set; } = new();
     public List<AssetTable> Assets { get; set; } = new();
+    public List<BulkTanksTable> BulkTanks { get; set; } = new();
     public List<OrderTable> Orders { get; set; } = new();
     public List<OrderItemTable> OrderItems { get; set; } = new();
     public List<OrderHardGoodItemTable> OrderHardGoodItems { get; set; } = new();

@@ -253,7 +253,7 @@ public class LocalDatabaseAssetLookupService : IAssetLookupService
         {
             Asset = new BulkTankEntry
             {
-                AssetId = bulkTank.AssetId,
+                AssetId = bulkTank.IsKnownAsset ? bulkTank.AssetId : null,
                 HolderStr = bulkTank.HolderStr,
                 Tag = tag,
                 SerialNumber = serialNumber,
