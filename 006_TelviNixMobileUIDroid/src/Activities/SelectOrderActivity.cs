@@ -76,16 +76,21 @@ namespace TelviNix.Mobile.UI.Droid.Activities
         }
 
         /// <summary>
-        /// The chosen order is checked in the list, with its lines below when they are shown.
+        /// The chosen order is checked in the list (found by its id, as a reloaded trip lists it anew; none where it is not
+        /// listed), with its lines below when they are shown.
         /// </summary>
         public Order SelectedOrder
         {
             set
             {
-                var position = orders.IndexOf(value);
+                var position = orders.FindIndex(o => o.Id == value?.Id);
                 if (position >= 0)
                 {
                     OrderList.SetItemChecked(position, true);
+                }
+                else
+                {
+                    OrderList.ClearChoices();
                 }
 
                 var lines = value == null ? null : getOrderDetails?.Invoke(value.Id);

@@ -45,7 +45,13 @@ public class BulkTankTests(AndroidApp app) : IDisposable
     {
         app.Menu("Done");
         app.Tap("bottom_action_bar_right");
-        app.Tap("select_order_orders", 1);
+        return DeliverOnTheOrder(1);
+    }
+
+    /// <summary>Delivers on the order of that row of the order screen and syncs, as <see cref="DeliverOnTheFirstOrder"/>.</summary>
+    private List<HandoffTaggedAsset> DeliverOnTheOrder(int row)
+    {
+        app.Tap("select_order_orders", row);
         // Past the order, the payments, the confirmation and the receipt.
         for (var step = 0; step < 4; step++)
         {
@@ -103,5 +109,26 @@ public class BulkTankTests(AndroidApp app) : IDisposable
         }
 
         Assert.Equal(["TK7 100", "TK8 200"], DeliverOnTheFirstOrder().Select(t => $"{t.Tag.Value} {t.Volume:0}"));
+    }
+
+    /// <summary>
+    /// A tank of Bay Hospital (C41) entered before any order is chosen: picking ORD500 (Acme Welding) asks to change the
+    /// customer; Cancel leaves no order chosen and the tank entered, and Bay Hospital's ORD501 then takes the delivery.
+    /// </summary>
+    [Fact]
+    public void CancellingTheCustomerChangeKeepsTheTankForAnOrderOfItsCustomer()
+    {
+        StartDelivery();
+        IoC.Resolve<NewBulkTanksRepository>().Insert(new BulkTank { TrackNum = "TK13", CrossRef = "BT13", HolderStr = "C41", MaxCapacity = 3000, ProductCode = IoC.Resolve<ProductCodeRepository>().Get(9) });
+        app.Scan("TK13");
+        app.Type("measurement_value", "100");
+        app.Menu("Done");
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("select_order_orders", 1);
+        app.Dialog(LocalizableStrings.ButtonCancel);
+        Assert.Contains("1. ORD500 Acme Welding\n", app.Screen);
+
+        Assert.Equal(["TK13 100"], DeliverOnTheOrder(2).Select(t => $"{t.Tag.Value} {t.Volume:0}"));
     }
 }

@@ -307,6 +307,12 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             var selectedOrder = Action.Order ?? previousOrder;
+            // With no order chosen before, the delivery stays without one and the tapped order is unchecked.
+            if (selectedOrder == null)
+            {
+                Adapter.SelectedOrder = null;
+                return true;
+            }
 
             RestorePreviousTripAndOrder(new DeliveryOrderInfo
             {
