@@ -107,8 +107,8 @@ namespace Evsanix.DataCapture.Core.Additions.Internal
         public static DateTime ToUniversalDateTime(this Java.Util.Date date)
         {
             // Date.Time counts milliseconds from the Unix epoch, so 86400000 gives one day after
-            // it. DateTimeOffset.DateTime returns Kind Unspecified, even though the value is UTC.
-            return DateTimeOffset.FromUnixTimeMilliseconds(date.Time).DateTime;
+            // it. DateTimeOffset.UtcDateTime returns Kind Utc, matching the UTC value.
+            return DateTimeOffset.FromUnixTimeMilliseconds(date.Time).UtcDateTime;
         }
 
         public static Java.Util.Date ToNativeDate(this DateTime dateTime)
