@@ -44,7 +44,7 @@ namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
         /// The order's holder takes precedence over the holder set on the action.
         /// </summary>
         private static string? CurrentDeliveryHolderStr => CurrentAction.Order?.HolderStr ?? CurrentAction.Holder?.MId;
-        private static bool DeliveryHolderIsNotSet => CurrentAction.Holder is null || CurrentAction.Holder!.MId.IsNullOrEmpty();
+        private static bool DeliveryHolderIsNotSet => CurrentDeliveryHolderStr.IsNullOrEmpty();
 
         public async Task<bool> ProcessAsync(AssetEntryProcessorParameters parameters)
         {
