@@ -239,6 +239,12 @@ public class ReclassifyAssetProcessor : IAssetEntryProcessor
             }
         }
 
+        if (!assetEntry.AssetId.HasValue)
+        {
+            action.RemoveActionData(cacheKey);
+            return (false, LocalizableStrings.FullProductCodeSelectionRequiredForAsset);
+        }
+
         var response = await reclassifyService.Validate(assetEntry.AssetId.Value, assetEntry.ProductCode.Id);
         if (response.IsInvalid || response.Data?.IsValid == false)
         {
