@@ -34,7 +34,7 @@ public class ReserveAssetsAssetEntryProcessor : IAssetEntryProcessor
 
 	public async Task<bool> ProcessAsync(IAdapter adapter, ItemEntryResult itemEntryResult, IBarcodeScanner barcodeScanner)
 	{
-		string assetReservedForOrderNumber = itemEntryResult.Asset.ReservedForOrderNumber;
+		string assetReservedForOrderNumber = itemEntryResult.Asset?.ReservedForOrderNumber;
 		if (CurrentAction.ModifiedTripOrders != null && itemEntryResult.Asset?.AssetId.HasValue == true)
 		{
 			// An asset counts as reserved for a modified order either by its own order number or
