@@ -46,7 +46,7 @@ namespace TelviNix.Mobile.Core.Processors
         /// Order holder wins over the action's own holder; null when neither is set.
         /// </summary>
         private static string CurrentDeliveryHolderStr => CurrentAction.Order?.HolderStr ?? CurrentAction.Holder?.MId;
-        private static bool DeliveryHolderIsNotSet => CurrentAction.Holder == null || CurrentAction.Holder.MId.IsNullOrEmpty();
+        private static bool DeliveryHolderIsNotSet => CurrentDeliveryHolderStr.IsNullOrEmpty();
 
         public async Task ProcessAsync(IAdapter adapter, AssetEntryResult assetEntryResult, IBarcodeScanner barcodeScanner)
         {
@@ -87,8 +87,8 @@ namespace TelviNix.Mobile.Core.Processors
             }
 
             adapter.PlaySound(Sound.SelectionNeeded);
-            // May return null when no identifier matches, and the dialog code below reads it
-            // without a check.
+            // May return null when no identifier matches; the dialog then opens with no product,
+            // capacity or unit prefilled.
             var bulkTank = GetMatchingBulkTank(bulkTankEntry);
             await CollectBulkDeliveryInfo(adapter, assetEntryResult, bulkTank, barcodeScanner);
         }
@@ -131,7 +131,7 @@ namespace TelviNix.Mobile.Core.Processors
         {
             // The tank's capacity unit is reloaded from the repository and used for both the
             // capacity and the volume fields.
-            UnitOfMeasure maxCapacityUOM = bulkTank.MaxCapacityUnitOfMeasure.NullOr(uom => unitOfMeasureRepository.Get(uom.Id));
+            UnitOfMeasure maxCapacityUOM = bulkTank?.MaxCapacityUnitOfMeasure.NullOr(uom => unitOfMeasureRepository.Get(uom.Id));
             var barcodeScannerAdapter = adapter as IBarcodeScannerAdapter;
 
             try
@@ -144,8 +144,8 @@ namespace TelviNix.Mobile.Core.Processors
                     MobileViews.CollectBulkDeliveryDetailsView,
                     new CollectBulkDeliveryDetailsOptions
                     {
-                        ProductCodeName = bulkTank.ProductCode?.Name,
-                        MaxCapacity = bulkTank.MaxCapacity,
+                        ProductCodeName = bulkTank?.ProductCode?.Name,
+                        MaxCapacity = bulkTank?.MaxCapacity,
                         MaxCapacityUnitOfMeasure = maxCapacityUOM,
                         VolumeUnitOfMeasure = maxCapacityUOM
                     }
@@ -154,7 +154,7 @@ namespace TelviNix.Mobile.Core.Processors
                 // nothing is changed.
                 if (bulkDeliveryInfo != null)
                 {
-                    HandleEntry(assetEntryResult, bulkDeliveryInfo, bulkTank.HolderStr);
+                    HandleEntry(assetEntryResult, bulkDeliveryInfo, bulkTank?.HolderStr);
                     Completed = true;
                 }
             }
