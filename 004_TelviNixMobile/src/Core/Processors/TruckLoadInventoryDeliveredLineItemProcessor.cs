@@ -134,6 +134,8 @@ namespace TelviNix.Mobile.Core.Processors
             // Reloads the product from the repository by the chosen id, so the predicate and the
             // new line use the empty code's data when the return is empty.
             productCode = GetProductCode(productCodeId.Value);
+            if (productCode == null)
+                return;
 
             bool IsAssetPredicate(TruckLoadInventoryLineItem lineItem) =>
                 !lineItem.IsNotScanned
@@ -185,6 +187,8 @@ namespace TelviNix.Mobile.Core.Processors
                 return;
 
             productCode = GetProductCode(productCodeId.Value);
+            if (productCode == null)
+                return;
 
             if (notScannedAssetEntry.IsShip)
             {

@@ -69,6 +69,10 @@ namespace TelviNix.Mobile.UI.Services
             }
 
             productCode = productCodeRepository.GetByIdForSearchType(productCodeId.Value, ProductSearchTypes.AllProductCodes);
+            if(productCode == null)
+            {
+                return;
+            }
             // Scanned assets match on tag or serial plus product and lot; a null lot and an empty
             // lot count as equal.
             bool LineItemPredicate(TruckLoadInventoryLineItem lineItem) =>
@@ -115,6 +119,10 @@ namespace TelviNix.Mobile.UI.Services
             }
 
             productCode = productCodeRepository.GetByIdForSearchType(productCodeId.Value, ProductSearchTypes.AllProductCodes);
+            if(productCode == null)
+            {
+                return;
+            }
 
             // With per-lot quantities each lot updates its own line; otherwise one line per
             // product is used regardless of lot.
