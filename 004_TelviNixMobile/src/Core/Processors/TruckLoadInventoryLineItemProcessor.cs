@@ -127,8 +127,8 @@ namespace TelviNix.Mobile.Core.Processors
 
             if (amendedLineItem.IsHardGood)
             {
-                // The new row carries only the code's Id, and this dereferences the repository
-                // result without a null check.
+                // The new row carries only the code's Id, falling back to the amended item's id
+                // when the repository has no code for it.
                 var productCode = hardGoodProductCodeRepository.Get(amendedLineItem.ProductCodeId);
 
                 var inventoryLineItem = new TruckLoadInventoryLineItem
@@ -136,7 +136,7 @@ namespace TelviNix.Mobile.Core.Processors
                     AmendedLineItem = true,
                     HardGoodProductCode = new HardGoodProductCode
                     {
-                        Id = productCode.Id
+                        Id = productCode?.Id ?? amendedLineItem.ProductCodeId
                     },
                     IsHardGood = amendedLineItem.IsHardGood,
                     IsNewLineItemFromSecondaryWorkflow = true,
