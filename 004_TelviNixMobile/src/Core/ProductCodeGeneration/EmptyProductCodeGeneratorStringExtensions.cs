@@ -22,13 +22,12 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
       do
       {
         var temp = firstPosition + 1;
-        // When first is missing, IndexOf gives -1, so the position becomes first.Length - 1. That
-        // value is positive for markers longer than two characters, so the test below does not
-        // stop on it.
-        firstPosition = source.IndexOf(first, temp) + first.Length;
-        // The search for second starts from the same point as the search for first, not after the
-        // first match.
-        secondPosition = source.IndexOf(second, temp);
+        // When first is missing, IndexOf gives -1 and the position stays -1, so the test below
+        // stops on it.
+        var firstIndex = source.IndexOf(first, temp);
+        firstPosition = firstIndex < 0 ? -1 : firstIndex + first.Length;
+        // The search for second starts after the first match.
+        secondPosition = firstIndex < 0 ? -1 : source.IndexOf(second, firstPosition);
 
         if (firstPosition > 0 && secondPosition > 0)
         {
@@ -46,10 +45,9 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
         return string.Empty;
       }
 
-      // When firstPart is absent, IndexOf gives -1 and the substring starts at firstPart.Length -
-      // 1.
-      var afterIndex = source.IndexOf(firstPart) + firstPart.Length;
-      return source.Substring(afterIndex);
+      // When firstPart is absent, IndexOf gives -1 and the result is empty.
+      var afterIndex = source.IndexOf(firstPart);
+      return afterIndex < 0 ? string.Empty : source.Substring(afterIndex + firstPart.Length);
     }
   }
 }
