@@ -71,6 +71,19 @@ public class FillTests
         Assert.Equal(typeof(LocalizableStrings).GetProperty(message)?.GetValue(null) ?? message, Assert.Single(screen.Messages));
     }
 
+    [Fact]
+    public async Task WithProductCodeSelectionARackFillRefusesAnUnknownCylinderThatHasNoProductCode()
+    {
+        app.Configure(new DeviceConfig { EnableSelectionOfProductCodeInContainerFill = true });
+        app.Network.IsOnline = false;
+        var screen = await OpenEnterAssets(StartRackFill());
+
+        await screen.Run("HardwareScanReceived", "Z9", TagType.Barcode);
+
+        Assert.Empty(AppData.CurrentAction.Assets);
+        Assert.Equal(string.Format(LocalizableStrings.AssetProductCodeInvalid, "Z9"), Assert.Single(screen.Messages));
+    }
+
     private FillAction StartRackFill()
     {
         var action = app.Start<FillAction>(2, ActionSubType.RackFill, MobileViews.FillWithWorkOrderEnterAssets);

@@ -89,6 +89,14 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
                 }
             }
 
+            if (assetEntry.ProductCode == null || !assetEntry.ProductCode.IsValid)
+            {
+                return (
+                    false,
+                    false,
+                    LocalizableStrings.AssetProductCodeInvalid.FormatUsing(assetEntry.DisplayName));
+            }
+
             // Captured before the code is overwritten with the full one; the map key and the
             // pressure check both need the empty code.
             var emptyProductCode = assetEntry.ProductCode;
