@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -65,8 +66,8 @@ namespace TelviNix.Mobile.Core.Services
                         ProductCode = GetProductCode(useProductCodeOnAsset, action, ae),
                         Volume = ConvertToFillMeasurement(ae.Volume),
                         Weight = ConvertToFillMeasurement(ae.Weight),
-                        ExpirationDate = ae.ExpDate?.ToString("yyyy-MM-ddTHH:mm:ss")
-                            ?? action.GetActionData<DateTime?>(ActionDataType.ExpirationDate)?.ToString("yyyy-MM-ddTHH:mm:ss"),
+                        ExpirationDate = ae.ExpDate?.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)
+                            ?? action.GetActionData<DateTime?>(ActionDataType.ExpirationDate)?.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture),
                         Geolocation = ae.Geolocation.ConvertForApi(),
                         CustomAssetInfo = GetCustomAssetInfo(ae, action)
                     }).ToList(),

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.Json;
 using TelviNix.Mobile;
 using TelviNix.Mobile.Core.Responses;
@@ -264,6 +265,29 @@ public sealed class ServerCallTests : IDisposable
         Assert.Equal(3, body.GetProperty("location").GetProperty("tId").GetInt32());
         var cylinder = body.GetProperty("assets").GetProperty("tagged")[0];
         Assert.Equal(("LOT9", 8), (cylinder.GetProperty("lotNumber").GetString(), cylinder.GetProperty("productCode").GetProperty("tId").GetInt32()));
+    }
+
+    [Fact]
+    public async Task Fill_SendsTheExpirationDateInTheGregorianCalendarOnAThaiDevice()
+    {
+        Serve(_ => (200, "{}"));
+        host.Configure(new DeviceConfig());
+        var fill = new FillAction(new MobileAction { TId = 24 }, null, null, null) { LotNumber = ScannedItem.WithTag("LOT9") };
+        fill.SetActionData(ActionDataType.ProductCode, new ProductCode { Id = 8 });
+        fill.AddAsset(new AssetEntry { IsShip = true, AssetId = 5, Tag = new Tag { Value = "AB1" }, ProductCode = new ProductCode { Id = 2 }, ExpDate = new DateTime(2031, 6, 30) });
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+        try
+        {
+            await fill.SaveAsync(host.Preferences.ServerConfig);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+
+        var cylinder = JsonDocument.Parse(Assert.Single(server.Requests).Body).RootElement.GetProperty("assets").GetProperty("tagged")[0];
+        Assert.Equal("2031-06-30T00:00:00", cylinder.GetProperty("expirationDate").GetString());
     }
 
     [Fact]
