@@ -17,9 +17,8 @@ public class GeolocationApplicator : IGeolocationApplicator
     /// </summary>
     public void Apply(ILocatable locatable)
     {
-        // The source is resolved once per applicator and then cached, so a no-op source picked
-        // before an action existed stays in use for this instance.
-        this.geolocationService ??= GetGeolocationService();
+        // The source is resolved on every call, so the current action's source is always used.
+        this.geolocationService = GetGeolocationService();
 
         // Dont overwrite if we already have a Geolocation from onDemand GPS
         locatable.Geolocation ??= geolocationService.GetLast ();
