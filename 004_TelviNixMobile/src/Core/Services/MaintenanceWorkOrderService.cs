@@ -378,10 +378,10 @@ public class MaintenanceWorkOrderService : BaseService
     private List<TelviNix.RestApi.Interface.Common.CustomAssetProperty>? GetCAIForAsset(List<(AssetEntry AssetEntry, List<CustomAssetInfo>? CustomAssetInfos)> actionNewCustomAssetInfos, AssetEntry ae)
     {
         // When nothing matches, FirstOrDefault returns a tuple of nulls, which the check below
-        // turns into a null result. A matched entry with null infos would throw at the '!' below.
+        // turns into a null result. A matched entry with null infos also returns null.
         var tuple = actionNewCustomAssetInfos.FirstOrDefault(a => a.AssetEntry.Equals(ae));
         var (aEntry, cais) = tuple;
-        if (aEntry == null && cais == null)
+        if (cais == null)
         {
             return null;
         }
