@@ -54,6 +54,17 @@ namespace TelviNix.Mobile.Core.Services.VoiceEntry
         private bool TryParseWeekYear(string input, out DateTime result)
         {
             result = DateTime.MinValue;
+            // A month name means an ordinary date, which the base class handles.
+            foreach (var culture in new[] { CultureInfo.CurrentCulture, CultureInfo.InvariantCulture })
+            {
+                foreach (string month in culture.DateTimeFormat.MonthNames)
+                {
+                    if (month.Length > 0 && input.IndexOf(month, StringComparison.OrdinalIgnoreCase) >= 0)
+                    {
+                        return false;
+                    }
+                }
+            }
             // Digit groups are joined, so text like "week 12 of 2024" also reduces to "122024".
             string cleaned = Regex.Replace(input, @"\D", "");
 
