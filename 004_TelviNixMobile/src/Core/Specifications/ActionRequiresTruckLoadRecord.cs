@@ -39,7 +39,7 @@ namespace TelviNix.Mobile.Core.Specifications
             var inventoryLocation = preferencesManager.AuthenticationSession.InventoryLocation ??
                                    preferencesManager.AuthenticationSession.Truck;
             
-            if (inventoryLocation.Type.GetValueOrDefault() != LocationType.Truck)
+            if (inventoryLocation == null || inventoryLocation.Type.GetValueOrDefault() != LocationType.Truck)
                 return true;
 
             if (!deviceConfig.LookupAllAssetsOnTruckForBranchTransfer)
