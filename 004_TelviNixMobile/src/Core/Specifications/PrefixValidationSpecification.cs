@@ -27,7 +27,7 @@ namespace TelviNix.Mobile.Core.Specifications
             groups = new List<Group>();
 
             // Group 0 is the whole match, so it is skipped when it equals the value. Empty groups
-            // and repeated values are skipped too.
+            // repeated values and groups overlapping one already recorded are skipped too.
             for(var i = 0; i < match.Groups.Count; i++)
             {
                 var group = match.Groups[i];
@@ -37,7 +37,7 @@ namespace TelviNix.Mobile.Core.Specifications
                     continue;
                 }
 
-                if(!groups.Any(g => g.Value == group.Value))
+                if(!groups.Any(g => g.Value == group.Value || (group.Index < g.Index + g.Length && g.Index < group.Index + group.Length)))
                 {
                     groups.Add(group);
                 }
