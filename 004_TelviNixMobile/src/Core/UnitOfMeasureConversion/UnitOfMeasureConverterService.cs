@@ -39,12 +39,12 @@ public class UnitOfMeasureConverterService : IUnitOfMeasureConverterService
 
     public Measurement ConvertMeasurementToDifferentUnitOfMeasure(Measurement fromMeasurement, UnitOfMeasure toUnitOfMeasure)
     {
-        var convertedValue = ConvertValueToDifferentUnitOfMeasure(fromMeasurement.UnitOfMeasure.Id, fromMeasurement.Value, toUnitOfMeasure.Id);
+        var isConverted = TryConvert(fromMeasurement.UnitOfMeasure.Id, toUnitOfMeasure.Id, fromMeasurement.Value, out var convertedValue);
 
         // A new measurement is returned and the input is left unchanged.
         return new Measurement
         {
-            UnitOfMeasure = toUnitOfMeasure,
+            UnitOfMeasure = isConverted ? toUnitOfMeasure : fromMeasurement.UnitOfMeasure,
             Value = convertedValue
         };
     }
