@@ -94,8 +94,8 @@ namespace TelviNix.Mobile.Data.Repositories
         }
 
         /// <summary>
-        /// Failures while inserting are reported to the event tracker and swallowed, so callers
-        /// cannot tell whether the row was written.
+        /// Failures while inserting are reported to the event tracker and then rethrown to the
+        /// caller.
         /// </summary>
         public void Store(AssetEntry assetEntry, int locationId, int productCodeId, int ownershipId, int useStateId)
         {
@@ -122,6 +122,7 @@ namespace TelviNix.Mobile.Data.Repositories
             catch (Exception ex)
             {
                 eventTracker.TrackException(ex);
+                throw;
             }
         }
 
