@@ -113,7 +113,10 @@ public class ExpressionEvaluationEngine
                     outputQueue.Add(token);
                     break;
                 case TokenType.Function:
-                    stack.Push(token);
+                    if (oneArgFunctions.Any(f => token.Value.Equals(f, StringComparison.OrdinalIgnoreCase)))
+                        stack.Push(token);
+                    else
+                        outputQueue.Add(token);
                     break;
                 case TokenType.Operator:
                     if (stack.Count > 0)

@@ -33,6 +33,7 @@ public class ExpressionEvaluationEngineTests
     [InlineData("ActionId() = 12 and (LocationId() = 4 or FormData(501) = 'Yes')", true)]
     [InlineData("ActionId() = 12 and (LocationId() = 4 or AssetTypeId() = 1)", false)]
     [InlineData("'new york' = 'New York'", true)]
+    [InlineData("ActionId = 12 and LocationId = 3", true)]
     public void ConditionIsEvaluatedAgainstTheActionAndAnswers(string expression, bool expected)
     {
         Assert.Equal(expected, Engine().IsSatisfied(expression));
