@@ -15,7 +15,7 @@ namespace TelviNix.Mobile.Extensions
                 .First(e => e.Item.Equals(element))
                 .Position;
 
-            if (position == -1)
+            if (position <= 0)
             {
                 return default(T);
             }
