@@ -512,7 +512,7 @@ namespace TelviNix.Mobile.Extensions
         public static string ToSqliteDateString(this DateTime date)
         {
             // Year-month-day sorts correctly as text, which fits SQLite date strings.
-            return date.ToString("yyyy-MM-dd");
+            return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         public static DateTime DefaultMinimumDate

@@ -52,7 +52,7 @@ public class ActionsService : BaseService
                     Tag = ConvertToTag(ae.Tag),
                     ProductCode = config.VendorReceiveType != VendorReceiveTypes.GeneratedProductCode ? new ProductCodeExistsRequest {TId = action.ProductCode.Id} : ae.ProductCode.NullOr(pc => new ProductCodeExistsRequest {TId = pc.Id}),
                     SerialNumber = ae.SerialNumber,
-                    ExpirationDate = action.ExpirationDate?.ToString("yyyy-MM-dd"),
+                    ExpirationDate = action.ExpirationDate?.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture),
                     Volume = ae.Volume.NullOr(v => new AssetVolumeEntry { Value = (double)ae.Volume!.Value }),
                     VariableVolume = ae.Volume.NullOr(ToVariableMeasurement),
                     VariableWeight = ae.Weight.NullOr(ToVariableMeasurement),

@@ -57,12 +57,12 @@ namespace TelviNix.Mobile.Core.Services
                 ServiceItems = MapOrderServiceLineItems(action, ref lineNumber)
             };
 
-            createRequest.OrderedDate = action.Effective.ToString(DateFormat);
+            createRequest.OrderedDate = action.Effective.ToString(DateFormat, System.Globalization.CultureInfo.InvariantCulture);
             // A missing planned date is not sent as null. It becomes the default DateTime, so the
             // server receives its date-only form.
-            createRequest.PlannedDeliveryDate = action.PlannedDeliveryDate.GetValueOrDefault().ToString(DateFormat);
+            createRequest.PlannedDeliveryDate = action.PlannedDeliveryDate.GetValueOrDefault().ToString(DateFormat, System.Globalization.CultureInfo.InvariantCulture);
             // Unlike the planned date, a missing requested date stays null.
-            createRequest.RequestedDeliverByDate = action.RequestedDeliverByDate?.ToString(DateFormat);
+            createRequest.RequestedDeliverByDate = action.RequestedDeliverByDate?.ToString(DateFormat, System.Globalization.CultureInfo.InvariantCulture);
             createRequest.PurchaseOrderNumber = action.PurchaseOrderNumber;
 
             createRequest.OriginLocation = new OrderLocation { TId = originLocationId }; // for anything going out

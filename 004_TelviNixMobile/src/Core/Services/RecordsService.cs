@@ -41,7 +41,7 @@ namespace TelviNix.Mobile.Core.Services
             List<RecordCorrelation> recordCorrelations = action.CollectsRecordCorrelationId ? action.GetActionData<List<RecordCorrelation>>(ActionDataType.RecordCorrelations) : null;
             // Sent as a date only, e.g. 2024-03-05, without time of day; null when no expiration
             // date was entered.
-            var expirationDate = action.GetActionData<DateTime?>(ActionDataType.ExpirationDate)?.ToString("yyyy-MM-dd");
+            var expirationDate = action.GetActionData<DateTime?>(ActionDataType.ExpirationDate)?.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
             // One direction is chosen per action and applied to tagged, not-scanned and container
             // entries alike: value 0 when assets are treated as ships, otherwise 1.
             var direction = (AssetMovement)(action.GenericConfig.AssetsTreatedAsShips ? 0 : 1);
