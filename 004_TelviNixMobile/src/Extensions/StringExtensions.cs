@@ -68,9 +68,9 @@ public static class StringExtensions
                 return string.Empty;
             }
 
-            // The search for end begins at startIndex, so an end marker that overlaps the start
-            // marker itself can match.
-            var endOffset = s.Substring(startIndex).IndexOf(end, comp);
+            // The search for end begins just after the start marker, so the start marker itself
+            // cannot match as the end.
+            var endOffset = s.Substring(startIndex + start.Length).IndexOf(end, comp);
 
             if (endOffset == -1)
             {
@@ -78,17 +78,19 @@ public static class StringExtensions
             }
 
             // For example, with "a[bc]d", start "[" and end "]", startIndex is 1 and endOffset is
-            // 3, so endIndex is 5 and "[bc]" is returned.
-            var endIndex = endOffset + startIndex + end.Length;
+            // 2, so endIndex is 5 and "[bc]" is returned.
+            var endIndex = endOffset + startIndex + start.Length + end.Length;
 
             var length = endIndex - startIndex;
 
             return s.Substring(startIndex, length);
         }
 
-        // Non-inclusive calls always use the case-sensitive, inclusive search, and ignoreCase is
-        // not passed on.
-        return s.Between(start, end).Replace(start, string.Empty).Replace(end, string.Empty);
+        // Non-inclusive calls use the inclusive search with the same ignoreCase setting.
+        var span = s.Between(start, end, true, ignoreCase);
+        return ignoreCase
+            ? span.ReplaceIgnoreCase(start, string.Empty).ReplaceIgnoreCase(end, string.Empty)
+            : span.Replace(start, string.Empty).Replace(end, string.Empty);
     }
 
     public static string ValueOr(this string s, string valueToUseIfEmptyOrNull)
@@ -333,11 +335,11 @@ public static class StringExtensions
     {
         if (phone.DoesNotHaveValue()) return null;
 
-        // Everything from the character before "ext" onward is dropped. A match at index 0 is
+        // Everything from "ext" onward is dropped. A match at index 0 is
         // ignored, and the whole string is kept.
         var extIndex = phone.ToLower().IndexOf("ext", StringComparison.InvariantCultureIgnoreCase);
         if (extIndex > 0) 
-            phone = phone.Substring(0, extIndex - 1);
+            phone = phone.Substring(0, extIndex);
 
         return Regex.Replace(phone, "[^0-9]", "");
     }
@@ -361,7 +363,7 @@ public static class StringExtensions
     {
         // Only the exact text "1" is mapped to true here. Other values fall back to bool.TryParse,
         // which accepts only "true" or "false" in any case.
-        if (convertDynamicFormValues && value.Equals("1", StringComparison.OrdinalIgnoreCase))
+        if (convertDynamicFormValues && "1".Equals(value, StringComparison.OrdinalIgnoreCase))
             return true;
         
         return bool.TryParse(value, out var result) && result;
