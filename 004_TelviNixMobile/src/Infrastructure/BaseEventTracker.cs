@@ -65,7 +65,7 @@ public abstract class BaseEventTracker : IEventTracker
 
         // deviceConfigManager.Current is only read once databases are installed; before that there
         // is no app abbreviation.
-        var appAbbrev = databaseManager.DatabasesInstalled ? deviceConfigManager.Current.AppAbbrev : null;
+        var appAbbrev = databaseManager.DatabasesInstalled ? deviceConfigManager.Current?.AppAbbrev : null;
         if (appAbbrev.HasValue())
         {
             properties.Add("AppAbbrev", appAbbrev);
