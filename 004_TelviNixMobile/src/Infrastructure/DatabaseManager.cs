@@ -84,8 +84,8 @@ namespace TelviNix.Mobile.Infrastructure
                 }) // Implementation of the function.
             );
 
-            // Provides the REGEXP operator, "X REGEXP Y", which SQLite calls with the pattern
-            // first, so args[0] holds the pattern and args[1] the value. Matching ignores case.
+            // Provides the REGEXP function as called by ProductCodeRepository, "REGEXP(value,
+            // pattern)", so args[0] holds the value and args[1] the pattern. Matching ignores case.
             SQLitePCL.raw.sqlite3_create_function(
                 connection.Handle,
                 "REGEXP",
@@ -95,7 +95,7 @@ namespace TelviNix.Mobile.Infrastructure
                 {
                     var input = raw.sqlite3_value_text(args[0]).utf8_to_string();
                     var pattern = raw.sqlite3_value_text(args[1]).utf8_to_string();
-                    var isMatch = Regex.IsMatch(input, pattern, RegexOptions.IgnoreCase);
+                    var isMatch = input != null && pattern != null && Regex.IsMatch(input, pattern, RegexOptions.IgnoreCase);
 
                     raw.sqlite3_result_int(ctx, isMatch ? 1 : 0);
                 })
