@@ -939,9 +939,8 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                     actionFinishedDate = actionFinishedDate.ToLocalTime();
                 }
 
-                // ToLocalTime on a value of kind Local returns it unchanged, so converting a
-                // second time has no effect.
-                return actionFinishedDate.ToLocalTime().ToString(format);
+                // UTC values were converted above. Values of other kinds are printed as stored.
+                return actionFinishedDate.ToString(format);
             }
 
             var now = DateTime.Now;
