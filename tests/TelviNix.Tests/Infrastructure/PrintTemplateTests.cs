@@ -84,6 +84,20 @@ public class PrintTemplateTests
     }
 
     [Fact]
+    public void A_header_taller_than_a_line_leaves_the_first_page_no_more_rows_than_the_next()
+    {
+        var lines = TextLines("{TEMPLATE|7|2.1}{HEAD}{BARCODE|0|2|H1}{CR|1}{/HEAD}" +
+                              "{BODY}{LITERAL|0|1|L|a}{CR|1}{LITERAL|0|1|L|b}{CR|1}{LITERAL|0|1|L|c}{CR|1}{LITERAL|0|1|L|d}{CR|1}{/BODY}")
+            .Select(l => l.TrimEnd()).ToArray();
+
+        Assert.Equal(new[]
+        {
+            "{BARCODE::2::H1::L}", "a", "b", "c", "Version: 2.1    Page: 1", "",
+            "{BARCODE::2::H1::L}", "d", "", "", "Version: 2.1    Page: 2", ""
+        }, lines);
+    }
+
+    [Fact]
     public void Without_a_page_size_the_receipt_is_one_page_with_the_version_alone()
     {
         var lines = TextLines("{TEMPLATE|0|3}{BODY}{LITERAL|0|1|L|a}{CR|1}{/BODY}");

@@ -51,6 +51,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts.TemplateEngin
 
             //Compute remaining page metrics
             int printedHeaderLinesCount = GetPrintedLineCount(headerLines, hasValidPrintLogo, lineHeight);
+            currentLineIndex = printedHeaderLinesCount;
             int printedFooterLinesCount = GetPrintedLineCount(footerLines, hasValidPrintLogo, lineHeight);
             // With a document version this is the version line plus one blank line, so 2. Without
             // one it is 0. Page 0 is used only to count lines, never printed.

@@ -79,6 +79,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal
             currentLineIndex = lines.Count - lines.Sum(x => x.ReverseLineFeeds);
 
             var printedHeaderLinesCount = formattedHeaderLines.Sum(l => l.AdjustedHeightInLines);
+            currentLineIndex = printedHeaderLinesCount;
             var printedFooterLinesCount = formattedFooterLines.Sum(l => l.AdjustedHeightInLines);
             // A line with reverse feeds counts as minus that many lines, and every other line
             // counts as one. With a version set this is two lines, a version line and a blank
