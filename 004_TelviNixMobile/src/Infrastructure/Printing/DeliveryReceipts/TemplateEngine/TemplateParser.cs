@@ -256,7 +256,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts.TemplateEngin
 
         private void SetPrinterFonts(string template)
         {
-            var templateTags = this.GetMultipleTagsFor(template, TemplateTagTypes.PrinterFont).ToArray();
+            var templateTags = this.GetMultipleTagsFor(template, TemplateTagTypes.PrinterFont).Where(t => t != null).ToArray();
 
             if ( templateTags.None())
                 return;

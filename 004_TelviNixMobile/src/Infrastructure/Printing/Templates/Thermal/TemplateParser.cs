@@ -344,7 +344,7 @@ public class TemplateParser
 
     private void SetPrinterFonts(string template)
     {
-        var fontTags = GetMultipleTagsFor(template, TemplateTagTypes.PrinterFont).ToArray();
+        var fontTags = GetMultipleTagsFor(template, TemplateTagTypes.PrinterFont).Where(t => t != null).ToArray();
 
         if (fontTags.None())
         {
