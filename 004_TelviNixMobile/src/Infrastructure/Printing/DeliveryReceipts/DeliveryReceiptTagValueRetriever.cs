@@ -298,9 +298,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                         }
                         else if (customInfoTag.ItemIdentifier == "TruckId")
                         {
-                            // The TruckId identifier reads the session inventory location, not the
-                            // session truck.
-                            customInfoTag.ItemId = preferencesManager.AuthenticationSession.InventoryLocation?.TId ?? 0;
+                            customInfoTag.ItemId = preferencesManager.AuthenticationSession.Truck?.TId ?? 0;
                         }
                         else if (customInfoTag.ItemIdentifier == "InventoryLocationId")
                         {

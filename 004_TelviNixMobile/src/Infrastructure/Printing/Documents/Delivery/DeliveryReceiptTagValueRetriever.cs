@@ -223,7 +223,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 					else if (customInfoHtmlTemplateTag.ItemIdentifier == "HolderId")
 						customInfoHtmlTemplateTag.ItemId = action.Holder?.TId ?? 0;
 					else if (customInfoHtmlTemplateTag.ItemIdentifier == "TruckId")
-						customInfoHtmlTemplateTag.ItemId = preferencesManager.AuthenticationSession.InventoryLocation?.TId ?? 0;
+						customInfoHtmlTemplateTag.ItemId = preferencesManager.AuthenticationSession.Truck?.TId ?? 0;
 					else if (customInfoHtmlTemplateTag.ItemIdentifier == "InventoryLocationId")
 						customInfoHtmlTemplateTag.ItemId = preferencesManager.AuthenticationSession.InventoryLocation?.TId ?? preferencesManager.AuthenticationSession.Truck?.TId ?? 0;
 
