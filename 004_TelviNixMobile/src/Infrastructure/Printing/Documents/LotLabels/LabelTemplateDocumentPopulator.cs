@@ -76,11 +76,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.LotLabels
                           "+" + expirationDateWithLabel;
 
             var assetFamilyDescrptionLines = BuildTwoLinesFromDescription(labelValues.AssetFamilyDescription);
-            // With a single line FirstOrDefault and LastOrDefault return the same entry, so a
-            // one-line description appears twice here; with no description the result is a lone
-            // space.
-            var assetFamilyDescription = assetFamilyDescrptionLines.FirstOrDefault() + " "
-                + assetFamilyDescrptionLines.LastOrDefault();
+            // Lines are rejoined with a space, as for the product description; with no
+            // description the result is empty.
+            var assetFamilyDescription = string.Join(' ', assetFamilyDescrptionLines);
             var assetFamilyInfo = assetFamilyDescription +
                                   "+" + lotNumberWithLabel +
                                   "+" + productionDateWithLabel +
