@@ -142,9 +142,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.TruckLoadInventory
                 case TemplateTagTypes.BranchLocationMId:
                 case TemplateTagTypes.DepartingLocation:
                 case TemplateTagTypes.LocationName:
-                    // Three tag types share the working location's MId; this assumes a default
-                    // location was found, as it is null otherwise.
-                    return currentWorkingLocation.MId;
+                    // Three tag types share the working location's MId; if no default location
+                    // was found, this prints empty.
+                    return currentWorkingLocation?.MId ?? string.Empty;
                 case TemplateTagTypes.Driver:
                 case TemplateTagTypes.DriverName:
                     return authenticationSession.UserDisplayName;
