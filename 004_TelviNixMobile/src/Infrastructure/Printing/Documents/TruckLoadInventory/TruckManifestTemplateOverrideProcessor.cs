@@ -57,6 +57,8 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.TruckLoadInventory
                     workingDocument.Body = document.Body;
                 if (document.TruckInventoryLineItems.Any())
                     workingDocument.TruckInventoryLineItems = document.TruckInventoryLineItems;
+                if (document.Footer.Any())
+                    workingDocument.Footer = document.Footer;
             }
 
             return workingDocument;
