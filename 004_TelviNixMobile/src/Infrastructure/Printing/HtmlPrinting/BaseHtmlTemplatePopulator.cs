@@ -347,7 +347,11 @@ public abstract class BaseHtmlTemplatePopulator
                     {
                         // With nothing between the tags the loop stops, which avoids spinning
                         // forever on a tag that stays in place.
-                        workingTemplate = workingTemplate.Replace(contents, string.Empty);
+                        if (!string.IsNullOrEmpty(contents))
+                        {
+                            workingTemplate = workingTemplate.Replace(contents, string.Empty);
+                        }
+
                         break;
                     }
                 }
