@@ -34,9 +34,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing
 
         public async Task<bool> Print(Func<PrinterLanguage, PrintJob[]> createPrintJobsFor, string titleOverride = null)
         {
-            // The jobs are built for the currently selected printer's language, so this overload
-            // needs a printer already selected; a null result prints an empty job list.
-            return await Print(createPrintJobsFor(printerConfigurator.SelectedPrinter.PrinterLanguage) ?? Array.Empty<PrintJob>(), titleOverride);
+            // The jobs are built on each attempt for the then-selected printer's language, after any
+            // selection prompt; a null result prints an empty job list.
+            return await Print(() => createPrintJobsFor(printerConfigurator.SelectedPrinter.PrinterLanguage) ?? Array.Empty<PrintJob>(), titleOverride);
         }
 
         public async Task<bool> Print(PrintJob[] printJobs, string titleOverride = null, Func<Task> onSuccess = null, Func<Task> onFailure = null)
