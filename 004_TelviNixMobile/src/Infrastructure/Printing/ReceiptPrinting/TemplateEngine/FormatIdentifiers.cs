@@ -63,7 +63,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.ReceiptPrinting.TemplateEngine
 				{
 					result += identifiers.ElementAt(i);
 				}
-				else if (i + 1 > columnCount && columnCount % (i + 1) == 0)
+				else if (columnCount <= 0 || (i + 1) % columnCount == 0)
 				{
 					result += identifiers.ElementAt(i) + "\r\n";
 				}

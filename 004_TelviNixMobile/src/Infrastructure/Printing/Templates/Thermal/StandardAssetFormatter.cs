@@ -93,7 +93,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal
                 {
                     text += identifiers.ElementAt(i);
                 }
-                else if (i + 1 > columnCount && columnCount % (i + 1) == 0)
+                else if (columnCount <= 0 || (i + 1) % columnCount == 0)
                 {
                     text += $"{identifiers.ElementAt(i)}\r\n";
                 }
