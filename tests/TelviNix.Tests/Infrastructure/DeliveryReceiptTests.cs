@@ -66,6 +66,16 @@ public class DeliveryReceiptTests(AppHost host)
     }
 
     [Fact]
+    public void A_logo_in_the_template_is_left_out_when_the_branch_has_no_receipt_logo()
+    {
+        var action = Delivery("{HEAD}{LOGO|0|0|0}{HOLDERNAME|0|20|L}{CR|1}{/HEAD}{BODY}{SIGNERNAME|0|20|L}{CR|1}{/BODY}", ("T-1", Oxygen, true));
+
+        var job = Assert.Single(action.GetThermalPrinterReceiptPrintJobs(PrinterLanguage.Zebra));
+
+        Assert.Equal(new[] { "Acme Gas", "Signer name: Bob" }, job.ZplFields());
+    }
+
+    [Fact]
     public void Without_a_receipt_template_the_record_keeps_no_receipt_text()
     {
         var action = Delivery(null, ("T-1", Oxygen, true));

@@ -117,10 +117,10 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates
 
         private string GetLogo(ITemplateTag tag, TAction action)
         {
-            if (tag is LogoTemplateTag logoTag)
+            if (tag is LogoTemplateTag logoTag && logoBase64 != null)
             {
-                // Fills the logo tag's image bytes as a side effect; the logo string must be
-                // non-null here, since FromBase64String throws on null.
+                // Fills the logo tag's image bytes as a side effect, only when a logo exists,
+                // since FromBase64String throws on null.
                 logoTag.ImageBytes = Convert.FromBase64String(logoBase64);
             }
 
