@@ -348,7 +348,11 @@ public abstract class BaseHtmlTemplatePopulator<TAction> where TAction : IAction
                     {
                         // With no closing tag the opening tag stays in the text; break prevents an
                         // endless loop.
-                        workingTemplate = workingTemplate.Replace(containedStringWithTags, string.Empty);
+                        if (!string.IsNullOrEmpty(containedStringWithTags))
+                        {
+                            workingTemplate = workingTemplate.Replace(containedStringWithTags, string.Empty);
+                        }
+
                         break;
                     }
                 }
