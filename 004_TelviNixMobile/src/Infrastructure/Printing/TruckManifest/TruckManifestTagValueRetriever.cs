@@ -102,7 +102,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.TruckManifest
                 case TemplateTagTypes.BranchLocationMId:
                 case TemplateTagTypes.DepartingLocation:
                 case TemplateTagTypes.LocationName:
-                    return this.currentWorkingLocation.MId;
+                    return this.currentWorkingLocation?.MId;
                     
                 case TemplateTagTypes.DepartingLocationAddress:
                     return this.workingLocationAddress == null
@@ -145,7 +145,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.TruckManifest
                                          var emptyWeight = li.EmptyWeightPerItem * li.QuantityOnTruckForManifest;
                                          var fullWeight = li.FullWeightPerItem * li.QuantityOnTruckForManifest;
                                          
-                                         if (li.IsEmpty || li.ProductCode.IsEmpty)
+                                         if (li.IsEmpty || li.ProductCode?.IsEmpty == true)
                                          {
                                              return emptyWeight > 0 ? emptyWeight : fullWeight;
                                          }
