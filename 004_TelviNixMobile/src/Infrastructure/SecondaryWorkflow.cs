@@ -220,7 +220,7 @@ public class SecondaryWorkflow
                      SecondaryWorkflowType.DeliveryAddLineItem,
                      SecondaryWorkflowType.SelectProductAndQuantityForLoad,
                      SecondaryWorkflowType.SelectQuantityForLoad) &&
-                 view == MobileViews.EnterProductCodeLotNumbers || view == MobileViews.EnterLotQuantity)
+                 (view == MobileViews.EnterProductCodeLotNumbers || view == MobileViews.EnterLotQuantity))
         {
             if (GetData<Product>("Product")?.ServiceProductCode != null)
                 return false;
