@@ -98,7 +98,8 @@ namespace TelviNix.Mobile.Infrastructure
                 // The offline unload flow also serves the Default and Online load types, so no
                 // separate online unload sub type is checked.
                 case ActionSubType.UnloadTruckOffline:
-                    return deviceConfigManager.Current.TruckLoadType == TruckLoadTypes.Default
+                    return deviceConfigManager.Current.TruckLoadType == TruckLoadTypes.Offline
+                           || deviceConfigManager.Current.TruckLoadType == TruckLoadTypes.Default
                            || deviceConfigManager.Current.TruckLoadType ==
                            TruckLoadTypes.Online;
                 case ActionSubType.LoadTruckOnlineWithTripNumber:
