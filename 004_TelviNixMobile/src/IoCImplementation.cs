@@ -57,7 +57,7 @@ namespace TelviNix.Mobile
         }
 
         /// <summary>
-        /// Registers a factory that always returns the given instance, and marks it singleton, so
+        /// Registers a factory that always returns the given instance, so
         /// every resolve returns that object.
         /// </summary>
         public void RegisterAsSingleton<T>(T instance) where T : class
@@ -65,7 +65,7 @@ namespace TelviNix.Mobile
             TinyIoCContainer.Current.Register(
                 (c, o) => {
                     return instance;
-                }).AsSingleton();
+                });
         }
     }
 }
