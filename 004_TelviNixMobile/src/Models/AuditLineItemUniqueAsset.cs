@@ -22,7 +22,7 @@ namespace TelviNix.Mobile.Models
         public bool IsOnAction { get; set; }
 
         [JsonIgnore]
-        public int SurpriseFindQuantityFromServer { get { return IsSurpriseFind && IsOnAction ? 1 : 0; } }
+        public int SurpriseFindQuantityFromServer { get { return IsSurpriseFind && !IsOnAction ? 1 : 0; } }
 
         [JsonIgnore]
         public int ExpectedQuantity { get { return IsExpected ? 1 : 0; } }
@@ -34,10 +34,10 @@ namespace TelviNix.Mobile.Models
         public int FoundQuantity { get { return IsFound ? 1 : 0; } }
 
         /// <summary>
-        /// Anything not found counts as missing, including an asset that was never expected.
+        /// An expected asset that has not been found counts as missing.
         /// </summary>
         [JsonIgnore]
-        public bool IsMissing { get { return !IsFound; } }
+        public bool IsMissing { get { return IsExpected && !IsFound; } }
 
         [JsonIgnore]
         public bool IsUniqueAsset

@@ -14,11 +14,10 @@ namespace TelviNix.Mobile.Models
         public bool IsOnAction { get; set; }
 
         /// <summary>
-        /// Missing means not found, whether or not the asset was expected, so an unexpected asset
-        /// that was not found also counts as missing.
+        /// An expected asset that has not been found counts as missing.
         /// </summary>
         [JsonIgnore]
-        public bool IsMissing => !IsFound;
+        public bool IsMissing => IsExpected && !IsFound;
 
         /// <summary>
         /// An asset counts as unique when it has a positive id, a track number or a cross
