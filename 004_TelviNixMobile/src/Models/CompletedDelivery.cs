@@ -60,6 +60,7 @@ namespace TelviNix.Mobile.Models
             var cd = new CompletedDelivery
             {
                 ControlStr = deliveryAction.ControlStr,
+                OrderNumber = deliveryAction.OrderNumber,
                 Holder = deliveryAction.Holder,
                 OrderHolderName = deliveryAction.OrderHolderName,
                 PurchaseOrder = deliveryAction.PurchaseOrder,
