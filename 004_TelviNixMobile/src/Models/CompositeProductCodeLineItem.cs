@@ -25,7 +25,9 @@ public class CompositeProductCodeLineItem
                                    .Select(lot => lot.Formatted);
 
             var lotsFormatted = string.Join(", ", lots);
-            return $"{FormattedProductCode}, {LocalizableStrings.LotsLabel}: {lotsFormatted}";
+            return ProductCode == null
+                       ? $"{LocalizableStrings.LotsLabel}: {lotsFormatted}"
+                       : $"{FormattedProductCode}, {LocalizableStrings.LotsLabel}: {lotsFormatted}";
         }
     }
 
