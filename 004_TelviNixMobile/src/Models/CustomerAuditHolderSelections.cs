@@ -31,7 +31,7 @@ namespace TelviNix.Mobile.Models
         public List<Holder> SecondaryHolders { get; set; }
 
         [JsonIgnore]
-        public List<Holder> AuditHolders => SecondaryHolders.HasItems() ? SecondaryHolders : new List<Holder> { PrimaryHolder };
+        public List<Holder> AuditHolders => SecondaryHolders.HasItems() ? SecondaryHolders : PrimaryHolder != null ? new List<Holder> { PrimaryHolder } : null;
 
         [JsonIgnore]
         public bool IncludeAllDepartments => AuditHolders != null && AuditHolders.Any(h => h.Equals(Holder.AllDepartmentsHolder));
@@ -71,7 +71,7 @@ namespace TelviNix.Mobile.Models
 
                 // Both sides are sorted by id so the order of selection does not matter.
                 var newSecondaryHolderIds = secondaryHolders.OrderBy(h => h.TId);
-                var existingSecondaryHolderIds = SecondaryHolders.OrderBy(h => h.TId);
+                var existingSecondaryHolderIds = (SecondaryHolders ?? new List<Holder>()).OrderBy(h => h.TId);
 
                 return existingSecondaryHolderIds.SequenceEqual(newSecondaryHolderIds);
             }
