@@ -15,8 +15,8 @@ public class AuditAssetsOnServer
     private AuditAssetInfo[] Uniques { get; set; }
 
     /// <summary>
-    /// Counts over every asset passed in, not just the uniques, since the constructor receives the
-    /// same array as NotScanned.
+    /// Counts over every asset passed in, not just the uniques, since the constructor receives
+    /// every server asset for the product code.
     /// </summary>
     public int UniqueSurpriseFindQuantity => assets.Count(static a => a.IsSurpriseFindOnServer);
     public AuditAssetInfo[] MissingUniques => Uniques.Where(static a => a.IsMissingOnServer).ToArray();
@@ -34,7 +34,7 @@ public class AuditAssetsOnServer
         var notScannedAssets = assets.Where(static a => a.IsNotScannedAsset).ToArray();
         var uniqueAssets = assets.Where(static a => a.IsUnique).ToArray();
 
-        return new AuditAssetsOnServer(notScannedAssets)
+        return new AuditAssetsOnServer(assets)
         {
             NotScanned = notScannedAssets,
             Uniques = uniqueAssets
