@@ -42,6 +42,7 @@ public class AuditLineItemMapper
         MoveInvalidAssetsClassifiedOnAction(auditStatusInfo, uniqueActionAssets);
 
         return auditStatusInfo.AllAuditAssets
+            .Where(vaa => vaa.ProductCode != null)
             .GroupBy(vaa => vaa.ProductCode)
             .ToArray()
             .Select(grouping => MapOneFromServer(grouping, uniqueActionAssets, notScannedActionAssets));

@@ -38,7 +38,7 @@ namespace TelviNix.Mobile.Models.Mapping
             // product. It changes auditStatusInfo.
             MoveInvalidAssetsClassifiedOnAction();
 
-            var groupedByProductCode = auditStatusInfo.AllAuditAssets.GroupBy(vaa => vaa.ProductCode).ToArray();
+            var groupedByProductCode = auditStatusInfo.AllAuditAssets.Where(vaa => vaa.ProductCode != null).GroupBy(vaa => vaa.ProductCode).ToArray();
             var mapped = groupedByProductCode.Select(MapOneFromServer);
 
             return mapped;
@@ -71,7 +71,6 @@ namespace TelviNix.Mobile.Models.Mapping
         private CustomerAuditLineItem MapOneFromServer(IGrouping<ProductCode, CustomerAuditAssetInfo> assetsByProductCode)
         {
             var productCode = assetsByProductCode.Key;
-            // A server group whose ProductCode is null throws here.
             var matchingActionAssets = actionAssets.Where(assetEntry => assetEntry.ProductCode?.Id == productCode.Id).ToArray();
 
             var actionUniqueAssetsNotInServerAssets = matchingActionAssets.Count(assetsByProductCode.HasNoMatchFor);
