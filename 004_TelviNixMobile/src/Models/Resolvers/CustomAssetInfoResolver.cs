@@ -117,12 +117,12 @@ namespace TelviNix.Mobile.Models.Resolvers
         /// <returns>A <see cref="Measurement"/> value that corresponds to the value that matches the typeId.</returns>
         public Measurement GetMeasurement(IAction action, AssetEntry assetEntry, int typeId, bool ignoreDynamicFormValues = false)
         {
-            // Uses GetFirstDynamicFormField rather than the has-been-set lookup, so any field of
-            // this type wins over the asset, even one never set.
+            // Uses the has-been-set lookup, so only a field of this type that has been set wins
+            // over the asset.
             if (ignoreDynamicFormValues == false)
             {
                 //get the first dynamic form field value that has value text and is of the specified type
-                DynamicFormFieldValue firstActionDynamicFormFieldValueValue = action?.GetFirstDynamicFormField(typeId);
+                DynamicFormFieldValue firstActionDynamicFormFieldValueValue = action?.GetFirstDynamicFormFieldThatHasBeenSetFor(typeId);
 
                 //if we got a value from the above dynamic form field value lookup, return it. Otherwise fall back to the asset's set value (if any) below.
                 if (firstActionDynamicFormFieldValueValue != null)
