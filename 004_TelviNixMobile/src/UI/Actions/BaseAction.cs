@@ -575,7 +575,7 @@ public abstract class BaseAction : IAction, IRecoverableAction
 
     public void RemoveBulkTankAssets()
     {
-        State.Assets.RemoveAll(a => a.ProductCode.IsBulkTank);
+        State.Assets.RemoveAll(a => a.ProductCode is { IsBulkTank: true });
     }
 
     public IEnumerable<BulkTankEntry> BulkDeliveryEntries => Assets.OfType<BulkTankEntry>().Where(bte => bte.IsShip);
@@ -809,7 +809,7 @@ public abstract class BaseAction : IAction, IRecoverableAction
             steps.Insert(index, new WorkflowStep { View = screenOption.MobileView });
 
             var (option, additionalScreenValue) = screenOption.ActionOption;
-            if (option is not null || additionalScreenValue is not null)
+            if (option is not null)
             {
                 // Dictionary.Add throws if the option key is already present in Options.
                 Options.Add(option, additionalScreenValue);
