@@ -190,10 +190,8 @@ public abstract class PersistedAction : BaseAction, IPersistedAction
         State.UserId = authSession.UserId;
         State.UserDisplayName = authSession.UserDisplayName;
         State.ServerConfig = serverConfig;
-        // The key is cleared on the stored copy, so a queued action never keeps it; the
-        // serverConfig passed to TryImmediateSync is the same object, so SaveAsync also sees a
-        // null key.
-        State.ServerConfig.ApiKey = null;
+        // The key is cleared before the action is stored locally and after any immediate sync, so
+        // a queued action never keeps it while SaveAsync still receives it.
         State.AppVersionOnSave = preferencesManager.AppVersion;
 
         // A deferring subclass always goes to local storage, even when the user asked for
@@ -204,6 +202,7 @@ public abstract class PersistedAction : BaseAction, IPersistedAction
             await TryImmediateSync(serverConfig);
         else
         {
+            State.ServerConfig.ApiKey = null;
             actionManager.SaveActionLocally(this);
 
             AppData.PushLastActionResult(ChildActionResult.Queued(ActionId));
@@ -213,6 +212,7 @@ public abstract class PersistedAction : BaseAction, IPersistedAction
 
         // Reached on every path, including a failed sync, because TryImmediateSync catches all
         // exceptions; the action is then on the server, queued, or reported as timed out.
+        State.ServerConfig.ApiKey = null;
         crashRecoveryCache.DeleteAll();
 
         IsSaved = true;
@@ -274,6 +274,7 @@ public abstract class PersistedAction : BaseAction, IPersistedAction
     private void QueueFailedSync(Exception exception)
     {
         eventTracker.TrackException(exception);
+        State.ServerConfig.ApiKey = null;
         actionManager.SaveActionLocally(this);
 
         AppData.PushLastActionResult(ChildActionResult.SyncFailedThenQueued(ActionId));
