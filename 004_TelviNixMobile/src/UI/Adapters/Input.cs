@@ -19,7 +19,7 @@ namespace TelviNix.Mobile.UI.Adapters
                 // The hook runs before the view update, so the view shows the value as the hook
                 // left it.
                 AfterValueChanged(value);
-                SetTextOnView?.Invoke(value);
+                SetTextOnView?.Invoke(this.value);
             }
         }
 
