@@ -57,6 +57,11 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		protected override async Task HardwareScanReceived(string value, TagType tagType)
 		{
+			if (componentController == null)
+			{
+				return;
+			}
+
 			await componentController.OnHardwareScan(value, tagType);
 		}
 
@@ -68,6 +73,12 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		private void SetCanContinue()
 		{
+			if (componentController == null)
+			{
+				Adapter.CanContinue = false;
+				return;
+			}
+
 			var result = componentController.Result;
 
 			// At least one scanned asset is always required; the device setting can waive only the
