@@ -116,7 +116,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         /// <summary>
         /// Flattens every analyte of every post-fill type rule into an untested entry. The
-        /// analyteTypeRuleAnalytes field keeps only the analytes of the last rule, and
+        /// analyteTypeRuleAnalytes field keeps the analytes of all rules, and
         /// EditAnalysisSelected passes it on; it stays null when no rule exists.
         /// </summary>
         private List<AnalysisEntry> FetchAnalytesForAssetAndAction(AssetEntry asset, int actionId)
@@ -125,8 +125,9 @@ namespace TelviNix.Mobile.UI.Controllers
             var analyteTypeRules = analyteService.GetPostFillAnalyteTypeRules(asset, actionId).ToArray();
             foreach (int analyteTypeRuleId in analyteTypeRules.Select(a => a.Id))
             {
-                analyteTypeRuleAnalytes = analyteService.GetPostFillAnalyteTypeRuleAnalytes(analyteTypeRuleId).ToArray();
-                foreach (PostFillAnalyteTypeRuleAnalytes analyte in analyteTypeRuleAnalytes)
+                var ruleAnalytes = analyteService.GetPostFillAnalyteTypeRuleAnalytes(analyteTypeRuleId).ToArray();
+                analyteTypeRuleAnalytes = (analyteTypeRuleAnalytes ?? new PostFillAnalyteTypeRuleAnalytes[0]).Concat(ruleAnalytes).ToArray();
+                foreach (PostFillAnalyteTypeRuleAnalytes analyte in ruleAnalytes)
                 {
                     analyte.AnalyteType = analyteService.GetPostFillAnalyteType(analyte.AnalyteId);
                     analytes.Add(new AnalysisEntry
