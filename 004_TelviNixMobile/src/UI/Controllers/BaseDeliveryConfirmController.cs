@@ -65,7 +65,7 @@ namespace TelviNix.Mobile.UI.Controllers
             get
             {
                 if (Action.SignLater) { return LocalizableStrings.UncheckSignLater; }
-                return signersNameInput.Value.HasValue() ? LocalizableStrings.TapHereToSign : LocalizableStrings.EnterSignersNameFirst;
+                return (signersNameInput?.Value).HasValue() ? LocalizableStrings.TapHereToSign : LocalizableStrings.EnterSignersNameFirst;
             }
         }
 
