@@ -146,7 +146,8 @@ where TController : BaseReviewAssetDetailsController<TActionAdapter, TAction, TC
             return;
         }
         
-        Adapter.WarningMessage = null;
+        if (!validationResult.ErrorMessage.HasValue())
+            Adapter.WarningMessage = null;
     }
     
     public ValidationResult AllRequiredInformationPresentForAddNew()
