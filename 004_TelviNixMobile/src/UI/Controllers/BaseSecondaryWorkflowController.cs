@@ -43,14 +43,21 @@ where T : BaseSecondaryWorkflowController<TAdapter, T>
     
     private bool _hasNavigated;
     private readonly object _navigationLock = new object();
+    private bool _isNavigating;
 
     protected async Task Next()
     {
+        // A call made while another is still awaiting is ignored; the flag is not tied to a thread,
+        // so continuations may resume anywhere.
+        lock (_navigationLock)
+        {
+            if (_isNavigating)
+                return;
+            _isNavigating = true;
+        }
+
         try
         {
-            // Monitor is owned by a thread, yet the method awaits while holding it; a continuation
-            // on another thread would make Exit throw.
-            Monitor.Enter(_navigationLock);
 
             // Repeat taps after navigation are ignored until RefreshAsync clears the flag when the
             // view is shown again.
@@ -92,7 +99,10 @@ where T : BaseSecondaryWorkflowController<TAdapter, T>
         }
         finally
         {
-            Monitor.Exit(_navigationLock);
+            lock (_navigationLock)
+            {
+                _isNavigating = false;
+            }
         }
     }
 
