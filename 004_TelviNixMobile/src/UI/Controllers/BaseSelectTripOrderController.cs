@@ -250,7 +250,7 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
     {
         var trips = await GetAllTrips();
         // A single trip is chosen automatically, unless the user is entering an order by hand.
-        if (trips.HasSingleItem() && !isManuallyEnteringOrder)
+        if (trips.HasSingleItem() && !isManuallyEnteringOrder && Action.Order == null)
         {
             await SetOrderTrip(trips.Single());
         }

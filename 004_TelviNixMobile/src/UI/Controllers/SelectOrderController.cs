@@ -150,8 +150,8 @@ namespace TelviNix.Mobile.UI.Controllers
             var trips = orderRepository.GetAllTrips();
 
             // A single trip is chosen automatically, while with none or several the driver
-            // chooses.
-            if (trips.HasSingleItem())
+            // chooses. An order already chosen or restored is kept.
+            if (trips.HasSingleItem() && Action.Order == null)
             {
                 SetOrderTrip(trips.Single(), false);
             }
