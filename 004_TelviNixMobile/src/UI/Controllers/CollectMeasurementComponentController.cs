@@ -128,11 +128,15 @@ public class CollectMeasurementComponentController : BaseComponentController<ICo
 				}
 				else
 				{
-					// Text that is not an integer leaves the previous value in place, but the
-					// change is still reported.
+					// Empty text clears the value. Other text that is not an integer leaves the
+					// previous value in place, but the change is still reported.
 					if (int.TryParse(value, out var integer))
 					{
 						currentValue = integer;
+					}
+					else if (string.IsNullOrWhiteSpace(value))
+					{
+						currentValue = null;
 					}
 				}
 				MeasurementChanged?.Invoke(Measurement);
