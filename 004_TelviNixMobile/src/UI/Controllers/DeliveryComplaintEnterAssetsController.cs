@@ -103,6 +103,7 @@ namespace TelviNix.Mobile.UI.Controllers
             if (availableAssets.Any(aa => aa.Equals(asset)))
             {
                 Adapter.SelectAssetEntry(asset);
+                ItemSelected(availableAssets.First(aa => aa.Equals(asset)));
             }
             else
             {
