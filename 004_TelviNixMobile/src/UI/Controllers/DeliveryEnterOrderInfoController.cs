@@ -98,10 +98,8 @@ public class DeliveryEnterOrderInfoController
 
     private void InitializeInputs()
     {
-        // Skips restoring saved entries when there is nothing to restore, or when the component
-        // already took an order number from the options in InitializeAsync, so a restored order
-        // number does not overwrite it.
-        if (initialDeliveryOrderInfo == null || componentController.HasOrderNumber)
+        // Skips restoring saved entries when there is nothing to restore.
+        if (initialDeliveryOrderInfo == null)
         {
             return;
         }
@@ -121,10 +119,14 @@ public class DeliveryEnterOrderInfoController
 
         componentController.CustomerSearchRow.DisplayText = initialDeliveryOrderInfo.Holder?.DisplayName;
         // The entry method is kept, so IsOrderNumberKeyedIn comes out the same when Done builds
-        // the result again.
-        componentController.OrderNumber = ScannedItem.WithTag(
-            initialDeliveryOrderInfo.Order?.OrderNumber,
-            initialDeliveryOrderInfo.IsOrderNumberKeyedIn ? EntryMethod.Manual : EntryMethod.Scanned);
+        // the result again. Without a saved order number the component keeps its own, such as the
+        // next number of the invoice stock.
+        if (initialDeliveryOrderInfo.Order?.OrderNumber.HasValue() ?? false)
+        {
+            componentController.OrderNumber = ScannedItem.WithTag(
+                initialDeliveryOrderInfo.Order.OrderNumber,
+                initialDeliveryOrderInfo.IsOrderNumberKeyedIn ? EntryMethod.Manual : EntryMethod.Scanned);
+        }
         componentController.PurchaseOrder = initialDeliveryOrderInfo.PurchaseOrderNumber;
         componentController.TripSearchRow.DisplayText = initialDeliveryOrderInfo.TripNumber;
     }
