@@ -398,7 +398,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             if (options.IsNewLine && ShipQuantity == decimal.Zero)
             {
-                message = LocalizableStrings.QuantityOutOfRangeMessage.FormatUsing(1);
+                message = LocalizableStrings.QuantityOutOfRangeMessage.FormatUsing(1, deliveryLineItem.MaxShipQuantity);
                 return false;
             }
 
