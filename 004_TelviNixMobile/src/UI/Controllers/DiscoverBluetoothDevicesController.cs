@@ -43,6 +43,7 @@ namespace TelviNix.Mobile.UI.Controllers
 				if (bluetoothProvider.IsBluetoothDisabled)
 				{
 					Adapter.ShowToast(LocalizableStrings.BluetoothMustBeEnabled);
+					Adapter.SuccessAndDismiss(BluetoothDiscoveryResult.Failed);
 					return;
 				}
 
