@@ -163,9 +163,9 @@ public class EnterLotQuantityController<T> : BaseSecondaryWorkflowController<IEn
         List<LotNumberWithDecimalQuantity> data = Workflow.GetData<List<LotNumberWithDecimalQuantity>>("LotNumberQuantityPairs");
         LotNumberWithDecimalQuantity lotQuantityPair = data.First((LotNumberWithDecimalQuantity l) => l.LotNumber == lot);
 
-        // Any stored quantity with too many decimals blocks Continue and leaves the entry
+        // A typed quantity with too many decimals blocks Continue and leaves the entry
         // unchanged.
-        if (data.Any((LotNumberWithDecimalQuantity l) => !l.Quantity.IsWithinPrecision(deviceConfig.MaxHardGoodQuantityPrecision)))
+        if (!value.IsWithinPrecision(deviceConfig.MaxHardGoodQuantityPrecision))
         {
             Adapter.CanContinue = false;
             return lotQuantityPair.Quantity;
