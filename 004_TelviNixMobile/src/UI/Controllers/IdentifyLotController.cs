@@ -102,7 +102,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 // sound.
                 if (scannedTag.TagValueOrDefault().HasValue())
                 {
-                    await SetLotInformationForTag(value);
+                    await SetLotInformationForTag(scannedTag.TagValueOrDefault()!);
                 }
             }
             else
