@@ -198,13 +198,28 @@ namespace TelviNix.Mobile.UI.Controllers
             Action.ClearHardGoods();
             Action.ClearContainers();
 
-            // These methods read sortedTripDetails and its lists without null checks. They rely on
-            // continuing being possible only after a successful load, when CanContinue is set
-            // true.
-            AddUniqueAssetsToAction();
-            AddNotScannedAssetsToAction();
-            AddHardGoodsToAction();
-            AddContainersToAction();
+            // These methods read sortedTripDetails without a null check. They rely on continuing
+            // being possible only after a successful load, when CanContinue is set true. A missing
+            // list is skipped.
+            if (sortedTripDetails.Assets != null)
+            {
+                AddUniqueAssetsToAction();
+            }
+
+            if (sortedTripDetails.NotScannedAssets != null)
+            {
+                AddNotScannedAssetsToAction();
+            }
+
+            if (sortedTripDetails.HardGoods != null)
+            {
+                AddHardGoodsToAction();
+            }
+
+            if (sortedTripDetails.Containers != null)
+            {
+                AddContainersToAction();
+            }
         }
 
         private void AddUniqueAssetsToAction()
@@ -229,22 +244,22 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 // Container contents are summed across every container for the same product code,
                 // so one product split over several containers is subtracted once in total.
-                var pickedNotScanned = sortedTripDetails.Containers
+                var pickedNotScanned = sortedTripDetails.Containers?
                     .SelectMany(cnt => cnt.NotScannedAssets)
                     .Where(ns => ns.ProductCodeTId == nsAsset.ProductCodeTId)
-                    .Sum(ns => ns.Quantity);
+                    .Sum(ns => ns.Quantity) ?? 0;
 
                 // Only product codes with a positive remainder after container contents are
-                // subtracted get a loose entry. The entry then carries the full trip quantity, not
-                // the remainder. With 5 on the trip and 3 inside containers, one entry of 5 is
-                // added, and with 3 and 3 none is added.
+                // subtracted get a loose entry. The entry then carries the remainder. With 5 on
+                // the trip and 3 inside containers, one entry of 2 is added, and with 3 and 3 none
+                // is added.
                 if (nsAsset.Quantity - pickedNotScanned > 0)
                 {
                     Action.AddNotScannedAsset(new NotScannedAssetEntry
                     {
                         IsShip = false,
                         ProductCode = new ProductCode { Id = nsAsset.ProductCodeTId },
-                        Quantity = nsAsset.Quantity,
+                        Quantity = nsAsset.Quantity - pickedNotScanned,
                         EnteredAt = DateTime.UtcNow,
                         LotNumber = nsAsset.LotNumber
                     });
@@ -256,21 +271,21 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             foreach (var hardGood in sortedTripDetails.HardGoods)
             {
-                var pickedQuantity = sortedTripDetails.Containers
+                var pickedQuantity = sortedTripDetails.Containers?
                     .SelectMany(cnt => cnt.HardGoods)
                     .Where(hg => hg.ProductCodeTId == hardGood.ProductCodeTId)
-                    .Sum(hg => hg.Quantity);
+                    .Sum(hg => hg.Quantity) ?? 0;
 
                 // The same rule as for uncounted items applies here: the loose hard-good entry is
                 // kept only when the trip quantity exceeds what containers hold, and it records
-                // the full trip quantity.
+                // the remainder.
                 if (hardGood.Quantity - pickedQuantity > 0)
                 {
                     var hg = new HardGoodEntry
                     {
                         HardGoodProductCode = new HardGoodProductCode { Id = hardGood.ProductCodeTId },
                         LotNumber = hardGood.LotNumber,
-                        Quantity = hardGood.Quantity
+                        Quantity = hardGood.Quantity - pickedQuantity
                     };
 
                     Action.AddHardGood(hg);
