@@ -157,6 +157,7 @@ namespace TelviNix.Mobile.UI.Controllers
                             {
                                 Username = this.Adapter.Username
                             }, null, false);
+                            this.Adapter.CanLogin = this.LoginInformationValid();
                             if (result != null)
                                 await this.FinishLogin(result, singleSignOnDetails.SingleSignOnEnabled, "", true);
                         }
@@ -173,7 +174,8 @@ namespace TelviNix.Mobile.UI.Controllers
                                 this.Adapter.CanLogin = this.LoginInformationValid();
                                 // The redirect URL comes from the entry matching the chosen
                                 // connection. If nothing matches, the lookup yields null.
-                                await this.LoginAsync(connection, singleSignOnDetails.SingleSignOnEnabled, users.FirstOrDefault(u => u.ConnectionName == connection)?.PostLogOutRedirectUrl);
+                                if (connection != null)
+                                    await this.LoginAsync(connection, singleSignOnDetails.SingleSignOnEnabled, users.FirstOrDefault(u => u.ConnectionName == connection)?.PostLogOutRedirectUrl);
                             }
                             else
                             {
@@ -319,6 +321,9 @@ namespace TelviNix.Mobile.UI.Controllers
                     // home screen opens.
                     if (user.UserType == Mobile.Models.UserType.SuperUser)
                     {
+                        if (singleSignOnEnabled)
+                            await this.LogOutUser();
+                        preferencesManager.AuthenticationSession = null;
                         await Adapter.ShowErrorMessageAsync(LocalizableStrings.SuperUserLoginErrorMessage, LocalizableStrings.LoginErrorTitle);
                     }
                     else
