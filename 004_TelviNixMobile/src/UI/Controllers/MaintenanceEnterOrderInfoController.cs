@@ -79,9 +79,9 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void InitializeInputs()
         {
-            // Initial values are restored only when the component did not already take a work
-            // order number from the options; otherwise they would overwrite it.
-            if(initialMaintenanceOrderInfo == null || componentController.HasMaintenanceWorkOrderNumber)
+            // Initial values are restored only when initial info was given; the work order number
+            // taken from the options is set again below with its original entry method.
+            if(initialMaintenanceOrderInfo == null)
             {
                 return;
             }
@@ -101,8 +101,12 @@ namespace TelviNix.Mobile.UI.Controllers
             componentController.ShowPrices = showPrices;
             componentController.CustomerSearchRow.DisplayText = initialMaintenanceOrderInfo.Holder?.DisplayName;
             // The original entry method is kept, so an order number that was typed stays Manual
-            // and IsOrderNumberKeyedIn survives a round trip.
-            componentController.MaintenanceWorkOrderNumber = ScannedItem.WithTag(initialMaintenanceOrderInfo.Order?.OrderNumber, initialMaintenanceOrderInfo.IsOrderNumberKeyedIn? EntryMethod.Manual: EntryMethod.Scanned);
+            // and IsOrderNumberKeyedIn survives a round trip. Without a number in the initial
+            // info, the one the component took from the device's stock is kept.
+            if(initialMaintenanceOrderInfo.Order?.OrderNumber.HasValue() == true)
+            {
+                componentController.MaintenanceWorkOrderNumber = ScannedItem.WithTag(initialMaintenanceOrderInfo.Order?.OrderNumber, initialMaintenanceOrderInfo.IsOrderNumberKeyedIn? EntryMethod.Manual: EntryMethod.Scanned);
+            }
             componentController.PurchaseOrder = initialMaintenanceOrderInfo.PurchaseOrderNumber;
             // The trip row shows the initial trip even when the field above was not set, because
             // this line has no visibility check.
