@@ -6,6 +6,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
+using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Tests.Support;
 using Xunit;
 
@@ -62,5 +63,23 @@ public class MaintenanceWorkOrderTests : IDisposable
 
         Assert.Equal(taken, action.Assets.Count());
         Assert.Equal(confirm ? [] : [LocalizableStrings.AssetNotAdded], screen.Messages);
+    }
+
+    /// <summary>The entry screen opened again on an order typed before, whose number came from the device's stock.</summary>
+    [Fact]
+    public async Task AnOrderEnteredByHandWithANumberFromTheDevicesStockIsDoneAgainWhenReopened()
+    {
+        app.Configure(new DeviceConfig { EnableInvoiceRepository = true, UseInvoiceRepositoryForMaintenanceWorkOrders = true });
+        app.Live(c => c.Insert(new ReservedInvoiceTable { Id = 1, InvoiceStr = "WO1" }));
+        var entered = new MaintenanceWorkOrderInfo { Holder = new Holder { TId = 41, MId = "C41" }, Order = new MaintenanceOrder { OrderNumber = "WO1" } };
+        var screen = HostDouble<IMaintenanceEnterOrderInfoAdapter>.Create();
+        MaintenanceEnterOrderInfoController.Create(screen.Instance, entered);
+        await screen.Run("InitializeAsync");
+
+        Assert.True(screen.Get<bool>("EnableDone"));
+        await screen.Run("Done");
+
+        var info = (MaintenanceWorkOrderInfo)screen.CallsTo("SuccessAndDismiss").Single()[0];
+        Assert.Equal(("WO1", 41), (info.Order.OrderNumber, info.Order.HolderId));
     }
 }

@@ -170,7 +170,7 @@ public class MaintenanceOrderInfoComponentController : BaseComponentController<I
 		// Must run before IsMaintenanceWorkOrderNumberEditable is first read, because that
 		// property depends on this count being zero or not.
 		availableInvoices = invoiceRepository.CountInvoicesRemaining();
-		ScannedItem defaultMaintenanceWorkOrderNumber = null;
+		ScannedItem defaultMaintenanceWorkOrderNumber = maintenanceInfoOptions.MaintenanceWorkOrderNumber.HasValue() ? ScannedItem.WithTag(maintenanceInfoOptions.MaintenanceWorkOrderNumber) : null;
 		// A number already carried in the options takes precedence; the stock is only consulted
 		// when none was supplied and invoice numbers come from the device.
 		if (maintenanceInfoOptions.MaintenanceWorkOrderNumber.DoesNotHaveValue() && maintenanceInfoOptions.UseInvoiceRepository)
