@@ -52,6 +52,16 @@ public class MaintenanceWorkOrderTests : IDisposable
         return (action, screen);
     }
 
+    [Fact]
+    public async Task ClosingTheScanScreenWithoutAScanLeavesTheWorkOrderAsItWas()
+    {
+        var (action, screen) = await OpenWorkOrder();
+
+        await screen.Run("Scan");
+
+        Assert.Empty(action.Assets);
+    }
+
     [Theory]
     [InlineData(true, 1)]
     public async Task ACylinderOfAnotherProductThanTheOrdersIsTakenOnlyWhenConfirmed(bool confirm, int taken)

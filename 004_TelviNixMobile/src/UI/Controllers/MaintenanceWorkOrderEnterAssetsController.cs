@@ -131,7 +131,7 @@ namespace TelviNix.Mobile.UI.Controllers
             await navigationProvider.ShowModalAsync<List<ItemEntryResult>>(
                 Adapter, mobileView, Action.ScanOptions, AssetsOnAllSelectedServiceItems
             );
-            SaveAssets(result.ToArray(), noItemsSelectedMessage);
+            SaveAssets(result?.ToArray(), noItemsSelectedMessage);
             UpdateAssetGridRows();
         }
 
