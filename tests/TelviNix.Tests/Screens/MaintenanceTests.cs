@@ -231,6 +231,24 @@ public class MaintenanceTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
+    public void AHardGoodAddedToAWorkOrderIsRefusedUntilItHasAQuantity()
+    {
+        SignIn();
+        OpenWorkOrder();
+        Assert.True(app.Menu("Add hard good"), app.Screen);
+        Choose("searchable_list_items", "GLOVES | Cryogenic gloves");
+        Assert.True(app.Menu("Next"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("[work_order_quantity_warning] Quantity out of range: 1, 99999", app.Screen);
+        Assert.True(app.Tap("work_order_quantity_increment"), app.Screen);
+        Assert.True(app.Menu("Done"), app.Screen);
+        Assert.Contains("1. GLOVES  0  1", app.Screen);
+        Assert.True(app.Menu("Complete order"), app.Screen);
+        Assert.True(app.Dialog("Yes"), app.Screen);
+        Sync();
+    }
+
+    [Fact]
     public void AWorkOrderEnteredByHandIsKeptUnderItsNumberWithTheCustomInfoItsServiceAsks()
     {
         SignIn();

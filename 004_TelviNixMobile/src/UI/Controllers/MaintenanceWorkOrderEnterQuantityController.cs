@@ -136,7 +136,7 @@ public class MaintenanceWorkOrderEnterQuantityController : BaseSecondaryWorkflow
         // A new line must ship at least 1; an existing line may be set to 0.
         if (options.IsNewLine && ShipQuantity == 0)
         {
-            message = LocalizableStrings.QuantityOutOfRangeMessage.FormatUsing(1);
+            message = LocalizableStrings.QuantityOutOfRangeMessage.FormatUsing(1, workOrderLineItem.MaxShipQuantity);
             return false;
         }
 
