@@ -136,6 +136,10 @@ namespace TelviNix.Mobile.UI.Controllers
 			{
 				await ManuallyEnterLotOrBarcode(Adapter.ManuallyEnteredAssetIdentifier);
 			}
+			else if (deviceConfig.EnableHardGoodCompoundScanningDuringMaintenance && !string.IsNullOrEmpty(deviceConfig.CompoundProductCodeLotPatternForMaintenance) && AppData.CurrentAction is MaintenanceWorkOrderAction)
+			{
+				await ManuallyEnterCompoundForMaintenance(Adapter.ManuallyEnteredAssetIdentifier);
+			}
 			else if (await ManuallyAddAssetInternal(ScrubbedAssetIdentifier))
 			{
 				Adapter.SuccessAndDismiss(enteredItems);
