@@ -25,8 +25,8 @@ public class CollectBulkDeliveryDetailsOptions : IControllerOptions
             ProductCodeName = bulkTank.ProductCode?.Name,
             MaxCapacity = bulkTank.MaxCapacity,
             MaxCapacityUnitOfMeasure = bulkTank.MaxCapacityUnitOfMeasure,
-            VolumeUnitOfMeasure = bulkTankEntry.VolumeUnitOfMeasure ?? bulkTank.MaxCapacityUnitOfMeasure,
-            VolumeReading = bulkTankEntry.VolumeReading,
+            VolumeUnitOfMeasure = bulkTankEntry?.VolumeUnitOfMeasure ?? bulkTank.MaxCapacityUnitOfMeasure,
+            VolumeReading = bulkTankEntry?.VolumeReading,
             LotNumber = bulkTankEntry?.LotNumber,
             IsIgnoredInPlanning = bulkTankEntry?.IsIgnoredInPlanning ?? false
         };
