@@ -144,9 +144,9 @@ namespace TelviNix.Mobile.UI.Controllers
 				return true;
 			}
 
-			// A missing product code gives null here, and null <= 0 is false, so only a code with
+			// A missing product code is treated as Id 0, so a missing code or a code with
 			// Id 0 or below fails this check.
-			if (action.GetActionData<ProductCode>(ActionDataType.ProductCode)?.Id <= 0)
+			if ((action.GetActionData<ProductCode>(ActionDataType.ProductCode)?.Id ?? 0) <= 0)
 			{
 				adapter.WarningMessage = LocalizableStrings.ProductCodeSelectionRequiredMessage;
 				return false;
