@@ -92,13 +92,13 @@ namespace TelviNix.Mobile.UI.Controllers
 				emailAction.ReceiptEmail = null;
 
 			DefaultEmailAddresses = GetDefaultEmailAddress(emailAction.Holder);
-			Adapter.MandatoryReceiptEmailAddress = emailAction.Holder.MandatoryReceiptEmailAddress;
+			Adapter.MandatoryReceiptEmailAddress = emailAction.Holder?.MandatoryReceiptEmailAddress;
 
 			// When users may not unselect the default addresses, the mandatory ones are added to
 			// the default list so they are always sent.
 			if (!deviceConfig.AllowUsersToUnselectDeliveryReceiptEmails)
 			{
-				DefaultEmailAddresses = CombineEmailAddresses(DefaultEmailAddresses, emailAction.Holder.MandatoryReceiptEmailAddress);
+				DefaultEmailAddresses = CombineEmailAddresses(DefaultEmailAddresses, emailAction.Holder?.MandatoryReceiptEmailAddress);
 			}
 
 			Adapter.DefaultEmailAddress = DefaultEmailAddresses;
