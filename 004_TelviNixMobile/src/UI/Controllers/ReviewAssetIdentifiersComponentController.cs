@@ -292,6 +292,12 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void ParseTagHardwareScan(string value)
         {
+            if(tagInput == null)
+            {
+                NotifyUser(false);
+                return;
+            }
+
             var scannedItemSpecFactory = IoC.Resolve<ScannedItemSpecificationFactory>();
             var specification = scannedItemSpecFactory.SpecificationFor(ScanItemType.Tag);
 
