@@ -75,13 +75,12 @@ namespace TelviNix.Mobile.UI.Controllers
                 response = await fillsService.CloseProductLot(Action.SelectedProductLot.LotNumber);
             }, null, null, null, LocalizableStrings.ClosingProductLotProgressIndicatorMessage);
 
-            // A failed close still returns true after the error is shown, so navigation proceeds
-            // either way; only the offline case keeps the user here.
+            // A failed close returns false after the error is shown, so the user stays here.
             if (response.IsInvalid || !response.Data.IsValid)
             {
                 Adapter.PlaySound(Sound.OperationFailed);
                 await ((IAdapter)Adapter).ShowErrorMessageAsync(LocalizableStrings.MessageUnableToCloseLot, LocalizableStrings.TitleUnableToCloseLot);
-                return true;
+                return false;
             }
 
             Adapter.PlaySound(Sound.OperationCompleted);
