@@ -126,10 +126,8 @@ public class RfidSettingsController : BaseModalController<IRfidSettingsAdapter, 
 
     private async Task DoneAsync()
     {
-        // Makes the barcode-scanner flag match whether an RFID scanner is set. When one is,
-        // scanning through hardware also becomes the preferred method.
-        await preferencesManager.SetHasBarcodeHardwareScannerAsync(preferencesManager.HasRfidHardwareScanner);
-
+        // Raises the barcode-scanner flag when an RFID scanner is set; it is not lowered here.
+        // When one is set, scanning through hardware also becomes the preferred method.
         if (preferencesManager.HasRfidHardwareScanner)
         {
             await preferencesManager.SetHasBarcodeHardwareScannerAsync(true);
