@@ -116,9 +116,12 @@ namespace TelviNix.Mobile.UI.Controllers.Search
         /// </summary>
         private SearchItem ConvertToSearchItem((Product Product, string Lot) productWithLot)
         {
-            // This can return null when ItemId is null, and the next line would then throw.
+            // This can return null when ItemId is null, and null is then passed on.
             var searchItem = ConvertToSearchItem(productWithLot.Product);
-            searchItem.RawObject = productWithLot;
+            if (searchItem != null)
+            {
+                searchItem.RawObject = productWithLot;
+            }
             return searchItem;
         }
 
