@@ -89,7 +89,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
 		private void SetInitialResults(int? selectedItemId, string selectedItemMId)
 		{
-			if (!disabled && selectedItemId.HasValue || selectedItemMId.HasValue())
+			if (!disabled && (selectedItemId.HasValue || selectedItemMId.HasValue()))
 			{
 				// An id takes precedence over an MId when both are given.
 				var searchItem = selectedItemId.HasValue
