@@ -73,15 +73,22 @@ public class SelectLocationOrHolderController : BaseActionController<ICommonSear
     {
         var locationOrHolder = item?.RawObject?.CastAs<LocationOrHolder>();
 
-        // Each pick sets only its own data type. After choosing a location then a holder, both
-        // stay set.
+        // Each pick sets its own data type and clears the other, so only the current choice
+        // stays set.
         if (locationOrHolder?.RawObject is Location location)
         {
             Action.SetActionData(ActionDataType.Location, location);
+            Action.SetActionData(ActionDataType.Holder, (Holder)null);
         }
         else if (locationOrHolder?.RawObject is Holder holder)
         {
             Action.SetActionData(ActionDataType.Holder, holder);
+            Action.SetActionData(ActionDataType.Location, (Location)null);
+        }
+        else
+        {
+            Action.SetActionData(ActionDataType.Location, (Location)null);
+            Action.SetActionData(ActionDataType.Holder, (Holder)null);
         }
 
         Validate();
