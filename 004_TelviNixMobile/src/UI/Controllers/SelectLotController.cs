@@ -261,7 +261,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void ApplyFiltersAndUpdateLots()
         {
-            // With no eligible lots, Adapter.Lots keeps its previous contents. The selection is
+            // With no eligible lots, Adapter.Lots is emptied. The selection is
             // still cleared.
             if (Action.EligibleLots.HasItems())
             {
@@ -269,6 +269,10 @@ namespace TelviNix.Mobile.UI.Controllers
                     .Where(Action.LotFilters.Match)
                     .OrderByDescending(l => l.CreatedDate)
                     .ToList();
+            }
+            else
+            {
+                Adapter.Lots = new List<PrintableLot>();
             }
 
             // Refiltering may remove the selected row, so the list is always deselected.
