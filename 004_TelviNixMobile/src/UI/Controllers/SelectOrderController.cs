@@ -277,7 +277,7 @@ namespace TelviNix.Mobile.UI.Controllers
             var orders = orderRepository.GetOrdersByTripNumber(orderTrip.TripNumber);
             Adapter.Orders = orders;
 
-            if (orders.Count > 1)
+            if (orders.Count != 1)
                 return false;
 
             var order = orders.Single();
