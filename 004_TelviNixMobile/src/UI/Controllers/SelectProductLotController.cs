@@ -44,6 +44,8 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             // Reconnecting retries the fetch; it returns at once if lots were already loaded.
             await LoadEligibleProductLots();
+            Adapter.ProductLots = Action.EligibleProductLots.OrderByDescending(lot => lot.DateOpened).ToList();
+            Adapter.SelectedProductLot = Action.SelectedProductLot;
             Adapter.CanContinue = CanContinue;
             await base.OnNetworkConnected();
         }
