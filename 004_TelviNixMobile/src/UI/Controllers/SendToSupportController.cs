@@ -99,6 +99,7 @@ namespace TelviNix.Mobile.UI.Controllers
             catch (System.Exception ex)
             {
                 IoC.Resolve<IEventTracker>().TrackException(ex);
+                Adapter.CancelAndDismiss();
             }
             finally
             {
