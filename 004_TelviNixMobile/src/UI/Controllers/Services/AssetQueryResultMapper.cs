@@ -217,7 +217,7 @@ public class AssetQueryResultMapper
 			{
 				if (asset.TId == 0)
 				{
-					return GetLocationDisplay(asset.Location!);
+					return GetCustomerDisplay(asset.Customer);
 				}
 
 				// The customer's display name is put into the LocationCustomer format string.
