@@ -81,8 +81,7 @@ public class AssetSearchResultMapper
 		{
 			if (asset.PackedAssets != null)
 			{
-				// Each packed asset's HasServerVolumeSet is taken from the pack's own Volume, not
-				// from the packed asset's volume.
+				// Each packed asset's HasServerVolumeSet is taken from the packed asset's own volume.
 				pack.AssetsInPack = asset.PackedAssets.Select(p => new AssetEntry
 				{
 					AssetId = p.TId,
@@ -91,7 +90,7 @@ public class AssetSearchResultMapper
 					EnteredAt = DateTime.UtcNow,
 					SerialNumber = p.SerialNumber,
 					Volume = p.Volume.NullOr(v => new Measurement { Value = v.Value }, null),
-					HasServerVolumeSet = pack.Volume?.Value > 0,
+					HasServerVolumeSet = p.Volume?.Value > 0,
 					IsInContainer = false,
 					IsShip = isShip,
 					UseStateId = p.UseStateId,
@@ -122,9 +121,8 @@ public class AssetSearchResultMapper
 
 			if (asset.ChildItems != null)
 			{
-				// This loop expects Assets to be non-null whenever ChildItems is present, unlike
-				// the null-conditional reads above.
-				foreach (var childAsset in asset.ChildItems.Assets)
+				// A null Assets list adds no children, like the null-conditional reads above.
+				foreach (var childAsset in asset.ChildItems.Assets ?? [])
 				{
 					var containerChild = new AssetEntry
 					{
