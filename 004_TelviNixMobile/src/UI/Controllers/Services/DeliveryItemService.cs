@@ -179,6 +179,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
             {
                 await SetShipReturn(match, isShip);
                 match.EnteredAt = DateTime.UtcNow;
+                asset = match;
             }
             else
             {
