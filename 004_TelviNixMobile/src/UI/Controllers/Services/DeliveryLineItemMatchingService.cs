@@ -67,6 +67,15 @@ public class DeliveryLineItemMatchingService : BaseOrderLineItemMatchingService,
             OrderItemOwnerFlag = ownerFlag
         };
 
+        if (assetEntryBase is AssetEntry scannedEntry)
+        {
+            matchingLineItem.LineNumber = scannedEntry.LineNumber;
+        }
+        else if (assetEntryBase is NotScannedAssetEntry notScannedEntry)
+        {
+            matchingLineItem.LineNumber = notScannedEntry.LineNumber;
+        }
+
         return false;
     }
 
