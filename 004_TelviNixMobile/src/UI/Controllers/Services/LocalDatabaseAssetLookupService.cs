@@ -33,8 +33,7 @@ public class LocalDatabaseAssetLookupService : IAssetLookupService
     private readonly PaperlessDeliveryAssetDirectionEvaluator assetDirectionEvaluator;
     private readonly IActionRequiresTruckLoadRecord actionRequiresTruckLoadRecord;
     /// <summary>
-    /// Set lazily on first use and reused afterwards, so the specification built for the first
-    /// action and return flag is used for every later lookup on this instance.
+    /// Rebuilt on each use state check from the current action and return flag.
     /// </summary>
     private IActionUseStateSpecification actionUseStateSpecification;
 
@@ -326,7 +325,7 @@ public class LocalDatabaseAssetLookupService : IAssetLookupService
             return ValidateContainerChildAssetsUseState(asset, action, isReturn);
         }
 
-        actionUseStateSpecification ??= ActionUseStateSpecificationFactory.SpecificationFor(action, isReturn);
+        actionUseStateSpecification = ActionUseStateSpecificationFactory.SpecificationFor(action, isReturn);
         var specIsSatisfied = actionUseStateSpecification.IsSatisfiedBy(asset, action);
         if (specIsSatisfied)
         {
