@@ -62,8 +62,8 @@ namespace TelviNix.Mobile.UI.Controllers.Services
             var (isCompoundResult, scannedItem) = lotValidator.ProcessCompoundOrLotScan(scan);
 
             //if we aren't configured to scan either lots or barcodes then just return
-            if (!deviceConfig.LotNumberValidationPatterns.HasValue() ||
-                !deviceConfig.TrackNumValidationPatterns.HasValue() ||
+            if ((!deviceConfig.LotNumberValidationPatterns.HasValue() &&
+                !deviceConfig.TrackNumValidationPatterns.HasValue()) ||
                 (isCompoundResult && isBarcodeResult))
             {
                 // This also catches a scan that matches both the asset pattern and a compound or
