@@ -111,7 +111,7 @@ public class DeliveryLineItemMatchingService : BaseOrderLineItemMatchingService,
         // same service code and line number give two rows, not one row with quantity 2.
         List<OrderLineItem> serviceItemsWithoutLineItems = serviceItems
             .Where(si => items.None(i =>
-                i.IsServiceItemLineItem && i.ServiceProductCode.Id == si.ServiceProductCode?.Id &&
+                i.IsServiceItemLineItem && i.ServiceProductCode?.Id == si.ServiceProductCode?.Id &&
                 i.LineNumber == si.LineNumber))
             .Select(si =>
             {

@@ -41,9 +41,9 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                    { 
                        if(i.IsServiceItemLineItem)
                        {
-                           // This reads the line's code Id without a null check, unlike the first
-                           // pass, so a service-item line with no product code throws here.
-                           if (i.ServiceProductCode.Id == si.ServiceProductCode?.Id && i.LineNumber == si.LineNumber)
+                           // This reads the line's code Id with a null check, like the first
+                           // pass, so a service-item line with no product code is tolerated here.
+                           if (i.ServiceProductCode?.Id == si.ServiceProductCode?.Id && i.LineNumber == si.LineNumber)
                                return true;
                        }
                        return false;
