@@ -37,6 +37,8 @@ namespace TelviNix.Mobile.UI.Controllers.Services
         private readonly UseStateRepository useStateRepository;
 
         private IActionUseStateSpecification actionUseStateSpecification;
+        private IAction actionUseStateSpecificationAction;
+        private bool actionUseStateSpecificationIsReturn;
 
         /// <summary>
         /// The direction evaluator is optional; without it, the caller's isShip value is kept as
@@ -232,11 +234,15 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                 return ValidateContainerUseState(asset, action, isReturn);
             }
 
-            // The specification is built once per service instance, from the first action and
-            // isReturn seen. Later lookups reuse it.
-            if (actionUseStateSpecification == null)
+            // The specification is built from the action and isReturn seen, and later lookups
+            // reuse it while both stay the same.
+            if (actionUseStateSpecification == null
+                || actionUseStateSpecificationAction != action
+                || actionUseStateSpecificationIsReturn != isReturn)
             {
                 actionUseStateSpecification = ActionUseStateSpecificationFactory.SpecificationFor(action, isReturn);
+                actionUseStateSpecificationAction = action;
+                actionUseStateSpecificationIsReturn = isReturn;
             }
 
             if (actionUseStateSpecification.IsSatisfiedBy(asset, action))
