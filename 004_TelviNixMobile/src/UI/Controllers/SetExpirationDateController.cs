@@ -72,14 +72,16 @@ namespace TelviNix.Mobile.UI.Controllers
                 var specifiedLocalDate = DateTime.SpecifyKind(newDate.Value, DateTimeKind.Local);
                 expirationDateUtc = TimeZoneInfo.ConvertTimeToUtc(specifiedLocalDate, deviceTimeZone);
                 expirationDateInput.Value = specifiedLocalDate;
-                // From here expirationDate holds the UTC value while the input keeps showing local
-                // time, so WasUpdated compares the UTC value with the initial one.
-                expirationDate = expirationDateUtc;
+                // expirationDate keeps the local value, matching the input, so WasUpdated compares
+                // local time with the initial one.
+                expirationDate = specifiedLocalDate;
             }
             else
             {
-                // Clearing the date leaves expirationDateUtc and expirationDate at their previous
-                // values.
+                // Clearing the date resets expirationDateUtc to its default and expirationDate to
+                // null.
+                expirationDateUtc = default;
+                expirationDate = null;
                 expirationDateInput.Value = null;
             }
 
