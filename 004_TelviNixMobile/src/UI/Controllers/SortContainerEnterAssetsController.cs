@@ -466,12 +466,12 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
     {
         // Current not-scanned and hard good quantities are passed in so the product workflow
         // starts from what the container already holds.
-        var existingLineItems = containerItems.OfType<NotScannedAssetEntry>().Select(ns =>
+        var existingLineItems = (containerItems ?? []).OfType<NotScannedAssetEntry>().Select(ns =>
             new LoadLineItem
             {
                 ProductCode = ns.ProductCode,
                 NonSerializedAssetQuantity = ns.Quantity
-            }).Concat(containerItems.OfType<HardGoodEntry>().Select(hg =>
+            }).Concat((containerItems ?? []).OfType<HardGoodEntry>().Select(hg =>
             new LoadLineItem
             {
                 HardGoodProductCode = hg.HardGoodProductCode,
@@ -606,7 +606,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
         if (maxCapacity.DoesNotHaveValue()) return false;
         // This counts display quantities of every item type. The transfer check in
         // AddTransferItems counts asset items only.
-        if (containerItems.GetDisplayQuantityTotal() < maxCapacity.Value) return false;
+        if ((containerItems ?? []).GetDisplayQuantityTotal() < maxCapacity.Value) return false;
 
         Adapter.ShowToast(LocalizableStrings.ContainerAtMaxCapacityMessage.FormatUsing(maxCapacity));
 
@@ -684,7 +684,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
     private async Task SelectContainerItemAndStartChildAction(int childActionId, string anotherAssetSecondaryText)
     {
         AssetEntry asset = null;
-        var assetEntries = containerItems.OfType<AssetEntry>().ToArray();
+        var assetEntries = (containerItems ?? []).OfType<AssetEntry>().ToArray();
 
         if (assetEntries.HasItems())
         {
