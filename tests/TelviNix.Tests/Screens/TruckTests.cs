@@ -206,6 +206,27 @@ public class TruckTests(AndroidApp app) : IDisposable
     }
 
     [Fact]
+    public void ACylinderWhoseRequiredReclassifyIsDeclinedIsNotPickedOntoTheTrip()
+    {
+        server.Api.Store.DeviceConfig.AllowReclassificationDuringSortTrip = true;
+        app.SignInAsDriver(server);
+
+        app.OpenAction("Sort Trip");
+        app.Tap("searchable_list_items", 1);
+        app.Tap("bottom_action_bar_right");
+        app.Scan("F6");
+        var prompt = app.Screen;
+        app.Dialog(LocalizableStrings.No);
+        app.Tap("load_items_review");
+        var review = app.Screen;
+        app.Back();
+        app.Menu("Pause");
+
+        Assert.Contains(LocalizableStrings.AssetProductCodeDoesNotMatchReclassificationRequired, prompt);
+        Assert.DoesNotContain("F6", review);
+    }
+
+    [Fact]
     public void TwoCylindersAddedToTheTrucksInventoryReachTheServerAsAnAmendment()
     {
         app.SignInAsDriver(server);

@@ -925,6 +925,8 @@ namespace TelviNix.Mobile.UI.Controllers
                 {
                     return await ReclassifyAsset(itemEntryResult);
                 }
+
+                return deviceConfig.EnableLoadingMoreThanOrderedOnSortTrip;
             }
 
             return true;
