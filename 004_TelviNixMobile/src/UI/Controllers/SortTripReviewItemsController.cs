@@ -256,6 +256,11 @@ public class SortTripReviewItemsController : BaseModalController<ISortTripReview
             {
                 var assetEntryResult = await assetEntryService.ResolveAsset(AppData.CurrentAction,
                    new Tag { Value = tripAsset.Tag });
+                if (assetEntryResult.HasError)
+                {
+                    await Adapter.ShowErrorMessageAsync(assetEntryResult.ErrorMessage);
+                    return;
+                }
                 AssetEntry assetEntry = assetEntryResult.Asset;
                 // Containers are refused before any reclassification data is collected.
                 if (assetEntry is ContainerEntry)
