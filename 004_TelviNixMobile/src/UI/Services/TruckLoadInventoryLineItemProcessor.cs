@@ -152,7 +152,7 @@ namespace TelviNix.Mobile.UI.Services
             else
             {
                 bool LineItemPredicate(TruckLoadInventoryLineItem lineItem) =>
-                    lineItem.IsNotScanned && !lineItem.IsHardGood && lineItem.ProductCodeId == productCode.Id;
+                    ReferenceEquals(lineItem, inventoryLineItemList.FirstOrDefault(l => l.IsNotScanned && !l.IsHardGood && l.ProductCodeId == productCode.Id));
 
                 UpdateTruckLoadInventoryLineItem(
                     productCode.Id,
@@ -207,7 +207,7 @@ namespace TelviNix.Mobile.UI.Services
                 var productCode = hardGoodEntry.HardGoodProductCode;
 
                 bool LineItemPredicate(TruckLoadInventoryLineItem lineItem) =>
-                    !lineItem.IsNotScanned && lineItem.IsHardGood && lineItem.ProductCodeId == hardGoodEntry.HardGoodProductCode.Id;
+                    ReferenceEquals(lineItem, inventoryLineItemList.FirstOrDefault(l => !l.IsNotScanned && l.IsHardGood && l.ProductCodeId == hardGoodEntry.HardGoodProductCode.Id));
 
                 // Without per-lot data the hard good is recorded with an empty lot and only when
                 // it has a quantity.
