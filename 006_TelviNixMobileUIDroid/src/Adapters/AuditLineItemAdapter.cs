@@ -136,9 +136,10 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             }
 
             viewModel.MissingQuantity.SetVisibility(showDetails);
-            // Clears the message a recycled placeholder row may have shown. LineItemLayout is not
+            // Clears the message a recycled placeholder row may have shown. LineItemLayout is
             // made visible again here.
             viewModel.NoItemsText.SetVisibility(false);
+            viewModel.LineItemLayout.SetVisibility(true);
         }
     }
 }
