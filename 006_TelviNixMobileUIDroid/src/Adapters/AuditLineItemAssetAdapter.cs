@@ -25,8 +25,8 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             public ImageView SurpriseFindIcon { get; }
 
             /// <summary>
-            /// Selection lives on the layout view, not on the data item, so it is lost when the
-            /// holder is reused.
+            /// Selection lives on the layout view; the adapter restores it from the bound asset on
+            /// each bind.
             /// </summary>
             public bool IsSelected
             {
@@ -50,6 +50,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         #region Fields
 
         private readonly List<ViewModel> viewModels = new List<ViewModel>();
+        private readonly HashSet<IAuditLineItemAsset> selectedAssets = new HashSet<IAuditLineItemAsset>();
 
         #endregion
 
@@ -80,6 +81,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             // or a placeholder.
             viewModel.SecondaryText.SetVisibility(false);
             viewModel.SurpriseFindIcon.SetVisibility(false);
+            viewModel.IsSelected = selectedAssets.Contains(data);
 
             switch (data)
             {
@@ -100,7 +102,18 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
 
             if (OnClick != null)
             {
-                viewModel.OnClick = selectable => OnClick(data, selectable);
+                viewModel.OnClick = selectable =>
+                {
+                    OnClick(data, selectable);
+                    if (viewModel.IsSelected)
+                    {
+                        selectedAssets.Add(data);
+                    }
+                    else
+                    {
+                        selectedAssets.Remove(data);
+                    }
+                };
             }
             else
             {
@@ -121,6 +134,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         {
             // Only holders bound so far are cleared; NotifyDataSetChanged then rebinds visible
             // rows.
+            selectedAssets.Clear();
             foreach (var viewModel in viewModels)
             {
                 viewModel.IsSelected = false;

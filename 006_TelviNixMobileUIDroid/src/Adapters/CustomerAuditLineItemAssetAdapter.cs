@@ -19,6 +19,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         BaseRecyclerAdapter<ICustomerAuditLineItemAsset, CustomerAuditLineItemAssetAdapter.ViewModel>
     {
         private readonly List<ViewModel> viewModels = new List<ViewModel>();
+        private readonly HashSet<ICustomerAuditLineItemAsset> selectedAssets = new HashSet<ICustomerAuditLineItemAsset>();
         public CustomerAuditLineItemAssetAdapter(List<ICustomerAuditLineItemAsset> data) 
         :       base(data, Resource.Layout.RecyclerItemCustomerAuditAsset, Models.SelectionMode.None)
         {
@@ -43,6 +44,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             // reset a stale value from the previous row would show.
             viewModel.SecondaryText.SetVisibility(false, false);
             viewModel.SurpriseFindIcon.SetVisibility(false, false);
+            viewModel.IsSelected = selectedAssets.Contains(data);
             switch (data)
             {
                 case CustomerAuditLineItemUniqueAsset uniqueAsset:
@@ -68,6 +70,14 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
                 viewModel.OnClick = selectable =>
                 {
                     OnClick(data, selectable);
+                    if (viewModel.IsSelected)
+                    {
+                        selectedAssets.Add(data);
+                    }
+                    else
+                    {
+                        selectedAssets.Remove(data);
+                    }
                 };
             }
             else
@@ -85,6 +95,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         /// </summary>
         public void DeselectAll()
         {
+            selectedAssets.Clear();
             foreach (var viewModel in viewModels)
             {
                 viewModel.IsSelected = false;
@@ -130,7 +141,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             public ImageView SurpriseFindIcon { get; }
             /// <summary>
             /// Selection is stored only in the root layout's Selected state. It belongs to the
-            /// view, not the data, and follows the holder when it is recycled.
+            /// view; the adapter restores it from the bound asset on each bind.
             /// </summary>
             public bool IsSelected
             {
