@@ -145,7 +145,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
                 return;
 
             var deliveryNotes = $"{LocalizableStrings.LabelDeliveryNotes}: {data.DeliveryNotes.StripAnchorAndConvertBreakTags()}";
-            var invoiceNotes = $"{LocalizableStrings.LabelInvoiceNotes}: {data.OrderCommentsToPrint.StripAnchorAndConvertBreakTags()}";
+            var invoiceNotes = $"{LocalizableStrings.LabelInvoiceNotes}: {data.InvoiceNotes.StripAnchorAndConvertBreakTags()}";
 
             // Recycled rows may still hold the detail view from a previous order, so it is cleared
             // before rebinding.
@@ -161,8 +161,8 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             viewModel.DeliveryNotes.SetVisibility(data.DeliveryNotes.HasValue());
             viewModel.DeliveryNotesMoreLink.SetVisibility(ShowMoreLink(deliveryNotes));
             viewModel.InvoiceNotes.Text = invoiceNotes;
-            // Visibility here comes from InvoiceNotes, while the displayed text is built from
-            // OrderCommentsToPrint.
+            // Visibility here comes from InvoiceNotes, the same field the displayed text is built
+            // from.
             viewModel.InvoiceNotes.SetVisibility(data.InvoiceNotes.HasValue());
             viewModel.InvoiceNotesMoreLink.SetVisibility(ShowMoreLink(invoiceNotes));
 
@@ -199,17 +199,16 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
                 };
 
                 viewModel.ToggleIcon!.SetVisibility(true);
-
-                // The note links are set only for rows that can show line items. Other rows keep
-                // whatever delegate a recycled view last had, or null.
-                viewModel.DeliveryNotesMoreLinkClick = async () => await openNotesScreen(LocalizableStrings.LabelDeliveryNotes, data.DeliveryNotes);
-                viewModel.InvoiceNotesMoreLinkClick = async () => await openNotesScreen(LocalizableStrings.LabelInvoiceNotes, data.InvoiceNotes);
             }
             else
             {
                 viewModel.ToggleOrderDetailsClick = null;
                 viewModel.ToggleIcon!.SetVisibility(false);
             }
+
+            // The note links are set on every bind so recycled rows open the current order's notes.
+            viewModel.DeliveryNotesMoreLinkClick = async () => await openNotesScreen(LocalizableStrings.LabelDeliveryNotes, data.DeliveryNotes);
+            viewModel.InvoiceNotesMoreLinkClick = async () => await openNotesScreen(LocalizableStrings.LabelInvoiceNotes, data.InvoiceNotes);
 
             if (data.ShowOrderDetails)
                 PopulateOrderDetails(viewModel, data);
