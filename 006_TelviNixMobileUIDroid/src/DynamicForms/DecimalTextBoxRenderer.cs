@@ -67,8 +67,16 @@ namespace TelviNix.Mobile.UI.Droid.DynamicForms
                     // Both the icon and the code label open the same picker over the list loaded
                     // here, so units added later are not offered until the field is rendered
                     // again.
-                    btn.Click += async (sender, args) => await this.UomClicked(decimalFormField, renderParameters.Context, unitsOfMeasure);
-                    entryBtn.Click += async (sender, args) => await this.UomClicked(decimalFormField, renderParameters.Context, unitsOfMeasure);
+                    btn.Click += async (sender, args) =>
+                    {
+                        await this.UomClicked(decimalFormField, renderParameters.Context, unitsOfMeasure);
+                        entryBtn.Text = decimalFormField?.UnitOfMeasure?.Code ?? LocalizableStrings.UnitOfMeasurePrompt;
+                    };
+                    entryBtn.Click += async (sender, args) =>
+                    {
+                        await this.UomClicked(decimalFormField, renderParameters.Context, unitsOfMeasure);
+                        entryBtn.Text = decimalFormField?.UnitOfMeasure?.Code ?? LocalizableStrings.UnitOfMeasurePrompt;
+                    };
 
                     // Shows the prompt text when neither the field nor the default lookup supplied
                     // a unit.
