@@ -66,7 +66,7 @@ public class AndroidBluetoothLeProvider : IBluetoothLeProvider
     public void StartDiscovery(Action<BluetoothLeDevice> onDeviceDiscovered, string serviceUuid)
     {
         onDeviceDiscoveredAction = onDeviceDiscovered;
-        BtAdapter.Value?.BluetoothLeScanner.StartScan(GetFilterFor(serviceUuid),
+        BtAdapter.Value?.BluetoothLeScanner?.StartScan(GetFilterFor(serviceUuid),
                                                       new ScanSettings
                                                       .Builder()
                                                       .SetCallbackType(ScanCallbackType.AllMatches)
@@ -191,6 +191,7 @@ public class AndroidBluetoothLeProvider : IBluetoothLeProvider
 
                 if (!success)
                 {
+                    setupInProgress = false;
                     notificationsConfigured = false;
                     gatt?.Disconnect();
                 }
@@ -199,7 +200,7 @@ public class AndroidBluetoothLeProvider : IBluetoothLeProvider
 
         /// <summary>
         /// Returns false with setupInProgress still true when the service, characteristic or
-        /// descriptor is missing; only Disconnect clears it again.
+        /// descriptor is missing; the caller or Disconnect clears it again.
         /// </summary>
         private bool SetupNotifications(BluetoothGatt? gatt)
         {
