@@ -193,7 +193,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 			// Create a new Android PendingIntent and specify the Activity to assign the Intent to.
 			// Intent is then started as the result of calling pendingIntent.Send()
 			// Set the intent that will fire when the user taps the notification.
-			PendingIntent pendingIntent = PendingIntent.GetActivity(context, 0, intentForAppLaunch, PendingIntentFlags.UpdateCurrent);
+			PendingIntent pendingIntent = PendingIntent.GetActivity(context, 0, intentForAppLaunch, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
 			// Both notifications share request code 0 and an equal intent, so UpdateCurrent makes
 			// them share one pending intent, and posting one refreshes the other's.
@@ -220,7 +220,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 
 			// The extras carry which notification to dismiss; the receiver reads "notificationId"
 			// and "notificationAction" under these exact keys.
-			PendingIntent pendingIntentForNotificationAction = PendingIntent.GetBroadcast(context, 0, intentForNotificationAction, 0);
+			PendingIntent pendingIntentForNotificationAction = PendingIntent.GetBroadcast(context, 0, intentForNotificationAction, PendingIntentFlags.Immutable);
 
 			// Because we're sure that we want the receiver of this action to do the right thing,
 			// we can make it a background action
