@@ -142,14 +142,15 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
             if (IsConnected && settingsToCompareAfterConnecting != null)
             {
                 logger.Verbose("Adjusting RFID options from prior page after connection");
+                var previousOptions = currentOptions;
                 currentOptions = settingsToCompareAfterConnecting ?? currentOptions;
                 SetTriggerMode();
-                if (settingsToCompareAfterConnecting?.AllowMultiScan != CurrentOptions.AllowMultiScan)
+                if (settingsToCompareAfterConnecting?.AllowMultiScan != previousOptions.AllowMultiScan)
                 {
                     SetStartStopTriggers(currentOptions.AllowMultiScan);
                 }
 
-                if (settingsToCompareAfterConnecting?.ScreenSettingsKey != CurrentOptions.ScreenSettingsKey)
+                if (settingsToCompareAfterConnecting?.ScreenSettingsKey != previousOptions.ScreenSettingsKey)
                 {
                     SetAntennaPowerLevelUsingPercentage(preferencesManager.GetRfidPowerPercentage(currentOptions.ScreenSettingsKey));
                 }
@@ -306,6 +307,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 {
                     logger.Verbose("Attempting to connect to RFID reader");
                     rfidReader.Connect();
+                    currentPowerLevelIndex = -1;
                     ConfigureRfidReader();
                 });
             }
