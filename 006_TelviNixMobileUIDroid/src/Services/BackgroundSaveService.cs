@@ -66,7 +66,7 @@ namespace TelviNix.Mobile.UI.Droid.Services
         }
 
         //Handles work request
-        protected override async void OnHandleWork(Intent intent)
+        protected override void OnHandleWork(Intent intent)
         {
             var label = intent.GetStringExtra("label") ?? intent.ToString();
             Log.Verbose("TelviNix", "Executing work: " + label);
@@ -77,7 +77,14 @@ namespace TelviNix.Mobile.UI.Droid.Services
                 return;
 
             var controller = new BackgroundSaveController();
-            await controller.PushToServer(false);
+            try
+            {
+                controller.PushToServer(false).GetAwaiter().GetResult();
+            }
+            catch (Exception e)
+            {
+                Log.Error("TelviNix", "Background save failed: " + e);
+            }
 
             Log.Verbose("TelviNix", "Completed service");
         }
