@@ -125,18 +125,17 @@ namespace TelviNix.Mobile.UI.Droid.Services.VoiceEntry
             }
 
             var valueControl = controlPair.ValueControl;
-            var result = VoiceEntrySetValueResult.Success();
+            var result = new TaskCompletionSource<VoiceEntrySetValueResult>();
 
             // RunOnUiThread runs the action inline when already on the UI thread; from a
-            // background thread it is only queued, so Success may be returned before the control's
-            // result is assigned.
+            // background thread it is only queued, so the caller waits for the control's result.
             activity.RunOnUiThread(() =>
             {
                 // A null value control yields a null result rather than Success.
-                result = valueControl?.SetValue(fieldValue, controlPair.FieldValidationType);
+                result.SetResult(valueControl?.SetValue(fieldValue, controlPair.FieldValidationType));
             });
 
-            return result;
+            return result.Task.Result;
         }
 
         public void ClearFieldValueUsingVoiceEntry(string fieldName)
@@ -171,24 +170,27 @@ namespace TelviNix.Mobile.UI.Droid.Services.VoiceEntry
             }
 
             var valueControl = controlPair.ValueControl;
-            var isPopulated = false;
+            var isPopulated = new TaskCompletionSource<bool>();
 
-            // Same timing as setting a value: off the UI thread this can return false before the
+            // Same timing as setting a value: off the UI thread the caller waits until the
             // control is read.
             activity.RunOnUiThread(() =>
             {
-                isPopulated = valueControl?.IsPopulated ?? false;
+                isPopulated.SetResult(valueControl?.IsPopulated ?? false);
             });
 
-            return isPopulated;
+            return isPopulated.Task.Result;
         }
 
         public void ClearActiveVoiceEntryField()
         {
+            var valueControl = activeValueControl;
+            var labelControl = activeLabelControl;
+
             activity.RunOnUiThread(() =>
             {
-                activeValueControl?.DeactivateFromVoiceEntry();
-                activeLabelControl?.DeactivateFromVoiceEntry();
+                valueControl?.DeactivateFromVoiceEntry();
+                labelControl?.DeactivateFromVoiceEntry();
             });
 
             // Fields are nulled right away while the queued deactivation still holds the controls
@@ -199,11 +201,12 @@ namespace TelviNix.Mobile.UI.Droid.Services.VoiceEntry
 
         public void ClearLastActiveVoiceEntryField()
         {
+            var labelControl = lastActiveLabelControl;
+
             activity.RunOnUiThread(() =>
             {
-                // The lambda reads the field when it runs, and the field is nulled below, so a
-                // queued call can find it null and skip deactivation.
-                lastActiveLabelControl?.DeactivateFromVoiceEntry();
+                // The lambda uses the control captured before the field is nulled below.
+                labelControl?.DeactivateFromVoiceEntry();
             });
 
             lastActiveLabelControl = null;
