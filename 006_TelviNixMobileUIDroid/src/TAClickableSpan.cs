@@ -64,6 +64,11 @@ public class TAClickableSpan : ClickableSpan
                 continue;
             }
             var end = start + linkText.Length;
+            // Drop the URLSpan that the HTML conversion placed here, so that a tap reaches this span.
+            foreach (var urlSpan in spannableText.GetSpans(start, end, Java.Lang.Class.FromType(typeof(URLSpan))) ?? Array.Empty<Java.Lang.Object>())
+            {
+                spannableText.RemoveSpan(urlSpan);
+            }
             spannableText.SetSpan(clickableSpan, start, end, Android.Text.SpanTypes.ExclusiveExclusive);
         }
 

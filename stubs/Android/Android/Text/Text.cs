@@ -22,6 +22,8 @@ namespace Android.Text
     /// </summary>
     public abstract partial class SpannableStringInternal : Java.Lang.Object, ISpanned
     {
+        private readonly List<(Java.Lang.Object What, int Start, int End)> spans = new List<(Java.Lang.Object What, int Start, int End)>();
+
         protected SpannableStringInternal(string text)
         {
             Builder = new System.Text.StringBuilder(text ?? string.Empty);
@@ -42,7 +44,8 @@ namespace Android.Text
         public override string ToString() => Builder.ToString();
 
         /// <summary>
-        /// Checks the range; the host draws no text, so the span itself has no effect.
+        /// Checks the range and keeps the span (setting it again moves it); the host draws no text,
+        /// so the span itself has no effect.
         /// </summary>
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
         {
@@ -50,7 +53,23 @@ namespace Android.Text
             {
                 throw new IndexOutOfBoundsException($"setSpan ({start} ... {end}) ends beyond length {Builder.Length}");
             }
+
+            RemoveSpan(what);
+            spans.Add((what, start, end));
         }
+
+        public void RemoveSpan(Java.Lang.Object what) => spans.RemoveAll(s => ReferenceEquals(s.What, what));
+
+        /// <summary>
+        /// The spans of the given kind that touch the range, in the order they were set; as on
+        /// Android, a span that only borders a non-empty range is left out unless one of them is
+        /// empty.
+        /// </summary>
+        public Java.Lang.Object[] GetSpans(int queryStart, int queryEnd, Java.Lang.Class kind) =>
+            spans.Where(s => kind.IsInstance(s.What) && s.Start <= queryEnd && s.End >= queryStart
+                    && (s.Start == s.End || queryStart == queryEnd || (s.Start != queryEnd && s.End != queryStart)))
+                .Select(s => s.What)
+                .ToArray();
     }
 
     public partial class SpannableString : SpannableStringInternal
@@ -155,6 +174,23 @@ namespace Android.Text.Style
     public abstract partial class ClickableSpan : Java.Lang.Object
     {
         public abstract void OnClick(Android.Views.View widget);
+    }
+
+    /// <summary>
+    /// A link's span, which a click opens as its URL (on Android, Html.FromHtml puts one on each link;
+    /// this stand-in's FromHtml puts none).
+    /// </summary>
+    public partial class URLSpan : ClickableSpan
+    {
+        public URLSpan(string url)
+        {
+            URL = url;
+        }
+
+        public string URL { get; }
+
+        public override void OnClick(Android.Views.View widget) =>
+            widget.Context.StartActivity(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(URL)));
     }
 }
 
