@@ -150,8 +150,11 @@ public class ChooseAssetComponent : LinearLayout, IChooseAssetComponentAdapter, 
             };
         }).ToList();
 
-        var assetListAdapter = new ItemWithDetailAdapter(activity, assetNames, ShowAssetDetails);
-        FindViewById<ListView>(Resource.Id.lstChoices).Adapter = assetListAdapter;
+        activity.RunOnUiThread(() =>
+        {
+            var assetListAdapter = new ItemWithDetailAdapter(activity, assetNames, ShowAssetDetails);
+            FindViewById<ListView>(Resource.Id.lstChoices).Adapter = assetListAdapter;
+        });
     }
 
     /// <summary>
