@@ -50,7 +50,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets.VoiceEntry
                     // listener runs as if the row were tapped.
                     listView.SetSelection(index);
                     listView.SetItemChecked(index, true);
-                    listView.PerformItemClick(listView.GetChildAt(index), index, listView.GetItemIdAtPosition(index));
+                    listView.PerformItemClick(listView.GetChildAt(index - listView.FirstVisiblePosition), index, listView.GetItemIdAtPosition(index));
 
                     return VoiceEntrySetValueResult.Success();
                 }

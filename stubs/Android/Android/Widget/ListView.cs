@@ -143,6 +143,11 @@ namespace Android.Widget
 
         public int DividerHeight { get; set; } = 1;
 
+        /// <summary>
+        /// Every row is laid out on the host, so the first one is always the first shown.
+        /// </summary>
+        public int FirstVisiblePosition => 0;
+
         public int CheckedItemPosition => ChoiceMode == ChoiceMode.Single && checkedPositions.Count == 1 ? checkedPositions.First() : -1;
 
         public long GetItemIdAtPosition(int position) => adapter?.GetItemId(position) ?? long.MinValue;
