@@ -69,6 +69,10 @@ namespace TelviNix.Mobile.UI.Services
             }
 
             productCode = productCodeRepository.GetByIdForSearchType(productCodeId.Value, ProductSearchTypes.AllProductCodes);
+            if(productCode == null)
+            {
+                return;
+            }
             // Scanned assets match on tag or serial plus product and lot; a null lot and an empty
             // lot count as equal.
             bool LineItemPredicate(TruckLoadInventoryLineItem lineItem) =>
@@ -115,6 +119,10 @@ namespace TelviNix.Mobile.UI.Services
             }
 
             productCode = productCodeRepository.GetByIdForSearchType(productCodeId.Value, ProductSearchTypes.AllProductCodes);
+            if(productCode == null)
+            {
+                return;
+            }
 
             // With per-lot quantities each lot updates its own line; otherwise one line per
             // product is used regardless of lot.
@@ -144,7 +152,7 @@ namespace TelviNix.Mobile.UI.Services
             else
             {
                 bool LineItemPredicate(TruckLoadInventoryLineItem lineItem) =>
-                    lineItem.IsNotScanned && !lineItem.IsHardGood && lineItem.ProductCodeId == productCode.Id;
+                    ReferenceEquals(lineItem, inventoryLineItemList.FirstOrDefault(l => l.IsNotScanned && !l.IsHardGood && l.ProductCodeId == productCode.Id));
 
                 UpdateTruckLoadInventoryLineItem(
                     productCode.Id,
@@ -199,7 +207,7 @@ namespace TelviNix.Mobile.UI.Services
                 var productCode = hardGoodEntry.HardGoodProductCode;
 
                 bool LineItemPredicate(TruckLoadInventoryLineItem lineItem) =>
-                    !lineItem.IsNotScanned && lineItem.IsHardGood && lineItem.ProductCodeId == hardGoodEntry.HardGoodProductCode.Id;
+                    ReferenceEquals(lineItem, inventoryLineItemList.FirstOrDefault(l => !l.IsNotScanned && l.IsHardGood && l.ProductCodeId == hardGoodEntry.HardGoodProductCode.Id));
 
                 // Without per-lot data the hard good is recorded with an empty lot and only when
                 // it has a quantity.

@@ -298,9 +298,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                         }
                         else if (customInfoTag.ItemIdentifier == "TruckId")
                         {
-                            // The TruckId identifier reads the session inventory location, not the
-                            // session truck.
-                            customInfoTag.ItemId = preferencesManager.AuthenticationSession.InventoryLocation?.TId ?? 0;
+                            customInfoTag.ItemId = preferencesManager.AuthenticationSession.Truck?.TId ?? 0;
                         }
                         else if (customInfoTag.ItemIdentifier == "InventoryLocationId")
                         {
@@ -939,9 +937,8 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                     actionFinishedDate = actionFinishedDate.ToLocalTime();
                 }
 
-                // ToLocalTime on a value of kind Local returns it unchanged, so converting a
-                // second time has no effect.
-                return actionFinishedDate.ToLocalTime().ToString(format);
+                // UTC values were converted above. Values of other kinds are printed as stored.
+                return actionFinishedDate.ToString(format);
             }
 
             var now = DateTime.Now;

@@ -67,6 +67,15 @@ public class DeliveryLineItemMatchingService : BaseOrderLineItemMatchingService,
             OrderItemOwnerFlag = ownerFlag
         };
 
+        if (assetEntryBase is AssetEntry scannedEntry)
+        {
+            matchingLineItem.LineNumber = scannedEntry.LineNumber;
+        }
+        else if (assetEntryBase is NotScannedAssetEntry notScannedEntry)
+        {
+            matchingLineItem.LineNumber = notScannedEntry.LineNumber;
+        }
+
         return false;
     }
 
@@ -102,7 +111,7 @@ public class DeliveryLineItemMatchingService : BaseOrderLineItemMatchingService,
         // same service code and line number give two rows, not one row with quantity 2.
         List<OrderLineItem> serviceItemsWithoutLineItems = serviceItems
             .Where(si => items.None(i =>
-                i.IsServiceItemLineItem && i.ServiceProductCode.Id == si.ServiceProductCode?.Id &&
+                i.IsServiceItemLineItem && i.ServiceProductCode?.Id == si.ServiceProductCode?.Id &&
                 i.LineNumber == si.LineNumber))
             .Select(si =>
             {
