@@ -7,8 +7,11 @@ namespace TelviNix.Mobile.UI.Controllers.Services.OnlineAssetLookupStrategies
     /// <summary>
     /// One strategy per kind of job decides how a scanned tag or serial number is looked up.
     /// </summary>
-    public partial interface IOnlineAssetLookupStrategy
+    public interface IOnlineAssetLookupStrategy
     {
+        /// <summary>
+        /// Says whether this strategy needs the network at all.
+        /// </summary>
         bool OnlineLookupRequired { get; }
 
         /// <summary>
