@@ -48,11 +48,11 @@ public class ValveEntryMapper
                 ValveNumber = 1,
                 FieldMappings =
                 [
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 248, FormFieldId = 5000076, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 10, FormFieldId = 5000073, GetValue = GetValveType, SetValue = SetValveType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 135, FormFieldId = 5000089, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 109, FormFieldId = 5000074, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 110, FormFieldId = 5000075, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.ValveSerialNumber, FormFieldId = FormFieldIds.ValveSerialNumber, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.ValveType, FormFieldId = FormFieldIds.ValveType, GetValue = GetValveType, SetValue = SetValveType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.ConnectionType, FormFieldId = FormFieldIds.ConnectionType, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.ValveManufacturer, FormFieldId = FormFieldIds.ValveManufacturer, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.ValveMakeDate, FormFieldId = FormFieldIds.ValveMakeDate, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
                 ]
             },
             new ValveMapping
@@ -60,11 +60,11 @@ public class ValveEntryMapper
                 ValveNumber = 2,
                 FieldMappings =
                 [
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 182, FormFieldId = 5000111, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 185, FormFieldId = 5000102, GetValue = GetValveType, SetValue = SetValveType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 194, FormFieldId = 5000114, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 188, FormFieldId = 5000105, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 191, FormFieldId = 5000108, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve2SN, FormFieldId = FormFieldIds.Valve2SN, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve2Type, FormFieldId = FormFieldIds.Valve2Type, GetValue = GetValveType, SetValue = SetValveType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve2ConnectionType, FormFieldId = FormFieldIds.Valve2ConnectionType, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve2Manufacturer, FormFieldId = FormFieldIds.Valve2Manufacturer, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve2MakeDate, FormFieldId = FormFieldIds.Valve2MakeDate, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
                 ]
             },
             new ValveMapping
@@ -72,11 +72,11 @@ public class ValveEntryMapper
                 ValveNumber = 3,
                 FieldMappings =
                 [
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 183, FormFieldId = 5000112, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 186, FormFieldId = 5000103, GetValue = GetValveType, SetValue = SetValveType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 195, FormFieldId = 5000115, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 189, FormFieldId = 5000106, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 192, FormFieldId = 5000109, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve3SN, FormFieldId = FormFieldIds.Valve3SN, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve3Type, FormFieldId = FormFieldIds.Valve3Type, GetValue = GetValveType, SetValue = SetValveType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve3ConnectionType, FormFieldId = FormFieldIds.Valve3ConnectionType, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve3Manufacturer, FormFieldId = FormFieldIds.Valve3Manufacturer, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve3MakeDate, FormFieldId = FormFieldIds.Valve3MakeDate, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
                 ]
             },
             new ValveMapping
@@ -84,11 +84,11 @@ public class ValveEntryMapper
                 ValveNumber = 4,
                 FieldMappings =
                 [
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 184, FormFieldId = 5000113, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 187, FormFieldId = 5000104, GetValue = GetValveType, SetValue = SetValveType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 196, FormFieldId = 5000116, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 190, FormFieldId = 5000107, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
-                    new ValveFieldMapping { CustomAssetInfoTypeId = 193, FormFieldId = 5000110, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve4SN, FormFieldId = FormFieldIds.Valve4SN, GetValue = GetSerialNumber, SetValue = SetSerialNumber },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve4Type, FormFieldId = FormFieldIds.Valve4Type, GetValue = GetValveType, SetValue = SetValveType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve4ConnectionType, FormFieldId = FormFieldIds.Valve4ConnectionType, GetValue = GetValveConnectionType, SetValue = SetValveConnectionType },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve4Manufacturer, FormFieldId = FormFieldIds.Valve4Manufacturer, GetValue = GetValveManufacturer, SetValue = SetValveManufacturer },
+                    new ValveFieldMapping { CustomAssetInfoTypeId = CustomAssetInfoTypeIds.Valve4MakeDate, FormFieldId = FormFieldIds.Valve4MakeDate, GetValue = GetValveMakeDate, SetValue = SetValveMakeDate }
                 ]
             }
         ];
