@@ -86,9 +86,9 @@ public abstract class BaseAddNewAction : KeyFieldAction, IAddNewAction
         {
             var scrubbedTempTag = CurrentTag.TagValueOrDefault().ScrubAsTagNumber();
 
-            // Form field 5000031 carries the temporary tag value; both branches write it in the
+            // The temporary tag form field carries the value; both branches write it in the
             // same shape so it is sent the same way either way.
-            State.DynamicFormFields[5000031] = new DynamicFormFieldValue
+            State.DynamicFormFields[FormFieldIds.TemporaryTag] = new DynamicFormFieldValue
             {
                 Value = scrubbedTempTag,
                 HasBeenSet = true,
@@ -100,7 +100,7 @@ public abstract class BaseAddNewAction : KeyFieldAction, IAddNewAction
         }
         else if (IsTemporaryTagScanned && ScannedTemporaryTagValue.HasValue())
         {
-            State.DynamicFormFields[5000031] = new DynamicFormFieldValue
+            State.DynamicFormFields[FormFieldIds.TemporaryTag] = new DynamicFormFieldValue
             {
                 Value = ScannedTemporaryTagValue,
                 HasBeenSet = true,
