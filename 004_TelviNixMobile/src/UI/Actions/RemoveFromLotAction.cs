@@ -39,7 +39,7 @@ namespace TelviNix.Mobile.UI.Actions
         {
             // The reason-code form field is added only when that field definition exists on the
             // device. Otherwise the record is saved without it.
-            var dffReasonCode = this.formFieldRepository.GetFormFieldFor(5000077);
+            var dffReasonCode = this.formFieldRepository.GetFormFieldFor(FormFieldIds.Reason);
             if (dffReasonCode != null)
             {
                 // The option id becomes the stored value and its display name the shown text.
