@@ -68,7 +68,7 @@ namespace TelviNix.Mobile.UI.Actions
         #region Methods
 
         /// <summary>
-        /// Returns early when there is no trip number. It also does nothing when form field 5000012
+        /// Returns early when there is no trip number. It also does nothing when the trip number form field
         /// is not configured, so the trip number is then not recorded.
         /// </summary>
         protected void SetTripNumberFormField()
@@ -78,17 +78,17 @@ namespace TelviNix.Mobile.UI.Actions
                 return;
             }
 
-            var tripNumberField = formFieldRepository.GetFormFieldFor(5000012);
+            var tripNumberField = formFieldRepository.GetFormFieldFor(FormFieldIds.TripNumber);
             if (tripNumberField != null)
             {
-                var tripNumberField2 = new DynamicFormFieldValue()
+                var tripNumberValue = new DynamicFormFieldValue()
                 {
                     Value = TripNumber,
                     HasBeenSet = true,
                 };
                 // The form value is marked HasBeenSet so that it counts as entered, not as an
                 // untouched default.
-                var formField = DynamicFormField.Create(tripNumberField, tripNumberField2, null, null, null, true, null, null);
+                var formField = DynamicFormField.Create(tripNumberField, tripNumberValue, null, null, null, true, null, null);
                 SetDynamicFormFieldValue(formField, false, false);
             }
         }
