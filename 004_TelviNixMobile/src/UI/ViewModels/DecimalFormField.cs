@@ -35,8 +35,7 @@ public class DecimalFormField : TextBoxFormField
 
             // Normalize yields the canonical string form, so equal numbers typed differently read
             // back the same.
-            var formattedString = value.Value.Normalize();
-            return formattedString;
+            return value.Value.Normalize();
         }
 
         set => FieldValue = value; // FieldValue expected to be in local/custom format.
