@@ -69,9 +69,9 @@ namespace TelviNix.Mobile.UI.ViewModels
                 expressionToParse = expressionToParse.Replace(formFieldWithWrapper, value);
             }
 
-            var m = new DataTable();
+            var dataTable = new DataTable();
             // For example, "[FF:3]*2" with field 3 set to "1.5" becomes "1.5*2" and yields 3.
-            return m.Compute(expressionToParse, "").ToString().ToNullableDecimal();
+            return dataTable.Compute(expressionToParse, "").ToString().ToNullableDecimal();
         }
     }
 }
