@@ -199,8 +199,8 @@ public abstract class BaseAction : IAction, IRecoverableAction
     {
         // Only not-scanned entries outside a container count toward the quantity. With no matches
         // the result is 0.
-        var ns = NotScannedAssets.Where(ns => ns.ProductCode.Id == productCodeId && ns.IsNotInContainer).ToArray();
-        return ns.Any() ? ns.Sum(ns => ns.Quantity) : 0;
+        var notScanned = NotScannedAssets.Where(ns => ns.ProductCode.Id == productCodeId && ns.IsNotInContainer).ToArray();
+        return notScanned.Any() ? notScanned.Sum(ns => ns.Quantity) : 0;
     }
 
     public IEnumerable<NotScannedAssetEntry> NonHolderNotScannedAssets => State.NonHolderNotScannedAssets;
