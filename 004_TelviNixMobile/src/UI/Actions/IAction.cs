@@ -74,10 +74,9 @@ namespace TelviNix.Mobile.UI.Actions
         bool HasActionData(string key);
         void RemoveActionData(string key);
         /// <summary>
-        /// isAdhHocField is spelled as it stands; ad hoc values are the ones
-        /// RemoveAdHocDynamicFormData clears.
+        /// Ad hoc values are the ones RemoveAdHocDynamicFormData clears.
         /// </summary>
-        void SetDynamicFormFieldValue(DynamicFormField field, bool shouldSetKeyFieldValue, bool isAdhHocField = false);
+        void SetDynamicFormFieldValue(DynamicFormField field, bool shouldSetKeyFieldValue, bool isAdHocField = false);
         string GetDynamicFormFieldValue(int formFieldId, int? customAssetInfoTypeId = null);
         DynamicFormFieldValue GetDynamicFormField(int formFieldId, int? customAssetInfoTypeId = null);
         DynamicFormFieldValue GetFirstDynamicFormField(int customAssetInfoTypeId);
