@@ -82,7 +82,7 @@ namespace TelviNix.Mobile.UI.Actions
         /// <summary>
         /// Type id of the custom asset info options that supply the reason code choices.
         /// </summary>
-        public int CustomAssetInfoOptionsTypeId => 333;
+        public int CustomAssetInfoOptionsTypeId => CustomAssetInfoTypeIds.RemovedFromLotReason;
 
         public CustomAssetInfoOption ReasonCode
         {
