@@ -69,12 +69,12 @@ namespace TelviNix.Mobile.UI.Actions
             var deviceConfig = IoC.Resolve<IDeviceConfigManager>().Current;
             if (deviceConfig.LotCollectedDuringSort)
             {
-                // Lot and product codes are sent as custom properties with type ids 1148 and 1149.
+                // Lot and product codes are sent as custom properties of their own types.
                 // Either value may be null if its step was never completed.
                 CustomProperty[] customProperties = new CustomProperty[]
                 {
-                    new CustomProperty { Value = this.NextLotNumber, TId = 1148 },
-                    new CustomProperty { Value = this.NextProductCodeNumber, TId = 1149 }
+                    new CustomProperty { Value = this.NextLotNumber, TId = CustomAssetInfoTypeIds.NextLotNumber },
+                    new CustomProperty { Value = this.NextProductCodeNumber, TId = CustomAssetInfoTypeIds.NextProductCode }
                 };
                 await containersService.CreateSortContainerRecord(this, customProperties);
             }
