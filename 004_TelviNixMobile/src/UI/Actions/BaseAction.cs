@@ -771,14 +771,14 @@ public abstract class BaseAction : IAction, IRecoverableAction
 
     private void AddTransferActionStep(List<WorkflowStep> steps, MobileAction action)
     {
-        // For action 84 under this truck-load setup, a transfer to action 55 is added even when
+        // For action 84 under this truck-load setup, a transfer to load truck is added even when
         // none is configured. This also writes TransferActionId on the passed action before the
         // constructor copies it.
         if (action.TId == 84 && deviceConfig.LoadTruckAfterSortTripLoad && deviceConfig.TruckLoadType == TruckLoadTypes.OnlineWithTripNumber)
         {
             // inject into deliver action
             steps.Add(new WorkflowStep { View = MobileViews.ConfirmActionTransfer });
-            action.TransferActionId = 55;
+            action.TransferActionId = (int)ActionType.LoadTruck;
             return;
         }
 
