@@ -83,8 +83,7 @@ public class DropDownFormField : OptionsDynamicFormField
         {
             GetDataSource(ds =>
             {
-                var firstOrDefault = ds.ToList().FirstOrDefault(x => x.Value == value);
-                SelectedItem = firstOrDefault;
+                SelectedItem = ds.ToList().FirstOrDefault(x => x.Value == value);
             });
         }
     }
