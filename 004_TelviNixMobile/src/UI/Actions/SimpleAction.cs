@@ -74,9 +74,9 @@ namespace TelviNix.Mobile.UI.Actions {
 
             // Lowercased so matching ignores case; the filter text is lowercased too. Spaces are
             // not trimmed, so " location" after a comma does not match.
-            var arr = additionalScreens.ToLower().Split(',');
+            var screenStrings = additionalScreens.ToLower().Split(',');
 
-            foreach (var fullScreenString in arr) {
+            foreach (var fullScreenString in screenStrings) {
                 var screenString = fullScreenString;
                 string filterString = null;
 
