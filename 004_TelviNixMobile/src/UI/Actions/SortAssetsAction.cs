@@ -251,7 +251,7 @@ namespace TelviNix.Mobile.UI.Actions
         /// action. Non-asset items and out-of-range slots give null. An asset without a value for a
         /// type shows a "not set" label, so the column stays visible.
         /// </summary>
-        private string? ShowAdditionalCustomAssetInfoProperty(int indexOf, IEnteredItem enteredItem)
+        private string? ShowAdditionalCustomAssetInfoProperty(int slotIndex, IEnteredItem enteredItem)
         {
             if (this.configuredTypes is null)
             {
@@ -260,7 +260,7 @@ namespace TelviNix.Mobile.UI.Actions
 
             // Slot order follows the order of GetMany's result, which may not match the order of
             // the configured id list.
-            var configured = this.configuredTypes.Length > indexOf ? this.configuredTypes.ElementAt(indexOf) : null;
+            var configured = this.configuredTypes.Length > slotIndex ? this.configuredTypes.ElementAt(slotIndex) : null;
             if (configured is not null && enteredItem is AssetEntry asset)
             {
                 var customAssetInfo = asset.CustomAssetInfoProperties.FirstOrDefault(
