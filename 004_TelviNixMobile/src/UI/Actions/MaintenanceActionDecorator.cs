@@ -201,9 +201,9 @@ namespace TelviNix.Mobile.UI.Actions
 
             adapter.PlaySound(Sound.ActionNeeded);
 
-            // Id -140 is excluded from the form list, and ids with no configured form field are
+            // The serial number id is skipped, and ids with no configured form field are
             // dropped. ToDictionary throws if two ids map to the same field id.
-            var missingPropertyFieldsById = missingPropertyFieldIds.Where(id => id != -140)
+            var missingPropertyFieldsById = missingPropertyFieldIds.Where(id => id != MissingPropertyFieldIdExtensions.SerialNumberFormFieldId)
                 .Select(id => formFieldRepository.GetFormFieldFor(id))
                 .Where(ff => ff != null)
                 .ToDictionary(ff => ff.Id, ff => ff);
