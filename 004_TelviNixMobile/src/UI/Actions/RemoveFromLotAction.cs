@@ -39,7 +39,7 @@ namespace TelviNix.Mobile.UI.Actions
         {
             // The reason-code form field is added only when that field definition exists on the
             // device. Otherwise the record is saved without it.
-            var dffReasonCode = this.formFieldRepository.GetFormFieldFor(5000077);
+            var dffReasonCode = this.formFieldRepository.GetFormFieldFor(FormFieldIds.Reason);
             if (dffReasonCode != null)
             {
                 // The option id becomes the stored value and its display name the shown text.
@@ -82,7 +82,7 @@ namespace TelviNix.Mobile.UI.Actions
         /// <summary>
         /// Type id of the custom asset info options that supply the reason code choices.
         /// </summary>
-        public int CustomAssetInfoOptionsTypeId => 333;
+        public int CustomAssetInfoOptionsTypeId => CustomAssetInfoTypeIds.RemovedFromLotReason;
 
         public CustomAssetInfoOption ReasonCode
         {
