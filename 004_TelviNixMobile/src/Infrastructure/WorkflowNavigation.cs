@@ -105,17 +105,17 @@ namespace TelviNix.Mobile.Infrastructure
 
             if (request.ProductLot.HasValue())
             {
-                action.SetActionData("Fill_ProductLot", (object)request.ProductLot);
+                action.SetActionData("Fill_ProductLot", request.ProductLot);
             }
 
             if (request.PreviousAssetFamily != null)
             {
-                action.SetActionData("Fill_TransferredAssetFamily", (object)request.PreviousAssetFamily);
+                action.SetActionData("Fill_TransferredAssetFamily", request.PreviousAssetFamily);
             }
 
             if (request.PreviousRack != null)
             {
-                action.SetActionData("Fill_TransferredRack", (object)request.PreviousRack);
+                action.SetActionData("Fill_TransferredRack", request.PreviousRack);
             }
 
             if (action is ReserveAssetsAction reserveAssetsAction)
