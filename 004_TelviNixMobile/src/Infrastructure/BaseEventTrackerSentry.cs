@@ -8,6 +8,7 @@ using TelviNix.Mobile.Infrastructure.Exceptions;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using Sentry;
 using System.Text;
+using TelviNix.RestApi.Interface.Documentation;
 
 namespace TelviNix.Mobile.Infrastructure;
 
@@ -195,7 +196,7 @@ public abstract class BaseEventTrackerSentry : BaseEventTracker
             // A 422 is already shown to the user as a dialog, so it is not reported.
             var webServiceEx = ex as WebServiceException;
             // Don't send http 422's to sentry - we show a dialog to the user
-            if (webServiceEx != null && webServiceEx.StatusCode == 422)
+            if (webServiceEx != null && webServiceEx.StatusCode == ApiConstants.UnprocessableEntityStatusCode)
             {
                 return;
             }
