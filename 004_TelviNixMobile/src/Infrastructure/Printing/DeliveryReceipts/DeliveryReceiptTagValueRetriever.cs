@@ -1255,7 +1255,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
         {
             if (!salesPointIdentifierMap.ContainsKey(locationId))
             {
-                var value = GetFirstCustomInfoStringValueFor(locationId, 316);
+                var value = GetFirstCustomInfoStringValueFor(locationId, CustomInfo.KnownTypes.SalesPointIdentifier);
                 salesPointIdentifierMap.Add(locationId, value);
             }
 
@@ -1270,7 +1270,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
         {
             if (!deliveryCounterMap.ContainsKey(locationId))
             {
-                var value = GetFirstCustomInfoIntegerValueFor(locationId, 317);
+                var value = GetFirstCustomInfoIntegerValueFor(locationId, CustomInfo.KnownTypes.DeliveryCounter);
                 deliveryCounterMap.Add(locationId, value);
             }
 

@@ -2,6 +2,7 @@ using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Printing.ReceiptPrinting.TemplateEngine;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts.TemplateEngine;
@@ -65,7 +66,7 @@ public class ConditionalTagProcessor
 
     /// <summary>
     /// True only when a shipped asset with a product code maps to an asset family whose custom info
-    /// of type 158 holds true; a null flag counts as false.
+    /// of type RequiresDangerousGoodsDeclaration holds true; a null flag counts as false.
     /// </summary>
     private bool ContainsDangerousGoods(IAction deliveryAction)
     {
@@ -73,7 +74,7 @@ public class ConditionalTagProcessor
                              .Where(a => a.IsShip && a.ProductCode != null)
                              .SelectMany(a => _assetFamilyRepository.GetByProductCode(a.ProductCode))
                              .Distinct()
-                             .SelectMany(af => _customInfoRepository.GetByItemIdAndTypeId(af.Id, 158))
+                             .SelectMany(af => _customInfoRepository.GetByItemIdAndTypeId(af.Id, CustomInfo.KnownTypes.RequiresDangerousGoodsDeclaration))
                              .Any(ci => ci.BooleanValue.HasValue && ci.BooleanValue.Value);
     }
 }

@@ -3,6 +3,7 @@ using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Data.Repositories.Reference;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal;
+using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 
 namespace TelviNix.Mobile.Infrastructure.Printing.Documents.Delivery
@@ -69,7 +70,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.Delivery
                 .Where(a => a.IsShip && a.ProductCode != null)
                 .SelectMany(a => this.assetFamilyRepository.GetByProductCode(a.ProductCode))
                 .Distinct()
-                .SelectMany(af => this.customInfoRepository.GetByItemIdAndTypeId(af.Id, 158))
+                .SelectMany(af => this.customInfoRepository.GetByItemIdAndTypeId(af.Id, CustomInfo.KnownTypes.RequiresDangerousGoodsDeclaration))
                 .Any(ci => ci.BooleanValue.HasValue && ci.BooleanValue.Value);
         }
     }

@@ -1033,7 +1033,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 		// location is queried once.
 		if (salesPointIdentifierMap.ContainsKey(locationId).IsFalse())
 		{
-			var salesPoint = GetFirstCustomInfoStringValueFor(locationId, 316);
+			var salesPoint = GetFirstCustomInfoStringValueFor(locationId, CustomInfo.KnownTypes.SalesPointIdentifier);
 			salesPointIdentifierMap.Add(locationId, salesPoint);
 		}
 
@@ -1044,7 +1044,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 	{
 		if (deliveryCounterMap.ContainsKey(locationId).IsFalse())
 		{
-			var counter = GetFirstCustomInfoIntegerValueFor(locationId, 317);
+			var counter = GetFirstCustomInfoIntegerValueFor(locationId, CustomInfo.KnownTypes.DeliveryCounter);
 			deliveryCounterMap.Add(locationId, counter);
 		}
 
@@ -1347,7 +1347,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 		if (properShippingNameByProductCodeMap.TryGetValue(productCode.Id, out var properShippingName))
 			return properShippingName;
 
-		var customInfo = customInfoRepository.GetByItemIdAndTypeId(productCode.Id, 51).FirstOrDefault();
+		var customInfo = customInfoRepository.GetByItemIdAndTypeId(productCode.Id, CustomInfo.KnownTypes.ProperShippingName).FirstOrDefault();
 
 		// Caches the fallback category name too, so the custom info is queried once per product
 		// code.
