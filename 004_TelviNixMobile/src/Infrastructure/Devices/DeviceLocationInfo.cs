@@ -27,12 +27,10 @@ namespace TelviNix.Mobile.Infrastructure.Devices
             const double R = 6371e3;   // Earth's radius in meters
             var phi1 = Math.PI * deviceLat / 180;
             var phi2 = Math.PI * orderLat / 180;
-            // Despite the names, dPhi and dPsi hold the device and order longitudes in radians,
-            // not differences.
-            var dPhi = Math.PI * deviceLong / 180;
-            var dPsi = Math.PI * orderLong / 180;
+            var psi1 = Math.PI * deviceLong / 180;
+            var psi2 = Math.PI * orderLong / 180;
             var deltaPhi = phi2 - phi1;
-            var deltaPsi = dPsi - dPhi;
+            var deltaPsi = psi2 - psi1;
 
             // a is the square of half the chord length between the points. It stays in 0..1, so
             // both square roots on the next line are defined.
@@ -41,10 +39,10 @@ namespace TelviNix.Mobile.Infrastructure.Devices
             var d = R * c;      // Distance in metres
 
             // Calculate direction
-            var y = Math.Sin(dPsi - dPhi) * Math.Cos(phi2);
+            var y = Math.Sin(psi2 - psi1) * Math.Cos(phi2);
             // x and y give the initial bearing from the device towards the order, measured
             // clockwise from north.
-            var x = (Math.Cos(phi1) * Math.Sin(phi2)) - (Math.Sin(phi1) * Math.Cos(phi2) * Math.Cos(dPsi - dPhi));
+            var x = (Math.Cos(phi1) * Math.Sin(phi2)) - (Math.Sin(phi1) * Math.Cos(phi2) * Math.Cos(psi2 - psi1));
             var radians = Math.Atan2(y, x);     // Radians between 0 and Pi up to 0 and -Pi
             // Moves the range from -PI..PI to 0..2PI. For example, -PI/2 (west) becomes 3PI/2.
             radians = (radians + (2 * Math.PI)) % (2 * Math.PI);    // Radians between 0 and 2PI
