@@ -64,8 +64,7 @@ public class PrintJobRunner
 	{
 		// A fraction of jobs done, e.g. job 1 of 3 gives 25 + ceil(50 × 0.333) = 42. An empty
 		// array never reaches here, so the divisor is never zero.
-		var remainingJobsFraction = currentJob / (decimal)totalJobCount;
-		var jobProgressPercent = min + (int)Math.Ceiling((max - min) * remainingJobsFraction);
-		return jobProgressPercent;
+		var completedJobsFraction = currentJob / (decimal)totalJobCount;
+		return min + (int)Math.Ceiling((max - min) * completedJobsFraction);
 	}
 }
