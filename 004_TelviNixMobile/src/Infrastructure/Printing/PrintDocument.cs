@@ -32,8 +32,7 @@ public class PrintDocument
 		// The string form is decoded with the same encoding as the format, so a code page that
 		// cannot map some bytes gives a lossy copy of them.
 		var asciiData = format.Encoding.GetString(allBytes);
-		var printableJob = new PrintJob(allBytes, asciiData, heightInInches);
-		return printableJob;
+		return new PrintJob(allBytes, asciiData, heightInInches);
 	}
 
 	public static PrintDocument CreateFor(PrintDocumentFormat format, IEnumerable<PrintableLine> lines)

@@ -1548,8 +1548,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
 
                 var volume = volumeMeasurements.Sum(GetValueInTheSpecifiedUOM);
 
-                var result = $"{volume.Normalize()} {uom?.Code}";
-                return result;
+                return $"{volume.Normalize()} {uom?.Code}";
             }
 
             return string.Empty;

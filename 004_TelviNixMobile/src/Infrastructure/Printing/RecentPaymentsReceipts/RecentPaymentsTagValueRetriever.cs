@@ -124,8 +124,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.RecentPaymentsReceipts
                     var now = DateTime.Now;
                     return $"{now.ToShortDateString()} {now.ToShortTimeString()}";
                 case TemplateTagTypes.DriverName:
-                    var driverName = authenticationSession.UserDisplayName;
-                    return driverName;
+                    return authenticationSession.UserDisplayName;
                 // A null payment list gives zero for all three totals rather than an empty string.
                 case TemplateTagTypes.CompletedPaymentsGrandTotal:
                     var grandTotal = action.SelectedPayments?.Sum(p => p.Amount) ?? decimal.Zero;

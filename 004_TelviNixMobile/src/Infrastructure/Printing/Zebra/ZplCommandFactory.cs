@@ -29,8 +29,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Zebra
         private PrinterCommand GetEncodedCommand(string commandText)
         {
             var dataBytes = this.encoding.GetBytes(commandText);
-            PrinterCommand command = new PrinterCommand(dataBytes);
-            return command;
+            return new PrinterCommand(dataBytes);
         }
 
         public PrinterCommand CreateTextCommand(string text, int yPosition)

@@ -45,9 +45,7 @@ public abstract class BaseThermalDocumentService<TAction> where TAction : class,
         var lines = layoutEngine.GetPrintableLines();
         
         var printDocument = PrintDocument.CreateFor(format, lines);
-        var jobs = printDocument.ToPrintJobs();
-
-        return jobs;
+        return printDocument.ToPrintJobs();
     }
     
     /// <summary>
@@ -66,8 +64,6 @@ public abstract class BaseThermalDocumentService<TAction> where TAction : class,
         // Text-only output has no printer language, so the engine gets a line height of 1.
         var layoutEngine = new PrintLayoutEngine(document, 1);
         var lines = layoutEngine.GetPrintableLines();
-        var text = lines.ToTextOnlyReceipt();
-
-        return text;
+        return lines.ToTextOnlyReceipt();
     }
 }

@@ -21,8 +21,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates.Thermal
                 return null;
             }
 
-            var templateDocument = templateParser.Parse(template);
-            return templateDocument;
+            return templateParser.Parse(template);
         }
     }
 }
