@@ -143,10 +143,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Templates
         {
             if (tag is DynamicFormSignatureFieldTemplateTag dynamicFormSignatureFieldTemplateTag)
             {
-                // The raw stored JSON is passed through, despite the variable name, and is
-                // deserialized into the tag's image bytes.
-                var base64Signature = GetDynamicFormFieldValue(tag, action, fieldValue => fieldValue.Value);
-                dynamicFormSignatureFieldTemplateTag.ImageBytes = base64Signature.DeserializeFromPlainJson<SignatureData>()?.Bytes;
+                // The raw stored JSON is passed through and deserialized into the tag's image bytes.
+                var signatureJson = GetDynamicFormFieldValue(tag, action, fieldValue => fieldValue.Value);
+                dynamicFormSignatureFieldTemplateTag.ImageBytes = signatureJson.DeserializeFromPlainJson<SignatureData>()?.Bytes;
             }
             
             // The printed text is the tag's own text; the signature goes out as image bytes.
