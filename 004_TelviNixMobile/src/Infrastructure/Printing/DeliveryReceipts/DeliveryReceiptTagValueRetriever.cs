@@ -319,9 +319,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                 case TemplateTagTypes.GrandTotal:
                     return TryGetTotals(action, out var grandTotals) ? grandTotals.GrandTotal : string.Empty;
                 case TemplateTagTypes.TaxTotal:
-                    return TryGetTotals(action, out var tgotals) ? tgotals.TaxTotal : string.Empty;
+                    return TryGetTotals(action, out var taxTotals) ? taxTotals.TaxTotal : string.Empty;
                 case TemplateTagTypes.SubTotal:
-                    return TryGetTotals(action, out var sgotals) ? sgotals.SubTotal : string.Empty;
+                    return TryGetTotals(action, out var subTotals) ? subTotals.SubTotal : string.Empty;
                 case TemplateTagTypes.TaxRate:
                     // Normalize is applied to the highest tax rate among the selected line items.
                     // No rate at all prints an empty string.

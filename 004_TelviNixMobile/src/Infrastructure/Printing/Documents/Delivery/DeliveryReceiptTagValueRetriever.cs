@@ -239,15 +239,15 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 
 				return totals.grandTotal;
 			case TemplateTagTypes.TaxTotal:
-				if (!TryGetTotals(action, out var totals1))
+				if (!TryGetTotals(action, out var taxTotals))
 					return string.Empty;
 
-				return totals1.taxTotal;
+				return taxTotals.taxTotal;
 			case TemplateTagTypes.SubTotal:
-				if (!TryGetTotals(action, out var totals2))
+				if (!TryGetTotals(action, out var subTotals))
 					return string.Empty;
 
-				return totals2.subTotal;
+				return subTotals.subTotal;
 			case TemplateTagTypes.TaxRate:
 				if (!GetTaxRate(action, out var taxRate))
 					return string.Empty;
