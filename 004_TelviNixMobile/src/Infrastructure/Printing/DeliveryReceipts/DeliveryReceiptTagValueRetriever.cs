@@ -1388,14 +1388,14 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                         : new List<string>();
                 }
 
-                var lotNumbers = GetAssetsForLineItem(deliveryAction, lineItem)
+                var assetsForLineItem = GetAssetsForLineItem(deliveryAction, lineItem)
                     .Where(ast => ast.IsShip && ast.HasLotNumber)
                     .ToList();
 
-                if (lotNumbers.Any())
+                if (assetsForLineItem.Any())
                 {
                     var lotNumberedAssets = new List<LotNumberedAsset>();
-                    lotNumbers.Each(a => lotNumberedAssets.Add(new LotNumberedAsset(a.AssetId, a.LotNumber)));
+                    assetsForLineItem.Each(a => lotNumberedAssets.Add(new LotNumberedAsset(a.AssetId, a.LotNumber)));
                     // Scanned assets are counted per lot, for example two assets in lot L1 give
                     // "L1(2)".
                     var productAssetLots = lotNumberedAssets

@@ -1157,11 +1157,11 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 			var lotNumberedAssets = new List<LotNumberedAsset>();
 			assetsForLineItem.Each(a => lotNumberedAssets.Add(new LotNumberedAsset(a.AssetId, a.LotNumber)));
 			// Scanned assets are counted per lot. Example: three assets in L1 give "L1(3)".
-			var lotNumbers2 = lotNumberedAssets.GroupBy(ast => ast.LotNumber)
+			var productAssetLots = lotNumberedAssets.GroupBy(ast => ast.LotNumber)
 				.Select(grp => "{0}({1})".FormatUsing(grp.Key, grp.Count())).ToList();
-			if (lotNumbers2.Any())
+			if (productAssetLots.Any())
 			{
-				lotNumbers = lotNumbers.Concat(lotNumbers2).ToList();
+				lotNumbers = lotNumbers.Concat(productAssetLots).ToList();
 			}
 		}
 
