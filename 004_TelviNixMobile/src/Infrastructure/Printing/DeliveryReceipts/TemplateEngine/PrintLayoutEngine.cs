@@ -292,23 +292,23 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts.TemplateEngin
                 else
                 {
                     //otherwise word wrap the text to fit else where and append whatever doesn't fit
-                    var wordwrappedllines = GetWordWrappedLines(tag.Size, tag.TextToPrint).ToArray();
+                    var wordWrappedLines = GetWordWrappedLines(tag.Size, tag.TextToPrint).ToArray();
 
                     // Tags on one line overlay each other by column. The list grows to the tallest
                     // wrapped tag.
-                    while (lines.Count < wordwrappedllines.Length)
+                    while (lines.Count < wordWrappedLines.Length)
                     {
                         lines.Add(new PrintableLine());
                     }
 
-                    for (var lineIndex = 0; lineIndex < wordwrappedllines.Length; lineIndex++)
+                    for (var lineIndex = 0; lineIndex < wordWrappedLines.Length; lineIndex++)
                     {
-                        lines[lineIndex].Text = PrintPositionallyIntoString(lines[lineIndex].Text, wordwrappedllines[lineIndex], tag.StartPosition, tag.Size, tag.Justify);
+                        lines[lineIndex].Text = PrintPositionallyIntoString(lines[lineIndex].Text, wordWrappedLines[lineIndex], tag.StartPosition, tag.Size, tag.Justify);
                     }
 
                     // Rows below this tag's wrapped text get its column range blanked. That keeps
                     // every row the same width at this position.
-                    for (int lineIndex = wordwrappedllines.Length; lineIndex < lines.Count; lineIndex++)
+                    for (int lineIndex = wordWrappedLines.Length; lineIndex < lines.Count; lineIndex++)
                     {
                         //if you've padded out to that position make sure it's empty, this is so that a text that's much shorter that the width
                         //will overwite its predecessor

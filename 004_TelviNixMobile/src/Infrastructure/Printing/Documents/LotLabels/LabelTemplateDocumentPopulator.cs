@@ -75,10 +75,10 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.LotLabels
                           "+" + productionDateWithLabel +
                           "+" + expirationDateWithLabel;
 
-            var assetFamilyDescrptionLines = BuildTwoLinesFromDescription(labelValues.AssetFamilyDescription);
+            var assetFamilyDescriptionLines = BuildTwoLinesFromDescription(labelValues.AssetFamilyDescription);
             // Lines are rejoined with a space, as for the product description; with no
             // description the result is empty.
-            var assetFamilyDescription = string.Join(' ', assetFamilyDescrptionLines);
+            var assetFamilyDescription = string.Join(' ', assetFamilyDescriptionLines);
             var assetFamilyInfo = assetFamilyDescription +
                                   "+" + lotNumberWithLabel +
                                   "+" + productionDateWithLabel +
@@ -95,9 +95,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.LotLabels
             // line.
             dict.Add(ProductCodeDescriptionLine2,
                 productCodeDescriptionLines.Count > 1 ? productCodeDescriptionLines.LastOrDefault() : string.Empty);
-            dict.Add(AssetFamilyDescriptionLine1, assetFamilyDescrptionLines.FirstOrDefault());
+            dict.Add(AssetFamilyDescriptionLine1, assetFamilyDescriptionLines.FirstOrDefault());
             dict.Add(AssetFamilyDescriptionLine2,
-                assetFamilyDescrptionLines.Count > 1 ? assetFamilyDescrptionLines.LastOrDefault() : string.Empty);
+                assetFamilyDescriptionLines.Count > 1 ? assetFamilyDescriptionLines.LastOrDefault() : string.Empty);
             dict.Add(LotNumberWithLabel, lotNumberWithLabel);
             dict.Add(VolumeWithLabel, volumeWithLabel);
             dict.Add(ProductionDateWithLabel, productionDateWithLabel);
