@@ -13,9 +13,9 @@ namespace TelviNix.Mobile.Infrastructure
         public static bool ServerCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             // Senders that are not HttpWebRequest give a null host.
-            var r = sender as HttpWebRequest;
+            var request = sender as HttpWebRequest;
 
-            return ValidateCertificate(r?.RequestUri.Host, certificate, sslPolicyErrors);
+            return ValidateCertificate(request?.RequestUri.Host, certificate, sslPolicyErrors);
         }
 
         private static bool ValidateCertificate(string host, X509Certificate certificate, SslPolicyErrors sslPolicyErrors)

@@ -43,9 +43,9 @@ public class TemplateTag : TemplateTagBase
     /// </summary>
     public TemplateTag Clone()
     {
-        var newObj = (TemplateTag)this.MemberwiseClone();
-        newObj.FallbackTags = FallbackTags.Select(t => t.Clone()).ToList();
-        return newObj;
+        var clone = (TemplateTag)this.MemberwiseClone();
+        clone.FallbackTags = FallbackTags.Select(t => t.Clone()).ToList();
+        return clone;
     }
 
     public string FontCode { get; set; }
