@@ -273,15 +273,15 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                 case TemplateTagTypes.CustomerTaxId:
                     // The custom info type ids in these cases are fixed per tag. When there is no
                     // Holder or Truck the result is null, not an empty string.
-                    return action.Holder?.GetCustomInfoDisplayValue(302);
+                    return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.CustomerTaxId);
                 case TemplateTagTypes.SippCustomerCode:
-                    return action.Holder?.GetCustomInfoDisplayValue(359);
+                    return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.SippCustomerCode);
                 case TemplateTagTypes.TransporterTaxId:
-                    return action.Truck?.GetCustomInfoDisplayValue(360);
+                    return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterTaxId);
                 case TemplateTagTypes.TransporterCompanyName:
-                    return action.Truck?.GetCustomInfoDisplayValue(358);
+                    return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterCompanyName);
                 case TemplateTagTypes.VehiclePlate:
-                    return action.Truck?.GetCustomInfoDisplayValue(361);
+                    return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.VehiclePlate);
                 case TemplateTagTypes.CustomInfo:
                     if (templateTag is HtmlPrinting.CustomInfoHtmlTemplateTag customInfoTag)
                     {

@@ -203,15 +203,15 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 			case TemplateTagTypes.BranchLocationMId:
 				return GetOriginLocation(action)?.MId ?? string.Empty;
 			case TemplateTagTypes.CustomerTaxId:
-				return action.Holder?.GetCustomInfoDisplayValue(302);
+				return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.CustomerTaxId);
 			case TemplateTagTypes.SippCustomerCode:
-				return action.Holder?.GetCustomInfoDisplayValue(359);
+				return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.SippCustomerCode);
 			case TemplateTagTypes.TransporterTaxId:
-				return action.Truck?.GetCustomInfoDisplayValue(360);
+				return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterTaxId);
 			case TemplateTagTypes.TransporterCompanyName:
-				return action.Truck?.GetCustomInfoDisplayValue(358);
+				return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterCompanyName);
 			case TemplateTagTypes.VehiclePlate:
-				return action.Truck?.GetCustomInfoDisplayValue(361);
+				return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.VehiclePlate);
 			case TemplateTagTypes.CustomInfo:
 				// ItemIdentifier chooses which entity's id is used for the lookup; an unknown
 				// identifier or a missing entity leaves ItemId at 0 or below, and the tag prints
