@@ -50,9 +50,8 @@ public class DeliveryReceiptHtmlTemplatePopulator : BaseHtmlTemplatePopulator
 				{
 					return false;
 				}
-				// Only the delivered grouping keeps rows with zero quantity; the returned grouping
-				// drops them.
-				var allowZeroQuantities = parentTag.TagType == TemplateTagTypes.DeliveredAssetsByProductCode;
+				// The delivered grouping takes shipped assets; the returned grouping takes the others.
+				var isDelivered = parentTag.TagType == TemplateTagTypes.DeliveredAssetsByProductCode;
 				// Stays null unless the tag carries an owner flag, which then narrows the
 				// grouping.
 				int? lineItemOwnerFlagId = default(int?);
@@ -60,7 +59,7 @@ public class DeliveryReceiptHtmlTemplatePopulator : BaseHtmlTemplatePopulator
 				{
 					lineItemOwnerFlagId = assetsByProductCodeTag.LineItemOwnerFlagId;
 				}
-				return TryPopulateWithContextInternal(tagMapping, DeliveryReceiptTemplateTagContextRepository.GetAssetsGroupedByProductCode(currentAction, allowZeroQuantities, templateDetails.HasBulkDeliveriesTag, lineItemOwnerFlagId), itemTemplate, out populatedItemTemplateInternal);
+				return TryPopulateWithContextInternal(tagMapping, DeliveryReceiptTemplateTagContextRepository.GetAssetsGroupedByProductCode(currentAction, isDelivered, templateDetails.HasBulkDeliveriesTag, lineItemOwnerFlagId), itemTemplate, out populatedItemTemplateInternal);
 
 			case TemplateTagTypes.OrderCharges:
 				return TryPopulateWithContextInternal(tagMapping, DeliveryReceiptTemplateTagContextRepository.GetOrderCharges(currentAction), itemTemplate, out populatedItemTemplateInternal);
