@@ -101,19 +101,18 @@ namespace TelviNix.Mobile.Infrastructure.Printing.Documents.Delivery
                 case TemplateTagTypes.DeliveredNotScannedAssets:
                 case TemplateTagTypes.ReturnedNotScannedAssets:
 
-                    // DeliveredAssets covers both directions: delivered true and returned true.
-                    // DeliveredNotScanned gives delivered only, ReturnedNotScanned gives returned
-                    // only, and ReturnedAssets gives returned only.
+                    // The Delivered tags take shipped assets and the Returned tags the others; the
+                    // NotScanned tags take not-scanned assets and the plain tags scanned ones.
                     var includeDelivered = parentTag.TagType == TemplateTagTypes.DeliveredAssets ||
                         parentTag.TagType == TemplateTagTypes.DeliveredNotScannedAssets;
 
-                    var includeReturned = parentTag.TagType == TemplateTagTypes.DeliveredAssets ||
+                    var isScanned = parentTag.TagType == TemplateTagTypes.DeliveredAssets ||
                         parentTag.TagType == TemplateTagTypes.ReturnedAssets;
 
                     var assets = DeliveryReceiptTemplateTagContextRepository.GetAssets(
                         action, 
                         includeDelivered,
-                        includeReturned, 
+                        isScanned, 
                         false);
 
                     return TryPopulateWithContextInternal(
