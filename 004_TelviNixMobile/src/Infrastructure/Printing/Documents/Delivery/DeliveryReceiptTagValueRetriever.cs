@@ -1319,14 +1319,14 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 
 	private static string GetCoreCompositeProductCodeDescriptionFor(OrderLineItem lineItem)
 	{
-		var noDescriptionAvailable = lineItem.GetDescription().ValueOr(LocalizableStrings.NoDescriptionAvailable);
-		return (lineItem?.CompositeProductCode?.CoreProductCodeDescription).ValueOr(noDescriptionAvailable);
+		var fallbackDescription = lineItem.GetDescription().ValueOr(LocalizableStrings.NoDescriptionAvailable);
+		return (lineItem?.CompositeProductCode?.CoreProductCodeDescription).ValueOr(fallbackDescription);
 	}
 
 	private static string GetCoreCompositeProductCodeNameFor(OrderLineItem lineItem)
 	{
-		var noCodeAvailable = lineItem.GetCode();
-		return (lineItem?.CompositeProductCode?.CoreProductCodeName).ValueOr(noCodeAvailable);
+		var fallbackCode = lineItem.GetCode();
+		return (lineItem?.CompositeProductCode?.CoreProductCodeName).ValueOr(fallbackCode);
 	}
 
 	private static string GetTotalVolumeDeliveredForCompositeProductCode(OrderLineItem lineItem)
