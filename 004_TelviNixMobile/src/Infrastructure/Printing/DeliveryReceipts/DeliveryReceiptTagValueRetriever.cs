@@ -273,15 +273,15 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                 case TemplateTagTypes.CustomerTaxId:
                     // The custom info type ids in these cases are fixed per tag. When there is no
                     // Holder or Truck the result is null, not an empty string.
-                    return action.Holder?.GetCustomInfoDisplayValue(302);
+                    return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.CustomerTaxId);
                 case TemplateTagTypes.SippCustomerCode:
-                    return action.Holder?.GetCustomInfoDisplayValue(359);
+                    return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.SippCustomerCode);
                 case TemplateTagTypes.TransporterTaxId:
-                    return action.Truck?.GetCustomInfoDisplayValue(360);
+                    return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterTaxId);
                 case TemplateTagTypes.TransporterCompanyName:
-                    return action.Truck?.GetCustomInfoDisplayValue(358);
+                    return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterCompanyName);
                 case TemplateTagTypes.VehiclePlate:
-                    return action.Truck?.GetCustomInfoDisplayValue(361);
+                    return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.VehiclePlate);
                 case TemplateTagTypes.CustomInfo:
                     if (templateTag is HtmlPrinting.CustomInfoHtmlTemplateTag customInfoTag)
                     {
@@ -319,9 +319,9 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                 case TemplateTagTypes.GrandTotal:
                     return TryGetTotals(action, out var grandTotals) ? grandTotals.GrandTotal : string.Empty;
                 case TemplateTagTypes.TaxTotal:
-                    return TryGetTotals(action, out var tgotals) ? tgotals.TaxTotal : string.Empty;
+                    return TryGetTotals(action, out var taxTotals) ? taxTotals.TaxTotal : string.Empty;
                 case TemplateTagTypes.SubTotal:
-                    return TryGetTotals(action, out var sgotals) ? sgotals.SubTotal : string.Empty;
+                    return TryGetTotals(action, out var subTotals) ? subTotals.SubTotal : string.Empty;
                 case TemplateTagTypes.TaxRate:
                     // Normalize is applied to the highest tax rate among the selected line items.
                     // No rate at all prints an empty string.
@@ -1255,7 +1255,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
         {
             if (!salesPointIdentifierMap.ContainsKey(locationId))
             {
-                var value = GetFirstCustomInfoStringValueFor(locationId, 316);
+                var value = GetFirstCustomInfoStringValueFor(locationId, CustomInfo.KnownTypes.SalesPointIdentifier);
                 salesPointIdentifierMap.Add(locationId, value);
             }
 
@@ -1270,7 +1270,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
         {
             if (!deliveryCounterMap.ContainsKey(locationId))
             {
-                var value = GetFirstCustomInfoIntegerValueFor(locationId, 317);
+                var value = GetFirstCustomInfoIntegerValueFor(locationId, CustomInfo.KnownTypes.DeliveryCounter);
                 deliveryCounterMap.Add(locationId, value);
             }
 
@@ -1388,14 +1388,14 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
                         : new List<string>();
                 }
 
-                var lotNumbers = GetAssetsForLineItem(deliveryAction, lineItem)
+                var assetsForLineItem = GetAssetsForLineItem(deliveryAction, lineItem)
                     .Where(ast => ast.IsShip && ast.HasLotNumber)
                     .ToList();
 
-                if (lotNumbers.Any())
+                if (assetsForLineItem.Any())
                 {
                     var lotNumberedAssets = new List<LotNumberedAsset>();
-                    lotNumbers.Each(a => lotNumberedAssets.Add(new LotNumberedAsset(a.AssetId, a.LotNumber)));
+                    assetsForLineItem.Each(a => lotNumberedAssets.Add(new LotNumberedAsset(a.AssetId, a.LotNumber)));
                     // Scanned assets are counted per lot, for example two assets in lot L1 give
                     // "L1(2)".
                     var productAssetLots = lotNumberedAssets
@@ -1548,8 +1548,7 @@ namespace TelviNix.Mobile.Infrastructure.Printing.DeliveryReceipts
 
                 var volume = volumeMeasurements.Sum(GetValueInTheSpecifiedUOM);
 
-                var result = $"{volume.Normalize()} {uom?.Code}";
-                return result;
+                return $"{volume.Normalize()} {uom?.Code}";
             }
 
             return string.Empty;

@@ -203,15 +203,15 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 			case TemplateTagTypes.BranchLocationMId:
 				return GetOriginLocation(action)?.MId ?? string.Empty;
 			case TemplateTagTypes.CustomerTaxId:
-				return action.Holder?.GetCustomInfoDisplayValue(302);
+				return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.CustomerTaxId);
 			case TemplateTagTypes.SippCustomerCode:
-				return action.Holder?.GetCustomInfoDisplayValue(359);
+				return action.Holder?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.SippCustomerCode);
 			case TemplateTagTypes.TransporterTaxId:
-				return action.Truck?.GetCustomInfoDisplayValue(360);
+				return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterTaxId);
 			case TemplateTagTypes.TransporterCompanyName:
-				return action.Truck?.GetCustomInfoDisplayValue(358);
+				return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.TransporterCompanyName);
 			case TemplateTagTypes.VehiclePlate:
-				return action.Truck?.GetCustomInfoDisplayValue(361);
+				return action.Truck?.GetCustomInfoDisplayValue(CustomInfo.KnownTypes.VehiclePlate);
 			case TemplateTagTypes.CustomInfo:
 				// ItemIdentifier chooses which entity's id is used for the lookup; an unknown
 				// identifier or a missing entity leaves ItemId at 0 or below, and the tag prints
@@ -239,15 +239,15 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 
 				return totals.grandTotal;
 			case TemplateTagTypes.TaxTotal:
-				if (!TryGetTotals(action, out var totals1))
+				if (!TryGetTotals(action, out var taxTotals))
 					return string.Empty;
 
-				return totals1.taxTotal;
+				return taxTotals.taxTotal;
 			case TemplateTagTypes.SubTotal:
-				if (!TryGetTotals(action, out var totals2))
+				if (!TryGetTotals(action, out var subTotals))
 					return string.Empty;
 
-				return totals2.subTotal;
+				return subTotals.subTotal;
 			case TemplateTagTypes.TaxRate:
 				if (!GetTaxRate(action, out var taxRate))
 					return string.Empty;
@@ -1033,7 +1033,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 		// location is queried once.
 		if (salesPointIdentifierMap.ContainsKey(locationId).IsFalse())
 		{
-			var salesPoint = GetFirstCustomInfoStringValueFor(locationId, 316);
+			var salesPoint = GetFirstCustomInfoStringValueFor(locationId, CustomInfo.KnownTypes.SalesPointIdentifier);
 			salesPointIdentifierMap.Add(locationId, salesPoint);
 		}
 
@@ -1044,7 +1044,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 	{
 		if (deliveryCounterMap.ContainsKey(locationId).IsFalse())
 		{
-			var counter = GetFirstCustomInfoIntegerValueFor(locationId, 317);
+			var counter = GetFirstCustomInfoIntegerValueFor(locationId, CustomInfo.KnownTypes.DeliveryCounter);
 			deliveryCounterMap.Add(locationId, counter);
 		}
 
@@ -1157,11 +1157,11 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 			var lotNumberedAssets = new List<LotNumberedAsset>();
 			assetsForLineItem.Each(a => lotNumberedAssets.Add(new LotNumberedAsset(a.AssetId, a.LotNumber)));
 			// Scanned assets are counted per lot. Example: three assets in L1 give "L1(3)".
-			var lotNumbers2 = lotNumberedAssets.GroupBy(ast => ast.LotNumber)
+			var productAssetLots = lotNumberedAssets.GroupBy(ast => ast.LotNumber)
 				.Select(grp => "{0}({1})".FormatUsing(grp.Key, grp.Count())).ToList();
-			if (lotNumbers2.Any())
+			if (productAssetLots.Any())
 			{
-				lotNumbers = lotNumbers.Concat(lotNumbers2).ToList();
+				lotNumbers = lotNumbers.Concat(productAssetLots).ToList();
 			}
 		}
 
@@ -1319,14 +1319,14 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 
 	private static string GetCoreCompositeProductCodeDescriptionFor(OrderLineItem lineItem)
 	{
-		var noDescriptionAvailable = lineItem.GetDescription().ValueOr(LocalizableStrings.NoDescriptionAvailable);
-		return (lineItem?.CompositeProductCode?.CoreProductCodeDescription).ValueOr(noDescriptionAvailable);
+		var fallbackDescription = lineItem.GetDescription().ValueOr(LocalizableStrings.NoDescriptionAvailable);
+		return (lineItem?.CompositeProductCode?.CoreProductCodeDescription).ValueOr(fallbackDescription);
 	}
 
 	private static string GetCoreCompositeProductCodeNameFor(OrderLineItem lineItem)
 	{
-		var noCodeAvailable = lineItem.GetCode();
-		return (lineItem?.CompositeProductCode?.CoreProductCodeName).ValueOr(noCodeAvailable);
+		var fallbackCode = lineItem.GetCode();
+		return (lineItem?.CompositeProductCode?.CoreProductCodeName).ValueOr(fallbackCode);
 	}
 
 	private static string GetTotalVolumeDeliveredForCompositeProductCode(OrderLineItem lineItem)
@@ -1347,7 +1347,7 @@ public abstract class DeliveryReceiptTagValueRetriever : ITagValueRetriever<Base
 		if (properShippingNameByProductCodeMap.TryGetValue(productCode.Id, out var properShippingName))
 			return properShippingName;
 
-		var customInfo = customInfoRepository.GetByItemIdAndTypeId(productCode.Id, 51).FirstOrDefault();
+		var customInfo = customInfoRepository.GetByItemIdAndTypeId(productCode.Id, CustomInfo.KnownTypes.ProperShippingName).FirstOrDefault();
 
 		// Caches the fallback category name too, so the custom info is queried once per product
 		// code.
