@@ -101,7 +101,7 @@ public class EnterAssetsHardwareScanSubController
             }
         }
 
-        //Issue 25756 - Don't show alert dialogs when in multi scan view so the process doesn't stop
+        // Don't show alert dialogs when in multi scan view so the process doesn't stop
         if (tagType == TagType.Rfid && adapter.AcceptRfidScans == RfidScanAcceptance.MultipleScan)
         {
             if (assetEntryResult.Asset != null)
