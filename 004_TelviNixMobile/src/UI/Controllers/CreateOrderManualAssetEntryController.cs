@@ -83,9 +83,9 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void SetKeyboard()
         {
-            // Alpha in the device default maps to keyboard mode 0, and any other default maps to
-            // mode 1.
-            var mode = (KeyboardMode)(deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Alpha ? 0 : 1);
+            // Alpha in the device default maps to the alpha keyboard, and any other default maps to
+            // the numeric one.
+            var mode = deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Alpha ? KeyboardMode.Alpha : KeyboardMode.Numeric;
             Adapter.SetKeyboardMode = mode;
         }
 
