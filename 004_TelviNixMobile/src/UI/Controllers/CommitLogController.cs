@@ -95,8 +95,7 @@ namespace TelviNix.Mobile.UI.Controllers
                     commitLogFile = persistence.GetTempFile();
                     archive.Entries[0].ExtractToFile(commitLogFile);
 
-                    var commitLog = persistence.ReadAllText(commitLogFile);
-                    return commitLog;
+                    return persistence.ReadAllText(commitLogFile);
                 }
             }
             catch
