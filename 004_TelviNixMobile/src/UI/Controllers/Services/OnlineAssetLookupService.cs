@@ -206,8 +206,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
                                 }
                             }
 
-                            var itemResult = assetSearchResultMapper.MapOne(asset, foundBySerial, isShip, isTransferFromRelatedHolder);
-                            return itemResult;
+                            return assetSearchResultMapper.MapOne(asset, foundBySerial, isShip, isTransferFromRelatedHolder);
                         }
                         finally
                         {
