@@ -56,7 +56,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // The request carries the same trip as this sort, so truck loading opens for that
             // trip.
             appData.Set("transferActionRequest", new TransferActionRequest
-                {ActionId = 55, Trip = Action.Trip});
+                {ActionId = (int)ActionType.LoadTruck, Trip = Action.Trip});
         }
     }
 }
