@@ -82,9 +82,9 @@ namespace TelviNix.Mobile.UI.Controllers.Services.Validators
 
         private void ValidateOneAsset(FillAction fillAction, AssetEntry assetEntry)
         {
-            // The asset's pressure is the custom info property with type 105. Assets without it,
+            // The asset's pressure is its working pressure custom info property. Assets without it,
             // or with a value that does not parse as a decimal, are skipped without a message.
-            var pressureAssetInfo = assetEntry.CustomAssetInfoProperties?.FirstOrDefault(cai => cai.TypeId == 105);
+            var pressureAssetInfo = assetEntry.CustomAssetInfoProperties?.FirstOrDefault(cai => cai.TypeId == CustomAssetInfoTypeIds.WorkingPressure);
 
             if (pressureAssetInfo == null || !decimal.TryParse(pressureAssetInfo.Value, out decimal assetPressure))
             {
