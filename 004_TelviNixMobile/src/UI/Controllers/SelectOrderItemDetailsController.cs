@@ -100,14 +100,14 @@ namespace TelviNix.Mobile.UI.Controllers
 
             if (deviceConfig.ShowUsedHolderProductCodesInDelivery is ShowUsedHolderProductCodesInDeliveryMode.ShowAllExceptEmpty or ShowUsedHolderProductCodesInDeliveryMode.ShowAll)
             {
-                // showEmpty is true in ShowAllExceptEmpty mode, or whenever empty assets may not
+                // excludeEmpty is true in ShowAllExceptEmpty mode, or whenever empty assets may not
                 // be delivered.
-                bool showEmpty = deviceConfig.ShowUsedHolderProductCodesInDelivery == ShowUsedHolderProductCodesInDeliveryMode.ShowAllExceptEmpty ||
+                bool excludeEmpty = deviceConfig.ShowUsedHolderProductCodesInDelivery == ShowUsedHolderProductCodesInDeliveryMode.ShowAllExceptEmpty ||
                                  !deviceConfig.AllowDeliveryOfEmptyAssets;
 
                 // The holder's default items are fetched once per controller and reused on later
                 // calls; a null holder passes a null id.
-                defaultProductCodes ??= await holderDefaultAssetsFinder.GetDefaultItems(action.Holder?.TId, Adapter, searchOptions.ProductSearchTypes, showEmpty);
+                defaultProductCodes ??= await holderDefaultAssetsFinder.GetDefaultItems(action.Holder?.TId, Adapter, searchOptions.ProductSearchTypes, excludeEmpty);
                 searchOptions.DefaultResults = defaultProductCodes;
             }
 
