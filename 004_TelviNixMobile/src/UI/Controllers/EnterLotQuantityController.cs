@@ -175,13 +175,13 @@ public class EnterLotQuantityController<T> : BaseSecondaryWorkflowController<IEn
         {
             return lotQuantityPair.Quantity;
         }
-        decimal num = data.Where((LotNumberWithDecimalQuantity l) => l.LotNumber != lot).Sum((LotNumberWithDecimalQuantity c) => c.Quantity);
+        decimal otherLotsTotal = data.Where((LotNumberWithDecimalQuantity l) => l.LotNumber != lot).Sum((LotNumberWithDecimalQuantity c) => c.Quantity);
         // A negative value is clamped to zero only when it would take the lot below zero.
         if (value < decimal.Zero && lotQuantityPair.Quantity + value < decimal.Zero)
         {
             value = decimal.Zero;
         }
-        totalCount = value + num;
+        totalCount = value + otherLotsTotal;
         data.First((LotNumberWithDecimalQuantity l) => l.LotNumber == lotQuantityPair.LotNumber).Quantity = value;
         Workflow.SetData("LotNumberQuantityPairs", data);
         SetInstructions();
