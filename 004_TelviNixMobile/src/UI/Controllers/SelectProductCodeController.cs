@@ -143,15 +143,15 @@ namespace TelviNix.Mobile.UI.Controllers
         /// </summary>
         private bool ValidateTrackNumRange()
         {
-            var val = Action.GetActionData<ScannedItem>(ActionDataType.CurrentTag);
+            var currentTag = Action.GetActionData<ScannedItem>(ActionDataType.CurrentTag);
             var validateTrackNumRange = Action.GetOption<bool>("ValidateTrackNumRange");
-            if (validateTrackNumRange && val.TagValueOrDefault().HasValue())
+            if (validateTrackNumRange && currentTag.TagValueOrDefault().HasValue())
             {
                 var assetEntry = new AssetEntry
                 {
                     Tag = new Tag
                     {
-                        Value = val.TagValueOrDefault()
+                        Value = currentTag.TagValueOrDefault()
                     },
                     TemporaryTagType = Action.TemporaryTypeTagScanned
                 };
