@@ -86,9 +86,9 @@ namespace TelviNix.Mobile.UI.Controllers
         }
 
         /// <summary>
-        /// Only the current field is written. The id and the flag are ignored.
+        /// Only the current field is written. The id and saveCrashRecovery are ignored.
         /// </summary>
-        private void SetKeyFieldValue(int id, string? value, bool a)
+        private void SetKeyFieldValue(int id, string? value, bool saveCrashRecovery)
         {
             currentKeyField.NullOr(field => field.Value = value);
         }
