@@ -9,6 +9,7 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.Models.Constants;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.ViewModels;
@@ -47,7 +48,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // The reason list is a lazy LINQ query, so each ElementAt or First call runs the
             // lookup again. Index positions stay valid only while the lookup returns the same
             // options in the same order.
-            reasons = lookupRepository.GetFormFieldOptionsFor(options.MobileActionId, 390).Select(r => (r.Id, r.DisplayName));
+            reasons = lookupRepository.GetFormFieldOptionsFor(options.MobileActionId, CustomAssetInfoTypeIds.StoppedReason).Select(r => (r.Id, r.DisplayName));
             Adapter.Reasons = reasons.Select(r => r.Item2);
         }
 
@@ -62,9 +63,9 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             switch (options.MobileActionId)
             {
-                case 118:
+                case MobileActionId.FullComplaint:
                     return LocalizableStrings.ComplaintFullTitle;
-                case 128:
+                case MobileActionId.EmptyComplaint:
                     return LocalizableStrings.ComplaintEmptyTitle;
             }
 
