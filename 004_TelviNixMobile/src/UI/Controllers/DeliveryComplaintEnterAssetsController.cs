@@ -5,6 +5,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Infrastructure.SecondaryWorkflows;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.Models.Constants;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
@@ -68,9 +69,9 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             switch (options.MobileActionId)
             {
-                case 118:
+                case MobileActionId.FullComplaint:
                     return LocalizableStrings.ComplaintFullTitle;
-                case 128:
+                case MobileActionId.EmptyComplaint:
                     return LocalizableStrings.ComplaintEmptyTitle;
             }
 
