@@ -89,7 +89,7 @@ public class ChooseAssetController : BaseActionController<IChooseAssetAdapter, K
         // For action ids 0 and 145 with an existing asset selected, the step is shown under the
         // name of mobile action 28. Every other case clears the override, so an earlier override
         // does not carry over.
-        if (Action.SelectedAsset != null && Action.ActionId is 0 or 145)
+        if (Action.SelectedAsset != null && Action.ActionId is (int)ActionType.Add or (int)ActionType.RefillRequired)
         {
             var newAction = lookupRepository.GetMobileActionById(28);
             Action.OverrideActionName = newAction?.Name;
