@@ -7,6 +7,7 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
 
@@ -63,10 +64,10 @@ namespace TelviNix.Mobile.UI.Controllers.Search
         {
             get
             {
-                // Action 10015 asks for a product code plus lot only when compound scanning during
+                // The maintenance work order action asks for a product code plus lot only when compound scanning during
                 // maintenance is enabled and a lot pattern is set; otherwise it falls through to
                 // the other checks.
-                if (currentActionId == 10015 && deviceConfig.EnableHardGoodCompoundScanningDuringMaintenance && !String.IsNullOrEmpty(deviceConfig.CompoundProductCodeLotPatternForMaintenance))
+                if (currentActionId == (int)ActionType.MaintenanceWorkOrder && deviceConfig.EnableHardGoodCompoundScanningDuringMaintenance && !String.IsNullOrEmpty(deviceConfig.CompoundProductCodeLotPatternForMaintenance))
                 {
                     return ScanItemType.ProductCodeWithLotCompound;
                 }
