@@ -52,7 +52,6 @@ namespace TelviNix.Mobile.UI.Controllers
 			// below.
 			if (deviceConfig.GenerateEmptyProductCodeUsingAssetFamily && emptyProductCodeGenerator.HasProductCodeTemplateMap(action, asset))
 			{
-				// DAS-4810
 				if (!action.CollectAssetFamily)
 					return true;
 
