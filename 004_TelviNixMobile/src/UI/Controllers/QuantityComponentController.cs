@@ -97,16 +97,16 @@ namespace TelviNix.Mobile.UI.Controllers
 
             var valid = Validate();
             // The secondary controller is used only when validateBothQuantities is true.
-            var valid2 = validateBothQuantities ? secondaryQuantity.Validate() : true;
+            var secondaryValid = validateBothQuantities ? secondaryQuantity.Validate() : true;
 
-            if (valid && valid2)
+            if (valid && secondaryValid)
             {
                 return true;
             }
 
             string messageFormat;
 
-            if (!valid && !valid2)
+            if (!valid && !secondaryValid)
             {
                 messageFormat = Localization.LocalizableStrings.ShipReturnQuantitiesOutOfRangeMessage;
             }
