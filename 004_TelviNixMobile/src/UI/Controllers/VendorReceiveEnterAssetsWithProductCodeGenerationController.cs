@@ -59,9 +59,9 @@ namespace TelviNix.Mobile.UI.Controllers
 					// repeated for it.
 					var capacity = capacityDisplayCache.GetOrAdd(assetEntry.AssetId.Value, a =>
 					{
-						// 133 is the custom asset info entry whose display value is shown as
+						// The capacity custom asset info entry's display value is shown as
 						// capacity.
-						var customInfo = assetEntry.GetCustomAssetInfo(133);
+						var customInfo = assetEntry.GetCustomAssetInfo(CustomAssetInfoTypeIds.Capacity);
 						return customInfo?.DisplayValue;
 					});
 					

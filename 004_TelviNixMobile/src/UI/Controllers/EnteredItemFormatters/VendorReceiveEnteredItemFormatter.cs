@@ -28,7 +28,7 @@ namespace TelviNix.Mobile.UI.Controllers.EnteredItemFormatters
             }
 
             var capacityCustomAssetInfo =
-                assetEntry.GetCustomAssetInfo(133);
+                assetEntry.GetCustomAssetInfo(CustomAssetInfoTypeIds.Capacity);
 
             var displayValue = capacityCustomAssetInfo?.DisplayValue;
             return displayValue.HasValue()
