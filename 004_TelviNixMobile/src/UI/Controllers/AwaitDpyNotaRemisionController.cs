@@ -367,11 +367,11 @@ namespace TelviNix.Mobile.UI.Controllers
             Action.SetActionData(DpyResponseActionDataKey, response);
             // These dynamic-form field ids receive the control code, QR, effective printed number,
             // timbrado number and XML returned by the tax app.
-            Action.SetDynamicFormFieldAndValue(5000144, response.CodigoControl);
-            Action.SetDynamicFormFieldAndValue(5000145, response.Qr);
-            Action.SetDynamicFormFieldAndValue(5000146, response.EffectiveNumeroComprobante);
-            Action.SetDynamicFormFieldAndValue(5000147, response.NumeroTimbrado);
-            Action.SetDynamicFormFieldAndValue(5000148, response.XmlContent);
+            Action.SetDynamicFormFieldAndValue(FormFieldIds.DpyCdc, response.CodigoControl);
+            Action.SetDynamicFormFieldAndValue(FormFieldIds.DpyQrUrl, response.Qr);
+            Action.SetDynamicFormFieldAndValue(FormFieldIds.DpyNumeroComprobante, response.EffectiveNumeroComprobante);
+            Action.SetDynamicFormFieldAndValue(FormFieldIds.DpyTimbrado, response.NumeroTimbrado);
+            Action.SetDynamicFormFieldAndValue(FormFieldIds.DpyXmlContent, response.XmlContent);
         }
 
         private void ShowError(string message)
