@@ -66,7 +66,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private GenericSelectableItem[] GetReprintReasons()
         {
-            var formField = formFieldRepository.GetFormFieldFor(5000099);
+            var formField = formFieldRepository.GetFormFieldFor(FormFieldIds.ReprintReason);
             if(formField == null)
             {
                 throw new InvalidOperationException("Missing required fixed form field for Reprint Reason.");
