@@ -111,9 +111,9 @@ namespace TelviNix.Mobile.UI.Controllers
             var selectedReason = reasons.First(r => r.Item1 == selectedReasonOptionId);
             // The stored value is the option id in invariant culture. The display name is kept
             // alongside it so the record shows readable text.
-            SaveDynamicFormData(complaintAction, 5000129, selectedReasonOptionId.Value.ToString(CultureInfo.InvariantCulture), selectedReason.Item2); // formfield id 5000129 is "Complaint Reason"
+            SaveDynamicFormData(complaintAction, FormFieldIds.StoppedReason, selectedReasonOptionId.Value.ToString(CultureInfo.InvariantCulture), selectedReason.Item2); // formfield id 5000129 is "Complaint Reason"
             // A missing holder saves a null value for this field instead of failing.
-            SaveDynamicFormData(complaintAction, 5000130, options.Holder?.MId); // formfield id 5000130 is "holder code"
+            SaveDynamicFormData(complaintAction, FormFieldIds.ComplaintCustomer, options.Holder?.MId); // formfield id 5000130 is "holder code"
 			var preferences = IoC.Resolve<IPreferencesManager>();
 			await complaintAction.OnCompleted(preferences.AuthenticationSession, preferences.ServerConfig);
 			if (complaintAction.CompletedSound != null) 
