@@ -158,7 +158,7 @@ namespace TelviNix.Mobile.UI.Controllers
         {
             // Only the first custom info record is read; with no record the product is treated as
             // not sorted externally.
-            var externalTagInfo = customInfoRepository.GetByItemIdAndTypeId(productCodeId, 285);
+            var externalTagInfo = customInfoRepository.GetByItemIdAndTypeId(productCodeId, CustomInfo.KnownTypes.IsSortTripDoneInExternalSystem);
             return (externalTagInfo?.FirstOrDefault()?.BooleanValue).GetValueOrDefault();
         }
     }
