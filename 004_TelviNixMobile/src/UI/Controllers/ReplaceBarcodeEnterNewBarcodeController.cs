@@ -240,7 +240,7 @@ public class ReplaceBarcodeEnterNewBarcodeController : BaseActionController<IRep
       // Any custom info of this type on any family of the product code makes the result true. A
       // null BooleanValue counts as false, and the loop stops at the first family that returns
       // true.
-      isSameBarcodeRequired = customInfoRepository.GetByItemIdAndTypeId(assetFamily.Id, 126)
+      isSameBarcodeRequired = customInfoRepository.GetByItemIdAndTypeId(assetFamily.Id, CustomInfo.KnownTypes.RequireSameBarcodeOnChangeBarcodeActions)
         .Any(ci => ci.BooleanValue ?? false);
       if (isSameBarcodeRequired ?? false)
       {
