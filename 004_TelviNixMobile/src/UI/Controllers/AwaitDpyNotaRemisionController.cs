@@ -228,7 +228,7 @@ namespace TelviNix.Mobile.UI.Controllers
             }
 
             // Driver profile custom-info type ids.
-            var customInfo = customInfoRepository.GetByItemIdAndTypeIds(driver.TId, new[] { 393, 394, 395 });
+            var customInfo = customInfoRepository.GetByItemIdAndTypeIds(driver.TId, new[] { CustomInfoTypeIds.Dpy.User.DriverId, CustomInfoTypeIds.Dpy.User.DriverAddress, CustomInfoTypeIds.Dpy.User.DriverName });
             return (driver, customInfo);
         }
 
@@ -261,7 +261,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 var location = preferences.AuthenticationSession?.InventoryLocation ?? preferences.AuthenticationSession?.Truck;
                 if (location != null)
                 {
-                    var salesPointCustomInfo = customInfoRepository.GetByItemIdAndTypeId(location.TId, 316).FirstOrDefault();
+                    var salesPointCustomInfo = customInfoRepository.GetByItemIdAndTypeId(location.TId, CustomInfo.KnownTypes.SalesPointIdentifier).FirstOrDefault();
                     // If the location has no such custom info, this writes null and the part stays
                     // missing.
                     Action.Order.SalesPointIdentifier = salesPointCustomInfo?.Value;
