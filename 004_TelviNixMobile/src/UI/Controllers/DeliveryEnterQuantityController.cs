@@ -221,9 +221,9 @@ namespace TelviNix.Mobile.UI.Controllers
                 return false;
             }
 
-            // Empty deliveries need both the device setting and a custom info record of type 350
+            // Empty deliveries need both the device setting and an EmptyDeliveryAllowed custom info record
             // on the product code with BooleanValue true. A missing record counts as not allowed.
-            var customInfo = customInfoRepository.GetByItemIdAndTypeId(productCode.Id, 350).FirstOrDefault();
+            var customInfo = customInfoRepository.GetByItemIdAndTypeId(productCode.Id, CustomInfo.KnownTypes.EmptyDeliveryAllowed).FirstOrDefault();
             return customInfo?.BooleanValue == true;
         }
 
