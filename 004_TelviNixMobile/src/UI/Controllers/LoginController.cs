@@ -113,7 +113,7 @@ namespace TelviNix.Mobile.UI.Controllers
             if (await tokensService.ExpireToken(preferencesManager.CurrentLogoutToken))
             {
                 await preferencesManager.SetSendLogoutTokenAttemptsAsync(0);
-                await preferencesManager.SetCurrentLogoutTokenAsync((string)null);
+                await preferencesManager.SetCurrentLogoutTokenAsync(null);
             }
             else
             {
@@ -125,7 +125,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 if (preferencesManager.SendLogoutTokenAttempts <= 3)
                     return;
                 await preferencesManager.SetSendLogoutTokenAttemptsAsync(0);
-                await preferencesManager.SetCurrentLogoutTokenAsync((string)null);
+                await preferencesManager.SetCurrentLogoutTokenAsync(null);
             }
         }
 
