@@ -294,8 +294,8 @@ public class ScanAssetsController : BaseModalController<IScanAssetsAdapter, Scan
             return;
         }
 
-        var v = new AssetEntry { Tag = tag };
-        bool isValid = assetEntryValidator.Validate(v, null, null, m => this.Adapter.ErrorMessage = m);
+        var scannedAsset = new AssetEntry { Tag = tag };
+        bool isValid = assetEntryValidator.Validate(scannedAsset, null, null, m => this.Adapter.ErrorMessage = m);
         if (!isValid)
         {
             this.NotifyUser(false);
@@ -328,8 +328,8 @@ public class ScanAssetsController : BaseModalController<IScanAssetsAdapter, Scan
 
     private bool ShouldStopProcessingAsset(Tag tag)
     {
-        AssetEntry v = new AssetEntry { Tag = tag };
-        TagLookupAction tagLookupResult = this.TagLookupValidator.Value.GetNextAction(v);
+        AssetEntry scannedAsset = new AssetEntry { Tag = tag };
+        TagLookupAction tagLookupResult = this.TagLookupValidator.Value.GetNextAction(scannedAsset);
             
         if (tagLookupResult == TagLookupAction.StopLookup)
         {
@@ -341,7 +341,7 @@ public class ScanAssetsController : BaseModalController<IScanAssetsAdapter, Scan
             // This tag replaces everything entered so far, and returning true tells the caller to
             // stop processing.
             enteredItems.Clear();
-            enteredItems.Add(new ItemEntryResult { Asset = v });
+            enteredItems.Add(new ItemEntryResult { Asset = scannedAsset });
             return true;
         }
 
