@@ -121,11 +121,11 @@ public class AssetSearchController : BaseAssetSearchController<
             }
             return;
         }
-        var lst = await navigationProvider.ShowModalAsync<List<ItemEntryResult>>(Adapter, inputView, scanAssetsOptions);
+        var results = await navigationProvider.ShowModalAsync<List<ItemEntryResult>>(Adapter, inputView, scanAssetsOptions);
         // Only the first result is used, matching the single-entry limit in AssetEntryOptions.
-        if (lst.HasItems())
+        if (results.HasItems())
         {
-            var entry = lst.First().Asset;
+            var entry = results.First().Asset;
             await componentController.SearchForAsset(ConvertToParam(entry), fromScanAssets: true);
         }
     }
