@@ -51,7 +51,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             // Use state 0 is listed first, then the rest by name.
             Adapter.UseStates = useStates
-                .OrderByDescending((u) => u.Id == 0)
+                .OrderByDescending((u) => u.Id == (int)UseStates.NoChange)
                 .ThenBy((u) => u.Name)
                 .ToList();
 
@@ -66,7 +66,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 // With no saved choice, state 0 is preselected and stored so the action can
                 // continue at once; SingleOrDefault gives null if 0 is not among the states.
-                var selected = useStates.SingleOrDefault((u) => u.Id == 0);
+                var selected = useStates.SingleOrDefault((u) => u.Id == (int)UseStates.NoChange);
                 Adapter.SelectedUseState = selected;
                 UseStateSelected(selected);
             }
