@@ -75,7 +75,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 Adapter.HideReturnButton();
             }
-            else if (ProductCode.Status == 2 || options.ReturnsOnly)
+            else if (ProductCode.Status == ProductCodeStatus.Obsolete || options.ReturnsOnly)
             {
                 Adapter.HideShipButton();
             }
@@ -91,7 +91,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 return LocalizableStrings.OnlyDeliveryAllowedForBranchTransfer;
             }
-            if (ProductCode.Status != (int)ProductCodeStatus.Obsolete)
+            if (ProductCode.Status != ProductCodeStatus.Obsolete)
             {
                return string.Empty;
             }
