@@ -3,6 +3,7 @@ using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
+using TelviNix.Mobile.Models.Constants;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
@@ -76,7 +77,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 Adapter.HideReturnButton();
             }
-            else if (ProductCode.Status == 2 || options.ReturnsOnly)
+            else if (ProductCode.Status == ProductCodeStatus.Obsolete || options.ReturnsOnly)
             {
                 Adapter.HideShipButton();
             }
@@ -93,7 +94,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 return LocalizableStrings.OnlyDeliveryAllowedForBranchTransfer;
             }
 
-            if (ProductCode.Status != 2)
+            if (ProductCode.Status != ProductCodeStatus.Obsolete)
             {
                 return string.Empty;
             }
