@@ -469,7 +469,7 @@ namespace TelviNix.Mobile.UI.Controllers
             // added to this list
             var completedDeliveries = actionCache
                 .GetByUser(userId, baseUrl)
-                .Where(a => a.MobileAction.TId == (int)MobileActionId.DeliverHardGoodsAction)
+                .Where(a => a.MobileAction.TId == MobileActionId.DeliverHardGoodsAction)
                 .Select(a => ActionFactory.Create(a))
                 .Where(a => a.Effective > lastEligibleLoadedAt)
                 .Select(d => CompletedDelivery.CreateFrom(deviceConfig, d as DeliveryAction, inventoryLocationId))
