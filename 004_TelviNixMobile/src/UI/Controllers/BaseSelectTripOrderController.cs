@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using TelviNix.Mobile.Core.Specifications;
+using TelviNix.Mobile.Data.Repositories.Live;
 using TelviNix.Mobile.Enums;
 using TelviNix.Mobile.Extensions;
 using TelviNix.Mobile.Infrastructure;
@@ -105,7 +106,7 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
             // delivered. Otherwise CanContinue is turned off.
             if (!await CancelChange(o))
             {
-                if (o.Status == 2)
+                if (o.Status == (int)OrderStatus.Cancelled)
                 {
                     Adapter.ErrorMessage = LocalizableStrings.CancelledOrder;
                     Adapter.CanContinue = false;
@@ -311,7 +312,7 @@ public abstract class BaseSelectTripOrderController<TSelectTripOrderAdapter, TSe
         // A refused order stays on the action but blocks continuing. The early return skips
         // Validate, which would turn CanContinue back on because an order is set, and it skips the
         // crash-recovery save.
-        if (order?.Status == 2)
+        if (order?.Status == (int)OrderStatus.Cancelled)
         {
             Adapter.ErrorMessage = LocalizableStrings.CancelledOrder;
             Adapter.CanContinue = false;
