@@ -79,7 +79,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void SetEnvironmentInfo()
         {
-            Adapter.EnvironmentInfo = LocalizableStrings.EnvironmentMessageX0.FormatUsing((object)preferencesManager.EnvironmentDisplay);
+            Adapter.EnvironmentInfo = LocalizableStrings.EnvironmentMessageX0.FormatUsing(preferencesManager.EnvironmentDisplay);
             Adapter.DisplayEnvironmentAsNonProduction = !preferencesManager.IsProductionHost;
         }
 
