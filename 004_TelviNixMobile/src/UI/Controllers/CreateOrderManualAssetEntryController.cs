@@ -11,6 +11,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Search;
 
@@ -213,7 +214,7 @@ namespace TelviNix.Mobile.UI.Controllers
             if (InTagMode())
             {
                 Adapter.IsInTagMode = true;
-                SetMaxLength(128);
+                SetMaxLength(MaxLengths.Tag);
                 // Only tag mode follows the device's keypad default; serial and product-code modes
                 // always use the alpha keyboard.
                 SetKeyboard();
@@ -221,7 +222,7 @@ namespace TelviNix.Mobile.UI.Controllers
             else
             {
                 Adapter.IsInTagMode = false;
-                SetMaxLength(25);
+                SetMaxLength(MaxLengths.SerialNumber);
                 SetKeyboard(KeyboardMode.Alpha);
             }
         }

@@ -9,6 +9,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Services;
 
 namespace TelviNix.Mobile.UI.Controllers
@@ -196,13 +197,13 @@ namespace TelviNix.Mobile.UI.Controllers
                 Adapter.IsInTagMode = true;
                 // Tags allow up to 128 characters and follow the device's keypad preference;
                 // serials allow 25 and always use the alpha keyboard.
-                SetMaxLength(128);
+                SetMaxLength(MaxLengths.Tag);
                 SetKeyboard();
             }
             else
             {
                 Adapter.IsInTagMode = false;
-                SetMaxLength(25);
+                SetMaxLength(MaxLengths.SerialNumber);
                 SetKeyboard(KeyboardMode.Alpha);
             }
         }

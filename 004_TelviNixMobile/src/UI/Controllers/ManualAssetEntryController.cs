@@ -10,6 +10,7 @@ using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Services;
+using TelviNix.Mobile.UI.Constants;
 using UnknownAssetStrategy = TelviNix.Mobile.UI.Controllers.UnknownAssetStrategy;
 
 namespace TelviNix.Mobile.UI.Controllers
@@ -358,7 +359,7 @@ namespace TelviNix.Mobile.UI.Controllers
 				Adapter.IsInTagMode = true;
 				// Tag numbers may be up to 128 characters and serial numbers up to 25. Switching
 				// modes trims any longer text already typed.
-				SetMaxLength(128); 
+				SetMaxLength(MaxLengths.Tag); 
 				// Tag mode follows the device's keypad preference, but serial mode always uses the
 				// alphabetic keyboard.
 				SetKeyboard();
@@ -366,7 +367,7 @@ namespace TelviNix.Mobile.UI.Controllers
 			}
 
 			Adapter.IsInTagMode = false;
-			SetMaxLength(25); 
+			SetMaxLength(MaxLengths.SerialNumber); 
 			SetKeyboard(KeyboardMode.Alpha);
 		}
 
