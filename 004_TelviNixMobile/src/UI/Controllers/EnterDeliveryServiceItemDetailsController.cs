@@ -7,6 +7,7 @@ using TelviNix.Mobile.Infrastructure.Interfaces;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
 
@@ -78,7 +79,7 @@ namespace TelviNix.Mobile.UI.Controllers
             Adapter.SerialNumber = serialNumberInput;
             Adapter.Notes = notesInput;
             Adapter.ScanSerialNumber = ScanSerialNumber;
-            Adapter.SerialNumberMaxLength = 25;
+            Adapter.SerialNumberMaxLength = MaxLengths.SerialNumber;
 
             // The price component is created only when overrides are enabled, so it stays null
             // otherwise.

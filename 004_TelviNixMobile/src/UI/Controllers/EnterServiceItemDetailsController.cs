@@ -7,6 +7,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Models;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.UI.Constants;
 using EnumerableExtensions = TelviNix.Mobile.Extensions.EnumerableExtensions;
 using StringExtensions = TelviNix.Mobile.Extensions.StringExtensions;
 
@@ -74,7 +75,7 @@ public class EnterServiceItemDetailsController
         Adapter.Notes = notesInput;
         Adapter.ScanSerialNumber = ScanSerialNumber;
 
-        Adapter.SerialNumberMaxLength = 25;
+        Adapter.SerialNumberMaxLength = MaxLengths.SerialNumber;
 
         // Runs once at the end so the Continue state matches the values prefilled from the line
         // item before any edit.
