@@ -14,6 +14,7 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.Core;
 
 namespace TelviNix.Mobile.UI.Controllers
@@ -110,7 +111,7 @@ namespace TelviNix.Mobile.UI.Controllers
 			// Shows only the addresses the user added; addresses already in the default list are
 			// filtered out so they do not appear twice.
 			Adapter.AdditionalEmailAddress = new Input<string>(GetAdditionalEmailAddresses(emailAction.ReceiptEmail), val => OnEmailChanged(val, emailAction));
-			Adapter.AdditionalEmailMaxLength = 2000;
+			Adapter.AdditionalEmailMaxLength = MaxLengths.Email;
 
 			Adapter.ShowAdditionalEmailAddress = AllowEmailingDeliveryReceiptCopies;
 			Adapter.AdditionalEmailAddressLabel = LocalizableStrings.AdditionalEmailReceiptTo;

@@ -16,6 +16,7 @@ using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 
 namespace TelviNix.Mobile.UI.Controllers
 {
@@ -111,7 +112,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 GetAdditionalEmailAddresses(emailAction.ReceiptEmail),
                 val => OnEmailChanged(val, emailAction));
 
-            Adapter.AdditionalEmailMaxLength = 2000;
+            Adapter.AdditionalEmailMaxLength = MaxLengths.Email;
             Adapter.ShowAdditionalEmailAddress = AllowEmailingDeliveryReceiptCopies;
             Adapter.AdditionalEmailAddressLabel = LocalizableStrings.AdditionalEmailReceiptTo;
             // The warning appears only when the holder has no default address and extra addresses
