@@ -7,6 +7,7 @@ using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Actions;
 using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers.Options;
+using TelviNix.Mobile.UI.Controllers.Search;
 using TelviNix.Mobile.Localization;
 
 namespace TelviNix.Mobile.UI.Controllers;
@@ -48,7 +49,7 @@ public class SelectLocationController : BaseActionController<ICommonSearchableLi
         var totalItemsAvailable = DataSource.TotalItemsAvailable();
         // For 1 to 200 locations the whole list is shown. Otherwise only the selected item
         // appears, such as with 0 or 201 locations.
-        if (totalItemsAvailable > 0 && totalItemsAvailable <= 200)
+        if (totalItemsAvailable > 0 && totalItemsAvailable <= SearchConstants.MaxItemsToDisplayFullList)
         {
             options.OnlyShowSelectedItem = false;
         }

@@ -154,7 +154,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                 // Counting may be slow, so cancellation is checked again before loading items.
                 localCancellationSource?.Token.ThrowIfCancellationRequested();
 
-                if (itemCount > 0 && itemCount <= 200)
+                if (itemCount > 0 && itemCount <= SearchConstants.MaxItemsToDisplayFullList)
                 {
                     return new SearchResult
                     {
@@ -163,7 +163,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     };
                 }
 
-                if (itemCount > 200)
+                if (itemCount > SearchConstants.MaxItemsToDisplayFullList)
                 {
                     return new SearchResult
                     {

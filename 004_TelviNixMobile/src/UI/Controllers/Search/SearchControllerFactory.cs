@@ -111,7 +111,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     // selected. For example, 250 items show a single row.
                     if (currentFilter.DoesNotHaveValue() && searchController.DefaultSelection != null)
                     {
-                        if (items.Count <= 200)
+                        if (items.Count <= SearchConstants.MaxItemsToDisplayFullList)
                         {
                             SetItems(items, searchController.DefaultSelection);
                         }
