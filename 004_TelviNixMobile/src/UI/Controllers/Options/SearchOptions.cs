@@ -9,6 +9,7 @@ using Models;
 using Newtonsoft.Json;
 using Extensions;
 using Mobile.Core.Specifications;
+using Mobile.UI.Constants;
 using Search;
 
 /// <summary>
@@ -492,7 +493,7 @@ public class SearchOptions : IControllerOptions
             RecordCorrelationType = recordCorrelationType,
             AllowRecordCorrelationCreation = allowRecordCorrelationCreation,
             Required = true,
-            MaxLength = 100,
+            MaxLength = MaxLengths.RecordCorrelationId,
             NoDataMessage = recordCorrelationType.NoDataMessage()
         };
     }
