@@ -206,7 +206,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 Adapter.IsInProductCodeMode = true;
                 // Limits per mode: product code 52, tag 128, serial 25.
-                SetMaxLength(52);
+                SetMaxLength(MaxLengths.ProductCode);
                 SetKeyboard(KeyboardMode.Alpha);
                 return;
             }
