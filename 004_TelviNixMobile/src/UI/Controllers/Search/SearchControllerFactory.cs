@@ -5,6 +5,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers.Search
@@ -350,7 +351,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Items.Add(new CommonCarrier
                     {
                         Id = SearchItem.UnknownItemId,
-                        CarrierName = carrierName.Length <= 100 ? carrierName : carrierName.Substring(0, 100)
+                        CarrierName = carrierName.Length <= MaxLengths.CarrierName ? carrierName : carrierName.Substring(0, MaxLengths.CarrierName)
                     });
                 }
             };
