@@ -221,7 +221,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                 results.Items.Add(new Holder
                 {
                     TId = SearchItem.UnknownItemId,
-                    MId = holderStr.Length <= 50 ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, 50)
+                    MId = holderStr.Length <= MaxLengths.CustomerMId ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, MaxLengths.CustomerMId)
                 });
             }
         }
@@ -244,7 +244,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Items.Add(new Holder
                     {
                         TId = SearchItem.NoneItemId,
-                        MId = holderStr.Length <= 50 ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, 50)
+                        MId = holderStr.Length <= MaxLengths.CustomerMId ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, MaxLengths.CustomerMId)
                     });
                 }
             };
@@ -269,7 +269,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Count++;
                     results.Items.Add(new OrderTrip
                     {
-                        TripNumber = enteredTripNumber.Length <= 16 ? enteredTripNumber : enteredTripNumber.Substring(0, 16),
+                        TripNumber = enteredTripNumber.Length <= MaxLengths.TripNumber ? enteredTripNumber : enteredTripNumber.Substring(0, MaxLengths.TripNumber),
                         IsAdHocTrip = true
                     });
                 }
@@ -297,7 +297,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Count++;
                     results.Items.Add(new OrderTrip
                     {
-                        TripNumber = enteredTripNumber.Length <= 16 ? enteredTripNumber : enteredTripNumber.Substring(0, 16),
+                        TripNumber = enteredTripNumber.Length <= MaxLengths.TripNumber ? enteredTripNumber : enteredTripNumber.Substring(0, MaxLengths.TripNumber),
                         IsAdHocTrip = true
                     });
                 }
