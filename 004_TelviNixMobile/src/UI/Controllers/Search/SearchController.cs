@@ -91,7 +91,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
 
             // A single character does not start a search. An empty filter does, and it reloads the
             // defaults.
-            if (filter.HasValue() && filter.Length > 0 && filter.Length < 2)
+            if (filter.HasValue() && filter.Length > 0 && filter.Length < SearchConstants.MinimumCharsToTriggerSearch)
             {
                 return;
             }
