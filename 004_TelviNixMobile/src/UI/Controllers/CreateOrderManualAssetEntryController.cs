@@ -11,6 +11,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Options;
 using TelviNix.Mobile.UI.Controllers.Search;
 
@@ -83,9 +84,9 @@ namespace TelviNix.Mobile.UI.Controllers
 
         private void SetKeyboard()
         {
-            // Alpha in the device default maps to keyboard mode 0, and any other default maps to
-            // mode 1.
-            var mode = (KeyboardMode)(deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Alpha ? 0 : 1);
+            // Alpha in the device default maps to the alpha keyboard, and any other default maps to
+            // the numeric one.
+            var mode = deviceConfig.BarcodeKeypadDefault == KeypadDefaults.Alpha ? KeyboardMode.Alpha : KeyboardMode.Numeric;
             Adapter.SetKeyboardMode = mode;
         }
 
@@ -205,7 +206,7 @@ namespace TelviNix.Mobile.UI.Controllers
             {
                 Adapter.IsInProductCodeMode = true;
                 // Limits per mode: product code 52, tag 128, serial 25.
-                SetMaxLength(52);
+                SetMaxLength(MaxLengths.ProductCode);
                 SetKeyboard(KeyboardMode.Alpha);
                 return;
             }
@@ -213,7 +214,7 @@ namespace TelviNix.Mobile.UI.Controllers
             if (InTagMode())
             {
                 Adapter.IsInTagMode = true;
-                SetMaxLength(128);
+                SetMaxLength(MaxLengths.Tag);
                 // Only tag mode follows the device's keypad default; serial and product-code modes
                 // always use the alpha keyboard.
                 SetKeyboard();
@@ -221,7 +222,7 @@ namespace TelviNix.Mobile.UI.Controllers
             else
             {
                 Adapter.IsInTagMode = false;
-                SetMaxLength(25);
+                SetMaxLength(MaxLengths.SerialNumber);
                 SetKeyboard(KeyboardMode.Alpha);
             }
         }

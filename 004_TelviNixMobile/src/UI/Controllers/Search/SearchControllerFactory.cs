@@ -5,6 +5,7 @@ using TelviNix.Mobile.Infrastructure;
 using TelviNix.Mobile.Localization;
 using TelviNix.Mobile.Models;
 using TelviNix.Mobile.UI.Adapters;
+using TelviNix.Mobile.UI.Constants;
 using TelviNix.Mobile.UI.Controllers.Options;
 
 namespace TelviNix.Mobile.UI.Controllers.Search
@@ -111,7 +112,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     // selected. For example, 250 items show a single row.
                     if (currentFilter.DoesNotHaveValue() && searchController.DefaultSelection != null)
                     {
-                        if (items.Count <= 200)
+                        if (items.Count <= SearchConstants.MaxItemsToDisplayFullList)
                         {
                             SetItems(items, searchController.DefaultSelection);
                         }
@@ -220,7 +221,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                 results.Items.Add(new Holder
                 {
                     TId = SearchItem.UnknownItemId,
-                    MId = holderStr.Length <= 50 ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, 50)
+                    MId = holderStr.Length <= MaxLengths.CustomerMId ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, MaxLengths.CustomerMId)
                 });
             }
         }
@@ -243,7 +244,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Items.Add(new Holder
                     {
                         TId = SearchItem.NoneItemId,
-                        MId = holderStr.Length <= 50 ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, 50)
+                        MId = holderStr.Length <= MaxLengths.CustomerMId ? holderStr.ToUpper() : holderStr.ToUpper().Substring(0, MaxLengths.CustomerMId)
                     });
                 }
             };
@@ -268,7 +269,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Count++;
                     results.Items.Add(new OrderTrip
                     {
-                        TripNumber = enteredTripNumber.Length <= 16 ? enteredTripNumber : enteredTripNumber.Substring(0, 16),
+                        TripNumber = enteredTripNumber.Length <= MaxLengths.TripNumber ? enteredTripNumber : enteredTripNumber.Substring(0, MaxLengths.TripNumber),
                         IsAdHocTrip = true
                     });
                 }
@@ -296,7 +297,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Count++;
                     results.Items.Add(new OrderTrip
                     {
-                        TripNumber = enteredTripNumber.Length <= 16 ? enteredTripNumber : enteredTripNumber.Substring(0, 16),
+                        TripNumber = enteredTripNumber.Length <= MaxLengths.TripNumber ? enteredTripNumber : enteredTripNumber.Substring(0, MaxLengths.TripNumber),
                         IsAdHocTrip = true
                     });
                 }
@@ -350,7 +351,7 @@ namespace TelviNix.Mobile.UI.Controllers.Search
                     results.Items.Add(new CommonCarrier
                     {
                         Id = SearchItem.UnknownItemId,
-                        CarrierName = carrierName.Length <= 100 ? carrierName : carrierName.Substring(0, 100)
+                        CarrierName = carrierName.Length <= MaxLengths.CarrierName ? carrierName : carrierName.Substring(0, MaxLengths.CarrierName)
                     });
                 }
             };
