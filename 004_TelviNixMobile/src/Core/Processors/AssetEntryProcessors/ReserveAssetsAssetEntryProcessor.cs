@@ -49,32 +49,32 @@ public class ReserveAssetsAssetEntryProcessor : IAssetEntryProcessor
 				assetReservedForOrderNumber = ((modifiedTripOrder == null) ? string.Empty : modifiedTripOrder.OrderNumber);
 			}
 		}
-		bool flag = true;
+		bool canReserve = true;
 		// Assets reserved for the current order, or for none, pass without a prompt; a different
 		// order needs the user to confirm taking it over.
 		if (assetReservedForOrderNumber.HasValue() && assetReservedForOrderNumber != CurrentAction.OrderNumber)
 		{
 			string message = LocalizableStrings.AssetAlreadyReservedForX0ErrorMessage.FormatUsing(assetReservedForOrderNumber);
-			flag = await adapter.ConfirmAsync(LocalizableStrings.AssetAlreadyReservedErrorTitle, message, LocalizableStrings.Yes, LocalizableStrings.No);
+			canReserve = await adapter.ConfirmAsync(LocalizableStrings.AssetAlreadyReservedErrorTitle, message, LocalizableStrings.Yes, LocalizableStrings.No);
 		}
 		// Skipped once the user has declined, so at most one refusal reaches the caller and no
 		// second prompt follows it.
-		if (itemEntryResult.Asset?.ProductCode != null && flag && itemEntryResult.Asset != null && !CurrentAction.OrderProductCodeIds.Contains(itemEntryResult.Asset.ProductCode.Id))
+		if (itemEntryResult.Asset?.ProductCode != null && canReserve && itemEntryResult.Asset != null && !CurrentAction.OrderProductCodeIds.Contains(itemEntryResult.Asset.ProductCode.Id))
 		{
 			// The device setting decides whether a product code outside the order is a warning the
 			// user can accept or a hard stop.
 			if (deviceConfig.AllowReservationsForPCsNotOnOrder)
 			{
 				string message2 = LocalizableStrings.ReserveAssetNoProductCodeMatchMessageContinue.FormatUsing(itemEntryResult.Asset.ProductCode.Name);
-				flag = await adapter.ConfirmAsync(LocalizableStrings.ReserveAssetNoProductCodeMatchTitle, message2, LocalizableStrings.Yes, LocalizableStrings.No);
+				canReserve = await adapter.ConfirmAsync(LocalizableStrings.ReserveAssetNoProductCodeMatchTitle, message2, LocalizableStrings.Yes, LocalizableStrings.No);
 			}
 			else
 			{
 				string message3 = LocalizableStrings.ReserveAssetNoProductCodeMatchMessage.FormatUsing(itemEntryResult.Asset.ProductCode.Name);
 				await adapter.ShowErrorMessageAsync(message3, LocalizableStrings.ReserveAssetNoProductCodeMatchTitle);
-				flag = false;
+				canReserve = false;
 			}
 		}
-		return flag;
+		return canReserve;
 	}
 }
