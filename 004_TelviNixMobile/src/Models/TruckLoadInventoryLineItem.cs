@@ -116,22 +116,22 @@ namespace TelviNix.Mobile.Models
             if (obj == null || GetType() != obj.GetType())
                 return false;
 
-            var obj2 = (TruckLoadInventoryLineItem)obj;
-            return this.AmendedLineItem == obj2.AmendedLineItem &&
-                   this.IsEmpty == obj2.IsEmpty &&
-                   this.IsFullReturn == obj2.IsFullReturn &&
-                   this.IsHardGood == obj2.IsHardGood &&
-                   this.ProductCodeId == obj2.ProductCodeId &&
-                   this.CrossRef == obj2.CrossRef &&
-                   this.LotNumber == obj2.LotNumber &&
-                   this.ProductCodeDescription == obj2.ProductCodeDescription &&
-                   this.QuantityOnTruck == obj2.QuantityOnTruck &&
-                   this.ProductCodeName == obj2.ProductCodeName &&
-                   this.TrackNum == obj2.TrackNum &&
-                   this.ProductCodePackQuantities == obj2.ProductCodePackQuantities &&
-                   this.FullProductCodePackQuantities == obj2.FullProductCodePackQuantities &&
-                   this.FullProductCodeUnpackedQuantityOnTruck == obj2.FullProductCodeUnpackedQuantityOnTruck &&
-                   this.UnpackedQuantityOnTruck == obj2.UnpackedQuantityOnTruck;
+            var other = (TruckLoadInventoryLineItem)obj;
+            return this.AmendedLineItem == other.AmendedLineItem &&
+                   this.IsEmpty == other.IsEmpty &&
+                   this.IsFullReturn == other.IsFullReturn &&
+                   this.IsHardGood == other.IsHardGood &&
+                   this.ProductCodeId == other.ProductCodeId &&
+                   this.CrossRef == other.CrossRef &&
+                   this.LotNumber == other.LotNumber &&
+                   this.ProductCodeDescription == other.ProductCodeDescription &&
+                   this.QuantityOnTruck == other.QuantityOnTruck &&
+                   this.ProductCodeName == other.ProductCodeName &&
+                   this.TrackNum == other.TrackNum &&
+                   this.ProductCodePackQuantities == other.ProductCodePackQuantities &&
+                   this.FullProductCodePackQuantities == other.FullProductCodePackQuantities &&
+                   this.FullProductCodeUnpackedQuantityOnTruck == other.FullProductCodeUnpackedQuantityOnTruck &&
+                   this.UnpackedQuantityOnTruck == other.UnpackedQuantityOnTruck;
         }
 
         /// <summary>
