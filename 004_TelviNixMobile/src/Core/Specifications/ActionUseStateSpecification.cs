@@ -45,9 +45,9 @@ namespace TelviNix.Mobile.Core.Specifications
 
         private bool Validate(int useStateId, int actionId, bool isBranchTransfer)
         {
-            // Action id 6 used as a branch transfer is checked against the Order delivery action's
-            // use states.
-            var deliveryActionId = actionId == 6 && isBranchTransfer ? (int)BaseDeliveryActionType.Order : actionId;
+            // The delivery action used as a branch transfer is checked against the Order delivery
+            // action's use states.
+            var deliveryActionId = actionId == (int)ActionType.BranchTransfer && isBranchTransfer ? (int)BaseDeliveryActionType.Order : actionId;
             var allowedUseStates = dataCache.GetAllowedUseStatesForAction(deliveryActionId);
             // An empty allowed list means the action has no limit, so every use state passes.
             return allowedUseStates.None() || allowedUseStates.Contains(useStateId);
