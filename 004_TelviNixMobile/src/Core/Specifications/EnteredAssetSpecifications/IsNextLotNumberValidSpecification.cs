@@ -44,11 +44,11 @@ public class IsNextLotNumberValidSpecification
 	}
 
 	/// <summary>
-	/// The lot number is read from the first custom info entry of type 1148; no such entry yields
+	/// The lot number is read from the first NextLotNumber custom info entry; no such entry yields
 	/// null.
 	/// </summary>
 	private static string? GetLotNumberFor(AssetEntry assetEntry)
-		=> assetEntry.CustomAssetInfoProperties.FirstOrDefault(cai => cai.TypeId == 1148)?.DisplayValue;
+		=> assetEntry.CustomAssetInfoProperties.FirstOrDefault(cai => cai.TypeId == CustomAssetInfoTypeIds.NextLotNumber)?.DisplayValue;
 
     private ValidationResult ValidateProposedContainer(FillAction fillAction, ContainerEntry proposedContainer)
     {
