@@ -449,9 +449,9 @@ namespace TelviNix.Mobile.Core.Processors
 
         private Measurement GetWorkingPressure(AssetEntry assetEntry)
         {
-            // Custom asset info type 105 holds the working pressure; its value is either a plain
-            // number or a key into an option list, depending on the type's data type.
-            var wp = assetEntry.CustomAssetInfoProperties?.FirstOrDefault(c => c.TypeId == 105);
+            // The working pressure value is either a plain number or a key into an option list,
+            // depending on the type's data type.
+            var wp = assetEntry.CustomAssetInfoProperties?.FirstOrDefault(c => c.TypeId == CustomAssetInfoTypeIds.WorkingPressure);
 
             if (wp == null)
             {
