@@ -73,7 +73,7 @@ public class DatabaseService : BaseService
     }
 
     /// <summary>
-    /// Sends each truck delivery counter as a custom info update of type 317, keyed by the counter
+    /// Sends each truck delivery counter as a DeliveryCounter custom info update, keyed by the counter
     /// key with its value as text. No counters give a null list rather than an empty one.
     /// </summary>
     private List<CustomInfoUpdate> GetCustomInfoToUpdate()
@@ -82,7 +82,7 @@ public class DatabaseService : BaseService
 
         return deliveryCounters?.Select(d => new CustomInfoUpdate
         {
-            TypeId = 317,
+            TypeId = CustomInfo.KnownTypes.DeliveryCounter,
             ItemId = d.Key,
             Value = d.Value.ToString()
         }).ToList();
