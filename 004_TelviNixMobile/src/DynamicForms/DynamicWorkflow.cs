@@ -80,9 +80,9 @@ public static class DynamicWorkflow
 
     private static bool IsGenericActionRange(int dynamicActionId, int currentActionId)
     {
-        // A config ActionId of 50000 matches any action that MobileActionId counts as in the
-        // generic range.
-        return dynamicActionId == 50000 && MobileActionId.IsGenericActionRange(currentActionId);
+        // A config ActionId of GenericActionRangeStart matches any action that MobileActionId
+        // counts as in the generic range.
+        return dynamicActionId == MobileActionId.GenericActionRangeStart && MobileActionId.IsGenericActionRange(currentActionId);
     }
 
     /// <summary>
