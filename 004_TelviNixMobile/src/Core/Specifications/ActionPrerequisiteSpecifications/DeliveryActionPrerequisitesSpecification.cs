@@ -86,9 +86,9 @@ namespace TelviNix.Mobile.Core.Specifications.ActionPrerequisiteSpecifications
 
                 // Track in a separate list of missing fields, as the error messaging is different
 
-                if (customInfoTypesRequiredForPod.Contains(317))
+                if (customInfoTypesRequiredForPod.Contains(CustomInfo.KnownTypes.DeliveryCounter))
                 {
-                    var deliveryCounter = customInfoRepository.GetByItemIdAndTypeId(location.TId, 317).FirstOrDefault();
+                    var deliveryCounter = customInfoRepository.GetByItemIdAndTypeId(location.TId, CustomInfo.KnownTypes.DeliveryCounter).FirstOrDefault();
                     if (deliveryCounter is not {IntegerValue: not null})
                     {
                         missingFields.Add(LocalizableStrings.DeliveryCounter);
@@ -100,9 +100,9 @@ namespace TelviNix.Mobile.Core.Specifications.ActionPrerequisiteSpecifications
                     }
                 }
 
-                if (customInfoTypesRequiredForPod.Contains(316))
+                if (customInfoTypesRequiredForPod.Contains(CustomInfo.KnownTypes.SalesPointIdentifier))
                 {
-                    var salesPointIdentifier = customInfoRepository.GetByItemIdAndTypeId(location.TId, 316).FirstOrDefault();
+                    var salesPointIdentifier = customInfoRepository.GetByItemIdAndTypeId(location.TId, CustomInfo.KnownTypes.SalesPointIdentifier).FirstOrDefault();
                     if (salesPointIdentifier is null || !salesPointIdentifier.Value.HasValue())
                     {
                         missingFields.Add(LocalizableStrings.SalesPointIdentifier);
