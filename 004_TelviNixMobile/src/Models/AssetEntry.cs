@@ -124,12 +124,12 @@ public class AssetEntry : AssetEntryBase, ISelectableItem, IActionAsset
     public List<AssetAlert> Alerts { get; set; } = [];
     public List<int> MissingPropertyFieldIds { get; set; } = [];
 
-    [JsonIgnore] public bool IsBundle => HasCustomAssetInfoWithValue(322);
-    [JsonIgnore] public decimal BundleQuantity => GetDecimalCaiValue(322, decimal.One);
+    [JsonIgnore] public bool IsBundle => HasCustomAssetInfoWithValue(CustomAssetInfoTypeIds.BundleQuantity);
+    [JsonIgnore] public decimal BundleQuantity => GetDecimalCaiValue(CustomAssetInfoTypeIds.BundleQuantity, decimal.One);
 
     [JsonIgnore] public bool IsPackOrBundle => IsPack || IsBundle;
-    [JsonIgnore] public bool IsPack => HasCustomAssetInfoWithValue(9);
-    [JsonIgnore] public decimal PackQuantity => GetDecimalCaiValue(9, decimal.One);
+    [JsonIgnore] public bool IsPack => HasCustomAssetInfoWithValue(CustomAssetInfoTypeIds.PackQuantity);
+    [JsonIgnore] public decimal PackQuantity => GetDecimalCaiValue(CustomAssetInfoTypeIds.PackQuantity, decimal.One);
 
     /// <summary>
     /// A pack takes precedence over a bundle, and anything else counts as 1. A pack whose type-9
@@ -160,7 +160,7 @@ public class AssetEntry : AssetEntryBase, ISelectableItem, IActionAsset
         return cai.ValueAsDecimalOrDefault(defaultValue);
     }
 
-    [JsonIgnore] public bool IsInPack => HasCustomAssetInfoWithValue(8);
+    [JsonIgnore] public bool IsInPack => HasCustomAssetInfoWithValue(CustomAssetInfoTypeIds.PackNumber);
 
     [JsonIgnore] public bool IsLotNumberRequiredDuringDelivery => ProductCode?.IsLotNumberRequiredDuringDelivery ?? false;
 
