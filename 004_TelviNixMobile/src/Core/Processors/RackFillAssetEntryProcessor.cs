@@ -458,9 +458,9 @@ namespace TelviNix.Mobile.Core.Processors
                 return null;
             }
 
-            // Assumes the type 105 definition exists locally whenever an asset carries a type 105
-            // value.
-            var wpCaiType = customAssetInfoTypeRepository.Get(105);
+            // Assumes the working pressure type definition exists locally whenever an asset carries
+            // a working pressure value.
+            var wpCaiType = customAssetInfoTypeRepository.Get(CustomAssetInfoTypeIds.WorkingPressure);
 
             if (wpCaiType.DataType != DataType.OptionList)
             {
