@@ -47,7 +47,7 @@ namespace TelviNix.Mobile.Core.Services
         {
             var assetFamilyId = action.GetActionData<AssetFamily>(ActionDataType.AssetFamily)?.Id;
             var productCodeId = action.GetActionData<ProductCode>(ActionDataType.ProductCode)?.Id;
-            var allValveTypes = customAssetInfoOptionsRepository.GetOptionsByTypeId(10);
+            var allValveTypes = customAssetInfoOptionsRepository.GetOptionsByTypeId(CustomAssetInfoTypeIds.ValveType);
 
             var shouldFilterApplicableValveTypes = ShouldFilterApplicableValveTypes(assetFamilyId, productCodeId);
 
