@@ -334,9 +334,8 @@ namespace TelviNix.Mobile.Data.Repositories
 
             using (var conn = databaseManager.ConnectionFor<LocationTable>())
             {
-                var command = conn.ExecuteScalar<int>($"select count(1) from Locations {whereClauseStr}",
+                return conn.ExecuteScalar<int>($"select count(1) from Locations {whereClauseStr}",
                     locationTypeStrings.Cast<object>().ToArray());
-                return command;
             }
         }
 
@@ -359,8 +358,7 @@ namespace TelviNix.Mobile.Data.Repositories
         {
              using (var conn = databaseManager.ConnectionFor<LocationTable>())
             {
-                var command = conn.ExecuteScalar<int>($"select count(1) from Locations where length(DeliveryId) > 0");
-                return command;
+                return conn.ExecuteScalar<int>($"select count(1) from Locations where length(DeliveryId) > 0");
             }
         }
 
