@@ -18,8 +18,7 @@ namespace TelviNix.Mobile.Data.Repositories.Live
 
         public AssetFamilyCollection Get(int id)
         {
-            var result = GetSingleItemAsModel(afc => afc.Id == id);
-            return result;
+            return GetSingleItemAsModel(afc => afc.Id == id);
         }
 
         public IEnumerable<AssetFamilyCollection> SearchAssetFamilyCollections(string input, IEnumerable<int> limitToIds = null)

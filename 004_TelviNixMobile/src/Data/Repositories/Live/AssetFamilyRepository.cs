@@ -20,8 +20,7 @@ namespace TelviNix.Mobile.Data.Repositories.Live
 
         public AssetFamily Get(int id)
         {
-            var result = GetSingleItemAsModel(af => af.Id == id);
-            return result;
+            return GetSingleItemAsModel(af => af.Id == id);
         }
 
         /// <summary>
@@ -29,14 +28,12 @@ namespace TelviNix.Mobile.Data.Repositories.Live
         /// </summary>
         public AssetFamily GetByName(string assetFamilyName)
         {
-            var result = GetSingleItemAsModel(af => af.Name == assetFamilyName);
-            return result;
+            return GetSingleItemAsModel(af => af.Name == assetFamilyName);
         }
 
         public AssetFamily GetByDescription(string assetFamilyDescription)
         {
-            var result = GetSingleItemAsModel(af => af.Description == assetFamilyDescription);
-            return result;
+            return GetSingleItemAsModel(af => af.Description == assetFamilyDescription);
         }
 
         public IEnumerable<AssetFamily> GetByProductCode(ProductCode productCode)
