@@ -21,10 +21,9 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
 
       do
       {
-        var temp = firstPosition + 1;
         // When first is missing, IndexOf gives -1 and the position stays -1, so the test below
         // stops on it.
-        var firstIndex = source.IndexOf(first, temp);
+        var firstIndex = source.IndexOf(first, firstPosition + 1);
         firstPosition = firstIndex < 0 ? -1 : firstIndex + first.Length;
         // The search for second starts after the first match.
         secondPosition = firstIndex < 0 ? -1 : source.IndexOf(second, firstPosition);
