@@ -95,9 +95,9 @@ namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
                     ? await RequiredNumberMissing(adapter, asset.DisplayName)
                     : await OptionalNumberMissing(adapter, asset.DisplayName);
 
-            // The guide number is stored under custom asset info field 1298, overwriting any value
+            // The guide number is stored under its custom asset info field, overwriting any value
             // already there.
-            asset.UpdateOrAddCustomAssetInfoValue(1298, egn.Value);
+            asset.UpdateOrAddCustomAssetInfoValue(CustomAssetInfoTypeIds.ElectronicGuideNumber, egn.Value);
 
             return true;
         }
