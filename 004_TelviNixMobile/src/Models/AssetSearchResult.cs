@@ -53,9 +53,9 @@ namespace TelviNix.Mobile.Models
         public ParentContainerAsset ParentContainerAsset { get; set; }
         public ServerFlag ServerFlag { get; set; }
 
-        public bool IsBundle => HasCustomAssetInfoValueFor(322);
+        public bool IsBundle => HasCustomAssetInfoValueFor(CustomAssetInfoTypeIds.BundleQuantity);
 
-        public bool IsPack => HasCustomAssetInfoValueFor(9);
+        public bool IsPack => HasCustomAssetInfoValueFor(CustomAssetInfoTypeIds.PackQuantity);
 
         /// <summary>
         /// The bundle quantity property; null when the asset is no bundle.
