@@ -109,7 +109,7 @@ namespace TelviNix.Mobile.Core.Processors.AssetEntryProcessors
         {
             // Values stored under this info type for the fill's asset family are read as attribute
             // type ids.
-            var fillCustomInfos = customInfoRepository.GetByItemIdAndTypeId(FillAction.AssetFamily.Id, 367);
+            var fillCustomInfos = customInfoRepository.GetByItemIdAndTypeId(FillAction.AssetFamily.Id, CustomInfo.KnownTypes.FillCustomAssetInfoTypes);
             // No configured attributes means there is nothing to ask, so the step passes.
             if (fillCustomInfos == null || !fillCustomInfos.Any())
                 return true;
