@@ -31,19 +31,19 @@ namespace TelviNix.Mobile.Models
         {
             // Families without a positive Id are not looked up and return null.
             return Id > 0
-                ? IoC.Resolve<ICustomInfoRepository>().GetByItemIdAndTypeId(Id, 150).FirstOrDefault()?.Value
+                ? IoC.Resolve<ICustomInfoRepository>().GetByItemIdAndTypeId(Id, CustomInfo.KnownTypes.FillByMethod).FirstOrDefault()?.Value
                 : null;
         }
 
         public bool IsFullyTrackedForLocation(int? locationId)
         {
-            // A fully tracked family stays tracked for a location unless custom info type 371
+            // A fully tracked family stays tracked for a location unless its bypass custom info
             // lists that location; a null location skips the lookup.
             return IsFullyTracked
                    && (locationId == null
                        || !IoC
                            .Resolve<ICustomInfoRepository>()
-                           .GetByItemIdAndTypeId(Id, 371)
+                           .GetByItemIdAndTypeId(Id, CustomInfo.KnownTypes.IsFullyTrackedBypassedForLocations)
                            .Any(ci => ci.IntegerValue == locationId));
         }
     }
