@@ -59,11 +59,13 @@ namespace TelviNix.Mobile.Core.Specifications
 
             // default tolerance is -0
             var defaultTolerance = 0;
-            // Internal description is typeID 240 for when deliveryType = TP. When deliveryType = VOL, typeID = 239
-            var minimumNumberOfMonthsBeforeExpirationDatePermitted = isBranchTransfer ? 240 : 239;
+            // The transfer tolerance applies when deliveryType = TP, the delivery tolerance when deliveryType = VOL.
+            var toleranceTypeId = isBranchTransfer
+                ? CustomInfo.KnownTypes.ExpirationToleranceForTransfer
+                : CustomInfo.KnownTypes.ExpirationToleranceForDelivery;
             // Without a product code there is no lookup, and the tolerance stays 0.
             var userCustomInfoItems = assetEntry.ProductCode == null ? new CustomInfo[0] : customInfoRepository
-                .GetByItemIdAndTypeId(assetEntry.ProductCode.Id, minimumNumberOfMonthsBeforeExpirationDatePermitted).ToArray();
+                .GetByItemIdAndTypeId(assetEntry.ProductCode.Id, toleranceTypeId).ToArray();
 
             if(userCustomInfoItems.Any())
             {
