@@ -70,13 +70,13 @@ namespace TelviNix.Mobile.Core.Services
             // product codes from the asset family.
             if (deviceConfig.GenerateEmptyProductCodeUsingAssetFamily && assetFamilyId != null)
             {
-                result = await customAssetInfoOptionsService.FilterForAssetFamily(action.ActionId, 10, assetFamilyId.Value);
+                result = await customAssetInfoOptionsService.FilterForAssetFamily(action.ActionId, CustomAssetInfoTypeIds.ValveType, assetFamilyId.Value);
             }
             else
             {
                 // Reaching this branch means ShouldFilterApplicableValveTypes returned true
                 // through a product code above zero, so productCodeId has a value here.
-                result = await customAssetInfoOptionsService.FilterForProductCode(action.ActionId, 10, productCodeId.Value);
+                result = await customAssetInfoOptionsService.FilterForProductCode(action.ActionId, CustomAssetInfoTypeIds.ValveType, productCodeId.Value);
             }
 
             if (result.IsInvalid || result.IsResourceNotFound)
