@@ -525,9 +525,9 @@ namespace TelviNix.Mobile.Core.Processors
                 return null;
             }
 
-            // Type 133 is the capacity option; it is only part of map matching and selection when
+            // The capacity option is only part of map matching and selection when
             // the device config turns capacity on.
-            return GetCaiOption(assetEntry, 133);
+            return GetCaiOption(assetEntry, CustomAssetInfoTypeIds.Capacity);
         }
 
         private CustomAssetInfoOption GetCaiOption(AssetEntry assetEntry, int typeId)

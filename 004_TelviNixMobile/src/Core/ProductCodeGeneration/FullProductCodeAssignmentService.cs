@@ -415,9 +415,9 @@ namespace TelviNix.Mobile.Core.ProductCodeGeneration
                 return null;
             }
 
-            // Capacity is read from the custom asset info whose id is 133; without
+            // Capacity is read from the Capacity custom asset info; without
             // UseCapacityInProductCodeSelection capacity is null and mappings ignore it.
-            return customAssetInfoResolver.GetOption(action, assetEntry, 133);
+            return customAssetInfoResolver.GetOption(action, assetEntry, CustomAssetInfoTypeIds.Capacity);
         }
 
         private async Task<(bool IsSuccess, string ValidationMessage, int? DaysToExpire)> SetExpirationDate(IAdapter adapter, AssetEntry assetEntry, int locationId)

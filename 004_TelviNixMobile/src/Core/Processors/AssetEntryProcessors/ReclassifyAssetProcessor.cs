@@ -258,7 +258,7 @@ public class ReclassifyAssetProcessor : IAssetEntryProcessor
 
     private CustomAssetInfoOption GetCapacityCai(AssetEntry assetEntry)
     {
-        return GetCaiOption(assetEntry, 133);
+        return GetCaiOption(assetEntry, CustomAssetInfoTypeIds.Capacity);
     }
 
     private CustomAssetInfoOption GetCaiOption(AssetEntry assetEntry, int typeId)
