@@ -478,7 +478,7 @@ namespace TelviNix.Mobile.Core.Processors
                 return null;
             }
 
-            var caiOption = GetCaiOption(assetEntry, 105);
+            var caiOption = GetCaiOption(assetEntry, CustomAssetInfoTypeIds.WorkingPressure);
 
             if (caiOption == null)
             {
