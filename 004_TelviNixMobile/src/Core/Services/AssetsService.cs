@@ -251,7 +251,7 @@ namespace TelviNix.Mobile.Core.Services
                         Geolocation = ae.Geolocation.ConvertForApi(),
                         OldAssetTIdToMerge = action?.SelectedOldAssetForMerge?.TId,
                         CustomProperties = ae.CustomAssetInfoProperties
-                                             .Where(cai => cai.TypeId.In(9, 322, 8, 99))
+                                             .Where(cai => cai.TypeId.In(CustomAssetInfoTypeIds.PackQuantity, CustomAssetInfoTypeIds.BundleQuantity, CustomAssetInfoTypeIds.PackNumber, CustomAssetInfoTypeIds.LastRetestDate))
                                              .Select(property => new CustomAssetProperty
                                              {
                                                  TId = property.TypeId,
