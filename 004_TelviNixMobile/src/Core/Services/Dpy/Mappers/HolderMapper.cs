@@ -39,25 +39,25 @@ public static class HolderMapper
     /// type ids silently sends one field's value under another's name.
     /// </summary>
     public static Dpy.Inputs.Holder ToInput(Models.Holder holder) => new(
-        holder.CustomInfo.ValueForTypeId(302),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.CustomerTaxId),
         holder.Name ?? "",
-        holder.CustomInfo.ValueForTypeId(408),
-        holder.CustomInfo.ValueForTypeId(403),
-        holder.CustomInfo.ValueForTypeId(404),
-        holder.CustomInfo.ValueForTypeId(397),
-        holder.CustomInfo.ValueForTypeId(398),
-        holder.CustomInfo.ValueForTypeId(399),
-        holder.CustomInfo.ValueForTypeId(400),
-        holder.CustomInfo.ValueForTypeId(401),
-        holder.CustomInfo.ValueForTypeId(402),
-        holder.CustomInfo.ValueForTypeId(405),
-        holder.CustomInfo.ValueForTypeId(406),
-        holder.CustomInfo.ValueForTypeId(407),
-        holder.CustomInfo.ValueForTypeId(359),
-        MapOption(ReceiverTaxpayerTypeValues, holder.CustomInfo.ValueForTypeId(388)),
-        MapOption(ReceiverContributorTypeValues, holder.CustomInfo.ValueForTypeId(386)),
-        holder.CustomInfo.ValueForTypeId(396),
-        holder.CustomInfo.ValueForTypeId(409),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverTradeName),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverAddress),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverHouseNumber),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverDepartmentCode),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverDepartmentName),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverDistrictCode),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverDistrictName),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverCityCode),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverCityName),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverPhone),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverMobile),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverEmail),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.CustomerCode),
+        MapOption(ReceiverTaxpayerTypeValues, holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverTaxpayerType)),
+        MapOption(ReceiverContributorTypeValues, holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverContributorType)),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverDocumentType),
+        holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverCountryCode),
         OperationTypeOrDefault(holder));
 
     /// <summary>
@@ -66,7 +66,7 @@ public static class HolderMapper
     private static string OperationTypeOrDefault(Models.Holder holder)
     {
         var mapped = MapOption(ReceiverOperationTypeValues,
-            holder.CustomInfo.ValueForTypeId(410));
+            holder.CustomInfo.ValueForTypeId(CustomInfoTypeIds.Dpy.Holder.ReceiverOperationType));
         // Defaults to "1" only when nothing is selected; an unrecognised value passes through from
         // MapOption and is sent as is.
         return string.IsNullOrEmpty(mapped) ? "1" /* B2B */ : mapped;
