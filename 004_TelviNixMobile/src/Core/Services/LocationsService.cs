@@ -416,7 +416,7 @@ namespace TelviNix.Mobile.Core.Services
 				var repo = IoC.Resolve<ICustomInfoRepository>();
 				// It is stored in the custom info repository under a fixed key for this location
 				// and overwrites any earlier value.
-				repo.SetValue(locationId, 317, nextDeliveryCounter.ToString());
+				repo.SetValue(locationId, CustomInfo.KnownTypes.DeliveryCounter, nextDeliveryCounter.ToString());
 
 				return new ApiResponse();
 			});
