@@ -53,7 +53,7 @@ public static class LineItemMapper
             return 0;
         }
 
-        var codes = customInfoRepository.GetByItemIdAndTypeId(productCodeId.Value, 411);
+        var codes = customInfoRepository.GetByItemIdAndTypeId(productCodeId.Value, CustomInfo.KnownTypes.SifenUomCode);
         // Only the first custom info record is used; no record or a null integer value also gives
         // 0.
         return codes.FirstOrDefault()?.IntegerValue ?? 0;
