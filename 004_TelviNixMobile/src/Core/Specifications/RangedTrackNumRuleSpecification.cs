@@ -70,12 +70,12 @@ namespace TelviNix.Mobile.Core.Specifications
         }
 
         /// <summary>
-        /// Family ids are limited only for action ids 0 and 4. An empty array means no family
-        /// constraint.
+        /// Family ids are limited only for the Asset and AssetSowGood actions. An empty array means
+        /// no family constraint.
         /// </summary>
         int[] GetRequiredAssetFamilyIdsFor(BaseAction action, ProductCode assetProductCode)
         {
-            if(action == null || action.ActionId.NotIn(new[] { 0, 4 }))
+            if(action == null || action.ActionId.NotIn(new[] { ActionConstants.Asset, ActionConstants.AssetSowGood }))
             {
                 return Array.Empty<int>();
             }
