@@ -55,12 +55,12 @@ public class HolderDefaultAssetsFinder
                 return null;
             }
 
-            var s = productCodes?.Data;
+            var usedProductCodes = productCodes?.Data;
 
             return allTypesProductCodeRepositoryFacade.GetProductCodes(
-                productSearchTypes.HasAssetProductCodes() ? s.ProductCodes.Select(p => p.TId) : null,
-                productSearchTypes.HasFlag(ProductSearchTypes.HardGoods) ? s.HardGoodProductCodes.Select(p => p.TId) : null,
-                productSearchTypes.HasFlag(ProductSearchTypes.ServiceProductCodes) ? s.ServiceProductCodes.Select(p => p.TId) : null,
+                productSearchTypes.HasAssetProductCodes() ? usedProductCodes.ProductCodes.Select(p => p.TId) : null,
+                productSearchTypes.HasFlag(ProductSearchTypes.HardGoods) ? usedProductCodes.HardGoodProductCodes.Select(p => p.TId) : null,
+                productSearchTypes.HasFlag(ProductSearchTypes.ServiceProductCodes) ? usedProductCodes.ServiceProductCodes.Select(p => p.TId) : null,
                 !excludeEmptyProductCodes);
         });
     }
