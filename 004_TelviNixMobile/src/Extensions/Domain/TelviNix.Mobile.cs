@@ -70,9 +70,9 @@ namespace TelviNix.Mobile.Extensions.Domain
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            var t = ((string)value)?.Split(new[] { '(', ',', ')' }, StringSplitOptions.RemoveEmptyEntries);
+            var parts = ((string)value)?.Split(new[] { '(', ',', ')' }, StringSplitOptions.RemoveEmptyEntries);
 
-            return (Newtonsoft.Json.JsonConvert.DeserializeObject<T1>(t.First()), Newtonsoft.Json.JsonConvert.DeserializeObject<T2>(t.Last()));
+            return (Newtonsoft.Json.JsonConvert.DeserializeObject<T1>(parts.First()), Newtonsoft.Json.JsonConvert.DeserializeObject<T2>(parts.Last()));
         }
     }
 }
