@@ -32,8 +32,7 @@ public class PostFillAnalyteTypeRuleAnalytesRepository : BaseRepository<PostFill
                                   ,UnitOfMeasure
                                 From PostFillAnalyteTypeRuleAnalytes
                                 Where RuleId = ? ";
-        var model = QueryItemsAsModels(sql, analyteTypeRuleId);
-        return model;
+        return QueryItemsAsModels(sql, analyteTypeRuleId);
     }
 
     /// <summary>

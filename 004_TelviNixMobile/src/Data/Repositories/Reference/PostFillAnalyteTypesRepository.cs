@@ -25,8 +25,7 @@ public class PostFillAnalyteTypesRepository : BaseRepository<PostFillAnalyteType
                                 ,Status
                             From PostFillAnalyteTypes
                             Where Id = ?";
-        var model = QuerySingleItemAsModel(sql, analyteId);
-        return model;
+        return QuerySingleItemAsModel(sql, analyteId);
     }
 
     protected override PostFillAnalyteType ConvertToModel(PostFillAnalyteTypesTable table)
@@ -54,7 +53,6 @@ public class PostFillAnalyteTypesRepository : BaseRepository<PostFillAnalyteType
                             From PostFillAnalyteTypes
                             Where Status = 1";
 
-        var model = QueryItemsAsModels(sql);
-        return model;
+        return QueryItemsAsModels(sql);
     }
 }
