@@ -36,9 +36,9 @@ namespace TelviNix.Mobile
         /// Replaces any container set earlier, so registrations made on a previous container are no
         /// longer reached through this facade.
         /// </summary>
-        public static void Initialize(IIocContainer c)
+        public static void Initialize(IIocContainer iocContainer)
         {
-            container = c;
+            container = iocContainer;
         }
 
         public static T Resolve<T>() where T : class
