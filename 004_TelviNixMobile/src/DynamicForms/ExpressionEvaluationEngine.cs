@@ -121,11 +121,11 @@ public class ExpressionEvaluationEngine
                 case TokenType.Operator:
                     if (stack.Count > 0)
                     {
-                        var o = stack.Peek();
-                        while (o.TokenType == TokenType.Operator && stack.Count > 0)
+                        var top = stack.Peek();
+                        while (top.TokenType == TokenType.Operator && stack.Count > 0)
                         {
-                            o = stack.Peek();
-                            if (token.Precedence >= o.Precedence) break;
+                            top = stack.Peek();
+                            if (token.Precedence >= top.Precedence) break;
                             outputQueue.Add(stack.Pop());
                         }
                     }
