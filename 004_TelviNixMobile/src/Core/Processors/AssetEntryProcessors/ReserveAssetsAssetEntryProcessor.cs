@@ -65,13 +65,13 @@ public class ReserveAssetsAssetEntryProcessor : IAssetEntryProcessor
 			// user can accept or a hard stop.
 			if (deviceConfig.AllowReservationsForPCsNotOnOrder)
 			{
-				string message2 = LocalizableStrings.ReserveAssetNoProductCodeMatchMessageContinue.FormatUsing(itemEntryResult.Asset.ProductCode.Name);
-				canReserve = await adapter.ConfirmAsync(LocalizableStrings.ReserveAssetNoProductCodeMatchTitle, message2, LocalizableStrings.Yes, LocalizableStrings.No);
+				string continueMessage = LocalizableStrings.ReserveAssetNoProductCodeMatchMessageContinue.FormatUsing(itemEntryResult.Asset.ProductCode.Name);
+				canReserve = await adapter.ConfirmAsync(LocalizableStrings.ReserveAssetNoProductCodeMatchTitle, continueMessage, LocalizableStrings.Yes, LocalizableStrings.No);
 			}
 			else
 			{
-				string message3 = LocalizableStrings.ReserveAssetNoProductCodeMatchMessage.FormatUsing(itemEntryResult.Asset.ProductCode.Name);
-				await adapter.ShowErrorMessageAsync(message3, LocalizableStrings.ReserveAssetNoProductCodeMatchTitle);
+				string errorMessage = LocalizableStrings.ReserveAssetNoProductCodeMatchMessage.FormatUsing(itemEntryResult.Asset.ProductCode.Name);
+				await adapter.ShowErrorMessageAsync(errorMessage, LocalizableStrings.ReserveAssetNoProductCodeMatchTitle);
 				canReserve = false;
 			}
 		}
