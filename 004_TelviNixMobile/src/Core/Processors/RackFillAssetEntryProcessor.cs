@@ -449,18 +449,18 @@ namespace TelviNix.Mobile.Core.Processors
 
         private Measurement GetWorkingPressure(AssetEntry assetEntry)
         {
-            // Custom asset info type 105 holds the working pressure; its value is either a plain
-            // number or a key into an option list, depending on the type's data type.
-            var wp = assetEntry.CustomAssetInfoProperties?.FirstOrDefault(c => c.TypeId == 105);
+            // The working pressure value is either a plain number or a key into an option list,
+            // depending on the type's data type.
+            var wp = assetEntry.CustomAssetInfoProperties?.FirstOrDefault(c => c.TypeId == CustomAssetInfoTypeIds.WorkingPressure);
 
             if (wp == null)
             {
                 return null;
             }
 
-            // Assumes the type 105 definition exists locally whenever an asset carries a type 105
-            // value.
-            var wpCaiType = customAssetInfoTypeRepository.Get(105);
+            // Assumes the working pressure type definition exists locally whenever an asset carries
+            // a working pressure value.
+            var wpCaiType = customAssetInfoTypeRepository.Get(CustomAssetInfoTypeIds.WorkingPressure);
 
             if (wpCaiType.DataType != DataType.OptionList)
             {
@@ -478,7 +478,7 @@ namespace TelviNix.Mobile.Core.Processors
                 return null;
             }
 
-            var caiOption = GetCaiOption(assetEntry, 105);
+            var caiOption = GetCaiOption(assetEntry, CustomAssetInfoTypeIds.WorkingPressure);
 
             if (caiOption == null)
             {
@@ -525,9 +525,9 @@ namespace TelviNix.Mobile.Core.Processors
                 return null;
             }
 
-            // Type 133 is the capacity option; it is only part of map matching and selection when
+            // The capacity option is only part of map matching and selection when
             // the device config turns capacity on.
-            return GetCaiOption(assetEntry, 133);
+            return GetCaiOption(assetEntry, CustomAssetInfoTypeIds.Capacity);
         }
 
         private CustomAssetInfoOption GetCaiOption(AssetEntry assetEntry, int typeId)
