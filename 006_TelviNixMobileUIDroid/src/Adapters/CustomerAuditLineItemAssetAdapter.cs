@@ -26,8 +26,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         }
         protected override ViewModel CreateViewModel(Android.Views.View view)
         {
-            var viewModel = new ViewModel(view);
-            return viewModel;
+            return new ViewModel(view);
         }
         public Action<ICustomerAuditLineItemAsset, ISelectable> OnClick
         {

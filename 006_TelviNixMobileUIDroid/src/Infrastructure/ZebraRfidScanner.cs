@@ -249,8 +249,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
                 if (rfidReaders.HasSingleItem())
                 {
                     logger.Verbose($"Found RFID reader device using protocol: {communicationProtocol}");
-                    var rfidReaderDevice = rfidReaders.First();
-                    return rfidReaderDevice;
+                    return rfidReaders.First();
                 }
 
                 logger.Warn($"Could not connect to RFID reader device using {communicationProtocol}. Please disconnect / connect all but 1");
