@@ -32,7 +32,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         public void Initialize(IAdapter adapter)
         {
             parentAdapter = adapter;
-            bluetoothProvider = new AndroidBluetoothProvider((object)adapter as Android.Content.Context);
+            bluetoothProvider = new AndroidBluetoothProvider(adapter as Android.Content.Context);
         }
 
         /// <summary>
