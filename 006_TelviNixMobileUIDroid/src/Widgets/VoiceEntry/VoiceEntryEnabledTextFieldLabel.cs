@@ -29,7 +29,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets.VoiceEntry
             // Save before restyling so the captured colour and typeface are the label's own, not
             // the highlight.
             SaveOriginalControlProperties();
-            label.SetTextColor(new Color((int)Resource.Color.voice_entry_active_label.ToAndroidColor()));
+            label.SetTextColor(Resource.Color.voice_entry_active_label.ToAndroidColor());
             label.SetTypeface(null, TypefaceStyle.Bold);
             label.ScrollToField();
         }
@@ -61,7 +61,7 @@ namespace TelviNix.Mobile.UI.Droid.Widgets.VoiceEntry
             }
 
             SaveOriginalControlProperties();
-            label.SetTextColor(new Color((int)Resource.Color.voice_entry_last_active_label.ToAndroidColor()));
+            label.SetTextColor(Resource.Color.voice_entry_last_active_label.ToAndroidColor());
             label.SetTypeface(null, TypefaceStyle.Italic);
         }
 
