@@ -45,7 +45,7 @@ public partial class SignatureControl : ContentView
 			canvasView.DrawString(SignersName.ValueOr(LocalizableStrings.LabelDeliverySignersName), 0, 0, (int)SignatureDrawingView.Width, (int)SignatureDrawingView.Height - 5, horizontalAlignment: Microsoft.Maui.Graphics.HorizontalAlignment.Center, verticalAlignment: Microsoft.Maui.Graphics.VerticalAlignment.Bottom);
 		};
 
-		SignatureDrawingView.DrawingLineCompleted += (sIt, e) =>
+		SignatureDrawingView.DrawingLineCompleted += (sender, e) =>
 		{
 			OnSignatureChanged?.Invoke();
 		};
