@@ -156,8 +156,8 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
         private void AddScanner(Scanner scannerInfo)
         {
             // True when no listed scanner has this id, so duplicates by id are not added twice.
-            bool contains = discoveredScannerList.All(p => p.Id != scannerInfo.Id);
-            if (contains)
+            bool isNewScanner = discoveredScannerList.All(p => p.Id != scannerInfo.Id);
+            if (isNewScanner)
             {
                 discoveredScannerList.Add(scannerInfo);
                 SetActiveScanner();
