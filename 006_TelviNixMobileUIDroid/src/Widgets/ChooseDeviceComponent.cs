@@ -95,10 +95,10 @@ public class ChooseDeviceComponent : LinearLayout, IChooseDeviceComponentAdapter
     {
         set
         {
-            var secondary = value.HasValue();
+            var tertiary = value.HasValue();
 
-            FindViewById<View>(Resource.Id.tertiaryTopLine).SetVisibility(secondary);
-            FindViewById<RelativeLayout>(Resource.Id.layoutTertiary).SetVisibility(secondary);
+            FindViewById<View>(Resource.Id.tertiaryTopLine).SetVisibility(tertiary);
+            FindViewById<RelativeLayout>(Resource.Id.layoutTertiary).SetVisibility(tertiary);
 
             FindViewById<TextView>(Resource.Id.txtTertiary).SetTextAndVisibility(value);
         }
