@@ -25,10 +25,10 @@ public class AndroidBluetoothSocket : ISocket
 
         var remoteDevice = bluetoothAdapter.GetRemoteDevice(address);
 
-        var s = remoteDevice!
+        var rfcommSocket = remoteDevice!
             .CreateInsecureRfcommSocketToServiceRecord(UUID.FromString(StandardBluetoothUuid));
         
-        return new AndroidBluetoothSocket(s);
+        return new AndroidBluetoothSocket(rfcommSocket);
     }
 
     public void Dispose()
