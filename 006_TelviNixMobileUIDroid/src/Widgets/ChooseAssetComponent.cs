@@ -125,14 +125,14 @@ public class ChooseAssetComponent : LinearLayout, IChooseAssetComponentAdapter, 
             {
                 var customProperties = a.CustomAssetInfoProperties.Where(cp =>
                 {
-                    var i = AssetFormatter;
+                    var formatter = AssetFormatter;
 
-                    if (i == null)
+                    if (formatter == null)
                     {
                         return true;
                     }
 
-                    return i.CustomAssetInfoTypesToIgnore.None(i => i == cp.TypeId);
+                    return formatter.CustomAssetInfoTypesToIgnore.None(typeId => typeId == cp.TypeId);
                 });
 
                 foreach (var customProperty in customProperties)
