@@ -68,7 +68,7 @@ namespace TelviNix.Mobile.UI.Droid.DynamicForms
                                                                                      {
                                                                                          formField.Value = result;
 
-                                                                                         monthYearValue.CastAs<TextView>().Text = formField.ValueFormatted;
+                                                                                         monthYearValue.Text = formField.ValueFormatted;
 
                                                                                      },
                                                                                      formField.MinimumDate,
