@@ -35,7 +35,7 @@ public class RadioButtonRenderer : IDynamicFormRenderer
         formField.GetDataSource(ds =>
         {
             var dataSource = ds ?? Enumerable.Empty<OptionItem>();
-            valueControl.Adapter = new StringAdapter(context, dataSource.Select(v => v.Display.CastAs<string>()).ToList());
+            valueControl.Adapter = new StringAdapter(context, dataSource.Select(v => v.Display).ToList());
             if (formField.HasBeenSet)
             {
                 var index = formField.SelectedIndex;
