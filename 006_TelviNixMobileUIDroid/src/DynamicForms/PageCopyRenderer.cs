@@ -8,11 +8,10 @@ public class PageCopyRenderer : IDynamicFormRenderer
 {
     public void Render(DynamicFormField formField, RenderParameters renderParameters)
     {
-        // The context is cast to BaseActivity, so any other context throws here; the view is
-        // inflated without a parent and attached to the root below.
-        var view = ((BaseActivity)renderParameters.Context).LayoutInflater?.Inflate(TelviNix.Mobile.UI.Droid.Resource.Layout.PageCopy, null);
+        // The view is inflated without a parent and attached to the root below.
+        var view = renderParameters.Context.LayoutInflater?.Inflate(TelviNix.Mobile.UI.Droid.Resource.Layout.PageCopy, null);
         view.FindViewById<TextView>(TelviNix.Mobile.UI.Droid.Resource.Id.PageCopyLabel).Text = formField.Label;
 
-        ((LinearLayout)renderParameters.Root).AddView(view);
+        renderParameters.Root.AddView(view);
     }
 }
