@@ -61,7 +61,7 @@ public class RadioButtonRenderer : IDynamicFormRenderer
 
         ConfigureVoiceEntry(renderParameters, formField, labelControl, valueControl);
 
-        ((LinearLayout)renderParameters.Root).AddView(view);
+        renderParameters.Root.AddView(view);
     }
 
     private static void ConfigureVoiceEntry(RenderParameters renderParameters, RadioButtonFormField formField, TextView labelControl, ListView listViewValueControl)
