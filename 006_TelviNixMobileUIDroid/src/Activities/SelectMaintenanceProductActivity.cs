@@ -11,7 +11,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 		{
 			base.OnCreate(bundle);
 			// Runs after base.OnCreate, so the controller gets the activity after base setup.
-			SelectMaintenanceProductController.Create((ISelectProductAdapter)this);
+			SelectMaintenanceProductController.Create(this);
 		}
 	}
 }
