@@ -11,7 +11,7 @@ namespace TelviNix.Mobile.UI.Droid.Activities
 		{
 			base.OnCreate(bundle);
 			// Same as the maintenance picker, but driven by the general product controller.
-			SelectProductController.Create((ISelectProductAdapter)this);
+			SelectProductController.Create(this);
 		}
 	}
 }
