@@ -59,9 +59,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             var view = LayoutInflater.From(parent.Context).Inflate(rowResource, parent, false);
-            var viewModel = CreateViewModel(view);
-
-            return viewModel;
+            return CreateViewModel(view);
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
