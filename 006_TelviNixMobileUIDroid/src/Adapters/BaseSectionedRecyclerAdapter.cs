@@ -94,9 +94,7 @@ namespace TelviNix.Mobile.UI.Droid.Adapters
             else
             {
                 var view = LayoutInflater.From(parent.Context).Inflate(rowResource, parent, false);
-                var viewModel = CreateViewModel(view);
-
-                return viewModel;
+                return CreateViewModel(view);
             }
         }
 
