@@ -86,9 +86,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure.Printing.Toshiba
             var command = $"M;{(char) TpclPrintMode}";
             // Frame is ESC, the command, LF, NUL; for example "M;A" becomes bytes 27 'M' ';' 'A'
             // 10 0.
-            var modeCommand = $"{(char) 27}{command}{(char) 10}{(char) 0}";
-
-            return modeCommand;
+            return $"{(char) 27}{command}{(char) 10}{(char) 0}";
         }
 
         public bool Write(byte[] pageBytes)
