@@ -50,9 +50,7 @@ public class AndroidBluetoothProvider : IBluetoothProvider
         if (state != PermissionStatus.Granted)
             return false;
 
-        var discover = BtAdapter.Value?.StartDiscovery() ?? false;
-
-        return discover;
+        return BtAdapter.Value?.StartDiscovery() ?? false;
     }
 
     public void StopDiscovery()
