@@ -216,7 +216,7 @@ namespace TelviNix.Mobile.UI.Droid.Infrastructure
 			intentForNotificationAction.PutExtra("notificationId", notificationId);
 
 			// This value must match the action string the receiver checks for.
-			intentForNotificationAction.PutExtra("notificationAction", "dismiss");
+			intentForNotificationAction.PutExtra("notificationAction", NotificationActions.Dismiss);
 
 			// The extras carry which notification to dismiss; the receiver reads "notificationId"
 			// and "notificationAction" under these exact keys.
