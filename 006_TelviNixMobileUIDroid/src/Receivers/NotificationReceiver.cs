@@ -1,4 +1,5 @@
 using TelviNix.Mobile.Infrastructure.Interfaces;
+using TelviNix.Mobile.UI.Droid.Infrastructure;
 
 namespace TelviNix.Mobile.UI.Droid.Receivers;
 
@@ -15,7 +16,7 @@ public class NotificationReceiver : BroadcastReceiver
             return;
         }
 
-        if (action == "dismiss")
+        if (action == NotificationActions.Dismiss)
         {
             this.Dismiss(notificationId);
         }
