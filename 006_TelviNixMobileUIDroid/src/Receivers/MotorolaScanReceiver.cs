@@ -19,7 +19,7 @@ namespace TelviNix.Mobile.UI.Droid.Receivers
         public override void OnReceive(Context context, Intent intent)
         {
             // Get scanned barcode
-            string result = intent.GetStringExtra("com.motorolasolutions.emdk.datawedge.data_string");
+            string result = intent.GetStringExtra(DataWedgeScanReceiver.ZebraDataWedgeIntentDataKey);
 
             // Scans arriving without the data_string extra, or with no value, are dropped here, so
             // the handler only ever receives a non-empty barcode.
