@@ -22,9 +22,9 @@ public class DataWedgeScanReceiverRegistrationService
     {
         // This value should match what is set up on a device via the Data Wedge app (com.zebra.dwapp)
         var intentProperties = new IntentProperties(
-            intentName: "com.telvinix.motoscan",
-            intentCategory: "scan",
-            intentDataKey: "com.motorolasolutions.emdk.datawedge.data_string");
+            intentName: DataWedgeScanReceiver.ZebraDataWedgeIntentName,
+            intentCategory: DataWedgeScanReceiver.ZebraDataWedgeIntentCategory,
+            intentDataKey: DataWedgeScanReceiver.ZebraDataWedgeIntentDataKey);
 
         return this.RegisterDataWedgeReceiver(activity, acceptBarcodeHardwareScans, BarcodeHardwareScannerType.ZebraDataWedge, intentProperties, onHardwareScan);
     }
