@@ -36,7 +36,7 @@ internal static class ColorAnimationExtensions_RadioButton
 			animation.Add(0d, 1d, AnimationBlue_RadioButton(element, color.Blue));
 			animation.Add(0d, 1d, AnimationAlpha_RadioButton(element, color.Alpha));
 			
-			animation.Commit(element, "TextColorTo", rate, length, easing, (i, b) => animationCompletionSource.SetResult(true));
+			animation.Commit(element, "TextColorTo", rate, length, easing, (_, _) => animationCompletionSource.SetResult(true));
 		}
 		catch (ArgumentException ex)
 		{
@@ -95,7 +95,7 @@ internal static class ColorAnimationExtensions_SearchBar
 			animation.Add(0d, 1d, AnimationBlue_SearchBar(element, color.Blue));
 			animation.Add(0d, 1d, AnimationAlpha_SearchBar(element, color.Alpha));
 			
-			animation.Commit(element, "TextColorTo", rate, length, easing, (i, b) => animationCompletionSource.SetResult(true));
+			animation.Commit(element, "TextColorTo", rate, length, easing, (_, _) => animationCompletionSource.SetResult(true));
 		}
 		catch (ArgumentException ex)
 		{
@@ -154,7 +154,7 @@ internal static class ColorAnimationExtensions_TimePicker
 			animation.Add(0d, 1d, AnimationBlue_TimePicker(element, color.Blue));
 			animation.Add(0d, 1d, AnimationAlpha_TimePicker(element, color.Alpha));
 			
-			animation.Commit(element, "TextColorTo", rate, length, easing, (i, b) => animationCompletionSource.SetResult(true));
+			animation.Commit(element, "TextColorTo", rate, length, easing, (_, _) => animationCompletionSource.SetResult(true));
 		}
 		catch (ArgumentException ex)
 		{
