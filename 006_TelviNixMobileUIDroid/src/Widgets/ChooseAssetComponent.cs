@@ -68,8 +68,8 @@ public class ChooseAssetComponent : LinearLayout, IChooseAssetComponentAdapter, 
             }
             
             // Show header only for temp tag flow when there are existing assets
-            var hasAssets = isTempTagFlow && assets?.Any() == true;
-            header.SetVisibility(hasAssets);
+            var showHeader = isTempTagFlow && assets?.Any() == true;
+            header.SetVisibility(showHeader);
         });
     }
 
