@@ -35,7 +35,7 @@ public class RadioButtonRenderer : IDynamicFormRenderer
         formField.GetDataSource(ds =>
         {
             var dataSource = ds ?? Enumerable.Empty<OptionItem>();
-            valueControl.Adapter = new StringAdapter(context, dataSource.Select(v => v.Display.CastAs<string>()).ToList());
+            valueControl.Adapter = new StringAdapter(context, dataSource.Select(v => v.Display).ToList());
             if (formField.HasBeenSet)
             {
                 var index = formField.SelectedIndex;
@@ -61,7 +61,7 @@ public class RadioButtonRenderer : IDynamicFormRenderer
 
         ConfigureVoiceEntry(renderParameters, formField, labelControl, valueControl);
 
-        ((LinearLayout)renderParameters.Root).AddView(view);
+        renderParameters.Root.AddView(view);
     }
 
     private static void ConfigureVoiceEntry(RenderParameters renderParameters, RadioButtonFormField formField, TextView labelControl, ListView listViewValueControl)
