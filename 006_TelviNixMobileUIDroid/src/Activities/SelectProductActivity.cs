@@ -1,5 +1,4 @@
 using Android.App;
-using TelviNix.Mobile.UI.Adapters;
 using TelviNix.Mobile.UI.Controllers;
 
 namespace TelviNix.Mobile.UI.Droid.Activities

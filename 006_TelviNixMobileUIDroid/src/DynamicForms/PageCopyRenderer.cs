@@ -1,5 +1,4 @@
 using Android.Widget;
-using TelviNix.Mobile.UI.Droid.Activities;
 using TelviNix.Mobile.UI.ViewModels;
 
 namespace TelviNix.Mobile.UI.Droid.DynamicForms;
