@@ -141,15 +141,10 @@ namespace TelviNix.Mobile.Models
         public override int GetHashCode()
         {
             var hash = 17;
-            // LoadedAt, IsUnsavedAmendItem and Selected feed the hash but not Equals, so two items
-            // that are Equals can still hash differently.
-            hash = hash * 23 + LoadedAt.GetHashCode();
             hash = hash * 23 + AmendedLineItem.GetHashCode();
             hash = hash * 23 + IsEmpty.GetHashCode();
             hash = hash * 23 + IsFullReturn.GetHashCode();
             hash = hash * 23 + IsHardGood.GetHashCode();
-            hash = hash * 23 + IsUnsavedAmendItem.GetHashCode();
-            hash = hash * 23 + Selected.GetHashCode();
             hash = hash * 23 + QuantityOnTruck.GetHashCode();
             hash = hash * 23 + ProductCodeId.GetHashCode();
             hash = hash * 23 + (CrossRef?.GetHashCode() ?? 0);

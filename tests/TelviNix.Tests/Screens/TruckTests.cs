@@ -255,6 +255,39 @@ public class TruckTests(AndroidApp app) : IDisposable
         Assert.Equal((5, 2), (Assert.Single(amend.NotScannedAssets).ProductCodeTId, amend.NotScannedAssets[0].Quantity));
     }
 
+    /// <summary>
+    /// A count typed with decimals is refused with its warning; typed whole again, the warning goes and the amendment
+    /// is saved.
+    /// </summary>
+    [Fact]
+    public void AnAmendedCountTypedWithDecimalsIsTakenOnceTypedWhole()
+    {
+        app.SignInAsDriver(server);
+        app.OpenAction("Load Truck");
+        app.Scan("C3");
+        app.Tap("bottom_action_bar_right");
+        app.Tap("home_sync_button");
+
+        app.OpenAction("Truck Load Inventory");
+        app.Tap("truck_inventory_add");
+        app.Tap("searchable_list_items", 1);
+        app.Menu("Next");
+        app.Type("amend_quantity", "2.5");
+        app.Menu("Done");
+        var refused = app.Screen;
+        app.Type("amend_quantity", "3");
+        var whole = app.Screen;
+        app.Menu("Done");
+        app.Tap("bottom_action_bar_left");
+        app.Tap("home_sync_button");
+
+        var warning = "[amend_warning] " + LocalizableStrings.QuantityMaxDecimalPlacesAllowedMessage.FormatUsing(0);
+        Assert.Contains(warning, refused);
+        Assert.DoesNotContain(warning, whole);
+        var amend = Assert.Single(server.Api.Received<AmendTruckLoad>());
+        Assert.Equal((5, 2), (Assert.Single(amend.NotScannedAssets).ProductCodeTId, amend.NotScannedAssets[0].Quantity));
+    }
+
     [Fact]
     public void TheTrucksManifestSignedByTheDriverReachesTheServer()
     {

@@ -398,6 +398,7 @@ namespace TelviNix.Mobile.Core.Processors
             }
 
             existingInventoryLineItem.QuantityOnTruck += quantity;
+            existingInventoryLineItem.LoadedAt = loadedAt;
         }
     }
 }

@@ -19,7 +19,7 @@ public class AmendTruckLoadInventoryAction : PersistedAction {
     private const string UnsavedAmendItemsKey = "AmendTruckLoadManifest_UnsavedAmendItems";
 
     public AmendTruckLoadInventoryAction(ActionState actionState)
-        : base(MobileAction.UploadDeliveryPhotosAction, null, actionState, new NoOpGeolocationService()) {
+        : base(MobileAction.AmendTruckLoadInventoryAction, null, actionState, new NoOpGeolocationService()) {
         service = IoC.Resolve<ITrucksServices>();
         // Set in both constructors so an amendment is always synced as soon as possible rather
         // than waiting in a queue.

@@ -75,7 +75,7 @@ namespace TelviNix.Mobile.UI.Controllers
 
             this.quantityOnTruckInput = new Input<string>(
                 initialValue: this.quantityOnTruck.ToString(this.formatString, CultureInfo.CurrentCulture.NumberFormat).Normalize(),
-                afterValueChanged: s => { });
+                afterValueChanged: s => this.Adapter.CanContinue = this.Validate());
         }
 
         protected override async Task InitializeAsync()
@@ -234,6 +234,7 @@ namespace TelviNix.Mobile.UI.Controllers
                 return false;
             }
 
+            this.Adapter.WarningMessage = null;
             return true;
         }
 

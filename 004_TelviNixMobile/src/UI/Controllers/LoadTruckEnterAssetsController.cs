@@ -60,10 +60,12 @@ public class LoadTruckEnterAssetsController : BaseActionController<ILoadTruckEnt
               null,
               this.GetEnteredItems());
 
-            // A null result from the review modal becomes an empty list, and that empty list is
-            // what ItemsReviewed receives.
-            var enteredItemsList = enteredItems?.ToList() ?? [];
-            this.ItemsReviewed(enteredItemsList);
+            // A null result (the review modal dismissed without confirming) leaves the entered
+            // items as they were.
+            if (enteredItems != null)
+            {
+                this.ItemsReviewed(enteredItems.ToList());
+            }
         };
 
         this.UpdateItems();
@@ -361,6 +363,6 @@ public class LoadTruckEnterAssetsController : BaseActionController<ILoadTruckEnt
         // action unchanged.
         this.SaveAssets([assetEntryResult]);
         this.UpdateItems();
-        this.Adapter.LastAddedAssetIdentifier = assetEntryResult.Asset.DisplayNameWithProductCode;
+        this.Adapter.LastAddedAssetIdentifier = assetEntryResult.Asset?.DisplayNameWithProductCode;
     }
 }

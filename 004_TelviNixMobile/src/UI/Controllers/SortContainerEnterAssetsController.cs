@@ -523,6 +523,7 @@ public class SortContainerEnterAssetsController : BaseActionController<ISortCont
     protected override async Task HardwareScanReceived(string value, TagType tagType)
     {
         if (IsOffline()) return;
+        if (AtMaxCapacity()) return;
 
         // This is cleared first so a rejected scan never leaves the previous asset shown as the
         // last one added.

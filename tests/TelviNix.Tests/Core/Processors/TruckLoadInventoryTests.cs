@@ -52,4 +52,26 @@ public class TruckLoadInventoryTests
         Assert.Equal(new DateTime(2024, 3, 5, 8, 0, 0), inventory[0].LoadedAt);
         Assert.Null(processor.AggregateLoadLineItems(new List<TruckLoadWithInventory>()));
     }
+
+    /// <summary>
+    /// A delivery of a hard good already on the truck lowers that line and stamps it with the delivery's time; a line
+    /// equal to it but for its time and selection is the same line in a set.
+    /// </summary>
+    [Fact]
+    public void ADeliveryMergedIntoALoadedLineStampsItWithTheDeliveryTime()
+    {
+        var delivered = new DateTime(2024, 3, 5, 11, 0, 0);
+        var line = new TruckLoadInventoryLineItem { IsHardGood = true, ProductCodeId = 5, QuantityOnTruck = 4, LoadedAt = new DateTime(2024, 3, 5, 8, 0, 0) };
+        var delivery = new CompletedDelivery
+        {
+            Effective = delivered,
+            HardGoods = [new HardGoodEntry { HardGoodProductCode = new HardGoodProductCode { Id = 5 }, Quantity = 1 }]
+        };
+
+        var merged = Assert.Single(new TruckLoadInventoryDeliveredLineItemProcessor().MergeCompletedDeliveryWithLoadItems(delivery, [line]));
+
+        Assert.Equal((3m, delivered), (merged.QuantityOnTruck, merged.LoadedAt));
+        var selectedLater = new TruckLoadInventoryLineItem { IsHardGood = true, ProductCodeId = 5, QuantityOnTruck = 3, Selected = true };
+        Assert.Contains(selectedLater, new HashSet<TruckLoadInventoryLineItem> { merged });
+    }
 }

@@ -3,7 +3,7 @@ namespace TelviNix.Mobile.UI.Controllers.Options;
 public static class AssetClassificationStrategyExtensions
 {
     /// <summary>
-    /// Every strategy except None needs a product code, so a new enum member is treated as
+    /// Every strategy except NotRequired needs a product code, so a new enum member is treated as
     /// requiring one.
     /// </summary>
     public static bool RequiresProductCode(this AssetClassificationStrategy strategy)

@@ -42,7 +42,7 @@ namespace TelviNix.Mobile.UI.Controllers.Services
         /// </summary>
         public bool IsOnlineLookupDisabled => true;
 
-        public async Task<AssetEntryResult> LookupAsset(int? assetId, Tag tag, string serialNumber, IAction action,
+        public async Task<ItemEntryResult> LookupAsset(int? assetId, Tag tag, string serialNumber, IAction action,
             AssetEntry lastAsset, bool returnsOnly = false, IBarcodeScanner barcodeScanner = null, bool includeContainerChildren = false, bool isShip = false, bool notifyUser = true)
         {
             var assetEntryResult = await localLookupService.LookupAsset(assetId,

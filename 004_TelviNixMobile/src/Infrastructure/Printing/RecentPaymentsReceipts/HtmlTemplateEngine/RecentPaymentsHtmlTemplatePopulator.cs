@@ -38,13 +38,21 @@ namespace TelviNix.Mobile.Infrastructure.Printing.RecentPaymentsReceipts.HtmlTem
             switch (templateTag.TagType)
             {
                 case TemplateTagTypes.CompletedPayments:
-                case TemplateTagTypes.CompletedCashPayments:
-                case TemplateTagTypes.CompletedCheckPayments:
-                    // All three list tags use every selected payment, so in HTML the cash and
-                    // check sections are not narrowed to one method here.
                     return TryPopulateWithContextInternal(
                         tagMapping,
                         recentPaymentsAction?.SelectedPayments?.ToList(),
+                        itemTemplate,
+                        out populatedItemTemplateInternal);
+                case TemplateTagTypes.CompletedCashPayments:
+                    return TryPopulateWithContextInternal(
+                        tagMapping,
+                        recentPaymentsAction?.SelectedPayments?.Where(p => p.PaymentMethod == PaymentMethod.Cash).ToList(),
+                        itemTemplate,
+                        out populatedItemTemplateInternal);
+                case TemplateTagTypes.CompletedCheckPayments:
+                    return TryPopulateWithContextInternal(
+                        tagMapping,
+                        recentPaymentsAction?.SelectedPayments?.Where(p => p.PaymentMethod == PaymentMethod.Check).ToList(),
                         itemTemplate,
                         out populatedItemTemplateInternal);
             }
