@@ -226,15 +226,22 @@ public class TruckTests(AndroidApp app) : IDisposable
         Assert.DoesNotContain("F6", review);
     }
 
-    [Fact]
-    public void TwoCylindersAddedToTheTrucksInventoryReachTheServerAsAnAmendment()
+    /// <summary>
+    /// The start of the inventory jobs: the driver signed in, C3 loaded onto the truck and synced.
+    /// </summary>
+    private void SignInWithC3OnTheTruck()
     {
         app.SignInAsDriver(server);
         app.OpenAction("Load Truck");
         app.Scan("C3");
         app.Tap("bottom_action_bar_right");
         app.Tap("home_sync_button");
+    }
 
+    [Fact]
+    public void TwoCylindersAddedToTheTrucksInventoryReachTheServerAsAnAmendment()
+    {
+        SignInWithC3OnTheTruck();
         app.OpenAction("Truck Load Inventory");
         app.Tap("truck_inventory_add");
         var choosing = app.Screen;
@@ -262,12 +269,7 @@ public class TruckTests(AndroidApp app) : IDisposable
     [Fact]
     public void AnAmendedCountTypedWithDecimalsIsTakenOnceTypedWhole()
     {
-        app.SignInAsDriver(server);
-        app.OpenAction("Load Truck");
-        app.Scan("C3");
-        app.Tap("bottom_action_bar_right");
-        app.Tap("home_sync_button");
-
+        SignInWithC3OnTheTruck();
         app.OpenAction("Truck Load Inventory");
         app.Tap("truck_inventory_add");
         app.Tap("searchable_list_items", 1);
@@ -291,12 +293,7 @@ public class TruckTests(AndroidApp app) : IDisposable
     [Fact]
     public void TheTrucksManifestSignedByTheDriverReachesTheServer()
     {
-        app.SignInAsDriver(server);
-        app.OpenAction("Load Truck");
-        app.Scan("C3");
-        app.Tap("bottom_action_bar_right");
-        app.Tap("home_sync_button");
-
+        SignInWithC3OnTheTruck();
         app.OpenAction("Truck Load Inventory");
         app.Tap("truck_inventory_print");
         app.Type("manifest_signers_name", "Jo Driver");
